@@ -61,3 +61,13 @@ for f in "$ROOT"/Database/*.sql; do
   DB REF < "$f" || { echo "loading $f failed" >&2; exit 1; }
 done
 echo "MariaDB ready on 127.0.0.1:$DB_PORT (socket $SOCK)"
+
+# Grafana Loki stand-in (stubs/Loki): receives 004's log pushes on 127.0.0.1:$REF_LOKI_PORT (default 3100) and
+# appends them to $RUN/loki-push.log.
+LOKI_PORT="${REF_LOKI_PORT:-3100}"
+if ! { [ -f "$RUN/loki.pid" ] && kill -0 "$(cat "$RUN/loki.pid")" 2>/dev/null; }; then
+  dotnet build "$ROOT/stubs/Loki/Loki.csproj" -o "$RUN/loki" -v q -nologo >/dev/null
+  LOKI_PORT="$LOKI_PORT" LOKI_FILE="$RUN/loki-push.log" nohup dotnet "$RUN/loki/Loki.dll" >"$RUN/loki.log" 2>&1 &
+  echo $! > "$RUN/loki.pid"
+fi
+echo "Loki stand-in on 127.0.0.1:$LOKI_PORT (pushes appended to $RUN/loki-push.log)"
