@@ -2,7 +2,8 @@
  * Decides for each output whether to write the file, remembering for each folder and file name
  * when it was last written and with which Context. WriteIfChanged skips a blank folder and creates
  * the folder if needed. It returns early when the Context matches the last write and the file is
- * still present, or when the destination is known, present and byte-identical. Otherwise it writes
+ * still present (or gone and not to be rewritten), or when the destination is known, present and
+ * byte-identical. Otherwise it writes
  * UTF-8 without a byte order mark and records the write. Every failure is logged and swallowed, so
  * one output never stops the others in the cycle.
  */
@@ -16,7 +17,8 @@ namespace XmlWriter.Helpers;
 /// <summary>
 /// Writes the per-cycle content of a job to its <see cref="XmlOutput"/>s,
 /// rewriting only the ones whose content changed (compared byte for byte,
-/// UTF-8). A file that no longer exists on disk is always written again.
+/// UTF-8). A file that no longer exists on disk is written again, unless its
+/// output says not to (<see cref="XmlOutput.RewriteIfMissing"/>) and its Context did not change.
 /// </summary>
 public class XmlFileWriter
 {
@@ -70,12 +72,13 @@ public class XmlFileWriter
         // comparison below.
         var isNew = !_lastWritten.TryGetValue(destination, out var lastWritten) || lastWritten.UtcTimeStamp > DateTime.UtcNow;
         // A consumer may have deleted the file since the last cycle; a missing
-        // file is always written again.
+        // file is written again when the output asks for it.
         var fileExists = FileExists(path);
         var responding = output.Context;
 
-        // The same context for a file that is still on disk means nothing to do.
-        if (responding is not null && fileExists && responding == lastWritten.Context)
+        // The same context for a file that is still on disk (or gone, and not to be rewritten)
+        // means nothing to do.
+        if (responding is not null && (fileExists || !output.RewriteIfMissing) && responding == lastWritten.Context)
         {
             _logger.LogDebug("{count}> {proc} duplicate context",
                 isNew ? "New entry" : "Update", responding);
