@@ -56,8 +56,28 @@ CREATE USER IF NOT EXISTS 'sa'@'localhost' IDENTIFIED BY 'Ref-StandIn-1';
 GRANT ALL ON *.* TO 'sa'@'127.0.0.1' WITH GRANT OPTION;
 GRANT ALL ON *.* TO 'sa'@'localhost' WITH GRANT OPTION;
 SQL
+for db in REF SYTENEX MPS; do DB "$db" < "$ROOT/stubs/SqlServer/compat.sql"; done
 for f in "$ROOT"/Database/*.sql; do
   [ -e "$f" ] || continue
   DB REF < "$f" || { echo "loading $f failed" >&2; exit 1; }
 done
 echo "MariaDB ready on 127.0.0.1:$DB_PORT (socket $SOCK)"
+
+# The SQL Server stand-in (stubs/SqlServer): stop a running one, build it into the run folder, start it
+# in the background and wait until it accepts connections.
+if [ -f "$RUN/sqlserver.pid" ]; then
+  kill "$(cat "$RUN/sqlserver.pid")" 2>/dev/null || true
+  for _ in $(seq 1 20); do kill -0 "$(cat "$RUN/sqlserver.pid")" 2>/dev/null || break; sleep 0.25; done
+  rm -f "$RUN/sqlserver.pid"
+fi
+dotnet publish "$ROOT/stubs/SqlServer/SqlServer.csproj" -c Release -o "$RUN/sqlserver" --nologo -v q >"$RUN/sqlserver-build.log" 2>&1 \
+  || { cat "$RUN/sqlserver-build.log" >&2; exit 1; }
+REF_SQL_PORT="$SQL_PORT" REF_DB_PORT="$DB_PORT" nohup dotnet "$RUN/sqlserver/SqlServer.dll" >"$RUN/sqlserver.log" 2>&1 </dev/null &
+echo $! > "$RUN/sqlserver.pid"
+for _ in $(seq 1 120); do
+  (exec 3<>"/dev/tcp/127.0.0.1/$SQL_PORT") 2>/dev/null && break
+  kill -0 "$(cat "$RUN/sqlserver.pid")" 2>/dev/null || { cat "$RUN/sqlserver.log" >&2; exit 1; }
+  sleep 0.5
+done
+(exec 3<>"/dev/tcp/127.0.0.1/$SQL_PORT") 2>/dev/null || { echo "SQL Server stand-in did not start" >&2; exit 1; }
+echo "SQL Server stand-in ready on 127.0.0.1:$SQL_PORT (Server=127.0.0.1,$SQL_PORT;Database=REF;User Id=sa;Password=Ref-StandIn-1;Encrypt=False)"

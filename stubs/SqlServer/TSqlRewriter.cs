@@ -287,7 +287,7 @@ public static class TSqlRewriter
     for (int k = 0; k < names.Count; k++)
       args.Add(named.TryGetValue(names[k], out var v) ? v : k < positional.Count ? positional[k] : "NULL");
     foreach (var name in named.Keys)
-      if (!names.Contains(name, StringComparer.OrdinalIgnoreCase))
+      if (names.Count > 0 && !names.Contains(name, StringComparer.OrdinalIgnoreCase))
         throw new InvalidOperationException($"Procedure or function '{proc}' has no parameter named '@{name}'.");
     if (names.Count == 0) args.AddRange(positional);
     return $"CALL `{db}`.`{proc}`({string.Join(", ", args)})";
@@ -410,7 +410,10 @@ public static class TSqlRewriter
       if (toks[i].IsName && toks[i].Bare.Equals(alias, StringComparison.OrdinalIgnoreCase)
           && i + 2 < toks.Count && toks[i + 1].IsSym(".") && toks[i + 2].IsName && map.TryGetValue(toks[i + 2].Bare, out var text))
       {
-        result.Add(new(T.Sym, text));
+        // A bare reference in a select list keeps its column name.
+        bool item = result.LastOrDefault(x => x.Type != T.Space) is { } before && (before.Is("SELECT") || before.IsSym(","))
+          && (NextSig(toks, i + 2) is var after && (after >= toks.Count || toks[after].IsSym(",") || toks[after].Is("FROM")));
+        result.Add(new(T.Sym, item ? text + " AS " + toks[i + 2].Text : text));
         i += 2;
       }
       else result.Add(toks[i]);

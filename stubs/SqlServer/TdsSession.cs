@@ -250,7 +250,8 @@ public sealed class TdsSession : IRewriteContext
       {
         RowCount = affected;
         if (verb is "INSERT" or "REPLACE" && cmd.LastInsertedId > 0 && affected > 0) ScopeIdentity = cmd.LastInsertedId + affected - 1;
-        _w.Done(doneToken, TdsWriter.DoneMore | TdsWriter.DoneCount, affected);
+        // SqlClient adds a DONE count to RecordsAffected only when its command is not SELECT (0xC1).
+        _w.Done(doneToken, TdsWriter.DoneMore | TdsWriter.DoneCount, affected, (ushort)(verb == "UPDATE" ? 0xC5 : verb == "DELETE" ? 0xC4 : 0xC3));
       }
       else if (!hadResult) _w.Done(doneToken, TdsWriter.DoneMore, 0);
       return true;
