@@ -393,10 +393,10 @@ BEGIN
         FROM JSON_TABLE(COALESCE(AlarmsJson, '[]'), '$[*]' COLUMNS (
                RootId INT PATH '$.RootId', Since VARCHAR(40) PATH '$.ReadyForUseSince')) j) k
     ON k.RootId = a.RootId AND ABS(TIMESTAMPDIFF(MICROSECOND, a.ReadyForUseSince, k.Since)) < 1000000
-  SET a.AcknowledgedAt = UTC_TIMESTAMP(3),
-      a.AcknowledgedByWorkerId = OperatorWorkerId,
-      a.AcknowledgeComments = COALESCE(Comments, ''),
-      a.AcknowledgedBy = Source,
+  SET a.LastAcknowledgedAt = UTC_TIMESTAMP(3),
+      a.LastAcknowledgedByWorkerId = OperatorWorkerId,
+      a.LastAcknowledgeComments = COALESCE(Comments, ''),
+      a.LastAcknowledgedBy = Source,
       a.NextPopupDueAt = UTC_TIMESTAMP(3) + INTERVAL COALESCE(vRepeatHours, 24) HOUR;
 END //
 
@@ -512,10 +512,9 @@ BEGIN
     WHERE tgi.TaskGroupInstanceId = TaskGroupInstanceId;
 
     INSERT INTO TaskGroupInstanceChangeLog (TaskGroupInstanceId, OldTaskGroupId, NewTaskGroupId, ChangedBy,
-      Reason, ChangeTimestamp, TasksKept, TasksOrphaned, TasksCreated, TasksDeleted, DeletedTaskIds, NewTaskIds)
+      Reason, ChangeTimestamp, TasksKept, TasksOrphaned, TasksCreated, TasksDeleted)
     VALUES (TaskGroupInstanceId, vOldId, NewTaskGroupId, ChangedBy, Reason, UTC_TIMESTAMP(3), vKept, vOrphaned,
-      vCreated, vDeleted, (SELECT GROUP_CONCAT(d.TaskId ORDER BY d.TaskId SEPARATOR ',') FROM tmpTaskToDelete d),
-      vNewTaskIds);
+      vCreated, (SELECT GROUP_CONCAT(d.TaskId ORDER BY d.TaskId SEPARATOR ',') FROM tmpTaskToDelete d));
 
     IF vDeleted > 0 THEN
       CALL UpdateDressCache(vRootId, NULL);
