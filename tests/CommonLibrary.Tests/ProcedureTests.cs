@@ -103,7 +103,7 @@ public class ProcedureTests
 
         db.ExecuteStoredProcedure("REF.UpdateDressCache", [P("RootId", 9200), P("Timestamp", new DateTime(2030, 1, 1, 9, 59, 59))]);
 
-        var rows = db.ExecuteSelect("SELECT SourceEventId, ComponentTypeId, TaskId, InstallSourceEventId FROM DressCache WHERE SourceEventId BETWEEN 9200 AND 9202 ORDER BY SourceEventId")!.Rows
+        var rows = db.ExecuteSelect("SELECT SourceEventId, ComponentTypeId, TaskId, InstallSourceEventId FROM DressCache WHERE SourceEventId BETWEEN 9200 AND 9202 AND ComponentTypeId BETWEEN 9200 AND 9299 ORDER BY SourceEventId")!.Rows
             .Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)).ToList();
         Assert.Equal(["9200,9200,9200,9200", "9201,9200,9200,9200", "9202,9200,9201,9202"], rows);
     }
@@ -114,10 +114,10 @@ public class ProcedureTests
         using var db = Open(9300);
         db.Execute(@"
             INSERT INTO Root (RootId, RootName, RootTypeId) VALUES (9300, 'T9300', 3);
-            INSERT INTO Sequence (SequenceId, SequenceName, TundishId, CasterCode, StopperRodOpen) VALUES (9300, 'S9300', 9300, 1, '2030-01-01 10:00');
+            INSERT INTO Sequence (SequenceId, SequenceName, TundishId, CasterCode, StopperRodOpen) VALUES (9300, 'S9300', 9300, 9300, '2030-01-01 10:00');
             INSERT INTO Heat (HeatId, HeatName, CasterCode, LadleOpenTime, SequenceId) VALUES
-              (9300, 'H9300', 1, '2030-01-01 10:30', NULL), (9301, 'H9301', 1, '2030-01-01 11:30', NULL),
-              (9302, 'H9302', 2, '2030-01-01 11:00', NULL), (9303, 'H9303', 1, '2030-01-01 09:00', 9300);");
+              (9300, 'H9300', 9300, '2030-01-01 10:30', NULL), (9301, 'H9301', 9300, '2030-01-01 11:30', NULL),
+              (9302, 'H9302', 9301, '2030-01-01 11:00', NULL), (9303, 'H9303', 9300, '2030-01-01 09:00', 9300);");
 
         // Helpers.UpdateSequenceHeats sends the name in brackets.
         db.ExecuteStoredProcedure("[REF].[UpdateSequenceHeats]", [P("SequenceId", 9300)]);
@@ -147,7 +147,7 @@ public class ProcedureTests
         db.Execute("EXEC REF.InitializeTundishMetrics");
 
         Assert.Equal(2m, Convert.ToDecimal(Scalar(db, "SELECT Value FROM MetricCache WHERE SourceEventId = 9400 AND MetricTypeId = 9400")));
-        Assert.Equal("9400:0,9401:1", Scalar(db, "SELECT GROUP_CONCAT(CONCAT(ComponentTypeId, ':', IsRelevant) ORDER BY ComponentTypeId) FROM MetricTypeLimit WHERE MetricTypeId = 9400"));
+        Assert.Equal("9400:0,9401:1", Scalar(db, "SELECT GROUP_CONCAT(CONCAT(ComponentTypeId, ':', IsRelevant) ORDER BY ComponentTypeId) FROM MetricTypeLimit WHERE MetricTypeId = 9400 AND ComponentTypeId BETWEEN 9400 AND 9499"));
     }
 
     [Fact]
@@ -260,8 +260,8 @@ public class ProcedureTests
         db.Execute(@"
             INSERT INTO Root (RootId, RootName, RootTypeId) VALUES (9900, 'T9900', 3), (9901, 'T9901', 3);
             INSERT INTO Sequence (SequenceId, SequenceName, TundishId, CasterCode, StopperRodOpen, SkullWeight) VALUES
-              (9900, 'S9900', 9900, 1, '2030-01-01 10:00', 3.5), (9901, 'S9901', 9901, NULL, NULL, NULL);
-            INSERT INTO Heat (HeatId, HeatName, CasterCode, LadleOpenTime, SequenceId) VALUES (9900, 'H9900', 1, '2030-01-01 10:30', 9900);
+              (9900, 'S9900', 9900, 9900, '2030-01-01 10:00', 3.5), (9901, 'S9901', 9901, NULL, NULL, NULL);
+            INSERT INTO Heat (HeatId, HeatName, CasterCode, LadleOpenTime, SequenceId) VALUES (9900, 'H9900', 9900, '2030-01-01 10:30', 9900);
             INSERT INTO SourceEvent (SourceEventId, RootId, Timestamp, Identifier) VALUES (9900, 9900, '2030-01-01 09:00', 9900), (9901, 9901, '2030-01-01 09:30', 9901);
             INSERT INTO TaskGroup (TaskGroupId, TaskGroupName, RootTypeId) VALUES (9900, 'Turnaround 9900', 3);
             INSERT INTO TaskGroupInstance (TaskGroupInstanceId, TaskGroupId, RootId, SourceEventId, CreationTimestamp) VALUES (9900, 9900, 9900, 9900, '2030-01-01 09:00');
@@ -270,7 +270,7 @@ public class ProcedureTests
         // SequenceDAL sends it without EXEC.
         db.Execute("REF.MoveSequenceData @SourceSequenceId = 9900, @DestinationSequenceId = 9901");
 
-        Assert.Equal("1|3.5|1", Scalar(db, "SELECT CONCAT(CasterCode, '|', TRIM(TRAILING '.' FROM TRIM(TRAILING '0' FROM SkullWeight)), '|', Heats) FROM Sequence WHERE SequenceId = 9901"));
+        Assert.Equal("9900|3.5|1", Scalar(db, "SELECT CONCAT(CasterCode, '|', TRIM(TRAILING '.' FROM TRIM(TRAILING '0' FROM SkullWeight)), '|', Heats) FROM Sequence WHERE SequenceId = 9901"));
         Assert.Equal(DBNull.Value, Scalar(db, "SELECT StopperRodOpen FROM Sequence WHERE SequenceId = 9900"));
         Assert.Equal(9901, Convert.ToInt32(Scalar(db, "SELECT SequenceId FROM Heat WHERE HeatId = 9900")));
         Assert.Equal("9901/9901/9901", Scalar(db, "SELECT CONCAT(tgi.RootId, '/', tgi.SourceEventId, '/', t.RootId) FROM TaskGroupInstance tgi JOIN Task t ON t.TaskGroupInstanceId = tgi.TaskGroupInstanceId WHERE tgi.TaskGroupInstanceId = 9900"));
