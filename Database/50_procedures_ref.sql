@@ -9,60 +9,66 @@
 DELIMITER //
 
 -- Metrics per source event (a heat of a ladle, a sequence of a tundish), per metric type of the
--- root's type. Value is what the event adds:
---   CalculationCode 'T': the sum of the TaskMetric values entered on the event's tasks;
+-- root's type: CalcSum and CalcCount are the sum and the number of the values the event brings,
+-- Value their sum (their average for CalculationCode 'A'). By CalculationCode:
+--   'T': the TaskMetric values entered on the tasks of the event's task group instances;
 --   'H': heats (a ladle event is one heat; a tundish event counts the heats of its sequence);
 --   'M': minutes (ladle: tap start to ladle close of the heat; tundish: stopper rod open to close);
+--   'A': tap temperatures (of the heat; of the sequence's heats), averaged;
 --   otherwise: MetricType.ProjectedAmountPerSourceEvent.
--- CalcSum / CalcCount run over the root's events in time order up to and including this one, so
--- the amount over a campaign is the CalcSum at its last event minus the CalcSum before its install
--- event. Only events at or after Timestamp are rewritten (all when it is NULL); RootId NULL means
--- every root of RootTypeId, RootTypeId NULL every type.
+-- A campaign's amount is then the sum of Value over the events of the campaign (the views).
+-- Only events at or after Timestamp are rewritten (all when it is NULL); RootId NULL means every
+-- root of RootTypeId, RootTypeId NULL every type.
 DROP PROCEDURE IF EXISTS UpdateMetricCache //
 CREATE PROCEDURE UpdateMetricCache(IN RootTypeId INT, IN RootId INT, IN Timestamp DATETIME(3))
 BEGIN
   DROP TEMPORARY TABLE IF EXISTS tmpMetricValue;
   CREATE TEMPORARY TABLE tmpMetricValue (
-    SourceEventId INT NOT NULL, MetricTypeId INT NOT NULL, RootId INT NOT NULL,
-    EventTime DATETIME(3) NOT NULL, Value DECIMAL(18,4) NULL,
-    PRIMARY KEY (SourceEventId, MetricTypeId));
+    SourceEventId INT NOT NULL, MetricTypeId INT NOT NULL, CalculationCode VARCHAR(1) NULL,
+    CalcSum DECIMAL(18,4) NULL, CalcCount INT NULL, PRIMARY KEY (SourceEventId, MetricTypeId));
 
-  INSERT INTO tmpMetricValue (SourceEventId, MetricTypeId, RootId, EventTime, Value)
-  SELECT se.SourceEventId, mt.MetricTypeId, se.RootId, se.Timestamp,
+  INSERT INTO tmpMetricValue (SourceEventId, MetricTypeId, CalculationCode, CalcSum, CalcCount)
+  SELECT se.SourceEventId, mt.MetricTypeId, mt.CalculationCode,
          CASE mt.CalculationCode
-           WHEN 'T' THEN (SELECT SUM(tm.Value)
-                          FROM TaskGroupInstance tgi
+           WHEN 'T' THEN (SELECT SUM(tm.Value) FROM TaskGroupInstance tgi
                           JOIN Task t ON t.TaskGroupInstanceId = tgi.TaskGroupInstanceId
                           JOIN TaskMetric tm ON tm.TaskId = t.TaskId AND tm.MetricTypeId = mt.MetricTypeId
                           WHERE tgi.SourceEventId = se.SourceEventId)
-           WHEN 'H' THEN CASE WHEN r.RootTypeId = 3
-                              THEN (SELECT COUNT(*) FROM Heat h WHERE h.SequenceId = se.Identifier)
-                              ELSE 1 END
-           WHEN 'M' THEN CASE WHEN r.RootTypeId = 3
-                              THEN (SELECT TIMESTAMPDIFF(SECOND, s.StopperRodOpen, s.StopperRodClose) / 60
-                                    FROM Sequence s WHERE s.SequenceId = se.Identifier)
-                              ELSE (SELECT TIMESTAMPDIFF(SECOND, h.TapStartTime, h.LadleCloseTime) / 60
-                                    FROM Heat h WHERE h.HeatId = se.Identifier) END
+           WHEN 'H' THEN IF(r.RootTypeId = 3, (SELECT COUNT(*) FROM Heat h WHERE h.SequenceId = se.Identifier), 1)
+           WHEN 'M' THEN IF(r.RootTypeId = 3,
+                            (SELECT TIMESTAMPDIFF(SECOND, s.StopperRodOpen, s.StopperRodClose) / 60
+                             FROM Sequence s WHERE s.SequenceId = se.Identifier),
+                            (SELECT TIMESTAMPDIFF(SECOND, h.TapStartTime, h.LadleCloseTime) / 60
+                             FROM Heat h WHERE h.HeatId = se.Identifier))
+           WHEN 'A' THEN IF(r.RootTypeId = 3,
+                            (SELECT SUM(h.TapTemperature) FROM Heat h WHERE h.SequenceId = se.Identifier),
+                            (SELECT h.TapTemperature FROM Heat h WHERE h.HeatId = se.Identifier))
            ELSE mt.ProjectedAmountPerSourceEvent
+         END,
+         CASE mt.CalculationCode
+           WHEN 'T' THEN (SELECT COUNT(*) FROM TaskGroupInstance tgi
+                          JOIN Task t ON t.TaskGroupInstanceId = tgi.TaskGroupInstanceId
+                          JOIN TaskMetric tm ON tm.TaskId = t.TaskId AND tm.MetricTypeId = mt.MetricTypeId
+                          WHERE tgi.SourceEventId = se.SourceEventId)
+           WHEN 'A' THEN IF(r.RootTypeId = 3,
+                            (SELECT COUNT(h.TapTemperature) FROM Heat h WHERE h.SequenceId = se.Identifier),
+                            (SELECT COUNT(h.TapTemperature) FROM Heat h WHERE h.HeatId = se.Identifier))
+           ELSE 1
          END
   FROM SourceEvent se
   JOIN Root r ON r.RootId = se.RootId
   JOIN MetricType mt ON mt.RootTypeId = r.RootTypeId
   WHERE (RootTypeId IS NULL OR r.RootTypeId = RootTypeId)
-    AND (RootId IS NULL OR se.RootId = RootId);
+    AND (RootId IS NULL OR se.RootId = RootId)
+    AND (Timestamp IS NULL OR se.Timestamp >= Timestamp);
 
   DELETE mc FROM MetricCache mc
-  JOIN tmpMetricValue v ON v.SourceEventId = mc.SourceEventId AND v.MetricTypeId = mc.MetricTypeId
-  WHERE Timestamp IS NULL OR v.EventTime >= Timestamp;
+  JOIN tmpMetricValue v ON v.SourceEventId = mc.SourceEventId AND v.MetricTypeId = mc.MetricTypeId;
 
   INSERT INTO MetricCache (SourceEventId, MetricTypeId, Value, CalcSum, CalcCount)
-  SELECT x.SourceEventId, x.MetricTypeId, x.Value, x.CalcSum, x.CalcCount
-  FROM (SELECT v.SourceEventId, v.MetricTypeId, v.Value, v.EventTime,
-               SUM(v.Value) OVER w AS CalcSum, COUNT(v.Value) OVER w AS CalcCount
-        FROM tmpMetricValue v
-        WINDOW w AS (PARTITION BY v.RootId, v.MetricTypeId ORDER BY v.EventTime, v.SourceEventId
-                     ROWS BETWEEN UNBOUNDED PRECEDING AND CURRENT ROW)) x
-  WHERE Timestamp IS NULL OR x.EventTime >= Timestamp;
+  SELECT v.SourceEventId, v.MetricTypeId,
+         IF(v.CalculationCode = 'A', v.CalcSum / NULLIF(v.CalcCount, 0), v.CalcSum), v.CalcSum, v.CalcCount
+  FROM tmpMetricValue v;
 
   DROP TEMPORARY TABLE tmpMetricValue;
 END //

@@ -58,16 +58,17 @@ public class ProcedureTests
     private static object Scalar(Database.Database db, string sql) => db.ExecuteSelect(sql)!.Rows[0][0];
 
     [Fact]
-    public void UpdateMetricCache_sums_a_ladles_heats_and_minutes_and_redoes_them_from_the_timestamp_on()
+    public void UpdateMetricCache_computes_each_ladle_heats_metrics_and_redoes_them_from_the_timestamp_on()
     {
         using var db = Open(9100);
         db.Execute(@"
             INSERT INTO Root (RootId, RootName, RootTypeId) VALUES (9100, 'L9100', 2);
-            INSERT INTO MetricType (MetricTypeId, RootTypeId, MetricTypeName, CalculationCode) VALUES (9100, 2, 'Heats 9100', 'H'), (9101, 2, 'Minutes 9101', 'M');
-            INSERT INTO Heat (HeatId, HeatName, LadleId, TapStartTime, LadleCloseTime) VALUES
-              (9100, 'H9100', 9100, '2030-01-01 10:00', '2030-01-01 11:30'),
-              (9101, 'H9101', 9100, '2030-01-01 12:00', '2030-01-01 13:45'),
-              (9102, 'H9102', 9100, '2030-01-01 14:00', '2030-01-01 16:00');
+            INSERT INTO MetricType (MetricTypeId, RootTypeId, MetricTypeName, CalculationCode) VALUES
+              (9100, 2, 'Heats 9100', 'H'), (9101, 2, 'Minutes 9101', 'M'), (9102, 2, 'Tap temperature 9102', 'A');
+            INSERT INTO Heat (HeatId, HeatName, LadleId, TapStartTime, LadleCloseTime, TapTemperature) VALUES
+              (9100, 'H9100', 9100, '2030-01-01 10:00', '2030-01-01 11:30', 1600),
+              (9101, 'H9101', 9100, '2030-01-01 12:00', '2030-01-01 13:45', 1580),
+              (9102, 'H9102', 9100, '2030-01-01 14:00', '2030-01-01 16:00', NULL);
             INSERT INTO SourceEvent (SourceEventId, RootId, Timestamp, Identifier) VALUES
               (9100, 9100, '2030-01-01 11:30', 9100), (9101, 9100, '2030-01-01 13:45', 9101), (9102, 9100, '2030-01-01 16:00', 9102);");
 
@@ -76,17 +77,18 @@ public class ProcedureTests
             [P("RootId", 9100), P("Timestamp", from.AddSeconds(-1)), P("RootTypeId", 2)]);
         string Cache(int sourceEventId, int metricTypeId) => string.Join("/", db.ExecuteSelect(
             $"SELECT Value, CalcSum, CalcCount FROM MetricCache WHERE SourceEventId = {sourceEventId} AND MetricTypeId = {metricTypeId}")!
-            .Rows[0].ItemArray.Select(v => Convert.ToDecimal(v).ToString("0.##", CultureInfo.InvariantCulture)));
+            .Rows[0].ItemArray.Select(v => v is DBNull ? "-" : Convert.ToDecimal(v).ToString("0.##", CultureInfo.InvariantCulture)));
 
         Update(new DateTime(2030, 1, 1, 11, 30, 0));
-        Assert.Equal("1/3/3", Cache(9102, 9100));
-        Assert.Equal("120/315/3", Cache(9102, 9101));
+        Assert.Equal("1/1/1", Cache(9102, 9100));
+        Assert.Equal("105/105/1", Cache(9101, 9101));
+        Assert.Equal("1580/1580/1", Cache(9101, 9102));
+        Assert.Equal("-/-/0", Cache(9102, 9102));
 
-        db.Execute("UPDATE Heat SET LadleCloseTime = '2030-01-01 14:15' WHERE HeatId = 9101; UPDATE SourceEvent SET Timestamp = '2030-01-01 14:15' WHERE SourceEventId = 9101");
-        Update(new DateTime(2030, 1, 1, 14, 15, 0));
+        db.Execute("UPDATE Heat SET LadleCloseTime = '2030-01-01 11:00' WHERE HeatId = 9100; UPDATE Heat SET LadleCloseTime = '2030-01-01 14:15' WHERE HeatId = 9101");
+        Update(new DateTime(2030, 1, 1, 13, 45, 0));
         Assert.Equal("90/90/1", Cache(9100, 9101));
-        Assert.Equal("135/225/2", Cache(9101, 9101));
-        Assert.Equal("120/345/3", Cache(9102, 9101));
+        Assert.Equal("135/135/1", Cache(9101, 9101));
     }
 
     [Fact]
@@ -147,6 +149,10 @@ public class ProcedureTests
         db.Execute("EXEC REF.InitializeTundishMetrics");
 
         Assert.Equal(2m, Convert.ToDecimal(Scalar(db, "SELECT Value FROM MetricCache WHERE SourceEventId = 9400 AND MetricTypeId = 9400")));
+        // SequenceDAL's deskull refresh: only @RootTypeId given, the other parameters left out.
+        db.Execute("UPDATE TaskMetric SET Value = 3 WHERE TaskId = 9400 AND MetricTypeId = 9400");
+        db.Execute("EXEC REF.UpdateMetricCache @RootTypeId = 3");
+        Assert.Equal(3m, Convert.ToDecimal(Scalar(db, "SELECT Value FROM MetricCache WHERE SourceEventId = 9400 AND MetricTypeId = 9400")));
         Assert.Equal("9400:0,9401:1", Scalar(db, "SELECT GROUP_CONCAT(CONCAT(ComponentTypeId, ':', IsRelevant) ORDER BY ComponentTypeId) FROM MetricTypeLimit WHERE MetricTypeId = 9400 AND ComponentTypeId BETWEEN 9400 AND 9499"));
     }
 
