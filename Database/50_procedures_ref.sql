@@ -73,9 +73,10 @@ BEGIN
   DROP TEMPORARY TABLE tmpMetricValue;
 END //
 
--- What was installed at each source event: per tracked component type of the root's type, the
--- latest performed task of that type on the root at or before the event (TaskId), and the first
--- event of the root at or after that task (InstallSourceEventId, where that dress began).
+-- What was installed at each source event: per component type of the root's type, the latest
+-- performed task of that type on the root at or before the event (TaskId; no row when there is
+-- none), and the first event of the root at or after that task (InstallSourceEventId, where that
+-- dress began).
 -- Rewrites the events at or after Timestamp (all when NULL) of RootId (all roots when NULL).
 DROP PROCEDURE IF EXISTS UpdateDressCache //
 CREATE PROCEDURE UpdateDressCache(IN RootId INT, IN Timestamp DATETIME(3))
@@ -97,9 +98,10 @@ BEGIN
                 ORDER BY t.PerformTime DESC, t.TaskId DESC LIMIT 1) AS TaskId
         FROM SourceEvent se
         JOIN Root r ON r.RootId = se.RootId
-        JOIN ComponentType ct ON ct.RootTypeId = r.RootTypeId AND ct.IsTracked = 1
+        JOIN ComponentType ct ON ct.RootTypeId = r.RootTypeId
         WHERE (RootId IS NULL OR se.RootId = RootId)
-          AND (Timestamp IS NULL OR se.Timestamp >= Timestamp)) d;
+          AND (Timestamp IS NULL OR se.Timestamp >= Timestamp)) d
+  WHERE d.TaskId IS NOT NULL;
 END //
 
 -- The heats of a sequence are the heats on its caster whose ladle opened between its stopper rod
@@ -141,13 +143,13 @@ BEGIN
 END //
 
 -- Run after a root is inserted: every pair of a tundish metric type and a tundish component type
--- gets its MetricTypeLimit row (relevant when the component type is tracked, no limits yet), and
+-- gets its MetricTypeLimit row (relevant, no limits yet, as a missing row reads), and
 -- every tundish source event without metrics gets its MetricCache rows.
 DROP PROCEDURE IF EXISTS InitializeTundishMetrics //
 CREATE PROCEDURE InitializeTundishMetrics()
 BEGIN
   INSERT INTO MetricTypeLimit (MetricTypeId, ComponentTypeId, IsRelevant, Limit1, Limit2)
-  SELECT mt.MetricTypeId, ct.ComponentTypeId, ct.IsTracked, NULL, NULL
+  SELECT mt.MetricTypeId, ct.ComponentTypeId, 1, NULL, NULL
   FROM MetricType mt
   JOIN ComponentType ct ON ct.RootTypeId = mt.RootTypeId
   WHERE mt.RootTypeId = 3

@@ -97,17 +97,17 @@ public class ProcedureTests
         using var db = Open(9200);
         db.Execute(@"
             INSERT INTO Root (RootId, RootName, RootTypeId) VALUES (9200, 'L9200', 2);
-            INSERT INTO ComponentType (ComponentTypeId, RootTypeId, ComponentTypeName, IsTracked) VALUES (9200, 2, 'Barrel 9200', 1), (9201, 2, 'Untracked 9201', 0);
+            INSERT INTO ComponentType (ComponentTypeId, RootTypeId, ComponentTypeName, IsTracked) VALUES (9200, 2, 'Barrel 9200', 1), (9201, 2, 'Slag Line 9201', 0);
             INSERT INTO SourceEvent (SourceEventId, RootId, Timestamp, Identifier) VALUES
               (9200, 9200, '2030-01-01 10:00', 1), (9201, 9200, '2030-01-02 10:00', 2), (9202, 9200, '2030-01-03 10:00', 3);
             INSERT INTO Task (TaskId, RootId, ComponentTypeId, PerformTime) VALUES
-              (9200, 9200, 9200, '2029-12-31 08:00'), (9201, 9200, 9200, '2030-01-02 12:00'), (9202, 9200, 9201, '2029-12-31 08:00');");
+              (9200, 9200, 9200, '2029-12-31 08:00'), (9201, 9200, 9200, '2030-01-02 12:00'), (9202, 9200, 9201, '2030-01-01 12:00');");
 
         db.ExecuteStoredProcedure("REF.UpdateDressCache", [P("RootId", 9200), P("Timestamp", new DateTime(2030, 1, 1, 9, 59, 59))]);
 
-        var rows = db.ExecuteSelect("SELECT SourceEventId, ComponentTypeId, TaskId, InstallSourceEventId FROM DressCache WHERE SourceEventId BETWEEN 9200 AND 9202 AND ComponentTypeId BETWEEN 9200 AND 9299 ORDER BY SourceEventId")!.Rows
+        var rows = db.ExecuteSelect("SELECT SourceEventId, ComponentTypeId, TaskId, InstallSourceEventId FROM DressCache WHERE SourceEventId BETWEEN 9200 AND 9202 AND ComponentTypeId BETWEEN 9200 AND 9299 ORDER BY SourceEventId, ComponentTypeId")!.Rows
             .Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)).ToList();
-        Assert.Equal(["9200,9200,9200,9200", "9201,9200,9200,9200", "9202,9200,9201,9202"], rows);
+        Assert.Equal(["9200,9200,9200,9200", "9201,9200,9200,9200", "9201,9201,9202,9201", "9202,9200,9201,9202", "9202,9201,9202,9201"], rows);
     }
 
     [Fact]
@@ -153,7 +153,7 @@ public class ProcedureTests
         db.Execute("UPDATE TaskMetric SET Value = 3 WHERE TaskId = 9400 AND MetricTypeId = 9400");
         db.Execute("EXEC REF.UpdateMetricCache @RootTypeId = 3");
         Assert.Equal(3m, Convert.ToDecimal(Scalar(db, "SELECT Value FROM MetricCache WHERE SourceEventId = 9400 AND MetricTypeId = 9400")));
-        Assert.Equal("9400:0,9401:1", Scalar(db, "SELECT GROUP_CONCAT(CONCAT(ComponentTypeId, ':', IsRelevant) ORDER BY ComponentTypeId) FROM MetricTypeLimit WHERE MetricTypeId = 9400 AND ComponentTypeId BETWEEN 9400 AND 9499"));
+        Assert.Equal("9400:1,9401:1", Scalar(db, "SELECT GROUP_CONCAT(CONCAT(ComponentTypeId, ':', IsRelevant) ORDER BY ComponentTypeId) FROM MetricTypeLimit WHERE MetricTypeId = 9400 AND ComponentTypeId BETWEEN 9400 AND 9499"));
     }
 
     [Fact]
