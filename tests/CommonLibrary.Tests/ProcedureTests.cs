@@ -230,6 +230,48 @@ public class ProcedureTests
     }
 
     [Fact]
+    public void Ready_for_use_alarms_are_configured_raised_after_the_trigger_days_acknowledged_and_ended()
+    {
+        using var db = Open(10300);
+        var config = db.ExecuteStoredProcedure("REF.UpdateTundishAlarmConfiguration", [P("TriggerAfterDays", 2), P("ExpiresAfterDays", 7),
+            P("RepeatPopupAfterHours", 12), P("OperatorRequired", false), P("CommentsEnabled", true), P("Source", "alice")])!.Rows[0];
+        Assert.Equal("ReadyForUseExpiration/2/7/12/False/alice", $"{config["AlarmCode"]}/{Convert.ToInt32(config["TriggerAfterDays"])}/" +
+            $"{Convert.ToInt32(config["ExpiresAfterDays"])}/{Convert.ToInt32(config["RepeatPopupAfterHours"])}/{Convert.ToBoolean(config["OperatorRequired"])}/{config["UpdatedBy"]}");
+        Assert.Equal(12, Convert.ToInt32(db.ExecuteStoredProcedure("REF.GetTundishAlarmConfiguration", [])!.Rows[0]["RepeatPopupAfterHours"]));
+
+        // Two tundishes in service whose current (not yet opened) sequence was made ready 3 days and 1 day ago.
+        db.Execute(@"
+            INSERT INTO Root (RootId, RootName, RootTypeId, IsActive, RootStateId) VALUES (10300, 'T10300', 3, 1, 302), (10301, 'T10301', 3, 1, 302);
+            INSERT INTO Sequence (SequenceId, SequenceName, TundishId) VALUES (10300, 'S10300', 10300), (10301, 'S10301', 10301);
+            INSERT INTO SourceEvent (SourceEventId, RootId, Timestamp, Identifier) VALUES
+              (10300, 10300, UTC_TIMESTAMP() - INTERVAL 4 DAY, 10300), (10301, 10301, UTC_TIMESTAMP() - INTERVAL 4 DAY, 10301);
+            INSERT INTO TaskGroupInstance (TaskGroupInstanceId, TaskGroupId, RootId, SourceEventId, CreationTimestamp) VALUES
+              (10300, 1, 10300, 10300, UTC_TIMESTAMP()), (10301, 1, 10301, 10301, UTC_TIMESTAMP());
+            INSERT INTO Task (TaskId, RootId, ComponentTypeId, TaskGroupInstanceId, PerformTime) VALUES
+              (10300, 10300, 1, 10300, UTC_TIMESTAMP(3) - INTERVAL 3 DAY), (10301, 10301, 1, 10301, UTC_TIMESTAMP(3) - INTERVAL 1 DAY);");
+        const string alarms = @"SELECT a.RootId, r.RootName, a.ReadyForUseSince, a.NextPopupDueAt FROM REF.TundishReadyForUseAlarm a
+            INNER JOIN REF.Root r ON r.RootId = a.RootId WHERE a.IsActive = 1 AND a.RootId BETWEEN 10300 AND 10399";
+
+        db.ExecuteStoredProcedure("REF.SyncTundishReadyForUseAlarms", []);
+        var alarm = Assert.Single(db.ExecuteSelect(alarms)!.Rows.Cast<DataRow>());
+        Assert.Equal(10300, Convert.ToInt32(alarm["RootId"]));
+        Assert.True(Convert.ToDateTime(alarm["NextPopupDueAt"]) <= DateTime.UtcNow);
+
+        // As TundishDAL sends it: Newtonsoft's ISO time of the alarm as read, and a null operator (a default parameter).
+        var since = Convert.ToDateTime(alarm["ReadyForUseSince"]);
+        db.ExecuteStoredProcedure("REF.AcknowledgeTundishReadyForUseAlarms", [
+            P("AlarmsJson", $"[{{\"RootId\":10300,\"ReadyForUseSince\":\"{since:yyyy-MM-ddTHH:mm:ss.FFFFFFF}\"}}]"),
+            P("OperatorWorkerId", null!), P("Comments", "later"), P("Source", "bob")]);
+        var acknowledged = db.ExecuteSelect("SELECT NextPopupDueAt, LastAcknowledgedBy, LastAcknowledgeComments, IsActive FROM REF.TundishReadyForUseAlarm WHERE RootId = 10300")!.Rows[0];
+        Assert.InRange(Convert.ToDateTime(acknowledged["NextPopupDueAt"]), DateTime.UtcNow.AddHours(11.9), DateTime.UtcNow.AddHours(12.1));
+        Assert.Equal("bob/later/True", $"{acknowledged["LastAcknowledgedBy"]}/{acknowledged["LastAcknowledgeComments"]}/{Convert.ToBoolean(acknowledged["IsActive"])}");
+
+        db.Execute("UPDATE Root SET RootStateId = 303 WHERE RootId = 10300");
+        db.ExecuteStoredProcedure("REF.SyncTundishReadyForUseAlarms", []);
+        Assert.Empty(db.ExecuteSelect(alarms)!.Rows);
+    }
+
+    [Fact]
     public void Changing_a_task_group_keeps_orphans_deletes_and_creates_tasks_and_logs_the_change()
     {
         using var db = Open(9800);
