@@ -111,7 +111,7 @@ CREATE TABLE Part (
   SKU VARCHAR(50) NULL,
   Unit VARCHAR(50) NULL,
   VendorId INT NULL,
-  PartStateId INT NULL,
+  PartStateId INT NULL DEFAULT 3,
   IsActive TINYINT(1) NOT NULL DEFAULT 1,
   RefurbishRequiredDate DATETIME(3) NULL,
   RefurbishRequiredByWorkerId INT NULL,
