@@ -283,6 +283,14 @@ FROM (SELECT h.EAFName, h.EAFStartTime, h.HeatName, h.HeatId,
       FROM Heat h WHERE h.EAFName IS NOT NULL AND h.EAFStartTime IS NOT NULL) x
 WHERE x.Recency = 1;
 
+-- The place of a heat in its sequence. A view of its own, so that vHeat hands PositionInSequence on as a bigint
+-- column of a table (the SQL Server stand-in reads a computed bigint whose values fit as int).
+CREATE VIEW vHeatPosition AS
+SELECT h.HeatId, ROW_NUMBER() OVER (PARTITION BY h.SequenceId ORDER BY h.HeatInSequence, h.TapStartTime, h.HeatId)
+         AS PositionInSequence
+FROM Heat h
+WHERE h.SequenceId IS NOT NULL;
+
 CREATE VIEW vHeat AS
 SELECT h.HeatId, h.HeatName, h.EAFName, h.EAFStartTime, h.TapStartTime, h.LadleOpenTime, h.LadleCloseTime, h.FinishedTime,
        h.StirMinutes1, h.StirMinutes2, h.StirMinutes, h.LanceMinutes, h.ArcMinutes, h.TapTemperature, h.HoldMinutes,
@@ -293,11 +301,9 @@ SELECT h.HeatId, h.HeatName, h.EAFName, h.EAFStartTime, h.TapStartTime, h.LadleO
         FROM HeatWorker hw LEFT JOIN Worker w ON w.WorkerId = hw.WorkerId WHERE hw.HeatId = h.HeatId) AS Workers,
        CASE WHEN h.LadleId IS NOT NULL
             THEN ComponentsAtJson(h.LadleId, COALESCE(h.TapStartTime, h.EAFStartTime, UTC_TIMESTAMP(3))) END AS Components,
-       CASE WHEN h.SequenceId IS NOT NULL THEN
-            ROW_NUMBER() OVER (PARTITION BY h.SequenceId ORDER BY h.HeatInSequence, h.TapStartTime, h.HeatId) END
-         AS PositionInSequence,
-       h.Hidden
+       hp.PositionInSequence, h.Hidden
 FROM Heat h
+LEFT JOIN vHeatPosition hp ON hp.HeatId = h.HeatId
 LEFT JOIN Sequence s ON s.SequenceId = h.SequenceId
 LEFT JOIN Heat rt ON rt.HeatId = h.ReladledToHeatId
 LEFT JOIN Heat rf ON rf.HeatId = h.ReladledFromHeatId;
