@@ -94,7 +94,7 @@ CREATE FUNCTION RootComponentsJson(pRootId INT) RETURNS LONGTEXT READS SQL DATA
                    'ComponentTypeId', c.ComponentTypeId, 'ComponentTypeName', c.ComponentTypeName,
                    'IsRepair', JSON_EXTRACT(IF(c.IsRepair, 'true', 'false'), '$'),
                    'IsTracked', JSON_EXTRACT(IF(c.IsTracked, 'true', 'false'), '$'),
-                   'TaskId', c.TaskId, 'InstallTime', JsonDate(t.PerformTime),
+                   'TaskId', t.TaskId, 'InstallTime', JsonDate(t.PerformTime),
                    'PartId', p.PartId, 'PartName', p.PartName, 'VendorName', v.VendorName,
                    'Metrics', JSON_EXTRACT(CampaignMetricsJson(c.TaskId), '$'),
                    'LastTask', JSON_EXTRACT(TaskJson(c.TaskId), '$')) ORDER BY c.SortOrder, c.ComponentTypeId)
