@@ -65,7 +65,7 @@ BEGIN
                 LEFT JOIN (MetricCache mc JOIN SourceEvent se ON se.SourceEventId = mc.SourceEventId)
                        ON mc.MetricTypeId = mt.MetricTypeId AND se.RootId = vRootId
                       AND se.Timestamp >= vStart AND (vEnd IS NULL OR se.Timestamp < vEnd)
-                WHERE mt.RootTypeId = vRootTypeId AND COALESCE(mt.CalculationCode, '') <> 'T'
+                WHERE mt.RootTypeId = vRootTypeId
                   AND COALESCE(mtl.IsRelevant, 1) = 1
                 GROUP BY mt.MetricTypeId, mt.MetricTypeName, mt.CalculationCode, mtl.Limit1, mtl.Limit2) m);
 END //
