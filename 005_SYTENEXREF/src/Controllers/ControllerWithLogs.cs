@@ -12,13 +12,13 @@ namespace SYTENEX.REF.Controllers
         /// </summary>
         public ILogger<ControllerWithLogs> log;
         public WELSAVAN.Core.API.Services.IExecutionService executionService;
-        internal HasPermissionResponse HasPermission(string permission)
+        internal HasPermissionResponse HasPermission(string key)
         {
             // The user is read from HttpContext.Items, which something earlier in the request
             // pipeline must fill. A missing user reaches IsUserAllowedTo as null.
             var user = (WELSAVAN.Core.API.Models.User)HttpContext.Items["User"];
             WELSAVAN.Core.API.Models.IsUserAllowedTo response = executionService.IsUserAllowedTo(
-                permission, user);
+                key, user);
 
             if (response.IsAllowed)
             {

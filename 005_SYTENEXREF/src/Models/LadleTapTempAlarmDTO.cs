@@ -5,7 +5,7 @@ namespace SYTENEX.REF.Models
     /// <summary>
     /// Represents a single ladle tap temperature alarm for a heat.
     /// </summary>
-    public class LadleTapTempAlarmDTO
+    public class LadleTapTempAlertDTO
     {
         public int HeatId { get; set; }
         public int RootId { get; set; }

@@ -2,7 +2,7 @@ namespace SYTENEX.REF.Models
 {
     /// <summary>
     /// Represents a single ladle tap temp alarm instance to acknowledge: heat id only.
-    /// Ack values are root-level on <see cref="AcknowledgeLadleTapTempAlarmsDTO"/>.
+    /// Ack values are root-level on <see cref="AcknowledgeLadleTapTempAlertsDTO"/>.
     /// </summary>
     public class LadleTapTempAlarmInstanceDTO
     {

@@ -99,7 +99,7 @@ public class SqlQueryLogger : IDisposable
     private void OnDatabaseMessage(object sender, DatabaseMessageEventArgs e)
     {
         // Only log query messages with duration
-        if (e.MessageType != DatabaseMessageType.Query || !e.Duration.HasValue)
+        if (e.MessageType != DatabaseMessageType.SqlStatement || !e.Duration.HasValue)
         {
             return;
         }
