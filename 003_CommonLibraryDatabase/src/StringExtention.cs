@@ -6,11 +6,11 @@ namespace CommonLibrary
   /// </summary>
   public static class StringExtention
   {
-    public static string Left(this string value, int length)
+    public static string Left(this string value, int maxLength)
     {
-      if (value == null || length < 0 || value.Length <= length)
+      if (value == null || maxLength < 0 || value.Length <= maxLength)
         return value;
-      return value.Substring(0, length);
+      return value.Substring(0, maxLength);
     }
   }
 }

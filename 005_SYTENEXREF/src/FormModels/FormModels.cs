@@ -186,7 +186,7 @@ namespace MES.Framework.API.REF.FormModels
         public string unit { get; set; }
         public bool isActive { get; set; }
         public int? vendorId { get; set; }
-        public List<int> componentTypeIds { get; set; }
+        public string componentTypeIds { get; set; }
         public DateTime? actualArrival { get; set; }
     }
 
@@ -299,12 +299,14 @@ namespace MES.Framework.API.REF.FormModels
     public class CreateVendorModel
     {
         public string vendorName { get; set; }
+        public int? nsblVendorId { get; set; }
         public bool isActive { get; set; }
     }
 
     public class UpdateVendorModel
     {
         public string vendorName { get; set; }
+        public int? nsblVendorId { get; set; }
         public bool isActive { get; set; }
     }
 

@@ -194,7 +194,7 @@ namespace SYTENEX.REF.Services
                                 comments);
         }
 
-        public static void LogHeatEvent(Database db, Heat heat, HeatEventTypeEnum eventType, String description, String comments, String Value, String rootName = null, String locationName = null)
+        public static void LogHeatEvent(Database db, Heat heat, HeatEventTypeEnum eventType, String description, String comments = "", String Value = "", String rootName = null, String locationName = null)
         {
             //Derteminar en qué location esta el ladleId
             //Con el rootid podemos mirar cual es el locationId de la olla
@@ -291,7 +291,7 @@ namespace SYTENEX.REF.Services
         /// No-op without a timestamp. The timestamp is shifted back one second, as in
         /// UpdateLadleMetrics.
         /// </summary>
-        public static void UpdateDressCache(CommonLibrary.Database.Database _db, int? rootId, DateTime? timeStamp)
+        public static void UpdateDressCache(CommonLibrary.Database.Database _db, int? rootId, DateTime? timeStamp = null)
         {
             if (!timeStamp.HasValue)
                 return;
@@ -354,7 +354,7 @@ namespace SYTENEX.REF.Services
         public static ActionResponse UpdateSourceEventForTundish(
             Database db,
             int sequenceId,
-            DateTime? timestamp)
+            DateTime? timestamp = null)
         {
             Sequence sequence = Sequence.SelectOne(db, sequenceId);
 

@@ -15,8 +15,9 @@ using System.Linq;
 namespace SYTENEX.REF.Services
 {
 
-    public class LadleDAL
+    public class LadleDAL : IDisposable
     {
+        public void Dispose() { _db.Dispose(); }
         private readonly CommonLibrary.Database.Database _db;
         private readonly Microsoft.Extensions.Configuration.IConfiguration _cfg;
         private readonly ILogger<LadleDAL> _log;

@@ -19,8 +19,9 @@ using bravilor;
 
 namespace SYTENEX.REF.Services
 {
-    public class TundishDAL
+    public class TundishDAL : IDisposable
     {
+        public void Dispose() { _db.Dispose(); }
         private readonly Database _db;
         private readonly IConfiguration _cfg;
         private readonly ILogger<TundishDAL> _log;
