@@ -1,33 +1,6 @@
--- The XML message broker's archive, feed reports and settings (005 XmlArchiveDAL, XmlSettingsDAL).
--- Times are UTC. The procedures are called by name with named parameters (Database.ExecuteStoredProcedure).
-
-CREATE TABLE IF NOT EXISTS XmlFiles (
-  XmlFileId BIGINT AUTO_INCREMENT PRIMARY KEY,
-  SourceId VARCHAR(100) NULL,
-  EventName VARCHAR(50) NULL,
-  Message LONGTEXT NULL,
-  ReceivedAt DATETIME(3) NOT NULL,
-  CompletedAt DATETIME(3) NULL,
-  Success TINYINT(1) NULL,
-  Result TEXT NULL,
-  KEY IX_XmlFiles_ReceivedAt (ReceivedAt)
-);
-
-CREATE TABLE IF NOT EXISTS XmlSourceStatus (
-  XmlSourceStatusId BIGINT AUTO_INCREMENT PRIMARY KEY,
-  SourceId VARCHAR(100) NOT NULL,
-  SourceName VARCHAR(200) NULL,
-  IsReadable TINYINT(1) NOT NULL,
-  LastError TEXT NULL,
-  LoopSeconds INT NULL,
-  ReportedAt DATETIME(3) NOT NULL,
-  KEY IX_XmlSourceStatus_Source (SourceId, ReportedAt)
-);
-
-CREATE TABLE IF NOT EXISTS XmlSettings (
-  SettingName VARCHAR(100) PRIMARY KEY,
-  SettingValue VARCHAR(200) NULL
-);
+-- The procedures of the XML message broker (005 XmlArchiveDAL, XmlSettingsDAL) over the tables XmlFiles,
+-- XmlSourceStatus and XmlSettings (02_tables_other.sql), and the settings' starting values. Times are UTC.
+-- The procedures are called by name with named parameters (Database.ExecuteStoredProcedure).
 
 INSERT IGNORE INTO XmlSettings (SettingName, SettingValue) VALUES
   ('XML_SOURCE_FAILURE_THRESHOLD', '3'),
@@ -36,22 +9,22 @@ INSERT IGNORE INTO XmlSettings (SettingName, SettingValue) VALUES
 
 DELIMITER //
 
-CREATE OR REPLACE PROCEDURE XmlFiles_Insert(IN SourceId VARCHAR(100), IN EventName VARCHAR(50), IN Message LONGTEXT)
+CREATE OR REPLACE PROCEDURE XmlFiles_Insert(IN SourceId VARCHAR(100), IN EventName VARCHAR(100), IN Message LONGTEXT)
 BEGIN
   INSERT INTO XmlFiles (SourceId, EventName, Message, ReceivedAt) VALUES (SourceId, EventName, Message, UTC_TIMESTAMP(3));
   SELECT LAST_INSERT_ID() AS XmlFileId;
 END //
 
-CREATE OR REPLACE PROCEDURE XmlFiles_Complete(IN XmlFileId BIGINT, IN EventName VARCHAR(50), IN Success TINYINT(1), IN Result TEXT)
+CREATE OR REPLACE PROCEDURE XmlFiles_Complete(IN XmlFileId BIGINT, IN EventName VARCHAR(100), IN Success TINYINT(1), IN Result LONGTEXT)
 BEGIN
   UPDATE XmlFiles f SET f.EventName = COALESCE(EventName, f.EventName), f.Success = Success, f.Result = Result,
-    f.CompletedAt = UTC_TIMESTAMP(3)
+    f.ProcessedAt = UTC_TIMESTAMP(3)
   WHERE f.XmlFileId = XmlFileId;
 END //
 
 CREATE OR REPLACE PROCEDURE XmlFiles_GetMessages(IN FromReceivedAt DATETIME(3), IN ToReceivedAt DATETIME(3), IN MaxRows INT)
 BEGIN
-  SELECT f.XmlFileId, f.SourceId, f.EventName, f.ReceivedAt, f.CompletedAt, f.Success, f.Result,
+  SELECT f.XmlFileId, f.SourceId, f.EventName, f.ReceivedAt, f.ProcessedAt, f.Success, f.Result,
     COUNT(*) OVER () AS TotalCount
   FROM XmlFiles f
   WHERE (FromReceivedAt IS NULL OR f.ReceivedAt >= FromReceivedAt)
@@ -71,7 +44,7 @@ BEGIN
 END //
 
 CREATE OR REPLACE PROCEDURE XmlSourceStatus_Report(IN SourceId VARCHAR(100), IN SourceName VARCHAR(200), IN IsReadable TINYINT(1),
-  IN LastError TEXT, IN LoopSeconds INT)
+  IN LastError LONGTEXT, IN LoopSeconds INT)
 BEGIN
   INSERT INTO XmlSourceStatus (SourceId, SourceName, IsReadable, LastError, LoopSeconds, ReportedAt)
   VALUES (SourceId, SourceName, IsReadable, LastError, LoopSeconds, UTC_TIMESTAMP(3));
@@ -101,7 +74,7 @@ BEGIN
   SELECT s.SettingName, s.SettingValue FROM XmlSettings s ORDER BY s.SettingName;
 END //
 
-CREATE OR REPLACE PROCEDURE XmlSettings_Set(IN SettingName VARCHAR(100), IN SettingValue VARCHAR(200))
+CREATE OR REPLACE PROCEDURE XmlSettings_Set(IN SettingName VARCHAR(100), IN SettingValue VARCHAR(1000))
 BEGIN
   INSERT INTO XmlSettings (SettingName, SettingValue) VALUES (SettingName, SettingValue)
   ON DUPLICATE KEY UPDATE SettingValue = VALUES(SettingValue);
