@@ -18,8 +18,6 @@ namespace SYTENEX.REF.Models
             set
             {
                 _WorkerId = value;
-                dirty = true;
-                WorkerIdDirty = true;
             }
         }
 
@@ -62,7 +60,6 @@ namespace SYTENEX.REF.Models
         private Database? mySQLObject;
 
         int _WorkerId = Constants.UNDEFINEDINT;
-        bool WorkerIdDirty;
         string _WorkerName = Constants.UNDEFINEDSTRING;
         bool WorkerNameDirty;
         int _WorkerTypeId = Constants.UNDEFINEDINT;
