@@ -1,35 +1,6 @@
 -- The procedures of the XML message broker (005 XmlArchiveDAL, XmlSettingsDAL) over the tables XmlFiles,
 -- XmlSourceStatus and XmlSettings (02_tables_other.sql), and the settings' starting values. Times are UTC.
 -- The procedures are called by name with named parameters (Database.ExecuteStoredProcedure).
--- The tables are created here only when 02_tables_other.sql has not (same definitions).
-
-CREATE TABLE IF NOT EXISTS XmlFiles (
-  XmlFileId BIGINT AUTO_INCREMENT PRIMARY KEY,
-  EventName VARCHAR(100) NULL,
-  Message LONGTEXT NULL,
-  SourceId VARCHAR(100) NULL,
-  ReceivedAt DATETIME(3) NOT NULL,
-  ProcessedAt DATETIME(3) NULL,
-  Success TINYINT(1) NULL,
-  Result LONGTEXT NULL,
-  KEY IX_XmlFiles_ReceivedAt (ReceivedAt)
-);
-
-CREATE TABLE IF NOT EXISTS XmlSourceStatus (
-  XmlSourceStatusId BIGINT AUTO_INCREMENT PRIMARY KEY,
-  SourceId VARCHAR(100) NOT NULL,
-  SourceName VARCHAR(200) NULL,
-  IsReadable TINYINT(1) NOT NULL,
-  LastError LONGTEXT NULL,
-  LoopSeconds INT NULL,
-  ReportedAt DATETIME(3) NOT NULL,
-  KEY IX_XmlSourceStatus_Source (SourceId, ReportedAt)
-);
-
-CREATE TABLE IF NOT EXISTS XmlSettings (
-  SettingName VARCHAR(100) NOT NULL PRIMARY KEY,
-  SettingValue VARCHAR(1000) NULL
-);
 
 INSERT IGNORE INTO XmlSettings (SettingName, SettingValue) VALUES
   ('XML_SOURCE_FAILURE_THRESHOLD', '3'),
