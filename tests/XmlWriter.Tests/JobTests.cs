@@ -1,0 +1,113 @@
+using System.Xml.Linq;
+using Microsoft.Data.SqlClient;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging.Abstractions;
+using WELSAVAN.Core.API.Services;
+using XmlWriter.Jobs;
+
+namespace XmlWriter.Tests;
+
+/// <summary>
+/// Each job run by XmlJobWorker as Program.cs joins them, against the stand-in database (stubs/start.sh) with rows
+/// inserted here (ids in the 99xxx range, removed before and after).
+/// </summary>
+public class JobTests : IDisposable
+{
+    private static readonly string Connection =
+        $"Server=127.0.0.1,{Environment.GetEnvironmentVariable("REF_SQL_PORT") ?? "1433"};Database=REF;User Id=sa;Password=Ref-StandIn-1;Encrypt=False";
+    private readonly string _folder = Directory.CreateTempSubdirectory("xmlwriter-jobs-").FullName;
+
+    public JobTests() => Cleanup();
+
+    public void Dispose()
+    {
+        Cleanup();
+        Directory.Delete(_folder, true);
+    }
+
+    [Fact]
+    public async Task LadleStatus_WritesOneLadleElementPerActiveLadle()
+    {
+        Exec("INSERT INTO RootState (RootStateId, RootStateName, RootTypeId) VALUES (@id, @name, 2)", ("@id", 99021), ("@name", "In use"));
+        Exec("INSERT INTO RootState (RootStateId, RootStateName, RootTypeId) VALUES (@id, @name, 2)", ("@id", 99022), ("@name", "Preheat"));
+        AddRoot(99901, "L9901", 2, null, 99021);
+        AddRoot(99902, "L9902", 2, null, 99022);
+        Exec("INSERT INTO ComponentType (ComponentTypeId, RootTypeId, ComponentTypeName) VALUES (99001, 2, @name)", ("@name", "Slag line 99"));
+        Exec("INSERT INTO Task (TaskId, RootId, ComponentTypeId, PerformTime) VALUES (99901, 99901, 99001, @at)", ("@at", new DateTime(2026, 12, 1, 11, 0, 0)));
+        foreach (var (id, tap, close) in new[] { (99901, 10, 40), (99902, 12, 25) })
+            Exec("INSERT INTO Heat (HeatId, HeatName, LadleId, TapStartTime, LadleCloseTime) VALUES (@id, @name, 99901, @tap, @close)",
+                ("@id", id), ("@name", "H" + id), ("@tap", new DateTime(2026, 12, 1, tap, 0, 0)), ("@close", new DateTime(2026, 12, 1, tap, close, 0)));
+
+        await RunOneCycle(new LadleStatusJob(new LadleStatusOptions { OutputFolder = _folder }), "LadleStatus.xml");
+
+        var packet = XElement.Load(Path.Combine(_folder, "LadleStatus.xml"));
+        Assert.Equal("MPS_StbLadleStatusPacket", packet.Name.LocalName);
+        Assert.True(DateTime.UtcNow - DateTime.Parse(packet.Element("TimeSent")!.Value) < TimeSpan.FromMinutes(1));
+        string Ladle(int n) => string.Join(",", packet.Elements("Ladle").Single(l => l.Attribute("n")!.Value == n.ToString())
+            .Elements().Select(e => e.Name.LocalName + "=" + e.Value));
+        Assert.Equal("LadleNumber=9901,LadleStateName=In use,HeatsOnBarrelCount=2,HeatsOnSlaglineCount=1,MinutesOnBarrelCount=65,MinutesOnSlaglineCount=25", Ladle(9901));
+        Assert.Equal("LadleNumber=9902,LadleStateName=Preheat,HeatsOnBarrelCount=0,HeatsOnSlaglineCount=0,MinutesOnBarrelCount=0,MinutesOnSlaglineCount=0", Ladle(9902));
+    }
+
+    [Fact]
+    public async Task TundishCarAssignment_WritesOneFilePerCarHoldingATundish_NamedByItsSlot()
+    {
+        foreach (var (id, name) in new[] { (99101, "TC99-1"), (99102, "TC99-2"), (99103, "TC99-3") })
+            Exec("INSERT INTO Location (LocationId, RootTypeId, LocationName, LocationTypeId) VALUES (@id, 3, @name, 6)", ("@id", id), ("@name", name));
+        AddRoot(99907, "T9907", 3, 99103, null);
+        AddRoot(99912, "T9912", 3, 99101, null);
+        Exec("INSERT INTO RootEvent (RootEventId, RootId, RootEventTypeId, LocationId, Timestamp) VALUES (99901, 99907, 1, 99103, @at)",
+            ("@at", new DateTime(2026, 12, 18, 8, 30, 0)));
+        var caster = new CasterOutputOptions
+        {
+            Caster = 1, OutputFolder = _folder, FileName = "TundishCarAssignment{Slot}.xml",
+            Cars = new() { [99103] = 3, [99101] = 1, [99102] = 2 },
+        };
+
+        await RunOneCycle(new TundishCarAssignmentJob(new TundishCarAssignmentOptions { Casters = [caster] }),
+            "TundishCarAssignment1.xml", "TundishCarAssignment3.xml");
+
+        Assert.Equal(["TundishCarAssignment1.xml", "TundishCarAssignment3.xml"],
+            Directory.GetFiles(_folder).Select(Path.GetFileName).Order());
+        Assert.Equal("2026-12-18T08:30:00,9907,3", Read("TundishCarAssignment3.xml"));
+        Assert.EndsWith(",9912,1", Read("TundishCarAssignment1.xml"));
+    }
+
+    private string Read(string file) =>
+        string.Join(",", XElement.Load(Path.Combine(_folder, file)).Elements().Select(e => e.Value));
+
+    /// <summary>Starts the job's worker as Program.cs registers it, waits for its first files, stops it.</summary>
+    private async Task RunOneCycle(IXmlJob job, params string[] files)
+    {
+        var configuration = new ConfigurationBuilder()
+            .AddInMemoryCollection(new Dictionary<string, string> { ["ConnectionStrings:Default"] = Connection }).Build();
+        using var services = new ServiceCollection().AddSingleton<IConfiguration>(configuration)
+            .AddScoped<ExecutionProcedureService>().BuildServiceProvider();
+        var worker = new XmlJobWorker(job, services.GetRequiredService<IServiceScopeFactory>(), NullLogger<XmlJobWorker>.Instance);
+
+        await worker.StartAsync(CancellationToken.None);
+        for (var i = 0; i < 100 && !files.All(f => File.Exists(Path.Combine(_folder, f))); i++) await Task.Delay(100);
+        await worker.StopAsync(CancellationToken.None);
+    }
+
+    private static void AddRoot(int id, string name, int rootType, int? location, int? state) =>
+        Exec("INSERT INTO Root (RootId, RootName, RootTypeId, IsActive, LocationId, RootStateId) VALUES (@id, @name, @type, 1, @location, @state)",
+            ("@id", id), ("@name", name), ("@type", rootType), ("@location", (object)location ?? DBNull.Value), ("@state", (object)state ?? DBNull.Value));
+
+    private static void Cleanup()
+    {
+        foreach (var (table, key) in new[] { ("Root", "RootId"), ("RootState", "RootStateId"), ("ComponentType", "ComponentTypeId"),
+                     ("Task", "TaskId"), ("Heat", "HeatId"), ("Location", "LocationId"), ("RootEvent", "RootEventId") })
+            Exec($"DELETE FROM {table} WHERE {key} BETWEEN 99000 AND 99999");
+    }
+
+    private static void Exec(string sql, params (string Name, object Value)[] parameters)
+    {
+        using var connection = new SqlConnection(Connection);
+        using var command = new SqlCommand(sql, connection);
+        foreach (var (name, value) in parameters) command.Parameters.AddWithValue(name, value);
+        connection.Open();
+        command.ExecuteNonQuery();
+    }
+}
