@@ -87,7 +87,7 @@ echo "SQL Server stand-in ready on 127.0.0.1:$SQL_PORT (Server=127.0.0.1,$SQL_PO
 LOKI_PORT="${REF_LOKI_PORT:-3100}"
 if ! { [ -f "$RUN/loki.pid" ] && kill -0 "$(cat "$RUN/loki.pid")" 2>/dev/null; }; then
   dotnet build "$ROOT/stubs/Loki/Loki.csproj" -o "$RUN/loki" -v q -nologo >/dev/null
-  LOKI_PORT="$LOKI_PORT" LOKI_FILE="$RUN/loki-push.log" nohup dotnet "$RUN/loki/Loki.dll" >"$RUN/loki.log" 2>&1 &
+  LOKI_PORT="$LOKI_PORT" LOKI_FILE="$RUN/loki-push.log" nohup dotnet "$RUN/loki/Loki.dll" >"$RUN/loki.log" 2>&1 </dev/null &
   echo $! > "$RUN/loki.pid"
 fi
 echo "Loki stand-in on 127.0.0.1:$LOKI_PORT (pushes appended to $RUN/loki-push.log)"
