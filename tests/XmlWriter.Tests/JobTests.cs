@@ -10,12 +10,13 @@ namespace XmlWriter.Tests;
 
 /// <summary>
 /// Each job run by XmlJobWorker as Program.cs joins them, against the stand-in database (stubs/start.sh) with rows
-/// inserted here (ids in the 99xxx range, removed before and after).
+/// inserted here (removed before and after).
 /// </summary>
 public class JobTests : IDisposable
 {
     private static readonly string Connection =
         $"Server=127.0.0.1,{Environment.GetEnvironmentVariable("REF_SQL_PORT") ?? "1433"};Database=REF;User Id=sa;Password=Ref-StandIn-1;Encrypt=False";
+    private const string SlagLine = "Slag line L9901";
     private readonly string _folder = Directory.CreateTempSubdirectory("xmlwriter-jobs-").FullName;
 
     public JobTests() => Cleanup();
@@ -29,15 +30,14 @@ public class JobTests : IDisposable
     [Fact]
     public async Task LadleStatus_WritesOneLadleElementPerActiveLadle()
     {
-        Exec("INSERT INTO RootState (RootStateId, RootStateName, RootTypeId) VALUES (@id, @name, 2)", ("@id", 99021), ("@name", "In use"));
-        Exec("INSERT INTO RootState (RootStateId, RootStateName, RootTypeId) VALUES (@id, @name, 2)", ("@id", 99022), ("@name", "Preheat"));
-        AddRoot(99901, "L9901", 2, null, 99021);
-        AddRoot(99902, "L9902", 2, null, 99022);
-        Exec("INSERT INTO ComponentType (ComponentTypeId, RootTypeId, ComponentTypeName) VALUES (99001, 2, @name)", ("@name", "Slag line 99"));
-        Exec("INSERT INTO Task (TaskId, RootId, ComponentTypeId, PerformTime) VALUES (99901, 99901, 99001, @at)", ("@at", new DateTime(2026, 12, 1, 11, 0, 0)));
-        foreach (var (id, tap, close) in new[] { (99901, 10, 40), (99902, 12, 25) })
-            Exec("INSERT INTO Heat (HeatId, HeatName, LadleId, TapStartTime, LadleCloseTime) VALUES (@id, @name, 99901, @tap, @close)",
-                ("@id", id), ("@name", "H" + id), ("@tap", new DateTime(2026, 12, 1, tap, 0, 0)), ("@close", new DateTime(2026, 12, 1, tap, close, 0)));
+        AddRoot(99901, "L9901", 2, null, 201);  // reference states 201 'Out Of Service', 204 'Return To Service Now'
+        AddRoot(99902, "L9902", 2, null, 204);
+        Exec("INSERT INTO ComponentType (RootTypeId, ComponentTypeName) VALUES (2, @name)", ("@name", SlagLine));
+        Exec("INSERT INTO Task (RootId, ComponentTypeId, PerformTime) SELECT 99901, ComponentTypeId, @at FROM ComponentType WHERE ComponentTypeName = @name",
+            ("@at", new DateTime(2026, 12, 1, 11, 0, 0)), ("@name", SlagLine));
+        foreach (var (tap, close) in new[] { (10, 40), (12, 25) })
+            Exec("INSERT INTO Heat (HeatName, LadleId, TapStartTime, LadleCloseTime) VALUES (@name, 99901, @tap, @close)",
+                ("@name", "H99901-" + tap), ("@tap", new DateTime(2026, 12, 1, tap, 0, 0)), ("@close", new DateTime(2026, 12, 1, tap, close, 0)));
 
         await RunOneCycle(new LadleStatusJob(new LadleStatusOptions { OutputFolder = _folder }), "LadleStatus.xml");
 
@@ -46,8 +46,8 @@ public class JobTests : IDisposable
         Assert.True(DateTime.UtcNow - DateTime.Parse(packet.Element("TimeSent")!.Value) < TimeSpan.FromMinutes(1));
         string Ladle(int n) => string.Join(",", packet.Elements("Ladle").Single(l => l.Attribute("n")!.Value == n.ToString())
             .Elements().Select(e => e.Name.LocalName + "=" + e.Value));
-        Assert.Equal("LadleNumber=9901,LadleStateName=In use,HeatsOnBarrelCount=2,HeatsOnSlaglineCount=1,MinutesOnBarrelCount=65,MinutesOnSlaglineCount=25", Ladle(9901));
-        Assert.Equal("LadleNumber=9902,LadleStateName=Preheat,HeatsOnBarrelCount=0,HeatsOnSlaglineCount=0,MinutesOnBarrelCount=0,MinutesOnSlaglineCount=0", Ladle(9902));
+        Assert.Equal("LadleNumber=9901,LadleStateName=Out Of Service,HeatsOnBarrelCount=2,HeatsOnSlaglineCount=1,MinutesOnBarrelCount=65,MinutesOnSlaglineCount=25", Ladle(9901));
+        Assert.Equal("LadleNumber=9902,LadleStateName=Return To Service Now,HeatsOnBarrelCount=0,HeatsOnSlaglineCount=0,MinutesOnBarrelCount=0,MinutesOnSlaglineCount=0", Ladle(9902));
     }
 
     [Fact]
@@ -57,7 +57,7 @@ public class JobTests : IDisposable
             Exec("INSERT INTO Location (LocationId, RootTypeId, LocationName, LocationTypeId) VALUES (@id, 3, @name, 6)", ("@id", id), ("@name", name));
         AddRoot(99907, "T9907", 3, 99103, null);
         AddRoot(99912, "T9912", 3, 99101, null);
-        Exec("INSERT INTO RootEvent (RootEventId, RootId, RootEventTypeId, LocationId, Timestamp) VALUES (99901, 99907, 1, 99103, @at)",
+        Exec("INSERT INTO RootEvent (RootId, RootEventTypeId, LocationId, Timestamp) VALUES (99907, 1, 99103, @at)",
             ("@at", new DateTime(2026, 12, 18, 8, 30, 0)));
         var caster = new CasterOutputOptions
         {
@@ -95,11 +95,17 @@ public class JobTests : IDisposable
         Exec("INSERT INTO Root (RootId, RootName, RootTypeId, IsActive, LocationId, RootStateId) VALUES (@id, @name, @type, 1, @location, @state)",
             ("@id", id), ("@name", name), ("@type", rootType), ("@location", (object)location ?? DBNull.Value), ("@state", (object)state ?? DBNull.Value));
 
+    /// <summary>Removes this class's rows only (other test projects use the same database at the same time).</summary>
     private static void Cleanup()
     {
-        foreach (var (table, key) in new[] { ("Root", "RootId"), ("RootState", "RootStateId"), ("ComponentType", "ComponentTypeId"),
-                     ("Task", "TaskId"), ("Heat", "HeatId"), ("Location", "LocationId"), ("RootEvent", "RootEventId") })
-            Exec($"DELETE FROM {table} WHERE {key} BETWEEN 99000 AND 99999");
+        foreach (var sql in new[]
+                 {
+                     "DELETE FROM RootEvent WHERE RootId IN (99907, 99912)", "DELETE FROM Task WHERE RootId = 99901",
+                     "DELETE FROM Heat WHERE LadleId = 99901", "DELETE FROM Root WHERE RootId IN (99901, 99902, 99907, 99912)",
+                     "DELETE FROM Location WHERE LocationId IN (99101, 99102, 99103)",
+                 })
+            Exec(sql);
+        Exec("DELETE FROM ComponentType WHERE ComponentTypeName = @name", ("@name", SlagLine));
     }
 
     private static void Exec(string sql, params (string Name, object Value)[] parameters)
