@@ -540,7 +540,7 @@ BEGIN
          vKept AS TasksKept, vOrphaned AS TasksOrphaned, vCreated AS TasksCreated, vNewTaskIds AS NewTaskIds;
 END //
 
--- A sequence reassigned to another tundish: its casting data (caster, stopper rod and deskull
+-- A sequence reassigned to another tundish: its name and casting data (caster, stopper rod and deskull
 -- times, car, skull, slag, hold minutes, mandrel, state, heats) goes into the destination sequence
 -- (the target tundish's current one) and is cleared on the source; its heats point to the
 -- destination; the task group instances (with their tasks) of the source sequence's event move to
@@ -558,7 +558,8 @@ BEGIN
   END IF;
 
   UPDATE Sequence d JOIN Sequence s ON s.SequenceId = SourceSequenceId
-  SET d.CasterCode = COALESCE(s.CasterCode, d.CasterCode),
+  SET d.SequenceName = COALESCE(s.SequenceName, d.SequenceName),
+      d.CasterCode = COALESCE(s.CasterCode, d.CasterCode),
       d.CasterName = COALESCE(s.CasterName, d.CasterName),
       d.StopperRodOpen = COALESCE(s.StopperRodOpen, d.StopperRodOpen),
       d.StopperRodClose = COALESCE(s.StopperRodClose, d.StopperRodClose),
@@ -576,7 +577,7 @@ BEGIN
   WHERE d.SequenceId = DestinationSequenceId;
 
   UPDATE Sequence s
-  SET s.StopperRodOpen = NULL, s.StopperRodClose = NULL, s.AimDeskullTime = NULL, s.DeskullTime = NULL,
+  SET s.SequenceName = NULL, s.StopperRodOpen = NULL, s.StopperRodClose = NULL, s.AimDeskullTime = NULL, s.DeskullTime = NULL,
       s.TundishCar = NULL, s.SkullWeight = NULL, s.SlagDepth = NULL, s.HoldMinutes = NULL, s.MandrelUsed = NULL,
       s.FirstHeatId = NULL, s.LastHeatId = NULL, s.Heats = NULL
   WHERE s.SequenceId = SourceSequenceId;
