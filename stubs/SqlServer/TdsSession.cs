@@ -204,13 +204,6 @@ public sealed class TdsSession : IRewriteContext
       if (string.IsNullOrWhiteSpace(text)) continue;
       var verb = statement.FirstOrDefault(t => t.Type == T.Word)?.Text.ToUpperInvariant() ?? "";
       if (!(ok = await ExecAsync(text, args, doneToken, verb))) break;
-      if (verb == "USE")
-      {
-        string old = Database;
-        await using var cmd = new MySqlCommand("SELECT DATABASE()", _conn);
-        Database = (string)await cmd.ExecuteScalarAsync();
-        _w.EnvChange(1, Database, old);
-      }
     }
     if (!_inTx) await ReleaseLocksAsync();
     return ok;
@@ -245,6 +238,13 @@ public sealed class TdsSession : IRewriteContext
           _w.Done(doneToken, TdsWriter.DoneMore | TdsWriter.DoneCount, rows.Count);
         } while (await r.NextResultAsync());
         affected = Math.Max(0, r.RecordsAffected);
+      }
+      if (verb == "USE")
+      {
+        string old = Database;
+        await using var db = new MySqlCommand("SELECT DATABASE()", _conn);
+        Database = (string)await db.ExecuteScalarAsync();
+        _w.EnvChange(1, Database, old);
       }
       if (verb is "INSERT" or "UPDATE" or "DELETE" or "REPLACE")
       {

@@ -232,7 +232,16 @@ public sealed class TdsWriter
   {
     if (!c.Plp) { UShort(b.Length); Bytes(b); return; }
     Long(b.Length);
-    if (b.Length > 0) { Int(b.Length); Bytes(b); }
+    // Each chunk ends where a packet ends: SqlClient 6.1 fails on a chunk that crosses packets.
+    int payload = PacketSize - 8;
+    for (int at = 0; at < b.Length;)
+    {
+      int room = payload - (int)((_buf.Position + 4) % payload);
+      if (room < 2) room += payload;
+      int n = Math.Min(room & ~1, b.Length - at);
+      Int(n); _buf.Write(b, at, n);
+      at += n;
+    }
     Int(0);
   }
 
