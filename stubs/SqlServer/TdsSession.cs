@@ -123,7 +123,7 @@ public sealed class TdsSession : IRewriteContext
     {
       Server = _dbHost, Port = (uint)_dbPort, UserID = user, Password = Encoding.Unicode.GetString(pwd), Database = Database,
       AllowUserVariables = true, GuidFormat = MySqlGuidFormat.None, ConvertZeroDateTime = true, Pooling = false,
-      SslMode = MySqlSslMode.None, UseAffectedRows = false, DefaultCommandTimeout = 0,
+      SslMode = MySqlSslMode.None, UseAffectedRows = false, DefaultCommandTimeout = 0, NoBackslashEscapes = true,
     };
     try
     {
