@@ -46,8 +46,13 @@ public sealed class TdsSession : IRewriteContext
         if ((status & 0x18) != 0 && _conn != null) await ResetAsync((status & 0x08) != 0);
         switch (type)
         {
-          case 0x12: PreLogin(); break;
-          case 0x10: if (!await LoginAsync(data)) { await _w.FlushAsync(_stream); return; } break;
+          case 0x12: PreLogin(); await _w.FlushAsync(_stream); continue;
+          case 0x10:
+            int packetSize = await LoginAsync(data);
+            await _w.FlushAsync(_stream);
+            if (packetSize == 0) return;
+            _w.PacketSize = packetSize;
+            continue;
           case 0x01: await RunSqlAsync(Encoding.Unicode.GetString(data, SkipHeaders(data), data.Length - SkipHeaders(data)), null, Done); break;
           case 0x03: await RpcAsync(data); break;
           case 0x0E: await TransactionAsync(data); break;
@@ -106,10 +111,11 @@ public sealed class TdsSession : IRewriteContext
     foreach (var o in options) _w.Bytes(o);
   }
 
-  async Task<bool> LoginAsync(byte[] d)
+  /// <summary>Answers LOGIN7; the packet size agreed on, or 0 when the login failed.</summary>
+  async Task<int> LoginAsync(byte[] d)
   {
     string Field(int at) => Encoding.Unicode.GetString(d, BitConverter.ToUInt16(d, at), BitConverter.ToUInt16(d, at + 2) * 2);
-    int packetSize = BitConverter.ToInt32(d, 8);
+    int packetSize = Math.Clamp(BitConverter.ToInt32(d, 8), 512, 32767);
     string user = Field(40), db = Field(68);
     // LOGIN7 password: each byte had its nibbles swapped and was XORed with 0xA5.
     var pwd = new byte[BitConverter.ToUInt16(d, 46) * 2];
@@ -134,7 +140,7 @@ public sealed class TdsSession : IRewriteContext
     {
       _w.Error(18456, 1, 14, $"Login failed for user '{user}'. {e.Message}");
       _w.Done(Done, TdsWriter.DoneError, 0);
-      return false;
+      return 0;
     }
     _w.EnvChange(1, Database, "master");
     _w.EnvChange(7, TdsWriter.Collation, Array.Empty<byte>());
@@ -142,10 +148,7 @@ public sealed class TdsSession : IRewriteContext
     _w.LoginAck();
     _w.EnvChange(4, packetSize.ToString(), "4096");
     _w.Done(Done, 0, 0, 0);
-    _w.Final();
-    await _w.FlushAsync(_stream);
-    _w.PacketSize = Math.Clamp(packetSize, 512, 32767);
-    return true;
+    return packetSize;
   }
 
   async Task ResetAsync(bool rollback)
