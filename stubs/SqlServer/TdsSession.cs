@@ -43,21 +43,29 @@ public sealed class TdsSession : IRewriteContext
       {
         var (type, status, data) = await ReadMessageAsync();
         if (data == null) break;
-        if ((status & 0x18) != 0 && _conn != null) await ResetAsync((status & 0x08) != 0);
-        switch (type)
+        try
         {
-          case 0x12: PreLogin(); await _w.FlushAsync(_stream); continue;
-          case 0x10:
-            int packetSize = await LoginAsync(data);
-            await _w.FlushAsync(_stream);
-            if (packetSize == 0) return;
-            _w.PacketSize = packetSize;
-            continue;
-          case 0x01: await RunSqlAsync(Encoding.Unicode.GetString(data, SkipHeaders(data), data.Length - SkipHeaders(data)), null, Done); break;
-          case 0x03: await RpcAsync(data); break;
-          case 0x0E: await TransactionAsync(data); break;
-          case 0x06: _w.Done(Done, TdsWriter.DoneAttn, 0); break;
-          default: _w.Error(50000, 1, 16, $"TDS packet type {type} is not supported by the stand-in"); break;
+          if ((status & 0x18) != 0 && _conn != null) await ResetAsync((status & 0x08) != 0);
+          switch (type)
+          {
+            case 0x12: PreLogin(); await _w.FlushAsync(_stream); continue;
+            case 0x10:
+              int packetSize = await LoginAsync(data);
+              await _w.FlushAsync(_stream);
+              if (packetSize == 0) return;
+              _w.PacketSize = packetSize;
+              continue;
+            case 0x01: await RunSqlAsync(Encoding.Unicode.GetString(data, SkipHeaders(data), data.Length - SkipHeaders(data)), null, Done); break;
+            case 0x03: await RpcAsync(data); break;
+            case 0x0E: await TransactionAsync(data); break;
+            case 0x06: _w.Done(Done, TdsWriter.DoneAttn, 0); break;
+            default: _w.Error(50000, 1, 16, $"TDS packet type {type} is not supported by the stand-in"); break;
+          }
+        }
+        catch (Exception e) when (e is not (IOException or SocketException or EndOfStreamException))
+        {
+          _w.Error(50000, 1, 16, e.Message);
+          _w.Done(Done, TdsWriter.DoneError, 0);
         }
         _w.Final();
         await _w.FlushAsync(_stream);
@@ -453,7 +461,7 @@ sealed class TdsReader(byte[] d, int pos)
             _ => b,
           };
         }
-      default:
+        default:
         throw new NotSupportedException($"TDS parameter type 0x{type:X2} is not supported by the stand-in");
     }
   }
