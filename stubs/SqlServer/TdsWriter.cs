@@ -204,11 +204,11 @@ public sealed class TdsWriter
         }
       case Kind.DateTime2:
         {
-          var t = (DateTime)v;
+          var t = Epoch((DateTime)v);
           Byte(8); Bytes(BitConverter.GetBytes(t.TimeOfDay.Ticks).AsSpan(0, 5).ToArray()); Day(t);
           break;
         }
-      case Kind.Date: Byte(3); Day((DateTime)v); break;
+      case Kind.Date: Byte(3); Day(Epoch((DateTime)v)); break;
       case Kind.Time:
         {
           var ts = (TimeSpan)v;
@@ -225,6 +225,9 @@ public sealed class TdsWriter
       case Kind.VarBin: Blob(c, v as byte[] ?? Encoding.UTF8.GetBytes(v.ToString())); break;
     }
   }
+
+  /// <summary>MariaDB's zero date (what '' written into a date column becomes) reads as SQL Server reads '': 1900-01-01.</summary>
+  static DateTime Epoch(DateTime t) => t == DateTime.MinValue ? new DateTime(1900, 1, 1) : t;
 
   void Day(DateTime t) => Bytes(BitConverter.GetBytes((int)(t.Date.Ticks / TimeSpan.TicksPerDay)).AsSpan(0, 3).ToArray());
 
