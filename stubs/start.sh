@@ -63,15 +63,16 @@ for f in "$ROOT"/Database/*.sql; do
 done
 echo "MariaDB ready on 127.0.0.1:$DB_PORT (socket $SOCK)"
 
-# The SQL Server stand-in (stubs/SqlServer): stop a running one, build it into the run folder, start it
-# in the background and wait until it accepts connections.
+# The SQL Server stand-in (stubs/SqlServer): build it, stop a running one, start the new build from the run
+# folder in the background and wait until it accepts connections.
+dotnet build "$ROOT/stubs/SqlServer/SqlServer.csproj" -c Release --nologo -v q >"$RUN/sqlserver-build.log" 2>&1 \
+  || { cat "$RUN/sqlserver-build.log" >&2; exit 1; }
 if [ -f "$RUN/sqlserver.pid" ]; then
   kill "$(cat "$RUN/sqlserver.pid")" 2>/dev/null || true
   for _ in $(seq 1 20); do kill -0 "$(cat "$RUN/sqlserver.pid")" 2>/dev/null || break; sleep 0.25; done
   rm -f "$RUN/sqlserver.pid"
 fi
-dotnet publish "$ROOT/stubs/SqlServer/SqlServer.csproj" -c Release -o "$RUN/sqlserver" --nologo -v q >"$RUN/sqlserver-build.log" 2>&1 \
-  || { cat "$RUN/sqlserver-build.log" >&2; exit 1; }
+rm -rf "$RUN/sqlserver" && cp -r "$ROOT/stubs/SqlServer/bin/Release/net10.0" "$RUN/sqlserver"
 REF_SQL_PORT="$SQL_PORT" REF_DB_PORT="$DB_PORT" nohup dotnet "$RUN/sqlserver/SqlServer.dll" >"$RUN/sqlserver.log" 2>&1 </dev/null &
 echo $! > "$RUN/sqlserver.pid"
 for _ in $(seq 1 120); do

@@ -269,6 +269,7 @@ public sealed class TdsSession : IRewriteContext
     }
     catch (MySqlException e)
     {
+      Console.WriteLine($"MariaDB error {e.Number}: {e.Message}\n  in: {sql}");
       _w.Error(e.Number, 1, 16, e.Message);
       _w.Done(doneToken, TdsWriter.DoneMore | TdsWriter.DoneError, 0);
       return false;
