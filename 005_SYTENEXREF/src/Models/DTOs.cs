@@ -9,14 +9,16 @@ namespace SYTENEX.REF.Models
 
     internal static class ViewCopy
     {
-        /// <summary>Copies the public properties that the target has under the same name and type.</summary>
+        /// <summary>Copies the public properties that the target has under the same name and type
+        /// (a nullable view column fills a non-nullable field when it holds a value).</summary>
         public static void Into(object source, object target)
         {
             foreach (var p in target.GetType().GetProperties().Where(p => p.CanWrite))
             {
                 var s = source.GetType().GetProperty(p.Name);
-                if (s != null && s.CanRead && p.PropertyType.IsAssignableFrom(s.PropertyType))
-                    p.SetValue(target, s.GetValue(source));
+                var v = s != null && s.CanRead ? s.GetValue(source) : null;
+                if (s != null && s.CanRead && (p.PropertyType.IsAssignableFrom(s.PropertyType) || p.PropertyType.IsInstanceOfType(v)))
+                    p.SetValue(target, v);
             }
         }
     }

@@ -946,7 +946,7 @@ namespace SYTENEX.REF.Models
             if (VendorIdDirty)
             {
                 strColumnNames += string.Format("{0}VendorId", strDelimiter);
-                strColumnValues += string.Format("{0}{1}", strDelimiter, _VendorId);
+                strColumnValues += string.Format("{0}{1}", strDelimiter, _VendorId?.ToString() ?? "null");
                 strDelimiter = ",";
             }
             if (PartStateIdDirty)

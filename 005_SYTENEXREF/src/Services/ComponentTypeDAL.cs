@@ -92,7 +92,7 @@ namespace SYTENEX.REF.Services
         {
             // delete existing parts
             PartComponentType.Delete(_db, $"ComponentTypeId = {componentTypeId}");
-            var arr = parts.Split(",").ToArray();
+            var arr = parts.Split(",", StringSplitOptions.RemoveEmptyEntries).ToArray();
 
             foreach (var item in arr)
             {
