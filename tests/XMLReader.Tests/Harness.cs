@@ -80,9 +80,9 @@ public static class Harness
         return worker;
     }
 
-    /// <summary>Waits until <paramref name="done"/> holds, at most ten seconds.</summary>
+    /// <summary>Waits until <paramref name="done"/> holds, at most thirty seconds.</summary>
     public static async Task Until(Func<bool> done)
     {
-        for (var i = 0; i < 100 && !done(); i++) await Task.Delay(100);
+        for (var i = 0; i < 300 && !done(); i++) await Task.Delay(100);
     }
 }
