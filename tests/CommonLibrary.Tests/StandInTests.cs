@@ -3,6 +3,9 @@ using CommonLibrary.Database;
 using Microsoft.Data.SqlClient;
 using Xunit;
 
+// The tests share one database; one at a time keeps their rows and locks apart.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CommonLibrary.Tests;
 
 /// <summary>

@@ -1,6 +1,9 @@
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.Configuration;
 
+// The tests share one database; one at a time keeps their rows and locks apart.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace REF.Tests;
 
 /// <summary>

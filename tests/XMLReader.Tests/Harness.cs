@@ -7,6 +7,9 @@ using Microsoft.Extensions.Hosting;
 using FeedFromV1.Services;
 using XMLReader.Services;
 
+// The tests share one database; one at a time keeps their rows and locks apart.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace XMLReader.Tests;
 
 /// <summary>The REF API as the workers reach it: every call is recorded, then answered by the inner handler

@@ -6,6 +6,9 @@ using Microsoft.Extensions.Logging.Abstractions;
 using WELSAVAN.Core.API.Services;
 using XmlWriter.Jobs;
 
+// The tests share one database; one at a time keeps their rows and locks apart.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace XmlWriter.Tests;
 
 /// <summary>
