@@ -204,11 +204,11 @@ public sealed class TdsWriter
         }
       case Kind.DateTime2:
         {
-          var t = (DateTime)v;
+          var t = Epoch((DateTime)v);
           Byte(8); Bytes(BitConverter.GetBytes(t.TimeOfDay.Ticks).AsSpan(0, 5).ToArray()); Day(t);
           break;
         }
-      case Kind.Date: Byte(3); Day((DateTime)v); break;
+      case Kind.Date: Byte(3); Day(Epoch((DateTime)v)); break;
       case Kind.Time:
         {
           var ts = (TimeSpan)v;
@@ -226,13 +226,25 @@ public sealed class TdsWriter
     }
   }
 
+  /// <summary>MariaDB's zero date (what '' written into a date column becomes) reads as SQL Server reads '': 1900-01-01.</summary>
+  static DateTime Epoch(DateTime t) => t == DateTime.MinValue ? new DateTime(1900, 1, 1) : t;
+
   void Day(DateTime t) => Bytes(BitConverter.GetBytes((int)(t.Date.Ticks / TimeSpan.TicksPerDay)).AsSpan(0, 3).ToArray());
 
   void Blob(Column c, byte[] b)
   {
     if (!c.Plp) { UShort(b.Length); Bytes(b); return; }
     Long(b.Length);
-    if (b.Length > 0) { Int(b.Length); Bytes(b); }
+    // Each chunk ends where a packet ends: SqlClient 6.1 fails on a chunk that crosses packets.
+    int payload = PacketSize - 8;
+    for (int at = 0; at < b.Length;)
+    {
+      int room = payload - (int)((_buf.Position + 4) % payload);
+      if (room < 2) room += payload;
+      int n = Math.Min(room & ~1, b.Length - at);
+      Int(n); _buf.Write(b, at, n);
+      at += n;
+    }
     Int(0);
   }
 
