@@ -405,7 +405,9 @@ LEFT JOIN Vendor v ON v.VendorId = pl.RefurbishVendorId;
 -- Permanent lining (component type 301) status per tundish.
 CREATE VIEW vPLStatus AS
 SELECT r.RootId, r.RootName, r.IsActive, r.RootStateId, r.LocationId, l.LocationName, s.SequenceId, s.SequenceName,
-       AsInt(3) AS LocationStateId, LocationStateName(3) AS LocationStateName,
+       AsInt(CASE WHEN r.LocationId IS NOT NULL THEN 3 WHEN s.TundishCar IS NOT NULL THEN 2 ELSE 1 END) AS LocationStateId,
+       LocationStateName(CASE WHEN r.LocationId IS NOT NULL THEN 3 WHEN s.TundishCar IS NOT NULL THEN 2 ELSE 1 END)
+         AS LocationStateName,
        st.TundishFinalSince, st.ReadyForUseSince, s.AimDeskullTime, r.SupervisorInstructions AS SupervisorComments,
        r.WorkerComments AS OperatorComments, CampaignMetricsJson(CurrentTaskId(r.RootId, 301)) AS Metrics,
        (SELECT JSON_OBJECT('PLRefurbishmentId', pl.PLRefurbishmentId, 'TundishId', pl.TundishId,
