@@ -34,7 +34,7 @@ INSERT INTO LocationType (LocationTypeId, LocationTypeName) VALUES
 
 -- The furnaces a ladle is tapped at (Helpers.GetLastTapLocation: EAF1..EAF3 = 56..58).
 INSERT INTO Location (LocationId, RootTypeId, LocationName, IsActive, LocationTypeId, SortOrder) VALUES
-  (56, 2, 'EAF1', 1, NULL, 56), (57, 2, 'EAF2', 1, NULL, 57), (58, 2, 'EAF3', 1, NULL, 58);
+  (56, 2, 'EAF1', 1, NULL, NULL), (57, 2, 'EAF2', 1, NULL, NULL), (58, 2, 'EAF3', 1, NULL, NULL);
 
 INSERT INTO LadleOpenType (LadleOpenTypeId, LadleOpenTypeName) VALUES (1, 'Free'), (2, 'Slow'), (3, 'Casted');
 
@@ -44,7 +44,7 @@ INSERT INTO PartEventType (PartEventTypeId, PartEventTypeName) VALUES (1, 'Chang
 
 -- Component types the code writes by id (301, the tundish's permanent lining) or finds by name ('Deskull').
 INSERT INTO ComponentType (ComponentTypeId, RootTypeId, ComponentTypeName, IsRepair, IsTracked, SortOrder) VALUES
-  (301, 3, 'Permanent Lining', 0, 1, 1), (302, 3, 'Deskull', 0, 0, 2);
+  (301, 3, 'Permanent Lining', 0, 1, NULL), (302, 3, 'Deskull', 0, 0, NULL);
 
 -- The task metric the deskull writes (MetricsEnum.DeskullType; 'T' = entered on a task).
 INSERT INTO MetricType (MetricTypeId, RootTypeId, MetricTypeName, ProjectedAmountPerSourceEvent, CalculationCode) VALUES
