@@ -43,16 +43,29 @@ public sealed class TdsSession : IRewriteContext
       {
         var (type, status, data) = await ReadMessageAsync();
         if (data == null) break;
-        if ((status & 0x18) != 0 && _conn != null) await ResetAsync((status & 0x08) != 0);
-        switch (type)
+        try
         {
-          case 0x12: PreLogin(); break;
-          case 0x10: if (!await LoginAsync(data)) { await _w.FlushAsync(_stream); return; } break;
-          case 0x01: await RunSqlAsync(Encoding.Unicode.GetString(data, SkipHeaders(data), data.Length - SkipHeaders(data)), null, Done); break;
-          case 0x03: await RpcAsync(data); break;
-          case 0x0E: await TransactionAsync(data); break;
-          case 0x06: _w.Done(Done, TdsWriter.DoneAttn, 0); break;
-          default: _w.Error(50000, 1, 16, $"TDS packet type {type} is not supported by the stand-in"); break;
+          if ((status & 0x18) != 0 && _conn != null) await ResetAsync((status & 0x08) != 0);
+          switch (type)
+          {
+            case 0x12: PreLogin(); await _w.FlushAsync(_stream); continue;
+            case 0x10:
+              int packetSize = await LoginAsync(data);
+              await _w.FlushAsync(_stream);
+              if (packetSize == 0) return;
+              _w.PacketSize = packetSize;
+              continue;
+            case 0x01: await RunSqlAsync(Encoding.Unicode.GetString(data, SkipHeaders(data), data.Length - SkipHeaders(data)), null, Done); break;
+            case 0x03: await RpcAsync(data); break;
+            case 0x0E: await TransactionAsync(data); break;
+            case 0x06: _w.Done(Done, TdsWriter.DoneAttn, 0); break;
+            default: _w.Error(50000, 1, 16, $"TDS packet type {type} is not supported by the stand-in"); break;
+          }
+        }
+        catch (Exception e) when (e is not (IOException or SocketException or EndOfStreamException))
+        {
+          _w.Error(50000, 1, 16, e.Message);
+          _w.Done(Done, TdsWriter.DoneError, 0);
         }
         _w.Final();
         await _w.FlushAsync(_stream);
@@ -106,10 +119,11 @@ public sealed class TdsSession : IRewriteContext
     foreach (var o in options) _w.Bytes(o);
   }
 
-  async Task<bool> LoginAsync(byte[] d)
+  /// <summary>Answers LOGIN7; the packet size agreed on, or 0 when the login failed.</summary>
+  async Task<int> LoginAsync(byte[] d)
   {
     string Field(int at) => Encoding.Unicode.GetString(d, BitConverter.ToUInt16(d, at), BitConverter.ToUInt16(d, at + 2) * 2);
-    int packetSize = BitConverter.ToInt32(d, 8);
+    int packetSize = Math.Clamp(BitConverter.ToInt32(d, 8), 512, 32767);
     string user = Field(40), db = Field(68);
     // LOGIN7 password: each byte had its nibbles swapped and was XORed with 0xA5.
     var pwd = new byte[BitConverter.ToUInt16(d, 46) * 2];
@@ -123,7 +137,7 @@ public sealed class TdsSession : IRewriteContext
     {
       Server = _dbHost, Port = (uint)_dbPort, UserID = user, Password = Encoding.Unicode.GetString(pwd), Database = Database,
       AllowUserVariables = true, GuidFormat = MySqlGuidFormat.None, ConvertZeroDateTime = true, Pooling = false,
-      SslMode = MySqlSslMode.None, UseAffectedRows = false, DefaultCommandTimeout = 0,
+      SslMode = MySqlSslMode.None, UseAffectedRows = false, DefaultCommandTimeout = 0, NoBackslashEscapes = true,
     };
     try
     {
@@ -134,7 +148,7 @@ public sealed class TdsSession : IRewriteContext
     {
       _w.Error(18456, 1, 14, $"Login failed for user '{user}'. {e.Message}");
       _w.Done(Done, TdsWriter.DoneError, 0);
-      return false;
+      return 0;
     }
     _w.EnvChange(1, Database, "master");
     _w.EnvChange(7, TdsWriter.Collation, Array.Empty<byte>());
@@ -142,10 +156,7 @@ public sealed class TdsSession : IRewriteContext
     _w.LoginAck();
     _w.EnvChange(4, packetSize.ToString(), "4096");
     _w.Done(Done, 0, 0, 0);
-    _w.Final();
-    await _w.FlushAsync(_stream);
-    _w.PacketSize = Math.Clamp(packetSize, 512, 32767);
-    return true;
+    return packetSize;
   }
 
   async Task ResetAsync(bool rollback)
@@ -204,13 +215,6 @@ public sealed class TdsSession : IRewriteContext
       if (string.IsNullOrWhiteSpace(text)) continue;
       var verb = statement.FirstOrDefault(t => t.Type == T.Word)?.Text.ToUpperInvariant() ?? "";
       if (!(ok = await ExecAsync(text, args, doneToken, verb))) break;
-      if (verb == "USE")
-      {
-        string old = Database;
-        await using var cmd = new MySqlCommand("SELECT DATABASE()", _conn);
-        Database = (string)await cmd.ExecuteScalarAsync();
-        _w.EnvChange(1, Database, old);
-      }
     }
     if (!_inTx) await ReleaseLocksAsync();
     return ok;
@@ -246,6 +250,13 @@ public sealed class TdsSession : IRewriteContext
         } while (await r.NextResultAsync());
         affected = Math.Max(0, r.RecordsAffected);
       }
+      if (verb == "USE")
+      {
+        string old = Database;
+        await using var db = new MySqlCommand("SELECT DATABASE()", _conn);
+        Database = (string)await db.ExecuteScalarAsync();
+        _w.EnvChange(1, Database, old);
+      }
       if (verb is "INSERT" or "UPDATE" or "DELETE" or "REPLACE")
       {
         RowCount = affected;
@@ -258,6 +269,7 @@ public sealed class TdsSession : IRewriteContext
     }
     catch (MySqlException e)
     {
+      Console.WriteLine($"MariaDB error {e.Number}: {e.Message}\n  in: {sql}");
       _w.Error(e.Number, 1, 16, e.Message);
       _w.Done(doneToken, TdsWriter.DoneMore | TdsWriter.DoneError, 0);
       return false;
@@ -450,7 +462,7 @@ sealed class TdsReader(byte[] d, int pos)
             _ => b,
           };
         }
-      default:
+        default:
         throw new NotSupportedException($"TDS parameter type 0x{type:X2} is not supported by the stand-in");
     }
   }
