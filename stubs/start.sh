@@ -31,6 +31,7 @@ character-set-server=utf8mb4
 collation-server=utf8mb4_general_ci
 sql_mode=MSSQL,NO_BACKSLASH_ESCAPES
 default-time-zone=+00:00
+transaction-isolation=READ-COMMITTED
 log-error=$RUN/mariadb.log
 skip-log-bin
 [client]
