@@ -106,7 +106,8 @@ public class TundishJobTests : IClassFixture<RefApi>
         }
 
         var overview = await Json(await client.GetAsync("/Tundish/plant-overview"));
-        Assert.Equal(a, overview.GetProperty("locations").GetProperty(stand.ToString()).GetProperty("rootId").GetInt32());
+        var place = overview.GetProperty("locations").GetProperty(stand.ToString());
+        Assert.Equal($"{a}/S-D1a {_u}/InUse", $"{place.GetProperty("rootId").GetInt32()}/{place.GetProperty("sequenceName").GetString()}/{place.GetProperty("locationStateName").GetString()}");
         Assert.True(overview.GetProperty("partsRequiringAttention").TryGetProperty("lids", out _));
     }
 

@@ -53,6 +53,22 @@ namespace SYTENEX.REF.Models
     {
         public LocationDTO(vLadleLocation source) : base(source) { }
         public LocationDTO(vTundishLocation source) { ViewCopy.Into(source, this); }
+        // The tundish plant overview's columns beyond the ladle ones (null for a ladle location)
+        public int? SequenceId { get; set; }
+        public string SequenceName { get; set; }
+        public string LocationStateName { get; set; }
+        public DateTime? TundishFinalSince { get; set; }
+        public DateTime? ReadyForUseSince { get; set; }
+        public DateTime? AimDeskullTime { get; set; }
+        public string SupervisorComments { get; set; }
+        public string OperatorComments { get; set; }
+        public DateTime? RefurbishRequiredDate { get; set; }
+        public string RefurbishRequiredByWorkerName { get; set; }
+        public string RefurbishVendorName { get; set; }
+        public DateTime? DepartureDate { get; set; }
+        public DateTime? EstimatedArrivalDate { get; set; }
+        public DateTime? ArrivalDate { get; set; }
+        public int? VendorStatusId { get; set; }
     }
 
     public class SequenceDTO : vSequence
