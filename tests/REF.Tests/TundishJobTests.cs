@@ -314,7 +314,7 @@ public class TundishJobTests : IClassFixture<RefApi>
         int stand = Location("Build Stand D6r", BuildStand);
         Location("OOS D6r", OutOfService);
         int worker = Worker("D6r"), lining = Part("PL-D6r", 301), tundish = NewTundish("D6r", stand);
-        var client = Client("SpecialComponent.ChangePartState", "Tundish.ReturnFromVendor");
+        var client = Client("SpecialComponent.ChangePartState", "Tundish.ReturnFromVendor", "Tundish.GetById");
         async Task<string> Refused(Task<HttpResponseMessage> call, HttpStatusCode code = HttpStatusCode.BadRequest)
         {
             var body = await Json(await call, code);
@@ -324,6 +324,8 @@ public class TundishJobTests : IClassFixture<RefApi>
         Assert.Equal($"No refurbishment record found for Tundish {tundish}",
             await Refused(Patch(client, $"/special-components/permanent-lining/{tundish}", Form(("Comments", "x")))));
         await Json(await client.PostAsync($"/special-components/{tundish}/oos", Form(("workerId", worker), ("comments", "worn"))));
+        var requested = await Json(await client.GetAsync($"/Tundish/{tundish}"));
+        Assert.True(requested.GetProperty("hasOpenRefurbishment").GetBoolean() && requested.GetProperty("canUndoRefurbishment").GetBoolean());
         Assert.Equal("Tundish is already out of service", await Refused(client.PostAsync($"/special-components/{tundish}/oos", Form(("workerId", worker), ("comments", "again")))));
         Assert.Equal("Use the receive action to set Arrival Date for a tundish at the vendor",
             await Refused(Patch(client, $"/special-components/permanent-lining/{tundish}", Form(("ArrivalDate", "2026-03-18T09:00:00")))));
