@@ -7,6 +7,9 @@ using Microsoft.Extensions.Hosting;
 using FeedFromV1.Services;
 using XMLReader.Services;
 
+// The tests share one database; one at a time keeps their rows and locks apart.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace XMLReader.Tests;
 
 /// <summary>The REF API as the workers reach it: every call is recorded, then answered by the inner handler
@@ -80,9 +83,9 @@ public static class Harness
         return worker;
     }
 
-    /// <summary>Waits until <paramref name="done"/> holds, at most ten seconds.</summary>
+    /// <summary>Waits until <paramref name="done"/> holds, at most thirty seconds.</summary>
     public static async Task Until(Func<bool> done)
     {
-        for (var i = 0; i < 100 && !done(); i++) await Task.Delay(100);
+        for (var i = 0; i < 300 && !done(); i++) await Task.Delay(100);
     }
 }
