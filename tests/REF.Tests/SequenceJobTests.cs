@@ -147,7 +147,7 @@ public class SequenceJobTests : IClassFixture<RefApi>
         var list = await List(tundish.Name);
         Assert.Equal(new[] { first }, list.Select(Id));
         Assert.Equal(name, list[0].GetProperty("sequenceName").GetString());
-        Assert.Equal(0L, Convert.ToInt64(Sql($"SELECT COUNT(*) FROM SourceEvent WHERE Identifier = {waiting}")));
+        Assert.Equal(0L, Convert.ToInt64(Sql($"SELECT COUNT(*) FROM SourceEvent WHERE RootId = {tundish.Id} AND Identifier = {waiting}")));
     }
 
     [Fact]
@@ -331,7 +331,7 @@ public class SequenceJobTests : IClassFixture<RefApi>
         list = await List(tundish.Name);
         Assert.Equal(new[] { first, scrapped }, list.Select(Id));
         Assert.Equal(JsonValueKind.Null, list[1].GetProperty("unusedTime").ValueKind);
-        Assert.Equal(0L, Convert.ToInt64(Sql($"SELECT COUNT(*) FROM SourceEvent WHERE Identifier = {next}")));
+        Assert.Equal(0L, Convert.ToInt64(Sql($"SELECT COUNT(*) FROM SourceEvent WHERE RootId = {tundish.Id} AND Identifier = {next}")));
     }
 
     [Fact]
