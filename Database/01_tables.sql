@@ -59,7 +59,7 @@ CREATE TABLE RootEvent (
   RootId INT NOT NULL,
   RootEventTypeId INT NOT NULL,
   LocationId INT NULL,
-  Timestamp DATETIME(3) NOT NULL,
+  Timestamp DATETIME(3) NOT NULL DEFAULT CURRENT_TIMESTAMP(3),
   Description LONGTEXT NULL,
   Comments LONGTEXT NULL,
   KEY IX_RootEvent_Root (RootId, Timestamp)
@@ -139,7 +139,7 @@ CREATE TABLE PartEvent (
   PartEventId INT AUTO_INCREMENT PRIMARY KEY,
   PartId INT NOT NULL,
   PartEventTypeId INT NOT NULL,
-  Timestamp DATETIME(3) NOT NULL,
+  Timestamp DATETIME(3) NOT NULL DEFAULT CURRENT_TIMESTAMP(3),
   Description LONGTEXT NULL,
   Comments LONGTEXT NULL,
   KEY IX_PartEvent_Part (PartId)
@@ -252,7 +252,7 @@ CREATE TABLE HeatEvent (
   HeatEventTypeId INT NOT NULL,
   LadleName VARCHAR(50) NULL,
   LocationName VARCHAR(50) NULL,
-  Timestamp DATETIME(3) NOT NULL,
+  Timestamp DATETIME(3) NOT NULL DEFAULT CURRENT_TIMESTAMP(3),
   Description LONGTEXT NULL,
   Comments LONGTEXT NULL,
   Value LONGTEXT NULL,

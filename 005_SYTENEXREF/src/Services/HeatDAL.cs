@@ -119,8 +119,8 @@ namespace SYTENEX.REF.Services
                 return new ActionResponse { Success = false, Result = "Heat " + heatName + " can not be created (Identity)" };
             }
             int heatID = insertResults.Identity32!.Value;
-            // The event is logged against the in-memory object, which has its name and sort order
-            // but was loaded before the insert.
+            // The event is logged against the in-memory object, given the id the insert returned.
+            address.HeatId = heatID;
             Helpers.LogHeatEvent(_db, address, HeatEventTypeEnum.Schedule, " Heat " + address.HeatName + " created by " + source, "", "", "", "");
             return new ActionResponse { Success = true, Result = heatID };
         }
