@@ -116,6 +116,11 @@ public class BrokerJobTests : IClassFixture<RefApi>
             "(SELECT GROUP_CONCAT(WorkerId) FROM HeatWorker w WHERE w.HeatId = Heat.HeatId)");
         Assert.Equal(new object[] { 1610m, 6m, 6m, 41m, 2.5m, true, true, 1, 1, "J10-Good", "10050" }, row.ItemArray);
         Assert.Equal("3", Sql("SELECT Value FROM HeatEvent WHERE HeatName = @h AND HeatEventTypeId = 1 AND Description = 'Vibration'", ("@h", heat)).Rows[0][0]);
+
+        await Ok("HeatStart", heat, "EAF3", "", "351203081000", ("LanceUsed", "true"));
+        Assert.Equal(0.1m, HeatRow(heat, "LanceMinutes")[0]);
+        await Ok("HeatStart", heat, "EAF3", "", "351203081000", ("LanceUsed", "True"));
+        Assert.Equal(0m, HeatRow(heat, "LanceMinutes")[0]);
     }
 
     [Fact]
