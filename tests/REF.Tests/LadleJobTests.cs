@@ -198,6 +198,12 @@ public class LadleJobTests : IClassFixture<RefApi>
         var events = Sql("SELECT Description FROM RootEvent WHERE RootId = 10004").AsEnumerable().Select(e => e[0].ToString()).ToList();
         Assert.Contains("Root J10-L4 Changed Status to OOS - Drain by ladler ", events);
         Assert.Contains("Attention Comments [check gate] changed by ladler", events);
+
+        // Later changes without the flag, as the feeds send them, store it as 0.
+        await Json(await Patch("/Ladle/status?rootId=10004&rootStateId=203&needsAttention=true"));
+        await Json(await Patch("/Ladle/status?rootId=10004&rootStateId=201&needsAttention=true"));
+        Assert.Equal(false, Value("SELECT SlideGateLeftOpenForPreheat FROM LadleStatus WHERE LadleId = 10004"));
+        Assert.Equal(201, Value("SELECT RootStateId FROM Root WHERE RootId = 10004"));
     }
 
     [Fact]

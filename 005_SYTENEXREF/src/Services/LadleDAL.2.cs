@@ -452,9 +452,8 @@ namespace SYTENEX.REF.Services
 
                     if (ladleStatus != null)
                     {
-                        // A null flag in the request counts as a change whenever the stored value
-                        // differs from null, and it is then stored as 0.
-                        if (ladleStatus.SlideGateLeftOpenForPreheat != model.slideGateLeftOpenForPreheat)
+                        // A null flag in the request counts as 0; only a different value is written.
+                        if (ladleStatus.SlideGateLeftOpenForPreheat != model.slideGateLeftOpenForPreheat.GetValueOrDefault())
                         {
                             ladleStatus.SlideGateLeftOpenForPreheat = model.slideGateLeftOpenForPreheat.GetValueOrDefault();
                             ladleStatus.Update(_db, $"WHERE LadleId = {ladle.RootId}");
