@@ -31,7 +31,6 @@ namespace CommonLibrary.Database
   public enum DatabaseMessageType
   {
     SqlStatement,
-    Query,
     StopWatch
   }
 }
