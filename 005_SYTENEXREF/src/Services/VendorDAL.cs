@@ -55,8 +55,8 @@ namespace SYTENEX.REF.Services
 
         public ActionResponse AddVendor(CreateVendorModel model, string source)
         {
-            var results = Vendor.SelectMany(_db, "VendorName='" + model.vendorName?.Replace("'", "''") + "'");
-            if (results.Count > 0)
+            // The name is compared here, not spliced into the SQL.
+            if (Vendor.SelectMany(_db).Any(x => string.Equals(x.VendorName, model.vendorName, StringComparison.OrdinalIgnoreCase)))
             {
                 return new ActionResponse { Success = false, Result = $"vendor {model.vendorName} already exists" };
             }

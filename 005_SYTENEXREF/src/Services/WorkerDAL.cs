@@ -58,8 +58,8 @@ namespace SYTENEX.REF.Services
 
         public ActionResponse AddWorker(CreateWorkerModel model, string source)
         {
-            var results = Worker.SelectMany(_db, "WorkerName='" + model.workerName?.Replace("'", "''") + "'");
-            if (results.Count > 0)
+            // The name is compared here, not spliced into the SQL.
+            if (Worker.SelectMany(_db).Any(x => string.Equals(x.WorkerName, model.workerName, StringComparison.OrdinalIgnoreCase)))
             {
                 return new ActionResponse { Success = false, Result = $"worker {model.workerName} already exists" };
             }

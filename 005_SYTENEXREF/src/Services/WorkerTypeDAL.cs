@@ -53,8 +53,8 @@ namespace SYTENEX.REF.Services
 
         public ActionResponse AddWorkerType(CreateWorkerTypeModel model, string source)
         {
-            var results = WorkerType.SelectMany(_db, "WorkerTypeName='" + model.workerTypeName?.Replace("'", "''") + "'");
-            if (results.Count > 0)
+            // The name is compared here, not spliced into the SQL.
+            if (WorkerType.SelectMany(_db).Any(x => string.Equals(x.WorkerTypeName, model.workerTypeName, StringComparison.OrdinalIgnoreCase)))
             {
                 return new ActionResponse { Success = false, Result = $"workerType {model.workerTypeName} already exists" };
             }
