@@ -69,13 +69,6 @@ namespace SYTENEX.REF.Models
         public static readonly int WorkerNameMaxLength = 50;
 
         /// <summary>
-        ///  Default Constructor
-        /// </summary>
-        public Worker()
-        {
-        }
-
-        /// <summary>
         /// Define a constructor that will accept the MySQLObject
         /// </summary>
         public Worker(Database database)
