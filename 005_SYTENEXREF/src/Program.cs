@@ -68,7 +68,6 @@ if (!app.Environment.IsDevelopment())
 {
     app.UseExceptionHandler("/Error");
 }
-app.UseSerilogRequestLogging();
 app.UseRouting();
 app.UseAuthentication();
 app.UseWelsavanUser();
