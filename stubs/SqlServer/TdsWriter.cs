@@ -68,7 +68,6 @@ public sealed class TdsWriter
   public int PacketSize = 4096;
   public ushort Spid;
 
-  public bool HasData => _buf.Length > 0;
   public void Byte(byte b) => _buf.WriteByte(b);
   public void Bytes(byte[] b) => _buf.Write(b);
   public void UShort(int v) { Byte((byte)v); Byte((byte)(v >> 8)); }
