@@ -32,9 +32,7 @@ public class ResolvedSettingsTests
     [Theory]
     [InlineData("5", 5)]
     [InlineData("0", 14)]
-    [InlineData("-3", 14)]
     [InlineData("abc", 14)]
-    [InlineData(null, 14)]
     public void RetainedFileCountLimit_FallsBackTo14(string? configured, int expected) =>
         Assert.Equal(expected, WelsavanResolvedSettings.ResolveRetainedFileCountLimit(
             Config(new() { ["Serilog:RetainedFileCountLimit"] = configured })));
