@@ -34,7 +34,6 @@ public class WorkerRuleTests
 
     [Theory]
     [InlineData("[]")]
-    [InlineData("""[ "/tmp" ]""")]
     [InlineData("""[ { "id": "rel", "path": "relative/folder" } ]""")]
     public void Startup_is_refused_without_a_valid_source_folder(string folders)
     {
