@@ -357,6 +357,8 @@ public class ProcedureTests
         Assert.Equal("Ladle Turnaround/7", $"{Assert.Single(sets[1])["TaskGroup"]}/{sets[1][0]["SourceEventId"]}");
         var task = Assert.Single(sets[2]);
         Assert.Equal("Nozzle/Smith/10000", $"{task["ComponentType"]}/{task["PerformedBy"]}/{task["TaskGroupLogId"]}");
+        // Rows stamped 2099 would hold the feeds' read window there: Open clears its range again.
+        Open(10000).Dispose();
     }
 
     private static ExecutionProcedureService XmlWriterService() =>
