@@ -9,7 +9,7 @@ public class ExecutionServiceTests
     private static ExecutionProcedureService Service() =>
         new(new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string>
         {
-            ["ConnectionStrings:REF"] = "Server=127.0.0.1,1;Database=REF;User Id=sa;Password=x;Encrypt=False;Connect Timeout=1"
+            ["ConnectionStrings:Default"] = "Server=127.0.0.1,1;Database=REF;User Id=sa;Password=x;Encrypt=False;Connect Timeout=1"
         }).Build());
 
     [Fact]

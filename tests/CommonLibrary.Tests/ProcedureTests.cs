@@ -362,7 +362,7 @@ public class ProcedureTests
     }
 
     private static ExecutionProcedureService XmlWriterService() =>
-        new(new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string?> { ["ConnectionStrings:REF"] = ConnectionString }).Build());
+        new(new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string?> { ["ConnectionStrings:Default"] = ConnectionString }).Build());
 
     [Fact]
     public void LadleGetStatus_GetList_counts_heats_and_minutes_since_the_barrel_and_slag_line_installs()

@@ -6,7 +6,7 @@ using WELSAVAN.Core.API.Models;
 namespace WELSAVAN.Core.API.Services
 {
     /// <summary>
-    /// Runs stored procedures on the database (ConnectionStrings:Default, else ConnectionStrings:REF) and
+    /// Runs stored procedures on the database (ConnectionStrings:Default, as 001 names it) and
     /// answers permission questions from the permission keys the user holds.
     /// </summary>
     public class ExecutionProcedureService : IExecutionService
@@ -15,7 +15,7 @@ namespace WELSAVAN.Core.API.Services
 
         public ExecutionProcedureService(IConfiguration configuration)
         {
-            _connectionString = configuration.GetConnectionString("Default") ?? configuration.GetConnectionString("REF");
+            _connectionString = configuration.GetConnectionString("Default");
         }
 
         public IsUserAllowedTo IsUserAllowedTo(string key, User user)
