@@ -13,6 +13,32 @@ public class ExecutionServiceTests
         }).Build());
 
     [Fact]
+    public void ExecuteWithoutUser_returns_every_result_set_of_the_procedure()
+    {
+        var port = Environment.GetEnvironmentVariable("REF_SQL_PORT") ?? "1433";
+        var config = new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string>
+        {
+            ["ConnectionStrings:Default"] = $"Server=127.0.0.1,{port};Database=REF;User Id=sa;Password=Ref-StandIn-1;Encrypt=False"
+        }).Build();
+        var name = "P" + Guid.NewGuid().ToString("N")[..8];
+        var db = new Database.Database();
+        db.Open(config.GetConnectionString("Default"));
+        db.Execute($"CREATE PROCEDURE {name}() BEGIN SELECT 1 AS Id, 'a' AS Name UNION ALL SELECT 2, 'b'; SELECT 3 AS Other; END");
+        try
+        {
+            var response = new ExecutionProcedureService(config).ExecuteWithoutUser(new() { Method = "REF." + name });
+            Assert.Null(response.ErrorMessage);
+            Assert.Equal(2, response.Tables.Count);
+            Assert.Equal(new object[] { "a", "b" }, response.Tables[0].Rows.Select(r => r["name"]).ToArray());
+            Assert.Equal(3, Convert.ToInt32(response.Tables[1].Rows[0]["Other"]));
+        }
+        finally
+        {
+            db.Execute($"DROP PROCEDURE {name}");
+        }
+    }
+
+    [Fact]
     public void ExecuteWithoutUser_reports_a_failed_call_in_ErrorMessage()
     {
         var response = Service().ExecuteWithoutUser(new() { Method = "REF.NoSuchProcedure" });
