@@ -1,4 +1,5 @@
 using Microsoft.Extensions.Configuration;
+using WELSAVAN.Core.API.Models;
 using WELSAVAN.Core.API.Services;
 using Xunit;
 
@@ -11,6 +12,19 @@ public class ExecutionServiceTests
         {
             ["ConnectionStrings:Default"] = "Server=127.0.0.1,1;Database=REF;User Id=sa;Password=x;Encrypt=False;Connect Timeout=1"
         }).Build());
+
+    [Fact]
+    public void IsUserAllowedTo_answers_from_the_keys_the_user_holds()
+    {
+        var user = new User { Username = "alice", Permissions = ["REF.Ladle.View"] };
+        Assert.True(Service().IsUserAllowedTo("REF.Ladle.View", user).IsAllowed);
+
+        var refused = Service().IsUserAllowedTo("REF.Ladle.Edit", user);
+        Assert.False(refused.IsAllowed);
+        Assert.Contains("REF.Ladle.Edit", refused.ErrorMessage);
+
+        Assert.False(Service().IsUserAllowedTo("REF.Ladle.View", null).IsAllowed);
+    }
 
     [Fact]
     public void ExecuteWithoutUser_returns_every_result_set_of_the_procedure()
