@@ -291,7 +291,7 @@ namespace SYTENEX.REF.Services
         /// No-op without a timestamp. The timestamp is shifted back one second, as in
         /// UpdateLadleMetrics.
         /// </summary>
-        public static void UpdateDressCache(CommonLibrary.Database.Database _db, int? rootId, DateTime? timeStamp = null)
+        public static void UpdateDressCache(CommonLibrary.Database.Database _db, int? rootId, DateTime? timeStamp)
         {
             if (!timeStamp.HasValue)
                 return;

@@ -223,7 +223,7 @@ namespace SYTENEX.REF.Services
 
             // Invalidate cache when root is affected
             _db.Execute($"DELETE dc FROM REF.DressCache dc where dc.SourceEventId = {sourceEventId} OR dc.InstallSourceEventId = {sourceEventId}");
-            Helpers.UpdateDressCache(_db, tgi.RootId);
+            Helpers.UpdateDressCache(_db, tgi.RootId, tgi.CreationTimestamp);
 
             return new ActionResponse { Success = true, Result = result ? "Success" : "Failed" };
         }
