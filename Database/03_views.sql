@@ -1,7 +1,9 @@
 -- Views, one per v* model of 005 (plus SYTENEX.vLadleCampaigns), computed from the tables. Their column
 -- types are those the models read: a model reads int with Field<int>, so counts and ids that MariaDB would
--- type BIGINT go through AsInt, flags through AsBit (TINYINT(1), i.e. bit). JSON columns are built with
--- JSON_OBJECT / JSON_ARRAYAGG, keys spelled like the columns, dates as yyyy-MM-ddTHH:mm:ss.fff.
+-- type BIGINT go through AsInt, flags through AsBit (BIT(1): a TINYINT(1) result comes back as TINYINT(4)
+-- when a plan runs the view through a temporary table, and would reach the programs as tinyint, not bit).
+-- JSON columns are built with JSON_OBJECT / JSON_ARRAYAGG, keys spelled like the columns, dates as
+-- yyyy-MM-ddTHH:mm:ss.fff.
 -- Terms used below: a task is "performed" when its PerformTime is set; the performed tasks of one root and
 -- component type follow each other, each one's campaign lasting until the next one (its remove time);
 -- the newest is the component's current task, and its part the installed part. A tundish's current
@@ -10,7 +12,7 @@
 DELIMITER //
 
 CREATE FUNCTION AsInt(v BIGINT) RETURNS INT DETERMINISTIC RETURN v //
-CREATE FUNCTION AsBit(v BIGINT) RETURNS TINYINT(1) DETERMINISTIC RETURN v <> 0 //
+CREATE FUNCTION AsBit(v BIGINT) RETURNS BIT(1) DETERMINISTIC RETURN v <> 0 //
 CREATE FUNCTION JsonDate(d DATETIME(3)) RETURNS VARCHAR(23) DETERMINISTIC
   RETURN LEFT(DATE_FORMAT(d, '%Y-%m-%dT%H:%i:%s.%f'), 23) //
 

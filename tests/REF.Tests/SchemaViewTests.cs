@@ -8,7 +8,8 @@ namespace REF.Tests;
 /// Every view of Database/03_views.sql read once through 003's Database and the view's own generated model
 /// (SelectMany), on a ladle and a tundish with a few tasks, heats and a sequence written in a transaction that is
 /// rolled back. The models read each column with Field&lt;T&gt;, so a view that lacks a column or hands it over in
-/// another type than the model's fails here.
+/// another type than the model's fails here. The two views with AsBit flags are sorted on columns of two tables,
+/// so that MariaDB runs them through a temporary table, as it does on a small database.
 /// </summary>
 public class SchemaViewTests
 {
@@ -52,7 +53,7 @@ INSERT INTO REF.RootEvent (RootId, RootEventTypeId, LocationId, Timestamp, Descr
         ("vHeat", db => vHeat.SelectMany(db)),
         ("vLadle", db => vLadle.SelectMany(db)),
         ("vLadleCampaign", db => vLadleCampaign.SelectMany(db)),
-        ("SYTENEX.vLadleCampaigns", db => vLadleCampaigns.SelectMany(db)),
+        ("SYTENEX.vLadleCampaigns", db => vLadleCampaigns.SelectMany(db, "", "StartTime desc, RootName")),
         ("vLadleLocation", db => vLadleLocation.SelectMany(db)),
         ("vLadleWOComponents", db => vLadleWOComponents.SelectMany(db)),
         ("vPLStatus", db => vPLStatus.SelectMany(db)),
@@ -65,7 +66,7 @@ INSERT INTO REF.RootEvent (RootId, RootEventTypeId, LocationId, Timestamp, Descr
         ("vSequenceV2", db => vSequenceV2.SelectMany(db)),
         ("vShortTaskGroupInstance", db => vShortTaskGroupInstance.SelectMany(db)),
         ("vSpecialComponent", db => vSpecialComponent.SelectMany(db)),
-        ("vTGIWithMetrics", db => vTGIWithMetrics.SelectMany(db)),
+        ("vTGIWithMetrics", db => vTGIWithMetrics.SelectMany(db, "", "Timestamp, ComponentTypeName")),
         ("vTask", db => vTask.SelectMany(db)),
         ("vTaskGroup", db => vTaskGroup.SelectMany(db)),
         ("vTaskGroupInstance", db => vTaskGroupInstance.SelectMany(db)),
