@@ -218,6 +218,12 @@ public class LadleJobTests : IClassFixture<RefApi>
         var row = Sql("SELECT LadleOpenTime, LadleCloseTime, LadleOpenTypeId, CasterCode FROM Heat WHERE HeatName = @h", ("@h", heat)).Rows[0];
         Assert.Equal(new object[] { new DateTime(2035, 2, 1, 10, 0, 0), new DateTime(2035, 2, 1, 10, 45, 0), 2, 2 }, row.ItemArray);
         Assert.Equal(new object[] { 204, 10008 }, Sql("SELECT RootStateId, LocationId FROM Root WHERE RootId = 10006").Rows[0].ItemArray);
+
+        // A heat in LD4 that sits in no ladle is put in the ladle named.
+        var unplaced = NewHeatName();
+        Sql("INSERT INTO Heat (HeatName, HeatStateId) VALUES (@h, 11)", ("@h", unplaced));
+        await Json(await Patch($"/Ladle/status?rootId=10006&heatName={unplaced}&rootStateId=204"));
+        Assert.Equal(10006, Value("SELECT LadleId FROM Heat WHERE HeatName = @h", ("@h", unplaced)));
     }
 
     [Fact]

@@ -289,7 +289,10 @@ public class ReferenceDataJobTests : IClassFixture<RefApi>
         var t = Tag();
         await NewLocation($"Ladle Queue {t}", 2, 3);
         var ladle = await NewRoot($"Ladle {t}", 2);
-        var parked = await NewRoot($"Parked {t}", 2, isActive: false);
+        // The answer carries the id the new row got.
+        var parkedAnswer = (await Ok(HttpMethod.Post, "/Root", RootBody($"Parked {t}", 2, false)))["result"]!;
+        var parked = Find(await Ok(HttpMethod.Get, "/Root"), "rootName", $"Parked {t}")!;
+        Assert.Equal((int)parked["rootId"]!, (int)parkedAnswer["rootId"]!);
         var tundish = await NewRoot($"Ladle {t}", 3);   // the same name under another type is no duplicate
 
         // A new ladle goes to a free ladle queue location in the build queue; a tundish starts In Service.

@@ -422,7 +422,7 @@ namespace SYTENEX.REF.Services
                     heat.HeatStateId == (int)HeatStateEnum.INCAS ||
                     heat.HeatStateId == (int)HeatStateEnum.CAS2COMPLETE)
                     {
-                        _heatDal.UpdateLadleAssignment(ladle.RootId, heat.HeatId, source);
+                        _heatDal.UpdateLadleAssignment(heat.HeatId, ladle.RootId, source);
                     }
                 }
             }

@@ -77,7 +77,7 @@ namespace SYTENEX.REF.Services
 
             // Initialize Tundish Metric Values
             _db.Execute($"EXEC REF.InitializeTundishMetrics");
-            int rootId = NewIds.Identity32!.Value;
+            newRoot.RootId = NewIds.Identity32!.Value;
             return new ActionResponse { Success = true, Result = newRoot };
 
         }
