@@ -42,7 +42,7 @@ public class JobTests : IDisposable
             Exec("INSERT INTO Heat (HeatName, LadleId, TapStartTime, LadleCloseTime) VALUES (@name, 99901, @tap, @close)",
                 ("@name", "H99901-" + tap), ("@tap", new DateTime(2026, 12, 1, tap, 0, 0)), ("@close", new DateTime(2026, 12, 1, tap, close, 0)));
 
-        await RunOneCycle(new LadleStatusJob(new LadleStatusOptions { OutputFolder = _folder }), "LadleStatus.xml");
+        await RunOneCycle(new LadleStatusJob(new LadleStatusOptions { OutputFolder = _folder }), ["LadleStatus.xml"]);
 
         var packet = XElement.Load(Path.Combine(_folder, "LadleStatus.xml"));
         Assert.Equal("MPS_StbLadleStatusPacket", packet.Name.LocalName);
@@ -68,20 +68,38 @@ public class JobTests : IDisposable
             Cars = new() { [99103] = 3, [99101] = 1, [99102] = 2 },
         };
 
-        await RunOneCycle(new TundishCarAssignmentJob(new TundishCarAssignmentOptions { Casters = [caster] }),
-            "TundishCarAssignment1.xml", "TundishCarAssignment3.xml");
+        var third = Path.Combine(_folder, "TundishCarAssignment3.xml");
 
-        Assert.Equal(["TundishCarAssignment1.xml", "TundishCarAssignment3.xml"],
-            Directory.GetFiles(_folder).Select(Path.GetFileName).Order());
-        Assert.Equal("2026-12-18T08:30:00,9907,3", Read("TundishCarAssignment3.xml"));
-        Assert.EndsWith(",9912,1", Read("TundishCarAssignment1.xml"));
+        await RunOneCycle(new TundishCarAssignmentJob(new TundishCarAssignmentOptions { IntervalSeconds = 1, Casters = [caster] }),
+            ["TundishCarAssignment1.xml", "TundishCarAssignment3.xml"], async () =>
+            {
+                Assert.Equal(["TundishCarAssignment1.xml", "TundishCarAssignment3.xml"],
+                    Directory.GetFiles(_folder).Select(Path.GetFileName).Order());
+                Assert.Equal("2026-12-18T08:30:00,9907,3", Read("TundishCarAssignment3.xml"));
+                Assert.EndsWith(",9912,1", Read("TundishCarAssignment1.xml"));
+
+                // The consumer takes car 3's file: not written again while T9907 stays there.
+                File.Delete(third);
+                await Task.Delay(2500);
+                Assert.False(File.Exists(third));
+
+                // T9907 leaves the car and comes back: written again with its new arrival.
+                Exec("INSERT INTO RootEvent (RootId, RootEventTypeId, LocationId, Timestamp) VALUES (99907, 1, NULL, @left), (99907, 1, 99103, @back)",
+                    ("@left", new DateTime(2026, 12, 18, 9, 0, 0)), ("@back", new DateTime(2026, 12, 18, 9, 30, 0)));
+                for (var i = 0; i < 50 && !File.Exists(third); i++) await Task.Delay(100);
+                Assert.True(File.Exists(third));
+                Assert.Equal("2026-12-18T09:30:00,9907,3", Read("TundishCarAssignment3.xml"));
+            });
     }
 
     private string Read(string file) =>
         string.Join(",", XElement.Load(Path.Combine(_folder, file)).Elements().Select(e => e.Value));
 
-    /// <summary>Starts the job's worker as Program.cs registers it, waits for its first files, stops it.</summary>
-    private async Task RunOneCycle(IXmlJob job, params string[] files)
+    /// <summary>
+    /// Starts the job's worker as Program.cs registers it, waits for its first files, runs <paramref name="then"/>
+    /// while the worker goes on, stops it.
+    /// </summary>
+    private async Task RunOneCycle(IXmlJob job, string[] files, Func<Task> then = null)
     {
         var configuration = new ConfigurationBuilder()
             .AddInMemoryCollection(new Dictionary<string, string> { ["ConnectionStrings:Default"] = Connection }).Build();
@@ -91,6 +109,7 @@ public class JobTests : IDisposable
 
         await worker.StartAsync(CancellationToken.None);
         for (var i = 0; i < 100 && !files.All(f => File.Exists(Path.Combine(_folder, f))); i++) await Task.Delay(100);
+        if (then != null) await then();
         await worker.StopAsync(CancellationToken.None);
     }
 

@@ -1,9 +1,9 @@
 /*
  * Decides for each output whether to write the file, remembering for each folder and file name
- * when it was last written and with which Context. WriteIfChanged skips a blank folder and creates
- * the folder if needed. It returns early when the Context matches the last write and the file is
- * still present (or gone and not to be rewritten), or when the destination is known, present and
- * byte-identical. Otherwise it writes
+ * when it was last written, with which Context and content. WriteIfChanged skips a blank folder and
+ * creates the folder if needed. It returns early when the Context matches the last write and the file
+ * is still present (or gone, not to be rewritten, and its content unchanged), or when the destination
+ * is known, present and byte-identical. Otherwise it writes
  * UTF-8 without a byte order mark and records the write. Every failure is logged and swallowed, so
  * one output never stops the others in the cycle.
  */
@@ -18,7 +18,8 @@ namespace XmlWriter.Helpers;
 /// Writes the per-cycle content of a job to its <see cref="XmlOutput"/>s,
 /// rewriting only the ones whose content changed (compared byte for byte,
 /// UTF-8). A file that no longer exists on disk is written again, unless its
-/// output says not to (<see cref="XmlOutput.RewriteIfMissing"/>) and its Context did not change.
+/// output says not to (<see cref="XmlOutput.RewriteIfMissing"/>) and neither its Context nor its
+/// content changed since the last write.
 /// </summary>
 public class XmlFileWriter
 {
@@ -35,11 +36,11 @@ public class XmlFileWriter
     private readonly ILogger _logger;
 
     /// <summary>
-    /// Per destination (folder + file name): when it was last written and the
-    /// Context of that write. Only written from the worker's single job loop,
+    /// Per destination (folder + file name): when it was last written, and the
+    /// Context and content of that write. Only written from the worker's single job loop,
     /// but ConcurrentDictionary keeps the tracking safe if that ever changes.
     /// </summary>
-    private readonly ConcurrentDictionary<Destination, (DateTime UtcTimeStamp, string? Context)> _lastWritten = new();
+    private readonly ConcurrentDictionary<Destination, (DateTime UtcTimeStamp, string? Context, string? Content)> _lastWritten = new();
 
     public XmlFileWriter(ILogger logger) => _logger = logger;
 
@@ -76,9 +77,9 @@ public class XmlFileWriter
         var fileExists = FileExists(path);
         var responding = output.Context;
 
-        // The same context for a file that is still on disk (or gone, and not to be rewritten)
-        // means nothing to do.
-        if (responding is not null && (fileExists || !output.RewriteIfMissing) && responding == lastWritten.Context)
+        // The same context for a file that is still on disk (or gone, not to be rewritten, and with
+        // the content last written) means nothing to do.
+        if (responding is not null && (fileExists || (!output.RewriteIfMissing && content == lastWritten.Content)) && responding == lastWritten.Context)
         {
             _logger.LogDebug("{count}> {proc} duplicate context",
                 isNew ? "New entry" : "Update", responding);
@@ -90,7 +91,7 @@ public class XmlFileWriter
             // Records the current Context when the stored entry has none, so later cycles with the
             // same Context return at the context check above.
             if (lastWritten.Context == null && responding is not null) {
-                _lastWritten[destination] = (lastWritten.UtcTimeStamp, responding);
+                _lastWritten[destination] = (lastWritten.UtcTimeStamp, responding, lastWritten.Content);
             }
             _logger.LogDebug("{count}> {proc} no change",
                 isNew ? "New entry" : "Update", responding);
@@ -102,7 +103,7 @@ public class XmlFileWriter
             // UTF8Encoding(false) writes no byte order mark, which matches the bytes
             // FileContentEquals builds for its comparison.
             File.WriteAllText(path, content, new UTF8Encoding(false));
-            _lastWritten[destination] = (DateTime.UtcNow, responding);
+            _lastWritten[destination] = (DateTime.UtcNow, responding, content);
             _logger.LogInformation("{count}> {proc}", isNew ? "New entry" : "Update", responding);
         }
         catch (Exception ex)
