@@ -42,7 +42,7 @@ public class JobTests : IDisposable
             Exec("INSERT INTO Heat (HeatName, LadleId, TapStartTime, LadleCloseTime) VALUES (@name, 99901, @tap, @close)",
                 ("@name", "H99901-" + tap), ("@tap", new DateTime(2026, 12, 1, tap, 0, 0)), ("@close", new DateTime(2026, 12, 1, tap, close, 0)));
 
-        await RunOneCycle(new LadleStatusJob(new LadleStatusOptions { OutputFolder = _folder }), ["LadleStatus.xml"]);
+        await RunWorker(new LadleStatusJob(new LadleStatusOptions { OutputFolder = _folder }), ["LadleStatus.xml"]);
 
         var packet = XElement.Load(Path.Combine(_folder, "LadleStatus.xml"));
         Assert.Equal("MPS_StbLadleStatusPacket", packet.Name.LocalName);
@@ -70,7 +70,7 @@ public class JobTests : IDisposable
 
         var third = Path.Combine(_folder, "TundishCarAssignment3.xml");
 
-        await RunOneCycle(new TundishCarAssignmentJob(new TundishCarAssignmentOptions { IntervalSeconds = 1, Casters = [caster] }),
+        await RunWorker(new TundishCarAssignmentJob(new TundishCarAssignmentOptions { IntervalSeconds = 1, Casters = [caster] }),
             ["TundishCarAssignment1.xml", "TundishCarAssignment3.xml"], async () =>
             {
                 Assert.Equal(["TundishCarAssignment1.xml", "TundishCarAssignment3.xml"],
@@ -99,7 +99,7 @@ public class JobTests : IDisposable
     /// Starts the job's worker as Program.cs registers it, waits for its first files, runs <paramref name="then"/>
     /// while the worker goes on, stops it.
     /// </summary>
-    private async Task RunOneCycle(IXmlJob job, string[] files, Func<Task> then = null)
+    private async Task RunWorker(IXmlJob job, string[] files, Func<Task> then = null)
     {
         var configuration = new ConfigurationBuilder()
             .AddInMemoryCollection(new Dictionary<string, string> { ["ConnectionStrings:Default"] = Connection }).Build();
