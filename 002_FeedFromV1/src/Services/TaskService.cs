@@ -37,7 +37,15 @@ public class TaskService
         var responseStream = await response.Content.ReadAsStreamAsync();
         try
         {
-            var data = await System.Text.Json.JsonSerializer.DeserializeAsync<Dictionary<string, object>>(responseStream);
+            Dictionary<string, object>? data = null;
+            try
+            {
+                data = await System.Text.Json.JsonSerializer.DeserializeAsync<Dictionary<string, object>>(responseStream);
+            }
+            catch (System.Text.Json.JsonException)
+            {
+                // An empty or non-JSON body leaves data null; the status is still returned.
+            }
             if (data != null)
             {
                 // The success flag is compared as text, so only a JSON true (rendered "True")
@@ -109,11 +117,22 @@ public class TaskService
         var responseStream = await response.Content.ReadAsStreamAsync();
         try
         {
-            var data = await System.Text.Json.JsonSerializer.DeserializeAsync<Object>(responseStream);
+            Object? data = null;
+            try
+            {
+                data = await System.Text.Json.JsonSerializer.DeserializeAsync<Object>(responseStream);
+            }
+            catch (System.Text.Json.JsonException)
+            {
+                // An empty or non-JSON body leaves data null; the status is still returned.
+            }
             var apiResponse = new APIResponse();
             apiResponse.Success = response.IsSuccessStatusCode;
             apiResponse.StatusCode = (int)response.StatusCode;
-            apiResponse.Data = data.ToString();
+            if (data != null)
+            {
+                apiResponse.Data = data.ToString();
+            }
             return apiResponse;
         }
         finally
