@@ -212,6 +212,7 @@ namespace CommonLibrary.Database
       {
         rtn = true;
         dbConn.Close();
+        transaction = null;
         Disconnected?.Invoke(this, EventArgs.Empty);
       }
 
@@ -707,10 +708,10 @@ namespace CommonLibrary.Database
       this.connectionType = connectionType;
       this.server = server;
       this.database = database;
-      // authentication is "", so for SqlServer MakeConnectionString returns an empty string. Only
-      // the ODBC form, which ignores authentication, is built here, and authenticationType keeps
-      // its earlier value.
-      connectionString = MakeConnectionString(username, password, connectionType, server, "", database, applicationName);
+      // The authentication comes from the authenticationType property, which keeps its earlier
+      // value; while that is still Default, the SQL Server login form is built from username and
+      // password. The ODBC form ignores it.
+      connectionString = MakeConnectionString(username, password, connectionType, server, authenticationType == SqlServerAuthentication.Default.ToString() ? SqlServerAuthentication.SQLServer.ToString() : authenticationType, database, applicationName);
       this.saveConnectionSettings = saveConnectionSettings;
       return Open();
     }
@@ -736,10 +737,9 @@ namespace CommonLibrary.Database
       // pooling is appended verbatim after connectionString, so it must carry its own separators.
       // The default ";Pooling='false';" turns pooling off.
       string connectionStringPooled = connectionString + pooling;
-      // Reuse compares the live connection with the string recorded from that same connection when
-      // it opened, not with connectionString. While the connection stays open, changing
-      // connectionString alone does not make Open reconnect.
-      if (dbConn != null && dbConn.State == System.Data.ConnectionState.Open && dbConn.ConnectionString == CurrentOpenConnectionString)
+      // Reuse compares the requested string with the one recorded when the current connection
+      // opened, so a changed connectionString makes Open reconnect.
+      if (dbConn != null && dbConn.State == System.Data.ConnectionState.Open && connectionStringPooled == CurrentOpenConnectionString)
       {
         result = true;
       }
@@ -758,7 +758,7 @@ namespace CommonLibrary.Database
           case ConnectionType.SqlServer:
             if(authenticationType == SqlServerAuthentication.AzureActiveDirectoryInteractive.ToString())
             {
-              ActiveDirectoryAuthProvider authenticationProvider = new ActiveDirectoryAuthProvider("00000000-0000-0000-0000-000000000000", new Uri("https://login.live.com/oauth20_desktop.srf"));
+              ActiveDirectoryAuthProvider authenticationProvider = new ActiveDirectoryAuthProvider(string.IsNullOrEmpty(clientApplicationId) ? "00000000-0000-0000-0000-000000000000" : clientApplicationId, new Uri(string.IsNullOrEmpty(authenticationRedirectUri) ? "https://login.live.com/oauth20_desktop.srf" : authenticationRedirectUri));
               // SetProvider is static, so this registration applies to every SqlConnection in the
               // process that uses Active Directory Interactive, not only this instance. It is
               // repeated on each reconnect.
@@ -775,11 +775,10 @@ namespace CommonLibrary.Database
           // not raised.
           if (dbConn.State == System.Data.ConnectionState.Open)
           {
-            // Recorded from dbConn rather than from connectionStringPooled because the provider
-            // can hand the string back in another form after opening: SqlClient drops the password
-            // unless Persist Security Info is true. The reuse check above reads the same property,
-            // so both sides match.
-            CurrentOpenConnectionString = dbConn.ConnectionString;
+            // Recorded as requested rather than read back from dbConn, because the provider can
+            // hand the string back in another form after opening: SqlClient drops the password
+            // unless Persist Security Info is true. The reuse check above compares the same form.
+            CurrentOpenConnectionString = connectionStringPooled;
             result = true;
             Connected?.Invoke(this, EventArgs.Empty);
           }
@@ -1026,7 +1025,7 @@ namespace CommonLibrary.Database
             if (sqlDataAdapter.InsertCommand != null)
             {
               // Appended to the same batch so SCOPE_IDENTITY sees the identity created by the
-              // caller's insert. ExecuteScalar returns that value, or DBNull when the insert
+              // caller's insert. The first value read is that identity, or DBNull when the insert
               // produced no identity. Example: "INSERT INTO T(A) VALUES (1)" becomes "INSERT INTO
               // T(A) VALUES (1) SELECT SCOPE_IDENTITY() ", and this longer text is what
               // MessageEventHandler reports.
@@ -1038,24 +1037,19 @@ namespace CommonLibrary.Database
               }
 
               hasResults = true;
-              result = sqlDataAdapter.InsertCommand.ExecuteScalar();
+              using (SqlDataReader reader = sqlDataAdapter.InsertCommand.ExecuteReader())
+              {
+                if (reader.Read())
+                {
+                  result = reader.GetValue(0);
+                }
+                reader.Close();
+                // Rows changed by the whole batch; the appended SELECT adds none.
+                rows = reader.RecordsAffected;
+              }
               if (result == DBNull.Value)
               {
-                // Runs as a separate statement through ExecuteSelect. It is logged on its own,
-                // raises its own MessageEventHandler event, and a failure there closes the
-                // connection.
-                var resultTable = ExecuteSelect("SELECT @@ROWCOUNT");
-                if (resultTable != null && resultTable.Rows.Count > 0)
-                {
-                  rows = Convert.ToInt32(resultTable.Rows[0][0]);
-                }
                 result = null;
-              }
-              else
-              {
-                // Any non-null identity sets rows to 1, whatever number of rows the statement
-                // inserted.
-                rows = 1;
               }
             }
 

@@ -43,6 +43,7 @@ public sealed class StandInTests : IDisposable
 
     var noIdentity = _db.ExecuteInsert($"INSERT INTO {_n}Link (A, B) VALUES (1, 2), (3, 4)");
     Assert.Equal((2, false), (noIdentity.RowCount, noIdentity.IdentityValid()));
+    Assert.Equal(2, _db.ExecuteInsert($"INSERT INTO {_n} (Name, IsActive) VALUES ('c', 1), ('d', 1)").RowCount);
   }
 
   [Fact]
