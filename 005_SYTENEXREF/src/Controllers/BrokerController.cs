@@ -307,9 +307,11 @@ namespace SYTENEX.REF.Controllers
                 if (problem != null)
                     return BadRequest(new { Message = problem });
 
-                // The name is passed as received and the value is trimmed, so " 30 " is stored as
-                // "30".
-                settings.SetSetting(model.settingName, model.value.Trim());
+                // The name is stored under its canonical Editable entry and the value is trimmed,
+                // so " 30 " is stored as "30".
+                string name = XmlSettingsDAL.Editable.First(n =>
+                    string.Equals(n, model.settingName.Trim(), StringComparison.OrdinalIgnoreCase));
+                settings.SetSetting(name, model.value.Trim());
                 return Ok(new { result = true });
             }
             catch (Exception ex)
