@@ -68,7 +68,7 @@ namespace SYTENEX.REF.Controllers
                     if (!actionResponse.Success)
                         return BadRequest(new { Message = actionResponse.Result });
                     else
-                        return Created(this.Url.ToString() ?? string.Empty, new { Result = actionResponse.Result });
+                        return Created(this.Url.Action(nameof(GetOperators)) ?? string.Empty, new { Result = actionResponse.Result });
                 }
             }
             catch (Exception ex)
