@@ -12,11 +12,16 @@ namespace REF.Tests;
 public class SequenceJobTests : IClassFixture<RefApi>
 {
     private readonly HttpClient _client;
+    private readonly HttpClient _reader;
 
-    public SequenceJobTests(RefApi api) => _client = api.ClientFor("seqtester", "Sequence.Index", "Sequence.Create",
-        "Sequence.AssignHeat", "Sequence.UpdateCaster", "Sequence.UpdateStopperRodOpen", "Sequence.UpdateDeskull",
-        "Sequence.UpdateTundishCar", "Sequence.UpdateTundish", "Sequence.UpdateSkullWeight", "Sequence.UpdateSlagDepth",
-        "Sequence.MarkUnused", "Sequence.UndoUnused");
+    public SequenceJobTests(RefApi api)
+    {
+        _client = api.ClientFor("seqtester", "Sequence.Index", "Sequence.Create",
+            "Sequence.AssignHeat", "Sequence.UpdateCaster", "Sequence.UpdateStopperRodOpen", "Sequence.UpdateDeskull",
+            "Sequence.UpdateTundishCar", "Sequence.UpdateTundish", "Sequence.UpdateSkullWeight", "Sequence.UpdateSlagDepth",
+            "Sequence.MarkUnused", "Sequence.UndoUnused");
+        _reader = api.ClientFor("seqreader", "Sequence.Index");
+    }
 
     private static readonly string Run = Guid.NewGuid().ToString("N")[..6];
     private static int _counter;
@@ -139,6 +144,8 @@ public class SequenceJobTests : IClassFixture<RefApi>
         var name = Unique("S");
 
         var renamed = await Call(HttpMethod.Patch, $"/Sequence/{first}/name", new() { ["sequenceName"] = $"  {name} " });
+        // Reading sequences does not let a user delete one.
+        Assert.Equal(498, (int)(await _reader.DeleteAsync($"/Sequence/{waiting}")).StatusCode);
         var deleted = await Call(HttpMethod.Delete, $"/Sequence/{waiting}");
 
         Assert.Equal(HttpStatusCode.OK, renamed.Status);
