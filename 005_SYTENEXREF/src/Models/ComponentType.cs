@@ -555,7 +555,7 @@ public class ComponentType
             }
             
             updateStatement += " WHERE ";
-            update = $"ComponentTypeId = {_ComponentTypeId}";
+            update = $"ComponentTypeId = {(_ComponentTypeId_ORIG != Constants.UNDEFINEDINT ? _ComponentTypeId_ORIG : _ComponentTypeId)}";
             updateStatement += update;
         }
 
@@ -583,6 +583,7 @@ public class ComponentType
                 this.IsRepairDirty = false;
                 this.IsTrackedDirty = false;
                 this.SortOrderDirty = false;
+                this._ComponentTypeId_ORIG = _ComponentTypeId;
             }
         }
         return results;
@@ -649,9 +650,14 @@ public class ComponentType
             updateStatement += update;
         }
 
-        updateStatement += " " + where;
+        var whereClause = where.TrimStart();
+        if (whereClause.Length > 0 && !whereClause.StartsWith("WHERE ", StringComparison.OrdinalIgnoreCase))
+        {
+            whereClause = "WHERE " + whereClause;
+        }
+        updateStatement += " " + whereClause;
 
-        if(updateStatement.Length > 0)
+        if(separator.Length > 0)
         {
             results = database.ExecuteUpdate(updateStatement) > 0;
         }
@@ -720,7 +726,7 @@ public class ComponentType
         string separator = "";
 
         deleteStatement += " WHERE ";
-        separator = $"ComponentTypeId = {_ComponentTypeId}";
+        separator = $"ComponentTypeId = {(_ComponentTypeId_ORIG != Constants.UNDEFINEDINT ? _ComponentTypeId_ORIG : _ComponentTypeId)}";
         deleteStatement += separator;
         return deleteStatement;
     }
