@@ -647,7 +647,10 @@ namespace SYTENEX.REF.Models
             if (isNew)
             {
                 result = Insert(database);
-                result.IdentityValid();
+                if (result != null)
+                {
+                    result.IdentityValid();
+                }
                 if (result != null && result.RowCount > 0)
                 {
                     dirty = false;
