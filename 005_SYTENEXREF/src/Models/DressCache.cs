@@ -656,6 +656,10 @@ namespace SYTENEX.REF.Models
 			}
 			SQLCmd += " ";
 			SQLCmd += where;
+			if (separator.Length == 0)
+			{
+				SQLCmd = "";
+			}
 
 			if (SQLCmd.Length > 0)
 			{
@@ -690,7 +694,10 @@ namespace SYTENEX.REF.Models
 			if (doInsert)
 			{
 				retVal = this.Insert(database);
-				retVal.IdentityValid();
+				if (retVal != null)
+				{
+					retVal.IdentityValid();
+				}
 				if (retVal != null && retVal.RowCount > 0)
 				{
 					this.dirty = false;
