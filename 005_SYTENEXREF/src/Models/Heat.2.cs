@@ -2,6 +2,7 @@ using CommonLibrary.Database;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Text;
 using CommonLibrary;
 using SYTENEX.REF.Models;
@@ -1352,62 +1353,62 @@ namespace SYTENEX.REF.Models
             {
                 strInsertFields.Append(string.Format("{0}EAFName", comma));
                 string sqlEAFName = EAFName;
-                sqlEAFName = sqlEAFName.Replace("'", "''");
-                strInsertValues.Append(string.Format("{0}'{1}'", comma, sqlEAFName));
+                sqlEAFName = sqlEAFName?.Replace("'", "''");
+                strInsertValues.Append(sqlEAFName == null ? string.Format("{0}NULL", comma) : string.Format("{0}'{1}'", comma, sqlEAFName));
                 comma = ",";
             }
             if (EAFStartTimeDirty)
             {
                 strInsertFields.Append(string.Format("{0}EAFStartTime", comma));
-                strInsertValues.Append(string.Format("{0}'{1}'", comma, _EAFStartTime));
+                strInsertValues.Append(_EAFStartTime.HasValue ? string.Format(CultureInfo.InvariantCulture, "{0}'{1:yyyy-MM-ddTHH:mm:ss.fff}'", comma, _EAFStartTime.Value) : string.Format("{0}NULL", comma));
                 comma = ",";
             }
             if (LadleIdDirty)
             {
                 strInsertFields.Append(string.Format("{0}LadleId", comma));
-                strInsertValues.Append(string.Format("{0}{1}", comma, _LadleId));
+                strInsertValues.Append(string.Format("{0}{1}", comma, _LadleId?.ToString(CultureInfo.InvariantCulture) ?? "NULL"));
                 comma = ",";
             }
             if (TapStartTimeDirty)
             {
                 strInsertFields.Append(string.Format("{0}TapStartTime", comma));
-                strInsertValues.Append(string.Format("{0}'{1}'", comma, _TapStartTime));
+                strInsertValues.Append(_TapStartTime.HasValue ? string.Format(CultureInfo.InvariantCulture, "{0}'{1:yyyy-MM-ddTHH:mm:ss.fff}'", comma, _TapStartTime.Value) : string.Format("{0}NULL", comma));
                 comma = ",";
             }
             if (CasterCodeDirty)
             {
                 strInsertFields.Append(string.Format("{0}CasterCode", comma));
-                strInsertValues.Append(string.Format("{0}{1}", comma, _CasterCode));
+                strInsertValues.Append(string.Format("{0}{1}", comma, _CasterCode?.ToString(CultureInfo.InvariantCulture) ?? "NULL"));
                 comma = ",";
             }
             if (SequenceIdDirty)
             {
                 strInsertFields.Append(string.Format("{0}SequenceId", comma));
-                strInsertValues.Append(string.Format("{0}{1}", comma, _SequenceId));
+                strInsertValues.Append(string.Format("{0}{1}", comma, _SequenceId?.ToString(CultureInfo.InvariantCulture) ?? "NULL"));
                 comma = ",";
             }
             if (HeatInSequenceDirty)
             {
                 strInsertFields.Append(string.Format("{0}HeatInSequence", comma));
-                strInsertValues.Append(string.Format("{0}{1}", comma, _HeatInSequence));
+                strInsertValues.Append(string.Format("{0}{1}", comma, _HeatInSequence?.ToString(CultureInfo.InvariantCulture) ?? "NULL"));
                 comma = ",";
             }
             if (LadleOpenTimeDirty)
             {
                 strInsertFields.Append(string.Format("{0}LadleOpenTime", comma));
-                strInsertValues.Append(string.Format("{0}'{1}'", comma, _LadleOpenTime));
+                strInsertValues.Append(_LadleOpenTime.HasValue ? string.Format(CultureInfo.InvariantCulture, "{0}'{1:yyyy-MM-ddTHH:mm:ss.fff}'", comma, _LadleOpenTime.Value) : string.Format("{0}NULL", comma));
                 comma = ",";
             }
             if (LadleCloseTimeDirty)
             {
                 strInsertFields.Append(string.Format("{0}LadleCloseTime", comma));
-                strInsertValues.Append(string.Format("{0}'{1}'", comma, _LadleCloseTime));
+                strInsertValues.Append(_LadleCloseTime.HasValue ? string.Format(CultureInfo.InvariantCulture, "{0}'{1:yyyy-MM-ddTHH:mm:ss.fff}'", comma, _LadleCloseTime.Value) : string.Format("{0}NULL", comma));
                 comma = ",";
             }
             if (FinishedTimeDirty)
             {
                 strInsertFields.Append(string.Format("{0}FinishedTime", comma));
-                strInsertValues.Append(string.Format("{0}'{1}'", comma, _FinishedTime));
+                strInsertValues.Append(_FinishedTime.HasValue ? string.Format(CultureInfo.InvariantCulture, "{0}'{1:yyyy-MM-ddTHH:mm:ss.fff}'", comma, _FinishedTime.Value) : string.Format("{0}NULL", comma));
                 comma = ",";
             }
             if (IsDumpedDirty)
@@ -1419,75 +1420,75 @@ namespace SYTENEX.REF.Models
             if (ReladledToHeatIdDirty)
             {
                 strInsertFields.Append(string.Format("{0}ReladledToHeatId", comma));
-                strInsertValues.Append(string.Format("{0}{1}", comma, _ReladledToHeatId));
+                strInsertValues.Append(string.Format("{0}{1}", comma, _ReladledToHeatId?.ToString(CultureInfo.InvariantCulture) ?? "NULL"));
                 comma = ",";
             }
             if (ReladledFromHeatIdDirty)
             {
                 strInsertFields.Append(string.Format("{0}ReladledFromHeatId", comma));
-                strInsertValues.Append(string.Format("{0}{1}", comma, _ReladledFromHeatId));
+                strInsertValues.Append(string.Format("{0}{1}", comma, _ReladledFromHeatId?.ToString(CultureInfo.InvariantCulture) ?? "NULL"));
                 comma = ",";
             }
             if (StirPerformanceIdDirty)
             {
                 strInsertFields.Append(string.Format("{0}StirPerformanceId", comma));
-                strInsertValues.Append(string.Format("{0}{1}", comma, _StirPerformanceId));
+                strInsertValues.Append(string.Format("{0}{1}", comma, _StirPerformanceId?.ToString(CultureInfo.InvariantCulture) ?? "NULL"));
                 comma = ",";
             }
             if (LadleOpenTypeIdDirty)
             {
                 strInsertFields.Append(string.Format("{0}LadleOpenTypeId", comma));
-                strInsertValues.Append(string.Format("{0}{1}", comma, _LadleOpenTypeId));
+                strInsertValues.Append(string.Format("{0}{1}", comma, _LadleOpenTypeId?.ToString(CultureInfo.InvariantCulture) ?? "NULL"));
                 comma = ",";
             }
             if (StirMinutes1Dirty)
             {
                 strInsertFields.Append(string.Format("{0}StirMinutes1", comma));
-                strInsertValues.Append(string.Format("{0}{1}", comma, _StirMinutes1));
+                strInsertValues.Append(string.Format("{0}{1}", comma, _StirMinutes1?.ToString(CultureInfo.InvariantCulture) ?? "NULL"));
                 comma = ",";
             }
             if (StirMinutes2Dirty)
             {
                 strInsertFields.Append(string.Format("{0}StirMinutes2", comma));
-                strInsertValues.Append(string.Format("{0}{1}", comma, _StirMinutes2));
+                strInsertValues.Append(string.Format("{0}{1}", comma, _StirMinutes2?.ToString(CultureInfo.InvariantCulture) ?? "NULL"));
                 comma = ",";
             }
             if (LanceMinutesDirty)
             {
                 strInsertFields.Append(string.Format("{0}LanceMinutes", comma));
-                strInsertValues.Append(string.Format("{0}{1}", comma, _LanceMinutes));
+                strInsertValues.Append(string.Format("{0}{1}", comma, _LanceMinutes?.ToString(CultureInfo.InvariantCulture) ?? "NULL"));
                 comma = ",";
             }
             if (ArcMinutesDirty)
             {
                 strInsertFields.Append(string.Format("{0}ArcMinutes", comma));
-                strInsertValues.Append(string.Format("{0}{1}", comma, _ArcMinutes));
+                strInsertValues.Append(string.Format("{0}{1}", comma, _ArcMinutes?.ToString(CultureInfo.InvariantCulture) ?? "NULL"));
                 comma = ",";
             }
             if (TapTemperatureDirty)
             {
                 strInsertFields.Append(string.Format("{0}TapTemperature", comma));
-                strInsertValues.Append(string.Format("{0}{1}", comma, _TapTemperature));
+                strInsertValues.Append(string.Format("{0}{1}", comma, _TapTemperature?.ToString(CultureInfo.InvariantCulture) ?? "NULL"));
                 comma = ",";
             }
             if (ServiceLocationIdDirty)
             {
                 strInsertFields.Append(string.Format("{0}ServiceLocationId", comma));
-                strInsertValues.Append(string.Format("{0}{1}", comma, _ServiceLocationId));
+                strInsertValues.Append(string.Format("{0}{1}", comma, _ServiceLocationId?.ToString(CultureInfo.InvariantCulture) ?? "NULL"));
                 comma = ",";
             }
             if (SortOrderDirty)
             {
                 strInsertFields.Append(string.Format("{0}SortOrder", comma));
-                strInsertValues.Append(string.Format("{0}{1}", comma, _SortOrder));
+                strInsertValues.Append(string.Format("{0}{1}", comma, _SortOrder?.ToString(CultureInfo.InvariantCulture) ?? "NULL"));
                 comma = ",";
             }
             if (LMFNameDirty)
             {
                 strInsertFields.Append(string.Format("{0}LMFName", comma));
                 string sqlLMFName = LMFName;
-                sqlLMFName = sqlLMFName.Replace("'", "''");
-                strInsertValues.Append(string.Format("{0}'{1}'", comma, sqlLMFName));
+                sqlLMFName = sqlLMFName?.Replace("'", "''");
+                strInsertValues.Append(sqlLMFName == null ? string.Format("{0}NULL", comma) : string.Format("{0}'{1}'", comma, sqlLMFName));
                 comma = ",";
             }
             if (DrainHeatDirty)
@@ -1518,26 +1519,26 @@ namespace SYTENEX.REF.Models
             {
                 strInsertFields.Append(string.Format("{0}CasterName", comma));
                 string sqlCasterName = CasterName;
-                sqlCasterName = sqlCasterName.Replace("'", "''");
-                strInsertValues.Append(string.Format("{0}'{1}'", comma, sqlCasterName));
+                sqlCasterName = sqlCasterName?.Replace("'", "''");
+                strInsertValues.Append(sqlCasterName == null ? string.Format("{0}NULL", comma) : string.Format("{0}'{1}'", comma, sqlCasterName));
                 comma = ",";
             }
             if (StirMinutesDirty)
             {
                 strInsertFields.Append(string.Format("{0}StirMinutes", comma));
-                strInsertValues.Append(string.Format("{0}{1}", comma, _StirMinutes));
+                strInsertValues.Append(string.Format("{0}{1}", comma, _StirMinutes?.ToString(CultureInfo.InvariantCulture) ?? "NULL"));
                 comma = ",";
             }
             if (HoldMinutesDirty)
             {
                 strInsertFields.Append(string.Format("{0}HoldMinutes", comma));
-                strInsertValues.Append(string.Format("{0}{1}", comma, _HoldMinutes));
+                strInsertValues.Append(string.Format("{0}{1}", comma, _HoldMinutes?.ToString(CultureInfo.InvariantCulture) ?? "NULL"));
                 comma = ",";
             }
             if (CastMinutesDirty)
             {
                 strInsertFields.Append(string.Format("{0}CastMinutes", comma));
-                strInsertValues.Append(string.Format("{0}{1}", comma, _CastMinutes));
+                strInsertValues.Append(string.Format("{0}{1}", comma, _CastMinutes?.ToString(CultureInfo.InvariantCulture) ?? "NULL"));
                 comma = ",";
             }
             strInsert.Append(strInsertFields);
@@ -1673,7 +1674,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strSet = string.Format("{0}EAFStartTime = '{1}'", comma, _EAFStartTime);
+                        strSet = string.Format(CultureInfo.InvariantCulture, "{0}EAFStartTime = '{1:yyyy-MM-ddTHH:mm:ss.fff}'", comma, _EAFStartTime);
                     }
                     comma = ",";
                     strUpdate.Append(strSet);
@@ -1701,7 +1702,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strSet = string.Format("{0}TapStartTime = '{1}'", comma, _TapStartTime);
+                        strSet = string.Format(CultureInfo.InvariantCulture, "{0}TapStartTime = '{1:yyyy-MM-ddTHH:mm:ss.fff}'", comma, _TapStartTime);
                     }
                     comma = ",";
                     strUpdate.Append(strSet);
@@ -1757,7 +1758,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strSet = string.Format("{0}LadleOpenTime = '{1}'", comma, _LadleOpenTime);
+                        strSet = string.Format(CultureInfo.InvariantCulture, "{0}LadleOpenTime = '{1:yyyy-MM-ddTHH:mm:ss.fff}'", comma, _LadleOpenTime);
                     }
                     comma = ",";
                     strUpdate.Append(strSet);
@@ -1771,7 +1772,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strSet = string.Format("{0}LadleCloseTime = '{1}'", comma, _LadleCloseTime);
+                        strSet = string.Format(CultureInfo.InvariantCulture, "{0}LadleCloseTime = '{1:yyyy-MM-ddTHH:mm:ss.fff}'", comma, _LadleCloseTime);
                     }
                     comma = ",";
                     strUpdate.Append(strSet);
@@ -1785,7 +1786,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strSet = string.Format("{0}FinishedTime = '{1}'", comma, _FinishedTime);
+                        strSet = string.Format(CultureInfo.InvariantCulture, "{0}FinishedTime = '{1:yyyy-MM-ddTHH:mm:ss.fff}'", comma, _FinishedTime);
                     }
                     comma = ",";
                     strUpdate.Append(strSet);
@@ -1862,7 +1863,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strSet = string.Format("{0}StirMinutes1 = {1}", comma, _StirMinutes1);
+                        strSet = string.Format(CultureInfo.InvariantCulture, "{0}StirMinutes1 = {1}", comma, _StirMinutes1);
                     }
                     comma = ",";
                     strUpdate.Append(strSet);
@@ -1876,7 +1877,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strSet = string.Format("{0}StirMinutes2 = {1}", comma, _StirMinutes2);
+                        strSet = string.Format(CultureInfo.InvariantCulture, "{0}StirMinutes2 = {1}", comma, _StirMinutes2);
                     }
                     comma = ",";
                     strUpdate.Append(strSet);
@@ -1890,7 +1891,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strSet = string.Format("{0}LanceMinutes = {1}", comma, _LanceMinutes);
+                        strSet = string.Format(CultureInfo.InvariantCulture, "{0}LanceMinutes = {1}", comma, _LanceMinutes);
                     }
                     comma = ",";
                     strUpdate.Append(strSet);
@@ -1904,7 +1905,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strSet = string.Format("{0}ArcMinutes = {1}", comma, _ArcMinutes);
+                        strSet = string.Format(CultureInfo.InvariantCulture, "{0}ArcMinutes = {1}", comma, _ArcMinutes);
                     }
                     comma = ",";
                     strUpdate.Append(strSet);
@@ -1918,7 +1919,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strSet = string.Format("{0}TapTemperature = {1}", comma, _TapTemperature);
+                        strSet = string.Format(CultureInfo.InvariantCulture, "{0}TapTemperature = {1}", comma, _TapTemperature);
                     }
                     comma = ",";
                     strUpdate.Append(strSet);
@@ -2034,7 +2035,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strSet = string.Format("{0}StirMinutes = {1}", comma, _StirMinutes);
+                        strSet = string.Format(CultureInfo.InvariantCulture, "{0}StirMinutes = {1}", comma, _StirMinutes);
                     }
                     comma = ",";
                     strUpdate.Append(strSet);
@@ -2048,7 +2049,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strSet = string.Format("{0}HoldMinutes = {1}", comma, _HoldMinutes);
+                        strSet = string.Format(CultureInfo.InvariantCulture, "{0}HoldMinutes = {1}", comma, _HoldMinutes);
                     }
                     comma = ",";
                     strUpdate.Append(strSet);
@@ -2062,7 +2063,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strSet = string.Format("{0}CastMinutes = {1}", comma, _CastMinutes);
+                        strSet = string.Format(CultureInfo.InvariantCulture, "{0}CastMinutes = {1}", comma, _CastMinutes);
                     }
                     comma = ",";
                     strUpdate.Append(strSet);
@@ -2172,62 +2173,62 @@ namespace SYTENEX.REF.Models
             if (_EAFName != _EAFName_ORIG)
             {
                 string sqlEAFName = EAFName;
-                sqlEAFName = sqlEAFName.Replace("'", "''");
-                strSet = string.Format("{0}EAFName = '{1}'", comma, sqlEAFName);
+                sqlEAFName = sqlEAFName?.Replace("'", "''");
+                strSet = sqlEAFName == null ? string.Format("{0}EAFName = NULL", comma) : string.Format("{0}EAFName = '{1}'", comma, sqlEAFName);
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_EAFStartTime != _EAFStartTime_ORIG)
             {
-                strSet = string.Format("{0}EAFStartTime = '{1}'", comma, _EAFStartTime);
+                strSet = _EAFStartTime.HasValue ? string.Format(CultureInfo.InvariantCulture, "{0}EAFStartTime = '{1:yyyy-MM-ddTHH:mm:ss.fff}'", comma, _EAFStartTime.Value) : string.Format("{0}EAFStartTime = NULL", comma);
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_LadleId != _LadleId_ORIG)
             {
-                strSet = string.Format("{0}LadleId = {1}", comma, _LadleId);
+                strSet = string.Format("{0}LadleId = {1}", comma, _LadleId?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_TapStartTime != _TapStartTime_ORIG)
             {
-                strSet = string.Format("{0}TapStartTime = '{1}'", comma, _TapStartTime);
+                strSet = _TapStartTime.HasValue ? string.Format(CultureInfo.InvariantCulture, "{0}TapStartTime = '{1:yyyy-MM-ddTHH:mm:ss.fff}'", comma, _TapStartTime.Value) : string.Format("{0}TapStartTime = NULL", comma);
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_CasterCode != _CasterCode_ORIG)
             {
-                strSet = string.Format("{0}CasterCode = {1}", comma, _CasterCode);
+                strSet = string.Format("{0}CasterCode = {1}", comma, _CasterCode?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_SequenceId != _SequenceId_ORIG)
             {
-                strSet = string.Format("{0}SequenceId = {1}", comma, _SequenceId);
+                strSet = string.Format("{0}SequenceId = {1}", comma, _SequenceId?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_HeatInSequence != _HeatInSequence_ORIG)
             {
-                strSet = string.Format("{0}HeatInSequence = {1}", comma, _HeatInSequence);
+                strSet = string.Format("{0}HeatInSequence = {1}", comma, _HeatInSequence?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_LadleOpenTime != _LadleOpenTime_ORIG)
             {
-                strSet = string.Format("{0}LadleOpenTime = '{1}'", comma, _LadleOpenTime);
+                strSet = _LadleOpenTime.HasValue ? string.Format(CultureInfo.InvariantCulture, "{0}LadleOpenTime = '{1:yyyy-MM-ddTHH:mm:ss.fff}'", comma, _LadleOpenTime.Value) : string.Format("{0}LadleOpenTime = NULL", comma);
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_LadleCloseTime != _LadleCloseTime_ORIG)
             {
-                strSet = string.Format("{0}LadleCloseTime = '{1}'", comma, _LadleCloseTime);
+                strSet = _LadleCloseTime.HasValue ? string.Format(CultureInfo.InvariantCulture, "{0}LadleCloseTime = '{1:yyyy-MM-ddTHH:mm:ss.fff}'", comma, _LadleCloseTime.Value) : string.Format("{0}LadleCloseTime = NULL", comma);
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_FinishedTime != _FinishedTime_ORIG)
             {
-                strSet = string.Format("{0}FinishedTime = '{1}'", comma, _FinishedTime);
+                strSet = _FinishedTime.HasValue ? string.Format(CultureInfo.InvariantCulture, "{0}FinishedTime = '{1:yyyy-MM-ddTHH:mm:ss.fff}'", comma, _FinishedTime.Value) : string.Format("{0}FinishedTime = NULL", comma);
                 comma = ",";
                 strUpdate.Append(strSet);
             }
@@ -2239,75 +2240,75 @@ namespace SYTENEX.REF.Models
             }
             if (_ReladledToHeatId != _ReladledToHeatId_ORIG)
             {
-                strSet = string.Format("{0}ReladledToHeatId = {1}", comma, _ReladledToHeatId);
+                strSet = string.Format("{0}ReladledToHeatId = {1}", comma, _ReladledToHeatId?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_ReladledFromHeatId != _ReladledFromHeatId_ORIG)
             {
-                strSet = string.Format("{0}ReladledFromHeatId = {1}", comma, _ReladledFromHeatId);
+                strSet = string.Format("{0}ReladledFromHeatId = {1}", comma, _ReladledFromHeatId?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_StirPerformanceId != _StirPerformanceId_ORIG)
             {
-                strSet = string.Format("{0}StirPerformanceId = {1}", comma, _StirPerformanceId);
+                strSet = string.Format("{0}StirPerformanceId = {1}", comma, _StirPerformanceId?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_LadleOpenTypeId != _LadleOpenTypeId_ORIG)
             {
-                strSet = string.Format("{0}LadleOpenTypeId = {1}", comma, _LadleOpenTypeId);
+                strSet = string.Format("{0}LadleOpenTypeId = {1}", comma, _LadleOpenTypeId?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_StirMinutes1 != _StirMinutes1_ORIG)
             {
-                strSet = string.Format("{0}StirMinutes1 = {1}", comma, _StirMinutes1);
+                strSet = string.Format("{0}StirMinutes1 = {1}", comma, _StirMinutes1?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_StirMinutes2 != _StirMinutes2_ORIG)
             {
-                strSet = string.Format("{0}StirMinutes2 = {1}", comma, _StirMinutes2);
+                strSet = string.Format("{0}StirMinutes2 = {1}", comma, _StirMinutes2?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_LanceMinutes != _LanceMinutes_ORIG)
             {
-                strSet = string.Format("{0}LanceMinutes = {1}", comma, _LanceMinutes);
+                strSet = string.Format("{0}LanceMinutes = {1}", comma, _LanceMinutes?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_ArcMinutes != _ArcMinutes_ORIG)
             {
-                strSet = string.Format("{0}ArcMinutes = {1}", comma, _ArcMinutes);
+                strSet = string.Format("{0}ArcMinutes = {1}", comma, _ArcMinutes?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_TapTemperature != _TapTemperature_ORIG)
             {
-                strSet = string.Format("{0}TapTemperature = {1}", comma, _TapTemperature);
+                strSet = string.Format("{0}TapTemperature = {1}", comma, _TapTemperature?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_ServiceLocationId != _ServiceLocationId_ORIG)
             {
-                strSet = string.Format("{0}ServiceLocationId = {1}", comma, _ServiceLocationId);
+                strSet = string.Format("{0}ServiceLocationId = {1}", comma, _ServiceLocationId?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_SortOrder != _SortOrder_ORIG)
             {
-                strSet = string.Format("{0}SortOrder = {1}", comma, _SortOrder);
+                strSet = string.Format("{0}SortOrder = {1}", comma, _SortOrder?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_LMFName != _LMFName_ORIG)
             {
                 string sqlLMFName = LMFName;
-                sqlLMFName = sqlLMFName.Replace("'", "''");
-                strSet = string.Format("{0}LMFName = '{1}'", comma, sqlLMFName);
+                sqlLMFName = sqlLMFName?.Replace("'", "''");
+                strSet = sqlLMFName == null ? string.Format("{0}LMFName = NULL", comma) : string.Format("{0}LMFName = '{1}'", comma, sqlLMFName);
                 comma = ",";
                 strUpdate.Append(strSet);
             }
@@ -2338,32 +2339,32 @@ namespace SYTENEX.REF.Models
             if (_CasterName != _CasterName_ORIG)
             {
                 string sqlCasterName = CasterName;
-                sqlCasterName = sqlCasterName.Replace("'", "''");
-                strSet = string.Format("{0}CasterName = '{1}'", comma, sqlCasterName);
+                sqlCasterName = sqlCasterName?.Replace("'", "''");
+                strSet = sqlCasterName == null ? string.Format("{0}CasterName = NULL", comma) : string.Format("{0}CasterName = '{1}'", comma, sqlCasterName);
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_StirMinutes != _StirMinutes_ORIG)
             {
-                strSet = string.Format("{0}StirMinutes = {1}", comma, _StirMinutes);
+                strSet = string.Format("{0}StirMinutes = {1}", comma, _StirMinutes?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_HoldMinutes != _HoldMinutes_ORIG)
             {
-                strSet = string.Format("{0}HoldMinutes = {1}", comma, _HoldMinutes);
+                strSet = string.Format("{0}HoldMinutes = {1}", comma, _HoldMinutes?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             if (_CastMinutes != _CastMinutes_ORIG)
             {
-                strSet = string.Format("{0}CastMinutes = {1}", comma, _CastMinutes);
+                strSet = string.Format("{0}CastMinutes = {1}", comma, _CastMinutes?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 strUpdate.Append(strSet);
             }
             strUpdate.Append(" ");
             strUpdate.Append(where);
-            if (strUpdate.Length > 0)
+            if (comma.Length > 0)
             {
                 recordFound = (database.ExecuteUpdate(strUpdate.ToString()) > 0);
             }
