@@ -365,7 +365,7 @@ namespace SYTENEX.REF.Models
 						}
 
 				Query += " WHERE ";
-								Value = string.Format("HeatStateId = {0}", _HeatStateId);
+								Value = string.Format("HeatStateId = {0}", _HeatStateId_ORIG != Constants.UNDEFINEDINT ? _HeatStateId_ORIG : _HeatStateId);
 				Query += Value;
 			} // if(dirty)
 
@@ -389,6 +389,7 @@ namespace SYTENEX.REF.Models
 				{
 					dirty = false;
 							HeatStateIdDirty = false;
+							_HeatStateId_ORIG = _HeatStateId;
 							HeatStateNameDirty = false;
 				}
 			}
@@ -509,7 +510,7 @@ namespace SYTENEX.REF.Models
 			string Query = "DELETE FROM HeatState ";
 			string Value = "";
 			Query += " WHERE ";
-						Value = string.Format("HeatStateId = {0}", _HeatStateId);
+						Value = string.Format("HeatStateId = {0}", _HeatStateId_ORIG != Constants.UNDEFINEDINT ? _HeatStateId_ORIG : _HeatStateId);
 								Query += Value;
 			return Query;
 		}
@@ -900,10 +901,10 @@ namespace SYTENEX.REF.Models
 						}
 
 				Query += " WHERE ";
-								Value = string.Format("HeatId = {0}", _HeatId);
+								Value = string.Format("HeatId = {0}", _HeatId_ORIG != Constants.UNDEFINEDINT ? _HeatId_ORIG : _HeatId);
 				Query += Value;
 				Query += " AND ";
-								Value = string.Format("WorkerId = {0}", _WorkerId);
+								Value = string.Format("WorkerId = {0}", _WorkerId_ORIG != Constants.UNDEFINEDINT ? _WorkerId_ORIG : _WorkerId);
 				Query += Value;
 			} // if(dirty)
 
@@ -928,6 +929,8 @@ namespace SYTENEX.REF.Models
 					dirty = false;
 							HeatIdDirty = false;
 							WorkerIdDirty = false;
+							_HeatId_ORIG = _HeatId;
+							_WorkerId_ORIG = _WorkerId;
 				}
 			}
 			return result;
@@ -1044,10 +1047,10 @@ namespace SYTENEX.REF.Models
 			string Query = "DELETE FROM HeatWorker ";
 			string Value = "";
 			Query += " WHERE ";
-						Value = string.Format("HeatId = {0}", _HeatId);
+						Value = string.Format("HeatId = {0}", _HeatId_ORIG != Constants.UNDEFINEDINT ? _HeatId_ORIG : _HeatId);
 								Query += Value;
 			Query += " AND ";
-						Value = string.Format("WorkerId = {0}", _WorkerId);
+						Value = string.Format("WorkerId = {0}", _WorkerId_ORIG != Constants.UNDEFINEDINT ? _WorkerId_ORIG : _WorkerId);
 								Query += Value;
 			return Query;
 		}
