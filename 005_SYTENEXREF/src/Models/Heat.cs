@@ -1042,62 +1042,62 @@ namespace SYTENEX.REF.Models
       {
         fields += String.Format("{0}EAFName", delim);
         string compliantValue = EAFName;
-        compliantValue = compliantValue.Replace("'", "''");
-        values += String.Format("{0}'{1}'", delim, compliantValue);
+        compliantValue = compliantValue?.Replace("'", "''");
+        values += String.Format("{0}{1}", delim, compliantValue != null ? String.Format("'{0}'", compliantValue) : "NULL");
         delim = ",";
       }
       if (EAFStartTimeDirty)
       {
         fields += String.Format("{0}EAFStartTime", delim);
-        values += String.Format("{0}'{1}'", delim, this._EAFStartTime);
+        values += String.Format("{0}{1}", delim, this._EAFStartTime.HasValue ? String.Format("'{0}'", this._EAFStartTime) : "NULL");
         delim = ",";
       }
       if (LadleIdDirty)
       {
         fields += String.Format("{0}LadleId", delim);
-        values += String.Format("{0}{1}", delim, this._LadleId);
+        values += String.Format("{0}{1}", delim, (object)this._LadleId ?? "NULL");
         delim = ",";
       }
       if (TapStartTimeDirty)
       {
         fields += String.Format("{0}TapStartTime", delim);
-        values += String.Format("{0}'{1}'", delim, this._TapStartTime);
+        values += String.Format("{0}{1}", delim, this._TapStartTime.HasValue ? String.Format("'{0}'", this._TapStartTime) : "NULL");
         delim = ",";
       }
       if (CasterCodeDirty)
       {
         fields += String.Format("{0}CasterCode", delim);
-        values += String.Format("{0}{1}", delim, this._CasterCode);
+        values += String.Format("{0}{1}", delim, (object)this._CasterCode ?? "NULL");
         delim = ",";
       }
       if (SequenceIdDirty)
       {
         fields += String.Format("{0}SequenceId", delim);
-        values += String.Format("{0}{1}", delim, this._SequenceId);
+        values += String.Format("{0}{1}", delim, (object)this._SequenceId ?? "NULL");
         delim = ",";
       }
       if (HeatInSequenceDirty)
       {
         fields += String.Format("{0}HeatInSequence", delim);
-        values += String.Format("{0}{1}", delim, this._HeatInSequence);
+        values += String.Format("{0}{1}", delim, (object)this._HeatInSequence ?? "NULL");
         delim = ",";
       }
       if (LadleOpenTimeDirty)
       {
         fields += String.Format("{0}LadleOpenTime", delim);
-        values += String.Format("{0}'{1}'", delim, this._LadleOpenTime);
+        values += String.Format("{0}{1}", delim, this._LadleOpenTime.HasValue ? String.Format("'{0}'", this._LadleOpenTime) : "NULL");
         delim = ",";
       }
       if (LadleCloseTimeDirty)
       {
         fields += String.Format("{0}LadleCloseTime", delim);
-        values += String.Format("{0}'{1}'", delim, this._LadleCloseTime);
+        values += String.Format("{0}{1}", delim, this._LadleCloseTime.HasValue ? String.Format("'{0}'", this._LadleCloseTime) : "NULL");
         delim = ",";
       }
       if (FinishedTimeDirty)
       {
         fields += String.Format("{0}FinishedTime", delim);
-        values += String.Format("{0}'{1}'", delim, this._FinishedTime);
+        values += String.Format("{0}{1}", delim, this._FinishedTime.HasValue ? String.Format("'{0}'", this._FinishedTime) : "NULL");
         delim = ",";
       }
       if (IsDumpedDirty)
@@ -1109,75 +1109,75 @@ namespace SYTENEX.REF.Models
       if (ReladledToHeatIdDirty)
       {
         fields += String.Format("{0}ReladledToHeatId", delim);
-        values += String.Format("{0}{1}", delim, this._ReladledToHeatId);
+        values += String.Format("{0}{1}", delim, (object)this._ReladledToHeatId ?? "NULL");
         delim = ",";
       }
       if (ReladledFromHeatIdDirty)
       {
         fields += String.Format("{0}ReladledFromHeatId", delim);
-        values += String.Format("{0}{1}", delim, this._ReladledFromHeatId);
+        values += String.Format("{0}{1}", delim, (object)this._ReladledFromHeatId ?? "NULL");
         delim = ",";
       }
       if (StirPerformanceIdDirty)
       {
         fields += String.Format("{0}StirPerformanceId", delim);
-        values += String.Format("{0}{1}", delim, this._StirPerformanceId);
+        values += String.Format("{0}{1}", delim, (object)this._StirPerformanceId ?? "NULL");
         delim = ",";
       }
       if (LadleOpenTypeIdDirty)
       {
         fields += String.Format("{0}LadleOpenTypeId", delim);
-        values += String.Format("{0}{1}", delim, this._LadleOpenTypeId);
+        values += String.Format("{0}{1}", delim, (object)this._LadleOpenTypeId ?? "NULL");
         delim = ",";
       }
       if (StirMinutes1Dirty)
       {
         fields += String.Format("{0}StirMinutes1", delim);
-        values += String.Format("{0}{1}", delim, this._StirMinutes1);
+        values += String.Format("{0}{1}", delim, (object)this._StirMinutes1 ?? "NULL");
         delim = ",";
       }
       if (StirMinutes2Dirty)
       {
         fields += String.Format("{0}StirMinutes2", delim);
-        values += String.Format("{0}{1}", delim, this._StirMinutes2);
+        values += String.Format("{0}{1}", delim, (object)this._StirMinutes2 ?? "NULL");
         delim = ",";
       }
       if (LanceMinutesDirty)
       {
         fields += String.Format("{0}LanceMinutes", delim);
-        values += String.Format("{0}{1}", delim, this._LanceMinutes);
+        values += String.Format("{0}{1}", delim, (object)this._LanceMinutes ?? "NULL");
         delim = ",";
       }
       if (ArcMinutesDirty)
       {
         fields += String.Format("{0}ArcMinutes", delim);
-        values += String.Format("{0}{1}", delim, this._ArcMinutes);
+        values += String.Format("{0}{1}", delim, (object)this._ArcMinutes ?? "NULL");
         delim = ",";
       }
       if (TapTemperatureDirty)
       {
         fields += String.Format("{0}TapTemperature", delim);
-        values += String.Format("{0}{1}", delim, this._TapTemperature);
+        values += String.Format("{0}{1}", delim, (object)this._TapTemperature ?? "NULL");
         delim = ",";
       }
       if (ServiceLocationIdDirty)
       {
         fields += String.Format("{0}ServiceLocationId", delim);
-        values += String.Format("{0}{1}", delim, this._ServiceLocationId);
+        values += String.Format("{0}{1}", delim, (object)this._ServiceLocationId ?? "NULL");
         delim = ",";
       }
       if (SortOrderDirty)
       {
         fields += String.Format("{0}SortOrder", delim);
-        values += String.Format("{0}{1}", delim, this._SortOrder);
+        values += String.Format("{0}{1}", delim, (object)this._SortOrder ?? "NULL");
         delim = ",";
       }
       if (LMFNameDirty)
       {
         fields += String.Format("{0}LMFName", delim);
         string compliantValue = LMFName;
-        compliantValue = compliantValue.Replace("'", "''");
-        values += String.Format("{0}'{1}'", delim, compliantValue);
+        compliantValue = compliantValue?.Replace("'", "''");
+        values += String.Format("{0}{1}", delim, compliantValue != null ? String.Format("'{0}'", compliantValue) : "NULL");
         delim = ",";
       }
       if (DrainHeatDirty)
@@ -1208,26 +1208,26 @@ namespace SYTENEX.REF.Models
       {
         fields += String.Format("{0}CasterName", delim);
         string compliantValue = CasterName;
-        compliantValue = compliantValue.Replace("'", "''");
-        values += String.Format("{0}'{1}'", delim, compliantValue);
+        compliantValue = compliantValue?.Replace("'", "''");
+        values += String.Format("{0}{1}", delim, compliantValue != null ? String.Format("'{0}'", compliantValue) : "NULL");
         delim = ",";
       }
       if (StirMinutesDirty)
       {
         fields += String.Format("{0}StirMinutes", delim);
-        values += String.Format("{0}{1}", delim, this._StirMinutes);
+        values += String.Format("{0}{1}", delim, (object)this._StirMinutes ?? "NULL");
         delim = ",";
       }
       if (HoldMinutesDirty)
       {
         fields += String.Format("{0}HoldMinutes", delim);
-        values += String.Format("{0}{1}", delim, this._HoldMinutes);
+        values += String.Format("{0}{1}", delim, (object)this._HoldMinutes ?? "NULL");
         delim = ",";
       }
       if (CastMinutesDirty)
       {
         fields += String.Format("{0}CastMinutes", delim);
-        values += String.Format("{0}{1}", delim, this._CastMinutes);
+        values += String.Format("{0}{1}", delim, (object)this._CastMinutes ?? "NULL");
         delim = ",";
       }
       returnValue += fields + ")";
@@ -1752,7 +1752,7 @@ namespace SYTENEX.REF.Models
           returnValue += updateStatement;
         }
         returnValue += " WHERE ";
-        whereClause = String.Format("HeatId = {0}", this._HeatId);
+        whereClause = String.Format("HeatId = {0}", this._HeatId_ORIG != Constants.UNDEFINEDINT ? this._HeatId_ORIG : this._HeatId);
         returnValue += whereClause;
       }
       if (!this.dirty)
@@ -1805,6 +1805,39 @@ namespace SYTENEX.REF.Models
           this.StirMinutesDirty = false;
           this.HoldMinutesDirty = false;
           this.CastMinutesDirty = false;
+          this._HeatId_ORIG = this._HeatId;
+          this._HeatName_ORIG = this._HeatName;
+          this._EAFName_ORIG = this._EAFName;
+          this._EAFStartTime_ORIG = this._EAFStartTime;
+          this._LadleId_ORIG = this._LadleId;
+          this._TapStartTime_ORIG = this._TapStartTime;
+          this._CasterCode_ORIG = this._CasterCode;
+          this._SequenceId_ORIG = this._SequenceId;
+          this._HeatInSequence_ORIG = this._HeatInSequence;
+          this._LadleOpenTime_ORIG = this._LadleOpenTime;
+          this._LadleCloseTime_ORIG = this._LadleCloseTime;
+          this._FinishedTime_ORIG = this._FinishedTime;
+          this._IsDumped_ORIG = this._IsDumped;
+          this._ReladledToHeatId_ORIG = this._ReladledToHeatId;
+          this._ReladledFromHeatId_ORIG = this._ReladledFromHeatId;
+          this._StirPerformanceId_ORIG = this._StirPerformanceId;
+          this._LadleOpenTypeId_ORIG = this._LadleOpenTypeId;
+          this._StirMinutes1_ORIG = this._StirMinutes1;
+          this._StirMinutes2_ORIG = this._StirMinutes2;
+          this._LanceMinutes_ORIG = this._LanceMinutes;
+          this._ArcMinutes_ORIG = this._ArcMinutes;
+          this._TapTemperature_ORIG = this._TapTemperature;
+          this._ServiceLocationId_ORIG = this._ServiceLocationId;
+          this._SortOrder_ORIG = this._SortOrder;
+          this._LMFName_ORIG = this._LMFName;
+          this._DrainHeat_ORIG = this._DrainHeat;
+          this._DrainLadle_ORIG = this._DrainLadle;
+          this._Hidden_ORIG = this._Hidden;
+          this._HeatStateId_ORIG = this._HeatStateId;
+          this._CasterName_ORIG = this._CasterName;
+          this._StirMinutes_ORIG = this._StirMinutes;
+          this._HoldMinutes_ORIG = this._HoldMinutes;
+          this._CastMinutes_ORIG = this._CastMinutes;
         }
       }
       return returnValue;
@@ -1848,62 +1881,62 @@ namespace SYTENEX.REF.Models
       if (this._EAFName != this._EAFName_ORIG)
       {
         string compliantValue = EAFName;
-        compliantValue = compliantValue.Replace("'", "''");
-        setClause = String.Format("{0}EAFName = '{1}'", delim, compliantValue);
+        compliantValue = compliantValue?.Replace("'", "''");
+        setClause = String.Format("{0}EAFName = {1}", delim, compliantValue != null ? String.Format("'{0}'", compliantValue) : "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_EAFStartTime.HasValue != _EAFStartTime_ORIG.HasValue || _EAFStartTime.HasValue && _EAFStartTime.GetValueOrDefault() != _EAFStartTime_ORIG.GetValueOrDefault())
       {
-        setClause = String.Format("{0}EAFStartTime = '{1}'", delim, this._EAFStartTime);
+        setClause = String.Format("{0}EAFStartTime = {1}", delim, this._EAFStartTime.HasValue ? String.Format("'{0}'", this._EAFStartTime) : "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_LadleId.GetValueOrDefault() != _LadleId_ORIG.GetValueOrDefault() || _LadleId.HasValue != _LadleId_ORIG.HasValue)
       {
-        setClause = String.Format("{0}LadleId = {1}", delim, this._LadleId);
+        setClause = String.Format("{0}LadleId = {1}", delim, (object)this._LadleId ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_TapStartTime.HasValue != _TapStartTime_ORIG.HasValue || _TapStartTime.HasValue && _TapStartTime.GetValueOrDefault() != _TapStartTime_ORIG.GetValueOrDefault())
       {
-        setClause = String.Format("{0}TapStartTime = '{1}'", delim, this._TapStartTime);
+        setClause = String.Format("{0}TapStartTime = {1}", delim, this._TapStartTime.HasValue ? String.Format("'{0}'", this._TapStartTime) : "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_CasterCode.GetValueOrDefault() != _CasterCode_ORIG.GetValueOrDefault() || _CasterCode.HasValue != _CasterCode_ORIG.HasValue)
       {
-        setClause = String.Format("{0}CasterCode = {1}", delim, this._CasterCode);
+        setClause = String.Format("{0}CasterCode = {1}", delim, (object)this._CasterCode ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_SequenceId.GetValueOrDefault() != _SequenceId_ORIG.GetValueOrDefault() || _SequenceId.HasValue != _SequenceId_ORIG.HasValue)
       {
-        setClause = String.Format("{0}SequenceId = {1}", delim, this._SequenceId);
+        setClause = String.Format("{0}SequenceId = {1}", delim, (object)this._SequenceId ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_HeatInSequence.GetValueOrDefault() != _HeatInSequence_ORIG.GetValueOrDefault() || _HeatInSequence.HasValue != _HeatInSequence_ORIG.HasValue)
       {
-        setClause = String.Format("{0}HeatInSequence = {1}", delim, this._HeatInSequence);
+        setClause = String.Format("{0}HeatInSequence = {1}", delim, (object)this._HeatInSequence ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_LadleOpenTime.HasValue != _LadleOpenTime_ORIG.HasValue || _LadleOpenTime.HasValue && _LadleOpenTime.GetValueOrDefault() != _LadleOpenTime_ORIG.GetValueOrDefault())
       {
-        setClause = String.Format("{0}LadleOpenTime = '{1}'", delim, this._LadleOpenTime);
+        setClause = String.Format("{0}LadleOpenTime = {1}", delim, this._LadleOpenTime.HasValue ? String.Format("'{0}'", this._LadleOpenTime) : "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_LadleCloseTime.HasValue != _LadleCloseTime_ORIG.HasValue || _LadleCloseTime.HasValue && _LadleCloseTime.GetValueOrDefault() != _LadleCloseTime_ORIG.GetValueOrDefault())
       {
-        setClause = String.Format("{0}LadleCloseTime = '{1}'", delim, this._LadleCloseTime);
+        setClause = String.Format("{0}LadleCloseTime = {1}", delim, this._LadleCloseTime.HasValue ? String.Format("'{0}'", this._LadleCloseTime) : "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_FinishedTime.HasValue != _FinishedTime_ORIG.HasValue || _FinishedTime.HasValue && _FinishedTime.GetValueOrDefault() != _FinishedTime_ORIG.GetValueOrDefault())
       {
-        setClause = String.Format("{0}FinishedTime = '{1}'", delim, this._FinishedTime);
+        setClause = String.Format("{0}FinishedTime = {1}", delim, this._FinishedTime.HasValue ? String.Format("'{0}'", this._FinishedTime) : "NULL");
         delim = ",";
         updateStatement += setClause;
       }
@@ -1915,75 +1948,75 @@ namespace SYTENEX.REF.Models
       }
       if (_ReladledToHeatId.GetValueOrDefault() != _ReladledToHeatId_ORIG.GetValueOrDefault() || _ReladledToHeatId.HasValue != _ReladledToHeatId_ORIG.HasValue)
       {
-        setClause = String.Format("{0}ReladledToHeatId = {1}", delim, this._ReladledToHeatId);
+        setClause = String.Format("{0}ReladledToHeatId = {1}", delim, (object)this._ReladledToHeatId ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_ReladledFromHeatId.GetValueOrDefault() != _ReladledFromHeatId_ORIG.GetValueOrDefault() || _ReladledFromHeatId.HasValue != _ReladledFromHeatId_ORIG.HasValue)
       {
-        setClause = String.Format("{0}ReladledFromHeatId = {1}", delim, this._ReladledFromHeatId);
+        setClause = String.Format("{0}ReladledFromHeatId = {1}", delim, (object)this._ReladledFromHeatId ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_StirPerformanceId.GetValueOrDefault() != _StirPerformanceId_ORIG.GetValueOrDefault() || _StirPerformanceId.HasValue != _StirPerformanceId_ORIG.HasValue)
       {
-        setClause = String.Format("{0}StirPerformanceId = {1}", delim, this._StirPerformanceId);
+        setClause = String.Format("{0}StirPerformanceId = {1}", delim, (object)this._StirPerformanceId ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_LadleOpenTypeId.GetValueOrDefault() != _LadleOpenTypeId_ORIG.GetValueOrDefault() || _LadleOpenTypeId.HasValue != _LadleOpenTypeId_ORIG.HasValue)
       {
-        setClause = String.Format("{0}LadleOpenTypeId = {1}", delim, this._LadleOpenTypeId);
+        setClause = String.Format("{0}LadleOpenTypeId = {1}", delim, (object)this._LadleOpenTypeId ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_StirMinutes1.GetValueOrDefault() != _StirMinutes1_ORIG.GetValueOrDefault() || _StirMinutes1.HasValue != _StirMinutes1_ORIG.HasValue)
       {
-        setClause = String.Format("{0}StirMinutes1 = {1}", delim, this._StirMinutes1);
+        setClause = String.Format("{0}StirMinutes1 = {1}", delim, (object)this._StirMinutes1 ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_StirMinutes2.GetValueOrDefault() != _StirMinutes2_ORIG.GetValueOrDefault() || _StirMinutes2.HasValue != _StirMinutes2_ORIG.HasValue)
       {
-        setClause = String.Format("{0}StirMinutes2 = {1}", delim, this._StirMinutes2);
+        setClause = String.Format("{0}StirMinutes2 = {1}", delim, (object)this._StirMinutes2 ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_LanceMinutes.GetValueOrDefault() != _LanceMinutes_ORIG.GetValueOrDefault() || _LanceMinutes.HasValue != _LanceMinutes_ORIG.HasValue)
       {
-        setClause = String.Format("{0}LanceMinutes = {1}", delim, this._LanceMinutes);
+        setClause = String.Format("{0}LanceMinutes = {1}", delim, (object)this._LanceMinutes ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_ArcMinutes.GetValueOrDefault() != _ArcMinutes_ORIG.GetValueOrDefault() || _ArcMinutes.HasValue != _ArcMinutes_ORIG.HasValue)
       {
-        setClause = String.Format("{0}ArcMinutes = {1}", delim, this._ArcMinutes);
+        setClause = String.Format("{0}ArcMinutes = {1}", delim, (object)this._ArcMinutes ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_TapTemperature.GetValueOrDefault() != _TapTemperature_ORIG.GetValueOrDefault() || _TapTemperature.HasValue != _TapTemperature_ORIG.HasValue)
       {
-        setClause = String.Format("{0}TapTemperature = {1}", delim, this._TapTemperature);
+        setClause = String.Format("{0}TapTemperature = {1}", delim, (object)this._TapTemperature ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_ServiceLocationId.GetValueOrDefault() != _ServiceLocationId_ORIG.GetValueOrDefault() || _ServiceLocationId.HasValue != _ServiceLocationId_ORIG.HasValue)
       {
-        setClause = String.Format("{0}ServiceLocationId = {1}", delim, this._ServiceLocationId);
+        setClause = String.Format("{0}ServiceLocationId = {1}", delim, (object)this._ServiceLocationId ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_SortOrder.GetValueOrDefault() != _SortOrder_ORIG.GetValueOrDefault() || _SortOrder.HasValue != _SortOrder_ORIG.HasValue)
       {
-        setClause = String.Format("{0}SortOrder = {1}", delim, this._SortOrder);
+        setClause = String.Format("{0}SortOrder = {1}", delim, (object)this._SortOrder ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (this._LMFName != this._LMFName_ORIG)
       {
         string compliantValue = LMFName;
-        compliantValue = compliantValue.Replace("'", "''");
-        setClause = String.Format("{0}LMFName = '{1}'", delim, compliantValue);
+        compliantValue = compliantValue?.Replace("'", "''");
+        setClause = String.Format("{0}LMFName = {1}", delim, compliantValue != null ? String.Format("'{0}'", compliantValue) : "NULL");
         delim = ",";
         updateStatement += setClause;
       }
@@ -2014,32 +2047,32 @@ namespace SYTENEX.REF.Models
       if (this._CasterName != this._CasterName_ORIG)
       {
         string compliantValue = CasterName;
-        compliantValue = compliantValue.Replace("'", "''");
-        setClause = String.Format("{0}CasterName = '{1}'", delim, compliantValue);
+        compliantValue = compliantValue?.Replace("'", "''");
+        setClause = String.Format("{0}CasterName = {1}", delim, compliantValue != null ? String.Format("'{0}'", compliantValue) : "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_StirMinutes.GetValueOrDefault() != _StirMinutes_ORIG.GetValueOrDefault() || _StirMinutes.HasValue != _StirMinutes_ORIG.HasValue)
       {
-        setClause = String.Format("{0}StirMinutes = {1}", delim, this._StirMinutes);
+        setClause = String.Format("{0}StirMinutes = {1}", delim, (object)this._StirMinutes ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_HoldMinutes.GetValueOrDefault() != _HoldMinutes_ORIG.GetValueOrDefault() || _HoldMinutes.HasValue != _HoldMinutes_ORIG.HasValue)
       {
-        setClause = String.Format("{0}HoldMinutes = {1}", delim, this._HoldMinutes);
+        setClause = String.Format("{0}HoldMinutes = {1}", delim, (object)this._HoldMinutes ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_CastMinutes.GetValueOrDefault() != _CastMinutes_ORIG.GetValueOrDefault() || _CastMinutes.HasValue != _CastMinutes_ORIG.HasValue)
       {
-        setClause = String.Format("{0}CastMinutes = {1}", delim, this._CastMinutes);
+        setClause = String.Format("{0}CastMinutes = {1}", delim, (object)this._CastMinutes ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       updateStatement += " ";
       updateStatement += where;
-      if (updateStatement.Length > 0)
+      if (delim.Length > 0)
       {
         returnValue = database.ExecuteUpdate(updateStatement) > 0;
       }
@@ -2105,7 +2138,7 @@ namespace SYTENEX.REF.Models
       string returnValue = "DELETE FROM Heat ";
       string whereClause;
       returnValue += " WHERE ";
-      whereClause = String.Format("HeatId = {0}", this._HeatId);
+      whereClause = String.Format("HeatId = {0}", this._HeatId_ORIG != Constants.UNDEFINEDINT ? this._HeatId_ORIG : this._HeatId);
       returnValue += whereClause;
       return returnValue;
     }
