@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Reflection.Emit;
 using CommonLibrary;
     using CommonLibrary.Database;    
@@ -512,7 +513,7 @@ namespace SYTENEX.REF.Models
 				if (TimestampDirty)
 				{
 					sqlFields += string.Format("{0}Timestamp", sqlSeparator);
-					sqlValues += string.Format("{0}'{1}'", sqlSeparator, _Timestamp);
+					sqlValues += string.Format("{0}'{1}'", sqlSeparator, _Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
 					sqlSeparator = ",";
 				}
 
@@ -691,7 +692,7 @@ namespace SYTENEX.REF.Models
                         }
                         else
                         {
-						    tmpCmd = string.Format("{0}Timestamp = '{1}'", separator, _Timestamp);
+						    tmpCmd = string.Format("{0}Timestamp = '{1}'", separator, _Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
                         }
 						separator = ",";
 						sqlCmd += tmpCmd;
@@ -862,7 +863,7 @@ namespace SYTENEX.REF.Models
 
 				if (_Timestamp != _Timestamp_ORIG)
 				{
-					tmpCmd = string.Format("{0}Timestamp = '{1}'", separator, _Timestamp);
+					tmpCmd = string.Format("{0}Timestamp = '{1}'", separator, _Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
 					separator = ",";
 					sqlCmd += tmpCmd;
 				}
@@ -894,7 +895,7 @@ namespace SYTENEX.REF.Models
 					sqlCmd += tmpCmd;
 				}
 
-				sqlCmd += " " + where;
+				sqlCmd = separator.Length > 0 ? sqlCmd + " " + where : "";
 
 				if (sqlCmd.Length > 0)
 				{
