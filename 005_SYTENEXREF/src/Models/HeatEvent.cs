@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Collections.Generic;
 using CommonLibrary;
 namespace SYTENEX.REF.Models
@@ -426,7 +427,7 @@ namespace SYTENEX.REF.Models
 			if (TimestampDirty)
 			{
 				fieldNames += string.Format("{0}Timestamp",fieldArgs);
-				fieldValues += string.Format("{0}'{1}'",fieldArgs,_Timestamp);
+				fieldValues += string.Format("{0}'{1}'",fieldArgs,_Timestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				fieldArgs = ",";
 			}
 			if (DescriptionDirty)
@@ -607,7 +608,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-				fieldValue = string.Format("{0}Timestamp = '{1}'",fieldArgs,_Timestamp);
+				fieldValue = string.Format("{0}Timestamp = '{1}'",fieldArgs,_Timestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 				fieldArgs = ",";
 					retVal += fieldValue;
@@ -666,7 +667,7 @@ namespace SYTENEX.REF.Models
 
 
 				retVal += " WHERE ";
-				fieldValue = string.Format("HeatEventId = {0}",_HeatEventId);
+				fieldValue = string.Format("HeatEventId = {0}",_HeatEventId_ORIG != Constants.UNDEFINEDINT ? _HeatEventId_ORIG : _HeatEventId);
 				retVal += fieldValue;
 
 			}
@@ -692,6 +693,7 @@ namespace SYTENEX.REF.Models
 				retVal = database.ExecuteUpdate(sql) > 0 ? true : false;
 				if (retVal) {
 				dirty = false;
+				_HeatEventId_ORIG = _HeatEventId;
 				// Reset Dirty Flags
 				HeatEventIdDirty = false;
 				HeatIdDirty = false;
@@ -780,7 +782,7 @@ namespace SYTENEX.REF.Models
 			}
 			if ( this.Timestamp != _Timestamp_ORIG )
 			{
-				fieldValue = string.Format("{0}Timestamp = '{1}'",fieldArgs,_Timestamp);
+				fieldValue = string.Format("{0}Timestamp = '{1}'",fieldArgs,_Timestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				fieldArgs = ",";
 					sql += fieldValue;
 			}
@@ -900,7 +902,7 @@ namespace SYTENEX.REF.Models
 			string sql = "DELETE FROM HeatEvent ";
 			string retVal = "";
 			sql += " WHERE ";
-			retVal = string.Format("HeatEventId = {0}",_HeatEventId);
+			retVal = string.Format("HeatEventId = {0}",_HeatEventId_ORIG != Constants.UNDEFINEDINT ? _HeatEventId_ORIG : _HeatEventId);
 			sql += retVal;
 			return sql;
 		}
