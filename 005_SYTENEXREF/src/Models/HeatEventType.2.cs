@@ -576,8 +576,8 @@ namespace SYTENEX.REF.Models
             string sqlString = "UPDATE HeatEventType SET ";
 
             // This overload compares against the loaded originals instead of the dirty flags, and
-            // it never clears flags or originals. If nothing differs, the statement is "UPDATE
-            // HeatEventType SET " followed by the where text.
+            // it never clears flags or originals. If nothing differs, nothing is sent and true is
+            // returned.
             if (_HeatEventTypeId != _HeatEventTypeId_ORIG)
             {
                 columnString = String.Format("{0}HeatEventTypeId = {1}", columnSeparator, _HeatEventTypeId);
@@ -606,7 +606,7 @@ namespace SYTENEX.REF.Models
             // keyword. An empty where updates every row.
             sqlString += where;
 
-            if (sqlString.Length > 0)
+            if (columnSeparator.Length > 0)
             {
                 results = (database.ExecuteUpdate(sqlString) > 0);
             }
@@ -641,10 +641,10 @@ namespace SYTENEX.REF.Models
             if (needToInsert)
             {
                 results = Insert(database);
-                // IdentityValid is called before the null check below, so a null result from
-                // Insert throws here. On success the new identity replaces the id and becomes its
+                // A null result from Insert skips the identity step. On success the new identity
+                // replaces the id and becomes its
                 // original value, keeping later updates and deletes keyed on it.
-                if (results.IdentityValid())
+                if (results != null && results.IdentityValid())
                 {
                     _HeatEventTypeId = results.Identity32.Value;
                     _HeatEventTypeId_ORIG = _HeatEventTypeId;
@@ -828,7 +828,7 @@ namespace SYTENEX.REF.Models
                 int matchIndex = 0;
                 // Finds the first run of consecutive columns whose names start with ColumnNames in
                 // order (after aliasing). A mismatch restarts matching at the first name and drops
-                // partial results, but never steps back to retry the column that broke the run.
+                // partial results, retrying the column that broke a partial run.
                 while (colIndex < sourceRow.Table.Columns.Count && matchIndex < ColumnNames.Length)
                 {
                     foundColumnName = GetAlias(aliases, ColumnNames[matchIndex]);
@@ -841,7 +841,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        colIndex++;
+                        if (matchIndex == 0) colIndex++;
                         matchIndex = 0;
                         results.Clear();
                     }
