@@ -177,7 +177,7 @@ namespace SYTENEX.REF.Models {
 
                 activeColumnNames.TryGetValue("IsRelevantToQuality", out columnName);
                 if (sourceRow.Table.Columns[columnName] != null) {
-                    _IsRelevantToQuality = sourceRow.Field<bool>(columnName);
+                    _IsRelevantToQuality = Convert.ToBoolean(sourceRow[columnName]);
                 }
                 _IsRelevantToQuality_ORIG = _IsRelevantToQuality;
             }
@@ -205,7 +205,7 @@ namespace SYTENEX.REF.Models {
 
                 activeColumnNames.TryGetValue("IsRelevantToQuality", out columnName);
                 if (sourceRow.Table.Columns[columnName] != null) {
-                    _IsRelevantToQuality = sourceRow.Field<bool>(columnName);
+                    _IsRelevantToQuality = Convert.ToBoolean(sourceRow[columnName]);
                 }
                 _IsRelevantToQuality_ORIG = _IsRelevantToQuality;
             }
@@ -391,7 +391,7 @@ namespace SYTENEX.REF.Models {
                 }
 
                 result += " WHERE ";
-                pairValue = string.Format("HeatEventTypeId = {0}", _HeatEventTypeId);
+                pairValue = string.Format("HeatEventTypeId = {0}", _HeatEventTypeId_ORIG != Constants.UNDEFINEDINT ? _HeatEventTypeId_ORIG : _HeatEventTypeId);
                 result += pairValue;
             }
 
@@ -409,6 +409,7 @@ namespace SYTENEX.REF.Models {
                 results = database.ExecuteUpdate(sql) > 0;
 
                 if (results) {
+                    _HeatEventTypeId_ORIG = _HeatEventTypeId;
                     dirty = false;
                     HeatEventTypeIdDirty = false;
                     HeatEventTypeNameDirty = false;
@@ -509,7 +510,7 @@ namespace SYTENEX.REF.Models {
             string pairValue = "";
 
             result += " WHERE ";
-            pairValue = string.Format("HeatEventTypeId = {0}", _HeatEventTypeId);
+            pairValue = string.Format("HeatEventTypeId = {0}", _HeatEventTypeId_ORIG != Constants.UNDEFINEDINT ? _HeatEventTypeId_ORIG : _HeatEventTypeId);
             result += pairValue;
 
             return result;
