@@ -373,7 +373,7 @@ namespace SYTENEX.REF.Models
 					updateSql += itemSql;
 				}
 				updateSql += " WHERE ";
-				itemSql = string.Format("HeatStateId = {0}", _HeatStateId);
+				itemSql = string.Format("HeatStateId = {0}", _HeatStateId_ORIG != Constants.UNDEFINEDINT ? _HeatStateId_ORIG : _HeatStateId);
 				updateSql += itemSql;
 			}
 			if(!dirty)
@@ -392,6 +392,7 @@ namespace SYTENEX.REF.Models
 				results = database.ExecuteUpdate(updateSql) > 0;
 				if(results)			 
 				{
+					_HeatStateId_ORIG = _HeatStateId;
 					dirty = false;
 					HeatStateIdDirty = false;
 					HeatStateNameDirty = false;
@@ -531,7 +532,7 @@ namespace SYTENEX.REF.Models
 
 			deleteSql += " WHERE ";
 
-			itemSql = string.Format("HeatStateId = {0}", _HeatStateId);
+			itemSql = string.Format("HeatStateId = {0}", _HeatStateId_ORIG != Constants.UNDEFINEDINT ? _HeatStateId_ORIG : _HeatStateId);
 			deleteSql += itemSql;
 			return deleteSql;
 		} 
