@@ -276,6 +276,10 @@ namespace SYTENEX.REF.Models
 				delimiter = ",";
 			}
 
+			if(delimiter.Length == 0)
+			{
+				return "";
+			}
 			insertSql = insertSql + columnListStr + ")";
 			insertSql = insertSql + valueListStr + ")";
 			return insertSql;
@@ -410,7 +414,7 @@ namespace SYTENEX.REF.Models
 			}
 			updateSql += " ";
 			updateSql += where;
-			if(updateSql.Length > 0)
+			if(delimiter.Length > 0)
 			{
 				results = database.ExecuteUpdate(updateSql) > 0;
 			}
@@ -446,7 +450,7 @@ namespace SYTENEX.REF.Models
 			if(doInsert)
 			{
 				results = Insert(database);
-				results.IdentityValid();
+				results?.IdentityValid();
 				if(results != null && results.RowCount > 0)
 				{
 					dirty = false;
