@@ -449,7 +449,7 @@ namespace SYTENEX.REF.Models
             sqlCommand += " ";
             sqlCommand += where;
 
-            if (sqlCommand.Length > 0)
+            if (delim.Length > 0)
             {
                 success = (database.ExecuteUpdate(sqlCommand) > 0 ? true : false);
             }
