@@ -388,7 +388,7 @@ namespace SYTENEX.REF.Models
 
             commandString += " ";
             commandString += where;
-            if (commandString.Length > 0)
+            if (separator.Length > 0)
             {
                 returnValue = database.ExecuteUpdate(commandString) > 0;
             }
@@ -416,9 +416,8 @@ namespace SYTENEX.REF.Models
             if (insertCommand == true)
             {
                 results = Insert(database);
-                // Insert's result is used before the null check below, so a null result throws
-                // here.
-                if (results.IdentityValid())
+                // The generated id is taken only when Insert returned a result.
+                if (results != null && results.IdentityValid())
                 {
                     _LadleOpenTypeId = results.Identity32.Value;
                     _LadleOpenTypeId_ORIG = _LadleOpenTypeId;
