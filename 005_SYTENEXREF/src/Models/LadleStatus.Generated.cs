@@ -244,6 +244,7 @@ namespace SYTENEX.REF.Models
                 sqlValues += String.Format("{0}{1}", delim, (SlideGateLeftOpenForPreheat == true ? 1 : 0));
                 delim = ",";
             }
+            if (delim.Length == 0) return "";
             sqlCommand += sqlColumns + ")";
             sqlCommand += sqlValues + ")";
 
@@ -392,7 +393,7 @@ namespace SYTENEX.REF.Models
             sqlCommand += " ";
             sqlCommand += where;
 
-            if (sqlCommand.Length > 0)
+            if (delim.Length > 0)
             {
                 success = (database.ExecuteUpdate(sqlCommand) > 0 ? true : false);
             }
@@ -423,7 +424,7 @@ namespace SYTENEX.REF.Models
             if (insertRow)
             {
                 result = Insert(database);
-                result.IdentityValid();
+                if (result != null) result.IdentityValid();
 
                 if (result != null && result.RowCount > 0)
                 {
