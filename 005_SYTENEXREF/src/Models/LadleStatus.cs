@@ -79,13 +79,13 @@ namespace SYTENEX.REF.Models
         }
 
         /// <summary>
-        /// The statement ends in a bare WHERE with no condition, so executing it fails with invalid
-        /// SQL.
+        /// The statement has no condition, because there is no key, so the first row of the table
+        /// is loaded.
         /// </summary>
         public static LadleStatus SelectOne(CommonLibrary.Database.Database database)
         {
             LadleStatus instanceLadleStatus = null;
-            string commandString = "SELECT * FROM LadleStatus WHERE ";
+            string commandString = "SELECT * FROM LadleStatus";
             DataTable dataTable = database.ExecuteSelect(commandString);
             if (dataTable.Rows.Count > 0)
             {
@@ -163,7 +163,7 @@ namespace SYTENEX.REF.Models
 
             commandString += columnList + ")";
             commandString += valueList + ")";
-            return commandString;
+            return separator.Length > 0 ? commandString : "";
         }
 
         public CommonLibrary.Database.InsertResults Insert(CommonLibrary.Database.Database database)
@@ -303,7 +303,7 @@ namespace SYTENEX.REF.Models
 
             commandString += " ";
             commandString += where;
-            if (commandString.Length > 0)
+            if (separator.Length > 0)
             {
                 returnValue = database.ExecuteUpdate(commandString) > 0;
             }
@@ -329,9 +329,8 @@ namespace SYTENEX.REF.Models
             if (insertCommand == true)
             {
                 results = Insert(database);
-                // The result of IdentityValid is discarded, and a null result from Insert throws
-                // here before the null check below.
-                results.IdentityValid();
+                // The result of IdentityValid is discarded.
+                if (results != null) results.IdentityValid();
                 if (results != null)
                 {
                     if (results.RowCount > 0)
