@@ -727,7 +727,7 @@ namespace SYTENEX.REF.Models
 					sql += where;
 				}
 				sql += " WHERE ";
-				where = $"LocationId = {_LocationId}";
+				where = $"LocationId = {(_LocationId_ORIG != Constants.UNDEFINEDINT ? _LocationId_ORIG : _LocationId)}";
 				sql += where;
 			}
 			// Are there any dirty flags set.
@@ -750,6 +750,7 @@ namespace SYTENEX.REF.Models
 				result = database.ExecuteUpdate(sQL) > 0;
 				if (result) {
 					// All good --> reset dirty
+					_LocationId_ORIG = _LocationId;
 					dirty = false;
 					LocationIdDirty = false;
 					RootTypeIdDirty = false;
@@ -834,7 +835,7 @@ namespace SYTENEX.REF.Models
 				sql += updateWhere;
 			}
 			sql += " " + where;
-			if (sql.Length > 0) {
+			if (comma.Length > 0) {
 				result = database.ExecuteUpdate(sql) > 0;
 			}
 			return result;
@@ -904,7 +905,7 @@ namespace SYTENEX.REF.Models
 			string sql = "DELETE FROM Location ";
 			string where = "";
 			sql += " WHERE ";
-				where = $"LocationId = {_LocationId}";
+				where = $"LocationId = {(_LocationId_ORIG != Constants.UNDEFINEDINT ? _LocationId_ORIG : _LocationId)}";
 			sql += where;
 			return sql;
 		}// Delete SQL
