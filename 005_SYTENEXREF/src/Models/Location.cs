@@ -765,7 +765,7 @@ namespace SYTENEX.REF.Models
 
 					SQL += " WHERE ";
 
-				    PartialSQL = $"LocationId = {this._LocationId}";
+				    PartialSQL = $"LocationId = {(this._LocationId_ORIG != Constants.UNDEFINEDINT ? this._LocationId_ORIG : this._LocationId)}";
 					SQL += PartialSQL;
 				} // if this.dirty
 
@@ -792,6 +792,7 @@ namespace SYTENEX.REF.Models
 					{
 						//If the update succeeds, the object is now clean.
 						this.dirty = false;
+						this._LocationId_ORIG = this._LocationId;
 						this.LocationIdDirty = false;
 						this.RootTypeIdDirty = false;
 						this.LocationNameDirty = false;
@@ -886,9 +887,13 @@ namespace SYTENEX.REF.Models
 				}
 
 				// Add the where clause
-				SQL += " " + where;
+				if (string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) {
+					SQL += " " + where;
+				} else {
+					SQL += " WHERE " + where;
+				}
 
-				if (SQL.Length > 0) { 
+				if (Delimiter.Length > 0) { 
 					returnValue = (database.ExecuteUpdate(SQL) > 0);
 				}
 				
@@ -973,7 +978,7 @@ namespace SYTENEX.REF.Models
 				String whereSQL = "";
 				SQL += " WHERE ";
 
-				whereSQL = $"LocationId = {this._LocationId}";
+				whereSQL = $"LocationId = {(this._LocationId_ORIG != Constants.UNDEFINEDINT ? this._LocationId_ORIG : this._LocationId)}";
 				SQL += whereSQL;
 
 				return SQL;
