@@ -228,7 +228,7 @@ namespace SYTENEX.REF.Models {
           ret = ret + values;
         }
         ret = ret + " WHERE ";
-        values = string.Format("LocationTypeId = {0}", this._LocationTypeId);
+        values = string.Format("LocationTypeId = {0}", this._LocationTypeId_ORIG != Constants.UNDEFINEDINT ? this._LocationTypeId_ORIG : this._LocationTypeId);
         ret = ret + values;
       }
       if (!this.dirty) {
@@ -243,6 +243,7 @@ namespace SYTENEX.REF.Models {
       if (sql.Length > 0) {
         ret = database.ExecuteUpdate(sql) > 0;
         if (ret) {
+          this._LocationTypeId_ORIG = this._LocationTypeId;
           this.dirty = false;
           LocationTypeIdDirty = false;
           LocationTypeNameDirty = false;
@@ -330,7 +331,7 @@ namespace SYTENEX.REF.Models {
       string sql = "DELETE FROM LocationType ";
       string where = "";
       sql += " WHERE ";
-      where = string.Format("LocationTypeId = {0}", this._LocationTypeId);
+      where = string.Format("LocationTypeId = {0}", this._LocationTypeId_ORIG != Constants.UNDEFINEDINT ? this._LocationTypeId_ORIG : this._LocationTypeId);
       sql += where;
       return sql;
     }
