@@ -440,7 +440,7 @@ namespace SYTENEX.REF.Models
                     sqlCommand += sqlColumn;
                 }
                 sqlCommand += " WHERE ";
-                sqlColumn = String.Format("LocationTypeId = {0}", _LocationTypeId);
+                sqlColumn = String.Format("LocationTypeId = {0}", _LocationTypeId_ORIG != Constants.UNDEFINEDINT ? _LocationTypeId_ORIG : _LocationTypeId);
 
                 sqlCommand += sqlColumn;
             }
@@ -468,6 +468,7 @@ namespace SYTENEX.REF.Models
                 ret = (database.ExecuteUpdate(sqlCommand) > 0);
                 if (ret)
                 {
+                    _LocationTypeId_ORIG = _LocationTypeId;
                     dirty = false;
                     LocationTypeIdDirty = false;
                     LocationTypeNameDirty = false;
@@ -525,7 +526,7 @@ namespace SYTENEX.REF.Models
             sqlCommand += " ";
             sqlCommand += where;
 
-            if (sqlCommand.Length > 0)
+            if (comma.Length > 0)
             {
                 ret = (database.ExecuteUpdate(sqlCommand) > 0);
             }
@@ -558,7 +559,7 @@ namespace SYTENEX.REF.Models
             if (isInsert)
             {
                 inserResults = Insert(database);
-                if (inserResults.IdentityValid())
+                if (inserResults != null && inserResults.IdentityValid())
                 {
                     _LocationTypeId = inserResults.Identity32.Value;
                     _LocationTypeId_ORIG = _LocationTypeId;
@@ -612,7 +613,7 @@ namespace SYTENEX.REF.Models
             string sqlColumn = "";
 
             sqlCommand += " WHERE ";
-            sqlColumn = String.Format("LocationTypeId = {0}", _LocationTypeId);
+            sqlColumn = String.Format("LocationTypeId = {0}", _LocationTypeId_ORIG != Constants.UNDEFINEDINT ? _LocationTypeId_ORIG : _LocationTypeId);
             sqlCommand += sqlColumn;
 
             return sqlCommand;
