@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using CommonLibrary.Database;
 using Serilog;
 
@@ -310,7 +311,7 @@ namespace SYTENEX.REF.Models
 				}
 				else
 				{
-					values += string.Format("{0}{1}", delimiter, _Value);
+					values += string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimiter, _Value);
 				}
 				
 				delimiter = ",";
@@ -324,7 +325,7 @@ namespace SYTENEX.REF.Models
 				}
 				else
 				{
-					values += string.Format("{0}{1}", delimiter, _CalcSum);
+					values += string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimiter, _CalcSum);
 				}
 				
 				delimiter = ",";
@@ -345,7 +346,7 @@ namespace SYTENEX.REF.Models
 			}
 			strSQL += column + ")";
 			strSQL += values + ")";
-			return strSQL;
+			return (delimiter.Length > 0) ? strSQL : "";
 		}
 
 		public InsertResults Insert(Database database)
@@ -416,7 +417,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						setClause = string.Format("{0}Value = {1}", delimiter, _Value);
+						setClause = string.Format(CultureInfo.InvariantCulture, "{0}Value = {1}", delimiter, _Value);
 					}
 					
 					delimiter = ",";
@@ -431,7 +432,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						setClause = string.Format("{0}CalcSum = {1}", delimiter, _CalcSum);
+						setClause = string.Format(CultureInfo.InvariantCulture, "{0}CalcSum = {1}", delimiter, _CalcSum);
 					}
 					
 					delimiter = ",";
@@ -516,13 +517,13 @@ namespace SYTENEX.REF.Models
 			}
 			if (_Value != _Value_ORIG)
 			{
-				setClause = string.Format("{0}Value = {1}", delimiter, _Value?.ToString() ?? "NULL");
+				setClause = string.Format("{0}Value = {1}", delimiter, _Value?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
 				delimiter = ",";
 				strSQL += setClause;
 			}
 			if (_CalcSum != _CalcSum_ORIG)
 			{
-				setClause = string.Format("{0}CalcSum = {1}", delimiter, _CalcSum?.ToString() ?? "NULL");
+				setClause = string.Format("{0}CalcSum = {1}", delimiter, _CalcSum?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
 				delimiter = ",";
 				strSQL += setClause;
 			}
@@ -534,7 +535,7 @@ namespace SYTENEX.REF.Models
 			}
 			strSQL += " ";
 			strSQL += where;
-			if (strSQL.Length > 0)
+			if (delimiter.Length > 0)
 			{
 				results = (database.ExecuteUpdate(strSQL) > 0);
 			}
@@ -557,7 +558,7 @@ namespace SYTENEX.REF.Models
 			if (insert) //insert
 			{
 				results = Insert(database);
-				results.IdentityValid();
+				results?.IdentityValid();
 				if (results != null)
 				{
 					if (results.RowCount > 0)
