@@ -3,6 +3,7 @@ namespace SYTENEX.REF.Models
   using SYTENEX.REF;
   using System;
   using System.Data;
+  using System.Globalization;
   using System.Collections.Generic;
   using CommonLibrary.Database;
   using System.ComponentModel.DataAnnotations;
@@ -194,7 +195,7 @@ _MetricTypeId_ORIG = _MetricTypeId;
         }
         else
         {
-          Values += $"{Separator}{_Value}";
+          Values += $"{Separator}{_Value.Value.ToString(CultureInfo.InvariantCulture)}";
         }
         Separator = ",";
       }
@@ -207,7 +208,7 @@ _MetricTypeId_ORIG = _MetricTypeId;
         }
         else
         {
-          Values += $"{Separator}{_CalcSum}";
+          Values += $"{Separator}{_CalcSum.Value.ToString(CultureInfo.InvariantCulture)}";
         }
         Separator = ",";
       }
@@ -239,6 +240,8 @@ _MetricTypeId_ORIG = _MetricTypeId;
         if (inserted != null && inserted.RowCount > 0)
         {
           dirty = false;
+          _SourceEventId_ORIG = _SourceEventId;
+          _MetricTypeId_ORIG = _MetricTypeId;
           SourceEventIdDirty = false;
           MetricTypeIdDirty = false;
           ValueDirty = false;
@@ -295,7 +298,7 @@ _MetricTypeId_ORIG = _MetricTypeId;
           }
           else
           {
-            updateSet = $"{delim}Value = {_Value}";
+            updateSet = $"{delim}Value = {_Value.Value.ToString(CultureInfo.InvariantCulture)}";
           }
           delim = ",";
           CommandText += updateSet;
@@ -309,7 +312,7 @@ _MetricTypeId_ORIG = _MetricTypeId;
           }
           else
           {
-            updateSet = $"{delim}CalcSum = {_CalcSum}";
+            updateSet = $"{delim}CalcSum = {_CalcSum.Value.ToString(CultureInfo.InvariantCulture)}";
           }
           delim = ",";
           CommandText += updateSet;
@@ -329,10 +332,10 @@ _MetricTypeId_ORIG = _MetricTypeId;
           CommandText += updateSet;
         }
         CommandText += " WHERE ";
-        updateSet = $"SourceEventId = {_SourceEventId}";
+        updateSet = $"SourceEventId = {(_SourceEventId_ORIG != Constants.UNDEFINEDINT ? _SourceEventId_ORIG : _SourceEventId)}";
         CommandText += updateSet;
         CommandText += " AND ";
-        updateSet = $"MetricTypeId = {_MetricTypeId}";
+        updateSet = $"MetricTypeId = {(_MetricTypeId_ORIG != Constants.UNDEFINEDINT ? _MetricTypeId_ORIG : _MetricTypeId)}";
         CommandText += updateSet;
       }
       if (!dirty) { CommandText = ""; }
@@ -349,6 +352,8 @@ _MetricTypeId_ORIG = _MetricTypeId;
         if(updated)
         {
           dirty = false;
+          _SourceEventId_ORIG = _SourceEventId;
+          _MetricTypeId_ORIG = _MetricTypeId;
           SourceEventIdDirty = false;
           MetricTypeIdDirty = false;
           ValueDirty = false;
@@ -393,13 +398,13 @@ _MetricTypeId_ORIG = _MetricTypeId;
       }
       if (_Value != _Value_ORIG)
       {
-        updateSet = _Value == null ? $"{delim}Value = NULL" : $"{delim}Value = {_Value}";
+        updateSet = _Value == null ? $"{delim}Value = NULL" : $"{delim}Value = {_Value.Value.ToString(CultureInfo.InvariantCulture)}";
         delim = ",";
         CommandText += updateSet;
       }
       if (_CalcSum != _CalcSum_ORIG)
       {
-        updateSet = _CalcSum == null ? $"{delim}CalcSum = NULL" : $"{delim}CalcSum = {_CalcSum}";
+        updateSet = _CalcSum == null ? $"{delim}CalcSum = NULL" : $"{delim}CalcSum = {_CalcSum.Value.ToString(CultureInfo.InvariantCulture)}";
         delim = ",";
         CommandText += updateSet;
       }
@@ -435,7 +440,7 @@ _MetricTypeId_ORIG = _MetricTypeId;
       if (doInsert)
       {
         inserted = Insert(database);
-        inserted.IdentityValid();
+        inserted?.IdentityValid();
         if (inserted != null && inserted.RowCount > 0)
         {
           dirty = false;
@@ -475,10 +480,10 @@ _MetricTypeId_ORIG = _MetricTypeId;
       string CommandText = "DELETE FROM MetricCache ";
       string deleteClause = "";
       CommandText += " WHERE ";
-      deleteClause = $"SourceEventId = {_SourceEventId}";
+      deleteClause = $"SourceEventId = {(_SourceEventId_ORIG != Constants.UNDEFINEDINT ? _SourceEventId_ORIG : _SourceEventId)}";
       CommandText += deleteClause;
       CommandText += " AND ";
-      deleteClause = $"MetricTypeId = {_MetricTypeId}";
+      deleteClause = $"MetricTypeId = {(_MetricTypeId_ORIG != Constants.UNDEFINEDINT ? _MetricTypeId_ORIG : _MetricTypeId)}";
       CommandText += deleteClause;
       return CommandText;
     }
