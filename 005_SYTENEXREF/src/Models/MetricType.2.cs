@@ -462,7 +462,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    values += $"{delimiter}{_ProjectedAmountPerSourceEvent}";
+                    values += $"{delimiter}{_ProjectedAmountPerSourceEvent.Value.ToString(System.Globalization.CultureInfo.InvariantCulture)}";
                 }
                 delimiter = ",";
             }
@@ -576,7 +576,7 @@ namespace SYTENEX.REF.Models
                     else
                     {
                         // Decimal
-                        assignments = string.Format("{0}ProjectedAmountPerSourceEvent = {1}", delimiter, _ProjectedAmountPerSourceEvent);
+                        assignments = string.Format("{0}ProjectedAmountPerSourceEvent = {1}", delimiter, _ProjectedAmountPerSourceEvent.Value.ToString(System.Globalization.CultureInfo.InvariantCulture));
                     }
                     delimiter = ",";
                     sql = sql + assignments;
@@ -602,7 +602,7 @@ namespace SYTENEX.REF.Models
 
 
 				sql += " WHERE ";
-				assignments = string.Format("MetricTypeId = {0}", _MetricTypeId);
+				assignments = string.Format("MetricTypeId = {0}", _MetricTypeId_ORIG != Constants.UNDEFINEDINT ? _MetricTypeId_ORIG : _MetricTypeId);
 				sql = sql + assignments;
 			}
 			if (dirty == false)
@@ -622,6 +622,7 @@ namespace SYTENEX.REF.Models
 				if (returnValue)
 				{
 					dirty = false;
+					_MetricTypeId_ORIG = _MetricTypeId;
 					MetricTypeIdDirty = false;
 					RootTypeIdDirty = false;
 					MetricTypeNameDirty = false;
@@ -683,7 +684,7 @@ namespace SYTENEX.REF.Models
 				}
 				else
 				{
-					assignments = string.Format("{0}ProjectedAmountPerSourceEvent = {1}", delimiter, _ProjectedAmountPerSourceEvent); ;
+					assignments = string.Format("{0}ProjectedAmountPerSourceEvent = {1}", delimiter, _ProjectedAmountPerSourceEvent.Value.ToString(System.Globalization.CultureInfo.InvariantCulture)); ;
 				}
 				delimiter = ",";
 				sql += assignments;
@@ -700,7 +701,7 @@ namespace SYTENEX.REF.Models
 
 			sql += " ";
 			sql += where;
-			if (sql.Length > 0)
+			if (delimiter.Length > 0)
 			{
 				returnValue = database.ExecuteUpdate(sql) > 0;
 			}
@@ -772,7 +773,7 @@ namespace SYTENEX.REF.Models
 			string query = "";
 			
 			retVal += " WHERE ";
-			query = string.Format("MetricTypeId = {0}", _MetricTypeId);
+			query = string.Format("MetricTypeId = {0}", _MetricTypeId_ORIG != Constants.UNDEFINEDINT ? _MetricTypeId_ORIG : _MetricTypeId);
 			retVal += query;
 			
 			return retVal;
