@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Linq;
 using CommonLibrary;
 
@@ -364,7 +365,7 @@ namespace SYTENEX.REF.Models
                 if (_ProjectedAmountPerSourceEvent == null)
                     values += string.Format("{0}null", leadingComma);
                 else
-                    values += string.Format("{0}{1}", leadingComma, _ProjectedAmountPerSourceEvent);
+                    values += string.Format(CultureInfo.InvariantCulture, "{0}{1}", leadingComma, _ProjectedAmountPerSourceEvent);
                 leadingComma = ",";
             }
 
@@ -469,7 +470,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        columnAssignment = String.Format("{0}ProjectedAmountPerSourceEvent = {1}", leadingComma, _ProjectedAmountPerSourceEvent);
+                        columnAssignment = String.Format(CultureInfo.InvariantCulture, "{0}ProjectedAmountPerSourceEvent = {1}", leadingComma, _ProjectedAmountPerSourceEvent);
                     }
                     leadingComma = ",";
                     statement += columnAssignment;
@@ -514,6 +515,12 @@ namespace SYTENEX.REF.Models
                 if (reply)
                 {
                     dirty = false;
+
+                    _MetricTypeId_ORIG = _MetricTypeId;
+                    _RootTypeId_ORIG = _RootTypeId;
+                    _MetricTypeName_ORIG = _MetricTypeName;
+                    _ProjectedAmountPerSourceEvent_ORIG = _ProjectedAmountPerSourceEvent;
+                    _CalculationCode_ORIG = _CalculationCode;
 
                     MetricTypeIdDirty = false;
                     RootTypeIdDirty = false;
@@ -571,7 +578,7 @@ namespace SYTENEX.REF.Models
                 if (_ProjectedAmountPerSourceEvent == null)
                     columnAssignment = string.Format("{0}ProjectedAmountPerSourceEvent = NULL", leadingComma);
                 else
-                    columnAssignment = string.Format("{0}ProjectedAmountPerSourceEvent = {1}", leadingComma, _ProjectedAmountPerSourceEvent);
+                    columnAssignment = string.Format(CultureInfo.InvariantCulture, "{0}ProjectedAmountPerSourceEvent = {1}", leadingComma, _ProjectedAmountPerSourceEvent);
                 leadingComma = ",";
                 sqlCommand += columnAssignment;
             }
@@ -587,7 +594,7 @@ namespace SYTENEX.REF.Models
             sqlCommand += " ";
             sqlCommand += where;
 
-            if (sqlCommand.Length > 0)
+            if (leadingComma.Length > 0)
             {
                 reply = database.ExecuteUpdate(sqlCommand) > 0;
             }
