@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using CommonLibrary.Database;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Xml.Serialization;
 
 namespace SYTENEX.REF.Models
@@ -428,7 +429,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    values += $"{delimiter}{_Limit1}";
+                    values += $"{delimiter}{_Limit1.Value.ToString(CultureInfo.InvariantCulture)}";
                 }
                 delimiter = ",";
             }
@@ -442,11 +443,15 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    values += $"{delimiter}{_Limit2}";
+                    values += $"{delimiter}{_Limit2.Value.ToString(CultureInfo.InvariantCulture)}";
                 }
                 delimiter = ",";
             }
 
+            if (delimiter.Length == 0)
+            {
+                return "";
+            }
             sql += fields + ")";
             sql += values + ")";
             return sql;
@@ -541,7 +546,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        set = $"{delimiter}Limit1 = {_Limit1}";
+                        set = $"{delimiter}Limit1 = {_Limit1.Value.ToString(CultureInfo.InvariantCulture)}";
                     }
                     delimiter = ",";
                     sql += set;
@@ -556,7 +561,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        set = $"{delimiter}Limit2 = {_Limit2}";
+                        set = $"{delimiter}Limit2 = {_Limit2.Value.ToString(CultureInfo.InvariantCulture)}";
                     }
                     delimiter = ",";
                     sql += set;
@@ -652,14 +657,14 @@ namespace SYTENEX.REF.Models
 
             if (_Limit1 != _Limit1_ORIG)
             {
-                set = $"{delimiter}Limit1 = {(_Limit1 == null ? "NULL" : _Limit1.ToString())}";
+                set = $"{delimiter}Limit1 = {(_Limit1 == null ? "NULL" : _Limit1.Value.ToString(CultureInfo.InvariantCulture))}";
                 delimiter = ",";
                 sql += set;
             }
 
             if (_Limit2 != _Limit2_ORIG)
             {
-                set = $"{delimiter}Limit2 = {(_Limit2 == null ? "NULL" : _Limit2.ToString())}";
+                set = $"{delimiter}Limit2 = {(_Limit2 == null ? "NULL" : _Limit2.Value.ToString(CultureInfo.InvariantCulture))}";
                 delimiter = ",";
                 sql += set;
             }
@@ -668,7 +673,7 @@ namespace SYTENEX.REF.Models
             sql += " ";
             sql += where;
 
-            if (sql.Length > 0)
+            if (delimiter.Length > 0)
             {
                 result = (database.ExecuteUpdate(sql) > 0);
             }
