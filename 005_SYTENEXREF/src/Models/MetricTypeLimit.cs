@@ -2,6 +2,7 @@ using CommonLibrary.Database;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 namespace SYTENEX.REF.Models
 {
@@ -187,8 +188,8 @@ namespace SYTENEX.REF.Models
             if(MetricTypeIdDirty) { columns += string.Format("{0}MetricTypeId", delimiter); values += string.Format("{0}{1}", delimiter, _MetricTypeId); delimiter = ","; }
             if(ComponentTypeIdDirty) { columns += string.Format("{0}ComponentTypeId", delimiter); values += string.Format("{0}{1}", delimiter, _ComponentTypeId); delimiter = ","; }
             if(IsRelevantDirty) { columns += string.Format("{0}IsRelevant", delimiter); values += string.Format("{0}{1}", delimiter, (_IsRelevant == false ? 0 : 1)); delimiter = ","; }
-            if(Limit1Dirty) { columns += string.Format("{0}Limit1", delimiter); if(_Limit1 == null) { values += string.Format("{0}null", delimiter); } else { values += string.Format("{0}{1}", delimiter, _Limit1); } delimiter = ","; }
-            if(Limit2Dirty) { columns += string.Format("{0}Limit2", delimiter); if(_Limit2 == null) { values += string.Format("{0}null", delimiter); } else { values += string.Format("{0}{1}", delimiter, _Limit2); } delimiter = ","; }
+            if(Limit1Dirty) { columns += string.Format("{0}Limit1", delimiter); if(_Limit1 == null) { values += string.Format("{0}null", delimiter); } else { values += string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimiter, _Limit1); } delimiter = ","; }
+            if(Limit2Dirty) { columns += string.Format("{0}Limit2", delimiter); if(_Limit2 == null) { values += string.Format("{0}null", delimiter); } else { values += string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimiter, _Limit2); } delimiter = ","; }
             insertStatement += columns + ")";
             insertStatement += values + ")";
             return insertStatement;
@@ -205,6 +206,7 @@ namespace SYTENEX.REF.Models
                   if(myResults != null && myResults.RowCount > 0)
                   {
                     dirty = false;
+                    _MetricTypeId_ORIG = _MetricTypeId; _ComponentTypeId_ORIG = _ComponentTypeId;
                     MetricTypeIdDirty = false;
                     ComponentTypeIdDirty = false;
                     IsRelevantDirty = false;
@@ -235,11 +237,11 @@ namespace SYTENEX.REF.Models
                 { if(MetricTypeIdDirty) { dirty = true; column = string.Format("{0}MetricTypeId = {1}", delimiter, _MetricTypeId); delimiter = ","; updateStatement += column; }
                 if(ComponentTypeIdDirty) { dirty = true; column = string.Format("{0}ComponentTypeId = {1}", delimiter, _ComponentTypeId); delimiter = ","; updateStatement += column; }
                 if(IsRelevantDirty) { dirty = true; column = string.Format("{0}IsRelevant = {1}", delimiter, (_IsRelevant == false ? 0 : 1)); delimiter = ","; updateStatement += column; }
-                if(Limit1Dirty) { dirty = true; if(_Limit1 == null) { column = string.Format("{0}Limit1 = NULL", delimiter, _Limit1); } else { column = string.Format("{0}Limit1 = {1}", delimiter, _Limit1); } delimiter = ","; updateStatement += column; }
-                if(Limit2Dirty) { dirty = true; if(_Limit2 == null) { column = string.Format("{0}Limit2 = NULL", delimiter, _Limit2); } else { column = string.Format("{0}Limit2 = {1}", delimiter, _Limit2); } delimiter = ","; updateStatement += column; }
+                if(Limit1Dirty) { dirty = true; if(_Limit1 == null) { column = string.Format("{0}Limit1 = NULL", delimiter, _Limit1); } else { column = string.Format(CultureInfo.InvariantCulture, "{0}Limit1 = {1}", delimiter, _Limit1); } delimiter = ","; updateStatement += column; }
+                if(Limit2Dirty) { dirty = true; if(_Limit2 == null) { column = string.Format("{0}Limit2 = NULL", delimiter, _Limit2); } else { column = string.Format(CultureInfo.InvariantCulture, "{0}Limit2 = {1}", delimiter, _Limit2); } delimiter = ","; updateStatement += column; }
                 updateStatement += " WHERE ";
-                column = string.Format("MetricTypeId = {0}", _MetricTypeId); updateStatement += column; updateStatement += " AND ";
-                column = string.Format("ComponentTypeId = {0}", _ComponentTypeId); updateStatement += column; }
+                column = string.Format("MetricTypeId = {0}", _MetricTypeId_ORIG != Constants.UNDEFINEDINT ? _MetricTypeId_ORIG : _MetricTypeId); updateStatement += column; updateStatement += " AND ";
+                column = string.Format("ComponentTypeId = {0}", _ComponentTypeId_ORIG != Constants.UNDEFINEDINT ? _ComponentTypeId_ORIG : _ComponentTypeId); updateStatement += column; }
             }
             if(!dirty) { updateStatement = ""; }
             return updateStatement;
@@ -256,6 +258,7 @@ namespace SYTENEX.REF.Models
                 if(isUpdated)
                   {
                     dirty = false;
+                    _MetricTypeId_ORIG = _MetricTypeId; _ComponentTypeId_ORIG = _ComponentTypeId;
                     MetricTypeIdDirty = false;
                     ComponentTypeIdDirty = false;
                     IsRelevantDirty = false;
@@ -286,8 +289,8 @@ namespace SYTENEX.REF.Models
             { if(_MetricTypeId != _MetricTypeId_ORIG) { column = string.Format("{0}MetricTypeId = {1}", delimiter, _MetricTypeId); delimiter = ","; updateStatement += column; }
             if(_ComponentTypeId != _ComponentTypeId_ORIG) { column = string.Format("{0}ComponentTypeId = {1}", delimiter, _ComponentTypeId); delimiter = ","; updateStatement += column; }
             if(_IsRelevant != _IsRelevant_ORIG) { column = string.Format("{0}IsRelevant = {1}", delimiter, (_IsRelevant == false ? 0 : 1)); delimiter = ","; updateStatement += column; }
-            if(_Limit1 != _Limit1_ORIG) { column = string.Format("{0}Limit1 = {1}", delimiter, (object?)_Limit1 ?? "NULL"); delimiter = ","; updateStatement += column; }
-            if(_Limit2 != _Limit2_ORIG) { column = string.Format("{0}Limit2 = {1}", delimiter, (object?)_Limit2 ?? "NULL"); delimiter = ","; updateStatement += column; }
+            if(_Limit1 != _Limit1_ORIG) { column = string.Format(CultureInfo.InvariantCulture, "{0}Limit1 = {1}", delimiter, (object?)_Limit1 ?? "NULL"); delimiter = ","; updateStatement += column; }
+            if(_Limit2 != _Limit2_ORIG) { column = string.Format(CultureInfo.InvariantCulture, "{0}Limit2 = {1}", delimiter, (object?)_Limit2 ?? "NULL"); delimiter = ","; updateStatement += column; }
             updateStatement += " ";
             updateStatement += where; }
             if(updateStatement.Length > 0)
@@ -347,8 +350,8 @@ namespace SYTENEX.REF.Models
             string deleteStatement = "DELETE FROM MetricTypeLimit ";
             string column = "";
             deleteStatement += " WHERE ";
-            column = string.Format("MetricTypeId = {0}", _MetricTypeId); deleteStatement += column; deleteStatement += " AND ";
-            column = string.Format("ComponentTypeId = {0}", _ComponentTypeId); deleteStatement += column;
+            column = string.Format("MetricTypeId = {0}", _MetricTypeId_ORIG != Constants.UNDEFINEDINT ? _MetricTypeId_ORIG : _MetricTypeId); deleteStatement += column; deleteStatement += " AND ";
+            column = string.Format("ComponentTypeId = {0}", _ComponentTypeId_ORIG != Constants.UNDEFINEDINT ? _ComponentTypeId_ORIG : _ComponentTypeId); deleteStatement += column;
             return deleteStatement;
         }
         public bool Delete(Database database)
