@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 using CommonLibrary;
@@ -514,7 +515,7 @@ namespace SYTENEX.REF.Models
         }
         else
         {
-          values += string.Format("{0}'{1}'", useComma, _RefurbishRequiredDate);
+          values += string.Format("{0}'{1}'", useComma, _RefurbishRequiredDate.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
         }
         useComma = ",";
       }
@@ -553,7 +554,7 @@ namespace SYTENEX.REF.Models
         }
         else
         {
-          values += string.Format("{0}'{1}'", useComma, _DepartureDate);
+          values += string.Format("{0}'{1}'", useComma, _DepartureDate.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
         }
         useComma = ",";
       }
@@ -566,7 +567,7 @@ namespace SYTENEX.REF.Models
         }
         else
         {
-          values += string.Format("{0}'{1}'", useComma, _EstimatedArrivalDate);
+          values += string.Format("{0}'{1}'", useComma, _EstimatedArrivalDate.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
         }
         useComma = ",";
       }
@@ -579,7 +580,7 @@ namespace SYTENEX.REF.Models
         }
         else
         {
-          values += string.Format("{0}'{1}'", useComma, _ArrivalDate);
+          values += string.Format("{0}'{1}'", useComma, _ArrivalDate.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
         }
         useComma = ",";
       }
@@ -613,7 +614,7 @@ namespace SYTENEX.REF.Models
         }
         else
         {
-          values += string.Format("{0}'{1}'", useComma, _LiningInstalledDate);
+          values += string.Format("{0}'{1}'", useComma, _LiningInstalledDate.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
         }
         useComma = ",";
       }
@@ -704,7 +705,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            workingSet = string.Format("{0}RefurbishRequiredDate = '{1}'", useComma, _RefurbishRequiredDate); 
+            workingSet = string.Format("{0}RefurbishRequiredDate = '{1}'", useComma, _RefurbishRequiredDate.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture)); 
           }
           useComma = ",";
           returnValue += workingSet;
@@ -746,7 +747,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            workingSet = string.Format("{0}DepartureDate = '{1}'", useComma, _DepartureDate); 
+            workingSet = string.Format("{0}DepartureDate = '{1}'", useComma, _DepartureDate.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture)); 
           }
           useComma = ",";
           returnValue += workingSet;
@@ -760,7 +761,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            workingSet = string.Format("{0}EstimatedArrivalDate = '{1}'", useComma, _EstimatedArrivalDate); 
+            workingSet = string.Format("{0}EstimatedArrivalDate = '{1}'", useComma, _EstimatedArrivalDate.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture)); 
           }
           useComma = ",";
           returnValue += workingSet;
@@ -774,7 +775,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            workingSet = string.Format("{0}ArrivalDate = '{1}'", useComma, _ArrivalDate); 
+            workingSet = string.Format("{0}ArrivalDate = '{1}'", useComma, _ArrivalDate.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture)); 
           }
           useComma = ",";
           returnValue += workingSet;
@@ -811,7 +812,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            workingSet = string.Format("{0}LiningInstalledDate = '{1}'", useComma, _LiningInstalledDate); 
+            workingSet = string.Format("{0}LiningInstalledDate = '{1}'", useComma, _LiningInstalledDate.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture)); 
           }
           useComma = ",";
           returnValue += workingSet;
@@ -897,37 +898,55 @@ namespace SYTENEX.REF.Models
       }
       if (_RefurbishRequiredDate != _RefurbishRequiredDate_ORIG)
       {
-        workingSet = string.Format("{0}RefurbishRequiredDate = '{1}'", useComma, _RefurbishRequiredDate); 
+        if (!_RefurbishRequiredDate.HasValue)
+          workingSet = string.Format("{0}RefurbishRequiredDate = NULL", useComma);
+        else
+          workingSet = string.Format("{0}RefurbishRequiredDate = '{1}'", useComma, _RefurbishRequiredDate.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture)); 
         useComma = ",";
         sqlUpdate += workingSet;
       }
       if (_RefurbishRequiredByWorkerId != _RefurbishRequiredByWorkerId_ORIG)
       {
-        workingSet = string.Format("{0}RefurbishRequiredByWorkerId = {1}", useComma, _RefurbishRequiredByWorkerId); 
+        if (!_RefurbishRequiredByWorkerId.HasValue)
+          workingSet = string.Format("{0}RefurbishRequiredByWorkerId = NULL", useComma);
+        else
+          workingSet = string.Format("{0}RefurbishRequiredByWorkerId = {1}", useComma, _RefurbishRequiredByWorkerId); 
         useComma = ",";
         sqlUpdate += workingSet;
       }
       if (_RefurbishVendorId != _RefurbishVendorId_ORIG)
       {
-        workingSet = string.Format("{0}RefurbishVendorId = {1}", useComma, _RefurbishVendorId); 
+        if (!_RefurbishVendorId.HasValue)
+          workingSet = string.Format("{0}RefurbishVendorId = NULL", useComma);
+        else
+          workingSet = string.Format("{0}RefurbishVendorId = {1}", useComma, _RefurbishVendorId); 
         useComma = ",";
         sqlUpdate += workingSet;
       }
       if (_DepartureDate != _DepartureDate_ORIG)
       {
-        workingSet = string.Format("{0}DepartureDate = '{1}'", useComma, _DepartureDate); 
+        if (!_DepartureDate.HasValue)
+          workingSet = string.Format("{0}DepartureDate = NULL", useComma);
+        else
+          workingSet = string.Format("{0}DepartureDate = '{1}'", useComma, _DepartureDate.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture)); 
         useComma = ",";
         sqlUpdate += workingSet;
       }
       if (_EstimatedArrivalDate != _EstimatedArrivalDate_ORIG)
       {
-        workingSet = string.Format("{0}EstimatedArrivalDate = '{1}'", useComma, _EstimatedArrivalDate); 
+        if (!_EstimatedArrivalDate.HasValue)
+          workingSet = string.Format("{0}EstimatedArrivalDate = NULL", useComma);
+        else
+          workingSet = string.Format("{0}EstimatedArrivalDate = '{1}'", useComma, _EstimatedArrivalDate.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture)); 
         useComma = ",";
         sqlUpdate += workingSet;
       }
       if (_ArrivalDate != _ArrivalDate_ORIG)
       {
-        workingSet = string.Format("{0}ArrivalDate = '{1}'", useComma, _ArrivalDate); 
+        if (!_ArrivalDate.HasValue)
+          workingSet = string.Format("{0}ArrivalDate = NULL", useComma);
+        else
+          workingSet = string.Format("{0}ArrivalDate = '{1}'", useComma, _ArrivalDate.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture)); 
         useComma = ",";
         sqlUpdate += workingSet;
       }
@@ -954,14 +973,17 @@ namespace SYTENEX.REF.Models
       }
       if (_LiningInstalledDate != _LiningInstalledDate_ORIG)
       {
-        workingSet = string.Format("{0}LiningInstalledDate = '{1}'", useComma, _LiningInstalledDate); 
+        if (!_LiningInstalledDate.HasValue)
+          workingSet = string.Format("{0}LiningInstalledDate = NULL", useComma);
+        else
+          workingSet = string.Format("{0}LiningInstalledDate = '{1}'", useComma, _LiningInstalledDate.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture)); 
         useComma = ",";
         sqlUpdate += workingSet;
       }
 
       sqlUpdate += " ";
       sqlUpdate += where;
-      if (sqlUpdate.Length > 0)
+      if (useComma.Length > 0)
       {
         returnValue = database.ExecuteUpdate(sqlUpdate) > 0;
       }
