@@ -866,14 +866,14 @@ namespace SYTENEX.REF.Models
      if (VendorIdDirty)
      {
        sColList += string.Format("{0}VendorId", sComma);
-       sValueList += string.Format("{0}{1}", sComma, _VendorId);
+       sValueList += string.Format("{0}{1}", sComma, _VendorId.HasValue ? _VendorId.ToString() : "NULL");
           sComma = ",";
      }
 
      if (PartStateIdDirty)
      {
        sColList += string.Format("{0}PartStateId", sComma);
-       sValueList += string.Format("{0}{1}", sComma, _PartStateId);
+       sValueList += string.Format("{0}{1}", sComma, _PartStateId.HasValue ? _PartStateId.ToString() : "NULL");
           sComma = ",";
      }
 
@@ -894,14 +894,14 @@ namespace SYTENEX.REF.Models
      if (RefurbishRequiredByWorkerIdDirty)
      {
        sColList += string.Format("{0}RefurbishRequiredByWorkerId", sComma);
-       sValueList += string.Format("{0}{1}", sComma, _RefurbishRequiredByWorkerId);
+       sValueList += string.Format("{0}{1}", sComma, _RefurbishRequiredByWorkerId.HasValue ? _RefurbishRequiredByWorkerId.ToString() : "NULL");
           sComma = ",";
      }
 
      if (RefurbishVendorIdDirty)
      {
        sColList += string.Format("{0}RefurbishVendorId", sComma);
-       sValueList += string.Format("{0}{1}", sComma, _RefurbishVendorId);
+       sValueList += string.Format("{0}{1}", sComma, _RefurbishVendorId.HasValue ? _RefurbishVendorId.ToString() : "NULL");
           sComma = ",";
      }
 
@@ -1416,14 +1416,14 @@ namespace SYTENEX.REF.Models
 
       if (_VendorId != _VendorId_ORIG)
       {
-        sName = string.Format("{0}VendorId = {1}", sComma, _VendorId);
+        sName = string.Format("{0}VendorId = {1}", sComma, _VendorId.HasValue ? _VendorId.ToString() : "NULL");
         sComma = ",";
         s += sName;
       }
 
       if (_PartStateId != _PartStateId_ORIG)
       {
-        sName = string.Format("{0}PartStateId = {1}", sComma, _PartStateId);
+        sName = string.Format("{0}PartStateId = {1}", sComma, _PartStateId.HasValue ? _PartStateId.ToString() : "NULL");
         sComma = ",";
         s += sName;
       }
@@ -1444,14 +1444,14 @@ namespace SYTENEX.REF.Models
 
       if (_RefurbishRequiredByWorkerId != _RefurbishRequiredByWorkerId_ORIG)
       {
-        sName = string.Format("{0}RefurbishRequiredByWorkerId = {1}", sComma, _RefurbishRequiredByWorkerId);
+        sName = string.Format("{0}RefurbishRequiredByWorkerId = {1}", sComma, _RefurbishRequiredByWorkerId.HasValue ? _RefurbishRequiredByWorkerId.ToString() : "NULL");
         sComma = ",";
         s += sName;
       }
 
       if (_RefurbishVendorId != _RefurbishVendorId_ORIG)
       {
-        sName = string.Format("{0}RefurbishVendorId = {1}", sComma, _RefurbishVendorId);
+        sName = string.Format("{0}RefurbishVendorId = {1}", sComma, _RefurbishVendorId.HasValue ? _RefurbishVendorId.ToString() : "NULL");
         sComma = ",";
         s += sName;
       }
