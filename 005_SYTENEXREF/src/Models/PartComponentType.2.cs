@@ -308,6 +308,8 @@ namespace SYTENEX.REF.Models
                     this.dirty = false;
 			this.ComponentTypeIdDirty = false;
 			this.PartIdDirty = false;
+			this._ComponentTypeId_ORIG = this._ComponentTypeId;
+			this._PartId_ORIG = this._PartId;
                 }
             }
 			return ret;
@@ -354,10 +356,10 @@ namespace SYTENEX.REF.Models
 					Sql += columns;
 				}
                 Sql += " WHERE ";
-                columns = string.Format("ComponentTypeId = {0}", this._ComponentTypeId);
+                columns = string.Format("ComponentTypeId = {0}", this._ComponentTypeId_ORIG != Constants.UNDEFINEDINT ? this._ComponentTypeId_ORIG : this._ComponentTypeId);
 				Sql += columns;
 				Sql += " AND ";
-                columns = string.Format("PartId = {0}", this._PartId);
+                columns = string.Format("PartId = {0}", this._PartId_ORIG != Constants.UNDEFINEDINT ? this._PartId_ORIG : this._PartId);
 				Sql += columns;
 			}
 			if (!dirty) { Sql = ""; }
@@ -376,6 +378,8 @@ namespace SYTENEX.REF.Models
                     this.dirty = false;
                 	this.ComponentTypeIdDirty = false;
                 	this.PartIdDirty = false;
+                	this._ComponentTypeId_ORIG = this._ComponentTypeId;
+                	this._PartId_ORIG = this._PartId;
                 }
             }
             return ret;
@@ -481,10 +485,10 @@ namespace SYTENEX.REF.Models
             string Sql = "DELETE FROM PartComponentType ";
 			string columns = "";
 			Sql += " WHERE ";
-			columns = string.Format("ComponentTypeId = {0}", this._ComponentTypeId);
+			columns = string.Format("ComponentTypeId = {0}", this._ComponentTypeId_ORIG != Constants.UNDEFINEDINT ? this._ComponentTypeId_ORIG : this._ComponentTypeId);
 			Sql += columns;
 			Sql += " AND ";
-			columns = string.Format("PartId = {0}", this._PartId);
+			columns = string.Format("PartId = {0}", this._PartId_ORIG != Constants.UNDEFINEDINT ? this._PartId_ORIG : this._PartId);
 			Sql += columns;
 			return Sql;
 		}
