@@ -289,13 +289,13 @@ namespace SYTENEX.REF.Models
             string valueStr = " VALUES (";
             string separator = "";
 
-            if (ComponentTypeIdDirty)
+            if (ComponentTypeIdDirty || !PartIdDirty)
             {
                 columnStr += $"{separator}ComponentTypeId";
                 valueStr += $"{separator}{_ComponentTypeId}";
                 separator = ",";
             }
-            if (PartIdDirty)
+            if (PartIdDirty || !ComponentTypeIdDirty)
             {
                 columnStr += $"{separator}PartId";
                 valueStr += $"{separator}{_PartId}";
@@ -322,6 +322,8 @@ namespace SYTENEX.REF.Models
                 if (results != null && results.RowCount > 0)
                 {
                     dirty = false;
+                    _ComponentTypeId_ORIG = _ComponentTypeId;
+                    _PartId_ORIG = _PartId;
                     ComponentTypeIdDirty = false;
                     PartIdDirty = false;
 
@@ -370,10 +372,10 @@ namespace SYTENEX.REF.Models
                 }
 
                 cmdText += " WHERE ";
-                columnValueStr = $"ComponentTypeId = {_ComponentTypeId}";
+                columnValueStr = $"ComponentTypeId = {(_ComponentTypeId_ORIG != Constants.UNDEFINEDINT ? _ComponentTypeId_ORIG : _ComponentTypeId)}";
                 cmdText += columnValueStr;
                 cmdText += " AND ";
-                columnValueStr = $"PartId = {_PartId}";
+                columnValueStr = $"PartId = {(_PartId_ORIG != Constants.UNDEFINEDINT ? _PartId_ORIG : _PartId)}";
                 cmdText += columnValueStr;
 
             }
@@ -398,6 +400,8 @@ namespace SYTENEX.REF.Models
                 if (result)
                 {
                     dirty = false;
+                    _ComponentTypeId_ORIG = _ComponentTypeId;
+                    _PartId_ORIG = _PartId;
                     ComponentTypeIdDirty = false;
                     PartIdDirty = false;
 
@@ -449,7 +453,7 @@ namespace SYTENEX.REF.Models
 
             // Execute Update command.
 
-            if (cmdText.Length > 0)
+            if (seperator.Length > 0)
             {
                 result = database.ExecuteUpdate(cmdText) > 0;
             }
