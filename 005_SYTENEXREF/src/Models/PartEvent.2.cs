@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using CommonLibrary;
 using CommonLibrary.Database;
@@ -215,7 +216,7 @@ namespace SYTENEX.REF.Models
         columns.TryGetValue("Timestamp", out columnName);
         if (sourceRow.Table.Columns[columnName] != null)
         {
-          _Timestamp = sourceRow.Field<DateTime>(columnName);
+          _Timestamp = sourceRow.Field<DateTime?>(columnName) ?? Constants.UNDEFINEDTIME;
         }
         _Timestamp_ORIG = _Timestamp;
 
@@ -269,7 +270,7 @@ namespace SYTENEX.REF.Models
         columns.TryGetValue("Timestamp", out columnName);
         if (sourceRow.Table.Columns[columnName] != null)
         {
-          _Timestamp = sourceRow.Field<DateTime>(columnName);
+          _Timestamp = sourceRow.Field<DateTime?>(columnName) ?? Constants.UNDEFINEDTIME;
         }
         _Timestamp_ORIG = _Timestamp;
 
@@ -396,7 +397,7 @@ namespace SYTENEX.REF.Models
       if (TimestampDirty == true)
       {
         fieldList += string.Format("{0}Timestamp", comma);
-        valueList += string.Format("{0}'{1}'", comma, _Timestamp);
+        valueList += string.Format("{0}'{1}'", comma, _Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
         comma = ",";
       }
       if (DescriptionDirty == true)
@@ -499,7 +500,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            columnUpdate = string.Format("{0}Timestamp = '{1}'", comma, _Timestamp);
+            columnUpdate = string.Format("{0}Timestamp = '{1}'", comma, _Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
           }
           comma = ",";
           updateStatement += columnUpdate;
@@ -614,7 +615,7 @@ namespace SYTENEX.REF.Models
       }
       if (_Timestamp != _Timestamp_ORIG)
       {
-        columnUpdate = string.Format("{0}Timestamp = '{1}'", comma, _Timestamp);
+        columnUpdate = string.Format("{0}Timestamp = '{1}'", comma, _Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
         comma = ",";
         updateStatement += columnUpdate;
       }
@@ -637,7 +638,7 @@ namespace SYTENEX.REF.Models
 
       updateStatement += " ";
       updateStatement += where;
-      if (updateStatement.Length > 0)
+      if (comma.Length > 0)
       {
         successful = (database.ExecuteUpdate(updateStatement) > 0 ? true : false);
       }
