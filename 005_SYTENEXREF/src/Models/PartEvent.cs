@@ -5,6 +5,7 @@ namespace SYTENEX.REF.Models
     using System;
     using System.Collections.Generic;
     using System.Data;
+    using System.Globalization;
     using System.Linq;
 
     public class PartEvent
@@ -106,7 +107,7 @@ namespace SYTENEX.REF.Models
                 resolvedNames.TryGetValue("Timestamp", out columnName);
                 if (sourceRow.Table.Columns[columnName] != null)
                 {
-                    this._Timestamp = sourceRow.Field<DateTime>(columnName);
+                    this._Timestamp = sourceRow.Field<DateTime?>(columnName) ?? Constants.UNDEFINEDTIME;
                 }
                 this._Timestamp_ORIG = this._Timestamp;
 
@@ -158,7 +159,7 @@ namespace SYTENEX.REF.Models
                 resolvedNames.TryGetValue("Timestamp", out columnName);
                 if (sourceRow.Table.Columns[columnName] != null)
                 {
-                    this._Timestamp = sourceRow.Field<DateTime>(columnName);
+                    this._Timestamp = sourceRow.Field<DateTime?>(columnName) ?? Constants.UNDEFINEDTIME;
                 }
                 this._Timestamp_ORIG = this._Timestamp;
 
@@ -444,7 +445,7 @@ namespace SYTENEX.REF.Models
             if (TimestampDirty)
             {
                 columns += $"{separator}Timestamp";
-                values += $"{separator}'{_Timestamp}'";
+                values += $"{separator}'{_Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
                 separator = ",";
             }
 
@@ -561,7 +562,7 @@ namespace SYTENEX.REF.Models
                     if (this._Timestamp == Constants.UNDEFINEDTIME)
                     { values = $"{separator}Timestamp = NULL"; }
                     else
-                    { values = $"{separator}Timestamp = '{_Timestamp}'"; }
+                    { values = $"{separator}Timestamp = '{_Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture)}'"; }
                     separator = ",";
                     updateStatement += values;
                 }
@@ -687,7 +688,7 @@ namespace SYTENEX.REF.Models
 
             if (this._Timestamp != this._Timestamp_ORIG)
             {
-                values = $"{separator}Timestamp = '{_Timestamp}'";
+                values = $"{separator}Timestamp = '{_Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
                 separator = ",";
                 updateStatement += values;
             }
@@ -710,7 +711,7 @@ namespace SYTENEX.REF.Models
                 updateStatement += values;
             }
 
-            updateStatement += " ";
+            updateStatement += (string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ";
             updateStatement += where;
 
             if (updateStatement.Length > 0)
@@ -744,7 +745,7 @@ namespace SYTENEX.REF.Models
             if (isInsert)
             {
                 retVal = Insert(database);
-                if (retVal.IdentityValid())
+                if (retVal != null && retVal.IdentityValid())
                 {
                     this._PartEventId = (int)retVal.Identity32;
                     this._PartEventId_ORIG = this._PartEventId;
