@@ -384,7 +384,7 @@ namespace SYTENEX.REF.Models
 					Sql += columns;
 				}
                 Sql += " WHERE ";
-                columns = string.Format("PartEventTypeId = {0}", this._PartEventTypeId);
+                columns = string.Format("PartEventTypeId = {0}", this._PartEventTypeId_ORIG != Constants.UNDEFINEDINT ? this._PartEventTypeId_ORIG : this._PartEventTypeId);
 				Sql += columns;
 			}
 			if (!dirty) { Sql = ""; }
@@ -400,6 +400,7 @@ namespace SYTENEX.REF.Models
                 ret = database.ExecuteUpdate(Sql) > 0;
                 if (ret)
                 {
+                    this._PartEventTypeId_ORIG = this._PartEventTypeId;
                     this.dirty = false;
                 	this.PartEventTypeIdDirty = false;
                 	this.PartEventTypeNameDirty = false;
@@ -442,9 +443,9 @@ namespace SYTENEX.REF.Models
 					delim = ",";
 					Sql += columns;
 				}
-            Sql += " ";
+            Sql += (string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ";
          	Sql += where;
-            if (Sql.Length > 0)
+            if (delim.Length > 0)
             {
                 ret = database.ExecuteUpdate(Sql) > 0;
             }
@@ -468,7 +469,7 @@ namespace SYTENEX.REF.Models
             if(wasInsert)
             {
                 ret = Insert(database);
-                if (ret.IdentityValid())
+                if (ret != null && ret.IdentityValid())
                 {
                     this._PartEventTypeId = ret.Identity32.Value;
                     this._PartEventTypeId_ORIG = this._PartEventTypeId;
@@ -512,7 +513,7 @@ namespace SYTENEX.REF.Models
             string Sql = "DELETE FROM PartEventType ";
 			string columns = "";
 			Sql += " WHERE ";
-			columns = string.Format("PartEventTypeId = {0}", this._PartEventTypeId);
+			columns = string.Format("PartEventTypeId = {0}", this._PartEventTypeId_ORIG != Constants.UNDEFINEDINT ? this._PartEventTypeId_ORIG : this._PartEventTypeId);
 			Sql += columns;
 			return Sql;
 		}
