@@ -342,6 +342,7 @@ namespace SYTENEX.REF.Models
                 results = database.ExecuteInsert(cmdText);
                 if (results != null && results.RowCount > 0)
                 {
+                    _PartEventTypeId_ORIG = _PartEventTypeId;
                     dirty = false;
                     PartEventTypeIdDirty = false;
                     PartEventTypeNameDirty = false;
@@ -401,7 +402,7 @@ namespace SYTENEX.REF.Models
                 }
 
                 cmdText += " WHERE ";
-                columnValueStr = $"PartEventTypeId = {_PartEventTypeId}";
+                columnValueStr = $"PartEventTypeId = {(_PartEventTypeId_ORIG != Constants.UNDEFINEDINT ? _PartEventTypeId_ORIG : _PartEventTypeId)}";
                 cmdText += columnValueStr;
 
             }
@@ -425,6 +426,7 @@ namespace SYTENEX.REF.Models
                 //if we updated it, set dirty false
                 if (result)
                 {
+                    _PartEventTypeId_ORIG = _PartEventTypeId;
                     dirty = false;
                     PartEventTypeIdDirty = false;
                     PartEventTypeNameDirty = false;
@@ -552,7 +554,7 @@ namespace SYTENEX.REF.Models
             string columnValueStr = "";
 
             cmdText += " WHERE ";
-            columnValueStr = $"PartEventTypeId = {_PartEventTypeId}";
+            columnValueStr = $"PartEventTypeId = {(_PartEventTypeId_ORIG != Constants.UNDEFINEDINT ? _PartEventTypeId_ORIG : _PartEventTypeId)}";
             cmdText += columnValueStr;
 
             return cmdText;
