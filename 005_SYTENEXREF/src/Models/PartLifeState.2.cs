@@ -367,7 +367,7 @@ namespace SYTENEX.REF.Models
 					updateStatement += settings;
 				}
 				updateStatement += " WHERE ";
-				settings = $"PartLifeStateId = {_PartLifeStateId}";
+				settings = $"PartLifeStateId = {(_PartLifeStateId_ORIG != CommonLibrary.Constants.UNDEFINEDINT ? _PartLifeStateId_ORIG : _PartLifeStateId)}";
 				updateStatement += settings;
 			}
 			if (dirty == false)
@@ -385,6 +385,7 @@ namespace SYTENEX.REF.Models
 				results = database.ExecuteUpdate(updateStatement) > 0;
 				if (results == true)
 				{
+					_PartLifeStateId_ORIG = _PartLifeStateId;
 					dirty = false;
 					PartLifeStateIdDirty = false;
 					PartLifeStateNameDirty = false;
@@ -434,7 +435,7 @@ namespace SYTENEX.REF.Models
 
 			updateStatement += ' ';
 			updateStatement += where;
-			if( updateStatement.Length > 0)
+			if( comma.Length > 0)
 			{
 				results = database.ExecuteUpdate(updateStatement) > 0;
 			}
@@ -512,7 +513,7 @@ namespace SYTENEX.REF.Models
 			string where = "";
 
 			deleteStatement += " WHERE ";
-			where = $"PartLifeStateId = {_PartLifeStateId}";
+			where = $"PartLifeStateId = {(_PartLifeStateId_ORIG != CommonLibrary.Constants.UNDEFINEDINT ? _PartLifeStateId_ORIG : _PartLifeStateId)}";
 
 			deleteStatement += where;
 			return deleteStatement;
