@@ -344,7 +344,7 @@ public class PartLifeState
 
             sql += " WHERE ";
             // Set the key field so we can update the correct row
-            fieldList = String.Format("PartLifeStateId = {0}", this._PartLifeStateId);
+            fieldList = String.Format("PartLifeStateId = {0}", _PartLifeStateId_ORIG != Constants.UNDEFINEDINT ? _PartLifeStateId_ORIG : this._PartLifeStateId);
             sql += fieldList;
         }
         if (!dirty)
@@ -363,6 +363,7 @@ public class PartLifeState
             _success = database.ExecuteUpdate(sql) > 0;
             if (_success)
             {
+                _PartLifeStateId_ORIG = _PartLifeStateId;
                 dirty = false;
                 this.PartLifeStateIdDirty = false;
                 this.PartLifeStateNameDirty = false;
@@ -409,7 +410,7 @@ public class PartLifeState
         sql += " ";
         sql += where;
 
-        if (sql.Length > 0)
+        if (field.Length > 0)
         {
             _success = database.ExecuteUpdate(sql) > 0;
         }
