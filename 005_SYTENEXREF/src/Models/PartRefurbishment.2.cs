@@ -743,11 +743,11 @@ namespace SYTENEX.REF.Models
             {
                 fields += String.Format("{0}Comments", comma);
                 // Single quotes are doubled so that the text stays inside the SQL string literal.
-                // For example, O'Neil becomes 'O''Neil'. A null Comments value makes Replace throw
-                // here, unlike the NULL branch in CreateUpdate.
+                // For example, O'Neil becomes 'O''Neil'. A null Comments value is written as null,
+                // as in CreateUpdate.
                 String sql_Comments = Comments;
-                sql_Comments = sql_Comments.Replace("'", "''");
-                values += String.Format("{0}'{1}'", comma, sql_Comments);
+                sql_Comments = sql_Comments?.Replace("'", "''");
+                values += String.Format("{0}{1}", comma, sql_Comments == null ? "null" : "'" + sql_Comments + "'");
                 comma = ",";
             }
 
@@ -1057,37 +1057,37 @@ namespace SYTENEX.REF.Models
             }
             if (_RefurbishRequiredDate != _RefurbishRequiredDate_ORIG)
             {
-                set = String.Format("{0}RefurbishRequiredDate = '{1}'", comma, _RefurbishRequiredDate);
+                set = String.Format("{0}RefurbishRequiredDate = {1}", comma, _RefurbishRequiredDate == null ? "NULL" : "'" + _RefurbishRequiredDate + "'");
                 comma = ",";
                 sql += set;
             }
             if (_RefurbishRequiredByWorkerId != _RefurbishRequiredByWorkerId_ORIG)
             {
-                set = String.Format("{0}RefurbishRequiredByWorkerId = {1}", comma, _RefurbishRequiredByWorkerId);
+                set = String.Format("{0}RefurbishRequiredByWorkerId = {1}", comma, _RefurbishRequiredByWorkerId == null ? "NULL" : _RefurbishRequiredByWorkerId.ToString());
                 comma = ",";
                 sql += set;
             }
             if (_RefurbishVendorId != _RefurbishVendorId_ORIG)
             {
-                set = String.Format("{0}RefurbishVendorId = {1}", comma, _RefurbishVendorId);
+                set = String.Format("{0}RefurbishVendorId = {1}", comma, _RefurbishVendorId == null ? "NULL" : _RefurbishVendorId.ToString());
                 comma = ",";
                 sql += set;
             }
             if (_DepartureDate != _DepartureDate_ORIG)
             {
-                set = String.Format("{0}DepartureDate = '{1}'", comma, _DepartureDate);
+                set = String.Format("{0}DepartureDate = {1}", comma, _DepartureDate == null ? "NULL" : "'" + _DepartureDate + "'");
                 comma = ",";
                 sql += set;
             }
             if (_EstimatedArrivalDate != _EstimatedArrivalDate_ORIG)
             {
-                set = String.Format("{0}EstimatedArrivalDate = '{1}'", comma, _EstimatedArrivalDate);
+                set = String.Format("{0}EstimatedArrivalDate = {1}", comma, _EstimatedArrivalDate == null ? "NULL" : "'" + _EstimatedArrivalDate + "'");
                 comma = ",";
                 sql += set;
             }
             if (_ArrivalDate != _ArrivalDate_ORIG)
             {
-                set = String.Format("{0}ArrivalDate = '{1}'", comma, _ArrivalDate);
+                set = String.Format("{0}ArrivalDate = {1}", comma, _ArrivalDate == null ? "NULL" : "'" + _ArrivalDate + "'");
                 comma = ",";
                 sql += set;
             }
@@ -1100,8 +1100,8 @@ namespace SYTENEX.REF.Models
             if (_Comments != _Comments_ORIG)
             {
                 String sql_Comments = Comments;
-                sql_Comments = sql_Comments.Replace("'", "''");
-                set = String.Format("{0}Comments = '{1}'", comma, sql_Comments);
+                sql_Comments = sql_Comments?.Replace("'", "''");
+                set = String.Format("{0}Comments = {1}", comma, sql_Comments == null ? "NULL" : "'" + sql_Comments + "'");
                 comma = ",";
                 sql += set;
             }
