@@ -298,15 +298,23 @@ namespace SYTENEX.REF.Models
 
 			if (this.PartStateNameDirty) {
 				InsertColumns += String.Format("{0}PartStateName", InsertComma);
-				// Escape single quotes
-				string editedPartStateName = this.PartStateName;
-				editedPartStateName = editedPartStateName.Replace("'", "''");
-				InsertValues += String.Format("{0}'{1}'", InsertComma, editedPartStateName);
+				if (this.PartStateName == null) {
+					InsertValues += String.Format("{0}NULL", InsertComma);
+				} else {
+					// Escape single quotes
+					string editedPartStateName = this.PartStateName;
+					editedPartStateName = editedPartStateName.Replace("'", "''");
+					InsertValues += String.Format("{0}'{1}'", InsertComma, editedPartStateName);
+				}
 				InsertComma = ",";
 			}
 
-			InsertSQL += InsertColumns + ")";
-			InsertSQL += InsertValues + ")";
+			if (InsertComma.Length == 0) {
+				return "";
+			} else {
+				InsertSQL += InsertColumns + ")";
+				InsertSQL += InsertValues + ")";
+			}
 
 			return InsertSQL;
 		}
@@ -442,14 +450,24 @@ namespace SYTENEX.REF.Models
 
 			// Non-Primary Key Columns
 			if (_PartStateName != _PartStateName_ORIG) {
-				// Escape single quotes
-				string editedPartStateName = this.PartStateName;
-				editedPartStateName = editedPartStateName.Replace("'", "''");
-				setSQL = String.Format("{0}PartStateName = '{1}'",
-					Comma
-					, editedPartStateName);
+				if (_PartStateName == null) {
+					setSQL = String.Format("{0}PartStateName = NULL",
+						Comma);
+				} else {
+					// Escape single quotes
+					string editedPartStateName = this.PartStateName;
+					editedPartStateName = editedPartStateName.Replace("'", "''");
+					setSQL = String.Format("{0}PartStateName = '{1}'",
+						Comma
+						, editedPartStateName);
+				}
 				Comma = ",";
 				updateSQL += setSQL;
+			}
+
+			// Nothing changed, nothing to update
+			if (Comma.Length == 0) {
+				return result;
 			}
 
 			// Add the WHERE clause
