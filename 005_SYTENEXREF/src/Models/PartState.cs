@@ -331,7 +331,7 @@ namespace SYTENEX.REF.Models
                     sqlCmd += sqlCols;
                 }
                 sqlCmd += " WHERE ";
-                sqlCols = String.Format("PartStateId = {0}", _PartStateId);
+                sqlCols = String.Format("PartStateId = {0}", (_PartStateId_ORIG != Constants.UNDEFINEDINT) ? _PartStateId_ORIG : _PartStateId);
                 sqlCmd += sqlCols;
             }
             if (!dirty)
@@ -348,7 +348,7 @@ namespace SYTENEX.REF.Models
             {
                 returnVal = (database.ExecuteUpdate(sqlCmd) > 0);
                 if (returnVal)
-                { dirty = false; PartStateIdDirty = false; PartStateNameDirty = false; }  // RESET WRITE BIT
+                { dirty = false; PartStateIdDirty = false; PartStateNameDirty = false; _PartStateId_ORIG = _PartStateId; }  // RESET WRITE BIT
             }
             return returnVal;
         }
@@ -388,7 +388,7 @@ namespace SYTENEX.REF.Models
             }
             sqlCmd += " ";
             sqlCmd += where;
-            if (sqlCmd.Length > 0)
+            if (seperator.Length > 0)
             {
                 returnVal = (database.ExecuteUpdate(sqlCmd) > 0);
             }
