@@ -829,8 +829,9 @@ public PLRefurbishment()
                 // Single quotes are doubled to stay inside the SQL string literal. Example: with
                 // TundishId 7 and Comments "it's", the statement is "INSERT INTO
                 // PLRefurbishment(TundishId,Comments) VALUES (7,'it''s')".
-                escapedComments = escapedComments.Replace("'", "''");
-                sqlValues += string.Format("{0}'{1}'", sqlSeperator, escapedComments);
+                sqlValues += escapedComments == null
+                    ? string.Format("{0}null", sqlSeperator)
+                    : string.Format("{0}'{1}'", sqlSeperator, escapedComments.Replace("'", "''"));
                 sqlSeperator = ",";
             }
             if (LiningInstalledDateDirty)
@@ -1218,8 +1219,9 @@ public PLRefurbishment()
             if (_Comments != _Comments_ORIG)
             {
                 string escapedComments = Comments;
-                escapedComments = escapedComments.Replace("'", "''");
-                sqlUpdateValues = string.Format("{0}Comments = '{1}'", sqlSeperator, escapedComments);
+                sqlUpdateValues = escapedComments == null
+                    ? string.Format("{0}Comments = NULL", sqlSeperator)
+                    : string.Format("{0}Comments = '{1}'", sqlSeperator, escapedComments.Replace("'", "''"));
                 sqlSeperator = ",";
                 sqlUpdate += sqlUpdateValues;
             }
@@ -1235,7 +1237,7 @@ public PLRefurbishment()
             // Example: "WHERE TundishId = 3".
             sqlUpdate += " ";
             sqlUpdate += where;
-            if (sqlUpdate.Length > 0)
+            if (sqlSeperator.Length > 0)
             {
                 results = (database.ExecuteUpdate(sqlUpdate) > 0);
             }
