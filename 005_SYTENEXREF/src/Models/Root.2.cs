@@ -831,13 +831,13 @@ public class Root
 		}
 
 		if (_LocationId != _LocationId_ORIG) {
-			statement = string.Format("{0}LocationId = {1}", separator, _LocationId);
+			statement = string.Format("{0}LocationId = {1}", separator, _LocationId.HasValue ? _LocationId.ToString() : "NULL");
 			separator = ",";
 			sqlUpdateString += statement;
 		}
 
 		if (_RootStateId != _RootStateId_ORIG) {
-			statement = string.Format("{0}RootStateId = {1}", separator, _RootStateId);
+			statement = string.Format("{0}RootStateId = {1}", separator, _RootStateId.HasValue ? _RootStateId.ToString() : "NULL");
 			separator = ",";
 			sqlUpdateString += statement;
 		}
