@@ -575,6 +575,10 @@ namespace SYTENEX.REF.Models
 				sqlValues += String.Format("{0}'{1}'", sqlDelimiter, FixedWorkerComments);
 				sqlDelimiter = ",";
 			}
+			if (sqlDelimiter.Length == 0)
+			{
+				return "";
+			}
 			insertSQL += sqlColumns + ")";
 			insertSQL += sqlValues + ")";
 
@@ -918,7 +922,7 @@ namespace SYTENEX.REF.Models
 			sqlUpdate += " ";
 			// append where clause set be caller
 			sqlUpdate += where;
-			if (sqlUpdate.Length > 0)
+			if (sqlDelimiter.Length > 0)
 			{
 				bSuccess = (database.ExecuteUpdate(sqlUpdate) > 0);
 			}
@@ -940,7 +944,7 @@ namespace SYTENEX.REF.Models
 			if (doInsert == true)
 			{
 				results = Insert(database);
-				if (results.IdentityValid())
+				if (results != null && results.IdentityValid())
 				{
 				_RootId = results.Identity32.Value;
 				_RootId_ORIG = _RootId;
