@@ -557,7 +557,7 @@ namespace SYTENEX.REF.Models
                         }
             
                         updateString += " WHERE ";
-                        tempString = string.Format("RootEventId = {0}", _RootEventId);
+                        tempString = string.Format("RootEventId = {0}", RootEventIdDirty && _RootEventId_ORIG != Constants.UNDEFINEDINT ? _RootEventId_ORIG : _RootEventId);
                         updateString += tempString;
                     }
                     if (!dirty)
@@ -578,6 +578,7 @@ namespace SYTENEX.REF.Models
                         if (results)
                         {
                             dirty = false;
+                            if (RootEventIdDirty) _RootEventId_ORIG = _RootEventId;
                             RootEventIdDirty = false;
                             RootIdDirty = false;
                             RootEventTypeIdDirty = false;
@@ -661,7 +662,7 @@ namespace SYTENEX.REF.Models
                     updateString += " ";
                     updateString += where;
 
-                    if (updateString.Length > 0) 
+                    if (dirtyString.Length > 0) 
                     {
                         results = (database.ExecuteUpdate(updateString) > 0);
                     }
