@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using CommonLibrary;
 using CommonLibrary.Database;
 using CommonLibrary.SqlServer;
@@ -520,7 +521,7 @@ namespace SYTENEX.REF.Models
             if (TimestampDirty == true)
             {
                 sqlInsert1 += string.Format(@"{0}Timestamp", delimeter);
-                sqlInsert2 += string.Format(@"{0}'{1}'", delimeter, _Timestamp);
+                sqlInsert2 += string.Format(@"{0}'{1}'", delimeter, _Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
                 delimeter = ",";
             }
 
@@ -657,7 +658,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        colValues = string.Format(@"{0}Timestamp = '{1}'", delimeter, _Timestamp);
+                        colValues = string.Format(@"{0}Timestamp = '{1}'", delimeter, _Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     delimeter = ",";
                     sqlUpdate += colValues;
@@ -796,7 +797,7 @@ namespace SYTENEX.REF.Models
 
             if (_Timestamp != _Timestamp_ORIG)
             {
-                colValues = string.Format(@"{0}Timestamp = '{1}'", delimeter, _Timestamp);
+                colValues = string.Format(@"{0}Timestamp = '{1}'", delimeter, _Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
                 delimeter = ",";
                 sqlUpdate += colValues;
             }
@@ -822,7 +823,7 @@ namespace SYTENEX.REF.Models
             sqlUpdate += " ";
             sqlUpdate += where;
 
-            if (sqlUpdate.Length > 0)
+            if (delimeter.Length > 0)
             {
                 rc = (database.ExecuteUpdate(sqlUpdate) > 0);
             }
