@@ -290,7 +290,7 @@ namespace SYTENEX.REF.Models
                 }
 
                 sqlStatement += " WHERE ";
-                strItem = string.Format("RootEventTypeId = {0}", this._RootEventTypeId);
+                strItem = string.Format("RootEventTypeId = {0}", this._RootEventTypeId_ORIG != Constants.UNDEFINEDINT ? this._RootEventTypeId_ORIG : this._RootEventTypeId);
                 sqlStatement += strItem;
             }
             if (!this.dirty)
@@ -308,6 +308,9 @@ namespace SYTENEX.REF.Models
                 result = database.ExecuteUpdate(sqlStatement) > 0;
                 if (result)
                 {
+                    this._RootEventTypeId_ORIG = this._RootEventTypeId;
+                    this._RootEventTypeName_ORIG = this._RootEventTypeName;
+                    this._RootTypeId_ORIG = this._RootTypeId;
                     this.dirty = false;
                     this.RootEventTypeIdDirty = false;
                     this.RootEventTypeNameDirty = false;
@@ -367,7 +370,7 @@ namespace SYTENEX.REF.Models
 
             sqlStatement += " ";
             sqlStatement += where;
-            if (sqlStatement.Length > 0)
+            if (prefix.Length > 0)
             {
                 result = database.ExecuteUpdate(sqlStatement) > 0;
             }
@@ -437,7 +440,7 @@ namespace SYTENEX.REF.Models
             string strItem = "";
 
             sqlStatement += " WHERE ";
-            strItem = string.Format("RootEventTypeId = {0}", this._RootEventTypeId);
+            strItem = string.Format("RootEventTypeId = {0}", this._RootEventTypeId_ORIG != Constants.UNDEFINEDINT ? this._RootEventTypeId_ORIG : this._RootEventTypeId);
 
             sqlStatement += strItem;
 
