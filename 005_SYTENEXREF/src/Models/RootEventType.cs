@@ -330,6 +330,7 @@ namespace SYTENEX.REF.Models
 				values += $"{sep}{this._RootTypeId}";
 				sep = ",";
 			}
+			if (sep.Length == 0) return "";
 			SQL += fields + ")";
 			SQL += values + ")";
 			return SQL;
@@ -416,7 +417,7 @@ namespace SYTENEX.REF.Models
 					SQL += parms;
 				}
 				SQL += " WHERE ";
-				parms = $"RootEventTypeId = {this._RootEventTypeId}";
+				parms = $"RootEventTypeId = {(this._RootEventTypeId_ORIG != Constants.UNDEFINEDINT ? this._RootEventTypeId_ORIG : this._RootEventTypeId)}";
 				SQL += parms;
 			}
 			if (!dirty)
@@ -438,6 +439,7 @@ namespace SYTENEX.REF.Models
 					RootEventTypeIdDirty = false;
 					RootEventTypeNameDirty = false;
 					RootTypeIdDirty = false;
+					_RootEventTypeId_ORIG = _RootEventTypeId;
 				}
 			}
 			return retVal;
@@ -489,7 +491,7 @@ namespace SYTENEX.REF.Models
 				}
 			SQL += " ";
 			SQL += where;
-			if (SQL.Length > 0)
+			if (sep.Length > 0)
 			{
 				retVal = database.ExecuteUpdate(SQL) > 0;
 			}
@@ -514,7 +516,7 @@ namespace SYTENEX.REF.Models
             if (recordCreate)
             {
                 retVal = this.Insert(database);
-                if (retVal.IdentityValid())
+                if (retVal != null && retVal.IdentityValid())
                 {
                     this._RootEventTypeId = retVal.Identity32.Value;
                     this._RootEventTypeId_ORIG	= _RootEventTypeId;
