@@ -274,9 +274,13 @@ namespace SYTENEX.REF.Models {
       }
       if(RootStateNameDirty){
         cols += string.Format("{0}RootStateName", comma);
-        string tmpRootStateName = RootStateName!;
-        tmpRootStateName = tmpRootStateName.Replace("'", "''"); // Replace single quote with 2 single quotes to avoid SQL-Injection
-        vals += string.Format("{0}'{1}'", comma, tmpRootStateName);
+        if (_RootStateName == null) {
+          vals += string.Format("{0}NULL", comma);
+        } else {
+          string tmpRootStateName = RootStateName!;
+          tmpRootStateName = tmpRootStateName.Replace("'", "''"); // Replace single quote with 2 single quotes to avoid SQL-Injection
+          vals += string.Format("{0}'{1}'", comma, tmpRootStateName);
+        }
         comma = ",";
       }
       if(RootTypeIdDirty){
@@ -420,9 +424,13 @@ namespace SYTENEX.REF.Models {
         SQL += set;
       }
       if (_RootStateName != _RootStateName_ORIG) {
-        string tmpRootStateName = RootStateName!;
-        tmpRootStateName = tmpRootStateName.Replace("'", "''"); // Replace single quote with 2 single quotes to avoid SQL-Injection
-        set = string.Format("{0}RootStateName = '{1}'", comma, tmpRootStateName);
+        if (_RootStateName == null) {
+          set = string.Format("{0}RootStateName = NULL", comma);
+        } else {
+          string tmpRootStateName = RootStateName!;
+          tmpRootStateName = tmpRootStateName.Replace("'", "''"); // Replace single quote with 2 single quotes to avoid SQL-Injection
+          set = string.Format("{0}RootStateName = '{1}'", comma, tmpRootStateName);
+        }
         comma = ",";
         SQL += set;
       }
@@ -435,7 +443,7 @@ namespace SYTENEX.REF.Models {
       SQL += " ";
       SQL += where;
 
-      if (SQL.Length > 0) {
+      if (comma.Length > 0) {
         success = database.ExecuteUpdate(SQL) > 0;
       }
       return success;
