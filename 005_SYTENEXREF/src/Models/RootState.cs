@@ -426,7 +426,7 @@ namespace SYTENEX.REF.Models
 
 
 								query += " WHERE ";
-								columns = string.Format("RootStateId = {0}", _RootStateId);
+								columns = string.Format("RootStateId = {0}", _RootStateId_ORIG != Constants.UNDEFINEDINT ? _RootStateId_ORIG : _RootStateId);
 								query += columns;
 						}
 
@@ -454,6 +454,10 @@ namespace SYTENEX.REF.Models
 										RootStateIdDirty = false;
 										RootStateNameDirty = false;
 										RootTypeIdDirty = false;
+
+										_RootStateId_ORIG = _RootStateId;
+										_RootStateName_ORIG = _RootStateName;
+										_RootTypeId_ORIG = _RootTypeId;
 								}
 						}
 
