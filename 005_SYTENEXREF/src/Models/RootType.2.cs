@@ -325,7 +325,7 @@ namespace SYTENEX.REF.Models {
           SQL += set;
         }
         SQL += " WHERE ";
-        set = string.Format("RootTypeId = {0}", _RootTypeId);
+        set = string.Format("RootTypeId = {0}", _RootTypeId_ORIG != Constants.UNDEFINEDINT ? _RootTypeId_ORIG : _RootTypeId);
         SQL += set;
 
       }
@@ -347,6 +347,7 @@ namespace SYTENEX.REF.Models {
         success = database.ExecuteUpdate(SQL) > 0;
         if (success){
           dirty = false;
+          _RootTypeId_ORIG = _RootTypeId;
           RootTypeIdDirty = false;
           RootTypeNameDirty = false;
         }
@@ -394,7 +395,7 @@ namespace SYTENEX.REF.Models {
       SQL += " ";
       SQL += where;
 
-      if (SQL.Length > 0) {
+      if (comma.Length > 0) {
         success = database.ExecuteUpdate(SQL) > 0;
       }
       return success;
