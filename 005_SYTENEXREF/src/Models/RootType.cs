@@ -382,7 +382,7 @@ namespace SYTENEX.REF.Models
 
 
 								query += " WHERE ";
-								columns = string.Format("RootTypeId = {0}", _RootTypeId);
+								columns = string.Format("RootTypeId = {0}", (_RootTypeId_ORIG != Constants.UNDEFINEDINT) ? _RootTypeId_ORIG : _RootTypeId);
 								query += columns;
 						}
 
@@ -406,6 +406,7 @@ namespace SYTENEX.REF.Models
 								if (results == true)
 								{
 										dirty = false;
+										_RootTypeId_ORIG = _RootTypeId;
 										
 										RootTypeIdDirty = false;
 										RootTypeNameDirty = false;
@@ -455,9 +456,9 @@ namespace SYTENEX.REF.Models
 								query += columns;
 						}
 
-						query += " ";
+						query += (string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ";
 						query += where;
-						if (query.Length > 0)
+						if (comma.Length > 0)
 						{
 								results = (database.ExecuteUpdate(query) > 0);
 						}
