@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 
 namespace SYTENEX.REF.Models
 {
@@ -426,6 +427,14 @@ namespace SYTENEX.REF.Models
             }
             return columnName;
         }
+
+        private static string ToSqlLiteral(object value)
+        {
+            if (value == null) return "NULL";
+            if (value is DateTime) return "'" + ((DateTime)value).ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture) + "'";
+            if (value is bool) return ((bool)value) ? "1" : "0";
+            return System.Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
         #endregion
         #region Constructors
         public Sequence()
@@ -830,21 +839,21 @@ namespace SYTENEX.REF.Models
             if (CasterCodeDirty)  //Column Is Dirty
             {
                 sqlCols += string.Format("{0}CasterCode", delim);
-                sqlVals += string.Format("{0}{1}", delim, this._CasterCode);
+                sqlVals += string.Format("{0}{1}", delim, ToSqlLiteral(this._CasterCode));
                 delim = ",";
             }
 
             if (FirstHeatIdDirty)  //Column Is Dirty
             {
                 sqlCols += string.Format("{0}FirstHeatId", delim);
-                sqlVals += string.Format("{0}{1}", delim, this._FirstHeatId);
+                sqlVals += string.Format("{0}{1}", delim, ToSqlLiteral(this._FirstHeatId));
                 delim = ",";
             }
 
             if (LastHeatIdDirty)  //Column Is Dirty
             {
                 sqlCols += string.Format("{0}LastHeatId", delim);
-                sqlVals += string.Format("{0}{1}", delim, this._LastHeatId);
+                sqlVals += string.Format("{0}{1}", delim, ToSqlLiteral(this._LastHeatId));
                 delim = ",";
             }
 
@@ -867,70 +876,70 @@ namespace SYTENEX.REF.Models
             if (StopperRodOpenDirty)  //Column Is Dirty
             {
                 sqlCols += string.Format("{0}StopperRodOpen", delim);
-                sqlVals += string.Format("{0}'{1}'", delim, this._StopperRodOpen);
+                sqlVals += string.Format("{0}{1}", delim, ToSqlLiteral(this._StopperRodOpen));
                 delim = ",";
             }
 
             if (StopperRodCloseDirty)  //Column Is Dirty
             {
                 sqlCols += string.Format("{0}StopperRodClose", delim);
-                sqlVals += string.Format("{0}'{1}'", delim, this._StopperRodClose);
+                sqlVals += string.Format("{0}{1}", delim, ToSqlLiteral(this._StopperRodClose));
                 delim = ",";
             }
 
             if (AimDeskullTimeDirty)  //Column Is Dirty
             {
                 sqlCols += string.Format("{0}AimDeskullTime", delim);
-                sqlVals += string.Format("{0}'{1}'", delim, this._AimDeskullTime);
+                sqlVals += string.Format("{0}{1}", delim, ToSqlLiteral(this._AimDeskullTime));
                 delim = ",";
             }
 
             if (DeskullTimeDirty)  //Column Is Dirty
             {
                 sqlCols += string.Format("{0}DeskullTime", delim);
-                sqlVals += string.Format("{0}'{1}'", delim, this._DeskullTime);
+                sqlVals += string.Format("{0}{1}", delim, ToSqlLiteral(this._DeskullTime));
                 delim = ",";
             }
 
             if (TundishCarDirty)  //Column Is Dirty
             {
                 sqlCols += string.Format("{0}TundishCar", delim);
-                sqlVals += string.Format("{0}{1}", delim, this._TundishCar);
+                sqlVals += string.Format("{0}{1}", delim, ToSqlLiteral(this._TundishCar));
                 delim = ",";
             }
 
             if (SkullWeightDirty)  //Column Is Dirty
             {
                 sqlCols += string.Format("{0}SkullWeight", delim);
-                sqlVals += string.Format("{0}{1}", delim, this._SkullWeight);
+                sqlVals += string.Format("{0}{1}", delim, ToSqlLiteral(this._SkullWeight));
                 delim = ",";
             }
 
             if (SlagDepthDirty)  //Column Is Dirty
             {
                 sqlCols += string.Format("{0}SlagDepth", delim);
-                sqlVals += string.Format("{0}{1}", delim, this._SlagDepth);
+                sqlVals += string.Format("{0}{1}", delim, ToSqlLiteral(this._SlagDepth));
                 delim = ",";
             }
 
             if (HeatsDirty)  //Column Is Dirty
             {
                 sqlCols += string.Format("{0}Heats", delim);
-                sqlVals += string.Format("{0}{1}", delim, this._Heats);
+                sqlVals += string.Format("{0}{1}", delim, ToSqlLiteral(this._Heats));
                 delim = ",";
             }
 
             if (IsFirstAfterReliningDirty)  //Column Is Dirty
             {
                 sqlCols += string.Format("{0}IsFirstAfterRelining", delim);
-                sqlVals += string.Format("{0}{1}", delim, this._IsFirstAfterRelining);
+                sqlVals += string.Format("{0}{1}", delim, ToSqlLiteral(this._IsFirstAfterRelining));
                 delim = ",";
             }
 
             if (MandrelUsedDirty)  //Column Is Dirty
             {
                 sqlCols += string.Format("{0}MandrelUsed", delim);
-                sqlVals += string.Format("{0}{1}", delim, this._MandrelUsed);
+                sqlVals += string.Format("{0}{1}", delim, ToSqlLiteral(this._MandrelUsed));
                 delim = ",";
             }
 
@@ -944,7 +953,7 @@ namespace SYTENEX.REF.Models
             if (HoldMinutesDirty)  //Column Is Dirty
             {
                 sqlCols += string.Format("{0}HoldMinutes", delim);
-                sqlVals += string.Format("{0}{1}", delim, this._HoldMinutes);
+                sqlVals += string.Format("{0}{1}", delim, ToSqlLiteral(this._HoldMinutes));
                 delim = ",";
             }
 
@@ -1114,7 +1123,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sqlCols = string.Format("{0}StopperRodOpen = '{1}'", delim, this._StopperRodOpen);
+                        sqlCols = string.Format("{0}StopperRodOpen = {1}", delim, ToSqlLiteral(this._StopperRodOpen));
                     }
                     delim = ",";
                     ret += sqlCols;
@@ -1128,7 +1137,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sqlCols = string.Format("{0}StopperRodClose = '{1}'", delim, this._StopperRodClose);
+                        sqlCols = string.Format("{0}StopperRodClose = {1}", delim, ToSqlLiteral(this._StopperRodClose));
                     }
                     delim = ",";
                     ret += sqlCols;
@@ -1142,7 +1151,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sqlCols = string.Format("{0}AimDeskullTime = '{1}'", delim, this._AimDeskullTime);
+                        sqlCols = string.Format("{0}AimDeskullTime = {1}", delim, ToSqlLiteral(this._AimDeskullTime));
                     }
                     delim = ",";
                     ret += sqlCols;
@@ -1156,7 +1165,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sqlCols = string.Format("{0}DeskullTime = '{1}'", delim, this._DeskullTime);
+                        sqlCols = string.Format("{0}DeskullTime = {1}", delim, ToSqlLiteral(this._DeskullTime));
                     }
                     delim = ",";
                     ret += sqlCols;
@@ -1184,7 +1193,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sqlCols = string.Format("{0}SkullWeight = {1}", delim, this._SkullWeight);
+                        sqlCols = string.Format("{0}SkullWeight = {1}", delim, ToSqlLiteral(this._SkullWeight));
                     }
                     delim = ",";
                     ret += sqlCols;
@@ -1198,7 +1207,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sqlCols = string.Format("{0}SlagDepth = {1}", delim, this._SlagDepth);
+                        sqlCols = string.Format("{0}SlagDepth = {1}", delim, ToSqlLiteral(this._SlagDepth));
                     }
                     delim = ",";
                     ret += sqlCols;
@@ -1226,7 +1235,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sqlCols = string.Format("{0}IsFirstAfterRelining = {1}", delim, this._IsFirstAfterRelining);
+                        sqlCols = string.Format("{0}IsFirstAfterRelining = {1}", delim, ToSqlLiteral(this._IsFirstAfterRelining));
                     }
                     delim = ",";
                     ret += sqlCols;
@@ -1261,7 +1270,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sqlCols = string.Format("{0}HoldMinutes = {1}", delim, this._HoldMinutes);
+                        sqlCols = string.Format("{0}HoldMinutes = {1}", delim, ToSqlLiteral(this._HoldMinutes));
                     }
                     delim = ",";
                     ret += sqlCols;
@@ -1369,7 +1378,7 @@ namespace SYTENEX.REF.Models
 
             if (this._CasterCode != this._CasterCode_ORIG)  //Column Value is Different From Last Read
             {
-                sqlCols = string.Format("{0}CasterCode = {1}", delim, this._CasterCode);
+                sqlCols = string.Format("{0}CasterCode = {1}", delim, ToSqlLiteral(this._CasterCode));
                 delim = ",";
                 sSQL += sqlCols;
             }
@@ -1377,7 +1386,7 @@ namespace SYTENEX.REF.Models
 
             if (this._FirstHeatId != this._FirstHeatId_ORIG)  //Column Value is Different From Last Read
             {
-                sqlCols = string.Format("{0}FirstHeatId = {1}", delim, this._FirstHeatId);
+                sqlCols = string.Format("{0}FirstHeatId = {1}", delim, ToSqlLiteral(this._FirstHeatId));
                 delim = ",";
                 sSQL += sqlCols;
             }
@@ -1385,7 +1394,7 @@ namespace SYTENEX.REF.Models
 
             if (this._LastHeatId != this._LastHeatId_ORIG)  //Column Value is Different From Last Read
             {
-                sqlCols = string.Format("{0}LastHeatId = {1}", delim, this._LastHeatId);
+                sqlCols = string.Format("{0}LastHeatId = {1}", delim, ToSqlLiteral(this._LastHeatId));
                 delim = ",";
                 sSQL += sqlCols;
             }
@@ -1411,7 +1420,7 @@ namespace SYTENEX.REF.Models
 
             if (this._StopperRodOpen != this._StopperRodOpen_ORIG)  //Column Value is Different From Last Read
             {
-                sqlCols = string.Format("{0}StopperRodOpen = '{1}'", delim, this._StopperRodOpen);
+                sqlCols = string.Format("{0}StopperRodOpen = {1}", delim, ToSqlLiteral(this._StopperRodOpen));
                 delim = ",";
                 sSQL += sqlCols;
             }
@@ -1419,7 +1428,7 @@ namespace SYTENEX.REF.Models
 
             if (this._StopperRodClose != this._StopperRodClose_ORIG)  //Column Value is Different From Last Read
             {
-                sqlCols = string.Format("{0}StopperRodClose = '{1}'", delim, this._StopperRodClose);
+                sqlCols = string.Format("{0}StopperRodClose = {1}", delim, ToSqlLiteral(this._StopperRodClose));
                 delim = ",";
                 sSQL += sqlCols;
             }
@@ -1427,7 +1436,7 @@ namespace SYTENEX.REF.Models
 
             if (this._AimDeskullTime != this._AimDeskullTime_ORIG)  //Column Value is Different From Last Read
             {
-                sqlCols = string.Format("{0}AimDeskullTime = '{1}'", delim, this._AimDeskullTime);
+                sqlCols = string.Format("{0}AimDeskullTime = {1}", delim, ToSqlLiteral(this._AimDeskullTime));
                 delim = ",";
                 sSQL += sqlCols;
             }
@@ -1435,7 +1444,7 @@ namespace SYTENEX.REF.Models
 
             if (this._DeskullTime != this._DeskullTime_ORIG)  //Column Value is Different From Last Read
             {
-                sqlCols = string.Format("{0}DeskullTime = '{1}'", delim, this._DeskullTime);
+                sqlCols = string.Format("{0}DeskullTime = {1}", delim, ToSqlLiteral(this._DeskullTime));
                 delim = ",";
                 sSQL += sqlCols;
             }
@@ -1443,7 +1452,7 @@ namespace SYTENEX.REF.Models
 
             if (this._TundishCar != this._TundishCar_ORIG)  //Column Value is Different From Last Read
             {
-                sqlCols = string.Format("{0}TundishCar = {1}", delim, this._TundishCar);
+                sqlCols = string.Format("{0}TundishCar = {1}", delim, ToSqlLiteral(this._TundishCar));
                 delim = ",";
                 sSQL += sqlCols;
             }
@@ -1451,7 +1460,7 @@ namespace SYTENEX.REF.Models
 
             if (this._SkullWeight != this._SkullWeight_ORIG)  //Column Value is Different From Last Read
             {
-                sqlCols = string.Format("{0}SkullWeight = {1}", delim, this._SkullWeight);
+                sqlCols = string.Format("{0}SkullWeight = {1}", delim, ToSqlLiteral(this._SkullWeight));
                 delim = ",";
                 sSQL += sqlCols;
             }
@@ -1459,7 +1468,7 @@ namespace SYTENEX.REF.Models
 
             if (this._SlagDepth != this._SlagDepth_ORIG)  //Column Value is Different From Last Read
             {
-                sqlCols = string.Format("{0}SlagDepth = {1}", delim, this._SlagDepth);
+                sqlCols = string.Format("{0}SlagDepth = {1}", delim, ToSqlLiteral(this._SlagDepth));
                 delim = ",";
                 sSQL += sqlCols;
             }
@@ -1467,7 +1476,7 @@ namespace SYTENEX.REF.Models
 
             if (this._Heats != this._Heats_ORIG)  //Column Value is Different From Last Read
             {
-                sqlCols = string.Format("{0}Heats = {1}", delim, this._Heats);
+                sqlCols = string.Format("{0}Heats = {1}", delim, ToSqlLiteral(this._Heats));
                 delim = ",";
                 sSQL += sqlCols;
             }
@@ -1475,7 +1484,7 @@ namespace SYTENEX.REF.Models
 
             if (this._IsFirstAfterRelining != this._IsFirstAfterRelining_ORIG)  //Column Value is Different From Last Read
             {
-                sqlCols = string.Format("{0}IsFirstAfterRelining = {1}", delim, this._IsFirstAfterRelining);
+                sqlCols = string.Format("{0}IsFirstAfterRelining = {1}", delim, ToSqlLiteral(this._IsFirstAfterRelining));
                 delim = ",";
                 sSQL += sqlCols;
             }
@@ -1483,7 +1492,7 @@ namespace SYTENEX.REF.Models
 
             if (this._MandrelUsed != this._MandrelUsed_ORIG)  //Column Value is Different From Last Read
             {
-                sqlCols = string.Format("{0}MandrelUsed = {1}", delim, this._MandrelUsed);
+                sqlCols = string.Format("{0}MandrelUsed = {1}", delim, ToSqlLiteral(this._MandrelUsed));
                 delim = ",";
                 sSQL += sqlCols;
             }
@@ -1499,7 +1508,7 @@ namespace SYTENEX.REF.Models
 
             if (this._HoldMinutes != this._HoldMinutes_ORIG)  //Column Value is Different From Last Read
             {
-                sqlCols = string.Format("{0}HoldMinutes = {1}", delim, this._HoldMinutes);
+                sqlCols = string.Format("{0}HoldMinutes = {1}", delim, ToSqlLiteral(this._HoldMinutes));
                 delim = ",";
                 sSQL += sqlCols;
             }
@@ -1519,7 +1528,7 @@ namespace SYTENEX.REF.Models
             sSQL += " ";
             sSQL += where;
 
-            if (sSQL.Length > 0)
+            if (delim.Length > 0)
             {
                 ret = (database.ExecuteUpdate(sSQL) > 0);
             }
