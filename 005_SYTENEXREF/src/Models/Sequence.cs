@@ -5,6 +5,7 @@ using CommonLibrary.Database;
 using CommonLibrary;
 using System.Xml.Serialization;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace SYTENEX.REF.Models
 {
@@ -849,7 +850,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        ++a;
+                        a = a - t + 1;
                         t = 0;
                         columns.Clear();
                     }
@@ -974,19 +975,19 @@ namespace SYTENEX.REF.Models
             if (CasterCodeDirty)
             {
                 sqlPart1 += string.Format("{0}CasterCode", sep);
-                sqlPart2 += string.Format("{0}{1}", sep, _CasterCode.ToString());	// This is a number column...
+                sqlPart2 += string.Format("{0}{1}", sep, _CasterCode.HasValue ? _CasterCode.ToString() : "NULL");	// This is a number column...
                 sep = ",";
             }
             if (FirstHeatIdDirty)
             {
                 sqlPart1 += string.Format("{0}FirstHeatId", sep);
-                sqlPart2 += string.Format("{0}{1}", sep, _FirstHeatId.ToString());	// This is a number column...
+                sqlPart2 += string.Format("{0}{1}", sep, _FirstHeatId.HasValue ? _FirstHeatId.ToString() : "NULL");	// This is a number column...
                 sep = ",";
             }
             if (LastHeatIdDirty)
             {
                 sqlPart1 += string.Format("{0}LastHeatId", sep);
-                sqlPart2 += string.Format("{0}{1}", sep, _LastHeatId.ToString());	// This is a number column...
+                sqlPart2 += string.Format("{0}{1}", sep, _LastHeatId.HasValue ? _LastHeatId.ToString() : "NULL");	// This is a number column...
                 sep = ",";
             }
             if (SequenceNameDirty)
@@ -1006,61 +1007,61 @@ namespace SYTENEX.REF.Models
             if (StopperRodOpenDirty)
             {
                 sqlPart1 += string.Format("{0}StopperRodOpen", sep);
-                sqlPart2 += string.Format("{0}'{1}'", sep, _StopperRodOpen);
+                sqlPart2 += string.Format("{0}{1}", sep, _StopperRodOpen.HasValue ? "'" + _StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture) + "'" : "NULL");
                 sep = ",";
             }
             if (StopperRodCloseDirty)
             {
                 sqlPart1 += string.Format("{0}StopperRodClose", sep);
-                sqlPart2 += string.Format("{0}'{1}'", sep, _StopperRodClose);
+                sqlPart2 += string.Format("{0}{1}", sep, _StopperRodClose.HasValue ? "'" + _StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture) + "'" : "NULL");
                 sep = ",";
             }
             if (AimDeskullTimeDirty)
             {
                 sqlPart1 += string.Format("{0}AimDeskullTime", sep);
-                sqlPart2 += string.Format("{0}'{1}'", sep, _AimDeskullTime);
+                sqlPart2 += string.Format("{0}{1}", sep, _AimDeskullTime.HasValue ? "'" + _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture) + "'" : "NULL");
                 sep = ",";
             }
             if (DeskullTimeDirty)
             {
                 sqlPart1 += string.Format("{0}DeskullTime", sep);
-                sqlPart2 += string.Format("{0}'{1}'", sep, _DeskullTime);
+                sqlPart2 += string.Format("{0}{1}", sep, _DeskullTime.HasValue ? "'" + _DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture) + "'" : "NULL");
                 sep = ",";
             }
             if (TundishCarDirty)
             {
                 sqlPart1 += string.Format("{0}TundishCar", sep);
-                sqlPart2 += string.Format("{0}{1}", sep, _TundishCar.ToString());	// This is a number column...
+                sqlPart2 += string.Format("{0}{1}", sep, _TundishCar.HasValue ? _TundishCar.ToString() : "NULL");	// This is a number column...
                 sep = ",";
             }
             if (SkullWeightDirty)
             {
                 sqlPart1 += string.Format("{0}SkullWeight", sep);
-                sqlPart2 += string.Format("{0}{1}", sep, _SkullWeight.ToString());	// This is a number column...
+                sqlPart2 += string.Format("{0}{1}", sep, _SkullWeight.HasValue ? _SkullWeight.ToString() : "NULL");	// This is a number column...
                 sep = ",";
             }
             if (SlagDepthDirty)
             {
                 sqlPart1 += string.Format("{0}SlagDepth", sep);
-                sqlPart2 += string.Format("{0}{1}", sep, _SlagDepth.ToString());	// This is a number column...
+                sqlPart2 += string.Format("{0}{1}", sep, _SlagDepth.HasValue ? _SlagDepth.ToString() : "NULL");	// This is a number column...
                 sep = ",";
             }
             if (HeatsDirty)
             {
                 sqlPart1 += string.Format("{0}Heats", sep);
-                sqlPart2 += string.Format("{0}{1}", sep, _Heats.ToString());	// This is a number column...
+                sqlPart2 += string.Format("{0}{1}", sep, _Heats.HasValue ? _Heats.ToString() : "NULL");	// This is a number column...
                 sep = ",";
             }
             if (IsFirstAfterReliningDirty)
             {
                 sqlPart1 += string.Format("{0}IsFirstAfterRelining", sep);
-                sqlPart2 += string.Format("{0}{1}", sep, _IsFirstAfterRelining.ToString());	// This is a number column...
+                sqlPart2 += string.Format("{0}{1}", sep, _IsFirstAfterRelining.HasValue ? (_IsFirstAfterRelining.Value ? "1" : "0") : "NULL");	// This is a number column...
                 sep = ",";
             }
             if (MandrelUsedDirty)
             {
                 sqlPart1 += string.Format("{0}MandrelUsed", sep);
-                sqlPart2 += string.Format("{0}{1}", sep, _MandrelUsed.ToString());	// This is a number column...
+                sqlPart2 += string.Format("{0}{1}", sep, _MandrelUsed.HasValue ? _MandrelUsed.ToString() : "NULL");	// This is a number column...
                 sep = ",";
             }
             if (SequenceStateIdDirty)
@@ -1072,7 +1073,7 @@ namespace SYTENEX.REF.Models
             if (HoldMinutesDirty)
             {
                 sqlPart1 += string.Format("{0}HoldMinutes", sep);
-                sqlPart2 += string.Format("{0}{1}", sep, _HoldMinutes.ToString());	// This is a number column...
+                sqlPart2 += string.Format("{0}{1}", sep, _HoldMinutes.HasValue ? _HoldMinutes.ToString() : "NULL");	// This is a number column...
                 sep = ",";
             }
             if (CasterNameDirty)
@@ -1239,7 +1240,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strPart = string.Format("{0}StopperRodOpen = '{1}'", strSep, _StopperRodOpen);
+                        strPart = string.Format("{0}StopperRodOpen = '{1}'", strSep, _StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     strSep = ",";
                     retVal += strPart;
@@ -1253,7 +1254,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strPart = string.Format("{0}StopperRodClose = '{1}'", strSep, _StopperRodClose);
+                        strPart = string.Format("{0}StopperRodClose = '{1}'", strSep, _StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     strSep = ",";
                     retVal += strPart;
@@ -1267,7 +1268,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strPart = string.Format("{0}AimDeskullTime = '{1}'", strSep, _AimDeskullTime);
+                        strPart = string.Format("{0}AimDeskullTime = '{1}'", strSep, _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     strSep = ",";
                     retVal += strPart;
@@ -1281,7 +1282,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strPart = string.Format("{0}DeskullTime = '{1}'", strSep, _DeskullTime);
+                        strPart = string.Format("{0}DeskullTime = '{1}'", strSep, _DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     strSep = ",";
                     retVal += strPart;
@@ -1351,7 +1352,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strPart = string.Format("{0}IsFirstAfterRelining = {1}", strSep, _IsFirstAfterRelining);
+                        strPart = string.Format("{0}IsFirstAfterRelining = {1}", strSep, _IsFirstAfterRelining.Value ? 1 : 0);
                     }
                     strSep = ",";
                     retVal += strPart;
@@ -1491,27 +1492,26 @@ namespace SYTENEX.REF.Models
             }
             if (this._CasterCode != _CasterCode_ORIG)
             {
-                strPart = string.Format("{0}CasterCode = {1}", strSep, _CasterCode);
+                strPart = string.Format("{0}CasterCode = {1}", strSep, _CasterCode.HasValue ? _CasterCode.ToString() : "NULL");
                 strSep = ",";
                 strUpdateSQL += strPart;
             }
             if (this._FirstHeatId != _FirstHeatId_ORIG)
             {
-                strPart = string.Format("{0}FirstHeatId = {1}", strSep, _FirstHeatId);
+                strPart = string.Format("{0}FirstHeatId = {1}", strSep, _FirstHeatId.HasValue ? _FirstHeatId.ToString() : "NULL");
                 strSep = ",";
                 strUpdateSQL += strPart;
             }
             if (this._LastHeatId != _LastHeatId_ORIG)
             {
-                strPart = string.Format("{0}LastHeatId = {1}", strSep, _LastHeatId);
+                strPart = string.Format("{0}LastHeatId = {1}", strSep, _LastHeatId.HasValue ? _LastHeatId.ToString() : "NULL");
                 strSep = ",";
                 strUpdateSQL += strPart;
             }
             if (this._SequenceName != _SequenceName_ORIG)
             {
                 string tempVar__SequenceName = SequenceName;
-                tempVar__SequenceName = tempVar__SequenceName.Replace("'", "''");
-                strPart = string.Format("{0}SequenceName = '{1}'", strSep, tempVar__SequenceName);
+                strPart = tempVar__SequenceName == null ? string.Format("{0}SequenceName = NULL", strSep) : string.Format("{0}SequenceName = '{1}'", strSep, tempVar__SequenceName.Replace("'", "''"));
                 strSep = ",";
                 strUpdateSQL += strPart;
             }
@@ -1523,61 +1523,61 @@ namespace SYTENEX.REF.Models
             }
             if (this._StopperRodOpen != _StopperRodOpen_ORIG)
             {
-                strPart = string.Format("{0}StopperRodOpen = '{1}'", strSep, _StopperRodOpen);
+                strPart = string.Format("{0}StopperRodOpen = {1}", strSep, _StopperRodOpen.HasValue ? "'" + _StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture) + "'" : "NULL");
                 strSep = ",";
                 strUpdateSQL += strPart;
             }
             if (this._StopperRodClose != _StopperRodClose_ORIG)
             {
-                strPart = string.Format("{0}StopperRodClose = '{1}'", strSep, _StopperRodClose);
+                strPart = string.Format("{0}StopperRodClose = {1}", strSep, _StopperRodClose.HasValue ? "'" + _StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture) + "'" : "NULL");
                 strSep = ",";
                 strUpdateSQL += strPart;
             }
             if (this._AimDeskullTime != _AimDeskullTime_ORIG)
             {
-                strPart = string.Format("{0}AimDeskullTime = '{1}'", strSep, _AimDeskullTime);
+                strPart = string.Format("{0}AimDeskullTime = {1}", strSep, _AimDeskullTime.HasValue ? "'" + _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture) + "'" : "NULL");
                 strSep = ",";
                 strUpdateSQL += strPart;
             }
             if (this._DeskullTime != _DeskullTime_ORIG)
             {
-                strPart = string.Format("{0}DeskullTime = '{1}'", strSep, _DeskullTime);
+                strPart = string.Format("{0}DeskullTime = {1}", strSep, _DeskullTime.HasValue ? "'" + _DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture) + "'" : "NULL");
                 strSep = ",";
                 strUpdateSQL += strPart;
             }
             if (this._TundishCar != _TundishCar_ORIG)
             {
-                strPart = string.Format("{0}TundishCar = {1}", strSep, _TundishCar);
+                strPart = string.Format("{0}TundishCar = {1}", strSep, _TundishCar.HasValue ? _TundishCar.ToString() : "NULL");
                 strSep = ",";
                 strUpdateSQL += strPart;
             }
             if (this._SkullWeight != _SkullWeight_ORIG)
             {
-                strPart = string.Format("{0}SkullWeight = {1}", strSep, _SkullWeight);
+                strPart = string.Format("{0}SkullWeight = {1}", strSep, _SkullWeight.HasValue ? _SkullWeight.ToString() : "NULL");
                 strSep = ",";
                 strUpdateSQL += strPart;
             }
             if (this._SlagDepth != _SlagDepth_ORIG)
             {
-                strPart = string.Format("{0}SlagDepth = {1}", strSep, _SlagDepth);
+                strPart = string.Format("{0}SlagDepth = {1}", strSep, _SlagDepth.HasValue ? _SlagDepth.ToString() : "NULL");
                 strSep = ",";
                 strUpdateSQL += strPart;
             }
             if (this._Heats != _Heats_ORIG)
             {
-                strPart = string.Format("{0}Heats = {1}", strSep, _Heats);
+                strPart = string.Format("{0}Heats = {1}", strSep, _Heats.HasValue ? _Heats.ToString() : "NULL");
                 strSep = ",";
                 strUpdateSQL += strPart;
             }
             if (this._IsFirstAfterRelining != _IsFirstAfterRelining_ORIG)
             {
-                strPart = string.Format("{0}IsFirstAfterRelining = {1}", strSep, _IsFirstAfterRelining);
+                strPart = string.Format("{0}IsFirstAfterRelining = {1}", strSep, _IsFirstAfterRelining.HasValue ? (_IsFirstAfterRelining.Value ? "1" : "0") : "NULL");
                 strSep = ",";
                 strUpdateSQL += strPart;
             }
             if (this._MandrelUsed != _MandrelUsed_ORIG)
             {
-                strPart = string.Format("{0}MandrelUsed = {1}", strSep, _MandrelUsed);
+                strPart = string.Format("{0}MandrelUsed = {1}", strSep, _MandrelUsed.HasValue ? _MandrelUsed.ToString() : "NULL");
                 strSep = ",";
                 strUpdateSQL += strPart;
             }
@@ -1589,21 +1589,20 @@ namespace SYTENEX.REF.Models
             }
             if (this._HoldMinutes != _HoldMinutes_ORIG)
             {
-                strPart = string.Format("{0}HoldMinutes = {1}", strSep, _HoldMinutes);
+                strPart = string.Format("{0}HoldMinutes = {1}", strSep, _HoldMinutes.HasValue ? _HoldMinutes.ToString() : "NULL");
                 strSep = ",";
                 strUpdateSQL += strPart;
             }
             if (this._CasterName != _CasterName_ORIG)
             {
                 string tempVar__CasterName = CasterName;
-                tempVar__CasterName = tempVar__CasterName.Replace("'", "''");
-                strPart = string.Format("{0}CasterName = '{1}'", strSep, tempVar__CasterName);
+                strPart = tempVar__CasterName == null ? string.Format("{0}CasterName = NULL", strSep) : string.Format("{0}CasterName = '{1}'", strSep, tempVar__CasterName.Replace("'", "''"));
                 strSep = ",";
                 strUpdateSQL += strPart;
             }
             strUpdateSQL += " ";
             strUpdateSQL += where;
-            if (strUpdateSQL.Length > 0)
+            if (strSep.Length > 0)
             {
                 retVal = (database.ExecuteUpdate(strUpdateSQL) > 0);
             }
