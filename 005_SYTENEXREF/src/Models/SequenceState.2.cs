@@ -300,9 +300,16 @@ namespace SYTENEX.REF.Models
                 columns += string.Format("{0}SequenceStateName", delimiter);
                 var tempSequenceStateName = SequenceStateName;
                 // Doubling single quotes keeps the value inside the SQL string literal, for
-                // example O'Neil becomes 'O''Neil'. This line throws if the name was set to null.
-                tempSequenceStateName = tempSequenceStateName.Replace("'", "''");
-                values += string.Format("{0}'{1}'", delimiter, tempSequenceStateName);
+                // example O'Neil becomes 'O''Neil'. A null name is written as NULL.
+                if (tempSequenceStateName == null)
+                {
+                    values += string.Format("{0}NULL", delimiter);
+                }
+                else
+                {
+                    tempSequenceStateName = tempSequenceStateName.Replace("'", "''");
+                    values += string.Format("{0}'{1}'", delimiter, tempSequenceStateName);
+                }
                 delimiter = ",";
             }
             sqlString += columns + ")";
@@ -381,9 +388,9 @@ namespace SYTENEX.REF.Models
                     sqlString += column;
                 }
                 sqlString += " WHERE ";
-                // The WHERE uses the current id. If SequenceStateId was just changed, the
-                // statement targets the new id and not the row that was loaded.
-                column = string.Format("SequenceStateId = {0}", _SequenceStateId);
+                // The WHERE uses the loaded id when there is one, so a changed SequenceStateId
+                // still targets the row that was loaded.
+                column = string.Format("SequenceStateId = {0}", (_SequenceStateId_ORIG != Constants.UNDEFINEDINT) ? _SequenceStateId_ORIG : _SequenceStateId);
                 sqlString += column;
             }
             if (!this.dirty) sqlString = "";
@@ -399,6 +406,7 @@ namespace SYTENEX.REF.Models
                 result = (database.ExecuteUpdate(sqlString) > 0);
                 if (result)
                 {
+                    this._SequenceStateId_ORIG = this._SequenceStateId;
                     this.dirty = false;
                     this.SequenceStateIdDirty = false;
                     this.SequenceStateNameDirty = false;
@@ -421,8 +429,8 @@ namespace SYTENEX.REF.Models
         }
         /// <summary>
         /// This overload compares against the _ORIG values instead of the dirty flags, and the
-        /// caller's "where" must include the WHERE keyword. If nothing changed, the text becomes
-        /// "UPDATE SequenceState SET " followed by the where clause.
+        /// caller's "where" must include the WHERE keyword. If nothing changed, no statement is
+        /// sent and the call returns true.
         /// </summary>
         public bool Update(CommonLibrary.Database.Database database, string where)
         {
@@ -439,14 +447,21 @@ namespace SYTENEX.REF.Models
             if (_SequenceStateName != _SequenceStateName_ORIG)
             {
                 var tempSequenceStateName = SequenceStateName;
-                tempSequenceStateName = tempSequenceStateName.Replace("'", "''");
-                column = string.Format("{0}SequenceStateName = '{1}'", delim, tempSequenceStateName);
+                if (tempSequenceStateName == null)
+                {
+                    column = string.Format("{0}SequenceStateName = NULL", delim);
+                }
+                else
+                {
+                    tempSequenceStateName = tempSequenceStateName.Replace("'", "''");
+                    column = string.Format("{0}SequenceStateName = '{1}'", delim, tempSequenceStateName);
+                }
                 delim = ",";
                 sqlString += column;
             }
             sqlString += " ";
             sqlString += where;
-            if (sqlString.Length > 0)
+            if (delim.Length > 0)
             {
                 result = (database.ExecuteUpdate(sqlString) > 0);
             }
