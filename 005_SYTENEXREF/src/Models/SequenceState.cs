@@ -298,6 +298,8 @@ namespace SYTENEX.REF.Models
                 listDelimiter = ",";
             }
 
+            if (listDelimiter.Length == 0)
+                return "";
             insertStatement += columnNames + ")";
             insertStatement += columnValues + ")";
 
@@ -375,7 +377,7 @@ namespace SYTENEX.REF.Models
                 }
 
 				updateStatement += " WHERE ";
-				columnNames = String.Format("SequenceStateId = {0}", _SequenceStateId);
+				columnNames = String.Format("SequenceStateId = {0}", _SequenceStateId_ORIG != Constants.UNDEFINEDINT ? _SequenceStateId_ORIG : _SequenceStateId);
                 updateStatement += columnNames;
 
             }
@@ -395,6 +397,7 @@ namespace SYTENEX.REF.Models
                 returnValue = database.ExecuteUpdate(updateStatement) > 0;
                 if (returnValue)
                 {
+                    _SequenceStateId_ORIG = _SequenceStateId;
                     dirty = false;
                     SequenceStateIdDirty = false;
                     SequenceStateNameDirty = false;
@@ -472,7 +475,7 @@ namespace SYTENEX.REF.Models
 			if (returnValue)
 			{
 				InsertOrUpdateResult = Insert(database);
-				if(InsertOrUpdateResult.IdentityValid())
+				if(InsertOrUpdateResult != null && InsertOrUpdateResult.IdentityValid())
 				{
 				    _SequenceStateId = InsertOrUpdateResult.Identity32.Value;
 				    _SequenceStateId_ORIG = _SequenceStateId;
