@@ -3,6 +3,7 @@ using System;
 using System.Data;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using System.Data.SqlClient;
 using System.Xml.Serialization;
 using CommonLibrary;
@@ -234,7 +235,7 @@ namespace SYTENEX.REF.Models
           fieldCol.TryGetValue("Timestamp", out fieldX);
           if (sourceRow.Table.Columns[fieldX] != null)
           {
-            _Timestamp = sourceRow.Field<DateTime>(fieldX);
+            _Timestamp = sourceRow.Field<DateTime?>(fieldX) ?? Constants.UNDEFINEDTIME;
           }
           _Timestamp_ORIG = _Timestamp;
           fieldCol.TryGetValue("Identifier", out fieldX);
@@ -270,7 +271,7 @@ namespace SYTENEX.REF.Models
           fieldCol.TryGetValue("Timestamp", out fieldX);
           if (sourceRow.Table.Columns[fieldX] != null)
           {
-            _Timestamp = sourceRow.Field<DateTime>(fieldX);
+            _Timestamp = sourceRow.Field<DateTime?>(fieldX) ?? Constants.UNDEFINEDTIME;
           }
           _Timestamp_ORIG = _Timestamp;
           fieldCol.TryGetValue("Identifier", out fieldX);
@@ -396,7 +397,7 @@ namespace SYTENEX.REF.Models
           if (TimestampDirty)
           {
             names += string.Format("{0}Timestamp", comma);
-            values += string.Format("{0}'{1}'", comma, _Timestamp);
+            values += string.Format("{0}'{1}'", comma, _Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
             comma = ",";
           }
 
@@ -407,6 +408,10 @@ namespace SYTENEX.REF.Models
             comma = ",";
           }
 
+      if (comma.Length == 0)
+      {
+        return "";
+      }
       sqlString += names + ")";
       sqlString += values + ")";
       return sqlString;
@@ -489,7 +494,7 @@ namespace SYTENEX.REF.Models
                 else
                 {
                     names = string.Format("{0}Timestamp = '{1}'",
-                            comma, _Timestamp);
+                            comma, _Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 comma = ",";
                 sqlString += names;
@@ -579,7 +584,7 @@ namespace SYTENEX.REF.Models
       if (_Timestamp != _Timestamp_ORIG)
       {
         names = string.Format("{0}Timestamp = '{1}'",
-            comma, _Timestamp);
+            comma, _Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
         comma = ",";
         sqlString += names;
       }
@@ -595,7 +600,7 @@ namespace SYTENEX.REF.Models
       // Now finish the WHERE cluase of the SQL statement.
       sqlString += " ";
       sqlString += where;
-      if (sqlString.Length > 0)
+      if (comma.Length > 0)
       {
         var results = database.ExecuteUpdate(sqlString);
         success = results > 0 ? true : false;
