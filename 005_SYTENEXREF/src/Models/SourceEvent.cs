@@ -3,6 +3,7 @@ using CommonLibrary.Database;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 
 namespace SYTENEX.REF.Models
@@ -137,7 +138,7 @@ namespace SYTENEX.REF.Models
                 columns.TryGetValue("Timestamp", out alias);
                 if (sourceRow.Table.Columns[alias] != null)
                 {
-                    _Timestamp = sourceRow.Field<DateTime>(alias);
+                    _Timestamp = sourceRow.Field<DateTime?>(alias) ?? Constants.UNDEFINEDTIME;
                 }
                 _Timestamp_ORIG = _Timestamp;
                 columns.TryGetValue("Identifier", out alias);
@@ -174,7 +175,7 @@ namespace SYTENEX.REF.Models
                 columns.TryGetValue("Timestamp", out alias);
                 if (sourceRow.Table.Columns[alias] != null)
                 {
-                    _Timestamp = sourceRow.Field<DateTime>(alias);
+                    _Timestamp = sourceRow.Field<DateTime?>(alias) ?? Constants.UNDEFINEDTIME;
                 }
                 _Timestamp_ORIG = _Timestamp;
                 columns.TryGetValue("Identifier", out alias);
@@ -295,7 +296,7 @@ namespace SYTENEX.REF.Models
             if (this.TimestampDirty)
             {
                 fields += String.Format("{0}Timestamp", delimiter);
-                vals += String.Format("{0}'{1}'", delimiter, _Timestamp);
+                vals += String.Format("{0}'{1}'", delimiter, _Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
                 delimiter = ",";
             }
 
@@ -382,7 +383,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        updates = String.Format("{0}Timestamp = '{1}'", delimiter, _Timestamp);
+                        updates = String.Format("{0}Timestamp = '{1}'", delimiter, _Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     delimiter = ",";
                     query += updates;
@@ -420,6 +421,10 @@ namespace SYTENEX.REF.Models
                 if (results)
                 {
                     this.dirty = false;
+                    this._SourceEventId_ORIG = this._SourceEventId;
+                    this._RootId_ORIG = this._RootId;
+                    this._Timestamp_ORIG = this._Timestamp;
+                    this._Identifier_ORIG = this._Identifier;
                     this.SourceEventIdDirty = false;
                     this.RootIdDirty = false;
                     this.TimestampDirty = false;
@@ -465,7 +470,7 @@ namespace SYTENEX.REF.Models
 
             if (_Timestamp != _Timestamp_ORIG)
             {
-                updates = String.Format("{0}Timestamp = '{1}'", delimiter, _Timestamp);
+                updates = String.Format("{0}Timestamp = '{1}'", delimiter, _Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
                 delimiter = ",";
                 query += updates;
             }
@@ -480,7 +485,7 @@ namespace SYTENEX.REF.Models
             query += " ";
             query += where;
 
-            if (query.Length > 0)
+            if (delimiter.Length > 0)
             {
                 ret = database.ExecuteUpdate(query) > 0;
             }

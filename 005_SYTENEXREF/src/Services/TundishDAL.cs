@@ -1057,7 +1057,7 @@ namespace SYTENEX.REF.Services
             // Server as a plain datetime literal.
             var when = arrival.ToString("yyyy-MM-dd HH:mm:ss");
             // Only campaigns whose sequence has a Heats value are considered, and the source event
-            // must be strictly after the date. A campaign stamped at the same second does not
+            // must be strictly after the date. A campaign stamped at exactly that second does not
             // match. The lowest SourceEventId wins.
             return TaskGroupInstance.SelectMany(_db,
                 $@"RootId = {tundishId}
