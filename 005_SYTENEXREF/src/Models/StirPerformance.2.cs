@@ -412,7 +412,7 @@ namespace SYTENEX.REF.Models
         // Now, set the WHERE cluase of the SQL statement.
         sqlString += " WHERE ";
         //   Only update the record with matching RecordID
-        names = string.Format("StirPerformanceId = {0}", _StirPerformanceId);
+        names = string.Format("StirPerformanceId = {0}", _StirPerformanceId_ORIG != Constants.UNDEFINEDINT ? _StirPerformanceId_ORIG : _StirPerformanceId);
         sqlString += names;
       }
       if (!this.dirty)
@@ -431,6 +431,7 @@ namespace SYTENEX.REF.Models
             success = results > 0 ? true : false;
             if (success)
             {
+                _StirPerformanceId_ORIG = _StirPerformanceId;
                 this.dirty = false;
                 this.StirPerformanceIdDirty = false;
                 this.StirPerformanceNameDirty = false;
@@ -488,7 +489,7 @@ namespace SYTENEX.REF.Models
       // Now finish the WHERE cluase of the SQL statement.
       sqlString += " ";
       sqlString += where;
-      if (sqlString.Length > 0)
+      if (comma.Length > 0)
       {
         var results = database.ExecuteUpdate(sqlString);
         success = results > 0 ? true : false;
