@@ -323,7 +323,7 @@ namespace SYTENEX.REF.Models
 
 
                 query += " WHERE ";
-                updates = String.Format("StirPerformanceId = {0}", _StirPerformanceId);
+                updates = String.Format("StirPerformanceId = {0}", _StirPerformanceId_ORIG != Constants.UNDEFINEDINT ? _StirPerformanceId_ORIG : _StirPerformanceId);
                 query += updates;
 
             }
@@ -344,6 +344,7 @@ namespace SYTENEX.REF.Models
                 results = database.ExecuteUpdate(query) > 0;
                 if (results)
                 {
+                    this._StirPerformanceId_ORIG = this._StirPerformanceId;
                     this.dirty = false;
                     this.StirPerformanceIdDirty = false;
                     this.StirPerformanceNameDirty = false;
@@ -465,7 +466,7 @@ namespace SYTENEX.REF.Models
             String query = "DELETE FROM StirPerformance ";
             String where = "";
             query += " WHERE ";
-            where = String.Format("StirPerformanceId = {0}", _StirPerformanceId);
+            where = String.Format("StirPerformanceId = {0}", _StirPerformanceId_ORIG != Constants.UNDEFINEDINT ? _StirPerformanceId_ORIG : _StirPerformanceId);
             query += where;
             return query;
         }
