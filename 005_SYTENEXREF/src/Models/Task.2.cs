@@ -3,6 +3,7 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using CommonLibrary;
 using CommonLibrary.Database;
 
@@ -723,7 +724,7 @@ namespace SYTENEX.REF.Models
                 if(!_PerformTime.HasValue)
                     sqlCmdValue += $"{delim}null";
                 else
-                    sqlCmdValue += string.Format("{0}'{1}'", delim, _PerformTime);
+                    sqlCmdValue += string.Format("{0}'{1}'", delim, _PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 
                 delim = ",";
             }
@@ -735,7 +736,7 @@ namespace SYTENEX.REF.Models
                 if(!_Quantity.HasValue)
                     sqlCmdValue += $"{delim}null";
                 else
-                    sqlCmdValue += string.Format("{0}{1}", delim, _Quantity);
+                    sqlCmdValue += string.Format(CultureInfo.InvariantCulture, "{0}{1}", delim, _Quantity);
 
                 delim = ",";
             }
@@ -961,7 +962,7 @@ namespace SYTENEX.REF.Models
 
             	rc += " WHERE ";
 
-				colValue = string.Format("TaskId = {0}", _TaskId);
+				colValue = string.Format("TaskId = {0}", _TaskId_ORIG != Constants.UNDEFINEDINT ? _TaskId_ORIG : _TaskId);
 
                 rc += colValue;
 
@@ -987,6 +988,7 @@ namespace SYTENEX.REF.Models
                 if (rc)
                 {
                     dirty = false;
+                    _TaskId_ORIG = _TaskId;
                     TaskIdDirty = false;
                     RootIdDirty = false;
                     ComponentTypeIdDirty = false;
@@ -1114,7 +1116,7 @@ namespace SYTENEX.REF.Models
                 
             update += " ";
             update += where;
-            if(update.Length > 0)
+            if(delim.Length > 0)
                 rc = (database.ExecuteUpdate(update) > 0);
             
             return rc;
