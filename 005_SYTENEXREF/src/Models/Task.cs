@@ -1,6 +1,7 @@
 using CommonLibrary;
 using CommonLibrary.Database;
 using System.Data;
+using System.Globalization;
 
 namespace SYTENEX.REF.Models
 {
@@ -488,7 +489,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    values += string.Format("{0}{1}", delimiter, _Quantity);
+                    values += string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimiter, _Quantity);
                 }
                 delimiter = ",";
             }
@@ -496,16 +497,16 @@ namespace SYTENEX.REF.Models
             {
                 fields += string.Format("{0}Comments", delimiter);
                 string _Comments = Comments;
-                _Comments = _Comments.Replace("'", "''");
-                values += string.Format("{0}'{1}'", delimiter, _Comments);
+                _Comments = _Comments?.Replace("'", "''");
+                values += _Comments == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, _Comments);
                 delimiter = ",";
             }
             if (RemoveCommentsDirty)
             {
                 fields += string.Format("{0}RemoveComments", delimiter);
                 string _RemoveComments = RemoveComments;
-                _RemoveComments = _RemoveComments.Replace("'", "''");
-                values += string.Format("{0}'{1}'", delimiter, _RemoveComments);
+                _RemoveComments = _RemoveComments?.Replace("'", "''");
+                values += _RemoveComments == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, _RemoveComments);
                 delimiter = ",";
             }
             query += fields + ")";
@@ -636,7 +637,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fields = string.Format("{0}Quantity = {1}", delimiter, _Quantity);
+                        fields = string.Format(CultureInfo.InvariantCulture, "{0}Quantity = {1}", delimiter, _Quantity);
                     }
                     delimiter = ",";
                     query += fields;
@@ -752,41 +753,41 @@ namespace SYTENEX.REF.Models
             }
             if (_PartId != _PartId_ORIG)
             {
-                fields = string.Format("{0}PartId = {1}", delimiter, _PartId);
+                fields = _PartId == null ? string.Format("{0}PartId = NULL", delimiter) : string.Format("{0}PartId = {1}", delimiter, _PartId);
                 delimiter = ",";
                 query += fields;
             }
             if (_TaskGroupInstanceId != _TaskGroupInstanceId_ORIG)
             {
-                fields = string.Format("{0}TaskGroupInstanceId = {1}", delimiter, _TaskGroupInstanceId);
+                fields = _TaskGroupInstanceId == null ? string.Format("{0}TaskGroupInstanceId = NULL", delimiter) : string.Format("{0}TaskGroupInstanceId = {1}", delimiter, _TaskGroupInstanceId);
                 delimiter = ",";
                 query += fields;
             }
             if (_PerformTime != _PerformTime_ORIG)
             {
-                fields = string.Format("{0}PerformTime = '{1}'", delimiter, _PerformTime);
+                fields = _PerformTime == null ? string.Format("{0}PerformTime = NULL", delimiter) : string.Format("{0}PerformTime = '{1}'", delimiter, _PerformTime);
                 delimiter = ",";
                 query += fields;
             }
             if (_Quantity != _Quantity_ORIG)
             {
-                fields = string.Format("{0}Quantity = {1}", delimiter, _Quantity);
+                fields = _Quantity == null ? string.Format("{0}Quantity = NULL", delimiter) : string.Format(CultureInfo.InvariantCulture, "{0}Quantity = {1}", delimiter, _Quantity);
                 delimiter = ",";
                 query += fields;
             }
             if (_Comments != _Comments_ORIG)
             {
                 string txtComments = Comments;
-                txtComments = txtComments.Replace("'", "''");
-                fields = string.Format("{0}Comments = '{1}'", delimiter, txtComments);
+                txtComments = txtComments?.Replace("'", "''");
+                fields = txtComments == null ? string.Format("{0}Comments = NULL", delimiter) : string.Format("{0}Comments = '{1}'", delimiter, txtComments);
                 delimiter = ",";
                 query += fields;
             }
             if (_RemoveComments != _RemoveComments_ORIG)
             {
                 string txtRemoveComments = RemoveComments;
-                txtRemoveComments = txtRemoveComments.Replace("'", "''");
-                fields = string.Format("{0}RemoveComments = '{1}'", delimiter, txtRemoveComments);
+                txtRemoveComments = txtRemoveComments?.Replace("'", "''");
+                fields = txtRemoveComments == null ? string.Format("{0}RemoveComments = NULL", delimiter) : string.Format("{0}RemoveComments = '{1}'", delimiter, txtRemoveComments);
                 delimiter = ",";
                 query += fields;
             }
@@ -794,7 +795,7 @@ namespace SYTENEX.REF.Models
             query += " ";
             query += where;
 
-            if (query.Length > 0)
+            if (delimiter.Length > 0)
             {
                 rc = (database.ExecuteUpdate(query) > 0);
             }
