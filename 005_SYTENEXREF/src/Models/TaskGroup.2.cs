@@ -568,7 +568,7 @@ namespace SYTENEX.REF.Models
 
 				//Where clause
 				updCmd += " WHERE ";//add where
-				setValue = String.Format("TaskGroupId = {0}", this._TaskGroupId);
+				setValue = String.Format("TaskGroupId = {0}", (this._TaskGroupId_ORIG != Constants.UNDEFINEDINT ? this._TaskGroupId_ORIG : this._TaskGroupId));
 				updCmd += setValue;
 			}
 
@@ -598,6 +598,7 @@ namespace SYTENEX.REF.Models
 
 					//reset the flags since we succeeded.
 					this.dirty = false;
+					this._TaskGroupId_ORIG = this._TaskGroupId;
 
 					this.TaskGroupIdDirty = false;
 					this.TaskGroupNameDirty = false;
