@@ -544,6 +544,8 @@ namespace SYTENEX.REF.Models;
                 myColumns += string.Format("{0}{1}",AndString, ((_IsActive == true) ? "1" : "0"));
                 AndString = ",";
             }
+            if (AndString.Length == 0)
+                return "";
             insertString += myValues + ")";
             insertString += myColumns + ")";
 
@@ -657,7 +659,7 @@ namespace SYTENEX.REF.Models;
                 //End of List
                 updateString += " WHERE ";
 
-                miniString = string.Format("TaskGroupId = {0}", _TaskGroupId);
+                miniString = string.Format("TaskGroupId = {0}", (_TaskGroupId_ORIG != Constants.UNDEFINEDINT) ? _TaskGroupId_ORIG : _TaskGroupId);
 
                 updateString += miniString;
             }
@@ -681,6 +683,7 @@ namespace SYTENEX.REF.Models;
                 if (result == true)
                 {
                     dirty = false;
+                    _TaskGroupId_ORIG = _TaskGroupId;
 
                     TaskGroupIdDirty = false;
                     TaskGroupNameDirty = false;
@@ -758,7 +761,7 @@ namespace SYTENEX.REF.Models;
 
             //End of List
             updateString += " " + where;
-            if (updateString.Length > 0)
+            if (AndString.Length > 0)
             {
                 result = database.ExecuteUpdate(updateString) > 0;
             }
@@ -791,7 +794,7 @@ namespace SYTENEX.REF.Models;
 
             {
                 result = Insert(database);
-                if (result.IdentityValid())
+                if (result != null && result.IdentityValid())
                 {
                     _TaskGroupId = result.Identity32.Value;
                     _TaskGroupId_ORIG = _TaskGroupId;
@@ -844,7 +847,7 @@ namespace SYTENEX.REF.Models;
 
             deleteString += " WHERE ";
 
-            miniString = string.Format("TaskGroupId = {0}", _TaskGroupId);
+            miniString = string.Format("TaskGroupId = {0}", (_TaskGroupId_ORIG != Constants.UNDEFINEDINT) ? _TaskGroupId_ORIG : _TaskGroupId);
 
             deleteString += miniString;
 
