@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Data;
 using System.Data.SqlClient;
@@ -269,7 +270,10 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						fieldIdx++;
+						if (colIdx == 0)
+						{
+							fieldIdx++;
+						}
 						colIdx = 0;
                         columnLookup.Clear();
                     }
@@ -447,8 +451,12 @@ namespace SYTENEX.REF.Models
             if (this.CreationTimestampDirty)
             {
                 fields += String.Format("{0}CreationTimestamp", delimiter);
-                values += String.Format("{0}'{1}'", delimiter, this._CreationTimestamp);
+                values += String.Format("{0}'{1}'", delimiter, this._CreationTimestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 delimiter = ",";
+            }
+            if (delimiter.Length == 0)
+            {
+                return "";
             }
             sql += fields + ")";
             sql += values + ")";
@@ -568,7 +576,7 @@ namespace SYTENEX.REF.Models
                     sql += clause;
                 }
                 sql += " WHERE ";
-                clause = String.Format("TaskGroupInstanceId = {0}", this._TaskGroupInstanceId);
+                clause = String.Format("TaskGroupInstanceId = {0}", this._TaskGroupInstanceId_ORIG != Constants.UNDEFINEDINT ? this._TaskGroupInstanceId_ORIG : this._TaskGroupInstanceId);
                 sql += clause;
             }
             if(!dirty)
@@ -591,6 +599,7 @@ namespace SYTENEX.REF.Models
 				if (results)
                 {
                     dirty = false;
+                    this._TaskGroupInstanceId_ORIG = this._TaskGroupInstanceId;
                     this.TaskGroupInstanceIdDirty = false;
                     this.TaskGroupIdDirty = false;
                     this.RootIdDirty = false;
@@ -674,7 +683,7 @@ namespace SYTENEX.REF.Models
             }
             sql += " ";
             sql += where;
-            if (sql.Length > 0)
+            if (delimiter.Length > 0)
             {
                 results = database.ExecuteUpdate(sql) > 0;
             }
@@ -721,7 +730,7 @@ namespace SYTENEX.REF.Models
             if (dbInsert)
             {
                 results = this.Insert(database);
-				if (results.IdentityValid())
+				if (results != null && results.IdentityValid())
                 {
                     _TaskGroupInstanceId = (Int32)results.Identity32;
                     _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
