@@ -412,7 +412,7 @@ namespace SYTENEX.REF.Models
       if (CreationTimestampDirty)
       {
         SQLFirstPart += string.Format("{0}CreationTimestamp", commaSeparator);
-        SQLSecondPart += string.Format("{0}'{1}'", commaSeparator, CreationTimestamp);
+        SQLSecondPart += string.Format("{0}'{1}'", commaSeparator, CreationTimestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture));
         commaSeparator = ",";
       }
 
@@ -434,6 +434,7 @@ namespace SYTENEX.REF.Models
           if (results.RowCount > 0)
           {
             dirty = false;
+            _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
             TaskGroupInstanceIdDirty = false;
             TaskGroupIdDirty = false;
             RootIdDirty = false;
@@ -523,14 +524,14 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            SQLSetValues = string.Format("{0}CreationTimestamp = '{1}'", setSeparator, CreationTimestamp);
+            SQLSetValues = string.Format("{0}CreationTimestamp = '{1}'", setSeparator, CreationTimestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture));
           }
           setSeparator = ",";
           SQL += SQLSetValues;
         }
 
         SQL += " WHERE ";
-        SQLSetValues = string.Format("TaskGroupInstanceId = {0}", _TaskGroupInstanceId);
+        SQLSetValues = string.Format("TaskGroupInstanceId = {0}", _TaskGroupInstanceId_ORIG != Constants.UNDEFINEDINT ? _TaskGroupInstanceId_ORIG : _TaskGroupInstanceId);
         SQL += SQLSetValues;
       }
       if (!dirty)
@@ -551,6 +552,7 @@ namespace SYTENEX.REF.Models
         if (results)
         {
           dirty = false;
+          _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
           TaskGroupInstanceIdDirty = false;
           TaskGroupIdDirty = false;
           RootIdDirty = false;
@@ -623,13 +625,13 @@ namespace SYTENEX.REF.Models
       }
       if (_CreationTimestamp != _CreationTimestamp_ORIG)
       {
-        SQLSetValues = string.Format("{0}CreationTimestamp = '{1}'", setSeparator, CreationTimestamp);
+        SQLSetValues = string.Format("{0}CreationTimestamp = '{1}'", setSeparator, CreationTimestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture));
         setSeparator = ",";
         SQL += SQLSetValues;
       }
 
       SQL +=  @" " + where;
-      if (SQL.Length > 0)
+      if (setSeparator.Length > 0)
       {
         results = database.ExecuteUpdate(SQL) > 0;
       }
@@ -704,7 +706,7 @@ namespace SYTENEX.REF.Models
       string SQL = @"DELETE FROM TaskGroupInstance ";
       string SQLSetValues = "";
       SQL += " WHERE ";
-      SQLSetValues = string.Format("TaskGroupInstanceId = {0}", _TaskGroupInstanceId);
+      SQLSetValues = string.Format("TaskGroupInstanceId = {0}", _TaskGroupInstanceId_ORIG != Constants.UNDEFINEDINT ? _TaskGroupInstanceId_ORIG : _TaskGroupInstanceId);
       SQL += SQLSetValues;
       return SQL;
     }
