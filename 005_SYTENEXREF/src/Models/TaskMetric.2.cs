@@ -339,10 +339,10 @@ namespace SYTENEX.REF.Models
             ReturnValue += setValue;
           }
         ReturnValue += " WHERE ";
-        setValue = string.Format("TaskId = {0}", _TaskId);
+        setValue = string.Format("TaskId = {0}", _TaskId_ORIG != Constants.UNDEFINEDINT ? _TaskId_ORIG : _TaskId);
         ReturnValue += setValue;
         ReturnValue += " AND ";
-        setValue = string.Format("MetricTypeId = {0}", _MetricTypeId);
+        setValue = string.Format("MetricTypeId = {0}", _MetricTypeId_ORIG != Constants.UNDEFINEDINT ? _MetricTypeId_ORIG : _MetricTypeId);
         ReturnValue += setValue;
       }
       if (!dirty)
@@ -363,6 +363,8 @@ namespace SYTENEX.REF.Models
         ReturnValue = database.ExecuteUpdate(sqlUpdate) > 0;
         if (ReturnValue)
         {
+          _TaskId_ORIG = _TaskId;
+          _MetricTypeId_ORIG = _MetricTypeId;
           dirty = false;
           TaskIdDirty = false;
           MetricTypeIdDirty = false;
@@ -413,7 +415,7 @@ namespace SYTENEX.REF.Models
           }
       sqlUpdate += " ";
       sqlUpdate += where;
-      if (sqlUpdate.Length > 0)
+      if (comma.Length > 0)
       {
         ReturnValue = database.ExecuteUpdate(sqlUpdate) > 0;
       }
@@ -438,7 +440,7 @@ namespace SYTENEX.REF.Models
       if (NeedsInsert)
       {
         ReturnValue = Insert(database);
-        ReturnValue.IdentityValid();
+        ReturnValue?.IdentityValid();
         if (ReturnValue != null)
         {
           if (ReturnValue.RowCount > 0)
