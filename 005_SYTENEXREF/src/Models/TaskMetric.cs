@@ -2,6 +2,7 @@ using Microsoft.Extensions.Primitives;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using CommonLibrary.Database;
 
 namespace SYTENEX.REF.Models
@@ -324,12 +325,14 @@ public class TaskMetric
 
         if (ValueDirty) {
             sqlColumns += string.Format("{0}Value", separator);
-            sqlValues += string.Format("{0}{1}", separator, _Value);
+            sqlValues += string.Format(CultureInfo.InvariantCulture, "{0}{1}", separator, _Value);
             separator = ",";
         }
 
         sqlText += sqlColumns + ")";        
         sqlText += sqlValues + ")";
+        if (separator.Length == 0)
+            sqlText = "";   // No dirty columns found so no insert needed
         return sqlText;
     }    
     
@@ -389,7 +392,7 @@ public class TaskMetric
 
             if (ValueDirty) {
                 dirty = true;
-                sqlColumns = string.Format("{0}Value = {1}", separator, _Value);
+                sqlColumns = string.Format(CultureInfo.InvariantCulture, "{0}Value = {1}", separator, _Value);
                 separator = ",";
                 sqlText += sqlColumns;
             }
@@ -456,7 +459,7 @@ public class TaskMetric
         }
 
         if (_Value != _Value_ORIG) {
-            sqlColumns = string.Format("{0}Value = {1}", separator, _Value);
+            sqlColumns = string.Format(CultureInfo.InvariantCulture, "{0}Value = {1}", separator, _Value);
             separator = ",";
             sqlText += sqlColumns;
         }
@@ -464,7 +467,7 @@ public class TaskMetric
         sqlText += " ";
         sqlText += where;
 
-        if (sqlText.Length > 0) {
+        if (separator.Length > 0) {
             result = database.ExecuteUpdate(sqlText) > 0;
         }
         
@@ -489,7 +492,7 @@ public class TaskMetric
         
         if (insertRequired) {
             results = Insert(database);
-            results.IdentityValid();
+            results?.IdentityValid();
             
             if (results != null && results.RowCount > 0) {
                 dirty = false;
