@@ -551,7 +551,7 @@ namespace SYTENEX.REF.Models
             if(isInsert == true)
             {
                 insertResults = Insert(database);
-                if(insertResults.IdentityValid() == true)
+                if(insertResults != null && insertResults.IdentityValid() == true)
                 {
                     _TaskTemplateId = insertResults.Identity32.Value;
                     _TaskTemplateId_ORIG = _TaskTemplateId;
