@@ -585,9 +585,9 @@ namespace SYTENEX.REF.Models {
                 comma = ",";
                 commandText += values;
             }
-            commandText += " ";
+            commandText += (string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ";
             commandText += where;
-            if (commandText.Length > 0) {
+            if (comma.Length > 0) {
                 result = (database.ExecuteUpdate(commandText) > 0);
             }
             return result;
