@@ -332,6 +332,10 @@ namespace SYTENEX.REF.Models
                 columnSeperator = ",";
             }
 
+            if (columnSeperator.Length == 0)
+            {
+                return "";
+            }
             retValue += columns + ")";
             retValue += values + ")";
 
@@ -481,7 +485,7 @@ namespace SYTENEX.REF.Models
             // carry its own WHERE keyword.
             sqlStatement += where;
 
-            if (sqlStatement.Length > 0)
+            if (comma.Length > 0)
             {
                 retValue = database.ExecuteUpdate(sqlStatement) > 0;
                
@@ -531,7 +535,7 @@ namespace SYTENEX.REF.Models
             if (dbInsert)
             {
                 retValue = Insert(database);
-                retValue.IdentityValid();
+                retValue?.IdentityValid();
                 if ((retValue != null) && (retValue.RowCount > 0))
                 {
                     dirty = false;
