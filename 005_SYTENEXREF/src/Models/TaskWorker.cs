@@ -223,6 +223,11 @@ namespace SYTENEX.REF.Models
 			mySQL += myColumns + ")";
 			mySQL += myValues + ")";
 
+			if (lcSeparator.Length == 0)
+			{
+				mySQL = "";
+			}
+
 			return mySQL;
 		}
 
@@ -390,7 +395,7 @@ namespace SYTENEX.REF.Models
 			mySQL += " ";
 			mySQL += where;
 
-			if (mySQL.Length > 0)
+			if (SetComma.Length > 0)
 			{			
 				retValue = database.ExecuteUpdate(mySQL) > 0;
 			}
@@ -425,7 +430,7 @@ namespace SYTENEX.REF.Models
 			if (myInsert)
 			{
 				retValue = Insert(database);
-				retValue.IdentityValid();
+				retValue?.IdentityValid();
 				if (retValue != null && retValue.RowCount > 0)
 				{
 					dirty = false;
