@@ -100,7 +100,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        i++; k = 0;
+                        i = i - k + 1; k = 0;
                         columnDictionary.Clear();
                     }
                 }
