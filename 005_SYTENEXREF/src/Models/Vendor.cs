@@ -493,7 +493,7 @@ namespace SYTENEX.REF.Models
                sql += setValue;
             }
             sql += @" WHERE ";
-            setValue = string.Format(@"VendorId = {0}",_VendorId);
+            setValue = string.Format(@"VendorId = {0}", _VendorId_ORIG != Constants.UNDEFINEDINT ? _VendorId_ORIG : _VendorId);
             sql += setValue;
          }
          if(!dirty)
@@ -513,6 +513,10 @@ namespace SYTENEX.REF.Models
             if(returnValue)
             {
                dirty=false;
+               _VendorId_ORIG = _VendorId;
+               _VendorName_ORIG = _VendorName;
+               _NSBLVendorId_ORIG = _NSBLVendorId;
+               _IsActive_ORIG = _IsActive;
 
                VendorIdDirty = false;
                VendorNameDirty = false;
@@ -582,7 +586,7 @@ namespace SYTENEX.REF.Models
          }
          sql += @" ";
          sql += where;
-         if(sql.Length>0)
+         if(comma.Length>0)
          {
             returnValue = database.ExecuteUpdate(sql)>0;
          }
@@ -653,7 +657,7 @@ namespace SYTENEX.REF.Models
          string sql = @"DELETE FROM Vendor ";
          string where = "";
          sql += @" WHERE ";
-         where = String.Format(@"VendorId = {0}",_VendorId);
+         where = String.Format(@"VendorId = {0}", _VendorId_ORIG != Constants.UNDEFINEDINT ? _VendorId_ORIG : _VendorId);
          sql += where;
          return sql;
       }
