@@ -207,6 +207,7 @@ namespace SYTENEX.REF.Models
 
 			if (WorkerTypeIdDirty) { columns += $"{separator}WorkerTypeId"; values += $"{separator}{_WorkerTypeId}"; separator = ","; }
 			if (WorkerTypeNameDirty) { columns += $"{separator}WorkerTypeName"; string sqlInsert = WorkerTypeName; sqlInsert = sqlInsert.Replace("'", "''"); values += $"{separator}'{sqlInsert}'"; separator = ","; }
+			if (separator.Length == 0) { return ""; }
 			insert += columns + ")";
 			insert += values + ")";
 			return insert;
@@ -258,7 +259,7 @@ namespace SYTENEX.REF.Models
 
 
 				update += " WHERE ";
-				set = $"WorkerTypeId = {_WorkerTypeId}"; update += set;
+				set = $"WorkerTypeId = {(_WorkerTypeId_ORIG == Constants.UNDEFINEDINT ? _WorkerTypeId : _WorkerTypeId_ORIG)}"; update += set;
 			}
 			if ( !dirty )
 			{
@@ -276,6 +277,7 @@ namespace SYTENEX.REF.Models
 				if (response)
 				{
 					dirty = false;
+					_WorkerTypeId_ORIG = _WorkerTypeId;
 					WorkerTypeIdDirty = false;
 					WorkerTypeNameDirty = false;
 				}
@@ -330,7 +332,7 @@ namespace SYTENEX.REF.Models
 			{
 				response = Insert(database);
 
-				if (response.IdentityValid())
+				if (response != null && response.IdentityValid())
 				{
 					_WorkerTypeId = response.Identity32.Value;
 					_WorkerTypeId_ORIG = _WorkerTypeId;
