@@ -373,6 +373,8 @@ namespace SYTENEX.REF.Models
                     dirty = false;
                     WorkerTypeIdDirty = false;
                     WorkerTypeNameDirty = false;
+                    _WorkerTypeId_ORIG = _WorkerTypeId;
+                    _WorkerTypeName_ORIG = _WorkerTypeName;
                 }
             }
             return InsertResults;
@@ -434,7 +436,7 @@ namespace SYTENEX.REF.Models
 
 
                 update += " WHERE ";
-                updates = string.Format("WorkerTypeId = {0}", _WorkerTypeId);
+                updates = string.Format("WorkerTypeId = {0}", _WorkerTypeId_ORIG != Constants.UNDEFINEDINT ? _WorkerTypeId_ORIG : _WorkerTypeId);
                 update += updates;
             }
 
@@ -464,6 +466,8 @@ namespace SYTENEX.REF.Models
                     dirty = false;
                     WorkerTypeIdDirty = false;
                     WorkerTypeNameDirty = false;
+                    _WorkerTypeId_ORIG = _WorkerTypeId;
+                    _WorkerTypeName_ORIG = _WorkerTypeName;
                 }
             }
             return success;
@@ -586,7 +590,7 @@ namespace SYTENEX.REF.Models
             string delete = "DELETE FROM WorkerType ";
             string where = "";
             delete += " WHERE ";
-            where = string.Format("WorkerTypeId = {0}", _WorkerTypeId);
+            where = string.Format("WorkerTypeId = {0}", _WorkerTypeId_ORIG != Constants.UNDEFINEDINT ? _WorkerTypeId_ORIG : _WorkerTypeId);
             delete += where;
 
             return delete;
