@@ -4,6 +4,7 @@ using System.Linq;
 using CommonLibrary.Database;
 using System.Data.SqlClient;
 using System.Data;
+using System.Globalization;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using CommonLibrary;
@@ -253,7 +254,7 @@ namespace SYTENEX.REF.Models
 		public static vEAFStatus SelectOne(CommonLibrary.Database.Database database)
 		{
 			vEAFStatus returnObject = null;
-			string sqlCommand = "SELECT * FROM vEAFStatus WHERE ";
+			string sqlCommand = "SELECT * FROM vEAFStatus";
 					
 			System.Data.DataTable table = database.ExecuteSelect(sqlCommand);
 			if (table.Rows.Count > 0)
@@ -338,7 +339,7 @@ namespace SYTENEX.REF.Models
 				}
 				else
 				{
-					valuesSection += string.Format("{0}'{1}'", andString, _EAFStartTime);
+					valuesSection += string.Format("{0}'{1}'", andString, _EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				}
 				andString = ",";
 			}
@@ -531,7 +532,10 @@ namespace SYTENEX.REF.Models
 			
 			if (_EAFStartTime != _EAFStartTime_ORIG)
 			{
-				columnUpdate = String.Format("{0}EAFStartTime = '{1}'", andString, _EAFStartTime);
+				if (_EAFStartTime == null)
+					columnUpdate = String.Format("{0}EAFStartTime = NULL", andString);
+				else
+					columnUpdate = String.Format("{0}EAFStartTime = '{1}'", andString, _EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				andString = ",";
 				
 				sqlCommand += columnUpdate;
@@ -577,7 +581,7 @@ namespace SYTENEX.REF.Models
 			if (insert)
 			{
 				returnResults = Insert(database);
-				returnResults.IdentityValid();
+				if (returnResults != null) returnResults.IdentityValid();
 				if (returnResults != null && returnResults.RowCount > 0)
 				{
 					this.dirty = false;
