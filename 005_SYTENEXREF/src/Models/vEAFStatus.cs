@@ -270,7 +270,7 @@ namespace SYTENEX.REF.Models
         public static vEAFStatus? SelectOne(CommonLibrary.Database.Database database)
         {
             vEAFStatus? objT = null;
-            string sqlStmt = "SELECT * FROM vEAFStatus WHERE ";
+            string sqlStmt = "SELECT * FROM vEAFStatus";
             System.Data.DataTable results = database.ExecuteSelect(sqlStmt);
             if (results.Rows.Count > 0)
             {
@@ -546,7 +546,7 @@ namespace SYTENEX.REF.Models
                 (this._EAFStartTime.HasValue
                     && this._EAFStartTime.GetValueOrDefault() != this._EAFStartTime_ORIG.GetValueOrDefault()))
                 {
-                values = String.Format("{0}EAFStartTime = '{1}'", _delimiter, this._EAFStartTime);
+                values = this._EAFStartTime == null ? String.Format("{0}EAFStartTime = NULL", _delimiter) : String.Format("{0}EAFStartTime = '{1}'", _delimiter, this._EAFStartTime);
                 _delimiter = ",";
                 sqlStmt += values;
             }
@@ -566,7 +566,7 @@ namespace SYTENEX.REF.Models
             }
             sqlStmt += " ";
             sqlStmt += where;
-            if (sqlStmt.Length > 0)
+            if (_delimiter.Length > 0)
             {
                 _results = (database.ExecuteUpdate(sqlStmt) > 0);
             }
