@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using CommonLibrary;
 using CommonLibrary.Database;
@@ -659,84 +660,84 @@ namespace SYTENEX.REF.Models
 			if (EAFStartTimeDirty)
 			{
 				fields += string.Format("{0}EAFStartTime", delimiter);
-				values += string.Format("{0}'{1}'", delimiter, _EAFStartTime);
+				values += (_EAFStartTime == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}'{1}'", delimiter, _EAFStartTime);
 				delimiter = ",";
 			}    
             
 			if (TapStartTimeDirty)
 			{
 				fields += string.Format("{0}TapStartTime", delimiter);
-				values += string.Format("{0}'{1}'", delimiter, _TapStartTime);
+				values += (_TapStartTime == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}'{1}'", delimiter, _TapStartTime);
 				delimiter = ",";
 			}    
             
 			if (LadleOpenTimeDirty)
 			{
 				fields += string.Format("{0}LadleOpenTime", delimiter);
-				values += string.Format("{0}'{1}'", delimiter, _LadleOpenTime);
+				values += (_LadleOpenTime == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}'{1}'", delimiter, _LadleOpenTime);
 				delimiter = ",";
 			}    
             
 			if (LadleCloseTimeDirty)
 			{
 				fields += string.Format("{0}LadleCloseTime", delimiter);
-				values += string.Format("{0}'{1}'", delimiter, _LadleCloseTime);
+				values += (_LadleCloseTime == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}'{1}'", delimiter, _LadleCloseTime);
 				delimiter = ",";
 			}    
             
 			if (FinishedTimeDirty)
 			{
 				fields += string.Format("{0}FinishedTime", delimiter);
-				values += string.Format("{0}'{1}'", delimiter, _FinishedTime);
+				values += (_FinishedTime == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}'{1}'", delimiter, _FinishedTime);
 				delimiter = ",";
 			}    
             
 			if (StirMinutes1Dirty)
 			{
 				fields += string.Format("{0}StirMinutes1", delimiter);
-				values += string.Format("{0}{1}", delimiter, _StirMinutes1);
+				values += (_StirMinutes1 == null) ? string.Format("{0}NULL", delimiter) : string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimiter, _StirMinutes1);
 				delimiter = ",";
 			}    
             
 			if (StirMinutes2Dirty)
 			{
 				fields += string.Format("{0}StirMinutes2", delimiter);
-				values += string.Format("{0}{1}", delimiter, _StirMinutes2);
+				values += (_StirMinutes2 == null) ? string.Format("{0}NULL", delimiter) : string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimiter, _StirMinutes2);
 				delimiter = ",";
 			}    
             
 			if (StirMinutesDirty)
 			{
 				fields += string.Format("{0}StirMinutes", delimiter);
-				values += string.Format("{0}{1}", delimiter, _StirMinutes);
+				values += (_StirMinutes == null) ? string.Format("{0}NULL", delimiter) : string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimiter, _StirMinutes);
 				delimiter = ",";
 			}    
             
 			if (LanceMinutesDirty)
 			{
 				fields += string.Format("{0}LanceMinutes", delimiter);
-				values += string.Format("{0}{1}", delimiter, _LanceMinutes);
+				values += (_LanceMinutes == null) ? string.Format("{0}NULL", delimiter) : string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimiter, _LanceMinutes);
 				delimiter = ",";
 			}    
             
 			if (ArcMinutesDirty)
 			{
 				fields += string.Format("{0}ArcMinutes", delimiter);
-				values += string.Format("{0}{1}", delimiter, _ArcMinutes);
+				values += (_ArcMinutes == null) ? string.Format("{0}NULL", delimiter) : string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimiter, _ArcMinutes);
 				delimiter = ",";
 			}    
             
 			if (TapTemperatureDirty)
 			{
 				fields += string.Format("{0}TapTemperature", delimiter);
-				values += string.Format("{0}{1}", delimiter, _TapTemperature);
+				values += (_TapTemperature == null) ? string.Format("{0}NULL", delimiter) : string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimiter, _TapTemperature);
 				delimiter = ",";
 			}    
             
 			if (HoldMinutesDirty)
 			{
 				fields += string.Format("{0}HoldMinutes", delimiter);
-				values += string.Format("{0}{1}", delimiter, _HoldMinutes);
+				values += (_HoldMinutes == null) ? string.Format("{0}NULL", delimiter) : string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimiter, _HoldMinutes);
 				delimiter = ",";
 			}    
             
@@ -752,7 +753,7 @@ namespace SYTENEX.REF.Models
 			if (CasterCodeDirty)
 			{
 				fields += string.Format("{0}CasterCode", delimiter);
-				values += string.Format("{0}{1}", delimiter, _CasterCode);
+				values += (_CasterCode == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}{1}", delimiter, _CasterCode);
 				delimiter = ",";
 			}    
             
@@ -768,56 +769,56 @@ namespace SYTENEX.REF.Models
 			if (SortOrderDirty)
 			{
 				fields += string.Format("{0}SortOrder", delimiter);
-				values += string.Format("{0}{1}", delimiter, _SortOrder);
+				values += (_SortOrder == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}{1}", delimiter, _SortOrder);
 				delimiter = ",";
 			}    
             
 			if (HeatInSequenceDirty)
 			{
 				fields += string.Format("{0}HeatInSequence", delimiter);
-				values += string.Format("{0}{1}", delimiter, _HeatInSequence);
+				values += (_HeatInSequence == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}{1}", delimiter, _HeatInSequence);
 				delimiter = ",";
 			}    
             
 			if (SequenceIdDirty)
 			{
 				fields += string.Format("{0}SequenceId", delimiter);
-				values += string.Format("{0}{1}", delimiter, _SequenceId);
+				values += (_SequenceId == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}{1}", delimiter, _SequenceId);
 				delimiter = ",";
 			}    
             
 			if (LadleIdDirty)
 			{
 				fields += string.Format("{0}LadleId", delimiter);
-				values += string.Format("{0}{1}", delimiter, _LadleId);
+				values += (_LadleId == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}{1}", delimiter, _LadleId);
 				delimiter = ",";
 			}    
             
 			if (TundishIdDirty)
 			{
 				fields += string.Format("{0}TundishId", delimiter);
-				values += string.Format("{0}{1}", delimiter, _TundishId);
+				values += (_TundishId == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}{1}", delimiter, _TundishId);
 				delimiter = ",";
 			}    
             
 			if (StirPerformanceIdDirty)
 			{
 				fields += string.Format("{0}StirPerformanceId", delimiter);
-				values += string.Format("{0}{1}", delimiter, _StirPerformanceId);
+				values += (_StirPerformanceId == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}{1}", delimiter, _StirPerformanceId);
 				delimiter = ",";
 			}    
             
 			if (LadleOpenTypeIdDirty)
 			{
 				fields += string.Format("{0}LadleOpenTypeId", delimiter);
-				values += string.Format("{0}{1}", delimiter, _LadleOpenTypeId);
+				values += (_LadleOpenTypeId == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}{1}", delimiter, _LadleOpenTypeId);
 				delimiter = ",";
 			}    
             
 			if (ServiceLocationIdDirty)
 			{
 				fields += string.Format("{0}ServiceLocationId", delimiter);
-				values += string.Format("{0}{1}", delimiter, _ServiceLocationId);
+				values += (_ServiceLocationId == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}{1}", delimiter, _ServiceLocationId);
 				delimiter = ",";
 			}    
             
@@ -831,21 +832,21 @@ namespace SYTENEX.REF.Models
 			if (IsDumpedDirty)
 			{
 				fields += string.Format("{0}IsDumped", delimiter);
-				values += string.Format("{0}{1}", delimiter, _IsDumped);
+				values += string.Format("{0}{1}", delimiter, _IsDumped ? 1 : 0);
 				delimiter = ",";
 			}    
             
 			if (ReladledToHeatIdDirty)
 			{
 				fields += string.Format("{0}ReladledToHeatId", delimiter);
-				values += string.Format("{0}{1}", delimiter, _ReladledToHeatId);
+				values += (_ReladledToHeatId == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}{1}", delimiter, _ReladledToHeatId);
 				delimiter = ",";
 			}    
             
 			if (ReladledFromHeatIdDirty)
 			{
 				fields += string.Format("{0}ReladledFromHeatId", delimiter);
-				values += string.Format("{0}{1}", delimiter, _ReladledFromHeatId);
+				values += (_ReladledFromHeatId == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}{1}", delimiter, _ReladledFromHeatId);
 				delimiter = ",";
 			}    
             
@@ -888,7 +889,7 @@ namespace SYTENEX.REF.Models
 			if (PositionInSequenceDirty)
 			{
 				fields += string.Format("{0}PositionInSequence", delimiter);
-				values += string.Format("{0}{1}", delimiter, _PositionInSequence);
+				values += (_PositionInSequence == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}{1}", delimiter, _PositionInSequence);
 				delimiter = ",";
 			}    
             
@@ -1385,7 +1386,7 @@ namespace SYTENEX.REF.Models
                 if (IsDumpedDirty)
                 {
                     dirty       = true;
-                    fieldAssign = string.Format("{0}IsDumped = {1}", delimiter, _IsDumped);
+                    fieldAssign = string.Format("{0}IsDumped = {1}", delimiter, _IsDumped ? 1 : 0);
                     delimiter   = ",";
                     sql += fieldAssign;
                 }
@@ -1653,84 +1654,84 @@ namespace SYTENEX.REF.Models
           
             if (_EAFStartTime != _EAFStartTime_ORIG)
             {
-                fieldAssign = string.Format("{0}EAFStartTime = '{1}'", delimiter, _EAFStartTime);
+                fieldAssign = (_EAFStartTime == null) ? string.Format("{0}EAFStartTime = NULL", delimiter) : string.Format("{0}EAFStartTime = '{1}'", delimiter, _EAFStartTime);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_TapStartTime != _TapStartTime_ORIG)
             {
-                fieldAssign = string.Format("{0}TapStartTime = '{1}'", delimiter, _TapStartTime);
+                fieldAssign = (_TapStartTime == null) ? string.Format("{0}TapStartTime = NULL", delimiter) : string.Format("{0}TapStartTime = '{1}'", delimiter, _TapStartTime);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_LadleOpenTime != _LadleOpenTime_ORIG)
             {
-                fieldAssign = string.Format("{0}LadleOpenTime = '{1}'", delimiter, _LadleOpenTime);
+                fieldAssign = (_LadleOpenTime == null) ? string.Format("{0}LadleOpenTime = NULL", delimiter) : string.Format("{0}LadleOpenTime = '{1}'", delimiter, _LadleOpenTime);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_LadleCloseTime != _LadleCloseTime_ORIG)
             {
-                fieldAssign = string.Format("{0}LadleCloseTime = '{1}'", delimiter, _LadleCloseTime);
+                fieldAssign = (_LadleCloseTime == null) ? string.Format("{0}LadleCloseTime = NULL", delimiter) : string.Format("{0}LadleCloseTime = '{1}'", delimiter, _LadleCloseTime);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_FinishedTime != _FinishedTime_ORIG)
             {
-                fieldAssign = string.Format("{0}FinishedTime = '{1}'", delimiter, _FinishedTime);
+                fieldAssign = (_FinishedTime == null) ? string.Format("{0}FinishedTime = NULL", delimiter) : string.Format("{0}FinishedTime = '{1}'", delimiter, _FinishedTime);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_StirMinutes1 != _StirMinutes1_ORIG)
             {
-                fieldAssign = string.Format("{0}StirMinutes1 = {1}", delimiter, _StirMinutes1);
+                fieldAssign = (_StirMinutes1 == null) ? string.Format("{0}StirMinutes1 = NULL", delimiter) : string.Format("{0}StirMinutes1 = {1}", delimiter, _StirMinutes1);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_StirMinutes2 != _StirMinutes2_ORIG)
             {
-                fieldAssign = string.Format("{0}StirMinutes2 = {1}", delimiter, _StirMinutes2);
+                fieldAssign = (_StirMinutes2 == null) ? string.Format("{0}StirMinutes2 = NULL", delimiter) : string.Format("{0}StirMinutes2 = {1}", delimiter, _StirMinutes2);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_StirMinutes != _StirMinutes_ORIG)
             {
-                fieldAssign = string.Format("{0}StirMinutes = {1}", delimiter, _StirMinutes);
+                fieldAssign = (_StirMinutes == null) ? string.Format("{0}StirMinutes = NULL", delimiter) : string.Format("{0}StirMinutes = {1}", delimiter, _StirMinutes);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_LanceMinutes != _LanceMinutes_ORIG)
             {
-                fieldAssign = string.Format("{0}LanceMinutes = {1}", delimiter, _LanceMinutes);
+                fieldAssign = (_LanceMinutes == null) ? string.Format("{0}LanceMinutes = NULL", delimiter) : string.Format("{0}LanceMinutes = {1}", delimiter, _LanceMinutes);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_ArcMinutes != _ArcMinutes_ORIG)
             {
-                fieldAssign = string.Format("{0}ArcMinutes = {1}", delimiter, _ArcMinutes);
+                fieldAssign = (_ArcMinutes == null) ? string.Format("{0}ArcMinutes = NULL", delimiter) : string.Format("{0}ArcMinutes = {1}", delimiter, _ArcMinutes);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_TapTemperature != _TapTemperature_ORIG)
             {
-                fieldAssign = string.Format("{0}TapTemperature = {1}", delimiter, _TapTemperature);
+                fieldAssign = (_TapTemperature == null) ? string.Format("{0}TapTemperature = NULL", delimiter) : string.Format("{0}TapTemperature = {1}", delimiter, _TapTemperature);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_HoldMinutes != _HoldMinutes_ORIG)
             {
-                fieldAssign = string.Format("{0}HoldMinutes = {1}", delimiter, _HoldMinutes);
+                fieldAssign = (_HoldMinutes == null) ? string.Format("{0}HoldMinutes = NULL", delimiter) : string.Format("{0}HoldMinutes = {1}", delimiter, _HoldMinutes);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
@@ -1746,7 +1747,7 @@ namespace SYTENEX.REF.Models
           
             if (_CasterCode != _CasterCode_ORIG)
             {
-                fieldAssign = string.Format("{0}CasterCode = {1}", delimiter, _CasterCode);
+                fieldAssign = (_CasterCode == null) ? string.Format("{0}CasterCode = NULL", delimiter) : string.Format("{0}CasterCode = {1}", delimiter, _CasterCode);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
@@ -1762,56 +1763,56 @@ namespace SYTENEX.REF.Models
           
             if (_SortOrder != _SortOrder_ORIG)
             {
-                fieldAssign = string.Format("{0}SortOrder = {1}", delimiter, _SortOrder);
+                fieldAssign = (_SortOrder == null) ? string.Format("{0}SortOrder = NULL", delimiter) : string.Format("{0}SortOrder = {1}", delimiter, _SortOrder);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_HeatInSequence != _HeatInSequence_ORIG)
             {
-                fieldAssign = string.Format("{0}HeatInSequence = {1}", delimiter, _HeatInSequence);
+                fieldAssign = (_HeatInSequence == null) ? string.Format("{0}HeatInSequence = NULL", delimiter) : string.Format("{0}HeatInSequence = {1}", delimiter, _HeatInSequence);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_SequenceId != _SequenceId_ORIG)
             {
-                fieldAssign = string.Format("{0}SequenceId = {1}", delimiter, _SequenceId);
+                fieldAssign = (_SequenceId == null) ? string.Format("{0}SequenceId = NULL", delimiter) : string.Format("{0}SequenceId = {1}", delimiter, _SequenceId);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_LadleId != _LadleId_ORIG)
             {
-                fieldAssign = string.Format("{0}LadleId = {1}", delimiter, _LadleId);
+                fieldAssign = (_LadleId == null) ? string.Format("{0}LadleId = NULL", delimiter) : string.Format("{0}LadleId = {1}", delimiter, _LadleId);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_TundishId != _TundishId_ORIG)
             {
-                fieldAssign = string.Format("{0}TundishId = {1}", delimiter, _TundishId);
+                fieldAssign = (_TundishId == null) ? string.Format("{0}TundishId = NULL", delimiter) : string.Format("{0}TundishId = {1}", delimiter, _TundishId);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_StirPerformanceId != _StirPerformanceId_ORIG)
             {
-                fieldAssign = string.Format("{0}StirPerformanceId = {1}", delimiter, _StirPerformanceId);
+                fieldAssign = (_StirPerformanceId == null) ? string.Format("{0}StirPerformanceId = NULL", delimiter) : string.Format("{0}StirPerformanceId = {1}", delimiter, _StirPerformanceId);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_LadleOpenTypeId != _LadleOpenTypeId_ORIG)
             {
-                fieldAssign = string.Format("{0}LadleOpenTypeId = {1}", delimiter, _LadleOpenTypeId);
+                fieldAssign = (_LadleOpenTypeId == null) ? string.Format("{0}LadleOpenTypeId = NULL", delimiter) : string.Format("{0}LadleOpenTypeId = {1}", delimiter, _LadleOpenTypeId);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_ServiceLocationId != _ServiceLocationId_ORIG)
             {
-                fieldAssign = string.Format("{0}ServiceLocationId = {1}", delimiter, _ServiceLocationId);
+                fieldAssign = (_ServiceLocationId == null) ? string.Format("{0}ServiceLocationId = NULL", delimiter) : string.Format("{0}ServiceLocationId = {1}", delimiter, _ServiceLocationId);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
@@ -1825,21 +1826,21 @@ namespace SYTENEX.REF.Models
           
             if (_IsDumped != _IsDumped_ORIG)
             {
-                fieldAssign = string.Format("{0}IsDumped = {1}", delimiter, _IsDumped);
+                fieldAssign = string.Format("{0}IsDumped = {1}", delimiter, _IsDumped ? 1 : 0);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_ReladledToHeatId != _ReladledToHeatId_ORIG)
             {
-                fieldAssign = string.Format("{0}ReladledToHeatId = {1}", delimiter, _ReladledToHeatId);
+                fieldAssign = (_ReladledToHeatId == null) ? string.Format("{0}ReladledToHeatId = NULL", delimiter) : string.Format("{0}ReladledToHeatId = {1}", delimiter, _ReladledToHeatId);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_ReladledFromHeatId != _ReladledFromHeatId_ORIG)
             {
-                fieldAssign = string.Format("{0}ReladledFromHeatId = {1}", delimiter, _ReladledFromHeatId);
+                fieldAssign = (_ReladledFromHeatId == null) ? string.Format("{0}ReladledFromHeatId = NULL", delimiter) : string.Format("{0}ReladledFromHeatId = {1}", delimiter, _ReladledFromHeatId);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
@@ -1882,7 +1883,7 @@ namespace SYTENEX.REF.Models
           
             if (_PositionInSequence != _PositionInSequence_ORIG)
             {
-                fieldAssign = string.Format("{0}PositionInSequence = {1}", delimiter, _PositionInSequence);
+                fieldAssign = (_PositionInSequence == null) ? string.Format("{0}PositionInSequence = NULL", delimiter) : string.Format("{0}PositionInSequence = {1}", delimiter, _PositionInSequence);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
@@ -1890,7 +1891,7 @@ namespace SYTENEX.REF.Models
             sql += " ";
             sql += where;
 
-            if (sql.Length > 0)
+            if (delimiter.Length > 0)
             {
                 result = (database.ExecuteUpdate(sql) > 0) ? true : false;
                 
