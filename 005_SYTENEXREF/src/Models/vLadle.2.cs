@@ -670,8 +670,8 @@ namespace SYTENEX.REF.Models
       {
         columns += string.Format("{0}StateComments", tempString);
         string tempStateComments = StateComments;
-        tempStateComments = tempStateComments.Replace("'", "''");
-        values += string.Format("{0}'{1}'", tempString, tempStateComments);
+        tempStateComments = tempStateComments?.Replace("'", "''");
+        values += tempStateComments == null ? string.Format("{0}null", tempString) : string.Format("{0}'{1}'", tempString, tempStateComments);
         tempString = ",";
       }
 
@@ -686,8 +686,8 @@ namespace SYTENEX.REF.Models
       {
         columns += string.Format("{0}AttentionComments", tempString);
         string tempAttentionComments = AttentionComments;
-        tempAttentionComments = tempAttentionComments.Replace("'", "''");
-        values += string.Format("{0}'{1}'", tempString, tempAttentionComments);
+        tempAttentionComments = tempAttentionComments?.Replace("'", "''");
+        values += tempAttentionComments == null ? string.Format("{0}null", tempString) : string.Format("{0}'{1}'", tempString, tempAttentionComments);
         tempString = ",";
       }
 
@@ -695,8 +695,8 @@ namespace SYTENEX.REF.Models
       {
         columns += string.Format("{0}SupervisorInstructions", tempString);
         string tempSupervisorInstructions = SupervisorInstructions;
-        tempSupervisorInstructions = tempSupervisorInstructions.Replace("'", "''");
-        values += string.Format("{0}'{1}'", tempString, tempSupervisorInstructions);
+        tempSupervisorInstructions = tempSupervisorInstructions?.Replace("'", "''");
+        values += tempSupervisorInstructions == null ? string.Format("{0}null", tempString) : string.Format("{0}'{1}'", tempString, tempSupervisorInstructions);
         tempString = ",";
       }
 
@@ -704,8 +704,8 @@ namespace SYTENEX.REF.Models
       {
         columns += string.Format("{0}WorkerComments", tempString);
         string tempWorkerComments = WorkerComments;
-        tempWorkerComments = tempWorkerComments.Replace("'", "''");
-        values += string.Format("{0}'{1}'", tempString, tempWorkerComments);
+        tempWorkerComments = tempWorkerComments?.Replace("'", "''");
+        values += tempWorkerComments == null ? string.Format("{0}null", tempString) : string.Format("{0}'{1}'", tempString, tempWorkerComments);
         tempString = ",";
       }
 
@@ -1085,14 +1085,14 @@ namespace SYTENEX.REF.Models
 
         if (_LocationId != _LocationId_ORIG)
         {
-          tempString = string.Format("{0}LocationId = {1}", tempString2, _LocationId);
+          tempString = string.Format("{0}LocationId = {1}", tempString2, _LocationId?.ToString() ?? "NULL");
           tempString2 = ",";
           sqlString += tempString;
         }
 
         if (_RootStateId != _RootStateId_ORIG)
         {
-          tempString = string.Format("{0}RootStateId = {1}", tempString2, _RootStateId);
+          tempString = string.Format("{0}RootStateId = {1}", tempString2, _RootStateId?.ToString() ?? "NULL");
           tempString2 = ",";
           sqlString += tempString;
         }
@@ -1100,8 +1100,8 @@ namespace SYTENEX.REF.Models
         if (_StateComments != _StateComments_ORIG)
         {
           string tempStateComments = StateComments;
-          tempStateComments = tempStateComments.Replace("'", "''");
-          tempString = string.Format("{0}StateComments = '{1}'", tempString2, tempStateComments);
+          tempStateComments = tempStateComments?.Replace("'", "''");
+          tempString = tempStateComments == null ? string.Format("{0}StateComments = NULL", tempString2) : string.Format("{0}StateComments = '{1}'", tempString2, tempStateComments);
           tempString2 = ",";
           sqlString += tempString;
         }
@@ -1116,8 +1116,8 @@ namespace SYTENEX.REF.Models
         if (_AttentionComments != _AttentionComments_ORIG)
         {
           string tempAttentionComments = AttentionComments;
-          tempAttentionComments = tempAttentionComments.Replace("'", "''");
-          tempString = string.Format("{0}AttentionComments = '{1}'", tempString2, tempAttentionComments);
+          tempAttentionComments = tempAttentionComments?.Replace("'", "''");
+          tempString = tempAttentionComments == null ? string.Format("{0}AttentionComments = NULL", tempString2) : string.Format("{0}AttentionComments = '{1}'", tempString2, tempAttentionComments);
           tempString2 = ",";
           sqlString += tempString;
         }
@@ -1125,8 +1125,8 @@ namespace SYTENEX.REF.Models
         if (_SupervisorInstructions != _SupervisorInstructions_ORIG)
         {
           string tempSupervisorInstructions = SupervisorInstructions;
-          tempSupervisorInstructions = tempSupervisorInstructions.Replace("'", "''");
-          tempString = string.Format("{0}SupervisorInstructions = '{1}'", tempString2, tempSupervisorInstructions);
+          tempSupervisorInstructions = tempSupervisorInstructions?.Replace("'", "''");
+          tempString = tempSupervisorInstructions == null ? string.Format("{0}SupervisorInstructions = NULL", tempString2) : string.Format("{0}SupervisorInstructions = '{1}'", tempString2, tempSupervisorInstructions);
           tempString2 = ",";
           sqlString += tempString;
         }
@@ -1134,15 +1134,15 @@ namespace SYTENEX.REF.Models
         if (_WorkerComments != _WorkerComments_ORIG)
         {
           string tempWorkerComments = WorkerComments;
-          tempWorkerComments = tempWorkerComments.Replace("'", "''");
-          tempString = string.Format("{0}WorkerComments = '{1}'", tempString2, tempWorkerComments);
+          tempWorkerComments = tempWorkerComments?.Replace("'", "''");
+          tempString = tempWorkerComments == null ? string.Format("{0}WorkerComments = NULL", tempString2) : string.Format("{0}WorkerComments = '{1}'", tempString2, tempWorkerComments);
           tempString2 = ",";
           sqlString += tempString;
         }
 
         if (_SlideGateLeftOpenForPreheat != _SlideGateLeftOpenForPreheat_ORIG)
         {
-          tempString = string.Format("{0}SlideGateLeftOpenForPreheat = {1}", tempString2, _SlideGateLeftOpenForPreheat);
+          tempString = string.Format("{0}SlideGateLeftOpenForPreheat = {1}", tempString2, _SlideGateLeftOpenForPreheat?.ToString() ?? "NULL");
           tempString2 = ",";
           sqlString += tempString;
         }
