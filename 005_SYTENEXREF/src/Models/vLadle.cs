@@ -489,7 +489,7 @@ namespace SYTENEX.REF.Models
 		public static vLadle SelectOne(CommonLibrary.Database.Database database)
 		{
 			vLadle returnObj = null;
-			string commandString = "SELECT * FROM vLadle WHERE ";
+			string commandString = "SELECT * FROM vLadle";
 			System.Data.DataTable selectRows = database.ExecuteSelect(commandString);
 
 			if (selectRows.Rows.Count > 0)
@@ -618,8 +618,8 @@ namespace SYTENEX.REF.Models
 			{
 				columns += string.Format("{0}StateComments", delimiter);
 				string temp = this.StateComments;
-				temp = temp.Replace("'", "''");
-				values += string.Format("{0}'{1}'", delimiter, temp);
+				temp = temp?.Replace("'", "''");
+				values += temp == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, temp);
 				delimiter = ",";
 			}
 			if (this.NeedsAttentionDirty == true)
@@ -632,24 +632,24 @@ namespace SYTENEX.REF.Models
 			{
 				columns += string.Format("{0}AttentionComments", delimiter);
 				string temp = this.AttentionComments;
-				temp = temp.Replace("'", "''");
-				values += string.Format("{0}'{1}'", delimiter, temp);
+				temp = temp?.Replace("'", "''");
+				values += temp == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, temp);
 				delimiter = ",";
 			}
 			if (this.SupervisorInstructionsDirty == true)
 			{
 				columns += string.Format("{0}SupervisorInstructions", delimiter);
 				string temp = this.SupervisorInstructions;
-				temp = temp.Replace("'", "''");
-				values += string.Format("{0}'{1}'", delimiter, temp);
+				temp = temp?.Replace("'", "''");
+				values += temp == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, temp);
 				delimiter = ",";
 			}
 			if (this.WorkerCommentsDirty == true)
 			{
 				columns += string.Format("{0}WorkerComments", delimiter);
 				string temp = this.WorkerComments;
-				temp = temp.Replace("'", "''");
-				values += string.Format("{0}'{1}'", delimiter, temp);
+				temp = temp?.Replace("'", "''");
+				values += temp == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, temp);
 				delimiter = ",";
 			}
 			if (this.SlideGateLeftOpenForPreheatDirty == true)
@@ -669,8 +669,8 @@ namespace SYTENEX.REF.Models
 			{
 				columns += string.Format("{0}Components", delimiter);
 				string temp = this.Components;
-				temp = temp.Replace("'", "''");
-				values += string.Format("{0}'{1}'", delimiter, temp);
+				temp = temp?.Replace("'", "''");
+				values += temp == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, temp);
 				delimiter = ",";
 			}
 			returnStr += columns + ")";
@@ -982,8 +982,8 @@ namespace SYTENEX.REF.Models
 			if (_StateComments != _StateComments_ORIG)
 			{
 				string temp = this.StateComments;
-				temp = temp.Replace("'", "''");
-				updateStr = string.Format("{0}StateComments = '{1}'", delimiter, temp); delimiter = ",";
+				temp = temp?.Replace("'", "''");
+				updateStr = temp == null ? string.Format("{0}StateComments = NULL", delimiter) : string.Format("{0}StateComments = '{1}'", delimiter, temp); delimiter = ",";
 				updateString += updateStr;
 			}
 			if (_NeedsAttention != _NeedsAttention_ORIG)
@@ -994,22 +994,22 @@ namespace SYTENEX.REF.Models
 			if (_AttentionComments != _AttentionComments_ORIG)
 			{
 				string temp = this.AttentionComments;
-				temp = temp.Replace("'", "''");
-				updateStr = string.Format("{0}AttentionComments = '{1}'", delimiter, temp); delimiter = ",";
+				temp = temp?.Replace("'", "''");
+				updateStr = temp == null ? string.Format("{0}AttentionComments = NULL", delimiter) : string.Format("{0}AttentionComments = '{1}'", delimiter, temp); delimiter = ",";
 				updateString += updateStr;
 			}
 			if (_SupervisorInstructions != _SupervisorInstructions_ORIG)
 			{
 				string temp = this.SupervisorInstructions;
-				temp = temp.Replace("'", "''");
-				updateStr = string.Format("{0}SupervisorInstructions = '{1}'", delimiter, temp); delimiter = ",";
+				temp = temp?.Replace("'", "''");
+				updateStr = temp == null ? string.Format("{0}SupervisorInstructions = NULL", delimiter) : string.Format("{0}SupervisorInstructions = '{1}'", delimiter, temp); delimiter = ",";
 				updateString += updateStr;
 			}
 			if (_WorkerComments != _WorkerComments_ORIG)
 			{
 				string temp = this.WorkerComments;
-				temp = temp.Replace("'", "''");
-				updateStr = string.Format("{0}WorkerComments = '{1}'", delimiter, temp); delimiter = ",";
+				temp = temp?.Replace("'", "''");
+				updateStr = temp == null ? string.Format("{0}WorkerComments = NULL", delimiter) : string.Format("{0}WorkerComments = '{1}'", delimiter, temp); delimiter = ",";
 				updateString += updateStr;
 			}
 			{
@@ -1024,13 +1024,13 @@ namespace SYTENEX.REF.Models
 			if (_Components != _Components_ORIG)
 			{
 				string temp = this.Components;
-				temp = temp.Replace("'", "''");
-				updateStr = string.Format("{0}Components = '{1}'", delimiter, temp); delimiter = ",";
+				temp = temp?.Replace("'", "''");
+				updateStr = temp == null ? string.Format("{0}Components = NULL", delimiter) : string.Format("{0}Components = '{1}'", delimiter, temp); delimiter = ",";
 				updateString += updateStr;
 			}
 			updateString += " ";
 			updateString += where;
-			if (updateString.Length > 0)
+			if (delimiter.Length > 0)
 			{
 				returnObj = (database.ExecuteUpdate(updateString) > 0);
 			}
