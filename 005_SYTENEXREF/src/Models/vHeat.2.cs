@@ -1110,7 +1110,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fieldAssign = string.Format("{0}StirMinutes1 = {1}", delimiter, _StirMinutes1);
+                        fieldAssign = string.Format(CultureInfo.InvariantCulture, "{0}StirMinutes1 = {1}", delimiter, _StirMinutes1);
                     }
                     delimiter   = ",";
                     sql += fieldAssign;
@@ -1125,7 +1125,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fieldAssign = string.Format("{0}StirMinutes2 = {1}", delimiter, _StirMinutes2);
+                        fieldAssign = string.Format(CultureInfo.InvariantCulture, "{0}StirMinutes2 = {1}", delimiter, _StirMinutes2);
                     }
                     delimiter   = ",";
                     sql += fieldAssign;
@@ -1140,7 +1140,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fieldAssign = string.Format("{0}StirMinutes = {1}", delimiter, _StirMinutes);
+                        fieldAssign = string.Format(CultureInfo.InvariantCulture, "{0}StirMinutes = {1}", delimiter, _StirMinutes);
                     }
                     delimiter   = ",";
                     sql += fieldAssign;
@@ -1155,7 +1155,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fieldAssign = string.Format("{0}LanceMinutes = {1}", delimiter, _LanceMinutes);
+                        fieldAssign = string.Format(CultureInfo.InvariantCulture, "{0}LanceMinutes = {1}", delimiter, _LanceMinutes);
                     }
                     delimiter   = ",";
                     sql += fieldAssign;
@@ -1170,7 +1170,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fieldAssign = string.Format("{0}ArcMinutes = {1}", delimiter, _ArcMinutes);
+                        fieldAssign = string.Format(CultureInfo.InvariantCulture, "{0}ArcMinutes = {1}", delimiter, _ArcMinutes);
                     }
                     delimiter   = ",";
                     sql += fieldAssign;
@@ -1185,7 +1185,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fieldAssign = string.Format("{0}TapTemperature = {1}", delimiter, _TapTemperature);
+                        fieldAssign = string.Format(CultureInfo.InvariantCulture, "{0}TapTemperature = {1}", delimiter, _TapTemperature);
                     }
                     delimiter   = ",";
                     sql += fieldAssign;
@@ -1200,7 +1200,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fieldAssign = string.Format("{0}HoldMinutes = {1}", delimiter, _HoldMinutes);
+                        fieldAssign = string.Format(CultureInfo.InvariantCulture, "{0}HoldMinutes = {1}", delimiter, _HoldMinutes);
                     }
                     delimiter   = ",";
                     sql += fieldAssign;
@@ -1689,49 +1689,49 @@ namespace SYTENEX.REF.Models
           
             if (_StirMinutes1 != _StirMinutes1_ORIG)
             {
-                fieldAssign = (_StirMinutes1 == null) ? string.Format("{0}StirMinutes1 = NULL", delimiter) : string.Format("{0}StirMinutes1 = {1}", delimiter, _StirMinutes1);
+                fieldAssign = (_StirMinutes1 == null) ? string.Format("{0}StirMinutes1 = NULL", delimiter) : string.Format(CultureInfo.InvariantCulture, "{0}StirMinutes1 = {1}", delimiter, _StirMinutes1);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_StirMinutes2 != _StirMinutes2_ORIG)
             {
-                fieldAssign = (_StirMinutes2 == null) ? string.Format("{0}StirMinutes2 = NULL", delimiter) : string.Format("{0}StirMinutes2 = {1}", delimiter, _StirMinutes2);
+                fieldAssign = (_StirMinutes2 == null) ? string.Format("{0}StirMinutes2 = NULL", delimiter) : string.Format(CultureInfo.InvariantCulture, "{0}StirMinutes2 = {1}", delimiter, _StirMinutes2);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_StirMinutes != _StirMinutes_ORIG)
             {
-                fieldAssign = (_StirMinutes == null) ? string.Format("{0}StirMinutes = NULL", delimiter) : string.Format("{0}StirMinutes = {1}", delimiter, _StirMinutes);
+                fieldAssign = (_StirMinutes == null) ? string.Format("{0}StirMinutes = NULL", delimiter) : string.Format(CultureInfo.InvariantCulture, "{0}StirMinutes = {1}", delimiter, _StirMinutes);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_LanceMinutes != _LanceMinutes_ORIG)
             {
-                fieldAssign = (_LanceMinutes == null) ? string.Format("{0}LanceMinutes = NULL", delimiter) : string.Format("{0}LanceMinutes = {1}", delimiter, _LanceMinutes);
+                fieldAssign = (_LanceMinutes == null) ? string.Format("{0}LanceMinutes = NULL", delimiter) : string.Format(CultureInfo.InvariantCulture, "{0}LanceMinutes = {1}", delimiter, _LanceMinutes);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_ArcMinutes != _ArcMinutes_ORIG)
             {
-                fieldAssign = (_ArcMinutes == null) ? string.Format("{0}ArcMinutes = NULL", delimiter) : string.Format("{0}ArcMinutes = {1}", delimiter, _ArcMinutes);
+                fieldAssign = (_ArcMinutes == null) ? string.Format("{0}ArcMinutes = NULL", delimiter) : string.Format(CultureInfo.InvariantCulture, "{0}ArcMinutes = {1}", delimiter, _ArcMinutes);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_TapTemperature != _TapTemperature_ORIG)
             {
-                fieldAssign = (_TapTemperature == null) ? string.Format("{0}TapTemperature = NULL", delimiter) : string.Format("{0}TapTemperature = {1}", delimiter, _TapTemperature);
+                fieldAssign = (_TapTemperature == null) ? string.Format("{0}TapTemperature = NULL", delimiter) : string.Format(CultureInfo.InvariantCulture, "{0}TapTemperature = {1}", delimiter, _TapTemperature);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_HoldMinutes != _HoldMinutes_ORIG)
             {
-                fieldAssign = (_HoldMinutes == null) ? string.Format("{0}HoldMinutes = NULL", delimiter) : string.Format("{0}HoldMinutes = {1}", delimiter, _HoldMinutes);
+                fieldAssign = (_HoldMinutes == null) ? string.Format("{0}HoldMinutes = NULL", delimiter) : string.Format(CultureInfo.InvariantCulture, "{0}HoldMinutes = {1}", delimiter, _HoldMinutes);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
