@@ -901,7 +901,7 @@ namespace SYTENEX.REF.Models
 					}
                     else
                     {
-						colValue = string.Format("{0}PerformTime = '{1}'", delim, _PerformTime);
+						colValue = string.Format("{0}PerformTime = '{1}'", delim, _PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 
                     delim = ",";
@@ -917,7 +917,7 @@ namespace SYTENEX.REF.Models
 					}
                     else
                     {
-						colValue = string.Format("{0}Quantity = {1}", delim, _Quantity);
+						colValue = string.Format(CultureInfo.InvariantCulture, "{0}Quantity = {1}", delim, _Quantity);
 					}
 
                     delim = ",";
@@ -1081,7 +1081,7 @@ namespace SYTENEX.REF.Models
                 if (_PerformTime == null)
                     colValue = string.Format("{0}PerformTime = NULL", delim, _PerformTime);
                 else
-                    colValue = string.Format("{0}PerformTime = '{1}'", delim, _PerformTime);
+                    colValue = string.Format("{0}PerformTime = '{1}'", delim, _PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 delim = ",";
                 update += colValue;
             }
@@ -1091,7 +1091,7 @@ namespace SYTENEX.REF.Models
                 if (_Quantity == null)
                     colValue = string.Format("{0}Quantity = NULL", delim, _Quantity);
                 else
-                    colValue = string.Format("{0}Quantity = {1}", delim, _Quantity);
+                    colValue = string.Format(CultureInfo.InvariantCulture, "{0}Quantity = {1}", delim, _Quantity);
                 delim = ",";
                 update += colValue;
             }
@@ -1201,7 +1201,7 @@ namespace SYTENEX.REF.Models
 
             cmd += " WHERE ";
 
-            colValue = string.Format("TaskId = {0}", _TaskId);
+            colValue = string.Format("TaskId = {0}", _TaskId_ORIG != Constants.UNDEFINEDINT ? _TaskId_ORIG : _TaskId);
 
             cmd += colValue;
 
