@@ -570,7 +570,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        clause = String.Format("{0}CreationTimestamp = '{1}'", delimiter, this.CreationTimestamp);
+                        clause = String.Format("{0}CreationTimestamp = '{1}'", delimiter, this.CreationTimestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     delimiter = ",";
                     sql += clause;
@@ -677,7 +677,7 @@ namespace SYTENEX.REF.Models
             }
             if (this._CreationTimestamp != _CreationTimestamp_ORIG)
             {
-                clause = String.Format("{0}CreationTimestamp = '{1}'", delimiter, this._CreationTimestamp);
+                clause = String.Format("{0}CreationTimestamp = '{1}'", delimiter, this._CreationTimestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 delimiter = ",";
                 sql += clause;
             }
@@ -783,7 +783,7 @@ namespace SYTENEX.REF.Models
             string sql = "DELETE FROM TaskGroupInstance ";
             string clause = "";
             sql += " WHERE ";
-            clause = String.Format("TaskGroupInstanceId = {0}", this._TaskGroupInstanceId);
+            clause = String.Format("TaskGroupInstanceId = {0}", this._TaskGroupInstanceId_ORIG != Constants.UNDEFINEDINT ? this._TaskGroupInstanceId_ORIG : this._TaskGroupInstanceId);
             sql += clause;
             return sql;
         }
