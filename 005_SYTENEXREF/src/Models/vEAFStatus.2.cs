@@ -439,7 +439,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						columnUpdate = String.Format("{0}EAFStartTime = '{1}'", andString, _EAFStartTime);
+						columnUpdate = String.Format("{0}EAFStartTime = '{1}'", andString, _EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 					andString = ",";
  					
