@@ -720,7 +720,7 @@ namespace SYTENEX.REF.Models
                     string tempString = "";
 
                     deleteString += " WHERE ";
-                    tempString = string.Format("RootEventId = {0}", _RootEventId);
+                    tempString = string.Format("RootEventId = {0}", RootEventIdDirty && _RootEventId_ORIG != Constants.UNDEFINEDINT ? _RootEventId_ORIG : _RootEventId);
                     deleteString += tempString;
                     return deleteString;
                 }
