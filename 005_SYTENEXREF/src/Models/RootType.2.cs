@@ -448,7 +448,7 @@ namespace SYTENEX.REF.Models {
       string SQL = "DELETE FROM RootType ";
       string set = "";
       SQL += " WHERE ";
-      set = string.Format("RootTypeId = {0}", _RootTypeId);
+      set = string.Format("RootTypeId = {0}", _RootTypeId_ORIG != Constants.UNDEFINEDINT ? _RootTypeId_ORIG : _RootTypeId);
       SQL += set;
       return SQL;
     }
