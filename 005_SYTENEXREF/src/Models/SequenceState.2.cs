@@ -536,9 +536,9 @@ namespace SYTENEX.REF.Models
             string sqlString = "DELETE FROM SequenceState ";
             string column = "";
             sqlString += " WHERE ";
-            // The delete targets the current id, which may differ from the loaded one if the
-            // setter was called. MarkForDelete is not consulted here.
-            column = string.Format("SequenceStateId = {0}", _SequenceStateId);
+            // The delete targets the loaded id when there is one, so a changed SequenceStateId
+            // still deletes the row that was loaded. MarkForDelete is not consulted here.
+            column = string.Format("SequenceStateId = {0}", (_SequenceStateId_ORIG != Constants.UNDEFINEDINT) ? _SequenceStateId_ORIG : _SequenceStateId);
             sqlString += column;
             return sqlString;
         }
