@@ -560,7 +560,7 @@ namespace SYTENEX.REF.Models
       var names = "";
       sqlString += " WHERE ";
       // Only delete the record with matching identifier.
-      names = string.Format("StirPerformanceId = {0}", _StirPerformanceId);
+      names = string.Format("StirPerformanceId = {0}", _StirPerformanceId_ORIG != Constants.UNDEFINEDINT ? _StirPerformanceId_ORIG : _StirPerformanceId);
       sqlString += names;
       return sqlString;
     }
