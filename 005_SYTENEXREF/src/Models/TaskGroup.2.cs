@@ -763,7 +763,7 @@ namespace SYTENEX.REF.Models
 			string updCmd = "DELETE FROM TaskGroup ";
 			string setValue = "";
 			updCmd += " WHERE ";
-			setValue = String.Format("TaskGroupId = {0}", this._TaskGroupId);
+			setValue = String.Format("TaskGroupId = {0}", (this._TaskGroupId_ORIG != Constants.UNDEFINEDINT ? this._TaskGroupId_ORIG : this._TaskGroupId));
 			updCmd += setValue;
 			return updCmd;
 		}
