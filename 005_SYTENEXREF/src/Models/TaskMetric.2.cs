@@ -483,10 +483,10 @@ namespace SYTENEX.REF.Models
       string ReturnValue = "DELETE FROM TaskMetric ";
       string setValue = "";
       ReturnValue += " WHERE ";
-      setValue = string.Format("TaskId = {0}", _TaskId);
+      setValue = string.Format("TaskId = {0}", _TaskId_ORIG != Constants.UNDEFINEDINT ? _TaskId_ORIG : _TaskId);
       ReturnValue += setValue;
       ReturnValue += " AND ";
-      setValue = string.Format("MetricTypeId = {0}", _MetricTypeId);
+      setValue = string.Format("MetricTypeId = {0}", _MetricTypeId_ORIG != Constants.UNDEFINEDINT ? _MetricTypeId_ORIG : _MetricTypeId);
       ReturnValue += setValue;
       return ReturnValue;
     }
