@@ -369,7 +369,7 @@ namespace SYTENEX.REF.Models
 			string delete = $"DELETE FROM WorkerType ";
 			string set = "";
 			delete += " WHERE ";
-			set = $"WorkerTypeId = {_WorkerTypeId}"; delete += set;
+			set = $"WorkerTypeId = {(_WorkerTypeId_ORIG == Constants.UNDEFINEDINT ? _WorkerTypeId : _WorkerTypeId_ORIG)}"; delete += set;
 			return delete;
 		}
 		public bool Delete(Database database)
