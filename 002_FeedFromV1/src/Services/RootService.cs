@@ -59,10 +59,17 @@ public class RootService
         
         await using var responseStream = await response.Content.ReadAsStreamAsync();
         // Deserializing to object yields a JsonElement whose ToString returns the response text.
-        // An empty or non-JSON body throws JsonException, even when the status code reports
-        // success. A JSON null body becomes "NULL".
-        var data = await System.Text.Json.JsonSerializer.DeserializeAsync<object>(responseStream)
+        // An empty or non-JSON body leaves data null; the status is still returned. A JSON null
+        // body becomes "NULL".
+        object? data = null;
+        try
+        {
+            data = await System.Text.Json.JsonSerializer.DeserializeAsync<object>(responseStream)
                           ?? "NULL";
+        }
+        catch (System.Text.Json.JsonException)
+        {
+        }
         
         APIResponse apiResponse = new APIResponse();
         apiResponse.Success = response.IsSuccessStatusCode;
@@ -93,7 +100,15 @@ public class RootService
         await using var responseStream = await response.Content.ReadAsStreamAsync();
         // Unlike ChangeRootStatus, a JSON null body is left null here and mapped to an empty
         // string below.
-        var data = (await System.Text.Json.JsonSerializer.DeserializeAsync<object>(responseStream));
+        object? data = null;
+        try
+        {
+            data = (await System.Text.Json.JsonSerializer.DeserializeAsync<object>(responseStream));
+        }
+        catch (System.Text.Json.JsonException)
+        {
+            // An empty or non-JSON body leaves data null; the status is still returned.
+        }
         
         APIResponse apiResponse = new APIResponse();
         apiResponse.Success = response.IsSuccessStatusCode;
@@ -122,7 +137,15 @@ public class RootService
         var response = await Client.PostAsync("/broker/message", content);
     
         await using var responseStream = await response.Content.ReadAsStreamAsync();
-        var data = await System.Text.Json.JsonSerializer.DeserializeAsync<object>(responseStream);
+        object? data = null;
+        try
+        {
+            data = await System.Text.Json.JsonSerializer.DeserializeAsync<object>(responseStream);
+        }
+        catch (System.Text.Json.JsonException)
+        {
+            // An empty or non-JSON body leaves data null; the status is still returned.
+        }
         
         APIResponse apiResponse = new APIResponse();
         apiResponse.Success = response.IsSuccessStatusCode;
