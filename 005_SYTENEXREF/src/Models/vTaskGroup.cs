@@ -48,7 +48,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        j++;
+                        if (m == 0) j++;
                         m = 0;
                         myColumns.Clear();
                     }
@@ -180,7 +180,7 @@ namespace SYTENEX.REF.Models
 		public static vTaskGroup SelectOne(CommonLibrary.Database.Database database)
 		{
 			vTaskGroup returnValue = null;
-			string sqlSelect = "SELECT * FROM vTaskGroup WHERE ";
+			string sqlSelect = "SELECT * FROM vTaskGroup";
 			
 			System.Data.DataTable recordSet = database.ExecuteSelect(sqlSelect);
 			if (recordSet.Rows.Count > 0)
@@ -287,14 +287,14 @@ namespace SYTENEX.REF.Models
             {
                 sqlInsertColumns += string.Format ("{0}Template", delimiter);
 				string escapeString = this.Template;
-				escapeString = escapeString.Replace("'", "''");
-                sqlInsertValues += string.Format ("{0}'{1}'", delimiter, escapeString);
+				escapeString = escapeString?.Replace("'", "''");
+                sqlInsertValues += escapeString == null ? string.Format ("{0}null", delimiter) : string.Format ("{0}'{1}'", delimiter, escapeString);
 				delimiter = ",";
 			}
 
 			sqlInsert = sqlInsert + sqlInsertColumns + ")";
             sqlInsert = sqlInsert + sqlInsertValues + ")";
-            return sqlInsert;
+            return delimiter.Length > 0 ? sqlInsert : "";
 		}
 		
 		public CommonLibrary.Database.InsertResults Insert(CommonLibrary.Database.Database database)
@@ -312,6 +312,11 @@ namespace SYTENEX.REF.Models
 					this.RootTypeIdDirty = false;
 					this.IsActiveDirty = false;
 					this.TemplateDirty = false;
+					this._TaskGroupId_ORIG = this._TaskGroupId;
+					this._TaskGroupName_ORIG = this._TaskGroupName;
+					this._RootTypeId_ORIG = this._RootTypeId;
+					this._IsActive_ORIG = this._IsActive;
+					this._Template_ORIG = this._Template;
 				}
 			}
 			return returnValue;
@@ -432,6 +437,11 @@ namespace SYTENEX.REF.Models
                     this.RootTypeIdDirty = false;
                     this.IsActiveDirty = false;
                     this.TemplateDirty = false;
+                    this._TaskGroupId_ORIG = this._TaskGroupId;
+                    this._TaskGroupName_ORIG = this._TaskGroupName;
+                    this._RootTypeId_ORIG = this._RootTypeId;
+                    this._IsActive_ORIG = this._IsActive;
+                    this._Template_ORIG = this._Template;
                 }
 			}
 			return returnValue;
@@ -473,7 +483,7 @@ namespace SYTENEX.REF.Models
 			}
 			if (this._RootTypeId != this._RootTypeId_ORIG)
 			{
-				sqlUpdateValues = string.Format ("{0}RootTypeId = {1}", delimiter, this._RootTypeId);
+				sqlUpdateValues = string.Format ("{0}RootTypeId = {1}", delimiter, this._RootTypeId?.ToString() ?? "NULL");
 				delimiter = ",";
 				sqlUpdate += sqlUpdateValues;
 			}
@@ -486,14 +496,14 @@ namespace SYTENEX.REF.Models
 			if (this._Template!= this._Template_ORIG)
 			{
 				string escapeString = this.Template;
-				escapeString = escapeString.Replace("'", "''");
-				sqlUpdateValues = string.Format ("{0}Template = '{1}'", delimiter, escapeString);
+				escapeString = escapeString?.Replace("'", "''");
+				sqlUpdateValues = escapeString == null ? string.Format ("{0}Template = NULL", delimiter) : string.Format ("{0}Template = '{1}'", delimiter, escapeString);
 				delimiter = ",";
 				sqlUpdate += sqlUpdateValues;
 			}
 			sqlUpdate += " ";
 			sqlUpdate += where;
-			if (sqlUpdate.Length > 0)
+			if (delimiter.Length > 0)
 			{
 				returnValue = (database.ExecuteUpdate(sqlUpdate) > 0);
 			}
@@ -516,7 +526,7 @@ namespace SYTENEX.REF.Models
 			if (doInsert)
 			{
 				returnValue = this.Insert(database);
-				returnValue.IdentityValid();
+				returnValue?.IdentityValid();
 				if (returnValue != null && returnValue.RowCount > 0)
 				{
 					this.dirty = false;
