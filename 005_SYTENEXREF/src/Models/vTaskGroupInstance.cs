@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using CommonLibrary;
 using CommonLibrary.Database;
 using System.Data;
@@ -282,7 +283,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        ++i;
+                        if (j == 0) ++i;
                         j = 0;
                         d.Clear();
                     }
@@ -317,7 +318,7 @@ namespace SYTENEX.REF.Models
         public static vTaskGroupInstance SelectOne(Database database)
 		{
 			vTaskGroupInstance returnData = null;
-			string mySQL = "SELECT * FROM vTaskGroupInstance WHERE ";
+			string mySQL = "SELECT * FROM vTaskGroupInstance";
 			DataTable results = database.ExecuteSelect(mySQL);
 			if( results.Rows.Count > 0)
 			{
@@ -396,7 +397,7 @@ namespace SYTENEX.REF.Models
 			if (this.CreationTimestampDirty)
 			{
 				columns += string.Format("{0}CreationTimestamp", commaNeeded);
-				values += string.Format("{0}'{1}'", commaNeeded, this._CreationTimestamp);
+				values += string.Format("{0}'{1}'", commaNeeded, this._CreationTimestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				commaNeeded = ",";
 			}
 			if (this.TaskGroupIdDirty)
@@ -416,13 +417,13 @@ namespace SYTENEX.REF.Models
 			{
 				columns += string.Format("{0}Tasks", commaNeeded);
 				string valueTasks = this.Tasks;
-				valueTasks = valueTasks.Replace("'", "''");
-				values += string.Format("{0}'{1}'", commaNeeded, valueTasks);
+				valueTasks = valueTasks?.Replace("'", "''");
+				values += valueTasks == null ? string.Format("{0}null", commaNeeded) : string.Format("{0}'{1}'", commaNeeded, valueTasks);
 				commaNeeded = ",";
 			}
 			returnData += columns + ")";
 			returnData += values + ")";
-			return returnData;
+			return commaNeeded.Length > 0 ? returnData : "";
 		}
 		public InsertResults Insert(Database database)
 		{
@@ -439,6 +440,11 @@ namespace SYTENEX.REF.Models
 					this.CreationTimestampDirty = false;
 					this.TaskGroupIdDirty = false;
 					this.TasksDirty = false;
+					this._TaskGroupInstanceId_ORIG = this._TaskGroupInstanceId;
+					this._RootId_ORIG = this._RootId;
+					this._CreationTimestamp_ORIG = this._CreationTimestamp;
+					this._TaskGroupId_ORIG = this._TaskGroupId;
+					this._Tasks_ORIG = this._Tasks;
 				}
 			}
 			return returnData;
@@ -495,7 +501,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						pair = string.Format("{0}CreationTimestamp = '{1}'", comma, this._CreationTimestamp);
+						pair = string.Format("{0}CreationTimestamp = '{1}'", comma, this._CreationTimestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 					comma = ",";
 					returnData += pair;
@@ -552,6 +558,11 @@ namespace SYTENEX.REF.Models
 					this.CreationTimestampDirty = false;
 					this.TaskGroupIdDirty = false;
 					this.TasksDirty = false;
+					this._TaskGroupInstanceId_ORIG = this._TaskGroupInstanceId;
+					this._RootId_ORIG = this._RootId;
+					this._CreationTimestamp_ORIG = this._CreationTimestamp;
+					this._TaskGroupId_ORIG = this._TaskGroupId;
+					this._Tasks_ORIG = this._Tasks;
                 }
 			}
 			return returnData;
@@ -589,7 +600,7 @@ namespace SYTENEX.REF.Models
 			}
 			if ( this._CreationTimestamp != this._CreationTimestamp_ORIG )
 			{
-				pair = string.Format("{0}CreationTimestamp = '{1}'", commaNeeded, this._CreationTimestamp);
+				pair = string.Format("{0}CreationTimestamp = '{1}'", commaNeeded, this._CreationTimestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				commaNeeded = ",";
 				mySQL += pair;
 			}
@@ -602,14 +613,14 @@ namespace SYTENEX.REF.Models
 			if ( this._Tasks != this._Tasks_ORIG )
 			{
 				string valueTasks = this._Tasks;
-				valueTasks = valueTasks.Replace("'", "''");
-				pair = string.Format("{0}Tasks = '{1}'", commaNeeded, valueTasks);
+				valueTasks = valueTasks?.Replace("'", "''");
+				pair = valueTasks == null ? string.Format("{0}Tasks = NULL", commaNeeded) : string.Format("{0}Tasks = '{1}'", commaNeeded, valueTasks);
 				commaNeeded = ",";
 				mySQL += pair;
 			}
 			mySQL += " ";
 			mySQL += where;
-			if (mySQL.Length > 0)
+			if (commaNeeded.Length > 0)
 			{
 				returnData = (database.ExecuteUpdate(mySQL) > 0);
 			}
@@ -635,7 +646,7 @@ namespace SYTENEX.REF.Models
 			if (doInsert == true)
 			{
 				updateResults = Insert(database);
-				updateResults.IdentityValid();
+				updateResults?.IdentityValid();
 				if (updateResults != null && updateResults.RowCount > 0)
 				{
 					this.dirty = false;
