@@ -1,15 +1,16 @@
 /*
  * Maps rows of the vShortTaskGroupInstance view onto objects and turns edits back into SQL text
  * that a Database helper runs. Each column keeps a current value, an _ORIG snapshot taken when the
- * object is built from a row or copied, and a per-column dirty flag that only its property setter
+ * object is built from a row, copied or saved, and a per-column dirty flag that only its property setter
  * raises. SelectOne and SelectMany load rows through the DataRow constructor, which uses
  * ResolveColumns to find each column by name or alias. CreateInsert and CreateUpdate build
  * statements from the dirty flags, while Update compares values against the _ORIG snapshots. A
- * successful Insert or UpdateNoWhereClause clears the flags, and ResetRecord restores the
- * snapshots.
+ * successful Insert or UpdateNoWhereClause clears the flags and refreshes the snapshots, and
+ * ResetRecord restores the snapshots.
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Data;
 using CommonLibrary;
@@ -37,7 +38,7 @@ namespace SYTENEX.REF.Models
 		private Database mySQLObject;
 		/// <summary>
 		/// Starts at Constants.UNDEFINEDINT, so an object never loaded from a row still holds that
-		/// value. The _ORIG twin holds the value seen at load or copy time.
+		/// value. The _ORIG twin holds the value seen at load, copy or save time.
 		/// </summary>
 		private int _TaskGroupInstanceId = Constants.UNDEFINEDINT;
 		private int _TaskGroupInstanceId_ORIG = Constants.UNDEFINEDINT;
@@ -121,7 +122,7 @@ namespace SYTENEX.REF.Models
 		}
 
 				/// <summary>
-				/// Rolls every column back to its load-time or copy-time snapshot and clears all
+				/// Rolls every column back to its load, copy or save snapshot and clears all
 				/// flags, including the delete mark, so unsaved edits are discarded. The database
 				/// is not touched.
 				/// </summary>
@@ -180,10 +181,10 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sourceCounter++;
+						if (targetCounter == 0) sourceCounter++;
 						targetCounter = 0;
 						// A mismatch drops any partial run, so matching starts again from the
-						// first target at the next source column.
+						// first target, retrying the source column that broke the run.
 						columnMap.Clear();
 					}
 				}
@@ -349,7 +350,7 @@ namespace SYTENEX.REF.Models
 		{
 			vShortTaskGroupInstance returnObject = null;
 			DataTable dataTable;
-			string commandText = $"SELECT * FROM vShortTaskGroupInstance WHERE ";
+			string commandText = $"SELECT * FROM vShortTaskGroupInstance";
 
 			dataTable = database.ExecuteSelect(commandText);
 			if (dataTable.Rows.Count > 0)
@@ -422,8 +423,8 @@ namespace SYTENEX.REF.Models
 		public string CreateInsert()
 		{
 			// Lists only dirty columns, with values in the same order. Nullable ints become NULL,
-			// and the timestamp is quoted in DateTime's default string form for the current
-			// culture. For example, after setting RootId = 7 and TaskGroupId = null, the result is
+			// and the timestamp is quoted in invariant ISO form. For example, after setting
+			// RootId = 7 and TaskGroupId = null, the result is
 			// INSERT INTO vShortTaskGroupInstance(RootId,TaskGroupId) VALUES (7,NULL).
 			string insertText = "INSERT INTO vShortTaskGroupInstance";
 			string valuesText = "(";
@@ -450,7 +451,7 @@ namespace SYTENEX.REF.Models
 			if (this.CreationTimestampDirty)
 			{
 				valuesText += $"{commaText}CreationTimestamp";
-				outputText += $"{commaText}'{this._CreationTimestamp}'";
+				outputText += $"{commaText}'{this._CreationTimestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				commaText = ",";
 			
 			}
@@ -465,12 +466,12 @@ namespace SYTENEX.REF.Models
 			
 			insertText += valuesText + ")";
 			insertText += outputText + ")";
-			return insertText;
+			return commaText.Length > 0 ? insertText : "";
 		}
 
 		/// <summary>
 		/// The flags are cleared only when the helper reports at least one affected row, so on a
-		/// null result or zero rows the same insert can be rebuilt. The _ORIG snapshots are not
+		/// null result or zero rows the same insert can be rebuilt. The _ORIG snapshots are then
 		/// refreshed.
 		/// </summary>
 		public InsertResults Insert(Database database)
@@ -496,6 +497,10 @@ namespace SYTENEX.REF.Models
 						 
 						this.TaskGroupIdDirty = false;
 						 
+						this._TaskGroupInstanceId_ORIG = this._TaskGroupInstanceId;
+						this._RootId_ORIG = this._RootId;
+						this._CreationTimestamp_ORIG = this._CreationTimestamp;
+						this._TaskGroupId_ORIG = this._TaskGroupId;
 					}
 				}
 			}
@@ -571,7 +576,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						command = $"{comma}CreationTimestamp = '{this._CreationTimestamp}'";
+						command = $"{comma}CreationTimestamp = '{this._CreationTimestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 					}
 					comma = ",";
 					sqlCommand += command;
@@ -623,6 +628,10 @@ namespace SYTENEX.REF.Models
 					 
 					this.TaskGroupIdDirty = false;
 					 
+					this._TaskGroupInstanceId_ORIG = this._TaskGroupInstanceId;
+					this._RootId_ORIG = this._RootId;
+					this._CreationTimestamp_ORIG = this._CreationTimestamp;
+					this._TaskGroupId_ORIG = this._TaskGroupId;
 				}
 			}
 			return results;
@@ -671,7 +680,7 @@ namespace SYTENEX.REF.Models
 			}
 			if (this._CreationTimestamp != this._CreationTimestamp_ORIG)
 			{
-				command = $"{comma}CreationTimestamp = '{this._CreationTimestamp}'";
+				command = $"{comma}CreationTimestamp = '{this._CreationTimestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				comma = ",";
 				sqlCommand += command;
 			}
@@ -683,7 +692,7 @@ namespace SYTENEX.REF.Models
 			}
 			sqlCommand = sqlCommand + " " + where;
 
-			if (sqlCommand.Length > 0)
+			if (comma.Length > 0)
 			{
 				results = (database.ExecuteUpdate(sqlCommand) > 0);
 			}
@@ -712,7 +721,7 @@ namespace SYTENEX.REF.Models
 			if (doInsert)
 			{
 				insertResults = this.Insert(database);
-				insertResults.IdentityValid();
+				insertResults?.IdentityValid();
 
 				if (insertResults != null)
 				{
