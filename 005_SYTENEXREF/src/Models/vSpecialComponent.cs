@@ -190,7 +190,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sourceColIndex++;
+						if( colIndex == 0 ) sourceColIndex++;
 						colIndex = 0;
 						InternalMap.Clear();
 					}
@@ -360,7 +360,7 @@ namespace SYTENEX.REF.Models
 		public static vSpecialComponent SelectOne( Database database )
 		{
 			vSpecialComponent record = null;
-			string query = "SELECT * FROM vSpecialComponent WHERE ";
+			string query = "SELECT * FROM vSpecialComponent";
 			DataTable dt = database.ExecuteSelect( query );
 			if( dt.Rows.Count > 0 )
 			{
@@ -471,8 +471,8 @@ namespace SYTENEX.REF.Models
 			{
 				fieldList += String.Format( "{0}Part", tempTest );
 				string tempPart = Part;
-				tempPart = tempPart.Replace( "'", "''" );
-				valueList += String.Format( "{0}'{1}'", tempTest, tempPart );
+				tempPart = tempPart?.Replace( "'", "''" );
+				valueList += tempPart == null ? String.Format( "{0}null", tempTest ) : String.Format( "{0}'{1}'", tempTest, tempPart );
 				tempTest = ",";
 			}
 
@@ -480,8 +480,8 @@ namespace SYTENEX.REF.Models
 			{
 				fieldList += String.Format( "{0}PartMetrics", tempTest );
 				string tempPartMetrics = PartMetrics;
-				tempPartMetrics = tempPartMetrics.Replace( "'", "''" );
-				valueList += String.Format( "{0}'{1}'", tempTest, tempPartMetrics );
+				tempPartMetrics = tempPartMetrics?.Replace( "'", "''" );
+				valueList += tempPartMetrics == null ? String.Format( "{0}null", tempTest ) : String.Format( "{0}'{1}'", tempTest, tempPartMetrics );
 				tempTest = ",";
 			}
 
@@ -489,15 +489,15 @@ namespace SYTENEX.REF.Models
 			{
 				fieldList += String.Format( "{0}LastTask", tempTest );
 				string tempLastTask = LastTask;
-				tempLastTask = tempLastTask.Replace( "'", "''" );
-				valueList += String.Format( "{0}'{1}'", tempTest, tempLastTask );
+				tempLastTask = tempLastTask?.Replace( "'", "''" );
+				valueList += tempLastTask == null ? String.Format( "{0}null", tempTest ) : String.Format( "{0}'{1}'", tempTest, tempLastTask );
 				tempTest = ",";
 			}
 
 			query += fieldList + ")";
 			query += valueList + ")";
 
-			return query;
+			return tempTest.Length > 0 ? query : "";
 		}
 		/// <summary>
 		/// This Method Attempts To Insert A New Row Using The Current DataRow
@@ -519,6 +519,12 @@ namespace SYTENEX.REF.Models
 					this.PartDirty = false;
 					this.PartMetricsDirty = false;
 					this.LastTaskDirty = false;
+					this._ComponentTypeId_ORIG = _ComponentTypeId;
+					this._RootId_ORIG = _RootId;
+					this._LocationId_ORIG = _LocationId;
+					this._Part_ORIG = _Part;
+					this._PartMetrics_ORIG = _PartMetrics;
+					this._LastTask_ORIG = _LastTask;
 				}
 			}
 			return retval;
@@ -673,6 +679,12 @@ namespace SYTENEX.REF.Models
 					this.PartDirty = false;
 					this.PartMetricsDirty = false;
 					this.LastTaskDirty = false;
+					this._ComponentTypeId_ORIG = _ComponentTypeId;
+					this._RootId_ORIG = _RootId;
+					this._LocationId_ORIG = _LocationId;
+					this._Part_ORIG = _Part;
+					this._PartMetrics_ORIG = _PartMetrics;
+					this._LastTask_ORIG = _LastTask;
 				}
 			}
 			return retval;
@@ -730,31 +742,31 @@ namespace SYTENEX.REF.Models
 			if ( Part != this._Part_ORIG )
 			{
 				string tempPart = Part;
-				tempPart = tempPart.Replace("'","''");
-				updateClause = String.Format( "{0}Part = '{1}'", tempTest, tempPart );
+				tempPart = tempPart?.Replace("'","''");
+				updateClause = tempPart == null ? String.Format( "{0}Part = NULL", tempTest ) : String.Format( "{0}Part = '{1}'", tempTest, tempPart );
 				tempTest = ",";
 				query += updateClause;
 			}
 			if ( PartMetrics != this._PartMetrics_ORIG )
 			{
 				string tempPartMetrics = PartMetrics;
-				tempPartMetrics = tempPartMetrics.Replace("'","''");
-				updateClause = String.Format( "{0}PartMetrics = '{1}'", tempTest, tempPartMetrics );
+				tempPartMetrics = tempPartMetrics?.Replace("'","''");
+				updateClause = tempPartMetrics == null ? String.Format( "{0}PartMetrics = NULL", tempTest ) : String.Format( "{0}PartMetrics = '{1}'", tempTest, tempPartMetrics );
 				tempTest = ",";
 				query += updateClause;
 			}
 			if ( LastTask != this._LastTask_ORIG )
 			{
 				string tempLastTask = LastTask;
-				tempLastTask = tempLastTask.Replace("'","''");
-				updateClause = String.Format( "{0}LastTask = '{1}'", tempTest, tempLastTask );
+				tempLastTask = tempLastTask?.Replace("'","''");
+				updateClause = tempLastTask == null ? String.Format( "{0}LastTask = NULL", tempTest ) : String.Format( "{0}LastTask = '{1}'", tempTest, tempLastTask );
 				tempTest = ",";
 				query += updateClause;
 			}
 			query +=  " ";
 			query += where;
 
-			if ( query.Length > 0 )
+			if ( tempTest.Length > 0 )
 			{
 				retval = ( database.ExecuteUpdate( query ) > 0 );
 			}
@@ -778,7 +790,7 @@ namespace SYTENEX.REF.Models
 			if( tempCheck )
 			{
 				results = Insert( database );
-				results.IdentityValid();
+				results?.IdentityValid();
 
 				if( results != null && results.RowCount > 0 )
 				{
