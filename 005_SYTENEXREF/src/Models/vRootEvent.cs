@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Collections.Generic;
+using System.Globalization;
 using CommonLibrary;
 using CommonLibrary.Database;
 
@@ -243,7 +244,7 @@ namespace SYTENEX.REF.Models {
 						colPos++; resPos++;
 					}
 					else {
-						colPos++;
+						if (resPos == 0) colPos++;
 						resPos = 0;
 						resolvedColumns.Clear();
 					}
@@ -433,7 +434,7 @@ namespace SYTENEX.REF.Models {
 		public static vRootEvent SelectOne(Database database)
 		{
 			vRootEvent returnObj = null;
-			string sql = "SELECT * FROM vRootEvent WHERE ";
+			string sql = "SELECT * FROM vRootEvent";
 			DataTable results = database.ExecuteSelect(sql);
 
 			if (results.Rows.Count > 0) {
@@ -510,51 +511,51 @@ namespace SYTENEX.REF.Models {
 			if (RootEventTypeNameDirty) {
 				columnList += string.Format("{0}RootEventTypeName", csvSpr);
 				string sqlValue = this.RootEventTypeName;
-				sqlValue = sqlValue.Replace("'", "''");
-				valueList += string.Format("{0}'{1}'", csvSpr, sqlValue);
+				sqlValue = sqlValue?.Replace("'", "''");
+				valueList += sqlValue == null ? string.Format("{0}null", csvSpr) : string.Format("{0}'{1}'", csvSpr, sqlValue);
 				csvSpr = ",";
 			}
 
 			if (LocationIdDirty) {
 				columnList += string.Format("{0}LocationId", csvSpr);
-				valueList += string.Format("{0}{1}", csvSpr, _LocationId);
+				valueList += string.Format("{0}{1}", csvSpr, _LocationId?.ToString() ?? "null");
 				csvSpr = ",";
 			}
 
 			if (LocationNameDirty) {
 				columnList += string.Format("{0}LocationName", csvSpr);
 				string sqlValue = this.LocationName;
-				sqlValue = sqlValue.Replace("'", "''");
-				valueList += string.Format("{0}'{1}'", csvSpr, sqlValue);
+				sqlValue = sqlValue?.Replace("'", "''");
+				valueList += sqlValue == null ? string.Format("{0}null", csvSpr) : string.Format("{0}'{1}'", csvSpr, sqlValue);
 				csvSpr = ",";
 			}
 
 			if (TimestampDirty) {
 				columnList += string.Format("{0}Timestamp", csvSpr);
-				valueList += string.Format("{0}'{1}'", csvSpr, _Timestamp);
+				valueList += string.Format("{0}'{1}'", csvSpr, _Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
 				csvSpr = ",";
 			}
 
 			if (DescriptionDirty) {
 				columnList += string.Format("{0}Description", csvSpr);
 				string sqlValue = this.Description;
-				sqlValue = sqlValue.Replace("'", "''");
-				valueList += string.Format("{0}'{1}'", csvSpr, sqlValue);
+				sqlValue = sqlValue?.Replace("'", "''");
+				valueList += sqlValue == null ? string.Format("{0}null", csvSpr) : string.Format("{0}'{1}'", csvSpr, sqlValue);
 				csvSpr = ",";
 			}
 
 			if (CommentsDirty) {
 				columnList += string.Format("{0}Comments", csvSpr);
 				string sqlValue = this.Comments;
-				sqlValue = sqlValue.Replace("'", "''");
-				valueList += string.Format("{0}'{1}'", csvSpr, sqlValue);
+				sqlValue = sqlValue?.Replace("'", "''");
+				valueList += sqlValue == null ? string.Format("{0}null", csvSpr) : string.Format("{0}'{1}'", csvSpr, sqlValue);
 				csvSpr = ",";
 			}
 
             sql += String.Format("{0})", columnList);
             sql += String.Format("{0})", valueList);
 			
-			return sql;
+			return csvSpr.Length > 0 ? sql : "";
         }	
 		
 		public InsertResults Insert(Database database) {
@@ -576,6 +577,15 @@ namespace SYTENEX.REF.Models {
 					this.TimestampDirty = false;
 					this.DescriptionDirty = false;
 					this.CommentsDirty = false;
+					this._RootId_ORIG = this._RootId;
+					this._RootEventId_ORIG = this._RootEventId;
+					this._RootEventTypeId_ORIG = this._RootEventTypeId;
+					this._RootEventTypeName_ORIG = this._RootEventTypeName;
+					this._LocationId_ORIG = this._LocationId;
+					this._LocationName_ORIG = this._LocationName;
+					this._Timestamp_ORIG = this._Timestamp;
+					this._Description_ORIG = this._Description;
+					this._Comments_ORIG = this._Comments;
 				}
 			}
 			return results;
@@ -670,7 +680,7 @@ namespace SYTENEX.REF.Models {
 					if (this.Timestamp == Constants.UNDEFINEDTIME) {
 						valueList = string.Format("{0}Timestamp = NULL", csvSpr, _Timestamp);
 					} else {
-						valueList = string.Format("{0}Timestamp = '{1}'", csvSpr, _Timestamp);
+						valueList = string.Format("{0}Timestamp = '{1}'", csvSpr, _Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 					csvSpr = ",";
 					sql += valueList;
@@ -731,6 +741,15 @@ namespace SYTENEX.REF.Models {
 					this.TimestampDirty = false;
 					this.DescriptionDirty = false;
 					this.CommentsDirty = false;
+					this._RootId_ORIG = this._RootId;
+					this._RootEventId_ORIG = this._RootEventId;
+					this._RootEventTypeId_ORIG = this._RootEventTypeId;
+					this._RootEventTypeName_ORIG = this._RootEventTypeName;
+					this._LocationId_ORIG = this._LocationId;
+					this._LocationName_ORIG = this._LocationName;
+					this._Timestamp_ORIG = this._Timestamp;
+					this._Description_ORIG = this._Description;
+					this._Comments_ORIG = this._Comments;
 				}
 			}
 			return OK;
@@ -776,44 +795,44 @@ namespace SYTENEX.REF.Models {
 
 			if (this._RootEventTypeName != this._RootEventTypeName_ORIG) {
 				string sqlValue = this.RootEventTypeName;
-				sqlValue = sqlValue.Replace("'", "''");
-				valueList = string.Format("{0}RootEventTypeName = '{1}'", csvSpr, sqlValue);
+				sqlValue = sqlValue?.Replace("'", "''");
+				valueList = sqlValue == null ? string.Format("{0}RootEventTypeName = NULL", csvSpr) : string.Format("{0}RootEventTypeName = '{1}'", csvSpr, sqlValue);
 				csvSpr = ",";
 				sql += valueList;
 			}
 
 			if (this._LocationId != this._LocationId_ORIG) {
-				valueList = string.Format("{0}LocationId = {1}", csvSpr, _LocationId);
+				valueList = string.Format("{0}LocationId = {1}", csvSpr, _LocationId?.ToString() ?? "NULL");
 				csvSpr = ",";
 				sql += valueList;
 			}
 
 			if (this._LocationName != this._LocationName_ORIG) {
 				string sqlValue = this.LocationName;
-				sqlValue = sqlValue.Replace("'", "''");
-				valueList = string.Format("{0}LocationName = '{1}'", csvSpr, sqlValue);
+				sqlValue = sqlValue?.Replace("'", "''");
+				valueList = sqlValue == null ? string.Format("{0}LocationName = NULL", csvSpr) : string.Format("{0}LocationName = '{1}'", csvSpr, sqlValue);
 				csvSpr = ",";
 				sql += valueList;
 			}
 			
 			if (this._Timestamp != this._Timestamp_ORIG) {
-				valueList = string.Format("{0}Timestamp = '{1}'", csvSpr, _Timestamp);
+				valueList = string.Format("{0}Timestamp = '{1}'", csvSpr, _Timestamp.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
 				csvSpr = ",";
 				sql += valueList;
 			}
 
 			if (this._Description != this._Description_ORIG) {
 				string sqlValue = this.Description;
-				sqlValue = sqlValue.Replace("'", "''");
-				valueList = string.Format("{0}Description = '{1}'", csvSpr, sqlValue);
+				sqlValue = sqlValue?.Replace("'", "''");
+				valueList = sqlValue == null ? string.Format("{0}Description = NULL", csvSpr) : string.Format("{0}Description = '{1}'", csvSpr, sqlValue);
 				csvSpr = ",";
 				sql += valueList;
 			}
 
 			if (this._Comments != this._Comments_ORIG) {
 				string sqlValue = this.Comments;
-				sqlValue = sqlValue.Replace("'", "''");
-				valueList = string.Format("{0}Comments = '{1}'", csvSpr, sqlValue);
+				sqlValue = sqlValue?.Replace("'", "''");
+				valueList = sqlValue == null ? string.Format("{0}Comments = NULL", csvSpr) : string.Format("{0}Comments = '{1}'", csvSpr, sqlValue);
 				csvSpr = ",";
 				sql += valueList;
 			}
@@ -821,7 +840,7 @@ namespace SYTENEX.REF.Models {
 			sql += " ";
 			sql += where;
 					
-			if (sql.Length > 0) {
+			if (csvSpr.Length > 0) {
 				retVal = database.ExecuteUpdate(sql);
 				OK = (retVal > 0);
 			}
@@ -845,7 +864,7 @@ namespace SYTENEX.REF.Models {
 
 			if (insert) {
 				results = Insert(database);
-				results.IdentityValid();
+				results?.IdentityValid();
 
 				if (results != null && results.RowCount > 0) {
 					dirty = false;
