@@ -261,7 +261,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						++col;
+						if (inner == 0) ++col;
 						inner = 0;
 						_columns.Clear();
 					}
@@ -318,7 +318,7 @@ namespace SYTENEX.REF.Models
             vPreviewOfChangeAllForTGI source = null;
 
             //lets build our select query
-            var selectQuery = "SELECT * FROM vPreviewOfChangeAllForTGI WHERE ";
+            var selectQuery = "SELECT * FROM vPreviewOfChangeAllForTGI";
 
             //lets select our data
             var table = database.ExecuteSelect(selectQuery);
@@ -638,8 +638,8 @@ namespace SYTENEX.REF.Models
 			{
 				columnList += $"{delimiter}TaskGroupName";
 				string TaskGroupNameString = TaskGroupName;
-				TaskGroupNameString = TaskGroupNameString.Replace("'", "''");
-				valueList += $"{delimiter}'{TaskGroupNameString}'";
+				TaskGroupNameString = TaskGroupNameString?.Replace("'", "''");
+				valueList += TaskGroupNameString == null ? $"{delimiter}null" : $"{delimiter}'{TaskGroupNameString}'";
 				delimiter = ",";
 			}
 
@@ -647,15 +647,15 @@ namespace SYTENEX.REF.Models
 			{
 				columnList += $"{delimiter}TaskTemplateName";
 				string TaskTemplateNameString = TaskTemplateName;
-				TaskTemplateNameString = TaskTemplateNameString.Replace("'", "''");
-				valueList += $"{delimiter}'{TaskTemplateNameString}'";
+				TaskTemplateNameString = TaskTemplateNameString?.Replace("'", "''");
+				valueList += TaskTemplateNameString == null ? $"{delimiter}null" : $"{delimiter}'{TaskTemplateNameString}'";
 				delimiter = ",";
 			}
 
 			if(ComponentTypeIdDirty)
 			{
 				columnList += $"{delimiter}ComponentTypeId";
-				valueList += $"{delimiter}{_ComponentTypeId}";
+				valueList += $"{delimiter}{_ComponentTypeId?.ToString() ?? "null"}";
 				delimiter = ",";
 			}
 
@@ -663,15 +663,15 @@ namespace SYTENEX.REF.Models
 			{
 				columnList += $"{delimiter}Instructions";
 				string InstructionsString = Instructions;
-				InstructionsString = InstructionsString.Replace("'", "''");
-				valueList += $"{delimiter}'{InstructionsString}'";
+				InstructionsString = InstructionsString?.Replace("'", "''");
+				valueList += InstructionsString == null ? $"{delimiter}null" : $"{delimiter}'{InstructionsString}'";
 				delimiter = ",";
 			}
 
 			if(PartIdDirty)
 			{
 				columnList += $"{delimiter}PartId";
-				valueList += $"{delimiter}{_PartId}";
+				valueList += $"{delimiter}{_PartId?.ToString() ?? "null"}";
 				delimiter = ",";
 			}
 
@@ -679,8 +679,8 @@ namespace SYTENEX.REF.Models
 			{
 				columnList += $"{delimiter}PartName";
 				string PartNameString = PartName;
-				PartNameString = PartNameString.Replace("'", "''");
-				valueList += $"{delimiter}'{PartNameString}'";
+				PartNameString = PartNameString?.Replace("'", "''");
+				valueList += PartNameString == null ? $"{delimiter}null" : $"{delimiter}'{PartNameString}'";
 				delimiter = ",";
 			}
 
@@ -688,15 +688,15 @@ namespace SYTENEX.REF.Models
 			{
 				columnList += $"{delimiter}VendorName";
 				string VendorNameString = VendorName;
-				VendorNameString = VendorNameString.Replace("'", "''");
-				valueList += $"{delimiter}'{VendorNameString}'";
+				VendorNameString = VendorNameString?.Replace("'", "''");
+				valueList += VendorNameString == null ? $"{delimiter}null" : $"{delimiter}'{VendorNameString}'";
 				delimiter = ",";
 			}
 
 			insertQuery = insertQuery + columnList + ")";
 			insertQuery = insertQuery + valueList + ")";
 
-			return insertQuery;
+			return delimiter.Length > 0 ? insertQuery : "";
 		}
 
 		public InsertResults Insert(Database database)
@@ -718,6 +718,15 @@ namespace SYTENEX.REF.Models
 					PartIdDirty = false;
 					PartNameDirty = false;
 					VendorNameDirty = false;
+					_TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+					_TaskGroupId_ORIG = _TaskGroupId;
+					_TaskGroupName_ORIG = _TaskGroupName;
+					_TaskTemplateName_ORIG = _TaskTemplateName;
+					_ComponentTypeId_ORIG = _ComponentTypeId;
+					_Instructions_ORIG = _Instructions;
+					_PartId_ORIG = _PartId;
+					_PartName_ORIG = _PartName;
+					_VendorName_ORIG = _VendorName;
 				}
 			}
 
@@ -904,6 +913,15 @@ namespace SYTENEX.REF.Models
 					PartIdDirty = false;
 					PartNameDirty = false;
 					VendorNameDirty = false;
+					_TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+					_TaskGroupId_ORIG = _TaskGroupId;
+					_TaskGroupName_ORIG = _TaskGroupName;
+					_TaskTemplateName_ORIG = _TaskTemplateName;
+					_ComponentTypeId_ORIG = _ComponentTypeId;
+					_Instructions_ORIG = _Instructions;
+					_PartId_ORIG = _PartId;
+					_PartName_ORIG = _PartName;
+					_VendorName_ORIG = _VendorName;
                 }
 			}
 
@@ -950,8 +968,8 @@ namespace SYTENEX.REF.Models
             if(this._TaskGroupName != this._TaskGroupName_ORIG)
 			{
 			    string TaskGroupNameString = TaskGroupName;
-				TaskGroupNameString = TaskGroupNameString.Replace("'", "''");
-				values = $"{delimiter}TaskGroupName = '{TaskGroupNameString}'";
+				TaskGroupNameString = TaskGroupNameString?.Replace("'", "''");
+				values = TaskGroupNameString == null ? $"{delimiter}TaskGroupName = NULL" : $"{delimiter}TaskGroupName = '{TaskGroupNameString}'";
 				delimiter = ",";
 			    updateQuery += values;
 			}
@@ -959,15 +977,15 @@ namespace SYTENEX.REF.Models
             if(this._TaskTemplateName != this._TaskTemplateName_ORIG)
 			{
 			    string TaskTemplateNameString = TaskTemplateName;
-				TaskTemplateNameString = TaskTemplateNameString.Replace("'", "''");
-				values = $"{delimiter}TaskTemplateName = '{TaskTemplateNameString}'";
+				TaskTemplateNameString = TaskTemplateNameString?.Replace("'", "''");
+				values = TaskTemplateNameString == null ? $"{delimiter}TaskTemplateName = NULL" : $"{delimiter}TaskTemplateName = '{TaskTemplateNameString}'";
 				delimiter = ",";
 			    updateQuery += values;
 			}
 			
 			if(this._ComponentTypeId != this._ComponentTypeId_ORIG)
 			{
-				values = $"{delimiter}ComponentTypeId = {_ComponentTypeId}";
+				values = $"{delimiter}ComponentTypeId = {_ComponentTypeId?.ToString() ?? "NULL"}";
 				delimiter = ",";
 				updateQuery += values;
 			}
@@ -975,15 +993,15 @@ namespace SYTENEX.REF.Models
             if(this._Instructions != this._Instructions_ORIG)
 			{
 			    string InstructionsString = Instructions;
-				InstructionsString = InstructionsString.Replace("'", "''");
-				values = $"{delimiter}Instructions = '{InstructionsString}'";
+				InstructionsString = InstructionsString?.Replace("'", "''");
+				values = InstructionsString == null ? $"{delimiter}Instructions = NULL" : $"{delimiter}Instructions = '{InstructionsString}'";
 				delimiter = ",";
 			    updateQuery += values;
 			}
 			
 			if(this._PartId != this._PartId_ORIG)
 			{
-				values = $"{delimiter}PartId = {_PartId}";
+				values = $"{delimiter}PartId = {_PartId?.ToString() ?? "NULL"}";
 				delimiter = ",";
 				updateQuery += values;
 			}
@@ -991,8 +1009,8 @@ namespace SYTENEX.REF.Models
             if(this._PartName != this._PartName_ORIG)
 			{
 			    string PartNameString = PartName;
-				PartNameString = PartNameString.Replace("'", "''");
-				values = $"{delimiter}PartName = '{PartNameString}'";
+				PartNameString = PartNameString?.Replace("'", "''");
+				values = PartNameString == null ? $"{delimiter}PartName = NULL" : $"{delimiter}PartName = '{PartNameString}'";
 				delimiter = ",";
 			    updateQuery += values;
 			}
@@ -1000,14 +1018,14 @@ namespace SYTENEX.REF.Models
             if(this._VendorName != this._VendorName_ORIG)
 			{
 			    string VendorNameString = VendorName;
-				VendorNameString = VendorNameString.Replace("'", "''");
-				values = $"{delimiter}VendorName = '{VendorNameString}'";
+				VendorNameString = VendorNameString?.Replace("'", "''");
+				values = VendorNameString == null ? $"{delimiter}VendorName = NULL" : $"{delimiter}VendorName = '{VendorNameString}'";
 				delimiter = ",";
 			    updateQuery += values;
 			}
 
 			updateQuery = $"{updateQuery} {where}";
-			if (updateQuery.Length > 0)
+			if (delimiter.Length > 0)
 			{
 				result = (database.ExecuteUpdate(updateQuery) > 0);
 			}
@@ -1032,7 +1050,7 @@ namespace SYTENEX.REF.Models
 			if (insertRecord == true)
 			{
                 results = this.Insert(database);
-                results.IdentityValid();
+                results?.IdentityValid();
 
 				if(results != null && results.RowCount > 0)
 				{
