@@ -346,7 +346,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sourceIndex++;
+                        if (nameIndex == 0) sourceIndex++;
                         nameIndex = 0;
                         columnMap.Clear();
                     }
@@ -379,7 +379,7 @@ namespace SYTENEX.REF.Models
         public static vLadleLocation SelectOne(Database database)
         {
             vLadleLocation result = null;
-            string sql = "SELECT * FROM vLadleLocation WHERE ";
+            string sql = "SELECT * FROM vLadleLocation";
             DataTable table = database.ExecuteSelect(sql);
             if (table.Rows.Count > 0)
             {
@@ -524,8 +524,8 @@ namespace SYTENEX.REF.Models
             {
                 columns += string.Format("{0}HeatName", separator);
                 string heatName = HeatName;
-                heatName = heatName.Replace("'", "''");
-                values += string.Format("{0}'{1}'", separator, heatName);
+                heatName = heatName?.Replace("'", "''");
+                values += heatName == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, heatName);
                 separator = ",";
             }
             if (LocationStateIdDirty)
@@ -543,7 +543,7 @@ namespace SYTENEX.REF.Models
             }
             sql = sql + columns + ")";
             sql = sql + values + ")";
-            return sql;
+            return separator.Length > 0 ? sql : "";
         }
 
         public InsertResults Insert(Database database)
@@ -803,8 +803,8 @@ namespace SYTENEX.REF.Models
             if (_HeatName != _HeatName_ORIG)
             {
                 string heatName = HeatName;
-                heatName = heatName.Replace("'", "''");
-                assignment = string.Format("{0}HeatName = '{1}'", separator, heatName);
+                heatName = heatName?.Replace("'", "''");
+                assignment = heatName == null ? string.Format("{0}HeatName = NULL", separator) : string.Format("{0}HeatName = '{1}'", separator, heatName);
                 separator = ",";
                 sql += assignment;
             }
@@ -816,7 +816,7 @@ namespace SYTENEX.REF.Models
             }
             sql += " ";
             sql += where;
-            if (sql.Length > 0)
+            if (separator.Length > 0)
             {
                 result = database.ExecuteUpdate(sql) > 0;
             }
@@ -836,7 +836,7 @@ namespace SYTENEX.REF.Models
             if (isNew)
             {
                 result = Insert(database);
-                result.IdentityValid();
+                result?.IdentityValid();
                 if (result != null && result.RowCount > 0)
                 {
                     dirty = false;
@@ -942,6 +942,16 @@ namespace SYTENEX.REF.Models
             HeatIdDirty = false;
             HeatNameDirty = false;
             LocationStateIdDirty = false;
+            _LocationId_ORIG = _LocationId;
+            _RootTypeId_ORIG = _RootTypeId;
+            _LocationName_ORIG = _LocationName;
+            _IsActive_ORIG = _IsActive;
+            _LocationTypeId_ORIG = _LocationTypeId;
+            _SortOrder_ORIG = _SortOrder;
+            _RootId_ORIG = _RootId;
+            _HeatId_ORIG = _HeatId;
+            _HeatName_ORIG = _HeatName;
+            _LocationStateId_ORIG = _LocationStateId;
         }
     }
 }
