@@ -304,7 +304,7 @@ namespace SYTENEX.REF.Models
 				}
 				else
 				{
-					i++;
+					if (j == 0) i++;
 					j = 0;
 					returnColumns.Clear();
 				}
@@ -587,7 +587,7 @@ namespace SYTENEX.REF.Models
 		public static vLadleWOComponents SelectOne(Database database)
 		{
 			vLadleWOComponents retData = null;
-			string SQLcmd = "SELECT * FROM vLadleWOComponents WHERE ";
+			string SQLcmd = "SELECT * FROM vLadleWOComponents";
 
 			System.Data.DataTable dt = database.ExecuteSelect(SQLcmd);
 
@@ -731,9 +731,9 @@ namespace SYTENEX.REF.Models
 				col = col + String.Format("{0}StateComments", comma);
 				
 				string _value = StateComments;
-				_value = _value.Replace("'", "''");
+				_value = _value?.Replace("'", "''");
 
-				values = values + String.Format("{0}'{1}'", comma, _value);
+				values = values + (_value == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, _value));
 				comma = ",";
 			}
 
@@ -751,9 +751,9 @@ namespace SYTENEX.REF.Models
 				col = col + String.Format("{0}AttentionComments", comma);
 				
 				string _value = AttentionComments;
-				_value = _value.Replace("'", "''");
+				_value = _value?.Replace("'", "''");
 
-				values = values + String.Format("{0}'{1}'", comma, _value);
+				values = values + (_value == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, _value));
 				comma = ",";
 			}
 
@@ -763,9 +763,9 @@ namespace SYTENEX.REF.Models
 				col = col + String.Format("{0}SupervisorInstructions", comma);
 				
 				string _value = SupervisorInstructions;
-				_value = _value.Replace("'", "''");
+				_value = _value?.Replace("'", "''");
 
-				values = values + String.Format("{0}'{1}'", comma, _value);
+				values = values + (_value == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, _value));
 				comma = ",";
 			}
 
@@ -775,9 +775,9 @@ namespace SYTENEX.REF.Models
 				col = col + String.Format("{0}WorkerComments", comma);
 				
 				string _value = WorkerComments;
-				_value = _value.Replace("'", "''");
+				_value = _value?.Replace("'", "''");
 
-				values = values + String.Format("{0}'{1}'", comma, _value);
+				values = values + (_value == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, _value));
 				comma = ",";
 			}
 
@@ -799,7 +799,7 @@ namespace SYTENEX.REF.Models
 			InsertCmd = InsertCmd + col + ")";
 			InsertCmd = InsertCmd + values + ")";
 
-			return InsertCmd;
+			return comma.Length > 0 ? InsertCmd : "";
 		}
 
 		public InsertResults Insert(Database database)
@@ -826,6 +826,18 @@ namespace SYTENEX.REF.Models
 					SupervisorInstructionsDirty = false;
 					WorkerCommentsDirty = false;
 					SlideGateLeftOpenForPreheatDirty = false;				
+					_RootId_ORIG = _RootId;
+					_RootName_ORIG = _RootName;
+					_RootTypeId_ORIG = _RootTypeId;
+					_IsActive_ORIG = _IsActive;
+					_LocationId_ORIG = _LocationId;
+					_RootStateId_ORIG = _RootStateId;
+					_StateComments_ORIG = _StateComments;
+					_NeedsAttention_ORIG = _NeedsAttention;
+					_AttentionComments_ORIG = _AttentionComments;
+					_SupervisorInstructions_ORIG = _SupervisorInstructions;
+					_WorkerComments_ORIG = _WorkerComments;
+					_SlideGateLeftOpenForPreheat_ORIG = _SlideGateLeftOpenForPreheat;
 				}
 			}
 			return retData;
@@ -1100,6 +1112,18 @@ namespace SYTENEX.REF.Models
 					SupervisorInstructionsDirty = false;
 					WorkerCommentsDirty = false;
 					SlideGateLeftOpenForPreheatDirty = false;
+					_RootId_ORIG = _RootId;
+					_RootName_ORIG = _RootName;
+					_RootTypeId_ORIG = _RootTypeId;
+					_IsActive_ORIG = _IsActive;
+					_LocationId_ORIG = _LocationId;
+					_RootStateId_ORIG = _RootStateId;
+					_StateComments_ORIG = _StateComments;
+					_NeedsAttention_ORIG = _NeedsAttention;
+					_AttentionComments_ORIG = _AttentionComments;
+					_SupervisorInstructions_ORIG = _SupervisorInstructions;
+					_WorkerComments_ORIG = _WorkerComments;
+					_SlideGateLeftOpenForPreheat_ORIG = _SlideGateLeftOpenForPreheat;
 				}
 			}
 
@@ -1214,9 +1238,9 @@ namespace SYTENEX.REF.Models
 			{
 				
 				string _value = StateComments;
-				_value = _value.Replace("'", "''");
+				_value = _value?.Replace("'", "''");
 
-				col = String.Format("{0}StateComments = '{1}'", comma, _value);
+				col = _value == null ? String.Format("{0}StateComments = NULL", comma) : String.Format("{0}StateComments = '{1}'", comma, _value);
 				
 				comma = ",";
 	
@@ -1237,9 +1261,9 @@ namespace SYTENEX.REF.Models
 			{
 				
 				string _value = AttentionComments;
-				_value = _value.Replace("'", "''");
+				_value = _value?.Replace("'", "''");
 
-				col = String.Format("{0}AttentionComments = '{1}'", comma, _value);
+				col = _value == null ? String.Format("{0}AttentionComments = NULL", comma) : String.Format("{0}AttentionComments = '{1}'", comma, _value);
 				
 				comma = ",";
 	
@@ -1250,9 +1274,9 @@ namespace SYTENEX.REF.Models
 			{
 				
 				string _value = SupervisorInstructions;
-				_value = _value.Replace("'", "''");
+				_value = _value?.Replace("'", "''");
 
-				col = String.Format("{0}SupervisorInstructions = '{1}'", comma, _value);
+				col = _value == null ? String.Format("{0}SupervisorInstructions = NULL", comma) : String.Format("{0}SupervisorInstructions = '{1}'", comma, _value);
 				
 				comma = ",";
 	
@@ -1263,9 +1287,9 @@ namespace SYTENEX.REF.Models
 			{
 				
 				string _value = WorkerComments;
-				_value = _value.Replace("'", "''");
+				_value = _value?.Replace("'", "''");
 
-				col = String.Format("{0}WorkerComments = '{1}'", comma, _value);
+				col = _value == null ? String.Format("{0}WorkerComments = NULL", comma) : String.Format("{0}WorkerComments = '{1}'", comma, _value);
 				
 				comma = ",";
 	
@@ -1292,7 +1316,7 @@ namespace SYTENEX.REF.Models
 			SQLcmd = SQLcmd + " ";
 			SQLcmd = SQLcmd + where;
 
-			if (SQLcmd.Length > 0)
+			if (comma.Length > 0)
 			{
 				retVal = (database.ExecuteUpdate(SQLcmd) > 0);
 			}
@@ -1316,7 +1340,7 @@ namespace SYTENEX.REF.Models
 			if (bInsert)
 			{
 				retData = Insert(database);
-				retData.IdentityValid();
+				retData?.IdentityValid();
 				if ((retData != null) && (retData.RowCount > 0))
 				{
 					dirty = false;				
