@@ -4,6 +4,7 @@ using CommonLibrary.Database;
 using CommonLibrary;
 using CommonLibrary.DataAccess;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace SYTENEX.REF.Models {
   public class vLadleCampaign
@@ -230,7 +231,7 @@ public void ResetRecord()
               }
               else
               {
-                  i++;
+                  if (j == 0) i++;
                   j = 0;
                   columnAliasCollection.Clear();
               }
@@ -468,7 +469,7 @@ public void ResetRecord()
    public static vLadleCampaign SelectOne( CommonLibrary.Database.Database database ) 
    {
       vLadleCampaign target = null;
-      string SQLString = "SELECT * FROM vLadleCampaign WHERE ";
+      string SQLString = "SELECT * FROM vLadleCampaign";
       DataTable objDataTable = database.ExecuteSelect( SQLString ) ;
       if( objDataTable.Rows.Count>0)
       {
@@ -550,102 +551,102 @@ public void ResetRecord()
       {
          fldList = fldList + string.Format ("{0}RootName",sep);
          string RootName_temp = RootName;
-         RootName_temp=RootName_temp.Replace("'","''");
-         valList = valList + string.Format (@"{0}'{1}'",sep,(RootName_temp));
+         RootName_temp=RootName_temp?.Replace("'","''");
+         valList = valList + (RootName_temp == null ? string.Format (@"{0}null",sep) : string.Format (@"{0}'{1}'",sep,(RootName_temp)));
          sep = ",";
       }
       if (ComponentTypeIdDirty)
       {
          fldList = fldList + string.Format ("{0}ComponentTypeId",sep);
-         valList = valList + string.Format (@"{0}{1}",sep,(_ComponentTypeId));
+         valList = valList + string.Format (@"{0}{1}",sep,(_ComponentTypeId?.ToString() ?? "null"));
          sep = ",";
       }
       if (ComponentTypeNameDirty)
       {
          fldList = fldList + string.Format ("{0}ComponentTypeName",sep);
          string ComponentTypeName_temp = ComponentTypeName;
-         ComponentTypeName_temp=ComponentTypeName_temp.Replace("'","''");
-         valList = valList + string.Format (@"{0}'{1}'",sep,(ComponentTypeName_temp));
+         ComponentTypeName_temp=ComponentTypeName_temp?.Replace("'","''");
+         valList = valList + (ComponentTypeName_temp == null ? string.Format (@"{0}null",sep) : string.Format (@"{0}'{1}'",sep,(ComponentTypeName_temp)));
          sep = ",";
       }
       if (PartNameDirty)
       {
          fldList = fldList + string.Format ("{0}PartName",sep);
          string PartName_temp = PartName;
-         PartName_temp=PartName_temp.Replace("'","''");
-         valList = valList + string.Format (@"{0}'{1}'",sep,(PartName_temp));
+         PartName_temp=PartName_temp?.Replace("'","''");
+         valList = valList + (PartName_temp == null ? string.Format (@"{0}null",sep) : string.Format (@"{0}'{1}'",sep,(PartName_temp)));
          sep = ",";
       }
       if (VendorNameDirty)
       {
          fldList = fldList + string.Format ("{0}VendorName",sep);
          string VendorName_temp = VendorName;
-         VendorName_temp=VendorName_temp.Replace("'","''");
-         valList = valList + string.Format (@"{0}'{1}'",sep,(VendorName_temp));
+         VendorName_temp=VendorName_temp?.Replace("'","''");
+         valList = valList + (VendorName_temp == null ? string.Format (@"{0}null",sep) : string.Format (@"{0}'{1}'",sep,(VendorName_temp)));
          sep = ",";
       }
       if (TaskGroupInstanceIdDirty)
       {
          fldList = fldList + string.Format ("{0}TaskGroupInstanceId",sep);
-         valList = valList + string.Format (@"{0}{1}",sep,(_TaskGroupInstanceId));
+         valList = valList + string.Format (@"{0}{1}",sep,(_TaskGroupInstanceId?.ToString() ?? "null"));
          sep = ",";
       }
       if (InstallTimeDirty)
       {
          fldList = fldList + string.Format ("{0}InstallTime",sep);
-         valList = valList + string.Format (@"{0}'{1}'",sep,(_InstallTime));
+         valList = valList + (_InstallTime.HasValue ? string.Format (@"{0}'{1}'",sep,(_InstallTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture))) : string.Format (@"{0}null",sep));
          sep = ",";
       }
       if (InstallWorkerIdDirty)
       {
          fldList = fldList + string.Format ("{0}InstallWorkerId",sep);
          string InstallWorkerId_temp = InstallWorkerId;
-         InstallWorkerId_temp=InstallWorkerId_temp.Replace("'","''");
-         valList = valList + string.Format (@"{0}'{1}'",sep,(InstallWorkerId_temp));
+         InstallWorkerId_temp=InstallWorkerId_temp?.Replace("'","''");
+         valList = valList + (InstallWorkerId_temp == null ? string.Format (@"{0}null",sep) : string.Format (@"{0}'{1}'",sep,(InstallWorkerId_temp)));
          sep = ",";
       }
       if (RemoveTimeDirty)
       {
          fldList = fldList + string.Format ("{0}RemoveTime",sep);
-         valList = valList + string.Format (@"{0}'{1}'",sep,(_RemoveTime));
+         valList = valList + (_RemoveTime.HasValue ? string.Format (@"{0}'{1}'",sep,(_RemoveTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture))) : string.Format (@"{0}null",sep));
          sep = ",";
       }
       if (RemoveWorkerIdDirty)
       {
          fldList = fldList + string.Format ("{0}RemoveWorkerId",sep);
          string RemoveWorkerId_temp = RemoveWorkerId;
-         RemoveWorkerId_temp=RemoveWorkerId_temp.Replace("'","''");
-         valList = valList + string.Format (@"{0}'{1}'",sep,(RemoveWorkerId_temp));
+         RemoveWorkerId_temp=RemoveWorkerId_temp?.Replace("'","''");
+         valList = valList + (RemoveWorkerId_temp == null ? string.Format (@"{0}null",sep) : string.Format (@"{0}'{1}'",sep,(RemoveWorkerId_temp)));
          sep = ",";
       }
       if (LastEventDirty)
       {
          fldList = fldList + string.Format ("{0}LastEvent",sep);
          string LastEvent_temp = LastEvent;
-         LastEvent_temp=LastEvent_temp.Replace("'","''");
-         valList = valList + string.Format (@"{0}'{1}'",sep,(LastEvent_temp));
+         LastEvent_temp=LastEvent_temp?.Replace("'","''");
+         valList = valList + (LastEvent_temp == null ? string.Format (@"{0}null",sep) : string.Format (@"{0}'{1}'",sep,(LastEvent_temp)));
          sep = ",";
       }
       if (MetricsDirty)
       {
          fldList = fldList + string.Format ("{0}Metrics",sep);
          string Metrics_temp = Metrics;
-         Metrics_temp=Metrics_temp.Replace("'","''");
-         valList = valList + string.Format (@"{0}'{1}'",sep,(Metrics_temp));
+         Metrics_temp=Metrics_temp?.Replace("'","''");
+         valList = valList + (Metrics_temp == null ? string.Format (@"{0}null",sep) : string.Format (@"{0}'{1}'",sep,(Metrics_temp)));
          sep = ",";
       }
       if (WorkersDirty)
       {
          fldList = fldList + string.Format ("{0}Workers",sep);
          string Workers_temp = Workers;
-         Workers_temp=Workers_temp.Replace("'","''");
-         valList = valList + string.Format (@"{0}'{1}'",sep,(Workers_temp));
+         Workers_temp=Workers_temp?.Replace("'","''");
+         valList = valList + (Workers_temp == null ? string.Format (@"{0}null",sep) : string.Format (@"{0}'{1}'",sep,(Workers_temp)));
          sep = ",";
       }
       InsertString = InsertString + fldList + ")";
       InsertString = InsertString + valList + ")";
       
-      return InsertString;
+      return sep.Length > 0 ? InsertString : "";
    }
 
    public CommonLibrary.Database.InsertResults Insert( CommonLibrary.Database.Database database)
@@ -673,6 +674,21 @@ public void ResetRecord()
       LastEventDirty=false;
       MetricsDirty=false;
       WorkersDirty=false;
+      _RootId_ORIG=_RootId;
+      _TaskId_ORIG=_TaskId;
+      _RootName_ORIG=_RootName;
+      _ComponentTypeId_ORIG=_ComponentTypeId;
+      _ComponentTypeName_ORIG=_ComponentTypeName;
+      _PartName_ORIG=_PartName;
+      _VendorName_ORIG=_VendorName;
+      _TaskGroupInstanceId_ORIG=_TaskGroupInstanceId;
+      _InstallTime_ORIG=_InstallTime;
+      _InstallWorkerId_ORIG=_InstallWorkerId;
+      _RemoveTime_ORIG=_RemoveTime;
+      _RemoveWorkerId_ORIG=_RemoveWorkerId;
+      _LastEvent_ORIG=_LastEvent;
+      _Metrics_ORIG=_Metrics;
+      _Workers_ORIG=_Workers;
       }
       }
     return results;
@@ -822,7 +838,7 @@ public void ResetRecord()
       }
       else
       {
-         aString = string.Format (@"{0}InstallTime = '{1}'",sep,_InstallTime);
+         aString = string.Format (@"{0}InstallTime = '{1}'",sep,_InstallTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
       }
          sep = ",";
          UpdateString = UpdateString + aString;
@@ -854,7 +870,7 @@ public void ResetRecord()
       }
       else
       {
-         aString = string.Format (@"{0}RemoveTime = '{1}'",sep,_RemoveTime);
+         aString = string.Format (@"{0}RemoveTime = '{1}'",sep,_RemoveTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
       }
          sep = ",";
          UpdateString = UpdateString + aString;
@@ -961,6 +977,21 @@ public void ResetRecord()
       LastEventDirty=false;
       MetricsDirty=false;
       WorkersDirty=false;
+      _RootId_ORIG=_RootId;
+      _TaskId_ORIG=_TaskId;
+      _RootName_ORIG=_RootName;
+      _ComponentTypeId_ORIG=_ComponentTypeId;
+      _ComponentTypeName_ORIG=_ComponentTypeName;
+      _PartName_ORIG=_PartName;
+      _VendorName_ORIG=_VendorName;
+      _TaskGroupInstanceId_ORIG=_TaskGroupInstanceId;
+      _InstallTime_ORIG=_InstallTime;
+      _InstallWorkerId_ORIG=_InstallWorkerId;
+      _RemoveTime_ORIG=_RemoveTime;
+      _RemoveWorkerId_ORIG=_RemoveWorkerId;
+      _LastEvent_ORIG=_LastEvent;
+      _Metrics_ORIG=_Metrics;
+      _Workers_ORIG=_Workers;
             }
 
          }
@@ -1003,15 +1034,15 @@ public void ResetRecord()
       if (_RootName != _RootName_ORIG)
       {
         string RootName_temp=RootName;
-          RootName_temp=RootName_temp.Replace("'","''");
-         aString = string.Format (@"{0}RootName = '{1}'",sep,RootName_temp);
+          RootName_temp=RootName_temp?.Replace("'","''");
+         aString = RootName_temp == null ? string.Format (@"{0}RootName = NULL",sep) : string.Format (@"{0}RootName = '{1}'",sep,RootName_temp);
          sep = ",";
          UpdateString = UpdateString + aString;
       }
 
       if (_ComponentTypeId != _ComponentTypeId_ORIG)
       {
-         aString = string.Format (@"{0}ComponentTypeId = {1}",sep,_ComponentTypeId);
+         aString = string.Format (@"{0}ComponentTypeId = {1}",sep,_ComponentTypeId?.ToString() ?? "NULL");
          sep = ",";
          UpdateString = UpdateString + aString;
       }
@@ -1019,8 +1050,8 @@ public void ResetRecord()
       if (_ComponentTypeName != _ComponentTypeName_ORIG)
       {
         string ComponentTypeName_temp=ComponentTypeName;
-          ComponentTypeName_temp=ComponentTypeName_temp.Replace("'","''");
-         aString = string.Format (@"{0}ComponentTypeName = '{1}'",sep,ComponentTypeName_temp);
+          ComponentTypeName_temp=ComponentTypeName_temp?.Replace("'","''");
+         aString = ComponentTypeName_temp == null ? string.Format (@"{0}ComponentTypeName = NULL",sep) : string.Format (@"{0}ComponentTypeName = '{1}'",sep,ComponentTypeName_temp);
          sep = ",";
          UpdateString = UpdateString + aString;
       }
@@ -1028,8 +1059,8 @@ public void ResetRecord()
       if (_PartName != _PartName_ORIG)
       {
         string PartName_temp=PartName;
-          PartName_temp=PartName_temp.Replace("'","''");
-         aString = string.Format (@"{0}PartName = '{1}'",sep,PartName_temp);
+          PartName_temp=PartName_temp?.Replace("'","''");
+         aString = PartName_temp == null ? string.Format (@"{0}PartName = NULL",sep) : string.Format (@"{0}PartName = '{1}'",sep,PartName_temp);
          sep = ",";
          UpdateString = UpdateString + aString;
       }
@@ -1037,22 +1068,22 @@ public void ResetRecord()
       if (_VendorName != _VendorName_ORIG)
       {
         string VendorName_temp=VendorName;
-          VendorName_temp=VendorName_temp.Replace("'","''");
-         aString = string.Format (@"{0}VendorName = '{1}'",sep,VendorName_temp);
+          VendorName_temp=VendorName_temp?.Replace("'","''");
+         aString = VendorName_temp == null ? string.Format (@"{0}VendorName = NULL",sep) : string.Format (@"{0}VendorName = '{1}'",sep,VendorName_temp);
          sep = ",";
          UpdateString = UpdateString + aString;
       }
 
       if (_TaskGroupInstanceId != _TaskGroupInstanceId_ORIG)
       {
-         aString = string.Format (@"{0}TaskGroupInstanceId = {1}",sep,_TaskGroupInstanceId);
+         aString = string.Format (@"{0}TaskGroupInstanceId = {1}",sep,_TaskGroupInstanceId?.ToString() ?? "NULL");
          sep = ",";
          UpdateString = UpdateString + aString;
       }
 
       if (_InstallTime != _InstallTime_ORIG)
       {
-         aString = string.Format (@"{0}InstallTime = '{1}'",sep,_InstallTime);
+         aString = _InstallTime.HasValue ? string.Format (@"{0}InstallTime = '{1}'",sep,_InstallTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format (@"{0}InstallTime = NULL",sep);
          sep = ",";
          UpdateString = UpdateString + aString;
       }
@@ -1060,15 +1091,15 @@ public void ResetRecord()
       if (_InstallWorkerId != _InstallWorkerId_ORIG)
       {
         string InstallWorkerId_temp=InstallWorkerId;
-          InstallWorkerId_temp=InstallWorkerId_temp.Replace("'","''");
-         aString = string.Format (@"{0}InstallWorkerId = '{1}'",sep,InstallWorkerId_temp);
+          InstallWorkerId_temp=InstallWorkerId_temp?.Replace("'","''");
+         aString = InstallWorkerId_temp == null ? string.Format (@"{0}InstallWorkerId = NULL",sep) : string.Format (@"{0}InstallWorkerId = '{1}'",sep,InstallWorkerId_temp);
          sep = ",";
          UpdateString = UpdateString + aString;
       }
 
       if (_RemoveTime != _RemoveTime_ORIG)
       {
-         aString = string.Format (@"{0}RemoveTime = '{1}'",sep,_RemoveTime);
+         aString = _RemoveTime.HasValue ? string.Format (@"{0}RemoveTime = '{1}'",sep,_RemoveTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format (@"{0}RemoveTime = NULL",sep);
          sep = ",";
          UpdateString = UpdateString + aString;
       }
@@ -1076,8 +1107,8 @@ public void ResetRecord()
       if (_RemoveWorkerId != _RemoveWorkerId_ORIG)
       {
         string RemoveWorkerId_temp=RemoveWorkerId;
-          RemoveWorkerId_temp=RemoveWorkerId_temp.Replace("'","''");
-         aString = string.Format (@"{0}RemoveWorkerId = '{1}'",sep,RemoveWorkerId_temp);
+          RemoveWorkerId_temp=RemoveWorkerId_temp?.Replace("'","''");
+         aString = RemoveWorkerId_temp == null ? string.Format (@"{0}RemoveWorkerId = NULL",sep) : string.Format (@"{0}RemoveWorkerId = '{1}'",sep,RemoveWorkerId_temp);
          sep = ",";
          UpdateString = UpdateString + aString;
       }
@@ -1085,8 +1116,8 @@ public void ResetRecord()
       if (_LastEvent != _LastEvent_ORIG)
       {
         string LastEvent_temp=LastEvent;
-          LastEvent_temp=LastEvent_temp.Replace("'","''");
-         aString = string.Format (@"{0}LastEvent = '{1}'",sep,LastEvent_temp);
+          LastEvent_temp=LastEvent_temp?.Replace("'","''");
+         aString = LastEvent_temp == null ? string.Format (@"{0}LastEvent = NULL",sep) : string.Format (@"{0}LastEvent = '{1}'",sep,LastEvent_temp);
          sep = ",";
          UpdateString = UpdateString + aString;
       }
@@ -1094,8 +1125,8 @@ public void ResetRecord()
       if (_Metrics != _Metrics_ORIG)
       {
         string Metrics_temp=Metrics;
-          Metrics_temp=Metrics_temp.Replace("'","''");
-         aString = string.Format (@"{0}Metrics = '{1}'",sep,Metrics_temp);
+          Metrics_temp=Metrics_temp?.Replace("'","''");
+         aString = Metrics_temp == null ? string.Format (@"{0}Metrics = NULL",sep) : string.Format (@"{0}Metrics = '{1}'",sep,Metrics_temp);
          sep = ",";
          UpdateString = UpdateString + aString;
       }
@@ -1103,8 +1134,8 @@ public void ResetRecord()
       if (_Workers != _Workers_ORIG)
       {
         string Workers_temp=Workers;
-          Workers_temp=Workers_temp.Replace("'","''");
-         aString = string.Format (@"{0}Workers = '{1}'",sep,Workers_temp);
+          Workers_temp=Workers_temp?.Replace("'","''");
+         aString = Workers_temp == null ? string.Format (@"{0}Workers = NULL",sep) : string.Format (@"{0}Workers = '{1}'",sep,Workers_temp);
          sep = ",";
          UpdateString = UpdateString + aString;
       }
@@ -1112,7 +1143,7 @@ public void ResetRecord()
       UpdateString = UpdateString + " ";
       UpdateString = UpdateString + where;
 
-      if (UpdateString.Length > 0)
+      if (sep.Length > 0)
       {
          results = database.ExecuteUpdate( UpdateString ) >0;
       }
@@ -1134,7 +1165,7 @@ public void ResetRecord()
       if (processInsert == true)
       {
          results = Insert( database );
-	   results.IdentityValid();
+	   results?.IdentityValid();
 	   if (results !=null && results.RowCount >0)
          {
             dirty=false;
