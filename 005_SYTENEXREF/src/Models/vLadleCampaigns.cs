@@ -237,9 +237,9 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						// On a mismatch the run restarts from the first expected name at the next
-						// column; the mismatching column itself is not retried as a run start.
-						colCounter++;
+						// On a mismatch the run restarts from the first expected name; a column that
+						// breaks a partial run is retried as a run start.
+						if (actualCounter == 0) colCounter++;
 						actualCounter = 0;
 						resolved.Clear();
 					}
