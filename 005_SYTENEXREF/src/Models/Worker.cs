@@ -159,7 +159,7 @@ namespace SYTENEX.REF.Models
             if (WorkerNameDirty)
             {
                 columns += string.Format("{0}WorkerName", seperator);
-                parameters += string.Format("{0}'{1}'", seperator, WorkerName.Replace("'", "''"));
+                parameters += WorkerName == null ? string.Format("{0}null", seperator) : string.Format("{0}'{1}'", seperator, WorkerName.Replace("'", "''"));
                 seperator = ",";
             }
 
@@ -179,7 +179,7 @@ namespace SYTENEX.REF.Models
 
             insert += columns + ")";
             insert += parameters + ")";
-            return insert;
+            return seperator.Length > 0 ? insert : "";
         }
 
         /// <summary>
@@ -187,7 +187,8 @@ namespace SYTENEX.REF.Models
         /// </summary>
         public InsertResults? Insert(Database database)
         {
-            InsertResults? InsertResults = database.ExecuteInsert(CreateInsert());
+            string insert = CreateInsert();
+            InsertResults? InsertResults = insert.Length > 0 ? database.ExecuteInsert(insert) : null;
             if (InsertResults != null && InsertResults.RowCount > 0)
             {
                 if (InsertResults.IdentityValid())
