@@ -1,4 +1,5 @@
 using System.Data;
+using System.Globalization;
 using CommonLibrary;
 
 namespace SYTENEX.REF.Models
@@ -436,7 +437,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        colIdx++;
+                        if (schIdx == 0) colIdx++;
                         schIdx = 0;
                         columnAliasEntries.Clear();
                     }
@@ -923,24 +924,24 @@ namespace SYTENEX.REF.Models
             {
                 strColumnNames += string.Format("{0}Description", strDelimiter);
                 string tempDescription = Description;
-                tempDescription = tempDescription.Replace("'", "''");
-                strColumnValues += string.Format("{0}'{1}'", strDelimiter, tempDescription);
+                tempDescription = tempDescription?.Replace("'", "''");
+                strColumnValues += tempDescription == null ? string.Format("{0}null", strDelimiter) : string.Format("{0}'{1}'", strDelimiter, tempDescription);
                 strDelimiter = ",";
             }
             if (SkuDirty)
             {
                 strColumnNames += string.Format("{0}SKU", strDelimiter);
                 string tempSku = Sku;
-                tempSku = tempSku.Replace("'", "''");
-                strColumnValues += string.Format("{0}'{1}'", strDelimiter, tempSku);
+                tempSku = tempSku?.Replace("'", "''");
+                strColumnValues += tempSku == null ? string.Format("{0}null", strDelimiter) : string.Format("{0}'{1}'", strDelimiter, tempSku);
                 strDelimiter = ",";
             }
             if (UnitDirty)
             {
                 strColumnNames += string.Format("{0}Unit", strDelimiter);
                 string tempUnit = Unit;
-                tempUnit = tempUnit.Replace("'", "''");
-                strColumnValues += string.Format("{0}'{1}'", strDelimiter, tempUnit);
+                tempUnit = tempUnit?.Replace("'", "''");
+                strColumnValues += tempUnit == null ? string.Format("{0}null", strDelimiter) : string.Format("{0}'{1}'", strDelimiter, tempUnit);
                 strDelimiter = ",";
             }
             if (VendorIdDirty)
@@ -952,7 +953,7 @@ namespace SYTENEX.REF.Models
             if (PartStateIdDirty)
             {
                 strColumnNames += string.Format("{0}PartStateId", strDelimiter);
-                strColumnValues += string.Format("{0}{1}", strDelimiter, _PartStateId);
+                strColumnValues += string.Format("{0}{1}", strDelimiter, _PartStateId?.ToString() ?? "null");
                 strDelimiter = ",";
             }
             if (IsActiveDirty)
@@ -964,37 +965,37 @@ namespace SYTENEX.REF.Models
             if (RefurbishRequiredDateDirty)
             {
                 strColumnNames += string.Format("{0}RefurbishRequiredDate", strDelimiter);
-                strColumnValues += string.Format("{0}'{1}'", strDelimiter, _RefurbishRequiredDate);
+                strColumnValues += _RefurbishRequiredDate.HasValue ? string.Format("{0}'{1}'", strDelimiter, _RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", strDelimiter);
                 strDelimiter = ",";
             }
             if (RefurbishRequiredByWorkerIdDirty)
             {
                 strColumnNames += string.Format("{0}RefurbishRequiredByWorkerId", strDelimiter);
-                strColumnValues += string.Format("{0}{1}", strDelimiter, _RefurbishRequiredByWorkerId);
+                strColumnValues += string.Format("{0}{1}", strDelimiter, _RefurbishRequiredByWorkerId?.ToString() ?? "null");
                 strDelimiter = ",";
             }
             if (RefurbishVendorIdDirty)
             {
                 strColumnNames += string.Format("{0}RefurbishVendorId", strDelimiter);
-                strColumnValues += string.Format("{0}{1}", strDelimiter, _RefurbishVendorId);
+                strColumnValues += string.Format("{0}{1}", strDelimiter, _RefurbishVendorId?.ToString() ?? "null");
                 strDelimiter = ",";
             }
             if (DepartureDateDirty)
             {
                 strColumnNames += string.Format("{0}DepartureDate", strDelimiter);
-                strColumnValues += string.Format("{0}'{1}'", strDelimiter, _DepartureDate);
+                strColumnValues += _DepartureDate.HasValue ? string.Format("{0}'{1}'", strDelimiter, _DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", strDelimiter);
                 strDelimiter = ",";
             }
             if (EstimatedArrivalDateDirty)
             {
                 strColumnNames += string.Format("{0}EstimatedArrivalDate", strDelimiter);
-                strColumnValues += string.Format("{0}'{1}'", strDelimiter, _EstimatedArrivalDate);
+                strColumnValues += _EstimatedArrivalDate.HasValue ? string.Format("{0}'{1}'", strDelimiter, _EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", strDelimiter);
                 strDelimiter = ",";
             }
             if (ArrivalDateDirty)
             {
                 strColumnNames += string.Format("{0}ArrivalDate", strDelimiter);
-                strColumnValues += string.Format("{0}'{1}'", strDelimiter, _ArrivalDate);
+                strColumnValues += _ArrivalDate.HasValue ? string.Format("{0}'{1}'", strDelimiter, _ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", strDelimiter);
                 strDelimiter = ",";
             }
             if (PartLifeStateIdDirty)
@@ -1007,14 +1008,14 @@ namespace SYTENEX.REF.Models
             {
                 strColumnNames += string.Format("{0}PartNameOldLadleTrack", strDelimiter);
                 string tempPartNameOldLadleTrack = PartNameOldLadleTrack;
-                tempPartNameOldLadleTrack = tempPartNameOldLadleTrack.Replace("'", "''");
-                strColumnValues += string.Format("{0}'{1}'", strDelimiter, tempPartNameOldLadleTrack);
+                tempPartNameOldLadleTrack = tempPartNameOldLadleTrack?.Replace("'", "''");
+                strColumnValues += tempPartNameOldLadleTrack == null ? string.Format("{0}null", strDelimiter) : string.Format("{0}'{1}'", strDelimiter, tempPartNameOldLadleTrack);
                 strDelimiter = ",";
             }
             strColumns = strColumns + strColumnNames + ")";
             strColumns = strColumns + strColumnValues + ")";
 
-            return strColumns;
+            return strDelimiter.Length > 0 ? strColumns : "";
         }
 
 
@@ -1045,6 +1046,22 @@ namespace SYTENEX.REF.Models
                     ArrivalDateDirty = false;
                     PartLifeStateIdDirty = false;
                     PartNameOldLadleTrackDirty = false;
+                    _PartId_ORIG = _PartId;
+                    _PartName_ORIG = _PartName;
+                    _Description_ORIG = _Description;
+                    _SKU_ORIG = _SKU;
+                    _Unit_ORIG = _Unit;
+                    _VendorId_ORIG = _VendorId;
+                    _PartStateId_ORIG = _PartStateId;
+                    _IsActive_ORIG = _IsActive;
+                    _RefurbishRequiredDate_ORIG = _RefurbishRequiredDate;
+                    _RefurbishRequiredByWorkerId_ORIG = _RefurbishRequiredByWorkerId;
+                    _RefurbishVendorId_ORIG = _RefurbishVendorId;
+                    _DepartureDate_ORIG = _DepartureDate;
+                    _EstimatedArrivalDate_ORIG = _EstimatedArrivalDate;
+                    _ArrivalDate_ORIG = _ArrivalDate;
+                    _PartLifeStateId_ORIG = _PartLifeStateId;
+                    _PartNameOldLadleTrack_ORIG = _PartNameOldLadleTrack;
                 }
             }
 
@@ -1195,7 +1212,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strColumnValue = string.Format("{0}RefurbishRequiredDate = '{1}'", strDelimiter, _RefurbishRequiredDate);
+                        strColumnValue = string.Format("{0}RefurbishRequiredDate = '{1}'", strDelimiter, _RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     strDelimiter = ",";
                     strSQL += strColumnValue;
@@ -1237,7 +1254,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strColumnValue = string.Format("{0}DepartureDate = '{1}'", strDelimiter, _DepartureDate);
+                        strColumnValue = string.Format("{0}DepartureDate = '{1}'", strDelimiter, _DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     strDelimiter = ",";
                     strSQL += strColumnValue;
@@ -1251,7 +1268,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strColumnValue = string.Format("{0}EstimatedArrivalDate = '{1}'", strDelimiter, _EstimatedArrivalDate);
+                        strColumnValue = string.Format("{0}EstimatedArrivalDate = '{1}'", strDelimiter, _EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     strDelimiter = ",";
                     strSQL += strColumnValue;
@@ -1265,7 +1282,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        strColumnValue = string.Format("{0}ArrivalDate = '{1}'", strDelimiter, _ArrivalDate);
+                        strColumnValue = string.Format("{0}ArrivalDate = '{1}'", strDelimiter, _ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     strDelimiter = ",";
                     strSQL += strColumnValue;
@@ -1295,7 +1312,7 @@ namespace SYTENEX.REF.Models
                 }
 
                 strSQL += " WHERE ";
-                strColumnValue = string.Format("PartId = {0}", _PartId);
+                strColumnValue = string.Format("PartId = {0}", _PartId_ORIG != CommonLibrary.Constants.UNDEFINEDINT ? _PartId_ORIG : _PartId);
                 strSQL += strColumnValue;
             }
 
@@ -1332,6 +1349,22 @@ namespace SYTENEX.REF.Models
                     ArrivalDateDirty = false;
                     PartLifeStateIdDirty = false;
                     PartNameOldLadleTrackDirty = false;
+                    _PartId_ORIG = _PartId;
+                    _PartName_ORIG = _PartName;
+                    _Description_ORIG = _Description;
+                    _SKU_ORIG = _SKU;
+                    _Unit_ORIG = _Unit;
+                    _VendorId_ORIG = _VendorId;
+                    _PartStateId_ORIG = _PartStateId;
+                    _IsActive_ORIG = _IsActive;
+                    _RefurbishRequiredDate_ORIG = _RefurbishRequiredDate;
+                    _RefurbishRequiredByWorkerId_ORIG = _RefurbishRequiredByWorkerId;
+                    _RefurbishVendorId_ORIG = _RefurbishVendorId;
+                    _DepartureDate_ORIG = _DepartureDate;
+                    _EstimatedArrivalDate_ORIG = _EstimatedArrivalDate;
+                    _ArrivalDate_ORIG = _ArrivalDate;
+                    _PartLifeStateId_ORIG = _PartLifeStateId;
+                    _PartNameOldLadleTrack_ORIG = _PartNameOldLadleTrack;
                 }
             }
 
@@ -1375,36 +1408,36 @@ namespace SYTENEX.REF.Models
             if (this._Description != _Description_ORIG)
             {
                 string tempDescription = Description;
-                tempDescription = tempDescription.Replace("'", "''");
-                strColumnValue = string.Format("{0}Description = '{1}'", strDelimiter, tempDescription);
+                tempDescription = tempDescription?.Replace("'", "''");
+                strColumnValue = tempDescription == null ? string.Format("{0}Description = NULL", strDelimiter) : string.Format("{0}Description = '{1}'", strDelimiter, tempDescription);
                 strDelimiter = ",";
                 strSQL += strColumnValue;
             }
             if (this._SKU != _SKU_ORIG)
             {
                 string tempSku = Sku;
-                tempSku = tempSku.Replace("'", "''");
-                strColumnValue = string.Format("{0}SKU = '{1}'", strDelimiter, tempSku);
+                tempSku = tempSku?.Replace("'", "''");
+                strColumnValue = tempSku == null ? string.Format("{0}SKU = NULL", strDelimiter) : string.Format("{0}SKU = '{1}'", strDelimiter, tempSku);
                 strDelimiter = ",";
                 strSQL += strColumnValue;
             }
             if (this._Unit != _Unit_ORIG)
             {
                 string tempUnit = Unit;
-                tempUnit = tempUnit.Replace("'", "''");
-                strColumnValue = string.Format("{0}Unit = '{1}'", strDelimiter, tempUnit);
+                tempUnit = tempUnit?.Replace("'", "''");
+                strColumnValue = tempUnit == null ? string.Format("{0}Unit = NULL", strDelimiter) : string.Format("{0}Unit = '{1}'", strDelimiter, tempUnit);
                 strDelimiter = ",";
                 strSQL += strColumnValue;
             }
             if (this._VendorId != _VendorId_ORIG)
             {
-                strColumnValue = string.Format("{0}VendorId = {1}", strDelimiter, _VendorId);
+                strColumnValue = string.Format("{0}VendorId = {1}", strDelimiter, _VendorId?.ToString() ?? "NULL");
                 strDelimiter = ",";
                 strSQL += strColumnValue;
             }
             if (this._PartStateId != _PartStateId_ORIG)
             {
-                strColumnValue = string.Format("{0}PartStateId = {1}", strDelimiter, _PartStateId);
+                strColumnValue = string.Format("{0}PartStateId = {1}", strDelimiter, _PartStateId?.ToString() ?? "NULL");
                 strDelimiter = ",";
                 strSQL += strColumnValue;
             }
@@ -1416,37 +1449,37 @@ namespace SYTENEX.REF.Models
             }
             if (this._RefurbishRequiredDate != _RefurbishRequiredDate_ORIG)
             {
-                strColumnValue = string.Format("{0}RefurbishRequiredDate = '{1}'", strDelimiter, _RefurbishRequiredDate);
+                strColumnValue = _RefurbishRequiredDate.HasValue ? string.Format("{0}RefurbishRequiredDate = '{1}'", strDelimiter, _RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}RefurbishRequiredDate = NULL", strDelimiter);
                 strDelimiter = ",";
                 strSQL += strColumnValue;
             }
             if (this._RefurbishRequiredByWorkerId != _RefurbishRequiredByWorkerId_ORIG)
             {
-                strColumnValue = string.Format("{0}RefurbishRequiredByWorkerId = {1}", strDelimiter, _RefurbishRequiredByWorkerId);
+                strColumnValue = string.Format("{0}RefurbishRequiredByWorkerId = {1}", strDelimiter, _RefurbishRequiredByWorkerId?.ToString() ?? "NULL");
                 strDelimiter = ",";
                 strSQL += strColumnValue;
             }
             if (this._RefurbishVendorId != _RefurbishVendorId_ORIG)
             {
-                strColumnValue = string.Format("{0}RefurbishVendorId = {1}", strDelimiter, _RefurbishVendorId);
+                strColumnValue = string.Format("{0}RefurbishVendorId = {1}", strDelimiter, _RefurbishVendorId?.ToString() ?? "NULL");
                 strDelimiter = ",";
                 strSQL += strColumnValue;
             }
             if (this._DepartureDate != _DepartureDate_ORIG)
             {
-                strColumnValue = string.Format("{0}DepartureDate = '{1}'", strDelimiter, _DepartureDate);
+                strColumnValue = _DepartureDate.HasValue ? string.Format("{0}DepartureDate = '{1}'", strDelimiter, _DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}DepartureDate = NULL", strDelimiter);
                 strDelimiter = ",";
                 strSQL += strColumnValue;
             }
             if (this._EstimatedArrivalDate != _EstimatedArrivalDate_ORIG)
             {
-                strColumnValue = string.Format("{0}EstimatedArrivalDate = '{1}'", strDelimiter, _EstimatedArrivalDate);
+                strColumnValue = _EstimatedArrivalDate.HasValue ? string.Format("{0}EstimatedArrivalDate = '{1}'", strDelimiter, _EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}EstimatedArrivalDate = NULL", strDelimiter);
                 strDelimiter = ",";
                 strSQL += strColumnValue;
             }
             if (this._ArrivalDate != _ArrivalDate_ORIG)
             {
-                strColumnValue = string.Format("{0}ArrivalDate = '{1}'", strDelimiter, _ArrivalDate);
+                strColumnValue = _ArrivalDate.HasValue ? string.Format("{0}ArrivalDate = '{1}'", strDelimiter, _ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}ArrivalDate = NULL", strDelimiter);
                 strDelimiter = ",";
                 strSQL += strColumnValue;
             }
@@ -1459,15 +1492,15 @@ namespace SYTENEX.REF.Models
             if (this._PartNameOldLadleTrack != _PartNameOldLadleTrack_ORIG)
             {
                 string tempPartNameOldLadleTrack = PartNameOldLadleTrack;
-                tempPartNameOldLadleTrack = tempPartNameOldLadleTrack.Replace("'", "''");
-                strColumnValue = string.Format("{0}PartNameOldLadleTrack = '{1}'", strDelimiter, tempPartNameOldLadleTrack);
+                tempPartNameOldLadleTrack = tempPartNameOldLadleTrack?.Replace("'", "''");
+                strColumnValue = tempPartNameOldLadleTrack == null ? string.Format("{0}PartNameOldLadleTrack = NULL", strDelimiter) : string.Format("{0}PartNameOldLadleTrack = '{1}'", strDelimiter, tempPartNameOldLadleTrack);
                 strDelimiter = ",";
                 strSQL += strColumnValue;
             }
 
             strSQL += " ";
             strSQL += where;
-            if (strSQL.Length > 0)
+            if (strDelimiter.Length > 0)
             {
                 success = database.ExecuteUpdate(strSQL) > 0;
             }
@@ -1495,7 +1528,7 @@ namespace SYTENEX.REF.Models
             if (insert)
             {
                 insertResults = Insert(database);
-                if (insertResults.IdentityValid())
+                if (insertResults != null && insertResults.IdentityValid())
                 {
                     this._PartId = insertResults.Identity32.Value;
                     this._PartId_ORIG = _PartId;
@@ -1545,7 +1578,7 @@ namespace SYTENEX.REF.Models
             string strColumnValue = "";
 
             strSQL += " WHERE ";
-            strColumnValue = string.Format("PartId = {0}", _PartId);
+            strColumnValue = string.Format("PartId = {0}", _PartId_ORIG != CommonLibrary.Constants.UNDEFINEDINT ? _PartId_ORIG : _PartId);
             strSQL += strColumnValue;
 
             return strSQL;
