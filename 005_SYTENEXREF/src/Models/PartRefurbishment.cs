@@ -3,6 +3,7 @@ namespace SYTENEX.REF.Models
     using System;
     using System.Collections.Generic;
     using System.Data;
+    using System.Globalization;
     using System.Linq;
     using CommonLibrary;
     using CommonLibrary.Database;
@@ -244,7 +245,7 @@ namespace SYTENEX.REF.Models
                     else
                     {
                         // not a match
-                        sourceIndex += 1;
+                        if (destinationIndex == 0) sourceIndex += 1;
                         destinationIndex = 0;
                         destination.Clear();
                     }
@@ -588,7 +589,7 @@ namespace SYTENEX.REF.Models
               }
               else
               {
-                  values += $"{delimiter}'{this._RefurbishRequiredDate}'";
+                  values += $"{delimiter}'{this._RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
               }
               delimiter = ",";
           }
@@ -627,7 +628,7 @@ namespace SYTENEX.REF.Models
               }
               else
               {
-                  values += $"{delimiter}'{this._DepartureDate}'";
+                  values += $"{delimiter}'{this._DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
               }
               delimiter = ",";
           }
@@ -640,7 +641,7 @@ namespace SYTENEX.REF.Models
               }
               else
               {
-                  values += $"{delimiter}'{this._EstimatedArrivalDate}'";
+                  values += $"{delimiter}'{this._EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
               }
               delimiter = ",";
           }
@@ -653,7 +654,7 @@ namespace SYTENEX.REF.Models
               }
               else
               {
-                  values += $"{delimiter}'{this._ArrivalDate}'";
+                  values += $"{delimiter}'{this._ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
               }
               delimiter = ",";
           }
@@ -667,14 +668,14 @@ namespace SYTENEX.REF.Models
           {
               columnNames += $"{delimiter}Comments";
                     string escapedString = this.Comments;
-                    escapedString = escapedString.Replace("'", "''");
-                    values += $"{delimiter}'{escapedString}'";
+                    escapedString = escapedString?.Replace("'", "''");
+                    values += escapedString == null ? $"{delimiter}null" : $"{delimiter}'{escapedString}'";
               delimiter = ",";
           }
           sqlCommand += columnNames + ")";
           sqlCommand += values + ")";
 
-          return sqlCommand;
+          return delimiter.Length > 0 ? sqlCommand : "";
        }
 
        // Insert
@@ -698,6 +699,16 @@ namespace SYTENEX.REF.Models
                     ArrivalDateDirty = false;
                     PartLifeStateIdDirty = false;
                     CommentsDirty = false;
+                    _PartRefurbishmentId_ORIG = _PartRefurbishmentId;
+                    _PartId_ORIG = _PartId;
+                    _RefurbishRequiredDate_ORIG = _RefurbishRequiredDate;
+                    _RefurbishRequiredByWorkerId_ORIG = _RefurbishRequiredByWorkerId;
+                    _RefurbishVendorId_ORIG = _RefurbishVendorId;
+                    _DepartureDate_ORIG = _DepartureDate;
+                    _EstimatedArrivalDate_ORIG = _EstimatedArrivalDate;
+                    _ArrivalDate_ORIG = _ArrivalDate;
+                    _PartLifeStateId_ORIG = _PartLifeStateId;
+                    _Comments_ORIG = _Comments;
              }
           }
           return insertResults;
@@ -752,7 +763,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        setClause = $"{delimiter}RefurbishRequiredDate = '{this._RefurbishRequiredDate}'";
+                        setClause = $"{delimiter}RefurbishRequiredDate = '{this._RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
                     }
                     delimiter = ",";
                     sqlCommand += setClause;
@@ -794,7 +805,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        setClause = $"{delimiter}DepartureDate = '{this._DepartureDate}'";
+                        setClause = $"{delimiter}DepartureDate = '{this._DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
                     }
                     delimiter = ",";
                     sqlCommand += setClause;
@@ -808,7 +819,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        setClause = $"{delimiter}EstimatedArrivalDate = '{this._EstimatedArrivalDate}'";
+                        setClause = $"{delimiter}EstimatedArrivalDate = '{this._EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
                     }
                     delimiter = ",";
                     sqlCommand += setClause;
@@ -822,7 +833,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        setClause = $"{delimiter}ArrivalDate = '{this._ArrivalDate}'";
+                        setClause = $"{delimiter}ArrivalDate = '{this._ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
                     }
                     delimiter = ",";
                     sqlCommand += setClause;
@@ -851,7 +862,7 @@ namespace SYTENEX.REF.Models
                     sqlCommand += setClause;
                 }
                 sqlCommand += " WHERE ";
-                setClause = $"PartRefurbishmentId = {this._PartRefurbishmentId}";
+                setClause = $"PartRefurbishmentId = {(this._PartRefurbishmentId_ORIG != Constants.UNDEFINEDINT ? this._PartRefurbishmentId_ORIG : this._PartRefurbishmentId)}";
                 sqlCommand += setClause;
 
           }
@@ -883,6 +894,16 @@ namespace SYTENEX.REF.Models
                     ArrivalDateDirty = false;
                     PartLifeStateIdDirty = false;
                     CommentsDirty = false;
+                    _PartRefurbishmentId_ORIG = _PartRefurbishmentId;
+                    _PartId_ORIG = _PartId;
+                    _RefurbishRequiredDate_ORIG = _RefurbishRequiredDate;
+                    _RefurbishRequiredByWorkerId_ORIG = _RefurbishRequiredByWorkerId;
+                    _RefurbishVendorId_ORIG = _RefurbishVendorId;
+                    _DepartureDate_ORIG = _DepartureDate;
+                    _EstimatedArrivalDate_ORIG = _EstimatedArrivalDate;
+                    _ArrivalDate_ORIG = _ArrivalDate;
+                    _PartLifeStateId_ORIG = _PartLifeStateId;
+                    _Comments_ORIG = _Comments;
              }
           }
           return result;
@@ -923,37 +944,37 @@ namespace SYTENEX.REF.Models
           }
           if (this._RefurbishRequiredDate != this._RefurbishRequiredDate_ORIG) 
           { 
-              setClause = $"{delimiter}RefurbishRequiredDate = '{this._RefurbishRequiredDate}'";
+              setClause = this._RefurbishRequiredDate == null ? $"{delimiter}RefurbishRequiredDate = NULL" : $"{delimiter}RefurbishRequiredDate = '{this._RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
               delimiter = ",";
               sqlCommand += setClause;
           }
           if (this._RefurbishRequiredByWorkerId != this._RefurbishRequiredByWorkerId_ORIG) 
           { 
-              setClause = $"{delimiter}RefurbishRequiredByWorkerId = {this._RefurbishRequiredByWorkerId}";
+              setClause = $"{delimiter}RefurbishRequiredByWorkerId = {this._RefurbishRequiredByWorkerId?.ToString() ?? "NULL"}";
               delimiter = ",";
               sqlCommand += setClause;
           }
           if (this._RefurbishVendorId != this._RefurbishVendorId_ORIG) 
           { 
-              setClause = $"{delimiter}RefurbishVendorId = {this._RefurbishVendorId}";
+              setClause = $"{delimiter}RefurbishVendorId = {this._RefurbishVendorId?.ToString() ?? "NULL"}";
               delimiter = ",";
               sqlCommand += setClause;
           }
           if (this._DepartureDate != this._DepartureDate_ORIG) 
           { 
-              setClause = $"{delimiter}DepartureDate = '{this._DepartureDate}'";
+              setClause = this._DepartureDate == null ? $"{delimiter}DepartureDate = NULL" : $"{delimiter}DepartureDate = '{this._DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
               delimiter = ",";
               sqlCommand += setClause;
           }
           if (this._EstimatedArrivalDate != this._EstimatedArrivalDate_ORIG) 
           { 
-              setClause = $"{delimiter}EstimatedArrivalDate = '{this._EstimatedArrivalDate}'";
+              setClause = this._EstimatedArrivalDate == null ? $"{delimiter}EstimatedArrivalDate = NULL" : $"{delimiter}EstimatedArrivalDate = '{this._EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
               delimiter = ",";
               sqlCommand += setClause;
           }
           if (this._ArrivalDate != this._ArrivalDate_ORIG) 
           { 
-              setClause = $"{delimiter}ArrivalDate = '{this._ArrivalDate}'";
+              setClause = this._ArrivalDate == null ? $"{delimiter}ArrivalDate = NULL" : $"{delimiter}ArrivalDate = '{this._ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
               delimiter = ",";
               sqlCommand += setClause;
           }
@@ -966,14 +987,14 @@ namespace SYTENEX.REF.Models
           if (this._Comments != this._Comments_ORIG) 
           { 
               string escapedString = this.Comments;
-              escapedString = escapedString.Replace("'","''");
-              setClause = $"{delimiter}Comments = '{escapedString}'";
+              escapedString = escapedString?.Replace("'","''");
+              setClause = escapedString == null ? $"{delimiter}Comments = NULL" : $"{delimiter}Comments = '{escapedString}'";
               delimiter = ",";
               sqlCommand += setClause;
           }
           sqlCommand += " ";
           sqlCommand += where;
-          if (sqlCommand.Length > 0)
+          if (delimiter.Length > 0)
           {
              results = database.ExecuteUpdate(sqlCommand)>0;
           }
@@ -999,7 +1020,7 @@ namespace SYTENEX.REF.Models
           if (isInsert)
           {
              insertResults = Insert(database);
-             if (insertResults.IdentityValid())
+             if (insertResults != null && insertResults.IdentityValid())
              {
                 this._PartRefurbishmentId = (int)insertResults.Identity32;
                 this._PartRefurbishmentId_ORIG = _PartRefurbishmentId;
@@ -1045,7 +1066,7 @@ namespace SYTENEX.REF.Models
           string sqlCommand = "DELETE FROM PartRefurbishment ";
           string setClause = "";
           sqlCommand += " WHERE ";
-          setClause = $"PartRefurbishmentId = {this._PartRefurbishmentId}";
+          setClause = $"PartRefurbishmentId = {(this._PartRefurbishmentId_ORIG != Constants.UNDEFINEDINT ? this._PartRefurbishmentId_ORIG : this._PartRefurbishmentId)}";
           sqlCommand += setClause;
                 
           return sqlCommand;
