@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using CommonLibrary;
 using CommonLibrary.Database;
 
@@ -545,7 +546,7 @@ public Dictionary<string, string> ResolveColumns(DataRow sourceRow, Tuple<string
 			}
 			else
 			{
-				sourceColIndex++;
+				if (columnIndex == 0) sourceColIndex++;
 				columnIndex = 0;
 				columnMap.Clear();
 			}
@@ -580,7 +581,7 @@ public static string GetAlias(Tuple<string,string>[] aliases, string columnName)
 public static vTask? SelectOne(CommonLibrary.Database.Database database) 
 {
 	vTask target = null;
-	string sql = @"SELECT * FROM vTask WHERE ";
+	string sql = @"SELECT * FROM vTask";
 
 	System.Data.DataTable selectResult = database.ExecuteSelect(sql);
 	if (selectResult.Rows.Count > 0)
@@ -690,7 +691,7 @@ public string CreateInsert()
 		}
 		else
 		{
-			values += String.Format("{0}'{1}'", delimiter, PerformTime);
+			values += String.Format("{0}'{1}'", delimiter, PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 		}
 		delimiter = ",";
 	}
@@ -711,8 +712,8 @@ public string CreateInsert()
 	{
 		columns += String.Format("{0}Comments", delimiter);
 		string commentsVal = Comments;
-		commentsVal = commentsVal.Replace("'", "''");
-		values += String.Format("{0}'{1}'", delimiter, commentsVal);
+		commentsVal = commentsVal?.Replace("'", "''");
+		values += commentsVal == null ? String.Format("{0}null", delimiter) : String.Format("{0}'{1}'", delimiter, commentsVal);
 		delimiter = ",";
 	}
 	if (QuantityDirty == true)
@@ -724,7 +725,7 @@ public string CreateInsert()
 		}
 		else
 		{
-			values += String.Format("{0}{1}", delimiter, Quantity);
+			values += String.Format(CultureInfo.InvariantCulture, "{0}{1}", delimiter, Quantity);
 		}
 		delimiter = ",";
 	}
@@ -732,8 +733,8 @@ public string CreateInsert()
 	{
 		columns += String.Format("{0}RemoveComments", delimiter);
 		string removeCommentsVal = RemoveComments;
-		removeCommentsVal = removeCommentsVal.Replace("'", "''");
-		values += String.Format("{0}'{1}'", delimiter, removeCommentsVal);
+		removeCommentsVal = removeCommentsVal?.Replace("'", "''");
+		values += removeCommentsVal == null ? String.Format("{0}null", delimiter) : String.Format("{0}'{1}'", delimiter, removeCommentsVal);
 		delimiter = ",";
 	}
 	if (IsRepairDirty == true)
@@ -753,29 +754,29 @@ public string CreateInsert()
 	{
 		columns += String.Format("{0}Part", delimiter);
 		string partVal = Part;
-		partVal = partVal.Replace("'", "''");
-		values += String.Format("{0}'{1}'", delimiter, partVal);
+		partVal = partVal?.Replace("'", "''");
+		values += partVal == null ? String.Format("{0}null", delimiter) : String.Format("{0}'{1}'", delimiter, partVal);
 		delimiter = ",";
 	}
 	if (TaskGroupInstanceDirty == true)
 	{
 		columns += String.Format("{0}TaskGroupInstance", delimiter);
 		string taskGroupInstanceVal = TaskGroupInstance;
-		taskGroupInstanceVal = taskGroupInstanceVal.Replace("'", "''");
-		values += String.Format("{0}'{1}'", delimiter, taskGroupInstanceVal);
+		taskGroupInstanceVal = taskGroupInstanceVal?.Replace("'", "''");
+		values += taskGroupInstanceVal == null ? String.Format("{0}null", delimiter) : String.Format("{0}'{1}'", delimiter, taskGroupInstanceVal);
 		delimiter = ",";
 	}
 	if (WorkersDirty == true)
 	{
 		columns += String.Format("{0}Workers", delimiter);
 		string workersVal = Workers;
-		workersVal = workersVal.Replace("'", "''");
-		values += String.Format("{0}'{1}'", delimiter, workersVal);
+		workersVal = workersVal?.Replace("'", "''");
+		values += workersVal == null ? String.Format("{0}null", delimiter) : String.Format("{0}'{1}'", delimiter, workersVal);
 		delimiter = ",";
 	}
 	sql += columns + ")";
 	sql += values + ")";
-	return sql;
+	return delimiter.Length > 0 ? sql : "";
 }
 public InsertResults Insert(CommonLibrary.Database.Database database)
 {
@@ -800,6 +801,19 @@ public InsertResults Insert(CommonLibrary.Database.Database database)
 			PartDirty = false;
 			TaskGroupInstanceDirty = false;
 			WorkersDirty = false;
+			_TaskId_ORIG = _TaskId;
+			_RootId_ORIG = _RootId;
+			_ComponentTypeId_ORIG = _ComponentTypeId;
+			_TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+			_PerformTime_ORIG = _PerformTime;
+			_PartId_ORIG = _PartId;
+			_Comments_ORIG = _Comments;
+			_Quantity_ORIG = _Quantity;
+			_RemoveComments_ORIG = _RemoveComments;
+			_IsRepair_ORIG = _IsRepair;
+			_Part_ORIG = _Part;
+			_TaskGroupInstance_ORIG = _TaskGroupInstance;
+			_Workers_ORIG = _Workers;
 		}
 	}
 	return results;
@@ -876,7 +890,7 @@ public string CreateUpdate()
 			}
 			else
 			{
-				columnSql = String.Format("{0}PerformTime = '{1}'", delimiter, PerformTime);
+				columnSql = String.Format("{0}PerformTime = '{1}'", delimiter, PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 			}
 			delimiter = ",";
 			sql += columnSql;
@@ -920,7 +934,7 @@ public string CreateUpdate()
 			}
 			else
 			{
-				columnSql = String.Format("{0}Quantity = {1}", delimiter, Quantity);
+				columnSql = String.Format(CultureInfo.InvariantCulture, "{0}Quantity = {1}", delimiter, Quantity);
 			}
 			delimiter = ",";
 			sql += columnSql;
@@ -1033,6 +1047,19 @@ public bool UpdateNoWhereClause(CommonLibrary.Database.Database database)
 			PartDirty = false;
 			TaskGroupInstanceDirty = false;
 			WorkersDirty = false;
+			_TaskId_ORIG = _TaskId;
+			_RootId_ORIG = _RootId;
+			_ComponentTypeId_ORIG = _ComponentTypeId;
+			_TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+			_PerformTime_ORIG = _PerformTime;
+			_PartId_ORIG = _PartId;
+			_Comments_ORIG = _Comments;
+			_Quantity_ORIG = _Quantity;
+			_RemoveComments_ORIG = _RemoveComments;
+			_IsRepair_ORIG = _IsRepair;
+			_Part_ORIG = _Part;
+			_TaskGroupInstance_ORIG = _TaskGroupInstance;
+			_Workers_ORIG = _Workers;
 		}
 	}
 	return result;
@@ -1063,7 +1090,7 @@ public bool Update(CommonLibrary.Database.Database database, string where)
 	}
 	if (_RootId != _RootId_ORIG)
 	{
-		columnSql = String.Format("{0}RootId = {1}", delimiter, RootId);
+		columnSql = String.Format("{0}RootId = {1}", delimiter, RootId?.ToString() ?? "NULL");
 		delimiter = ",";
 		sqlUpdate += columnSql;
 	}
@@ -1075,41 +1102,41 @@ public bool Update(CommonLibrary.Database.Database database, string where)
 	}
 	if (_TaskGroupInstanceId != _TaskGroupInstanceId_ORIG)
 	{
-		columnSql = String.Format("{0}TaskGroupInstanceId = {1}", delimiter, TaskGroupInstanceId);
+		columnSql = String.Format("{0}TaskGroupInstanceId = {1}", delimiter, TaskGroupInstanceId?.ToString() ?? "NULL");
 		delimiter = ",";
 		sqlUpdate += columnSql;
 	}
 	if (_PerformTime != _PerformTime_ORIG)
 	{
-		columnSql = String.Format("{0}PerformTime = '{1}'", delimiter, PerformTime);
+		columnSql = PerformTime == null ? String.Format("{0}PerformTime = NULL", delimiter) : String.Format("{0}PerformTime = '{1}'", delimiter, PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 		delimiter = ",";
 		sqlUpdate += columnSql;
 	}
 	if (_PartId != _PartId_ORIG)
 	{
-		columnSql = String.Format("{0}PartId = {1}", delimiter, PartId);
+		columnSql = String.Format("{0}PartId = {1}", delimiter, PartId?.ToString() ?? "NULL");
 		delimiter = ",";
 		sqlUpdate += columnSql;
 	}
 	if (_Comments != _Comments_ORIG)
 	{
 		string commentsVal = Comments;
-		commentsVal = commentsVal.Replace("'", "''");
-		columnSql = String.Format("{0}Comments = '{1}'", delimiter, commentsVal);
+		commentsVal = commentsVal?.Replace("'", "''");
+		columnSql = commentsVal == null ? String.Format("{0}Comments = NULL", delimiter) : String.Format("{0}Comments = '{1}'", delimiter, commentsVal);
 		delimiter = ",";
 		sqlUpdate += columnSql;
 	}
 	if (_Quantity != _Quantity_ORIG)
 	{
-		columnSql = String.Format("{0}Quantity = {1}", delimiter, Quantity);
+		columnSql = Quantity == null ? String.Format("{0}Quantity = NULL", delimiter) : String.Format(CultureInfo.InvariantCulture, "{0}Quantity = {1}", delimiter, Quantity);
 		delimiter = ",";
 		sqlUpdate += columnSql;
 	}
 	if (_RemoveComments != _RemoveComments_ORIG)
 	{
 		string removeCommentsVal = RemoveComments;
-		removeCommentsVal = removeCommentsVal.Replace("'", "''");
-		columnSql = String.Format("{0}RemoveComments = '{1}'", delimiter, removeCommentsVal);
+		removeCommentsVal = removeCommentsVal?.Replace("'", "''");
+		columnSql = removeCommentsVal == null ? String.Format("{0}RemoveComments = NULL", delimiter) : String.Format("{0}RemoveComments = '{1}'", delimiter, removeCommentsVal);
 		delimiter = ",";
 		sqlUpdate += columnSql;
 	}
@@ -1122,30 +1149,30 @@ public bool Update(CommonLibrary.Database.Database database, string where)
 	if (_Part != _Part_ORIG)
 	{
 		string partVal = Part;
-		partVal = partVal.Replace("'", "''");
-		columnSql = String.Format("{0}Part = '{1}'", delimiter, partVal);
+		partVal = partVal?.Replace("'", "''");
+		columnSql = partVal == null ? String.Format("{0}Part = NULL", delimiter) : String.Format("{0}Part = '{1}'", delimiter, partVal);
 		delimiter = ",";
 		sqlUpdate += columnSql;
 	}
 	if (_TaskGroupInstance != _TaskGroupInstance_ORIG)
 	{
 		string taskGroupInstanceVal = TaskGroupInstance;
-		taskGroupInstanceVal = taskGroupInstanceVal.Replace("'", "''");
-		columnSql = String.Format("{0}TaskGroupInstance = '{1}'", delimiter, taskGroupInstanceVal);
+		taskGroupInstanceVal = taskGroupInstanceVal?.Replace("'", "''");
+		columnSql = taskGroupInstanceVal == null ? String.Format("{0}TaskGroupInstance = NULL", delimiter) : String.Format("{0}TaskGroupInstance = '{1}'", delimiter, taskGroupInstanceVal);
 		delimiter = ",";
 		sqlUpdate += columnSql;
 	}
 	if (_Workers != _Workers_ORIG)
 	{
 		string workersVal = Workers;
-		workersVal = workersVal.Replace("'", "''");
-		columnSql = String.Format("{0}Workers = '{1}'", delimiter, workersVal);
+		workersVal = workersVal?.Replace("'", "''");
+		columnSql = workersVal == null ? String.Format("{0}Workers = NULL", delimiter) : String.Format("{0}Workers = '{1}'", delimiter, workersVal);
 		delimiter = ",";
 		sqlUpdate += columnSql;
 	}
 	sqlUpdate += " ";
 	sqlUpdate += where;
-	if (sqlUpdate.Length > 0)
+	if (delimiter.Length > 0)
 	{
 		result = (database.ExecuteUpdate(sqlUpdate) > 0);
 	}
@@ -1164,7 +1191,7 @@ public InsertResults InsertOrUpdateNoWhereClause(CommonLibrary.Database.Database
 	if (needsInsert == true)
 	{
 		results = Insert(database);
-		results.IdentityValid();
+		results?.IdentityValid();
 		if (((results != null) && (results.RowCount > 0)))
 		{
 			this.dirty = false;
