@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 
 namespace SYTENEX.REF.Models
@@ -334,7 +335,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sqlIndex++;
+						if (modelIndex == 0) sqlIndex++;
 						modelIndex = 0;
 						resolvedColumns.Clear();
 					}
@@ -618,7 +619,7 @@ namespace SYTENEX.REF.Models
 		public static vTGIWithMetrics? SelectOne(CommonLibrary.Database.Database database)
 		{
 			vTGIWithMetrics? temp = null;
-			string commandText = "SELECT * FROM vTGIWithMetrics WHERE ";
+			string commandText = "SELECT * FROM vTGIWithMetrics";
 			DataTable resultDT = database.ExecuteSelect(commandText);
 			if (resultDT.Rows.Count > 0)
 			{
@@ -753,7 +754,7 @@ namespace SYTENEX.REF.Models
 				}
 				else
 				{
-					values += $"{seperator}'{_PerformTime}'";
+					values += $"{seperator}'{_PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				}
 				seperator = ",";
 			}
@@ -762,8 +763,8 @@ namespace SYTENEX.REF.Models
 			{
 				columnList += $"{seperator}ComponentTypeName";
 				string tempLocalVar = ComponentTypeName;
-				tempLocalVar = tempLocalVar.Replace("'", "''");
-				values += $"{seperator}'{tempLocalVar}'";
+				tempLocalVar = tempLocalVar?.Replace("'", "''");
+				values += tempLocalVar == null ? $"{seperator}null" : $"{seperator}'{tempLocalVar}'";
 				seperator = ",";
 			}
 
@@ -804,7 +805,7 @@ namespace SYTENEX.REF.Models
 				}
 				else
 				{
-					values += $"{seperator}'{_Timestamp}'";
+					values += $"{seperator}'{_Timestamp.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				}
 				seperator = ",";
 			}
@@ -813,8 +814,8 @@ namespace SYTENEX.REF.Models
 			{
 				columnList += $"{seperator}Metrics";
 				string tempLocalVar1 = Metrics;
-				tempLocalVar1 = tempLocalVar1.Replace("'", "''");
-				values += $"{seperator}'{tempLocalVar1}'";
+				tempLocalVar1 = tempLocalVar1?.Replace("'", "''");
+				values += tempLocalVar1 == null ? $"{seperator}null" : $"{seperator}'{tempLocalVar1}'";
 				seperator = ",";
 			}
 
@@ -822,8 +823,8 @@ namespace SYTENEX.REF.Models
 			{
 				columnList += $"{seperator}Workers";
 				string tempLocalVar2 = Workers;
-				tempLocalVar2 = tempLocalVar2.Replace("'", "''");
-				values += $"{seperator}'{tempLocalVar2}'";
+				tempLocalVar2 = tempLocalVar2?.Replace("'", "''");
+				values += tempLocalVar2 == null ? $"{seperator}null" : $"{seperator}'{tempLocalVar2}'";
 				seperator = ",";
 			}
 
@@ -831,15 +832,15 @@ namespace SYTENEX.REF.Models
 			{
 				columnList += $"{seperator}Part";
 				string tempLocalVar3 = Part;
-				tempLocalVar3 = tempLocalVar3.Replace("'", "''");
-				values += $"{seperator}'{tempLocalVar3}'";
+				tempLocalVar3 = tempLocalVar3?.Replace("'", "''");
+				values += tempLocalVar3 == null ? $"{seperator}null" : $"{seperator}'{tempLocalVar3}'";
 				seperator = ",";
 			}
 
 			columnNames = columnNames + columnList + ")";
 			columnNames = columnNames + values + ")";
 
-			return columnNames;
+			return seperator.Length > 0 ? columnNames : "";
 		}
 
 		public CommonLibrary.Database.InsertResults? Insert(CommonLibrary.Database.Database database)
@@ -867,6 +868,19 @@ namespace SYTENEX.REF.Models
 					MetricsDirty = false;
 					WorkersDirty = false;
 					PartDirty = false;
+					_TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+					_TaskId_ORIG = _TaskId;
+					_RootId_ORIG = _RootId;
+					_ComponentTypeId_ORIG = _ComponentTypeId;
+					_PartId_ORIG = _PartId;
+					_PerformTime_ORIG = _PerformTime;
+					_ComponentTypeName_ORIG = _ComponentTypeName;
+					_IsRepair_ORIG = _IsRepair;
+					_IsOrphan_ORIG = _IsOrphan;
+					_Timestamp_ORIG = _Timestamp;
+					_Metrics_ORIG = _Metrics;
+					_Workers_ORIG = _Workers;
+					_Part_ORIG = _Part;
 				}
 			}
 			return results;
@@ -972,7 +986,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						tempFieldText = $"{seperator}PerformTime = '{_PerformTime}'";
+						tempFieldText = $"{seperator}PerformTime = '{_PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 					}
 					seperator = ",";
 					commandText += tempFieldText;
@@ -1034,7 +1048,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						tempFieldText = $"{seperator}Timestamp = '{_Timestamp}'";
+						tempFieldText = $"{seperator}Timestamp = '{_Timestamp.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 					}
 					seperator = ",";
 					commandText += tempFieldText;
@@ -1127,6 +1141,19 @@ namespace SYTENEX.REF.Models
 					MetricsDirty = false;
 					WorkersDirty = false;
 					PartDirty = false;
+					_TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+					_TaskId_ORIG = _TaskId;
+					_RootId_ORIG = _RootId;
+					_ComponentTypeId_ORIG = _ComponentTypeId;
+					_PartId_ORIG = _PartId;
+					_PerformTime_ORIG = _PerformTime;
+					_ComponentTypeName_ORIG = _ComponentTypeName;
+					_IsRepair_ORIG = _IsRepair;
+					_IsOrphan_ORIG = _IsOrphan;
+					_Timestamp_ORIG = _Timestamp;
+					_Metrics_ORIG = _Metrics;
+					_Workers_ORIG = _Workers;
+					_Part_ORIG = _Part;
 				}
 			}
 
@@ -1166,7 +1193,7 @@ namespace SYTENEX.REF.Models
 
 			if (_TaskId != _TaskId_ORIG)
 			{
-				tempUpdateClause = $"{seperator}TaskId = {_TaskId}";
+				tempUpdateClause = $"{seperator}TaskId = {_TaskId?.ToString() ?? "NULL"}";
 				seperator = ",";
 				commandText += tempUpdateClause;
 			}
@@ -1180,21 +1207,21 @@ namespace SYTENEX.REF.Models
 
 			if (_ComponentTypeId != _ComponentTypeId_ORIG)
 			{
-				tempUpdateClause = $"{seperator}ComponentTypeId = {_ComponentTypeId}";
+				tempUpdateClause = $"{seperator}ComponentTypeId = {_ComponentTypeId?.ToString() ?? "NULL"}";
 				seperator = ",";
 				commandText += tempUpdateClause;
 			}
 
 			if (_PartId != _PartId_ORIG)
 			{
-				tempUpdateClause = $"{seperator}PartId = {_PartId}";
+				tempUpdateClause = $"{seperator}PartId = {_PartId?.ToString() ?? "NULL"}";
 				seperator = ",";
 				commandText += tempUpdateClause;
 			}
 
 			if (_PerformTime != _PerformTime_ORIG)
 			{
-				tempUpdateClause = $"{seperator}PerformTime = '{_PerformTime}'";
+				tempUpdateClause = _PerformTime == null ? $"{seperator}PerformTime = NULL" : $"{seperator}PerformTime = '{_PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				seperator = ",";
 				commandText += tempUpdateClause;
 			}
@@ -1202,8 +1229,8 @@ namespace SYTENEX.REF.Models
 			if (_ComponentTypeName != _ComponentTypeName_ORIG)
 			{
 				string tempLocalVar = ComponentTypeName;
-				tempLocalVar = tempLocalVar.Replace("'", "''");
-				tempUpdateClause = $"{seperator}ComponentTypeName = '{tempLocalVar}'";
+				tempLocalVar = tempLocalVar?.Replace("'", "''");
+				tempUpdateClause = tempLocalVar == null ? $"{seperator}ComponentTypeName = NULL" : $"{seperator}ComponentTypeName = '{tempLocalVar}'";
 				seperator = ",";
 				commandText += tempUpdateClause;
 			}
@@ -1224,7 +1251,7 @@ namespace SYTENEX.REF.Models
 
 			if (_Timestamp != _Timestamp_ORIG)
 			{
-				tempUpdateClause = $"{seperator}Timestamp = '{_Timestamp}'";
+				tempUpdateClause = _Timestamp == null ? $"{seperator}Timestamp = NULL" : $"{seperator}Timestamp = '{_Timestamp.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				seperator = ",";
 				commandText += tempUpdateClause;
 			}
@@ -1232,8 +1259,8 @@ namespace SYTENEX.REF.Models
 			if (_Metrics != _Metrics_ORIG)
 			{
 				string tempLocalVar1 = Metrics;
-				tempLocalVar1 = tempLocalVar1.Replace("'", "''");
-				tempUpdateClause = $"{seperator}Metrics = '{tempLocalVar1}'";
+				tempLocalVar1 = tempLocalVar1?.Replace("'", "''");
+				tempUpdateClause = tempLocalVar1 == null ? $"{seperator}Metrics = NULL" : $"{seperator}Metrics = '{tempLocalVar1}'";
 				seperator = ",";
 				commandText += tempUpdateClause;
 			}
@@ -1241,8 +1268,8 @@ namespace SYTENEX.REF.Models
 			if (_Workers != _Workers_ORIG)
 			{
 				string tempLocalVar2 = Workers;
-				tempLocalVar2 = tempLocalVar2.Replace("'", "''");
-				tempUpdateClause = $"{seperator}Workers = '{tempLocalVar2}'";
+				tempLocalVar2 = tempLocalVar2?.Replace("'", "''");
+				tempUpdateClause = tempLocalVar2 == null ? $"{seperator}Workers = NULL" : $"{seperator}Workers = '{tempLocalVar2}'";
 				seperator = ",";
 				commandText += tempUpdateClause;
 			}
@@ -1250,8 +1277,8 @@ namespace SYTENEX.REF.Models
 			if (_Part != _Part_ORIG)
 			{
 				string tempLocalVar3 = Part;
-				tempLocalVar3 = tempLocalVar3.Replace("'", "''");
-				tempUpdateClause = $"{seperator}Part = '{tempLocalVar3}'";
+				tempLocalVar3 = tempLocalVar3?.Replace("'", "''");
+				tempUpdateClause = tempLocalVar3 == null ? $"{seperator}Part = NULL" : $"{seperator}Part = '{tempLocalVar3}'";
 				seperator = ",";
 				commandText += tempUpdateClause;
 			}
@@ -1259,7 +1286,7 @@ namespace SYTENEX.REF.Models
 			commandText += $" {where}";
 
 
-			if (commandText.Length > 0)
+			if (seperator.Length > 0)
 			{
 				results = database.ExecuteUpdate(commandText) > 0;
 			}
@@ -1285,7 +1312,7 @@ namespace SYTENEX.REF.Models
 			if (foundPrimaryKey)
 			{
 				results = Insert(database);
-				results.IdentityValid();
+				results?.IdentityValid();
 				if (results != null && results.RowCount > 0)
 				{
 					//if insert was successful, reset the dirty flag
