@@ -3,6 +3,7 @@ using CommonLibrary.Database;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 namespace SYTENEX.REF.Models
 {
 public class vPLStatus
@@ -296,7 +297,7 @@ public class vPLStatus
 						sourceColumn += 1;
 						logicalColumn += 1;
 					} else {
-						sourceColumn += 1;
+						if (logicalColumn == 0) sourceColumn += 1;
 						logicalColumn = 0;
 						columnMapping.Clear();
 					}
@@ -491,7 +492,7 @@ public class vPLStatus
 	public static vPLStatus SelectOne(Database database)
 	{
 		vPLStatus selectItem = null;
-		string sqlCommand = "SELECT * FROM vPLStatus WHERE ";
+		string sqlCommand = "SELECT * FROM vPLStatus";
 		DataTable selectResults = database.ExecuteSelect(sqlCommand);
 		if (selectResults.Rows.Count	> 0)
 		{	selectItem = new vPLStatus(selectResults.Rows[0]);
@@ -585,8 +586,8 @@ public class vPLStatus
 		if (SequenceNameDirty == true)
 		{	sqlColumns += $"{sqlSeperator}SequenceName";
 			string sequenceNameString = SequenceName;
-			sequenceNameString = sequenceNameString.Replace("'", "''");
-			sqlValues += $"{sqlSeperator}'{sequenceNameString}'";
+			sequenceNameString = sequenceNameString?.Replace("'", "''");
+			sqlValues += sequenceNameString == null ? $"{sqlSeperator}null" : $"{sqlSeperator}'{sequenceNameString}'";
  			sqlSeperator = ",";
 		}
 		if (LocationStateIdDirty == true)
@@ -597,8 +598,8 @@ public class vPLStatus
 		if (LocationStateNameDirty == true)
 		{	sqlColumns += $"{sqlSeperator}LocationStateName";
 			string locationStateNameString = LocationStateName;
-			locationStateNameString = locationStateNameString.Replace("'", "''");
-			sqlValues += $"{sqlSeperator}'{locationStateNameString}'";
+			locationStateNameString = locationStateNameString?.Replace("'", "''");
+			sqlValues += locationStateNameString == null ? $"{sqlSeperator}null" : $"{sqlSeperator}'{locationStateNameString}'";
  			sqlSeperator = ",";
 		}
 		if (TundishFinalSinceDirty == true)
@@ -607,7 +608,7 @@ public class vPLStatus
 			{	sqlValues += $"{sqlSeperator}null";
 			}
 			else
-			{	sqlValues += $"{sqlSeperator}'{_TundishFinalSince}'";
+			{	sqlValues += $"{sqlSeperator}'{_TundishFinalSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 			}
  			sqlSeperator = ",";
 		}
@@ -617,7 +618,7 @@ public class vPLStatus
 			{	sqlValues += $"{sqlSeperator}null";
 			}
 			else
-			{	sqlValues += $"{sqlSeperator}'{_ReadyForUseSince}'";
+			{	sqlValues += $"{sqlSeperator}'{_ReadyForUseSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 			}
  			sqlSeperator = ",";
 		}
@@ -627,41 +628,41 @@ public class vPLStatus
 			{	sqlValues += $"{sqlSeperator}null";
 			}
 			else
-			{	sqlValues += $"{sqlSeperator}'{_AimDeskullTime}'";
+			{	sqlValues += $"{sqlSeperator}'{_AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 			}
  			sqlSeperator = ",";
 		}
 		if (SupervisorCommentsDirty == true)
 		{	sqlColumns += $"{sqlSeperator}SupervisorComments";
 			string supervisorCommentsString = SupervisorComments;
-			supervisorCommentsString = supervisorCommentsString.Replace("'", "''");
-			sqlValues += $"{sqlSeperator}'{supervisorCommentsString}'";
+			supervisorCommentsString = supervisorCommentsString?.Replace("'", "''");
+			sqlValues += supervisorCommentsString == null ? $"{sqlSeperator}null" : $"{sqlSeperator}'{supervisorCommentsString}'";
  			sqlSeperator = ",";
 		}
 		if (OperatorCommentsDirty == true)
 		{	sqlColumns += $"{sqlSeperator}OperatorComments";
 			string operatorCommentsString = OperatorComments;
-			operatorCommentsString = operatorCommentsString.Replace("'", "''");
-			sqlValues += $"{sqlSeperator}'{operatorCommentsString}'";
+			operatorCommentsString = operatorCommentsString?.Replace("'", "''");
+			sqlValues += operatorCommentsString == null ? $"{sqlSeperator}null" : $"{sqlSeperator}'{operatorCommentsString}'";
  			sqlSeperator = ",";
 		}
 		if (MetricsDirty == true)
 		{	sqlColumns += $"{sqlSeperator}Metrics";
 			string metricsString = Metrics;
-			metricsString = metricsString.Replace("'", "''");
-			sqlValues += $"{sqlSeperator}'{metricsString}'";
+			metricsString = metricsString?.Replace("'", "''");
+			sqlValues += metricsString == null ? $"{sqlSeperator}null" : $"{sqlSeperator}'{metricsString}'";
  			sqlSeperator = ",";
 		}
 		if (LastRefurbishmentDirty == true)
 		{	sqlColumns += $"{sqlSeperator}LastRefurbishment";
 			string lastRefurbishmentString = LastRefurbishment;
-			lastRefurbishmentString = lastRefurbishmentString.Replace("'", "''");
-			sqlValues += $"{sqlSeperator}'{lastRefurbishmentString}'";
+			lastRefurbishmentString = lastRefurbishmentString?.Replace("'", "''");
+			sqlValues += lastRefurbishmentString == null ? $"{sqlSeperator}null" : $"{sqlSeperator}'{lastRefurbishmentString}'";
  			sqlSeperator = ",";
 		}
  		sqlStatement += sqlColumns + ")";
 		sqlStatement += sqlValues + ")";
-		return sqlStatement;
+		return sqlSeperator.Length > 0 ? sqlStatement : "";
 	}
 	public InsertResults Insert(Database database)
 	{	InsertResults results = null;
@@ -687,6 +688,23 @@ public class vPLStatus
 				OperatorCommentsDirty = false;
 				MetricsDirty = false;
 				LastRefurbishmentDirty = false;
+				_RootId_ORIG = _RootId;
+				_RootName_ORIG = _RootName;
+				_IsActive_ORIG = _IsActive;
+				_RootStateId_ORIG = _RootStateId;
+				_LocationId_ORIG = _LocationId;
+				_LocationName_ORIG = _LocationName;
+				_SequenceId_ORIG = _SequenceId;
+				_SequenceName_ORIG = _SequenceName;
+				_LocationStateId_ORIG = _LocationStateId;
+				_LocationStateName_ORIG = _LocationStateName;
+				_TundishFinalSince_ORIG = _TundishFinalSince;
+				_ReadyForUseSince_ORIG = _ReadyForUseSince;
+				_AimDeskullTime_ORIG = _AimDeskullTime;
+				_SupervisorComments_ORIG = _SupervisorComments;
+				_OperatorComments_ORIG = _OperatorComments;
+				_Metrics_ORIG = _Metrics;
+				_LastRefurbishment_ORIG = _LastRefurbishment;
 			}
 		}
 		return results;
@@ -812,7 +830,7 @@ public class vPLStatus
 				{	sqlClause = $"{sqlSeperator}TundishFinalSince = NULL";
 				}
 				else
-				{	sqlClause = $"{sqlSeperator}TundishFinalSince = '{_TundishFinalSince}'";
+				{	sqlClause = $"{sqlSeperator}TundishFinalSince = '{_TundishFinalSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				}
 				sqlSeperator = ",";
 				sqlCommand = sqlCommand + sqlClause;
@@ -823,7 +841,7 @@ public class vPLStatus
 				{	sqlClause = $"{sqlSeperator}ReadyForUseSince = NULL";
 				}
 				else
-				{	sqlClause = $"{sqlSeperator}ReadyForUseSince = '{_ReadyForUseSince}'";
+				{	sqlClause = $"{sqlSeperator}ReadyForUseSince = '{_ReadyForUseSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				}
 				sqlSeperator = ",";
 				sqlCommand = sqlCommand + sqlClause;
@@ -834,7 +852,7 @@ public class vPLStatus
 				{	sqlClause = $"{sqlSeperator}AimDeskullTime = NULL";
 				}
 				else
-				{	sqlClause = $"{sqlSeperator}AimDeskullTime = '{_AimDeskullTime}'";
+				{	sqlClause = $"{sqlSeperator}AimDeskullTime = '{_AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				}
 				sqlSeperator = ",";
 				sqlCommand = sqlCommand + sqlClause;
@@ -921,6 +939,23 @@ public class vPLStatus
 				OperatorCommentsDirty = false;
 				MetricsDirty = false;
 				LastRefurbishmentDirty = false;
+				_RootId_ORIG = _RootId;
+				_RootName_ORIG = _RootName;
+				_IsActive_ORIG = _IsActive;
+				_RootStateId_ORIG = _RootStateId;
+				_LocationId_ORIG = _LocationId;
+				_LocationName_ORIG = _LocationName;
+				_SequenceId_ORIG = _SequenceId;
+				_SequenceName_ORIG = _SequenceName;
+				_LocationStateId_ORIG = _LocationStateId;
+				_LocationStateName_ORIG = _LocationStateName;
+				_TundishFinalSince_ORIG = _TundishFinalSince;
+				_ReadyForUseSince_ORIG = _ReadyForUseSince;
+				_AimDeskullTime_ORIG = _AimDeskullTime;
+				_SupervisorComments_ORIG = _SupervisorComments;
+				_OperatorComments_ORIG = _OperatorComments;
+				_Metrics_ORIG = _Metrics;
+				_LastRefurbishment_ORIG = _LastRefurbishment;
 			}
 		}
 		return results;
@@ -958,7 +993,7 @@ public class vPLStatus
 			sqlCommand = sqlCommand + sqlClause;
 		}
 		if (_RootStateId != _RootStateId_ORIG)
-		{	sqlClause = $"{sqlSeperator}RootStateId = {_RootStateId}";
+		{	sqlClause = $"{sqlSeperator}RootStateId = {_RootStateId?.ToString() ?? "NULL"}";
 			sqlSeperator = ",";
 			sqlCommand = sqlCommand + sqlClause;
 		}
@@ -975,14 +1010,14 @@ public class vPLStatus
 			sqlCommand = sqlCommand + sqlClause;
 		}
 		if (_SequenceId != _SequenceId_ORIG)
-		{	sqlClause = $"{sqlSeperator}SequenceId = {_SequenceId}";
+		{	sqlClause = $"{sqlSeperator}SequenceId = {_SequenceId?.ToString() ?? "NULL"}";
 			sqlSeperator = ",";
 			sqlCommand = sqlCommand + sqlClause;
 		}
 		if (_SequenceName != _SequenceName_ORIG)
 		{	string sequenceNameString = SequenceName;
-			sequenceNameString = sequenceNameString.Replace("'", "''");
-			sqlClause = $"{sqlSeperator}SequenceName = '{sequenceNameString}'";
+			sequenceNameString = sequenceNameString?.Replace("'", "''");
+			sqlClause = sequenceNameString == null ? $"{sqlSeperator}SequenceName = NULL" : $"{sqlSeperator}SequenceName = '{sequenceNameString}'";
 			sqlSeperator = ",";
 			sqlCommand = sqlCommand + sqlClause;
 		}
@@ -993,57 +1028,57 @@ public class vPLStatus
 		}
 		if (_LocationStateName != _LocationStateName_ORIG)
 		{	string locationStateNameString = LocationStateName;
-			locationStateNameString = locationStateNameString.Replace("'", "''");
-			sqlClause = $"{sqlSeperator}LocationStateName = '{locationStateNameString}'";
+			locationStateNameString = locationStateNameString?.Replace("'", "''");
+			sqlClause = locationStateNameString == null ? $"{sqlSeperator}LocationStateName = NULL" : $"{sqlSeperator}LocationStateName = '{locationStateNameString}'";
 			sqlSeperator = ",";
 			sqlCommand = sqlCommand + sqlClause;
 		}
 		if (_TundishFinalSince != _TundishFinalSince_ORIG)
-		{	sqlClause = $"{sqlSeperator}TundishFinalSince = '{_TundishFinalSince}'";
+		{	sqlClause = _TundishFinalSince == null ? $"{sqlSeperator}TundishFinalSince = NULL" : $"{sqlSeperator}TundishFinalSince = '{_TundishFinalSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 			sqlSeperator = ",";
 			sqlCommand = sqlCommand + sqlClause;
 		}
 		if (_ReadyForUseSince != _ReadyForUseSince_ORIG)
-		{	sqlClause = $"{sqlSeperator}ReadyForUseSince = '{_ReadyForUseSince}'";
+		{	sqlClause = _ReadyForUseSince == null ? $"{sqlSeperator}ReadyForUseSince = NULL" : $"{sqlSeperator}ReadyForUseSince = '{_ReadyForUseSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 			sqlSeperator = ",";
 			sqlCommand = sqlCommand + sqlClause;
 		}
 		if (_AimDeskullTime != _AimDeskullTime_ORIG)
-		{	sqlClause = $"{sqlSeperator}AimDeskullTime = '{_AimDeskullTime}'";
+		{	sqlClause = _AimDeskullTime == null ? $"{sqlSeperator}AimDeskullTime = NULL" : $"{sqlSeperator}AimDeskullTime = '{_AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 			sqlSeperator = ",";
 			sqlCommand = sqlCommand + sqlClause;
 		}
 		if (_SupervisorComments != _SupervisorComments_ORIG)
 		{	string supervisorCommentsString = SupervisorComments;
-			supervisorCommentsString = supervisorCommentsString.Replace("'", "''");
-			sqlClause = $"{sqlSeperator}SupervisorComments = '{supervisorCommentsString}'";
+			supervisorCommentsString = supervisorCommentsString?.Replace("'", "''");
+			sqlClause = supervisorCommentsString == null ? $"{sqlSeperator}SupervisorComments = NULL" : $"{sqlSeperator}SupervisorComments = '{supervisorCommentsString}'";
 			sqlSeperator = ",";
 			sqlCommand = sqlCommand + sqlClause;
 		}
 		if (_OperatorComments != _OperatorComments_ORIG)
 		{	string operatorCommentsString = OperatorComments;
-			operatorCommentsString = operatorCommentsString.Replace("'", "''");
-			sqlClause = $"{sqlSeperator}OperatorComments = '{operatorCommentsString}'";
+			operatorCommentsString = operatorCommentsString?.Replace("'", "''");
+			sqlClause = operatorCommentsString == null ? $"{sqlSeperator}OperatorComments = NULL" : $"{sqlSeperator}OperatorComments = '{operatorCommentsString}'";
 			sqlSeperator = ",";
 			sqlCommand = sqlCommand + sqlClause;
 		}
 		if (_Metrics != _Metrics_ORIG)
 		{	string metricsString = Metrics;
-			metricsString = metricsString.Replace("'", "''");
-			sqlClause = $"{sqlSeperator}Metrics = '{metricsString}'";
+			metricsString = metricsString?.Replace("'", "''");
+			sqlClause = metricsString == null ? $"{sqlSeperator}Metrics = NULL" : $"{sqlSeperator}Metrics = '{metricsString}'";
 			sqlSeperator = ",";
 			sqlCommand = sqlCommand + sqlClause;
 		}
 		if (_LastRefurbishment != _LastRefurbishment_ORIG)
 		{	string lastRefurbishmentString = LastRefurbishment;
-			lastRefurbishmentString = lastRefurbishmentString.Replace("'", "''");
-			sqlClause = $"{sqlSeperator}LastRefurbishment = '{lastRefurbishmentString}'";
+			lastRefurbishmentString = lastRefurbishmentString?.Replace("'", "''");
+			sqlClause = lastRefurbishmentString == null ? $"{sqlSeperator}LastRefurbishment = NULL" : $"{sqlSeperator}LastRefurbishment = '{lastRefurbishmentString}'";
 			sqlSeperator = ",";
 			sqlCommand = sqlCommand + sqlClause;
 		}
 		sqlCommand = sqlCommand + " ";
 		sqlCommand = sqlCommand + where;
-		if (sqlCommand.Length > 0)
+		if (sqlSeperator.Length > 0)
 		{	results = (database.ExecuteUpdate(sqlCommand) > 0);
 		}
 		return results;
@@ -1058,7 +1093,7 @@ public class vPLStatus
 		}
 		if (status	== true)
 		{	results = Insert(database);
- 			results.IdentityValid();
+ 			results?.IdentityValid();
 			if (results != null && results.RowCount > 0)
 			{	dirty = false;
 			}
