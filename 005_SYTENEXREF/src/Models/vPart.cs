@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.Globalization;
 
 using CommonLibrary;
 using CommonLibrary.Database;
@@ -691,7 +692,7 @@ namespace SYTENEX.REF.Models
 		public static vPart SelectOne(Database database)
 		{
 			vPart retVal = null;
-			string sql = string.Format("SELECT * FROM vPart WHERE ");
+			string sql = string.Format("SELECT * FROM vPart");
 
 			DataTable results = database.ExecuteSelect(sql);
 			if (results.Rows.Count > 0)
@@ -784,8 +785,8 @@ namespace SYTENEX.REF.Models
 			{
 				sqlColumns += string.Format("{0}Description", separator);
 				string escapedString = Description;
-				escapedString = escapedString.Replace("'", "''");
-				sqlValues += string.Format("{0}'{1}'", separator, escapedString);
+				escapedString = escapedString?.Replace("'", "''");
+				sqlValues += escapedString == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, escapedString);
 				separator = ",";
 			}
 
@@ -793,8 +794,8 @@ namespace SYTENEX.REF.Models
 			{
 				sqlColumns += string.Format("{0}SKU", separator);
 				string escapedString = Sku;
-				escapedString = escapedString.Replace("'", "''");
-				sqlValues += string.Format("{0}'{1}'", separator, escapedString);
+				escapedString = escapedString?.Replace("'", "''");
+				sqlValues += escapedString == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, escapedString);
 				separator = ",";
 			}
 
@@ -802,8 +803,8 @@ namespace SYTENEX.REF.Models
 			{
 				sqlColumns += string.Format("{0}Unit", separator);
 				string escapedString = Unit;
-				escapedString = escapedString.Replace("'", "''");
-				sqlValues += string.Format("{0}'{1}'", separator, escapedString);
+				escapedString = escapedString?.Replace("'", "''");
+				sqlValues += escapedString == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, escapedString);
 				separator = ",";
 			}
 
@@ -865,7 +866,7 @@ namespace SYTENEX.REF.Models
 				}
 				else
 				{
-					sqlValues += string.Format("{0}'{1}'", separator, _RefurbishRequiredDate);
+					sqlValues += string.Format("{0}'{1}'", separator, _RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				}
 				separator = ",";
 			}
@@ -879,7 +880,7 @@ namespace SYTENEX.REF.Models
 				}
 				else
 				{
-					sqlValues += string.Format("{0}'{1}'", separator, _DepartureDate);
+					sqlValues += string.Format("{0}'{1}'", separator, _DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				}
 				separator = ",";
 			}
@@ -893,7 +894,7 @@ namespace SYTENEX.REF.Models
 				}
 				else
 				{
-					sqlValues += string.Format("{0}'{1}'", separator, _EstimatedArrivalDate);
+					sqlValues += string.Format("{0}'{1}'", separator, _EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				}
 				separator = ",";
 			}
@@ -907,7 +908,7 @@ namespace SYTENEX.REF.Models
 				}
 				else
 				{
-					sqlValues += string.Format("{0}'{1}'", separator, _ArrivalDate);
+					sqlValues += string.Format("{0}'{1}'", separator, _ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				}
 				separator = ",";
 			}
@@ -916,8 +917,8 @@ namespace SYTENEX.REF.Models
 			{
 				sqlColumns += string.Format("{0}Comments", separator);
 				string escapedString = Comments;
-				escapedString = escapedString.Replace("'", "''");
-				sqlValues += string.Format("{0}'{1}'", separator, escapedString);
+				escapedString = escapedString?.Replace("'", "''");
+				sqlValues += escapedString == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, escapedString);
 				separator = ",";
 			}
 
@@ -932,8 +933,8 @@ namespace SYTENEX.REF.Models
 			{
 				sqlColumns += string.Format("{0}ComponentTypeIds", separator);
 				string escapedString = ComponentTypeIds;
-				escapedString = escapedString.Replace("'", "''");
-				sqlValues += string.Format("{0}'{1}'", separator, escapedString);
+				escapedString = escapedString?.Replace("'", "''");
+				sqlValues += escapedString == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, escapedString);
 				separator = ",";
 			}
 
@@ -955,8 +956,8 @@ namespace SYTENEX.REF.Models
 			{
 				sqlColumns += string.Format("{0}Vendor", separator);
 				string escapedString = Vendor;
-				escapedString = escapedString.Replace("'", "''");
-				sqlValues += string.Format("{0}'{1}'", separator, escapedString);
+				escapedString = escapedString?.Replace("'", "''");
+				sqlValues += escapedString == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, escapedString);
 				separator = ",";
 			}
 
@@ -964,15 +965,15 @@ namespace SYTENEX.REF.Models
 			{
 				sqlColumns += string.Format("{0}RefurbishVendor", separator);
 				string escapedString = RefurbishVendor;
-				escapedString = escapedString.Replace("'", "''");
-				sqlValues += string.Format("{0}'{1}'", separator, escapedString);
+				escapedString = escapedString?.Replace("'", "''");
+				sqlValues += escapedString == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, escapedString);
 				separator = ",";
 			}
 
 			sqlStatement += sqlColumns + ")";
 			sqlStatement += sqlValues + ")";
 
-			return sqlStatement;
+			return separator.Length > 0 ? sqlStatement : "";
 		}
 		#endregion
 
@@ -1009,6 +1010,25 @@ namespace SYTENEX.REF.Models
 					IsTrackedDirty = false;
 					VendorDirty = false;
 					RefurbishVendorDirty = false;
+					_PartId_ORIG = _PartId;
+					_PartName_ORIG = _PartName;
+					_Description_ORIG = _Description;
+					_SKU_ORIG = _SKU;
+					_Unit_ORIG = _Unit;
+					_RootId_ORIG = _RootId;
+					_PartLifeStateId_ORIG = _PartLifeStateId;
+					_PartStateId_ORIG = _PartStateId;
+					_RefurbishRequiredByWorkerId_ORIG = _RefurbishRequiredByWorkerId;
+					_RefurbishRequiredDate_ORIG = _RefurbishRequiredDate;
+					_DepartureDate_ORIG = _DepartureDate;
+					_EstimatedArrivalDate_ORIG = _EstimatedArrivalDate;
+					_ArrivalDate_ORIG = _ArrivalDate;
+					_Comments_ORIG = _Comments;
+					_IsActive_ORIG = _IsActive;
+					_ComponentTypeIds_ORIG = _ComponentTypeIds;
+					_IsTracked_ORIG = _IsTracked;
+					_Vendor_ORIG = _Vendor;
+					_RefurbishVendor_ORIG = _RefurbishVendor;
 				}
 			}
 
@@ -1184,7 +1204,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						results = string.Format("{0}RefurbishRequiredDate = '{1}'", separator, _RefurbishRequiredDate);
+						results = string.Format("{0}RefurbishRequiredDate = '{1}'", separator, _RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 					separator = ",";
 					sql += results;
@@ -1199,7 +1219,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						results = string.Format("{0}DepartureDate = '{1}'", separator, _DepartureDate);
+						results = string.Format("{0}DepartureDate = '{1}'", separator, _DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 					separator = ",";
 					sql += results;
@@ -1214,7 +1234,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						results = string.Format("{0}EstimatedArrivalDate = '{1}'", separator, _EstimatedArrivalDate);
+						results = string.Format("{0}EstimatedArrivalDate = '{1}'", separator, _EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 					separator = ",";
 					sql += results;
@@ -1229,7 +1249,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						results = string.Format("{0}ArrivalDate = '{1}'", separator, _ArrivalDate);
+						results = string.Format("{0}ArrivalDate = '{1}'", separator, _ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 					separator = ",";
 					sql += results;
@@ -1371,6 +1391,25 @@ namespace SYTENEX.REF.Models
 					IsTrackedDirty = false;
 					VendorDirty = false;
 					RefurbishVendorDirty = false;
+					_PartId_ORIG = _PartId;
+					_PartName_ORIG = _PartName;
+					_Description_ORIG = _Description;
+					_SKU_ORIG = _SKU;
+					_Unit_ORIG = _Unit;
+					_RootId_ORIG = _RootId;
+					_PartLifeStateId_ORIG = _PartLifeStateId;
+					_PartStateId_ORIG = _PartStateId;
+					_RefurbishRequiredByWorkerId_ORIG = _RefurbishRequiredByWorkerId;
+					_RefurbishRequiredDate_ORIG = _RefurbishRequiredDate;
+					_DepartureDate_ORIG = _DepartureDate;
+					_EstimatedArrivalDate_ORIG = _EstimatedArrivalDate;
+					_ArrivalDate_ORIG = _ArrivalDate;
+					_Comments_ORIG = _Comments;
+					_IsActive_ORIG = _IsActive;
+					_ComponentTypeIds_ORIG = _ComponentTypeIds;
+					_IsTracked_ORIG = _IsTracked;
+					_Vendor_ORIG = _Vendor;
+					_RefurbishVendor_ORIG = _RefurbishVendor;
 				}
 			}
 
@@ -1425,8 +1464,8 @@ namespace SYTENEX.REF.Models
 			if (_Description != _Description_ORIG)
 			{
 				string escapedString = Description;
-				escapedString = escapedString.Replace("'", "''");
-				results = string.Format("{0}Description = '{1}'", separator, escapedString);
+				escapedString = escapedString?.Replace("'", "''");
+				results = escapedString == null ? string.Format("{0}Description = NULL", separator) : string.Format("{0}Description = '{1}'", separator, escapedString);
 				separator = ",";
 				sql += results;
 			}
@@ -1434,8 +1473,8 @@ namespace SYTENEX.REF.Models
 			if (_SKU != _SKU_ORIG)
 			{
 				string escapedString = Sku;
-				escapedString = escapedString.Replace("'", "''");
-				results = string.Format("{0}SKU = '{1}'", separator, escapedString);
+				escapedString = escapedString?.Replace("'", "''");
+				results = escapedString == null ? string.Format("{0}SKU = NULL", separator) : string.Format("{0}SKU = '{1}'", separator, escapedString);
 				separator = ",";
 				sql += results;
 			}
@@ -1443,22 +1482,22 @@ namespace SYTENEX.REF.Models
 			if (_Unit != _Unit_ORIG)
 			{
 				string escapedString = Unit;
-				escapedString = escapedString.Replace("'", "''");
-				results = string.Format("{0}Unit = '{1}'", separator, escapedString);
+				escapedString = escapedString?.Replace("'", "''");
+				results = escapedString == null ? string.Format("{0}Unit = NULL", separator) : string.Format("{0}Unit = '{1}'", separator, escapedString);
 				separator = ",";
 				sql += results;
 			}
 
 			if (_RootId != _RootId_ORIG)
 			{
-				results = string.Format("{0}RootId = {1}", separator, _RootId);
+				results = string.Format("{0}RootId = {1}", separator, _RootId?.ToString() ?? "NULL");
 				separator = ",";
 				sql += results;
 			}
 
 			if (_PartLifeStateId != _PartLifeStateId_ORIG)
 			{
-				results = string.Format("{0}PartLifeStateId = {1}", separator, _PartLifeStateId);
+				results = string.Format("{0}PartLifeStateId = {1}", separator, _PartLifeStateId?.ToString() ?? "NULL");
 				separator = ",";
 				sql += results;
 			}
@@ -1472,35 +1511,35 @@ namespace SYTENEX.REF.Models
 
 			if (_RefurbishRequiredByWorkerId != _RefurbishRequiredByWorkerId_ORIG)
 			{
-				results = string.Format("{0}RefurbishRequiredByWorkerId = {1}", separator, _RefurbishRequiredByWorkerId);
+				results = string.Format("{0}RefurbishRequiredByWorkerId = {1}", separator, _RefurbishRequiredByWorkerId?.ToString() ?? "NULL");
 				separator = ",";
 				sql += results;
 			}
 
 			if (_RefurbishRequiredDate != _RefurbishRequiredDate_ORIG)
 			{
-				results = string.Format("{0}RefurbishRequiredDate = '{1}'", separator, _RefurbishRequiredDate);
+				results = _RefurbishRequiredDate.HasValue ? string.Format("{0}RefurbishRequiredDate = '{1}'", separator, _RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}RefurbishRequiredDate = NULL", separator);
 				separator = ",";
 				sql += results;
 			}
 
 			if (_DepartureDate != _DepartureDate_ORIG)
 			{
-				results = string.Format("{0}DepartureDate = '{1}'", separator, _DepartureDate);
+				results = _DepartureDate.HasValue ? string.Format("{0}DepartureDate = '{1}'", separator, _DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}DepartureDate = NULL", separator);
 				separator = ",";
 				sql += results;
 			}
 
 			if (_EstimatedArrivalDate != _EstimatedArrivalDate_ORIG)
 			{
-				results = string.Format("{0}EstimatedArrivalDate = '{1}'", separator, _EstimatedArrivalDate);
+				results = _EstimatedArrivalDate.HasValue ? string.Format("{0}EstimatedArrivalDate = '{1}'", separator, _EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}EstimatedArrivalDate = NULL", separator);
 				separator = ",";
 				sql += results;
 			}
 
 			if (_ArrivalDate != _ArrivalDate_ORIG)
 			{
-				results = string.Format("{0}ArrivalDate = '{1}'", separator, _ArrivalDate);
+				results = _ArrivalDate.HasValue ? string.Format("{0}ArrivalDate = '{1}'", separator, _ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}ArrivalDate = NULL", separator);
 				separator = ",";
 				sql += results;
 			}
@@ -1508,8 +1547,8 @@ namespace SYTENEX.REF.Models
 			if (_Comments != _Comments_ORIG)
 			{
 				string escapedString = Comments;
-				escapedString = escapedString.Replace("'", "''");
-				results = string.Format("{0}Comments = '{1}'", separator, escapedString);
+				escapedString = escapedString?.Replace("'", "''");
+				results = escapedString == null ? string.Format("{0}Comments = NULL", separator) : string.Format("{0}Comments = '{1}'", separator, escapedString);
 				separator = ",";
 				sql += results;
 			}
@@ -1524,15 +1563,15 @@ namespace SYTENEX.REF.Models
 			if (_ComponentTypeIds != _ComponentTypeIds_ORIG)
 			{
 				string escapedString = ComponentTypeIds;
-				escapedString = escapedString.Replace("'", "''");
-				results = string.Format("{0}ComponentTypeIds = '{1}'", separator, escapedString);
+				escapedString = escapedString?.Replace("'", "''");
+				results = escapedString == null ? string.Format("{0}ComponentTypeIds = NULL", separator) : string.Format("{0}ComponentTypeIds = '{1}'", separator, escapedString);
 				separator = ",";
 				sql += results;
 			}
 
 			if (_IsTracked != _IsTracked_ORIG)
 			{
-				results = string.Format("{0}IsTracked = {1}", separator, _IsTracked);
+				results = string.Format("{0}IsTracked = {1}", separator, _IsTracked?.ToString() ?? "NULL");
 				separator = ",";
 				sql += results;
 			}
@@ -1540,8 +1579,8 @@ namespace SYTENEX.REF.Models
 			if (_Vendor != _Vendor_ORIG)
 			{
 				string escapedString = Vendor;
-				escapedString = escapedString.Replace("'", "''");
-				results = string.Format("{0}Vendor = '{1}'", separator, escapedString);
+				escapedString = escapedString?.Replace("'", "''");
+				results = escapedString == null ? string.Format("{0}Vendor = NULL", separator) : string.Format("{0}Vendor = '{1}'", separator, escapedString);
 				separator = ",";
 				sql += results;
 			}
@@ -1549,8 +1588,8 @@ namespace SYTENEX.REF.Models
 			if (_RefurbishVendor != _RefurbishVendor_ORIG)
 			{
 				string escapedString = RefurbishVendor;
-				escapedString = escapedString.Replace("'", "''");
-				results = string.Format("{0}RefurbishVendor = '{1}'", separator, escapedString);
+				escapedString = escapedString?.Replace("'", "''");
+				results = escapedString == null ? string.Format("{0}RefurbishVendor = NULL", separator) : string.Format("{0}RefurbishVendor = '{1}'", separator, escapedString);
 				separator = ",";
 				sql += results;
 			}
@@ -1558,7 +1597,7 @@ namespace SYTENEX.REF.Models
 			sql += " ";
 			sql += where;
 
-			if (sql.Length > 0)
+			if (separator.Length > 0)
 			{
 				retVal = database.ExecuteUpdate(sql) > 0;
 			}
@@ -1583,7 +1622,7 @@ namespace SYTENEX.REF.Models
 			if (doInsert)
 			{
 				retVal = Insert(database);
-				retVal.IdentityValid();
+				retVal?.IdentityValid();
 
 				if (retVal != null && retVal.RowCount > 0)
 				{
@@ -1833,7 +1872,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sourceIdx++;
+						if (idx == 0) sourceIdx++;
 						idx = 0;
 						columnNames.Clear();
 					}
