@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using CommonLibrary;
 using CommonLibrary.Database;
 
@@ -426,7 +427,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        index0++;
+                        if (index1 == 0) index0++;
                         index1 = 0;
 
                         columns.Clear();
@@ -876,7 +877,7 @@ namespace SYTENEX.REF.Models
         public static vPartComponentType SelectOne(Database database)
         {
             vPartComponentType record = null;
-            string sql = @"SELECT * FROM vPartComponentType WHERE ";
+            string sql = @"SELECT * FROM vPartComponentType";
 
             DataTable recordTable = database.ExecuteSelect(sql);
 
@@ -958,7 +959,7 @@ namespace SYTENEX.REF.Models
             if (PartIdDirty)
             {
                     sqlColumns += string.Format("{0}PartId", delimiterInsert);
-					sqlValues += string.Format("{0}{1}", delimiterInsert, this._PartId);
+					sqlValues += string.Format("{0}{1}", delimiterInsert, this._PartId?.ToString() ?? "null");
                     delimiterInsert = ",";
             }
 
@@ -968,8 +969,8 @@ namespace SYTENEX.REF.Models
                     sqlColumns += string.Format("{0}PartName", delimiterInsert);
 					{
 						string quoteHandler = PartName;
-						quoteHandler = quoteHandler.Replace("'", "''");
-						sqlValues += string.Format("{0}'{1}'", delimiterInsert, quoteHandler);
+						quoteHandler = quoteHandler?.Replace("'", "''");
+						sqlValues += quoteHandler == null ? string.Format("{0}null", delimiterInsert) : string.Format("{0}'{1}'", delimiterInsert, quoteHandler);
 					}
                     delimiterInsert = ",";
             }
@@ -980,8 +981,8 @@ namespace SYTENEX.REF.Models
                     sqlColumns += string.Format("{0}Description", delimiterInsert);
 					{
 						string quoteHandler = Description;
-						quoteHandler = quoteHandler.Replace("'", "''");
-						sqlValues += string.Format("{0}'{1}'", delimiterInsert, quoteHandler);
+						quoteHandler = quoteHandler?.Replace("'", "''");
+						sqlValues += quoteHandler == null ? string.Format("{0}null", delimiterInsert) : string.Format("{0}'{1}'", delimiterInsert, quoteHandler);
 					}
                     delimiterInsert = ",";
             }
@@ -992,8 +993,8 @@ namespace SYTENEX.REF.Models
                     sqlColumns += string.Format("{0}SKU", delimiterInsert);
 					{
 						string quoteHandler = Sku;
-						quoteHandler = quoteHandler.Replace("'", "''");
-						sqlValues += string.Format("{0}'{1}'", delimiterInsert, quoteHandler);
+						quoteHandler = quoteHandler?.Replace("'", "''");
+						sqlValues += quoteHandler == null ? string.Format("{0}null", delimiterInsert) : string.Format("{0}'{1}'", delimiterInsert, quoteHandler);
 					}
                     delimiterInsert = ",";
             }
@@ -1004,8 +1005,8 @@ namespace SYTENEX.REF.Models
                     sqlColumns += string.Format("{0}Unit", delimiterInsert);
 					{
 						string quoteHandler = Unit;
-						quoteHandler = quoteHandler.Replace("'", "''");
-						sqlValues += string.Format("{0}'{1}'", delimiterInsert, quoteHandler);
+						quoteHandler = quoteHandler?.Replace("'", "''");
+						sqlValues += quoteHandler == null ? string.Format("{0}null", delimiterInsert) : string.Format("{0}'{1}'", delimiterInsert, quoteHandler);
 					}
                     delimiterInsert = ",";
             }
@@ -1016,8 +1017,8 @@ namespace SYTENEX.REF.Models
                     sqlColumns += string.Format("{0}RefurbishVendor", delimiterInsert);
 					{
 						string quoteHandler = RefurbishVendor;
-						quoteHandler = quoteHandler.Replace("'", "''");
-						sqlValues += string.Format("{0}'{1}'", delimiterInsert, quoteHandler);
+						quoteHandler = quoteHandler?.Replace("'", "''");
+						sqlValues += quoteHandler == null ? string.Format("{0}null", delimiterInsert) : string.Format("{0}'{1}'", delimiterInsert, quoteHandler);
 					}
                     delimiterInsert = ",";
             }
@@ -1026,7 +1027,7 @@ namespace SYTENEX.REF.Models
             if (RefurbishRequiredByWorkerIdDirty)
             {
                     sqlColumns += string.Format("{0}RefurbishRequiredByWorkerId", delimiterInsert);
-					sqlValues += string.Format("{0}{1}", delimiterInsert, this._RefurbishRequiredByWorkerId);
+					sqlValues += string.Format("{0}{1}", delimiterInsert, this._RefurbishRequiredByWorkerId?.ToString() ?? "null");
                     delimiterInsert = ",";
             }
 
@@ -1034,7 +1035,7 @@ namespace SYTENEX.REF.Models
             if (RefurbishRequiredDateDirty)
             {
                     sqlColumns += string.Format("{0}RefurbishRequiredDate", delimiterInsert);
-					sqlValues += string.Format("{0}'{1}'", delimiterInsert, this._RefurbishRequiredDate);
+					sqlValues += this._RefurbishRequiredDate.HasValue ? string.Format("{0}'{1}'", delimiterInsert, this._RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", delimiterInsert);
                     delimiterInsert = ",";
             }
 
@@ -1042,7 +1043,7 @@ namespace SYTENEX.REF.Models
             if (DepartureDateDirty)
             {
                     sqlColumns += string.Format("{0}DepartureDate", delimiterInsert);
-					sqlValues += string.Format("{0}'{1}'", delimiterInsert, this._DepartureDate);
+					sqlValues += this._DepartureDate.HasValue ? string.Format("{0}'{1}'", delimiterInsert, this._DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", delimiterInsert);
                     delimiterInsert = ",";
             }
 
@@ -1050,7 +1051,7 @@ namespace SYTENEX.REF.Models
             if (EstimatedArrivalDateDirty)
             {
                     sqlColumns += string.Format("{0}EstimatedArrivalDate", delimiterInsert);
-					sqlValues += string.Format("{0}'{1}'", delimiterInsert, this._EstimatedArrivalDate);
+					sqlValues += this._EstimatedArrivalDate.HasValue ? string.Format("{0}'{1}'", delimiterInsert, this._EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", delimiterInsert);
                     delimiterInsert = ",";
             }
 
@@ -1058,7 +1059,7 @@ namespace SYTENEX.REF.Models
             if (ArrivalDateDirty)
             {
                     sqlColumns += string.Format("{0}ArrivalDate", delimiterInsert);
-					sqlValues += string.Format("{0}'{1}'", delimiterInsert, this._ArrivalDate);
+					sqlValues += this._ArrivalDate.HasValue ? string.Format("{0}'{1}'", delimiterInsert, this._ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", delimiterInsert);
                     delimiterInsert = ",";
             }
 
@@ -1066,7 +1067,7 @@ namespace SYTENEX.REF.Models
             if (IsActiveDirty)
             {
                     sqlColumns += string.Format("{0}IsActive", delimiterInsert);
-					sqlValues += string.Format("{0}{1}", delimiterInsert, this._IsActive);
+					sqlValues += string.Format("{0}{1}", delimiterInsert, this._IsActive?.ToString() ?? "null");
                     delimiterInsert = ",";
             }
 
@@ -1076,8 +1077,8 @@ namespace SYTENEX.REF.Models
                     sqlColumns += string.Format("{0}Vendor", delimiterInsert);
 					{
 						string quoteHandler = Vendor;
-						quoteHandler = quoteHandler.Replace("'", "''");
-						sqlValues += string.Format("{0}'{1}'", delimiterInsert, quoteHandler);
+						quoteHandler = quoteHandler?.Replace("'", "''");
+						sqlValues += quoteHandler == null ? string.Format("{0}null", delimiterInsert) : string.Format("{0}'{1}'", delimiterInsert, quoteHandler);
 					}
                     delimiterInsert = ",";
             }
@@ -1086,7 +1087,7 @@ namespace SYTENEX.REF.Models
             if (PartStateIdDirty)
             {
                     sqlColumns += string.Format("{0}PartStateId", delimiterInsert);
-					sqlValues += string.Format("{0}{1}", delimiterInsert, this._PartStateId);
+					sqlValues += string.Format("{0}{1}", delimiterInsert, this._PartStateId?.ToString() ?? "null");
                     delimiterInsert = ",";
             }
 
@@ -1094,7 +1095,7 @@ namespace SYTENEX.REF.Models
             if (PartInUseStateIdDirty)
             {
                     sqlColumns += string.Format("{0}PartInUseStateId", delimiterInsert);
-					sqlValues += string.Format("{0}{1}", delimiterInsert, this._PartInUseStateId);
+					sqlValues += string.Format("{0}{1}", delimiterInsert, this._PartInUseStateId?.ToString() ?? "null");
                     delimiterInsert = ",";
             }
 
@@ -1102,14 +1103,14 @@ namespace SYTENEX.REF.Models
             if (PartLifeStateIdDirty)
             {
                     sqlColumns += string.Format("{0}PartLifeStateId", delimiterInsert);
-					sqlValues += string.Format("{0}{1}", delimiterInsert, this._PartLifeStateId);
+					sqlValues += string.Format("{0}{1}", delimiterInsert, this._PartLifeStateId?.ToString() ?? "null");
                     delimiterInsert = ",";
             }
 
             sql += sqlColumns + ")";
             sql += sqlValues + ")";
 
-            return sql;
+            return delimiterInsert.Length > 0 ? sql : "";
         }
 
         public InsertResults Insert(Database database)
@@ -1141,6 +1142,23 @@ namespace SYTENEX.REF.Models
 						PartStateIdDirty = false;
 						PartInUseStateIdDirty = false;
 						PartLifeStateIdDirty = false;
+						_ComponentTypeId_ORIG = _ComponentTypeId;
+						_PartId_ORIG = _PartId;
+						_PartName_ORIG = _PartName;
+						_Description_ORIG = _Description;
+						_SKU_ORIG = _SKU;
+						_Unit_ORIG = _Unit;
+						_RefurbishVendor_ORIG = _RefurbishVendor;
+						_RefurbishRequiredByWorkerId_ORIG = _RefurbishRequiredByWorkerId;
+						_RefurbishRequiredDate_ORIG = _RefurbishRequiredDate;
+						_DepartureDate_ORIG = _DepartureDate;
+						_EstimatedArrivalDate_ORIG = _EstimatedArrivalDate;
+						_ArrivalDate_ORIG = _ArrivalDate;
+						_IsActive_ORIG = _IsActive;
+						_Vendor_ORIG = _Vendor;
+						_PartStateId_ORIG = _PartStateId;
+						_PartInUseStateId_ORIG = _PartInUseStateId;
+						_PartLifeStateId_ORIG = _PartLifeStateId;
                 }
             }
 
@@ -1330,7 +1348,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sqlSET = string.Format("{0}RefurbishRequiredDate = '{1}'", delimiterUpdate, this._RefurbishRequiredDate);
+                        sqlSET = string.Format("{0}RefurbishRequiredDate = '{1}'", delimiterUpdate, this._RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
 
                     delimiterUpdate = ",";
@@ -1348,7 +1366,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sqlSET = string.Format("{0}DepartureDate = '{1}'", delimiterUpdate, this._DepartureDate);
+                        sqlSET = string.Format("{0}DepartureDate = '{1}'", delimiterUpdate, this._DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
 
                     delimiterUpdate = ",";
@@ -1366,7 +1384,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sqlSET = string.Format("{0}EstimatedArrivalDate = '{1}'", delimiterUpdate, this._EstimatedArrivalDate);
+                        sqlSET = string.Format("{0}EstimatedArrivalDate = '{1}'", delimiterUpdate, this._EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
 
                     delimiterUpdate = ",";
@@ -1384,7 +1402,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sqlSET = string.Format("{0}ArrivalDate = '{1}'", delimiterUpdate, this._ArrivalDate);
+                        sqlSET = string.Format("{0}ArrivalDate = '{1}'", delimiterUpdate, this._ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
 
                     delimiterUpdate = ",";
@@ -1522,6 +1540,23 @@ namespace SYTENEX.REF.Models
 						PartStateIdDirty = false;
 						PartInUseStateIdDirty = false;
 						PartLifeStateIdDirty = false;
+						_ComponentTypeId_ORIG = _ComponentTypeId;
+						_PartId_ORIG = _PartId;
+						_PartName_ORIG = _PartName;
+						_Description_ORIG = _Description;
+						_SKU_ORIG = _SKU;
+						_Unit_ORIG = _Unit;
+						_RefurbishVendor_ORIG = _RefurbishVendor;
+						_RefurbishRequiredByWorkerId_ORIG = _RefurbishRequiredByWorkerId;
+						_RefurbishRequiredDate_ORIG = _RefurbishRequiredDate;
+						_DepartureDate_ORIG = _DepartureDate;
+						_EstimatedArrivalDate_ORIG = _EstimatedArrivalDate;
+						_ArrivalDate_ORIG = _ArrivalDate;
+						_IsActive_ORIG = _IsActive;
+						_Vendor_ORIG = _Vendor;
+						_PartStateId_ORIG = _PartStateId;
+						_PartInUseStateId_ORIG = _PartInUseStateId;
+						_PartLifeStateId_ORIG = _PartLifeStateId;
                 }
             }
 
@@ -1562,7 +1597,7 @@ namespace SYTENEX.REF.Models
 
 				            if (_PartId != _PartId_ORIG)
             {
-                sqlSET = string.Format("{0}PartId = {1}", columnDelimiter, this._PartId);
+                sqlSET = string.Format("{0}PartId = {1}", columnDelimiter, this._PartId?.ToString() ?? "NULL");
                 columnDelimiter = ",";
 
                 sql += sqlSET;
@@ -1573,8 +1608,8 @@ namespace SYTENEX.REF.Models
 
 				{
 					string quoteHandler = PartName;
-					quoteHandler = quoteHandler.Replace("'", "''");
-					sqlSET = string.Format("{0}PartName = '{1}'", columnDelimiter, quoteHandler);
+					quoteHandler = quoteHandler?.Replace("'", "''");
+					sqlSET = quoteHandler == null ? string.Format("{0}PartName = NULL", columnDelimiter) : string.Format("{0}PartName = '{1}'", columnDelimiter, quoteHandler);
 				}
                 columnDelimiter = ",";
 
@@ -1586,8 +1621,8 @@ namespace SYTENEX.REF.Models
 
 				{
 					string quoteHandler = Description;
-					quoteHandler = quoteHandler.Replace("'", "''");
-					sqlSET = string.Format("{0}Description = '{1}'", columnDelimiter, quoteHandler);
+					quoteHandler = quoteHandler?.Replace("'", "''");
+					sqlSET = quoteHandler == null ? string.Format("{0}Description = NULL", columnDelimiter) : string.Format("{0}Description = '{1}'", columnDelimiter, quoteHandler);
 				}
                 columnDelimiter = ",";
 
@@ -1599,8 +1634,8 @@ namespace SYTENEX.REF.Models
 
 				{
 					string quoteHandler = Sku;
-					quoteHandler = quoteHandler.Replace("'", "''");
-					sqlSET = string.Format("{0}SKU = '{1}'", columnDelimiter, quoteHandler);
+					quoteHandler = quoteHandler?.Replace("'", "''");
+					sqlSET = quoteHandler == null ? string.Format("{0}SKU = NULL", columnDelimiter) : string.Format("{0}SKU = '{1}'", columnDelimiter, quoteHandler);
 				}
                 columnDelimiter = ",";
 
@@ -1612,8 +1647,8 @@ namespace SYTENEX.REF.Models
 
 				{
 					string quoteHandler = Unit;
-					quoteHandler = quoteHandler.Replace("'", "''");
-					sqlSET = string.Format("{0}Unit = '{1}'", columnDelimiter, quoteHandler);
+					quoteHandler = quoteHandler?.Replace("'", "''");
+					sqlSET = quoteHandler == null ? string.Format("{0}Unit = NULL", columnDelimiter) : string.Format("{0}Unit = '{1}'", columnDelimiter, quoteHandler);
 				}
                 columnDelimiter = ",";
 
@@ -1625,8 +1660,8 @@ namespace SYTENEX.REF.Models
 
 				{
 					string quoteHandler = RefurbishVendor;
-					quoteHandler = quoteHandler.Replace("'", "''");
-					sqlSET = string.Format("{0}RefurbishVendor = '{1}'", columnDelimiter, quoteHandler);
+					quoteHandler = quoteHandler?.Replace("'", "''");
+					sqlSET = quoteHandler == null ? string.Format("{0}RefurbishVendor = NULL", columnDelimiter) : string.Format("{0}RefurbishVendor = '{1}'", columnDelimiter, quoteHandler);
 				}
                 columnDelimiter = ",";
 
@@ -1635,7 +1670,7 @@ namespace SYTENEX.REF.Models
 
 				            if (_RefurbishRequiredByWorkerId != _RefurbishRequiredByWorkerId_ORIG)
             {
-                sqlSET = string.Format("{0}RefurbishRequiredByWorkerId = {1}", columnDelimiter, this._RefurbishRequiredByWorkerId);
+                sqlSET = string.Format("{0}RefurbishRequiredByWorkerId = {1}", columnDelimiter, this._RefurbishRequiredByWorkerId?.ToString() ?? "NULL");
                 columnDelimiter = ",";
 
                 sql += sqlSET;
@@ -1643,7 +1678,7 @@ namespace SYTENEX.REF.Models
 
 				            if (_RefurbishRequiredDate != _RefurbishRequiredDate_ORIG)
             {
-                sqlSET = string.Format("{0}RefurbishRequiredDate = '{1}'", columnDelimiter, this._RefurbishRequiredDate);
+                sqlSET = this._RefurbishRequiredDate.HasValue ? string.Format("{0}RefurbishRequiredDate = '{1}'", columnDelimiter, this._RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}RefurbishRequiredDate = NULL", columnDelimiter);
                 columnDelimiter = ",";
 
                 sql += sqlSET;
@@ -1651,7 +1686,7 @@ namespace SYTENEX.REF.Models
 
 				            if (_DepartureDate != _DepartureDate_ORIG)
             {
-                sqlSET = string.Format("{0}DepartureDate = '{1}'", columnDelimiter, this._DepartureDate);
+                sqlSET = this._DepartureDate.HasValue ? string.Format("{0}DepartureDate = '{1}'", columnDelimiter, this._DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}DepartureDate = NULL", columnDelimiter);
                 columnDelimiter = ",";
 
                 sql += sqlSET;
@@ -1659,7 +1694,7 @@ namespace SYTENEX.REF.Models
 
 				            if (_EstimatedArrivalDate != _EstimatedArrivalDate_ORIG)
             {
-                sqlSET = string.Format("{0}EstimatedArrivalDate = '{1}'", columnDelimiter, this._EstimatedArrivalDate);
+                sqlSET = this._EstimatedArrivalDate.HasValue ? string.Format("{0}EstimatedArrivalDate = '{1}'", columnDelimiter, this._EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}EstimatedArrivalDate = NULL", columnDelimiter);
                 columnDelimiter = ",";
 
                 sql += sqlSET;
@@ -1667,7 +1702,7 @@ namespace SYTENEX.REF.Models
 
 				            if (_ArrivalDate != _ArrivalDate_ORIG)
             {
-                sqlSET = string.Format("{0}ArrivalDate = '{1}'", columnDelimiter, this._ArrivalDate);
+                sqlSET = this._ArrivalDate.HasValue ? string.Format("{0}ArrivalDate = '{1}'", columnDelimiter, this._ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}ArrivalDate = NULL", columnDelimiter);
                 columnDelimiter = ",";
 
                 sql += sqlSET;
@@ -1675,7 +1710,7 @@ namespace SYTENEX.REF.Models
 
 				            if (_IsActive != _IsActive_ORIG)
             {
-                sqlSET = string.Format("{0}IsActive = {1}", columnDelimiter, this._IsActive);
+                sqlSET = string.Format("{0}IsActive = {1}", columnDelimiter, this._IsActive?.ToString() ?? "NULL");
                 columnDelimiter = ",";
 
                 sql += sqlSET;
@@ -1686,8 +1721,8 @@ namespace SYTENEX.REF.Models
 
 				{
 					string quoteHandler = Vendor;
-					quoteHandler = quoteHandler.Replace("'", "''");
-					sqlSET = string.Format("{0}Vendor = '{1}'", columnDelimiter, quoteHandler);
+					quoteHandler = quoteHandler?.Replace("'", "''");
+					sqlSET = quoteHandler == null ? string.Format("{0}Vendor = NULL", columnDelimiter) : string.Format("{0}Vendor = '{1}'", columnDelimiter, quoteHandler);
 				}
                 columnDelimiter = ",";
 
@@ -1696,7 +1731,7 @@ namespace SYTENEX.REF.Models
 
 				            if (_PartStateId != _PartStateId_ORIG)
             {
-                sqlSET = string.Format("{0}PartStateId = {1}", columnDelimiter, this._PartStateId);
+                sqlSET = string.Format("{0}PartStateId = {1}", columnDelimiter, this._PartStateId?.ToString() ?? "NULL");
                 columnDelimiter = ",";
 
                 sql += sqlSET;
@@ -1704,7 +1739,7 @@ namespace SYTENEX.REF.Models
 
 				            if (_PartInUseStateId != _PartInUseStateId_ORIG)
             {
-                sqlSET = string.Format("{0}PartInUseStateId = {1}", columnDelimiter, this._PartInUseStateId);
+                sqlSET = string.Format("{0}PartInUseStateId = {1}", columnDelimiter, this._PartInUseStateId?.ToString() ?? "NULL");
                 columnDelimiter = ",";
 
                 sql += sqlSET;
@@ -1712,7 +1747,7 @@ namespace SYTENEX.REF.Models
 
 				            if (_PartLifeStateId != _PartLifeStateId_ORIG)
             {
-                sqlSET = string.Format("{0}PartLifeStateId = {1}", columnDelimiter, this._PartLifeStateId);
+                sqlSET = string.Format("{0}PartLifeStateId = {1}", columnDelimiter, this._PartLifeStateId?.ToString() ?? "NULL");
                 columnDelimiter = ",";
 
                 sql += sqlSET;
@@ -1721,7 +1756,7 @@ namespace SYTENEX.REF.Models
             sql += " ";
             sql += where;
            
-            if (sql.Length > 0)
+            if (columnDelimiter.Length > 0)
             {
                 success = (database.ExecuteUpdate(sql) > 0);	
             }
@@ -1745,7 +1780,7 @@ namespace SYTENEX.REF.Models
             if (insertNeeded)
             {
                 insertResults = Insert(database);
-                insertResults.IdentityValid();
+                insertResults?.IdentityValid();
 
                 if (insertResults != null && insertResults.RowCount > 0)
                 {
