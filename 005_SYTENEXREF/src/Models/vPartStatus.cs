@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using CommonLibrary;
 using CommonLibrary.Database;
 
@@ -468,8 +469,8 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        // ignore this column
-                        thisDataRowpointer++;
+                        // ignore this column, or retry it as the start of a run
+                        if (thisColumnNamePointer == 0) thisDataRowpointer++;
                         thisColumnNamePointer = 0;
                         dictionaryColumnNames.Clear();
                     }
@@ -848,7 +849,7 @@ namespace SYTENEX.REF.Models
         public static vPartStatus SelectOne(Database database)
         {
             vPartStatus retItem = null;
-            string selectStatement = "SELECT * FROM vPartStatus WHERE ";
+            string selectStatement = "SELECT * FROM vPartStatus";
             DataTable selectResult = database.ExecuteSelect(selectStatement);
             if (selectResult.Rows.Count > 0)
             {
@@ -949,8 +950,8 @@ namespace SYTENEX.REF.Models
             {
                 insertColumnList += string.Format("{0}RootName", delimiter);
                 string RootNameclean = this.RootName;
-                RootNameclean = RootNameclean.Replace("'", "''");
-                insertValueList += string.Format("{0}'{1}'", delimiter, RootNameclean);
+                RootNameclean = RootNameclean?.Replace("'", "''");
+                insertValueList += RootNameclean == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, RootNameclean);
                 delimiter = ",";
             }
 
@@ -988,8 +989,8 @@ namespace SYTENEX.REF.Models
             {
                 insertColumnList += string.Format("{0}LocationStateName", delimiter);
                 string LocationStateNameclean = this.LocationStateName;
-                LocationStateNameclean = LocationStateNameclean.Replace("'", "''");
-                insertValueList += string.Format("{0}'{1}'", delimiter, LocationStateNameclean);
+                LocationStateNameclean = LocationStateNameclean?.Replace("'", "''");
+                insertValueList += LocationStateNameclean == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, LocationStateNameclean);
                 delimiter = ",";
             }
 
@@ -1030,7 +1031,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    insertValueList += string.Format("{0}'{1}'", delimiter, this._PerformTime);
+                    insertValueList += string.Format("{0}'{1}'", delimiter, this._PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 delimiter = ",";
             }
@@ -1044,7 +1045,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    insertValueList += string.Format("{0}'{1}'", delimiter, this._RefurbishRequiredDate);
+                    insertValueList += string.Format("{0}'{1}'", delimiter, this._RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 delimiter = ",";
             }
@@ -1086,7 +1087,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    insertValueList += string.Format("{0}'{1}'", delimiter, this._DepartureDate);
+                    insertValueList += string.Format("{0}'{1}'", delimiter, this._DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 delimiter = ",";
             }
@@ -1100,7 +1101,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    insertValueList += string.Format("{0}'{1}'", delimiter, this._EstimatedArrivalDate);
+                    insertValueList += string.Format("{0}'{1}'", delimiter, this._EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 delimiter = ",";
             }
@@ -1114,7 +1115,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    insertValueList += string.Format("{0}'{1}'", delimiter, this._ArrivalDate);
+                    insertValueList += string.Format("{0}'{1}'", delimiter, this._ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 delimiter = ",";
             }
@@ -1123,8 +1124,8 @@ namespace SYTENEX.REF.Models
             {
                 insertColumnList += string.Format("{0}Comments", delimiter);
                 string Commentsclean = this.Comments;
-                Commentsclean = Commentsclean.Replace("'", "''");
-                insertValueList += string.Format("{0}'{1}'", delimiter, Commentsclean);
+                Commentsclean = Commentsclean?.Replace("'", "''");
+                insertValueList += Commentsclean == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, Commentsclean);
                 delimiter = ",";
             }
 
@@ -1166,7 +1167,7 @@ namespace SYTENEX.REF.Models
             // build the insert statement
             insertStatement += insertColumnList + ")";
             insertStatement += insertValueList + ")";
-            return insertStatement;
+            return delimiter.Length > 0 ? insertStatement : "";
         }
 
         public InsertResults Insert(Database database)
@@ -1200,6 +1201,27 @@ namespace SYTENEX.REF.Models
                     this.PartLifeStateIdDirty = false;
                     this.PartStateIdDirty = false;
                     this.PartInUseStateIdDirty = false;
+                    this._PartId_ORIG = this._PartId;
+                    this._PartName_ORIG = this._PartName;
+                    this._RootId_ORIG = this._RootId;
+                    this._RootName_ORIG = this._RootName;
+                    this._ComponentTypeId_ORIG = this._ComponentTypeId;
+                    this._ComponentTypeName_ORIG = this._ComponentTypeName;
+                    this._LocationStateId_ORIG = this._LocationStateId;
+                    this._LocationStateName_ORIG = this._LocationStateName;
+                    this._TaskId_ORIG = this._TaskId;
+                    this._TaskGroupInstanceId_ORIG = this._TaskGroupInstanceId;
+                    this._PerformTime_ORIG = this._PerformTime;
+                    this._RefurbishRequiredDate_ORIG = this._RefurbishRequiredDate;
+                    this._RefurbishRequiredByWorkerId_ORIG = this._RefurbishRequiredByWorkerId;
+                    this._RefurbishVendorId_ORIG = this._RefurbishVendorId;
+                    this._DepartureDate_ORIG = this._DepartureDate;
+                    this._EstimatedArrivalDate_ORIG = this._EstimatedArrivalDate;
+                    this._ArrivalDate_ORIG = this._ArrivalDate;
+                    this._Comments_ORIG = this._Comments;
+                    this._PartLifeStateId_ORIG = this._PartLifeStateId;
+                    this._PartStateId_ORIG = this._PartStateId;
+                    this._PartInUseStateId_ORIG = this._PartInUseStateId;
                 }
             }
             return result;
@@ -1388,7 +1410,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        setColumn = string.Format("{0}PerformTime = '{1}'", delimiter, this._PerformTime);
+                        setColumn = string.Format("{0}PerformTime = '{1}'", delimiter, this._PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     delimiter = ",";
                     updateStatement += setColumn;
@@ -1403,7 +1425,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        setColumn = string.Format("{0}RefurbishRequiredDate = '{1}'", delimiter, this._RefurbishRequiredDate);
+                        setColumn = string.Format("{0}RefurbishRequiredDate = '{1}'", delimiter, this._RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     delimiter = ",";
                     updateStatement += setColumn;
@@ -1448,7 +1470,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        setColumn = string.Format("{0}DepartureDate = '{1}'", delimiter, this._DepartureDate);
+                        setColumn = string.Format("{0}DepartureDate = '{1}'", delimiter, this._DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     delimiter = ",";
                     updateStatement += setColumn;
@@ -1463,7 +1485,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        setColumn = string.Format("{0}EstimatedArrivalDate = '{1}'", delimiter, this._EstimatedArrivalDate);
+                        setColumn = string.Format("{0}EstimatedArrivalDate = '{1}'", delimiter, this._EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     delimiter = ",";
                     updateStatement += setColumn;
@@ -1478,7 +1500,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        setColumn = string.Format("{0}ArrivalDate = '{1}'", delimiter, this._ArrivalDate);
+                        setColumn = string.Format("{0}ArrivalDate = '{1}'", delimiter, this._ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     delimiter = ",";
                     updateStatement += setColumn;
@@ -1578,6 +1600,27 @@ namespace SYTENEX.REF.Models
                     this.PartLifeStateIdDirty = false;
                     this.PartStateIdDirty = false;
                     this.PartInUseStateIdDirty = false;
+                    this._PartId_ORIG = this._PartId;
+                    this._PartName_ORIG = this._PartName;
+                    this._RootId_ORIG = this._RootId;
+                    this._RootName_ORIG = this._RootName;
+                    this._ComponentTypeId_ORIG = this._ComponentTypeId;
+                    this._ComponentTypeName_ORIG = this._ComponentTypeName;
+                    this._LocationStateId_ORIG = this._LocationStateId;
+                    this._LocationStateName_ORIG = this._LocationStateName;
+                    this._TaskId_ORIG = this._TaskId;
+                    this._TaskGroupInstanceId_ORIG = this._TaskGroupInstanceId;
+                    this._PerformTime_ORIG = this._PerformTime;
+                    this._RefurbishRequiredDate_ORIG = this._RefurbishRequiredDate;
+                    this._RefurbishRequiredByWorkerId_ORIG = this._RefurbishRequiredByWorkerId;
+                    this._RefurbishVendorId_ORIG = this._RefurbishVendorId;
+                    this._DepartureDate_ORIG = this._DepartureDate;
+                    this._EstimatedArrivalDate_ORIG = this._EstimatedArrivalDate;
+                    this._ArrivalDate_ORIG = this._ArrivalDate;
+                    this._Comments_ORIG = this._Comments;
+                    this._PartLifeStateId_ORIG = this._PartLifeStateId;
+                    this._PartStateId_ORIG = this._PartStateId;
+                    this._PartInUseStateId_ORIG = this._PartInUseStateId;
                 }
             }
             return result;
@@ -1623,7 +1666,7 @@ namespace SYTENEX.REF.Models
 
             if (this._RootId != this._RootId_ORIG)
             {
-                setColumn = string.Format("{0}RootId = {1}", delimiter, this._RootId);
+                setColumn = string.Format("{0}RootId = {1}", delimiter, this._RootId?.ToString() ?? "NULL");
                 delimiter = ",";
                 updateStatement += setColumn;
             }
@@ -1631,8 +1674,8 @@ namespace SYTENEX.REF.Models
             if (this._RootName != this._RootName_ORIG)
             {
                 clean = this.RootName;
-                clean = clean.Replace("'", "''");
-                setColumn = string.Format("{0}RootName = '{1}'", delimiter, clean);
+                clean = clean?.Replace("'", "''");
+                setColumn = clean == null ? string.Format("{0}RootName = NULL", delimiter) : string.Format("{0}RootName = '{1}'", delimiter, clean);
                 delimiter = ",";
                 updateStatement += setColumn;
             }
@@ -1655,7 +1698,7 @@ namespace SYTENEX.REF.Models
 
             if (this._LocationStateId != this._LocationStateId_ORIG)
             {
-                setColumn = string.Format("{0}LocationStateId = {1}", delimiter, this._LocationStateId);
+                setColumn = string.Format("{0}LocationStateId = {1}", delimiter, this._LocationStateId?.ToString() ?? "NULL");
                 delimiter = ",";
                 updateStatement += setColumn;
             }
@@ -1663,71 +1706,71 @@ namespace SYTENEX.REF.Models
             if (this._LocationStateName != this._LocationStateName_ORIG)
             {
                 clean = this.LocationStateName;
-                clean = clean.Replace("'", "''");
-                setColumn = string.Format("{0}LocationStateName = '{1}'", delimiter, clean);
+                clean = clean?.Replace("'", "''");
+                setColumn = clean == null ? string.Format("{0}LocationStateName = NULL", delimiter) : string.Format("{0}LocationStateName = '{1}'", delimiter, clean);
                 delimiter = ",";
                 updateStatement += setColumn;
             }
 
             if (this._TaskId != this._TaskId_ORIG)
             {
-                setColumn = string.Format("{0}TaskId = {1}", delimiter, this._TaskId);
+                setColumn = string.Format("{0}TaskId = {1}", delimiter, this._TaskId?.ToString() ?? "NULL");
                 delimiter = ",";
                 updateStatement += setColumn;
             }
 
             if (this._TaskGroupInstanceId != this._TaskGroupInstanceId_ORIG)
             {
-                setColumn = string.Format("{0}TaskGroupInstanceId = {1}", delimiter, this._TaskGroupInstanceId);
+                setColumn = string.Format("{0}TaskGroupInstanceId = {1}", delimiter, this._TaskGroupInstanceId?.ToString() ?? "NULL");
                 delimiter = ",";
                 updateStatement += setColumn;
             }
 
             if (this._PerformTime != this._PerformTime_ORIG)
             {
-                setColumn = string.Format("{0}PerformTime = '{1}'", delimiter, this._PerformTime);
+                setColumn = this._PerformTime.HasValue ? string.Format("{0}PerformTime = '{1}'", delimiter, this._PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}PerformTime = NULL", delimiter);
                 delimiter = ",";
                 updateStatement += setColumn;
             }
 
             if (this._RefurbishRequiredDate != this._RefurbishRequiredDate_ORIG)
             {
-                setColumn = string.Format("{0}RefurbishRequiredDate = '{1}'", delimiter, this._RefurbishRequiredDate);
+                setColumn = this._RefurbishRequiredDate.HasValue ? string.Format("{0}RefurbishRequiredDate = '{1}'", delimiter, this._RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}RefurbishRequiredDate = NULL", delimiter);
                 delimiter = ",";
                 updateStatement += setColumn;
             }
 
             if (this._RefurbishRequiredByWorkerId != this._RefurbishRequiredByWorkerId_ORIG)
             {
-                setColumn = string.Format("{0}RefurbishRequiredByWorkerId = {1}", delimiter, this._RefurbishRequiredByWorkerId);
+                setColumn = string.Format("{0}RefurbishRequiredByWorkerId = {1}", delimiter, this._RefurbishRequiredByWorkerId?.ToString() ?? "NULL");
                 delimiter = ",";
                 updateStatement += setColumn;
             }
 
             if (this._RefurbishVendorId != this._RefurbishVendorId_ORIG)
             {
-                setColumn = string.Format("{0}RefurbishVendorId = {1}", delimiter, this._RefurbishVendorId);
+                setColumn = string.Format("{0}RefurbishVendorId = {1}", delimiter, this._RefurbishVendorId?.ToString() ?? "NULL");
                 delimiter = ",";
                 updateStatement += setColumn;
             }
 
             if (this._DepartureDate != this._DepartureDate_ORIG)
             {
-                setColumn = string.Format("{0}DepartureDate = '{1}'", delimiter, this._DepartureDate);
+                setColumn = this._DepartureDate.HasValue ? string.Format("{0}DepartureDate = '{1}'", delimiter, this._DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}DepartureDate = NULL", delimiter);
                 delimiter = ",";
                 updateStatement += setColumn;
             }
 
             if (this._EstimatedArrivalDate != this._EstimatedArrivalDate_ORIG)
             {
-                setColumn = string.Format("{0}EstimatedArrivalDate = '{1}'", delimiter, this._EstimatedArrivalDate);
+                setColumn = this._EstimatedArrivalDate.HasValue ? string.Format("{0}EstimatedArrivalDate = '{1}'", delimiter, this._EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}EstimatedArrivalDate = NULL", delimiter);
                 delimiter = ",";
                 updateStatement += setColumn;
             }
 
             if (this._ArrivalDate != this._ArrivalDate_ORIG)
             {
-                setColumn = string.Format("{0}ArrivalDate = '{1}'", delimiter, this._ArrivalDate);
+                setColumn = this._ArrivalDate.HasValue ? string.Format("{0}ArrivalDate = '{1}'", delimiter, this._ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}ArrivalDate = NULL", delimiter);
                 delimiter = ",";
                 updateStatement += setColumn;
             }
@@ -1735,15 +1778,15 @@ namespace SYTENEX.REF.Models
             if (this._Comments != this._Comments_ORIG)
             {
                 clean = this.Comments;
-                clean = clean.Replace("'", "''");
-                setColumn = string.Format("{0}Comments = '{1}'", delimiter, clean);
+                clean = clean?.Replace("'", "''");
+                setColumn = clean == null ? string.Format("{0}Comments = NULL", delimiter) : string.Format("{0}Comments = '{1}'", delimiter, clean);
                 delimiter = ",";
                 updateStatement += setColumn;
             }
 
             if (this._PartLifeStateId != this._PartLifeStateId_ORIG)
             {
-                setColumn = string.Format("{0}PartLifeStateId = {1}", delimiter, this._PartLifeStateId);
+                setColumn = string.Format("{0}PartLifeStateId = {1}", delimiter, this._PartLifeStateId?.ToString() ?? "NULL");
                 delimiter = ",";
                 updateStatement += setColumn;
             }
@@ -1757,14 +1800,14 @@ namespace SYTENEX.REF.Models
 
             if (this._PartInUseStateId != this._PartInUseStateId_ORIG)
             {
-                setColumn = string.Format("{0}PartInUseStateId = {1}", delimiter, this._PartInUseStateId);
+                setColumn = string.Format("{0}PartInUseStateId = {1}", delimiter, this._PartInUseStateId?.ToString() ?? "NULL");
                 delimiter = ",";
                 updateStatement += setColumn;
             }
 
             updateStatement += " ";
             updateStatement += where;
-            if (updateStatement.Length > 0)
+            if (delimiter.Length > 0)
             {
                 result = database.ExecuteUpdate(updateStatement) > 0;
             }
@@ -1785,7 +1828,7 @@ namespace SYTENEX.REF.Models
             if (doInsert)
             {
                 result = this.Insert(database);
-                result.IdentityValid();
+                result?.IdentityValid();
                 if (result != null && result.RowCount > 0)
                 {
                     this.dirty = false;
