@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Data.SqlClient;
 using CommonLibrary.Database;
 using CommonLibrary;
@@ -411,7 +412,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        ++ixT;
+                        if (ixC == 0) ++ixT;
                         ixC = 0;
                         tableColumns.Clear();
                     }
@@ -843,7 +844,7 @@ namespace SYTENEX.REF.Models
         public static vSequence SelectOne(Database database)
         {
             vSequence entity = null;
-            string sql = "SELECT * FROM vSequence WHERE ";
+            string sql = "SELECT * FROM vSequence";
 
             DataTable dataTable = database.ExecuteSelect(sql);
             if (dataTable.Rows.Count > 0)
@@ -929,15 +930,15 @@ namespace SYTENEX.REF.Models
                 columns += string.Format("{0}SequenceName", sDelimiter);
                 String sSQLfriendly;
                 sSQLfriendly = SequenceName;
-                sSQLfriendly = sSQLfriendly.Replace("'", "''");
-                values += string.Format("{0}'{1}'", sDelimiter, sSQLfriendly);
+                sSQLfriendly = sSQLfriendly?.Replace("'", "''");
+                values += sSQLfriendly == null ? string.Format("{0}null", sDelimiter) : string.Format("{0}'{1}'", sDelimiter, sSQLfriendly);
                 sDelimiter = ",";
             }
 
             if (CasterCodeDirty)
             {
                 columns += string.Format("{0}CasterCode", sDelimiter);
-                values += string.Format("{0}{1}", sDelimiter, _CasterCode);
+                values += string.Format("{0}{1}", sDelimiter, _CasterCode?.ToString() ?? "null");
                 sDelimiter = ",";
             }
 
@@ -946,8 +947,8 @@ namespace SYTENEX.REF.Models
                 columns += string.Format("{0}CasterName", sDelimiter);
                 String sSQLfriendly;
                 sSQLfriendly = CasterName;
-                sSQLfriendly = sSQLfriendly.Replace("'", "''");
-                values += string.Format("{0}'{1}'", sDelimiter, sSQLfriendly);
+                sSQLfriendly = sSQLfriendly?.Replace("'", "''");
+                values += sSQLfriendly == null ? string.Format("{0}null", sDelimiter) : string.Format("{0}'{1}'", sDelimiter, sSQLfriendly);
                 sDelimiter = ",";
             }
 
@@ -961,63 +962,63 @@ namespace SYTENEX.REF.Models
             if (StopperRodOpenDirty)
             {
                 columns += string.Format("{0}StopperRodOpen", sDelimiter);
-                values += string.Format("{0}'{1}'", sDelimiter, _StopperRodOpen);
+                values += _StopperRodOpen.HasValue ? string.Format("{0}'{1}'", sDelimiter, _StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", sDelimiter);
                 sDelimiter = ",";
             }
 
             if (StopperRodCloseDirty)
             {
                 columns += string.Format("{0}StopperRodClose", sDelimiter);
-                values += string.Format("{0}'{1}'", sDelimiter, _StopperRodClose);
+                values += _StopperRodClose.HasValue ? string.Format("{0}'{1}'", sDelimiter, _StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", sDelimiter);
                 sDelimiter = ",";
             }
 
             if (DeskullTimeDirty)
             {
                 columns += string.Format("{0}DeskullTime", sDelimiter);
-                values += string.Format("{0}'{1}'", sDelimiter, _DeskullTime);
+                values += _DeskullTime.HasValue ? string.Format("{0}'{1}'", sDelimiter, _DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", sDelimiter);
                 sDelimiter = ",";
             }
 
             if (HoldMinutesDirty)
             {
                 columns += string.Format("{0}HoldMinutes", sDelimiter);
-                values += string.Format("{0}{1}", sDelimiter, _HoldMinutes);
+                values += string.Format("{0}{1}", sDelimiter, _HoldMinutes?.ToString(CultureInfo.InvariantCulture) ?? "null");
                 sDelimiter = ",";
             }
 
             if (TundishCarDirty)
             {
                 columns += string.Format("{0}TundishCar", sDelimiter);
-                values += string.Format("{0}{1}", sDelimiter, _TundishCar);
+                values += string.Format("{0}{1}", sDelimiter, _TundishCar?.ToString() ?? "null");
                 sDelimiter = ",";
             }
 
             if (SkullWeightDirty)
             {
                 columns += string.Format("{0}SkullWeight", sDelimiter);
-                values += string.Format("{0}{1}", sDelimiter, _SkullWeight);
+                values += string.Format("{0}{1}", sDelimiter, _SkullWeight?.ToString(CultureInfo.InvariantCulture) ?? "null");
                 sDelimiter = ",";
             }
 
             if (SlagDepthDirty)
             {
                 columns += string.Format("{0}SlagDepth", sDelimiter);
-                values += string.Format("{0}{1}", sDelimiter, _SlagDepth);
+                values += string.Format("{0}{1}", sDelimiter, _SlagDepth?.ToString(CultureInfo.InvariantCulture) ?? "null");
                 sDelimiter = ",";
             }
 
             if (MandrelUsedDirty)
             {
                 columns += string.Format("{0}MandrelUsed", sDelimiter);
-                values += string.Format("{0}{1}", sDelimiter, _MandrelUsed);
+                values += string.Format("{0}{1}", sDelimiter, _MandrelUsed?.ToString() ?? "null");
                 sDelimiter = ",";
             }
 
             if (HeatsDirty)
             {
                 columns += string.Format("{0}Heats", sDelimiter);
-                values += string.Format("{0}{1}", sDelimiter, _Heats);
+                values += string.Format("{0}{1}", sDelimiter, _Heats?.ToString() ?? "null");
                 sDelimiter = ",";
             }
 
@@ -1031,21 +1032,21 @@ namespace SYTENEX.REF.Models
             if (FirstHeatIdDirty)
             {
                 columns += string.Format("{0}FirstHeatId", sDelimiter);
-                values += string.Format("{0}{1}", sDelimiter, _FirstHeatId);
+                values += string.Format("{0}{1}", sDelimiter, _FirstHeatId?.ToString() ?? "null");
                 sDelimiter = ",";
             }
 
             if (LastHeatIdDirty)
             {
                 columns += string.Format("{0}LastHeatId", sDelimiter);
-                values += string.Format("{0}{1}", sDelimiter, _LastHeatId);
+                values += string.Format("{0}{1}", sDelimiter, _LastHeatId?.ToString() ?? "null");
                 sDelimiter = ",";
             }
 
             if (AimDeskullTimeDirty)
             {
                 columns += string.Format("{0}AimDeskullTime", sDelimiter);
-                values += string.Format("{0}'{1}'", sDelimiter, _AimDeskullTime);
+                values += _AimDeskullTime.HasValue ? string.Format("{0}'{1}'", sDelimiter, _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", sDelimiter);
                 sDelimiter = ",";
             }
 
@@ -1054,8 +1055,8 @@ namespace SYTENEX.REF.Models
                 columns += string.Format("{0}FirstHeatName", sDelimiter);
                 String sSQLfriendly;
                 sSQLfriendly = FirstHeatName;
-                sSQLfriendly = sSQLfriendly.Replace("'", "''");
-                values += string.Format("{0}'{1}'", sDelimiter, sSQLfriendly);
+                sSQLfriendly = sSQLfriendly?.Replace("'", "''");
+                values += sSQLfriendly == null ? string.Format("{0}null", sDelimiter) : string.Format("{0}'{1}'", sDelimiter, sSQLfriendly);
                 sDelimiter = ",";
             }
 
@@ -1064,15 +1065,15 @@ namespace SYTENEX.REF.Models
                 columns += string.Format("{0}LastHeatName", sDelimiter);
                 String sSQLfriendly;
                 sSQLfriendly = LastHeatName;
-                sSQLfriendly = sSQLfriendly.Replace("'", "''");
-                values += string.Format("{0}'{1}'", sDelimiter, sSQLfriendly);
+                sSQLfriendly = sSQLfriendly?.Replace("'", "''");
+                values += sSQLfriendly == null ? string.Format("{0}null", sDelimiter) : string.Format("{0}'{1}'", sDelimiter, sSQLfriendly);
                 sDelimiter = ",";
             }
 
             if (TaskGroupInstanceIdDirty)
             {
                 columns += string.Format("{0}TaskGroupInstanceId", sDelimiter);
-                values += string.Format("{0}{1}", sDelimiter, _TaskGroupInstanceId);
+                values += string.Format("{0}{1}", sDelimiter, _TaskGroupInstanceId?.ToString() ?? "null");
                 sDelimiter = ",";
             }
 
@@ -1081,29 +1082,29 @@ namespace SYTENEX.REF.Models
                 columns += string.Format("{0}Components", sDelimiter);
                 String sSQLfriendly;
                 sSQLfriendly = Components;
-                sSQLfriendly = sSQLfriendly.Replace("'", "''");
-                values += string.Format("{0}'{1}'", sDelimiter, sSQLfriendly);
+                sSQLfriendly = sSQLfriendly?.Replace("'", "''");
+                values += sSQLfriendly == null ? string.Format("{0}null", sDelimiter) : string.Format("{0}'{1}'", sDelimiter, sSQLfriendly);
                 sDelimiter = ",";
             }
 
             if (PreviousDeskullTimeDirty)
             {
                 columns += string.Format("{0}PreviousDeskullTime", sDelimiter);
-                values += string.Format("{0}'{1}'", sDelimiter, _PreviousDeskullTime);
+                values += _PreviousDeskullTime.HasValue ? string.Format("{0}'{1}'", sDelimiter, _PreviousDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", sDelimiter);
                 sDelimiter = ",";
             }
 
             if (FromDeskullTimeToDryVibeDirty)
             {
                 columns += string.Format("{0}FromDeskullTimeToDryVibe", sDelimiter);
-                values += string.Format("{0}{1}", sDelimiter, _FromDeskullTimeToDryVibe);
+                values += string.Format("{0}{1}", sDelimiter, _FromDeskullTimeToDryVibe?.ToString() ?? "null");
                 sDelimiter = ",";
             }
 
             sql += columns + ")";
             sql += values + ")";
 
-            return sql;
+            return sDelimiter.Length > 0 ? sql : "";
         }
 
         /// <summary>Inserts the record using the specified Database object.</summary>
@@ -1145,6 +1146,30 @@ namespace SYTENEX.REF.Models
                     ComponentsDirty = false;
                     PreviousDeskullTimeDirty = false;
                     FromDeskullTimeToDryVibeDirty = false;
+                    _SequenceId_ORIG = _SequenceId;
+                    _SequenceName_ORIG = _SequenceName;
+                    _CasterCode_ORIG = _CasterCode;
+                    _CasterName_ORIG = _CasterName;
+                    _TundishId_ORIG = _TundishId;
+                    _StopperRodOpen_ORIG = _StopperRodOpen;
+                    _StopperRodClose_ORIG = _StopperRodClose;
+                    _DeskullTime_ORIG = _DeskullTime;
+                    _HoldMinutes_ORIG = _HoldMinutes;
+                    _TundishCar_ORIG = _TundishCar;
+                    _SkullWeight_ORIG = _SkullWeight;
+                    _SlagDepth_ORIG = _SlagDepth;
+                    _MandrelUsed_ORIG = _MandrelUsed;
+                    _Heats_ORIG = _Heats;
+                    _SequenceStateId_ORIG = _SequenceStateId;
+                    _FirstHeatId_ORIG = _FirstHeatId;
+                    _LastHeatId_ORIG = _LastHeatId;
+                    _AimDeskullTime_ORIG = _AimDeskullTime;
+                    _FirstHeatName_ORIG = _FirstHeatName;
+                    _LastHeatName_ORIG = _LastHeatName;
+                    _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+                    _Components_ORIG = _Components;
+                    _PreviousDeskullTime_ORIG = _PreviousDeskullTime;
+                    _FromDeskullTimeToDryVibe_ORIG = _FromDeskullTimeToDryVibe;
                 }
             }
             return insertResults;
@@ -1258,7 +1283,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fieldUpdate = string.Format("{0}StopperRodOpen = '{1}'", delimiter, _StopperRodOpen);
+                        fieldUpdate = string.Format("{0}StopperRodOpen = '{1}'", delimiter, _StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     delimiter = ",";
                     sql += fieldUpdate;
@@ -1273,7 +1298,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fieldUpdate = string.Format("{0}StopperRodClose = '{1}'", delimiter, _StopperRodClose);
+                        fieldUpdate = string.Format("{0}StopperRodClose = '{1}'", delimiter, _StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     delimiter = ",";
                     sql += fieldUpdate;
@@ -1288,7 +1313,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fieldUpdate = string.Format("{0}DeskullTime = '{1}'", delimiter, _DeskullTime);
+                        fieldUpdate = string.Format("{0}DeskullTime = '{1}'", delimiter, _DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     delimiter = ",";
                     sql += fieldUpdate;
@@ -1303,7 +1328,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fieldUpdate = string.Format("{0}HoldMinutes = {1}", delimiter, _HoldMinutes);
+                        fieldUpdate = string.Format(CultureInfo.InvariantCulture, "{0}HoldMinutes = {1}", delimiter, _HoldMinutes);
                     }
                     delimiter = ",";
                     sql += fieldUpdate;
@@ -1333,7 +1358,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fieldUpdate = string.Format("{0}SkullWeight = {1}", delimiter, _SkullWeight);
+                        fieldUpdate = string.Format(CultureInfo.InvariantCulture, "{0}SkullWeight = {1}", delimiter, _SkullWeight);
                     }
                     delimiter = ",";
                     sql += fieldUpdate;
@@ -1348,7 +1373,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fieldUpdate = string.Format("{0}SlagDepth = {1}", delimiter, _SlagDepth);
+                        fieldUpdate = string.Format(CultureInfo.InvariantCulture, "{0}SlagDepth = {1}", delimiter, _SlagDepth);
                     }
                     delimiter = ",";
                     sql += fieldUpdate;
@@ -1431,7 +1456,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fieldUpdate = string.Format("{0}AimDeskullTime = '{1}'", delimiter, _AimDeskullTime);
+                        fieldUpdate = string.Format("{0}AimDeskullTime = '{1}'", delimiter, _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     delimiter = ",";
                     sql += fieldUpdate;
@@ -1515,7 +1540,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fieldUpdate = string.Format("{0}PreviousDeskullTime = '{1}'", delimiter, _PreviousDeskullTime);
+                        fieldUpdate = string.Format("{0}PreviousDeskullTime = '{1}'", delimiter, _PreviousDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     delimiter = ",";
                     sql += fieldUpdate;
@@ -1586,6 +1611,30 @@ namespace SYTENEX.REF.Models
                     ComponentsDirty = false;
                     PreviousDeskullTimeDirty = false;
                     FromDeskullTimeToDryVibeDirty = false;
+                    _SequenceId_ORIG = _SequenceId;
+                    _SequenceName_ORIG = _SequenceName;
+                    _CasterCode_ORIG = _CasterCode;
+                    _CasterName_ORIG = _CasterName;
+                    _TundishId_ORIG = _TundishId;
+                    _StopperRodOpen_ORIG = _StopperRodOpen;
+                    _StopperRodClose_ORIG = _StopperRodClose;
+                    _DeskullTime_ORIG = _DeskullTime;
+                    _HoldMinutes_ORIG = _HoldMinutes;
+                    _TundishCar_ORIG = _TundishCar;
+                    _SkullWeight_ORIG = _SkullWeight;
+                    _SlagDepth_ORIG = _SlagDepth;
+                    _MandrelUsed_ORIG = _MandrelUsed;
+                    _Heats_ORIG = _Heats;
+                    _SequenceStateId_ORIG = _SequenceStateId;
+                    _FirstHeatId_ORIG = _FirstHeatId;
+                    _LastHeatId_ORIG = _LastHeatId;
+                    _AimDeskullTime_ORIG = _AimDeskullTime;
+                    _FirstHeatName_ORIG = _FirstHeatName;
+                    _LastHeatName_ORIG = _LastHeatName;
+                    _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+                    _Components_ORIG = _Components;
+                    _PreviousDeskullTime_ORIG = _PreviousDeskullTime;
+                    _FromDeskullTimeToDryVibe_ORIG = _FromDeskullTimeToDryVibe;
                 }
             }
             return success;
@@ -1634,15 +1683,15 @@ namespace SYTENEX.REF.Models
             {
                     String sSQLfriendly;
                     sSQLfriendly = SequenceName;
-                    sSQLfriendly = sSQLfriendly.Replace("'", "''");
-                    fieldUpdate = string.Format("{0}SequenceName = '{1}'", delimiter, sSQLfriendly);
+                    sSQLfriendly = sSQLfriendly?.Replace("'", "''");
+                    fieldUpdate = sSQLfriendly == null ? string.Format("{0}SequenceName = NULL", delimiter) : string.Format("{0}SequenceName = '{1}'", delimiter, sSQLfriendly);
                 delimiter = ",";
                 sql += fieldUpdate;
             }
 
             if (_CasterCode != _CasterCode_ORIG)
             {
-                fieldUpdate = string.Format("{0}CasterCode = {1}", delimiter, _CasterCode);
+                fieldUpdate = string.Format("{0}CasterCode = {1}", delimiter, _CasterCode?.ToString() ?? "NULL");
                 delimiter = ",";
                 sql += fieldUpdate;
             }
@@ -1651,8 +1700,8 @@ namespace SYTENEX.REF.Models
             {
                     String sSQLfriendly;
                     sSQLfriendly = CasterName;
-                    sSQLfriendly = sSQLfriendly.Replace("'", "''");
-                    fieldUpdate = string.Format("{0}CasterName = '{1}'", delimiter, sSQLfriendly);
+                    sSQLfriendly = sSQLfriendly?.Replace("'", "''");
+                    fieldUpdate = sSQLfriendly == null ? string.Format("{0}CasterName = NULL", delimiter) : string.Format("{0}CasterName = '{1}'", delimiter, sSQLfriendly);
                 delimiter = ",";
                 sql += fieldUpdate;
             }
@@ -1666,63 +1715,63 @@ namespace SYTENEX.REF.Models
 
             if (_StopperRodOpen != _StopperRodOpen_ORIG)
             {
-                    fieldUpdate = string.Format("{0}StopperRodOpen = '{1}'", delimiter, _StopperRodOpen);
+                    fieldUpdate = _StopperRodOpen.HasValue ? string.Format("{0}StopperRodOpen = '{1}'", delimiter, _StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}StopperRodOpen = NULL", delimiter);
                 delimiter = ",";
                 sql += fieldUpdate;
             }
 
             if (_StopperRodClose != _StopperRodClose_ORIG)
             {
-                    fieldUpdate = string.Format("{0}StopperRodClose = '{1}'", delimiter, _StopperRodClose);
+                    fieldUpdate = _StopperRodClose.HasValue ? string.Format("{0}StopperRodClose = '{1}'", delimiter, _StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}StopperRodClose = NULL", delimiter);
                 delimiter = ",";
                 sql += fieldUpdate;
             }
 
             if (_DeskullTime != _DeskullTime_ORIG)
             {
-                    fieldUpdate = string.Format("{0}DeskullTime = '{1}'", delimiter, _DeskullTime);
+                    fieldUpdate = _DeskullTime.HasValue ? string.Format("{0}DeskullTime = '{1}'", delimiter, _DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}DeskullTime = NULL", delimiter);
                 delimiter = ",";
                 sql += fieldUpdate;
             }
 
             if (_HoldMinutes != _HoldMinutes_ORIG)
             {
-                fieldUpdate = string.Format("{0}HoldMinutes = {1}", delimiter, _HoldMinutes);
+                fieldUpdate = string.Format("{0}HoldMinutes = {1}", delimiter, _HoldMinutes?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 delimiter = ",";
                 sql += fieldUpdate;
             }
 
             if (_TundishCar != _TundishCar_ORIG)
             {
-                fieldUpdate = string.Format("{0}TundishCar = {1}", delimiter, _TundishCar);
+                fieldUpdate = string.Format("{0}TundishCar = {1}", delimiter, _TundishCar?.ToString() ?? "NULL");
                 delimiter = ",";
                 sql += fieldUpdate;
             }
 
             if (_SkullWeight != _SkullWeight_ORIG)
             {
-                fieldUpdate = string.Format("{0}SkullWeight = {1}", delimiter, _SkullWeight);
+                fieldUpdate = string.Format("{0}SkullWeight = {1}", delimiter, _SkullWeight?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 delimiter = ",";
                 sql += fieldUpdate;
             }
 
             if (_SlagDepth != _SlagDepth_ORIG)
             {
-                fieldUpdate = string.Format("{0}SlagDepth = {1}", delimiter, _SlagDepth);
+                fieldUpdate = string.Format("{0}SlagDepth = {1}", delimiter, _SlagDepth?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 delimiter = ",";
                 sql += fieldUpdate;
             }
 
             if (_MandrelUsed != _MandrelUsed_ORIG)
             {
-                fieldUpdate = string.Format("{0}MandrelUsed = {1}", delimiter, _MandrelUsed);
+                fieldUpdate = string.Format("{0}MandrelUsed = {1}", delimiter, _MandrelUsed?.ToString() ?? "NULL");
                 delimiter = ",";
                 sql += fieldUpdate;
             }
 
             if (_Heats != _Heats_ORIG)
             {
-                fieldUpdate = string.Format("{0}Heats = {1}", delimiter, _Heats);
+                fieldUpdate = string.Format("{0}Heats = {1}", delimiter, _Heats?.ToString() ?? "NULL");
                 delimiter = ",";
                 sql += fieldUpdate;
             }
@@ -1736,21 +1785,21 @@ namespace SYTENEX.REF.Models
 
             if (_FirstHeatId != _FirstHeatId_ORIG)
             {
-                fieldUpdate = string.Format("{0}FirstHeatId = {1}", delimiter, _FirstHeatId);
+                fieldUpdate = string.Format("{0}FirstHeatId = {1}", delimiter, _FirstHeatId?.ToString() ?? "NULL");
                 delimiter = ",";
                 sql += fieldUpdate;
             }
 
             if (_LastHeatId != _LastHeatId_ORIG)
             {
-                fieldUpdate = string.Format("{0}LastHeatId = {1}", delimiter, _LastHeatId);
+                fieldUpdate = string.Format("{0}LastHeatId = {1}", delimiter, _LastHeatId?.ToString() ?? "NULL");
                 delimiter = ",";
                 sql += fieldUpdate;
             }
 
             if (_AimDeskullTime != _AimDeskullTime_ORIG)
             {
-                    fieldUpdate = string.Format("{0}AimDeskullTime = '{1}'", delimiter, _AimDeskullTime);
+                    fieldUpdate = _AimDeskullTime.HasValue ? string.Format("{0}AimDeskullTime = '{1}'", delimiter, _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}AimDeskullTime = NULL", delimiter);
                 delimiter = ",";
                 sql += fieldUpdate;
             }
@@ -1759,8 +1808,8 @@ namespace SYTENEX.REF.Models
             {
                     String sSQLfriendly;
                     sSQLfriendly = FirstHeatName;
-                    sSQLfriendly = sSQLfriendly.Replace("'", "''");
-                    fieldUpdate = string.Format("{0}FirstHeatName = '{1}'", delimiter, sSQLfriendly);
+                    sSQLfriendly = sSQLfriendly?.Replace("'", "''");
+                    fieldUpdate = sSQLfriendly == null ? string.Format("{0}FirstHeatName = NULL", delimiter) : string.Format("{0}FirstHeatName = '{1}'", delimiter, sSQLfriendly);
                 delimiter = ",";
                 sql += fieldUpdate;
             }
@@ -1769,15 +1818,15 @@ namespace SYTENEX.REF.Models
             {
                     String sSQLfriendly;
                     sSQLfriendly = LastHeatName;
-                    sSQLfriendly = sSQLfriendly.Replace("'", "''");
-                    fieldUpdate = string.Format("{0}LastHeatName = '{1}'", delimiter, sSQLfriendly);
+                    sSQLfriendly = sSQLfriendly?.Replace("'", "''");
+                    fieldUpdate = sSQLfriendly == null ? string.Format("{0}LastHeatName = NULL", delimiter) : string.Format("{0}LastHeatName = '{1}'", delimiter, sSQLfriendly);
                 delimiter = ",";
                 sql += fieldUpdate;
             }
 
             if (_TaskGroupInstanceId != _TaskGroupInstanceId_ORIG)
             {
-                fieldUpdate = string.Format("{0}TaskGroupInstanceId = {1}", delimiter, _TaskGroupInstanceId);
+                fieldUpdate = string.Format("{0}TaskGroupInstanceId = {1}", delimiter, _TaskGroupInstanceId?.ToString() ?? "NULL");
                 delimiter = ",";
                 sql += fieldUpdate;
             }
@@ -1786,22 +1835,22 @@ namespace SYTENEX.REF.Models
             {
                     String sSQLfriendly;
                     sSQLfriendly = Components;
-                    sSQLfriendly = sSQLfriendly.Replace("'", "''");
-                    fieldUpdate = string.Format("{0}Components = '{1}'", delimiter, sSQLfriendly);
+                    sSQLfriendly = sSQLfriendly?.Replace("'", "''");
+                    fieldUpdate = sSQLfriendly == null ? string.Format("{0}Components = NULL", delimiter) : string.Format("{0}Components = '{1}'", delimiter, sSQLfriendly);
                 delimiter = ",";
                 sql += fieldUpdate;
             }
 
             if (_PreviousDeskullTime != _PreviousDeskullTime_ORIG)
             {
-                    fieldUpdate = string.Format("{0}PreviousDeskullTime = '{1}'", delimiter, _PreviousDeskullTime);
+                    fieldUpdate = _PreviousDeskullTime.HasValue ? string.Format("{0}PreviousDeskullTime = '{1}'", delimiter, _PreviousDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}PreviousDeskullTime = NULL", delimiter);
                 delimiter = ",";
                 sql += fieldUpdate;
             }
 
             if (_FromDeskullTimeToDryVibe != _FromDeskullTimeToDryVibe_ORIG)
             {
-                fieldUpdate = string.Format("{0}FromDeskullTimeToDryVibe = {1}", delimiter, _FromDeskullTimeToDryVibe);
+                fieldUpdate = string.Format("{0}FromDeskullTimeToDryVibe = {1}", delimiter, _FromDeskullTimeToDryVibe?.ToString() ?? "NULL");
                 delimiter = ",";
                 sql += fieldUpdate;
             }
@@ -1809,7 +1858,7 @@ namespace SYTENEX.REF.Models
 
             sql += " ";
             sql += where;
-            if (sql.Length > 0)
+            if (delimiter.Length > 0)
             {
                 success = database.ExecuteUpdate(sql) > 0;
             }
@@ -1838,7 +1887,7 @@ namespace SYTENEX.REF.Models
             if (insert)
             {
                 insertResults = Insert(database);
-                insertResults.IdentityValid();
+                insertResults?.IdentityValid();
                 if (insertResults != null && insertResults.RowCount > 0)
                 {
                     dirty = false;
