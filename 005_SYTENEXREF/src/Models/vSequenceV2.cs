@@ -3,6 +3,7 @@ using CommonLibrary.Database;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 
 namespace SYTENEX.REF.Models
 {
@@ -489,7 +490,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            currentSourceColumn += 1;
+            if (currentColumnNameColumn == 0) currentSourceColumn += 1;
             currentColumnNameColumn = 0;
             dict.Clear();
           }
@@ -795,7 +796,7 @@ namespace SYTENEX.REF.Models
     public static vSequenceV2 SelectOne(Database database)
     {
       vSequenceV2 newObject = null;
-      string sql = "SELECT * FROM vSequenceV2 WHERE ";
+      string sql = "SELECT * FROM vSequenceV2";
       DataTable ds = database.ExecuteSelect(sql);
       if (ds.Rows.Count > 0)
       {
@@ -872,21 +873,21 @@ namespace SYTENEX.REF.Models
       if (CasterCodeDirty)
       {
         fieldList += String.Format("{0}CasterCode", prefix);
-        valueList += String.Format("{0}{1}", prefix, _CasterCode);
+        valueList += String.Format("{0}{1}", prefix, _CasterCode?.ToString() ?? "null");
         prefix = ",";
       }
 
       if (FirstHeatIdDirty)
       {
         fieldList += String.Format("{0}FirstHeatId", prefix);
-        valueList += String.Format("{0}{1}", prefix, _FirstHeatId);
+        valueList += String.Format("{0}{1}", prefix, _FirstHeatId?.ToString() ?? "null");
         prefix = ",";
       }
 
       if (LastHeatIdDirty)
       {
         fieldList += String.Format("{0}LastHeatId", prefix);
-        valueList += String.Format("{0}{1}", prefix, _LastHeatId);
+        valueList += String.Format("{0}{1}", prefix, _LastHeatId?.ToString() ?? "null");
         prefix = ",";
       }
 
@@ -894,8 +895,8 @@ namespace SYTENEX.REF.Models
       {
         fieldList += String.Format("{0}SequenceName", prefix);
         string safeSequenceName = SequenceName;
-        safeSequenceName = safeSequenceName.Replace("'", "''");
-        valueList += String.Format("{0}'{1}'", prefix, safeSequenceName);
+        safeSequenceName = safeSequenceName?.Replace("'", "''");
+        valueList += safeSequenceName == null ? String.Format("{0}null", prefix) : String.Format("{0}'{1}'", prefix, safeSequenceName);
         prefix = ",";
       }
 
@@ -909,56 +910,56 @@ namespace SYTENEX.REF.Models
       if (StopperRodOpenDirty)
       {
         fieldList += String.Format("{0}StopperRodOpen", prefix);
-        valueList += String.Format("{0}'{1}'", prefix, _StopperRodOpen);
+        valueList += _StopperRodOpen.HasValue ? String.Format("{0}'{1}'", prefix, _StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : String.Format("{0}null", prefix);
         prefix = ",";
       }
 
       if (StopperRodCloseDirty)
       {
         fieldList += String.Format("{0}StopperRodClose", prefix);
-        valueList += String.Format("{0}'{1}'", prefix, _StopperRodClose);
+        valueList += _StopperRodClose.HasValue ? String.Format("{0}'{1}'", prefix, _StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : String.Format("{0}null", prefix);
         prefix = ",";
       }
 
       if (AimDeskullTimeDirty)
       {
         fieldList += String.Format("{0}AimDeskullTime", prefix);
-        valueList += String.Format("{0}'{1}'", prefix, _AimDeskullTime);
+        valueList += _AimDeskullTime.HasValue ? String.Format("{0}'{1}'", prefix, _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : String.Format("{0}null", prefix);
         prefix = ",";
       }
 
       if (DeskullTimeDirty)
       {
         fieldList += String.Format("{0}DeskullTime", prefix);
-        valueList += String.Format("{0}'{1}'", prefix, _DeskullTime);
+        valueList += _DeskullTime.HasValue ? String.Format("{0}'{1}'", prefix, _DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : String.Format("{0}null", prefix);
         prefix = ",";
       }
 
       if (TundishCarDirty)
       {
         fieldList += String.Format("{0}TundishCar", prefix);
-        valueList += String.Format("{0}{1}", prefix, _TundishCar);
+        valueList += String.Format("{0}{1}", prefix, _TundishCar?.ToString() ?? "null");
         prefix = ",";
       }
 
       if (SkullWeightDirty)
       {
         fieldList += String.Format("{0}SkullWeight", prefix);
-        valueList += String.Format("{0}{1}", prefix, _SkullWeight);
+        valueList += String.Format("{0}{1}", prefix, _SkullWeight?.ToString(CultureInfo.InvariantCulture) ?? "null");
         prefix = ",";
       }
 
       if (SlagDepthDirty)
       {
         fieldList += String.Format("{0}SlagDepth", prefix);
-        valueList += String.Format("{0}{1}", prefix, _SlagDepth);
+        valueList += String.Format("{0}{1}", prefix, _SlagDepth?.ToString(CultureInfo.InvariantCulture) ?? "null");
         prefix = ",";
       }
 
       if (HeatsDirty)
       {
         fieldList += String.Format("{0}Heats", prefix);
-        valueList += String.Format("{0}{1}", prefix, _Heats);
+        valueList += String.Format("{0}{1}", prefix, _Heats?.ToString() ?? "null");
         prefix = ",";
       }
 
@@ -973,8 +974,8 @@ namespace SYTENEX.REF.Models
       {
         fieldList += String.Format("{0}FirstHeatName", prefix);
         string safeFirstHeatName = FirstHeatName;
-        safeFirstHeatName = safeFirstHeatName.Replace("'", "''");
-        valueList += String.Format("{0}'{1}'", prefix, safeFirstHeatName);
+        safeFirstHeatName = safeFirstHeatName?.Replace("'", "''");
+        valueList += safeFirstHeatName == null ? String.Format("{0}null", prefix) : String.Format("{0}'{1}'", prefix, safeFirstHeatName);
         prefix = ",";
       }
 
@@ -982,15 +983,15 @@ namespace SYTENEX.REF.Models
       {
         fieldList += String.Format("{0}LastHeatName", prefix);
         string safeLastHeatName = LastHeatName;
-        safeLastHeatName = safeLastHeatName.Replace("'", "''");
-        valueList += String.Format("{0}'{1}'", prefix, safeLastHeatName);
+        safeLastHeatName = safeLastHeatName?.Replace("'", "''");
+        valueList += safeLastHeatName == null ? String.Format("{0}null", prefix) : String.Format("{0}'{1}'", prefix, safeLastHeatName);
         prefix = ",";
       }
 
       if (HoldMinutesDirty)
       {
         fieldList += String.Format("{0}HoldMinutes", prefix);
-        valueList += String.Format("{0}{1}", prefix, _HoldMinutes);
+        valueList += String.Format("{0}{1}", prefix, _HoldMinutes?.ToString(CultureInfo.InvariantCulture) ?? "null");
         prefix = ",";
       }
 
@@ -998,22 +999,22 @@ namespace SYTENEX.REF.Models
       {
         fieldList += String.Format("{0}CasterName", prefix);
         string safeCasterName = CasterName;
-        safeCasterName = safeCasterName.Replace("'", "''");
-        valueList += String.Format("{0}'{1}'", prefix, safeCasterName);
+        safeCasterName = safeCasterName?.Replace("'", "''");
+        valueList += safeCasterName == null ? String.Format("{0}null", prefix) : String.Format("{0}'{1}'", prefix, safeCasterName);
         prefix = ",";
       }
 
       if (MandrelUsedDirty)
       {
         fieldList += String.Format("{0}MandrelUsed", prefix);
-        valueList += String.Format("{0}{1}", prefix, _MandrelUsed);
+        valueList += String.Format("{0}{1}", prefix, _MandrelUsed?.ToString() ?? "null");
         prefix = ",";
       }
 
       if (TaskGroupInstanceIdDirty)
       {
         fieldList += String.Format("{0}TaskGroupInstanceId", prefix);
-        valueList += String.Format("{0}{1}", prefix, _TaskGroupInstanceId);
+        valueList += String.Format("{0}{1}", prefix, _TaskGroupInstanceId?.ToString() ?? "null");
         prefix = ",";
       }
 
@@ -1021,15 +1022,15 @@ namespace SYTENEX.REF.Models
       {
         fieldList += String.Format("{0}Tasks", prefix);
         string safeTasks = Tasks;
-        safeTasks = safeTasks.Replace("'", "''");
-        valueList += String.Format("{0}'{1}'", prefix, safeTasks);
+        safeTasks = safeTasks?.Replace("'", "''");
+        valueList += safeTasks == null ? String.Format("{0}null", prefix) : String.Format("{0}'{1}'", prefix, safeTasks);
         prefix = ",";
       }
 
       sql += fieldList + ")";
       sql += valueList + ")";
 
-      return sql;
+      return prefix.Length > 0 ? sql : "";
     }
 
     public InsertResults Insert(Database database)
@@ -1067,6 +1068,28 @@ namespace SYTENEX.REF.Models
             MandrelUsedDirty = false;
             TaskGroupInstanceIdDirty = false;
             TasksDirty = false;
+            _SequenceId_ORIG = _SequenceId;
+            _CasterCode_ORIG = _CasterCode;
+            _FirstHeatId_ORIG = _FirstHeatId;
+            _LastHeatId_ORIG = _LastHeatId;
+            _SequenceName_ORIG = _SequenceName;
+            _TundishId_ORIG = _TundishId;
+            _StopperRodOpen_ORIG = _StopperRodOpen;
+            _StopperRodClose_ORIG = _StopperRodClose;
+            _AimDeskullTime_ORIG = _AimDeskullTime;
+            _DeskullTime_ORIG = _DeskullTime;
+            _TundishCar_ORIG = _TundishCar;
+            _SkullWeight_ORIG = _SkullWeight;
+            _SlagDepth_ORIG = _SlagDepth;
+            _Heats_ORIG = _Heats;
+            _SequenceStateId_ORIG = _SequenceStateId;
+            _FirstHeatName_ORIG = _FirstHeatName;
+            _LastHeatName_ORIG = _LastHeatName;
+            _HoldMinutes_ORIG = _HoldMinutes;
+            _CasterName_ORIG = _CasterName;
+            _MandrelUsed_ORIG = _MandrelUsed;
+            _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+            _Tasks_ORIG = _Tasks;
           }
         }
       }
@@ -1184,7 +1207,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            termPart = String.Format("{0}StopperRodOpen = '{1}'", prefix, _StopperRodOpen);
+            termPart = String.Format("{0}StopperRodOpen = '{1}'", prefix, _StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
           }
           prefix = ",";
           sql += termPart;
@@ -1199,7 +1222,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            termPart = String.Format("{0}StopperRodClose = '{1}'", prefix, _StopperRodClose);
+            termPart = String.Format("{0}StopperRodClose = '{1}'", prefix, _StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
           }
           prefix = ",";
           sql += termPart;
@@ -1214,7 +1237,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            termPart = String.Format("{0}AimDeskullTime = '{1}'", prefix, _AimDeskullTime);
+            termPart = String.Format("{0}AimDeskullTime = '{1}'", prefix, _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
           }
           prefix = ",";
           sql += termPart;
@@ -1229,7 +1252,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            termPart = String.Format("{0}DeskullTime = '{1}'", prefix, _DeskullTime);
+            termPart = String.Format("{0}DeskullTime = '{1}'", prefix, _DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
           }
           prefix = ",";
           sql += termPart;
@@ -1259,7 +1282,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            termPart = String.Format("{0}SkullWeight = {1}", prefix, _SkullWeight);
+            termPart = String.Format(CultureInfo.InvariantCulture, "{0}SkullWeight = {1}", prefix, _SkullWeight);
           }
           prefix = ",";
           sql += termPart;
@@ -1274,7 +1297,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            termPart = String.Format("{0}SlagDepth = {1}", prefix, _SlagDepth);
+            termPart = String.Format(CultureInfo.InvariantCulture, "{0}SlagDepth = {1}", prefix, _SlagDepth);
           }
           prefix = ",";
           sql += termPart;
@@ -1346,7 +1369,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            termPart = String.Format("{0}HoldMinutes = {1}", prefix, _HoldMinutes);
+            termPart = String.Format(CultureInfo.InvariantCulture, "{0}HoldMinutes = {1}", prefix, _HoldMinutes);
           }
           prefix = ",";
           sql += termPart;
@@ -1460,6 +1483,28 @@ namespace SYTENEX.REF.Models
           MandrelUsedDirty = false;
           TaskGroupInstanceIdDirty = false;
           TasksDirty = false;
+          _SequenceId_ORIG = _SequenceId;
+          _CasterCode_ORIG = _CasterCode;
+          _FirstHeatId_ORIG = _FirstHeatId;
+          _LastHeatId_ORIG = _LastHeatId;
+          _SequenceName_ORIG = _SequenceName;
+          _TundishId_ORIG = _TundishId;
+          _StopperRodOpen_ORIG = _StopperRodOpen;
+          _StopperRodClose_ORIG = _StopperRodClose;
+          _AimDeskullTime_ORIG = _AimDeskullTime;
+          _DeskullTime_ORIG = _DeskullTime;
+          _TundishCar_ORIG = _TundishCar;
+          _SkullWeight_ORIG = _SkullWeight;
+          _SlagDepth_ORIG = _SlagDepth;
+          _Heats_ORIG = _Heats;
+          _SequenceStateId_ORIG = _SequenceStateId;
+          _FirstHeatName_ORIG = _FirstHeatName;
+          _LastHeatName_ORIG = _LastHeatName;
+          _HoldMinutes_ORIG = _HoldMinutes;
+          _CasterName_ORIG = _CasterName;
+          _MandrelUsed_ORIG = _MandrelUsed;
+          _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+          _Tasks_ORIG = _Tasks;
         }
       }
       return result;
@@ -1495,21 +1540,21 @@ namespace SYTENEX.REF.Models
 
       if (_CasterCode != _CasterCode_ORIG)
       {
-        termPart = String.Format("{0}CasterCode = {1}", prefix, _CasterCode);
+        termPart = String.Format("{0}CasterCode = {1}", prefix, _CasterCode?.ToString() ?? "NULL");
         prefix = ",";
         sql += termPart;
       }
 
       if (_FirstHeatId != _FirstHeatId_ORIG)
       {
-        termPart = String.Format("{0}FirstHeatId = {1}", prefix, _FirstHeatId);
+        termPart = String.Format("{0}FirstHeatId = {1}", prefix, _FirstHeatId?.ToString() ?? "NULL");
         prefix = ",";
         sql += termPart;
       }
 
       if (_LastHeatId != _LastHeatId_ORIG)
       {
-        termPart = String.Format("{0}LastHeatId = {1}", prefix, _LastHeatId);
+        termPart = String.Format("{0}LastHeatId = {1}", prefix, _LastHeatId?.ToString() ?? "NULL");
         prefix = ",";
         sql += termPart;
       }
@@ -1517,8 +1562,8 @@ namespace SYTENEX.REF.Models
       if (_SequenceName != _SequenceName_ORIG)
       {
         string safeSequenceName = SequenceName;
-        safeSequenceName = safeSequenceName.Replace("'", "''");
-        termPart = String.Format("{0}SequenceName = '{1}'", prefix, safeSequenceName);
+        safeSequenceName = safeSequenceName?.Replace("'", "''");
+        termPart = safeSequenceName == null ? String.Format("{0}SequenceName = NULL", prefix) : String.Format("{0}SequenceName = '{1}'", prefix, safeSequenceName);
         prefix = ",";
         sql += termPart;
       }
@@ -1532,56 +1577,56 @@ namespace SYTENEX.REF.Models
 
       if (_StopperRodOpen != _StopperRodOpen_ORIG)
       {
-        termPart = String.Format("{0}StopperRodOpen = '{1}'", prefix, _StopperRodOpen);
+        termPart = _StopperRodOpen.HasValue ? String.Format("{0}StopperRodOpen = '{1}'", prefix, _StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : String.Format("{0}StopperRodOpen = NULL", prefix);
         prefix = ",";
         sql += termPart;
       }
 
       if (_StopperRodClose != _StopperRodClose_ORIG)
       {
-        termPart = String.Format("{0}StopperRodClose = '{1}'", prefix, _StopperRodClose);
+        termPart = _StopperRodClose.HasValue ? String.Format("{0}StopperRodClose = '{1}'", prefix, _StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : String.Format("{0}StopperRodClose = NULL", prefix);
         prefix = ",";
         sql += termPart;
       }
 
       if (_AimDeskullTime != _AimDeskullTime_ORIG)
       {
-        termPart = String.Format("{0}AimDeskullTime = '{1}'", prefix, _AimDeskullTime);
+        termPart = _AimDeskullTime.HasValue ? String.Format("{0}AimDeskullTime = '{1}'", prefix, _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : String.Format("{0}AimDeskullTime = NULL", prefix);
         prefix = ",";
         sql += termPart;
       }
 
       if (_DeskullTime != _DeskullTime_ORIG)
       {
-        termPart = String.Format("{0}DeskullTime = '{1}'", prefix, _DeskullTime);
+        termPart = _DeskullTime.HasValue ? String.Format("{0}DeskullTime = '{1}'", prefix, _DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : String.Format("{0}DeskullTime = NULL", prefix);
         prefix = ",";
         sql += termPart;
       }
 
       if (_TundishCar != _TundishCar_ORIG)
       {
-        termPart = String.Format("{0}TundishCar = {1}", prefix, _TundishCar);
+        termPart = String.Format("{0}TundishCar = {1}", prefix, _TundishCar?.ToString() ?? "NULL");
         prefix = ",";
         sql += termPart;
       }
 
       if (_SkullWeight != _SkullWeight_ORIG)
       {
-        termPart = String.Format("{0}SkullWeight = {1}", prefix, _SkullWeight);
+        termPart = String.Format("{0}SkullWeight = {1}", prefix, _SkullWeight?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
         prefix = ",";
         sql += termPart;
       }
 
       if (_SlagDepth != _SlagDepth_ORIG)
       {
-        termPart = String.Format("{0}SlagDepth = {1}", prefix, _SlagDepth);
+        termPart = String.Format("{0}SlagDepth = {1}", prefix, _SlagDepth?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
         prefix = ",";
         sql += termPart;
       }
 
       if (_Heats != _Heats_ORIG)
       {
-        termPart = String.Format("{0}Heats = {1}", prefix, _Heats);
+        termPart = String.Format("{0}Heats = {1}", prefix, _Heats?.ToString() ?? "NULL");
         prefix = ",";
         sql += termPart;
       }
@@ -1596,8 +1641,8 @@ namespace SYTENEX.REF.Models
       if (_FirstHeatName != _FirstHeatName_ORIG)
       {
         string safeFirstHeatName = FirstHeatName;
-        safeFirstHeatName = safeFirstHeatName.Replace("'", "''");
-        termPart = String.Format("{0}FirstHeatName = '{1}'", prefix, safeFirstHeatName);
+        safeFirstHeatName = safeFirstHeatName?.Replace("'", "''");
+        termPart = safeFirstHeatName == null ? String.Format("{0}FirstHeatName = NULL", prefix) : String.Format("{0}FirstHeatName = '{1}'", prefix, safeFirstHeatName);
         prefix = ",";
         sql += termPart;
       }
@@ -1605,15 +1650,15 @@ namespace SYTENEX.REF.Models
       if (_LastHeatName != _LastHeatName_ORIG)
       {
         string safeLastHeatName = LastHeatName;
-        safeLastHeatName = safeLastHeatName.Replace("'", "''");
-        termPart = String.Format("{0}LastHeatName = '{1}'", prefix, safeLastHeatName);
+        safeLastHeatName = safeLastHeatName?.Replace("'", "''");
+        termPart = safeLastHeatName == null ? String.Format("{0}LastHeatName = NULL", prefix) : String.Format("{0}LastHeatName = '{1}'", prefix, safeLastHeatName);
         prefix = ",";
         sql += termPart;
       }
 
       if (_HoldMinutes != _HoldMinutes_ORIG)
       {
-        termPart = String.Format("{0}HoldMinutes = {1}", prefix, _HoldMinutes);
+        termPart = String.Format("{0}HoldMinutes = {1}", prefix, _HoldMinutes?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
         prefix = ",";
         sql += termPart;
       }
@@ -1621,22 +1666,22 @@ namespace SYTENEX.REF.Models
       if (_CasterName != _CasterName_ORIG)
       {
         string safeCasterName = CasterName;
-        safeCasterName = safeCasterName.Replace("'", "''");
-        termPart = String.Format("{0}CasterName = '{1}'", prefix, safeCasterName);
+        safeCasterName = safeCasterName?.Replace("'", "''");
+        termPart = safeCasterName == null ? String.Format("{0}CasterName = NULL", prefix) : String.Format("{0}CasterName = '{1}'", prefix, safeCasterName);
         prefix = ",";
         sql += termPart;
       }
 
       if (_MandrelUsed != _MandrelUsed_ORIG)
       {
-        termPart = String.Format("{0}MandrelUsed = {1}", prefix, _MandrelUsed);
+        termPart = String.Format("{0}MandrelUsed = {1}", prefix, _MandrelUsed?.ToString() ?? "NULL");
         prefix = ",";
         sql += termPart;
       }
 
       if (_TaskGroupInstanceId != _TaskGroupInstanceId_ORIG)
       {
-        termPart = String.Format("{0}TaskGroupInstanceId = {1}", prefix, _TaskGroupInstanceId);
+        termPart = String.Format("{0}TaskGroupInstanceId = {1}", prefix, _TaskGroupInstanceId?.ToString() ?? "NULL");
         prefix = ",";
         sql += termPart;
       }
@@ -1644,8 +1689,8 @@ namespace SYTENEX.REF.Models
       if (_Tasks != _Tasks_ORIG)
       {
         string safeTasks = Tasks;
-        safeTasks = safeTasks.Replace("'", "''");
-        termPart = String.Format("{0}Tasks = '{1}'", prefix, safeTasks);
+        safeTasks = safeTasks?.Replace("'", "''");
+        termPart = safeTasks == null ? String.Format("{0}Tasks = NULL", prefix) : String.Format("{0}Tasks = '{1}'", prefix, safeTasks);
         prefix = ",";
         sql += termPart;
       }
@@ -1653,7 +1698,7 @@ namespace SYTENEX.REF.Models
       sql += " ";
       sql += where;
 
-      if (sql.Length > 0)
+      if (prefix.Length > 0)
       {
         result = (database.ExecuteUpdate(sql) > 0);
       }
@@ -1675,7 +1720,7 @@ namespace SYTENEX.REF.Models
       if (insertRecord)
       {
         returnValue = Insert(database);
-        returnValue.IdentityValid();
+        returnValue?.IdentityValid();
 
         if (returnValue != null)
         {
