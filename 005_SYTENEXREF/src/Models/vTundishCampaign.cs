@@ -2,6 +2,7 @@ using System;
 using System.Data.SqlClient;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using CommonLibrary;
 using CommonLibrary.Database;
 
@@ -287,7 +288,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        i++;
+                        if (j == 0) i++;
                         j = 0;
                         foundColumnNames.Clear();
                     }
@@ -580,7 +581,7 @@ namespace SYTENEX.REF.Models
         {
             vTundishCampaign record = null;
 
-            string cmdText = "SELECT * FROM vTundishCampaign WHERE ";
+            string cmdText = "SELECT * FROM vTundishCampaign";
             DataTable myDataTable = database.ExecuteSelect(cmdText);
             if (myDataTable.Rows.Count > 0)
             {
@@ -662,8 +663,8 @@ namespace SYTENEX.REF.Models
             {
                 fields += string.Format("{0}RootName", del);
                 string tempRootName = RootName;
-                tempRootName = tempRootName.Replace("'", "''");
-                values += string.Format("{0}'{1}'", del, tempRootName);
+                tempRootName = tempRootName?.Replace("'", "''");
+                values += tempRootName == null ? string.Format("{0}null", del) : string.Format("{0}'{1}'", del, tempRootName);
                 del = ",";
             }
 
@@ -685,8 +686,8 @@ namespace SYTENEX.REF.Models
             {
                 fields += string.Format("{0}ComponentTypeName", del);
                 string tempComponentTypeName = ComponentTypeName;
-                tempComponentTypeName = tempComponentTypeName.Replace("'", "''");
-                values += string.Format("{0}'{1}'", del, tempComponentTypeName);
+                tempComponentTypeName = tempComponentTypeName?.Replace("'", "''");
+                values += tempComponentTypeName == null ? string.Format("{0}null", del) : string.Format("{0}'{1}'", del, tempComponentTypeName);
                 del = ",";
             }
 
@@ -694,8 +695,8 @@ namespace SYTENEX.REF.Models
             {
                 fields += string.Format("{0}PartName", del);
                 string tempPartName = PartName;
-                tempPartName = tempPartName.Replace("'", "''");
-                values += string.Format("{0}'{1}'", del, tempPartName);
+                tempPartName = tempPartName?.Replace("'", "''");
+                values += tempPartName == null ? string.Format("{0}null", del) : string.Format("{0}'{1}'", del, tempPartName);
                 del = ",";
             }
 
@@ -703,8 +704,8 @@ namespace SYTENEX.REF.Models
             {
                 fields += string.Format("{0}VendorName", del);
                 string tempVendorName = VendorName;
-                tempVendorName = tempVendorName.Replace("'", "''");
-                values += string.Format("{0}'{1}'", del, tempVendorName);
+                tempVendorName = tempVendorName?.Replace("'", "''");
+                values += tempVendorName == null ? string.Format("{0}null", del) : string.Format("{0}'{1}'", del, tempVendorName);
                 del = ",";
             }
 
@@ -717,7 +718,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    values += string.Format("{0}'{1}'", del, _InstallTime);
+                    values += string.Format("{0}'{1}'", del, _InstallTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 del = ",";
             }
@@ -726,8 +727,8 @@ namespace SYTENEX.REF.Models
             {
                 fields += string.Format("{0}InstallWorkerId", del);
                 string tempInstallWorkerId = InstallWorkerId;
-                tempInstallWorkerId = tempInstallWorkerId.Replace("'", "''");
-                values += string.Format("{0}'{1}'", del, tempInstallWorkerId);
+                tempInstallWorkerId = tempInstallWorkerId?.Replace("'", "''");
+                values += tempInstallWorkerId == null ? string.Format("{0}null", del) : string.Format("{0}'{1}'", del, tempInstallWorkerId);
                 del = ",";
             }
 
@@ -740,7 +741,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    values += string.Format("{0}'{1}'", del, _RemoveTime);
+                    values += string.Format("{0}'{1}'", del, _RemoveTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 del = ",";
             }
@@ -749,8 +750,8 @@ namespace SYTENEX.REF.Models
             {
                 fields += string.Format("{0}RemoveWorkerId", del);
                 string tempRemoveWorkerId = RemoveWorkerId;
-                tempRemoveWorkerId = tempRemoveWorkerId.Replace("'", "''");
-                values += string.Format("{0}'{1}'", del, tempRemoveWorkerId);
+                tempRemoveWorkerId = tempRemoveWorkerId?.Replace("'", "''");
+                values += tempRemoveWorkerId == null ? string.Format("{0}null", del) : string.Format("{0}'{1}'", del, tempRemoveWorkerId);
                 del = ",";
             }
 
@@ -758,8 +759,8 @@ namespace SYTENEX.REF.Models
             {
                 fields += string.Format("{0}LastEvent", del);
                 string tempLastEvent = LastEvent;
-                tempLastEvent = tempLastEvent.Replace("'", "''");
-                values += string.Format("{0}'{1}'", del, tempLastEvent);
+                tempLastEvent = tempLastEvent?.Replace("'", "''");
+                values += tempLastEvent == null ? string.Format("{0}null", del) : string.Format("{0}'{1}'", del, tempLastEvent);
                 del = ",";
             }
 
@@ -767,8 +768,8 @@ namespace SYTENEX.REF.Models
             {
                 fields += string.Format("{0}Metrics", del);
                 string tempMetrics = Metrics;
-                tempMetrics = tempMetrics.Replace("'", "''");
-                values += string.Format("{0}'{1}'", del, tempMetrics);
+                tempMetrics = tempMetrics?.Replace("'", "''");
+                values += tempMetrics == null ? string.Format("{0}null", del) : string.Format("{0}'{1}'", del, tempMetrics);
                 del = ",";
             }
 
@@ -776,15 +777,15 @@ namespace SYTENEX.REF.Models
             {
                 fields += string.Format("{0}Workers", del);
                 string tempWorkers = Workers;
-                tempWorkers = tempWorkers.Replace("'", "''");
-                values += string.Format("{0}'{1}'", del, tempWorkers);
+                tempWorkers = tempWorkers?.Replace("'", "''");
+                values += tempWorkers == null ? string.Format("{0}null", del) : string.Format("{0}'{1}'", del, tempWorkers);
                 del = ",";
             }
 
             insert += fields + ")";
             insert += values + ")";
 
-            return insert;
+            return del.Length > 0 ? insert : "";
         }
 
         public InsertResults Insert(Database database)
@@ -815,6 +816,20 @@ namespace SYTENEX.REF.Models
                         LastEventDirty = false;
                         MetricsDirty = false;
                         WorkersDirty = false;
+                        _RootId_ORIG = _RootId;
+                        _TaskId_ORIG = _TaskId;
+                        _RootName_ORIG = _RootName;
+                        _ComponentTypeId_ORIG = _ComponentTypeId;
+                        _ComponentTypeName_ORIG = _ComponentTypeName;
+                        _PartName_ORIG = _PartName;
+                        _VendorName_ORIG = _VendorName;
+                        _InstallTime_ORIG = _InstallTime;
+                        _InstallWorkerId_ORIG = _InstallWorkerId;
+                        _RemoveTime_ORIG = _RemoveTime;
+                        _RemoveWorkerId_ORIG = _RemoveWorkerId;
+                        _LastEvent_ORIG = _LastEvent;
+                        _Metrics_ORIG = _Metrics;
+                        _Workers_ORIG = _Workers;
                     }
                 }
             }
@@ -960,7 +975,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        statement = string.Format("{0}InstallTime = '{1}'", del, _InstallTime);
+                        statement = string.Format("{0}InstallTime = '{1}'", del, _InstallTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     del = ",";
                     commitCMD += statement;
@@ -992,7 +1007,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        statement = string.Format("{0}RemoveTime = '{1}'", del, _RemoveTime);
+                        statement = string.Format("{0}RemoveTime = '{1}'", del, _RemoveTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     del = ",";
                     commitCMD += statement;
@@ -1099,6 +1114,20 @@ namespace SYTENEX.REF.Models
                     LastEventDirty = false;
                     MetricsDirty = false;
                     WorkersDirty = false;
+                    _RootId_ORIG = _RootId;
+                    _TaskId_ORIG = _TaskId;
+                    _RootName_ORIG = _RootName;
+                    _ComponentTypeId_ORIG = _ComponentTypeId;
+                    _ComponentTypeName_ORIG = _ComponentTypeName;
+                    _PartName_ORIG = _PartName;
+                    _VendorName_ORIG = _VendorName;
+                    _InstallTime_ORIG = _InstallTime;
+                    _InstallWorkerId_ORIG = _InstallWorkerId;
+                    _RemoveTime_ORIG = _RemoveTime;
+                    _RemoveWorkerId_ORIG = _RemoveWorkerId;
+                    _LastEvent_ORIG = _LastEvent;
+                    _Metrics_ORIG = _Metrics;
+                    _Workers_ORIG = _Workers;
                 }
             }
 
@@ -1150,8 +1179,8 @@ namespace SYTENEX.REF.Models
             if (_RootName != _RootName_ORIG)
             {
                 string tempRootName = RootName;
-                tempRootName = tempRootName.Replace("'", "''");
-                statement = string.Format("{0}RootName = '{1}'", del, tempRootName);
+                tempRootName = tempRootName?.Replace("'", "''");
+                statement = tempRootName == null ? string.Format("{0}RootName = NULL", del) : string.Format("{0}RootName = '{1}'", del, tempRootName);
                 del = ",";
                 commitCMD += statement;
             }
@@ -1173,8 +1202,8 @@ namespace SYTENEX.REF.Models
             if (_ComponentTypeName != _ComponentTypeName_ORIG)
             {
                 string tempComponentTypeName = ComponentTypeName;
-                tempComponentTypeName = tempComponentTypeName.Replace("'", "''");
-                statement = string.Format("{0}ComponentTypeName = '{1}'", del, tempComponentTypeName);
+                tempComponentTypeName = tempComponentTypeName?.Replace("'", "''");
+                statement = tempComponentTypeName == null ? string.Format("{0}ComponentTypeName = NULL", del) : string.Format("{0}ComponentTypeName = '{1}'", del, tempComponentTypeName);
                 del = ",";
                 commitCMD += statement;
             }
@@ -1182,8 +1211,8 @@ namespace SYTENEX.REF.Models
             if (_PartName != _PartName_ORIG)
             {
                 string tempPartName = PartName;
-                tempPartName = tempPartName.Replace("'", "''");
-                statement = string.Format("{0}PartName = '{1}'", del, tempPartName);
+                tempPartName = tempPartName?.Replace("'", "''");
+                statement = tempPartName == null ? string.Format("{0}PartName = NULL", del) : string.Format("{0}PartName = '{1}'", del, tempPartName);
                 del = ",";
                 commitCMD += statement;
             }
@@ -1191,8 +1220,8 @@ namespace SYTENEX.REF.Models
             if (_VendorName != _VendorName_ORIG)
             {
                 string tempVendorName = VendorName;
-                tempVendorName = tempVendorName.Replace("'", "''");
-                statement = string.Format("{0}VendorName = '{1}'", del, tempVendorName);
+                tempVendorName = tempVendorName?.Replace("'", "''");
+                statement = tempVendorName == null ? string.Format("{0}VendorName = NULL", del) : string.Format("{0}VendorName = '{1}'", del, tempVendorName);
                 del = ",";
                 commitCMD += statement;
             }
@@ -1205,7 +1234,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    statement = string.Format("{0}InstallTime = '{1}'", del, _InstallTime);
+                    statement = string.Format("{0}InstallTime = '{1}'", del, _InstallTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 del = ",";
                 commitCMD += statement;
@@ -1214,8 +1243,8 @@ namespace SYTENEX.REF.Models
             if (_InstallWorkerId != _InstallWorkerId_ORIG)
             {
                 string tempInstallWorkerId = InstallWorkerId;
-                tempInstallWorkerId = tempInstallWorkerId.Replace("'", "''");
-                statement = string.Format("{0}InstallWorkerId = '{1}'", del, tempInstallWorkerId);
+                tempInstallWorkerId = tempInstallWorkerId?.Replace("'", "''");
+                statement = tempInstallWorkerId == null ? string.Format("{0}InstallWorkerId = NULL", del) : string.Format("{0}InstallWorkerId = '{1}'", del, tempInstallWorkerId);
                 del = ",";
                 commitCMD += statement;
             }
@@ -1228,7 +1257,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    statement = string.Format("{0}RemoveTime = '{1}'", del, _RemoveTime);
+                    statement = string.Format("{0}RemoveTime = '{1}'", del, _RemoveTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 del = ",";
                 commitCMD += statement;
@@ -1237,8 +1266,8 @@ namespace SYTENEX.REF.Models
             if (_RemoveWorkerId != _RemoveWorkerId_ORIG)
             {
                 string tempRemoveWorkerId = RemoveWorkerId;
-                tempRemoveWorkerId = tempRemoveWorkerId.Replace("'", "''");
-                statement = string.Format("{0}RemoveWorkerId = '{1}'", del, tempRemoveWorkerId);
+                tempRemoveWorkerId = tempRemoveWorkerId?.Replace("'", "''");
+                statement = tempRemoveWorkerId == null ? string.Format("{0}RemoveWorkerId = NULL", del) : string.Format("{0}RemoveWorkerId = '{1}'", del, tempRemoveWorkerId);
                 del = ",";
                 commitCMD += statement;
             }
@@ -1246,8 +1275,8 @@ namespace SYTENEX.REF.Models
             if (_LastEvent != _LastEvent_ORIG)
             {
                 string tempLastEvent = LastEvent;
-                tempLastEvent = tempLastEvent.Replace("'", "''");
-                statement = string.Format("{0}LastEvent = '{1}'", del, tempLastEvent);
+                tempLastEvent = tempLastEvent?.Replace("'", "''");
+                statement = tempLastEvent == null ? string.Format("{0}LastEvent = NULL", del) : string.Format("{0}LastEvent = '{1}'", del, tempLastEvent);
                 del = ",";
                 commitCMD += statement;
             }
@@ -1255,8 +1284,8 @@ namespace SYTENEX.REF.Models
             if (_Metrics != _Metrics_ORIG)
             {
                 string tempMetrics = Metrics;
-                tempMetrics = tempMetrics.Replace("'", "''");
-                statement = string.Format("{0}Metrics = '{1}'", del, tempMetrics);
+                tempMetrics = tempMetrics?.Replace("'", "''");
+                statement = tempMetrics == null ? string.Format("{0}Metrics = NULL", del) : string.Format("{0}Metrics = '{1}'", del, tempMetrics);
                 del = ",";
                 commitCMD += statement;
             }
@@ -1264,8 +1293,8 @@ namespace SYTENEX.REF.Models
             if (_Workers != _Workers_ORIG)
             {
                 string tempWorkers = Workers;
-                tempWorkers = tempWorkers.Replace("'", "''");
-                statement = string.Format("{0}Workers = '{1}'", del, tempWorkers);
+                tempWorkers = tempWorkers?.Replace("'", "''");
+                statement = tempWorkers == null ? string.Format("{0}Workers = NULL", del) : string.Format("{0}Workers = '{1}'", del, tempWorkers);
                 del = ",";
                 commitCMD += statement;
             }
@@ -1273,7 +1302,7 @@ namespace SYTENEX.REF.Models
             commitCMD += " ";
             commitCMD += where;
 
-            if (commitCMD.Length > 0)
+            if (del.Length > 0)
             {
                 results = (database.ExecuteUpdate(commitCMD) > 0);
             }
@@ -1296,7 +1325,7 @@ namespace SYTENEX.REF.Models
             if (doInsert)
             {
                 results = Insert(database);
-                results.IdentityValid();
+                results?.IdentityValid();
                 if (results != null)
                 {
                     if (results.RowCount > 0)
