@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using CommonLibrary;
 
@@ -311,7 +312,7 @@ public class vTundishLocation
 						}
 					else
 						{
-						++i;
+						if (j == 0) ++i;
 						j = 0;
 						availableColumns.Clear();
 						}
@@ -631,7 +632,7 @@ public class vTundishLocation
 	public static vTundishLocation? SelectOne(CommonLibrary.Database.Database database)
 		{
 		vTundishLocation? rec = null;
-		string sqlSelect = "SELECT * FROM vTundishLocation WHERE ";
+		string sqlSelect = "SELECT * FROM vTundishLocation";
 		DataTable result = database.ExecuteSelect(sqlSelect);
 		if(result.Rows.Count > 0)
 			{
@@ -711,21 +712,21 @@ public class vTundishLocation
 		if(RootIdDirty)
 		{
 		siFieldList += String.Format("{0}RootId", delimiter);
-		siValueList += String.Format("{0}{1}", delimiter, _RootId);
+		siValueList += String.Format("{0}{1}", delimiter, _RootId?.ToString() ?? "null");
 			delimiter = clm;
 		}
 		if(SequenceIdDirty)
 		{
 		siFieldList += String.Format("{0}SequenceId", delimiter);
-		siValueList += String.Format("{0}{1}", delimiter, _SequenceId);
+		siValueList += String.Format("{0}{1}", delimiter, _SequenceId?.ToString() ?? "null");
 			delimiter = clm;
 		}
 		if(SequenceNameDirty)
 		{
 		siFieldList += String.Format("{0}SequenceName", delimiter);
 		string sqlValSequenceName = SequenceName;
-		sqlValSequenceName = sqlValSequenceName.Replace("'", "''");
-		siValueList += String.Format("{0}'{1}'", delimiter, sqlValSequenceName);
+		sqlValSequenceName = sqlValSequenceName?.Replace("'", "''");
+		siValueList += sqlValSequenceName == null ? String.Format("{0}null", delimiter) : String.Format("{0}'{1}'", delimiter, sqlValSequenceName);
 			delimiter = clm;
 		}
 		if(LocationStateIdDirty)
@@ -738,47 +739,47 @@ public class vTundishLocation
 		{
 		siFieldList += String.Format("{0}LocationStateName", delimiter);
 		string sqlValLocationStateName = LocationStateName;
-		sqlValLocationStateName = sqlValLocationStateName.Replace("'", "''");
-		siValueList += String.Format("{0}'{1}'", delimiter, sqlValLocationStateName);
+		sqlValLocationStateName = sqlValLocationStateName?.Replace("'", "''");
+		siValueList += sqlValLocationStateName == null ? String.Format("{0}null", delimiter) : String.Format("{0}'{1}'", delimiter, sqlValLocationStateName);
 			delimiter = clm;
 		}
 		if(TundishFinalSinceDirty)
 		{
 		siFieldList += String.Format("{0}TundishFinalSince", delimiter);
-		siValueList += String.Format("{0}'{1}'", delimiter, _TundishFinalSince);
+		siValueList += _TundishFinalSince.HasValue ? String.Format("{0}'{1}'", delimiter, _TundishFinalSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : String.Format("{0}null", delimiter);
 			delimiter = clm;
 		}
 		if(ReadyForUseSinceDirty)
 		{
 		siFieldList += String.Format("{0}ReadyForUseSince", delimiter);
-		siValueList += String.Format("{0}'{1}'", delimiter, _ReadyForUseSince);
+		siValueList += _ReadyForUseSince.HasValue ? String.Format("{0}'{1}'", delimiter, _ReadyForUseSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : String.Format("{0}null", delimiter);
 			delimiter = clm;
 		}
 		if(AimDeskullTimeDirty)
 		{
 		siFieldList += String.Format("{0}AimDeskullTime", delimiter);
-		siValueList += String.Format("{0}'{1}'", delimiter, _AimDeskullTime);
+		siValueList += _AimDeskullTime.HasValue ? String.Format("{0}'{1}'", delimiter, _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : String.Format("{0}null", delimiter);
 			delimiter = clm;
 		}
 		if(SupervisorCommentsDirty)
 		{
 		siFieldList += String.Format("{0}SupervisorComments", delimiter);
 		string sqlValSupervisorComments = SupervisorComments;
-		sqlValSupervisorComments = sqlValSupervisorComments.Replace("'", "''");
-		siValueList += String.Format("{0}'{1}'", delimiter, sqlValSupervisorComments);
+		sqlValSupervisorComments = sqlValSupervisorComments?.Replace("'", "''");
+		siValueList += sqlValSupervisorComments == null ? String.Format("{0}null", delimiter) : String.Format("{0}'{1}'", delimiter, sqlValSupervisorComments);
 			delimiter = clm;
 		}
 		if(OperatorCommentsDirty)
 		{
 		siFieldList += String.Format("{0}OperatorComments", delimiter);
 		string sqlValOperatorComments = OperatorComments;
-		sqlValOperatorComments = sqlValOperatorComments.Replace("'", "''");
-		siValueList += String.Format("{0}'{1}'", delimiter, sqlValOperatorComments);
+		sqlValOperatorComments = sqlValOperatorComments?.Replace("'", "''");
+		siValueList += sqlValOperatorComments == null ? String.Format("{0}null", delimiter) : String.Format("{0}'{1}'", delimiter, sqlValOperatorComments);
 			delimiter = clm;
 		}
 		sqlInsert += siFieldList + ")";
 		sqlInsert += siValueList + ")";
-		return sqlInsert;
+		return delimiter.Length > 0 ? sqlInsert : "";
 		}
 		
 		public CommonLibrary.Database.InsertResults? Insert(CommonLibrary.Database.Database database)
@@ -803,6 +804,18 @@ public class vTundishLocation
 				AimDeskullTimeDirty = false;
 				SupervisorCommentsDirty = false;
 				OperatorCommentsDirty = false;
+				_LocationId_ORIG = _LocationId;
+				_LocationName_ORIG = _LocationName;
+				_RootId_ORIG = _RootId;
+				_SequenceId_ORIG = _SequenceId;
+				_SequenceName_ORIG = _SequenceName;
+				_LocationStateId_ORIG = _LocationStateId;
+				_LocationStateName_ORIG = _LocationStateName;
+				_TundishFinalSince_ORIG = _TundishFinalSince;
+				_ReadyForUseSince_ORIG = _ReadyForUseSince;
+				_AimDeskullTime_ORIG = _AimDeskullTime;
+				_SupervisorComments_ORIG = _SupervisorComments;
+				_OperatorComments_ORIG = _OperatorComments;
 				}
 			}
 		return results;
@@ -930,7 +943,7 @@ public class vTundishLocation
 					}
 				else
 					{
-					setClause = String.Format("{0}TundishFinalSince = '{1}'", delimiter, _TundishFinalSince);
+					setClause = String.Format("{0}TundishFinalSince = '{1}'", delimiter, _TundishFinalSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 				delimiter = ",";
 				result += setClause;
@@ -944,7 +957,7 @@ public class vTundishLocation
 					}
 				else
 					{
-					setClause = String.Format("{0}ReadyForUseSince = '{1}'", delimiter, _ReadyForUseSince);
+					setClause = String.Format("{0}ReadyForUseSince = '{1}'", delimiter, _ReadyForUseSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 				delimiter = ",";
 				result += setClause;
@@ -958,7 +971,7 @@ public class vTundishLocation
 					}
 				else
 					{
-					setClause = String.Format("{0}AimDeskullTime = '{1}'", delimiter, _AimDeskullTime);
+					setClause = String.Format("{0}AimDeskullTime = '{1}'", delimiter, _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 				delimiter = ",";
 				result += setClause;
@@ -1025,6 +1038,18 @@ public class vTundishLocation
 					AimDeskullTimeDirty = false;
 					SupervisorCommentsDirty = false;
 					OperatorCommentsDirty = false;
+					_LocationId_ORIG = _LocationId;
+					_LocationName_ORIG = _LocationName;
+					_RootId_ORIG = _RootId;
+					_SequenceId_ORIG = _SequenceId;
+					_SequenceName_ORIG = _SequenceName;
+					_LocationStateId_ORIG = _LocationStateId;
+					_LocationStateName_ORIG = _LocationStateName;
+					_TundishFinalSince_ORIG = _TundishFinalSince;
+					_ReadyForUseSince_ORIG = _ReadyForUseSince;
+					_AimDeskullTime_ORIG = _AimDeskullTime;
+					_SupervisorComments_ORIG = _SupervisorComments;
+					_OperatorComments_ORIG = _OperatorComments;
 			    }
 			}
 		return result;
@@ -1067,21 +1092,21 @@ public class vTundishLocation
 			}
 		if (_RootId != _RootId_ORIG)
 			{
-			setClause = String.Format("{0}RootId = {1}", delimiter, _RootId);
+			setClause = String.Format("{0}RootId = {1}", delimiter, _RootId?.ToString() ?? "NULL");
 			delimiter = ",";
 			sqlUpdate += setClause;
 			}
 		if (_SequenceId != _SequenceId_ORIG)
 			{
-			setClause = String.Format("{0}SequenceId = {1}", delimiter, _SequenceId);
+			setClause = String.Format("{0}SequenceId = {1}", delimiter, _SequenceId?.ToString() ?? "NULL");
 			delimiter = ",";
 			sqlUpdate += setClause;
 			}
 		if (_SequenceName != _SequenceName_ORIG)
 			{
 			string sqlValSequenceName = SequenceName;
-			sqlValSequenceName = sqlValSequenceName.Replace("'", "''");
-			setClause = String.Format("{0}SequenceName = '{1}'", delimiter, sqlValSequenceName);
+			sqlValSequenceName = sqlValSequenceName?.Replace("'", "''");
+			setClause = sqlValSequenceName == null ? String.Format("{0}SequenceName = NULL", delimiter) : String.Format("{0}SequenceName = '{1}'", delimiter, sqlValSequenceName);
 			delimiter = ",";
 			sqlUpdate += setClause;
 			}
@@ -1094,48 +1119,48 @@ public class vTundishLocation
 		if (_LocationStateName != _LocationStateName_ORIG)
 			{
 			string sqlValLocationStateName = LocationStateName;
-			sqlValLocationStateName = sqlValLocationStateName.Replace("'", "''");
-			setClause = String.Format("{0}LocationStateName = '{1}'", delimiter, sqlValLocationStateName);
+			sqlValLocationStateName = sqlValLocationStateName?.Replace("'", "''");
+			setClause = sqlValLocationStateName == null ? String.Format("{0}LocationStateName = NULL", delimiter) : String.Format("{0}LocationStateName = '{1}'", delimiter, sqlValLocationStateName);
 			delimiter = ",";
 			sqlUpdate += setClause;
 			}
 		if (_TundishFinalSince != _TundishFinalSince_ORIG)
 			{
-			setClause = String.Format("{0}TundishFinalSince = '{1}'", delimiter, _TundishFinalSince);
+			setClause = _TundishFinalSince.HasValue ? String.Format("{0}TundishFinalSince = '{1}'", delimiter, _TundishFinalSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : String.Format("{0}TundishFinalSince = NULL", delimiter);
 			delimiter = ",";
 			sqlUpdate += setClause;
 			}
 		if (_ReadyForUseSince != _ReadyForUseSince_ORIG)
 			{
-			setClause = String.Format("{0}ReadyForUseSince = '{1}'", delimiter, _ReadyForUseSince);
+			setClause = _ReadyForUseSince.HasValue ? String.Format("{0}ReadyForUseSince = '{1}'", delimiter, _ReadyForUseSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : String.Format("{0}ReadyForUseSince = NULL", delimiter);
 			delimiter = ",";
 			sqlUpdate += setClause;
 			}
 		if (_AimDeskullTime != _AimDeskullTime_ORIG)
 			{
-			setClause = String.Format("{0}AimDeskullTime = '{1}'", delimiter, _AimDeskullTime);
+			setClause = _AimDeskullTime.HasValue ? String.Format("{0}AimDeskullTime = '{1}'", delimiter, _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : String.Format("{0}AimDeskullTime = NULL", delimiter);
 			delimiter = ",";
 			sqlUpdate += setClause;
 			}
 		if (_SupervisorComments != _SupervisorComments_ORIG)
 			{
 			string sqlValSupervisorComments = SupervisorComments;
-			sqlValSupervisorComments = sqlValSupervisorComments.Replace("'", "''");
-			setClause = String.Format("{0}SupervisorComments = '{1}'", delimiter, sqlValSupervisorComments);
+			sqlValSupervisorComments = sqlValSupervisorComments?.Replace("'", "''");
+			setClause = sqlValSupervisorComments == null ? String.Format("{0}SupervisorComments = NULL", delimiter) : String.Format("{0}SupervisorComments = '{1}'", delimiter, sqlValSupervisorComments);
 			delimiter = ",";
 			sqlUpdate += setClause;
 			}
 		if (_OperatorComments != _OperatorComments_ORIG)
 			{
 			string sqlValOperatorComments = OperatorComments;
-			sqlValOperatorComments = sqlValOperatorComments.Replace("'", "''");
-			setClause = String.Format("{0}OperatorComments = '{1}'", delimiter, sqlValOperatorComments);
+			sqlValOperatorComments = sqlValOperatorComments?.Replace("'", "''");
+			setClause = sqlValOperatorComments == null ? String.Format("{0}OperatorComments = NULL", delimiter) : String.Format("{0}OperatorComments = '{1}'", delimiter, sqlValOperatorComments);
 			delimiter = ",";
 			sqlUpdate += setClause;
 			}
 		sqlUpdate += " ";
 		sqlUpdate += where;
-		if (sqlUpdate.Length > 0)
+		if (delimiter.Length > 0)
 			{
 			result = database.ExecuteUpdate(sqlUpdate) > 0;
 			}
@@ -1155,7 +1180,7 @@ public class vTundishLocation
 		if (performInsert == true)
 			{
 			results = Insert(database);
-			results.IdentityValid();
+			results?.IdentityValid();
 			if (results != null && results.RowCount > 0)
 			    {
 			    dirty = false;
