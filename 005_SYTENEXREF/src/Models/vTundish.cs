@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Data.SqlClient;
 using static System.Math;
 using System.Security.Cryptography;
@@ -414,7 +415,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						i++;
+						if (j == 0) i++;
 						j = 0;
 						resolvedColumns.Clear();
 					}
@@ -1012,7 +1013,7 @@ namespace SYTENEX.REF.Models
         public static vTundish SelectOne(Database database)
         {
 					vTundish results = null;
-          string sqlSELECT = "SELECT * FROM vTundish WHERE ";
+          string sqlSELECT = "SELECT * FROM vTundish";
 
           DataTable table = database.ExecuteSelect(sqlSELECT); 
 					if (table.Rows.Count > 0)
@@ -1096,7 +1097,7 @@ namespace SYTENEX.REF.Models
           if(LocationIdDirty)
           {
               strValues += string.Format("{0}LocationId", strSeparator);
-              strInsert += string.Format("{0}{1}", strSeparator, this._LocationId);
+              strInsert += string.Format("{0}{1}", strSeparator, this._LocationId?.ToString() ?? "null");
             strSeparator = ",";
           }
 
@@ -1104,7 +1105,7 @@ namespace SYTENEX.REF.Models
           if(RootStateIdDirty)
           {
               strValues += string.Format("{0}RootStateId", strSeparator);
-              strInsert += string.Format("{0}{1}", strSeparator, this._RootStateId);
+              strInsert += string.Format("{0}{1}", strSeparator, this._RootStateId?.ToString() ?? "null");
             strSeparator = ",";
           }
 
@@ -1112,8 +1113,8 @@ namespace SYTENEX.REF.Models
           if(StateCommentsDirty)
           {
               strValues += string.Format("{0}StateComments", strSeparator);
-            string stateComments = StateComments.Replace("'", "''");
-              strInsert += string.Format("{0}'{1}'", strSeparator, stateComments);
+            string stateComments = StateComments?.Replace("'", "''");
+              strInsert += stateComments == null ? string.Format("{0}null", strSeparator) : string.Format("{0}'{1}'", strSeparator, stateComments);
             strSeparator = ",";
           }
 
@@ -1129,8 +1130,8 @@ namespace SYTENEX.REF.Models
           if(AttentionCommentsDirty)
           {
               strValues += string.Format("{0}AttentionComments", strSeparator);
-            string attentionComments = AttentionComments.Replace("'", "''");
-              strInsert += string.Format("{0}'{1}'", strSeparator, attentionComments);
+            string attentionComments = AttentionComments?.Replace("'", "''");
+              strInsert += attentionComments == null ? string.Format("{0}null", strSeparator) : string.Format("{0}'{1}'", strSeparator, attentionComments);
             strSeparator = ",";
           }
 
@@ -1138,8 +1139,8 @@ namespace SYTENEX.REF.Models
           if(SupervisorInstructionsDirty)
           {
               strValues += string.Format("{0}SupervisorInstructions", strSeparator);
-            string supervisorInstructions = SupervisorInstructions.Replace("'", "''");
-              strInsert += string.Format("{0}'{1}'", strSeparator, supervisorInstructions);
+            string supervisorInstructions = SupervisorInstructions?.Replace("'", "''");
+              strInsert += supervisorInstructions == null ? string.Format("{0}null", strSeparator) : string.Format("{0}'{1}'", strSeparator, supervisorInstructions);
             strSeparator = ",";
           }
 
@@ -1147,8 +1148,8 @@ namespace SYTENEX.REF.Models
           if(WorkerCommentsDirty)
           {
               strValues += string.Format("{0}WorkerComments", strSeparator);
-            string workerComments = WorkerComments.Replace("'", "''");
-              strInsert += string.Format("{0}'{1}'", strSeparator, workerComments);
+            string workerComments = WorkerComments?.Replace("'", "''");
+              strInsert += workerComments == null ? string.Format("{0}null", strSeparator) : string.Format("{0}'{1}'", strSeparator, workerComments);
             strSeparator = ",";
           }
 
@@ -1156,7 +1157,7 @@ namespace SYTENEX.REF.Models
           if(SequenceIdDirty)
           {
               strValues += string.Format("{0}SequenceId", strSeparator);
-              strInsert += string.Format("{0}{1}", strSeparator, this._SequenceId);
+              strInsert += string.Format("{0}{1}", strSeparator, this._SequenceId?.ToString() ?? "null");
             strSeparator = ",";
           }
 
@@ -1164,8 +1165,8 @@ namespace SYTENEX.REF.Models
           if(SequenceNameDirty)
           {
               strValues += string.Format("{0}SequenceName", strSeparator);
-            string sequenceName = SequenceName.Replace("'", "''");
-              strInsert += string.Format("{0}'{1}'", strSeparator, sequenceName);
+            string sequenceName = SequenceName?.Replace("'", "''");
+              strInsert += sequenceName == null ? string.Format("{0}null", strSeparator) : string.Format("{0}'{1}'", strSeparator, sequenceName);
             strSeparator = ",";
           }
 
@@ -1173,7 +1174,7 @@ namespace SYTENEX.REF.Models
           if(StopperRodOpenDirty)
           {
               strValues += string.Format("{0}StopperRodOpen", strSeparator);
-              strInsert += string.Format("{0}'{1}'", strSeparator, this._StopperRodOpen);
+              strInsert += this._StopperRodOpen.HasValue ? string.Format("{0}'{1}'", strSeparator, this._StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", strSeparator);
             strSeparator = ",";
           }
 
@@ -1181,7 +1182,7 @@ namespace SYTENEX.REF.Models
           if(StopperRodCloseDirty)
           {
               strValues += string.Format("{0}StopperRodClose", strSeparator);
-              strInsert += string.Format("{0}'{1}'", strSeparator, this._StopperRodClose);
+              strInsert += this._StopperRodClose.HasValue ? string.Format("{0}'{1}'", strSeparator, this._StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", strSeparator);
             strSeparator = ",";
           }
 
@@ -1189,7 +1190,7 @@ namespace SYTENEX.REF.Models
           if(SequenceStateIdDirty)
           {
               strValues += string.Format("{0}SequenceStateId", strSeparator);
-              strInsert += string.Format("{0}{1}", strSeparator, this._SequenceStateId);
+              strInsert += string.Format("{0}{1}", strSeparator, this._SequenceStateId?.ToString() ?? "null");
             strSeparator = ",";
           }
 
@@ -1197,7 +1198,7 @@ namespace SYTENEX.REF.Models
           if(HeatsDirty)
           {
               strValues += string.Format("{0}Heats", strSeparator);
-              strInsert += string.Format("{0}{1}", strSeparator, this._Heats);
+              strInsert += string.Format("{0}{1}", strSeparator, this._Heats?.ToString() ?? "null");
             strSeparator = ",";
           }
 
@@ -1205,7 +1206,7 @@ namespace SYTENEX.REF.Models
           if(DeskullTimeDirty)
           {
               strValues += string.Format("{0}DeskullTime", strSeparator);
-              strInsert += string.Format("{0}'{1}'", strSeparator, this._DeskullTime);
+              strInsert += this._DeskullTime.HasValue ? string.Format("{0}'{1}'", strSeparator, this._DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", strSeparator);
             strSeparator = ",";
           }
 
@@ -1213,7 +1214,7 @@ namespace SYTENEX.REF.Models
           if(AimDeskullTimeDirty)
           {
               strValues += string.Format("{0}AimDeskullTime", strSeparator);
-              strInsert += string.Format("{0}'{1}'", strSeparator, this._AimDeskullTime);
+              strInsert += this._AimDeskullTime.HasValue ? string.Format("{0}'{1}'", strSeparator, this._AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", strSeparator);
             strSeparator = ",";
           }
 
@@ -1221,7 +1222,7 @@ namespace SYTENEX.REF.Models
           if(TundishCarDirty)
           {
               strValues += string.Format("{0}TundishCar", strSeparator);
-              strInsert += string.Format("{0}{1}", strSeparator, this._TundishCar);
+              strInsert += string.Format("{0}{1}", strSeparator, this._TundishCar?.ToString() ?? "null");
             strSeparator = ",";
           }
 
@@ -1229,7 +1230,7 @@ namespace SYTENEX.REF.Models
           if(SkullWeightDirty)
           {
               strValues += string.Format("{0}SkullWeight", strSeparator);
-              strInsert += string.Format("{0}{1}", strSeparator, this._SkullWeight);
+              strInsert += string.Format("{0}{1}", strSeparator, this._SkullWeight?.ToString(CultureInfo.InvariantCulture) ?? "null");
             strSeparator = ",";
           }
 
@@ -1237,7 +1238,7 @@ namespace SYTENEX.REF.Models
           if(SlagDepthDirty)
           {
               strValues += string.Format("{0}SlagDepth", strSeparator);
-              strInsert += string.Format("{0}{1}", strSeparator, this._SlagDepth);
+              strInsert += string.Format("{0}{1}", strSeparator, this._SlagDepth?.ToString(CultureInfo.InvariantCulture) ?? "null");
             strSeparator = ",";
           }
 
@@ -1245,7 +1246,7 @@ namespace SYTENEX.REF.Models
           if(HoldMinutesDirty)
           {
               strValues += string.Format("{0}HoldMinutes", strSeparator);
-              strInsert += string.Format("{0}{1}", strSeparator, this._HoldMinutes);
+              strInsert += string.Format("{0}{1}", strSeparator, this._HoldMinutes?.ToString(CultureInfo.InvariantCulture) ?? "null");
             strSeparator = ",";
           }
 
@@ -1253,8 +1254,8 @@ namespace SYTENEX.REF.Models
           if(CasterNameDirty)
           {
               strValues += string.Format("{0}CasterName", strSeparator);
-            string casterName = CasterName.Replace("'", "''");
-              strInsert += string.Format("{0}'{1}'", strSeparator, casterName);
+            string casterName = CasterName?.Replace("'", "''");
+              strInsert += casterName == null ? string.Format("{0}null", strSeparator) : string.Format("{0}'{1}'", strSeparator, casterName);
             strSeparator = ",";
           }
 
@@ -1262,7 +1263,7 @@ namespace SYTENEX.REF.Models
           if(MandrelUsedDirty)
           {
               strValues += string.Format("{0}MandrelUsed", strSeparator);
-              strInsert += string.Format("{0}{1}", strSeparator, this._MandrelUsed);
+              strInsert += string.Format("{0}{1}", strSeparator, this._MandrelUsed?.ToString() ?? "null");
             strSeparator = ",";
           }
 
@@ -1270,8 +1271,8 @@ namespace SYTENEX.REF.Models
           if(FirstHeatNameDirty)
           {
               strValues += string.Format("{0}FirstHeatName", strSeparator);
-            string firstHeatName = FirstHeatName.Replace("'", "''");
-              strInsert += string.Format("{0}'{1}'", strSeparator, firstHeatName);
+            string firstHeatName = FirstHeatName?.Replace("'", "''");
+              strInsert += firstHeatName == null ? string.Format("{0}null", strSeparator) : string.Format("{0}'{1}'", strSeparator, firstHeatName);
             strSeparator = ",";
           }
 
@@ -1279,8 +1280,8 @@ namespace SYTENEX.REF.Models
           if(LastHeatNameDirty)
           {
               strValues += string.Format("{0}LastHeatName", strSeparator);
-            string lastHeatName = LastHeatName.Replace("'", "''");
-              strInsert += string.Format("{0}'{1}'", strSeparator, lastHeatName);
+            string lastHeatName = LastHeatName?.Replace("'", "''");
+              strInsert += lastHeatName == null ? string.Format("{0}null", strSeparator) : string.Format("{0}'{1}'", strSeparator, lastHeatName);
             strSeparator = ",";
           }
 
@@ -1288,7 +1289,7 @@ namespace SYTENEX.REF.Models
           if(TaskGroupInstanceIdDirty)
           {
               strValues += string.Format("{0}TaskGroupInstanceId", strSeparator);
-              strInsert += string.Format("{0}{1}", strSeparator, this._TaskGroupInstanceId);
+              strInsert += string.Format("{0}{1}", strSeparator, this._TaskGroupInstanceId?.ToString() ?? "null");
             strSeparator = ",";
           }
 
@@ -1296,8 +1297,8 @@ namespace SYTENEX.REF.Models
           if(ComponentsDirty)
           {
               strValues += string.Format("{0}Components", strSeparator);
-            string components = Components.Replace("'", "''");
-              strInsert += string.Format("{0}'{1}'", strSeparator, components);
+            string components = Components?.Replace("'", "''");
+              strInsert += components == null ? string.Format("{0}null", strSeparator) : string.Format("{0}'{1}'", strSeparator, components);
             strSeparator = ",";
           }
 
@@ -1313,7 +1314,7 @@ namespace SYTENEX.REF.Models
           if(TundishFinalSinceDirty)
           {
               strValues += string.Format("{0}TundishFinalSince", strSeparator);
-              strInsert += string.Format("{0}'{1}'", strSeparator, this._TundishFinalSince);
+              strInsert += this._TundishFinalSince.HasValue ? string.Format("{0}'{1}'", strSeparator, this._TundishFinalSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", strSeparator);
             strSeparator = ",";
           }
 
@@ -1321,7 +1322,7 @@ namespace SYTENEX.REF.Models
           if(ReadyForUseSinceDirty)
           {
               strValues += string.Format("{0}ReadyForUseSince", strSeparator);
-              strInsert += string.Format("{0}'{1}'", strSeparator, this._ReadyForUseSince);
+              strInsert += this._ReadyForUseSince.HasValue ? string.Format("{0}'{1}'", strSeparator, this._ReadyForUseSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", strSeparator);
             strSeparator = ",";
           }
 
@@ -1329,7 +1330,7 @@ namespace SYTENEX.REF.Models
           if(PreviousDeskullTimeDirty)
           {
               strValues += string.Format("{0}PreviousDeskullTime", strSeparator);
-              strInsert += string.Format("{0}'{1}'", strSeparator, this._PreviousDeskullTime);
+              strInsert += this._PreviousDeskullTime.HasValue ? string.Format("{0}'{1}'", strSeparator, this._PreviousDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", strSeparator);
             strSeparator = ",";
           }
 
@@ -1337,7 +1338,7 @@ namespace SYTENEX.REF.Models
             sqlINSERT += strValues + ")";
             sqlINSERT += strInsert + ")";
 
-					return sqlINSERT;
+					return strSeparator.Length > 0 ? sqlINSERT : "";
         }
 
         public InsertResults Insert(Database database)
@@ -1384,6 +1385,37 @@ namespace SYTENEX.REF.Models
                     TundishFinalSinceDirty = false;
                     ReadyForUseSinceDirty = false;
                     PreviousDeskullTimeDirty = false;
+                    _RootId_ORIG = _RootId;
+                    _RootName_ORIG = _RootName;
+                    _LocationId_ORIG = _LocationId;
+                    _RootStateId_ORIG = _RootStateId;
+                    _StateComments_ORIG = _StateComments;
+                    _NeedsAttention_ORIG = _NeedsAttention;
+                    _AttentionComments_ORIG = _AttentionComments;
+                    _SupervisorInstructions_ORIG = _SupervisorInstructions;
+                    _WorkerComments_ORIG = _WorkerComments;
+                    _SequenceId_ORIG = _SequenceId;
+                    _SequenceName_ORIG = _SequenceName;
+                    _StopperRodOpen_ORIG = _StopperRodOpen;
+                    _StopperRodClose_ORIG = _StopperRodClose;
+                    _SequenceStateId_ORIG = _SequenceStateId;
+                    _Heats_ORIG = _Heats;
+                    _DeskullTime_ORIG = _DeskullTime;
+                    _AimDeskullTime_ORIG = _AimDeskullTime;
+                    _TundishCar_ORIG = _TundishCar;
+                    _SkullWeight_ORIG = _SkullWeight;
+                    _SlagDepth_ORIG = _SlagDepth;
+                    _HoldMinutes_ORIG = _HoldMinutes;
+                    _CasterName_ORIG = _CasterName;
+                    _MandrelUsed_ORIG = _MandrelUsed;
+                    _FirstHeatName_ORIG = _FirstHeatName;
+                    _LastHeatName_ORIG = _LastHeatName;
+                    _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+                    _Components_ORIG = _Components;
+                    _LocationStateId_ORIG = _LocationStateId;
+                    _TundishFinalSince_ORIG = _TundishFinalSince;
+                    _ReadyForUseSince_ORIG = _ReadyForUseSince;
+                    _PreviousDeskullTime_ORIG = _PreviousDeskullTime;
                 }
 										
             }
@@ -1542,7 +1574,7 @@ namespace SYTENEX.REF.Models
 					if(!_StopperRodOpen.HasValue) {
 						strColumnValue = string.Format("{0}StopperRodOpen = NULL", strSeparator, this._StopperRodOpen);
           } else { 
-					  strColumnValue = string.Format("{0}StopperRodOpen = '{1}'", strSeparator, this._StopperRodOpen);
+					  strColumnValue = string.Format("{0}StopperRodOpen = '{1}'", strSeparator, this._StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					} 
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
@@ -1553,7 +1585,7 @@ namespace SYTENEX.REF.Models
 					if(!_StopperRodClose.HasValue) {
 						strColumnValue = string.Format("{0}StopperRodClose = NULL", strSeparator, this._StopperRodClose);
           } else { 
-					  strColumnValue = string.Format("{0}StopperRodClose = '{1}'", strSeparator, this._StopperRodClose);
+					  strColumnValue = string.Format("{0}StopperRodClose = '{1}'", strSeparator, this._StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					} 
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
@@ -1586,7 +1618,7 @@ namespace SYTENEX.REF.Models
 					if(!_DeskullTime.HasValue) {
 						strColumnValue = string.Format("{0}DeskullTime = NULL", strSeparator, this._DeskullTime);
           } else { 
-					  strColumnValue = string.Format("{0}DeskullTime = '{1}'", strSeparator, this._DeskullTime);
+					  strColumnValue = string.Format("{0}DeskullTime = '{1}'", strSeparator, this._DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					} 
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
@@ -1597,7 +1629,7 @@ namespace SYTENEX.REF.Models
 					if(!_AimDeskullTime.HasValue) {
 						strColumnValue = string.Format("{0}AimDeskullTime = NULL", strSeparator, this._AimDeskullTime);
           } else { 
-					  strColumnValue = string.Format("{0}AimDeskullTime = '{1}'", strSeparator, this._AimDeskullTime);
+					  strColumnValue = string.Format("{0}AimDeskullTime = '{1}'", strSeparator, this._AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					} 
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
@@ -1619,7 +1651,7 @@ namespace SYTENEX.REF.Models
 					if(!_SkullWeight.HasValue) {
 						strColumnValue = string.Format("{0}SkullWeight = NULL", strSeparator, this._SkullWeight);
           } else { 
-					  strColumnValue = string.Format("{0}SkullWeight = {1}", strSeparator, this._SkullWeight);
+					  strColumnValue = string.Format(CultureInfo.InvariantCulture, "{0}SkullWeight = {1}", strSeparator, this._SkullWeight);
 					} 
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
@@ -1630,7 +1662,7 @@ namespace SYTENEX.REF.Models
 					if(!_SlagDepth.HasValue) {
 						strColumnValue = string.Format("{0}SlagDepth = NULL", strSeparator, this._SlagDepth);
           } else { 
-					  strColumnValue = string.Format("{0}SlagDepth = {1}", strSeparator, this._SlagDepth);
+					  strColumnValue = string.Format(CultureInfo.InvariantCulture, "{0}SlagDepth = {1}", strSeparator, this._SlagDepth);
 					} 
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
@@ -1641,7 +1673,7 @@ namespace SYTENEX.REF.Models
 					if(!_HoldMinutes.HasValue) {
 						strColumnValue = string.Format("{0}HoldMinutes = NULL", strSeparator, this._HoldMinutes);
           } else { 
-					  strColumnValue = string.Format("{0}HoldMinutes = {1}", strSeparator, this._HoldMinutes);
+					  strColumnValue = string.Format(CultureInfo.InvariantCulture, "{0}HoldMinutes = {1}", strSeparator, this._HoldMinutes);
 					} 
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
@@ -1729,7 +1761,7 @@ namespace SYTENEX.REF.Models
 					if(!_TundishFinalSince.HasValue) {
 						strColumnValue = string.Format("{0}TundishFinalSince = NULL", strSeparator, this._TundishFinalSince);
           } else { 
-					  strColumnValue = string.Format("{0}TundishFinalSince = '{1}'", strSeparator, this._TundishFinalSince);
+					  strColumnValue = string.Format("{0}TundishFinalSince = '{1}'", strSeparator, this._TundishFinalSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					} 
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
@@ -1740,7 +1772,7 @@ namespace SYTENEX.REF.Models
 					if(!_ReadyForUseSince.HasValue) {
 						strColumnValue = string.Format("{0}ReadyForUseSince = NULL", strSeparator, this._ReadyForUseSince);
           } else { 
-					  strColumnValue = string.Format("{0}ReadyForUseSince = '{1}'", strSeparator, this._ReadyForUseSince);
+					  strColumnValue = string.Format("{0}ReadyForUseSince = '{1}'", strSeparator, this._ReadyForUseSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					} 
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
@@ -1751,7 +1783,7 @@ namespace SYTENEX.REF.Models
 					if(!_PreviousDeskullTime.HasValue) {
 						strColumnValue = string.Format("{0}PreviousDeskullTime = NULL", strSeparator, this._PreviousDeskullTime);
           } else { 
-					  strColumnValue = string.Format("{0}PreviousDeskullTime = '{1}'", strSeparator, this._PreviousDeskullTime);
+					  strColumnValue = string.Format("{0}PreviousDeskullTime = '{1}'", strSeparator, this._PreviousDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					} 
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
@@ -1809,6 +1841,37 @@ namespace SYTENEX.REF.Models
             TundishFinalSinceDirty = false;
             ReadyForUseSinceDirty = false;
             PreviousDeskullTimeDirty = false;
+            _RootId_ORIG = _RootId;
+            _RootName_ORIG = _RootName;
+            _LocationId_ORIG = _LocationId;
+            _RootStateId_ORIG = _RootStateId;
+            _StateComments_ORIG = _StateComments;
+            _NeedsAttention_ORIG = _NeedsAttention;
+            _AttentionComments_ORIG = _AttentionComments;
+            _SupervisorInstructions_ORIG = _SupervisorInstructions;
+            _WorkerComments_ORIG = _WorkerComments;
+            _SequenceId_ORIG = _SequenceId;
+            _SequenceName_ORIG = _SequenceName;
+            _StopperRodOpen_ORIG = _StopperRodOpen;
+            _StopperRodClose_ORIG = _StopperRodClose;
+            _SequenceStateId_ORIG = _SequenceStateId;
+            _Heats_ORIG = _Heats;
+            _DeskullTime_ORIG = _DeskullTime;
+            _AimDeskullTime_ORIG = _AimDeskullTime;
+            _TundishCar_ORIG = _TundishCar;
+            _SkullWeight_ORIG = _SkullWeight;
+            _SlagDepth_ORIG = _SlagDepth;
+            _HoldMinutes_ORIG = _HoldMinutes;
+            _CasterName_ORIG = _CasterName;
+            _MandrelUsed_ORIG = _MandrelUsed;
+            _FirstHeatName_ORIG = _FirstHeatName;
+            _LastHeatName_ORIG = _LastHeatName;
+            _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+            _Components_ORIG = _Components;
+            _LocationStateId_ORIG = _LocationStateId;
+            _TundishFinalSince_ORIG = _TundishFinalSince;
+            _ReadyForUseSince_ORIG = _ReadyForUseSince;
+            _PreviousDeskullTime_ORIG = _PreviousDeskullTime;
     				}
 				}
         return results;
@@ -1851,18 +1914,18 @@ namespace SYTENEX.REF.Models
           sqlUPDATE += strColumnValue;
         } 
 				if(this._LocationId != this._LocationId_ORIG) { 
-          strColumnValue = string.Format("{0}LocationId = {1}", strSeparator, this._LocationId);
+          strColumnValue = string.Format("{0}LocationId = {1}", strSeparator, this._LocationId?.ToString() ?? "NULL");
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._RootStateId != this._RootStateId_ORIG) { 
-          strColumnValue = string.Format("{0}RootStateId = {1}", strSeparator, this._RootStateId);
+          strColumnValue = string.Format("{0}RootStateId = {1}", strSeparator, this._RootStateId?.ToString() ?? "NULL");
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._StateComments != this._StateComments_ORIG) { 
-					string stateComments = StateComments.Replace("'", "''");
-					strColumnValue = string.Format("{0}StateComments = '{1}'", strSeparator, stateComments);
+					string stateComments = StateComments?.Replace("'", "''");
+					strColumnValue = stateComments == null ? string.Format("{0}StateComments = NULL", strSeparator) : string.Format("{0}StateComments = '{1}'", strSeparator, stateComments);
 					strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
@@ -1872,115 +1935,115 @@ namespace SYTENEX.REF.Models
           sqlUPDATE += strColumnValue;
         } 
 				if(this._AttentionComments != this._AttentionComments_ORIG) { 
-					string attentionComments = AttentionComments.Replace("'", "''");
-					strColumnValue = string.Format("{0}AttentionComments = '{1}'", strSeparator, attentionComments);
+					string attentionComments = AttentionComments?.Replace("'", "''");
+					strColumnValue = attentionComments == null ? string.Format("{0}AttentionComments = NULL", strSeparator) : string.Format("{0}AttentionComments = '{1}'", strSeparator, attentionComments);
 					strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._SupervisorInstructions != this._SupervisorInstructions_ORIG) { 
-					string supervisorInstructions = SupervisorInstructions.Replace("'", "''");
-					strColumnValue = string.Format("{0}SupervisorInstructions = '{1}'", strSeparator, supervisorInstructions);
+					string supervisorInstructions = SupervisorInstructions?.Replace("'", "''");
+					strColumnValue = supervisorInstructions == null ? string.Format("{0}SupervisorInstructions = NULL", strSeparator) : string.Format("{0}SupervisorInstructions = '{1}'", strSeparator, supervisorInstructions);
 					strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._WorkerComments != this._WorkerComments_ORIG) { 
-					string workerComments = WorkerComments.Replace("'", "''");
-					strColumnValue = string.Format("{0}WorkerComments = '{1}'", strSeparator, workerComments);
+					string workerComments = WorkerComments?.Replace("'", "''");
+					strColumnValue = workerComments == null ? string.Format("{0}WorkerComments = NULL", strSeparator) : string.Format("{0}WorkerComments = '{1}'", strSeparator, workerComments);
 					strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._SequenceId != this._SequenceId_ORIG) { 
-          strColumnValue = string.Format("{0}SequenceId = {1}", strSeparator, this._SequenceId);
+          strColumnValue = string.Format("{0}SequenceId = {1}", strSeparator, this._SequenceId?.ToString() ?? "NULL");
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._SequenceName != this._SequenceName_ORIG) { 
-					string sequenceName = SequenceName.Replace("'", "''");
-					strColumnValue = string.Format("{0}SequenceName = '{1}'", strSeparator, sequenceName);
+					string sequenceName = SequenceName?.Replace("'", "''");
+					strColumnValue = sequenceName == null ? string.Format("{0}SequenceName = NULL", strSeparator) : string.Format("{0}SequenceName = '{1}'", strSeparator, sequenceName);
 					strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._StopperRodOpen != this._StopperRodOpen_ORIG) { 
-          strColumnValue = string.Format("{0}StopperRodOpen = '{1}'", strSeparator, this._StopperRodOpen);
+          strColumnValue = this._StopperRodOpen.HasValue ? string.Format("{0}StopperRodOpen = '{1}'", strSeparator, this._StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}StopperRodOpen = NULL", strSeparator);
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._StopperRodClose != this._StopperRodClose_ORIG) { 
-          strColumnValue = string.Format("{0}StopperRodClose = '{1}'", strSeparator, this._StopperRodClose);
+          strColumnValue = this._StopperRodClose.HasValue ? string.Format("{0}StopperRodClose = '{1}'", strSeparator, this._StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}StopperRodClose = NULL", strSeparator);
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._SequenceStateId != this._SequenceStateId_ORIG) { 
-          strColumnValue = string.Format("{0}SequenceStateId = {1}", strSeparator, this._SequenceStateId);
+          strColumnValue = string.Format("{0}SequenceStateId = {1}", strSeparator, this._SequenceStateId?.ToString() ?? "NULL");
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._Heats != this._Heats_ORIG) { 
-          strColumnValue = string.Format("{0}Heats = {1}", strSeparator, this._Heats);
+          strColumnValue = string.Format("{0}Heats = {1}", strSeparator, this._Heats?.ToString() ?? "NULL");
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._DeskullTime != this._DeskullTime_ORIG) { 
-          strColumnValue = string.Format("{0}DeskullTime = '{1}'", strSeparator, this._DeskullTime);
+          strColumnValue = this._DeskullTime.HasValue ? string.Format("{0}DeskullTime = '{1}'", strSeparator, this._DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}DeskullTime = NULL", strSeparator);
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._AimDeskullTime != this._AimDeskullTime_ORIG) { 
-          strColumnValue = string.Format("{0}AimDeskullTime = '{1}'", strSeparator, this._AimDeskullTime);
+          strColumnValue = this._AimDeskullTime.HasValue ? string.Format("{0}AimDeskullTime = '{1}'", strSeparator, this._AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}AimDeskullTime = NULL", strSeparator);
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._TundishCar != this._TundishCar_ORIG) { 
-          strColumnValue = string.Format("{0}TundishCar = {1}", strSeparator, this._TundishCar);
+          strColumnValue = string.Format("{0}TundishCar = {1}", strSeparator, this._TundishCar?.ToString() ?? "NULL");
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._SkullWeight != this._SkullWeight_ORIG) { 
-          strColumnValue = string.Format("{0}SkullWeight = {1}", strSeparator, this._SkullWeight);
+          strColumnValue = string.Format("{0}SkullWeight = {1}", strSeparator, this._SkullWeight?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._SlagDepth != this._SlagDepth_ORIG) { 
-          strColumnValue = string.Format("{0}SlagDepth = {1}", strSeparator, this._SlagDepth);
+          strColumnValue = string.Format("{0}SlagDepth = {1}", strSeparator, this._SlagDepth?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._HoldMinutes != this._HoldMinutes_ORIG) { 
-          strColumnValue = string.Format("{0}HoldMinutes = {1}", strSeparator, this._HoldMinutes);
+          strColumnValue = string.Format("{0}HoldMinutes = {1}", strSeparator, this._HoldMinutes?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._CasterName != this._CasterName_ORIG) { 
-					string casterName = CasterName.Replace("'", "''");
-					strColumnValue = string.Format("{0}CasterName = '{1}'", strSeparator, casterName);
+					string casterName = CasterName?.Replace("'", "''");
+					strColumnValue = casterName == null ? string.Format("{0}CasterName = NULL", strSeparator) : string.Format("{0}CasterName = '{1}'", strSeparator, casterName);
 					strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._MandrelUsed != this._MandrelUsed_ORIG) { 
-          strColumnValue = string.Format("{0}MandrelUsed = {1}", strSeparator, this._MandrelUsed);
+          strColumnValue = string.Format("{0}MandrelUsed = {1}", strSeparator, this._MandrelUsed?.ToString() ?? "NULL");
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._FirstHeatName != this._FirstHeatName_ORIG) { 
-					string firstHeatName = FirstHeatName.Replace("'", "''");
-					strColumnValue = string.Format("{0}FirstHeatName = '{1}'", strSeparator, firstHeatName);
+					string firstHeatName = FirstHeatName?.Replace("'", "''");
+					strColumnValue = firstHeatName == null ? string.Format("{0}FirstHeatName = NULL", strSeparator) : string.Format("{0}FirstHeatName = '{1}'", strSeparator, firstHeatName);
 					strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._LastHeatName != this._LastHeatName_ORIG) { 
-					string lastHeatName = LastHeatName.Replace("'", "''");
-					strColumnValue = string.Format("{0}LastHeatName = '{1}'", strSeparator, lastHeatName);
+					string lastHeatName = LastHeatName?.Replace("'", "''");
+					strColumnValue = lastHeatName == null ? string.Format("{0}LastHeatName = NULL", strSeparator) : string.Format("{0}LastHeatName = '{1}'", strSeparator, lastHeatName);
 					strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._TaskGroupInstanceId != this._TaskGroupInstanceId_ORIG) { 
-          strColumnValue = string.Format("{0}TaskGroupInstanceId = {1}", strSeparator, this._TaskGroupInstanceId);
+          strColumnValue = string.Format("{0}TaskGroupInstanceId = {1}", strSeparator, this._TaskGroupInstanceId?.ToString() ?? "NULL");
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._Components != this._Components_ORIG) { 
-					string components = Components.Replace("'", "''");
-					strColumnValue = string.Format("{0}Components = '{1}'", strSeparator, components);
+					string components = Components?.Replace("'", "''");
+					strColumnValue = components == null ? string.Format("{0}Components = NULL", strSeparator) : string.Format("{0}Components = '{1}'", strSeparator, components);
 					strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
@@ -1990,24 +2053,24 @@ namespace SYTENEX.REF.Models
           sqlUPDATE += strColumnValue;
         } 
 				if(this._TundishFinalSince != this._TundishFinalSince_ORIG) { 
-          strColumnValue = string.Format("{0}TundishFinalSince = '{1}'", strSeparator, this._TundishFinalSince);
+          strColumnValue = this._TundishFinalSince.HasValue ? string.Format("{0}TundishFinalSince = '{1}'", strSeparator, this._TundishFinalSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}TundishFinalSince = NULL", strSeparator);
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._ReadyForUseSince != this._ReadyForUseSince_ORIG) { 
-          strColumnValue = string.Format("{0}ReadyForUseSince = '{1}'", strSeparator, this._ReadyForUseSince);
+          strColumnValue = this._ReadyForUseSince.HasValue ? string.Format("{0}ReadyForUseSince = '{1}'", strSeparator, this._ReadyForUseSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}ReadyForUseSince = NULL", strSeparator);
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 				if(this._PreviousDeskullTime != this._PreviousDeskullTime_ORIG) { 
-          strColumnValue = string.Format("{0}PreviousDeskullTime = '{1}'", strSeparator, this._PreviousDeskullTime);
+          strColumnValue = this._PreviousDeskullTime.HasValue ? string.Format("{0}PreviousDeskullTime = '{1}'", strSeparator, this._PreviousDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}PreviousDeskullTime = NULL", strSeparator);
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
 
 				sqlUPDATE += " " + where;
 
-				if (sqlUPDATE.Length > 0) {
+				if (strSeparator.Length > 0) {
         	results = (database.ExecuteUpdate(sqlUPDATE) > 0);
     		}
 
@@ -2033,7 +2096,7 @@ namespace SYTENEX.REF.Models
         {
           results = Insert(database);
 
-					results.IdentityValid();
+					results?.IdentityValid();
 
           if (results != null && results.RowCount > 0) {
 						dirty=false;
