@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using CommonLibrary;
 
 namespace SYTENEX.REF.Models
@@ -873,7 +874,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sourcePos++;
+						if (aliasPos == 0) sourcePos++;
 						aliasPos = 0;
 						resolves.Clear();
 					}
@@ -1430,7 +1431,7 @@ namespace SYTENEX.REF.Models
 		public static vHeat SelectOne(CommonLibrary.Database.Database database)
 		{
 			vHeat inst_vHeat = null;
-			string sqlText = "SELECT * FROM vHeat WHERE ";
+			string sqlText = "SELECT * FROM vHeat";
 
 			DataTable data = database.ExecuteSelect(sqlText);
 			if (data.Rows.Count > 0)
@@ -1515,92 +1516,92 @@ namespace SYTENEX.REF.Models
 			{
 				sqlColumns += string.Format("{0}EAFName", delimitter);
 				string esc_EAFName = EAFName;
-				esc_EAFName = esc_EAFName.Replace("'", "''");
-				sqlValues += string.Format("{0}'{1}'", delimitter, esc_EAFName);
+				esc_EAFName = esc_EAFName?.Replace("'", "''");
+				sqlValues += esc_EAFName == null ? string.Format("{0}null", delimitter) : string.Format("{0}'{1}'", delimitter, esc_EAFName);
 				delimitter = ",";
 			}
 
 			if (this.EAFStartTimeDirty)
 			{
 				sqlColumns += string.Format("{0}EAFStartTime", delimitter);
-				sqlValues += string.Format("{0}'{1}'", delimitter, _EAFStartTime);
+				sqlValues += (_EAFStartTime == null) ? string.Format("{0}NULL", delimitter) : string.Format("{0}'{1}'", delimitter, _EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				delimitter = ",";
 			}
 
 			if (this.TapStartTimeDirty)
 			{
 				sqlColumns += string.Format("{0}TapStartTime", delimitter);
-				sqlValues += string.Format("{0}'{1}'", delimitter, _TapStartTime);
+				sqlValues += (_TapStartTime == null) ? string.Format("{0}NULL", delimitter) : string.Format("{0}'{1}'", delimitter, _TapStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				delimitter = ",";
 			}
 
 			if (this.LadleOpenTimeDirty)
 			{
 				sqlColumns += string.Format("{0}LadleOpenTime", delimitter);
-				sqlValues += string.Format("{0}'{1}'", delimitter, _LadleOpenTime);
+				sqlValues += (_LadleOpenTime == null) ? string.Format("{0}NULL", delimitter) : string.Format("{0}'{1}'", delimitter, _LadleOpenTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				delimitter = ",";
 			}
 
 			if (this.LadleCloseTimeDirty)
 			{
 				sqlColumns += string.Format("{0}LadleCloseTime", delimitter);
-				sqlValues += string.Format("{0}'{1}'", delimitter, _LadleCloseTime);
+				sqlValues += (_LadleCloseTime == null) ? string.Format("{0}NULL", delimitter) : string.Format("{0}'{1}'", delimitter, _LadleCloseTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				delimitter = ",";
 			}
 
 			if (this.FinishedTimeDirty)
 			{
 				sqlColumns += string.Format("{0}FinishedTime", delimitter);
-				sqlValues += string.Format("{0}'{1}'", delimitter, _FinishedTime);
+				sqlValues += (_FinishedTime == null) ? string.Format("{0}NULL", delimitter) : string.Format("{0}'{1}'", delimitter, _FinishedTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				delimitter = ",";
 			}
 
 			if (this.StirMinutes1Dirty)
 			{
 				sqlColumns += string.Format("{0}StirMinutes1", delimitter);
-				sqlValues += string.Format("{0}{1}", delimitter, _StirMinutes1);
+				sqlValues += (_StirMinutes1 == null) ? string.Format("{0}NULL", delimitter) : string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimitter, _StirMinutes1);
 				delimitter = ",";
 			}
 
 			if (this.StirMinutes2Dirty)
 			{
 				sqlColumns += string.Format("{0}StirMinutes2", delimitter);
-				sqlValues += string.Format("{0}{1}", delimitter, _StirMinutes2);
+				sqlValues += (_StirMinutes2 == null) ? string.Format("{0}NULL", delimitter) : string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimitter, _StirMinutes2);
 				delimitter = ",";
 			}
 
 			if (this.StirMinutesDirty)
 			{
 				sqlColumns += string.Format("{0}StirMinutes", delimitter);
-				sqlValues += string.Format("{0}{1}", delimitter, _StirMinutes);
+				sqlValues += (_StirMinutes == null) ? string.Format("{0}NULL", delimitter) : string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimitter, _StirMinutes);
 				delimitter = ",";
 			}
 
 			if (this.LanceMinutesDirty)
 			{
 				sqlColumns += string.Format("{0}LanceMinutes", delimitter);
-				sqlValues += string.Format("{0}{1}", delimitter, _LanceMinutes);
+				sqlValues += (_LanceMinutes == null) ? string.Format("{0}NULL", delimitter) : string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimitter, _LanceMinutes);
 				delimitter = ",";
 			}
 
 			if (this.ArcMinutesDirty)
 			{
 				sqlColumns += string.Format("{0}ArcMinutes", delimitter);
-				sqlValues += string.Format("{0}{1}", delimitter, _ArcMinutes);
+				sqlValues += (_ArcMinutes == null) ? string.Format("{0}NULL", delimitter) : string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimitter, _ArcMinutes);
 				delimitter = ",";
 			}
 
 			if (this.TapTemperatureDirty)
 			{
 				sqlColumns += string.Format("{0}TapTemperature", delimitter);
-				sqlValues += string.Format("{0}{1}", delimitter, _TapTemperature);
+				sqlValues += (_TapTemperature == null) ? string.Format("{0}NULL", delimitter) : string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimitter, _TapTemperature);
 				delimitter = ",";
 			}
 
 			if (this.HoldMinutesDirty)
 			{
 				sqlColumns += string.Format("{0}HoldMinutes", delimitter);
-				sqlValues += string.Format("{0}{1}", delimitter, _HoldMinutes);
+				sqlValues += (_HoldMinutes == null) ? string.Format("{0}NULL", delimitter) : string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimitter, _HoldMinutes);
 				delimitter = ",";
 			}
 
@@ -1608,15 +1609,15 @@ namespace SYTENEX.REF.Models
 			{
 				sqlColumns += string.Format("{0}LMFName", delimitter);
 				string esc_LMFName = LMFName;
-				esc_LMFName = esc_LMFName.Replace("'", "''");
-				sqlValues += string.Format("{0}'{1}'", delimitter, esc_LMFName);
+				esc_LMFName = esc_LMFName?.Replace("'", "''");
+				sqlValues += esc_LMFName == null ? string.Format("{0}null", delimitter) : string.Format("{0}'{1}'", delimitter, esc_LMFName);
 				delimitter = ",";
 			}
 
 			if (this.CasterCodeDirty)
 			{
 				sqlColumns += string.Format("{0}CasterCode", delimitter);
-				sqlValues += string.Format("{0}{1}", delimitter, _CasterCode);
+				sqlValues += (_CasterCode == null) ? string.Format("{0}NULL", delimitter) : string.Format("{0}{1}", delimitter, _CasterCode);
 				delimitter = ",";
 			}
 
@@ -1624,64 +1625,64 @@ namespace SYTENEX.REF.Models
 			{
 				sqlColumns += string.Format("{0}CasterName", delimitter);
 				string esc_CasterName = CasterName;
-				esc_CasterName = esc_CasterName.Replace("'", "''");
-				sqlValues += string.Format("{0}'{1}'", delimitter, esc_CasterName);
+				esc_CasterName = esc_CasterName?.Replace("'", "''");
+				sqlValues += esc_CasterName == null ? string.Format("{0}null", delimitter) : string.Format("{0}'{1}'", delimitter, esc_CasterName);
 				delimitter = ",";
 			}
 
 			if (this.SortOrderDirty)
 			{
 				sqlColumns += string.Format("{0}SortOrder", delimitter);
-				sqlValues += string.Format("{0}{1}", delimitter, _SortOrder);
+				sqlValues += (_SortOrder == null) ? string.Format("{0}NULL", delimitter) : string.Format("{0}{1}", delimitter, _SortOrder);
 				delimitter = ",";
 			}
 
 			if (this.HeatInSequenceDirty)
 			{
 				sqlColumns += string.Format("{0}HeatInSequence", delimitter);
-				sqlValues += string.Format("{0}{1}", delimitter, _HeatInSequence);
+				sqlValues += (_HeatInSequence == null) ? string.Format("{0}NULL", delimitter) : string.Format("{0}{1}", delimitter, _HeatInSequence);
 				delimitter = ",";
 			}
 
 			if (this.SequenceIdDirty)
 			{
 				sqlColumns += string.Format("{0}SequenceId", delimitter);
-				sqlValues += string.Format("{0}{1}", delimitter, _SequenceId);
+				sqlValues += (_SequenceId == null) ? string.Format("{0}NULL", delimitter) : string.Format("{0}{1}", delimitter, _SequenceId);
 				delimitter = ",";
 			}
 
 			if (this.LadleIdDirty)
 			{
 				sqlColumns += string.Format("{0}LadleId", delimitter);
-				sqlValues += string.Format("{0}{1}", delimitter, _LadleId);
+				sqlValues += (_LadleId == null) ? string.Format("{0}NULL", delimitter) : string.Format("{0}{1}", delimitter, _LadleId);
 				delimitter = ",";
 			}
 
 			if (this.TundishIdDirty)
 			{
 				sqlColumns += string.Format("{0}TundishId", delimitter);
-				sqlValues += string.Format("{0}{1}", delimitter, _TundishId);
+				sqlValues += (_TundishId == null) ? string.Format("{0}NULL", delimitter) : string.Format("{0}{1}", delimitter, _TundishId);
 				delimitter = ",";
 			}
 
 			if (this.StirPerformanceIdDirty)
 			{
 				sqlColumns += string.Format("{0}StirPerformanceId", delimitter);
-				sqlValues += string.Format("{0}{1}", delimitter, _StirPerformanceId);
+				sqlValues += (_StirPerformanceId == null) ? string.Format("{0}NULL", delimitter) : string.Format("{0}{1}", delimitter, _StirPerformanceId);
 				delimitter = ",";
 			}
 
 			if (this.LadleOpenTypeIdDirty)
 			{
 				sqlColumns += string.Format("{0}LadleOpenTypeId", delimitter);
-				sqlValues += string.Format("{0}{1}", delimitter, _LadleOpenTypeId);
+				sqlValues += (_LadleOpenTypeId == null) ? string.Format("{0}NULL", delimitter) : string.Format("{0}{1}", delimitter, _LadleOpenTypeId);
 				delimitter = ",";
 			}
 
 			if (this.ServiceLocationIdDirty)
 			{
 				sqlColumns += string.Format("{0}ServiceLocationId", delimitter);
-				sqlValues += string.Format("{0}{1}", delimitter, _ServiceLocationId);
+				sqlValues += (_ServiceLocationId == null) ? string.Format("{0}NULL", delimitter) : string.Format("{0}{1}", delimitter, _ServiceLocationId);
 				delimitter = ",";
 			}
 
@@ -1702,14 +1703,14 @@ namespace SYTENEX.REF.Models
 			if (this.ReladledToHeatIdDirty)
 			{
 				sqlColumns += string.Format("{0}ReladledToHeatId", delimitter);
-				sqlValues += string.Format("{0}{1}", delimitter, _ReladledToHeatId);
+				sqlValues += (_ReladledToHeatId == null) ? string.Format("{0}NULL", delimitter) : string.Format("{0}{1}", delimitter, _ReladledToHeatId);
 				delimitter = ",";
 			}
 
 			if (this.ReladledFromHeatIdDirty)
 			{
 				sqlColumns += string.Format("{0}ReladledFromHeatId", delimitter);
-				sqlValues += string.Format("{0}{1}", delimitter, _ReladledFromHeatId);
+				sqlValues += (_ReladledFromHeatId == null) ? string.Format("{0}NULL", delimitter) : string.Format("{0}{1}", delimitter, _ReladledFromHeatId);
 				delimitter = ",";
 			}
 
@@ -1717,8 +1718,8 @@ namespace SYTENEX.REF.Models
 			{
 				sqlColumns += string.Format("{0}ReladledToHeatName", delimitter);
 				string esc_ReladledToHeatName = ReladledToHeatName;
-				esc_ReladledToHeatName = esc_ReladledToHeatName.Replace("'", "''");
-				sqlValues += string.Format("{0}'{1}'", delimitter, esc_ReladledToHeatName);
+				esc_ReladledToHeatName = esc_ReladledToHeatName?.Replace("'", "''");
+				sqlValues += esc_ReladledToHeatName == null ? string.Format("{0}null", delimitter) : string.Format("{0}'{1}'", delimitter, esc_ReladledToHeatName);
 				delimitter = ",";
 			}
 
@@ -1726,8 +1727,8 @@ namespace SYTENEX.REF.Models
 			{
 				sqlColumns += string.Format("{0}ReladledFromHeatName", delimitter);
 				string esc_ReladledFromHeatName = ReladledFromHeatName;
-				esc_ReladledFromHeatName = esc_ReladledFromHeatName.Replace("'", "''");
-				sqlValues += string.Format("{0}'{1}'", delimitter, esc_ReladledFromHeatName);
+				esc_ReladledFromHeatName = esc_ReladledFromHeatName?.Replace("'", "''");
+				sqlValues += esc_ReladledFromHeatName == null ? string.Format("{0}null", delimitter) : string.Format("{0}'{1}'", delimitter, esc_ReladledFromHeatName);
 				delimitter = ",";
 			}
 
@@ -1735,8 +1736,8 @@ namespace SYTENEX.REF.Models
 			{
 				sqlColumns += string.Format("{0}Workers", delimitter);
 				string esc_Workers = Workers;
-				esc_Workers = esc_Workers.Replace("'", "''");
-				sqlValues += string.Format("{0}'{1}'", delimitter, esc_Workers);
+				esc_Workers = esc_Workers?.Replace("'", "''");
+				sqlValues += esc_Workers == null ? string.Format("{0}null", delimitter) : string.Format("{0}'{1}'", delimitter, esc_Workers);
 				delimitter = ",";
 			}
 
@@ -1744,21 +1745,21 @@ namespace SYTENEX.REF.Models
 			{
 				sqlColumns += string.Format("{0}Components", delimitter);
 				string esc_Components = Components;
-				esc_Components = esc_Components.Replace("'", "''");
-				sqlValues += string.Format("{0}'{1}'", delimitter, esc_Components);
+				esc_Components = esc_Components?.Replace("'", "''");
+				sqlValues += esc_Components == null ? string.Format("{0}null", delimitter) : string.Format("{0}'{1}'", delimitter, esc_Components);
 				delimitter = ",";
 			}
 
 			if (this.PositionInSequenceDirty)
 			{
 				sqlColumns += string.Format("{0}PositionInSequence", delimitter);
-				sqlValues += string.Format("{0}{1}", delimitter, _PositionInSequence);
+				sqlValues += (_PositionInSequence == null) ? string.Format("{0}NULL", delimitter) : string.Format("{0}{1}", delimitter, _PositionInSequence);
 				delimitter = ",";
 			}
 
 			sqlText = sqlText + sqlColumns + ")";
 			sqlText = sqlText + sqlValues + ")";
-			return sqlText;
+			return delimitter.Length > 0 ? sqlText : "";
 		} // CreateInsert()
 
 		public CommonLibrary.Database.InsertResults Insert(CommonLibrary.Database.Database database)
@@ -1806,6 +1807,41 @@ namespace SYTENEX.REF.Models
 					this.WorkersDirty = false;
 					this.ComponentsDirty = false;
 					this.PositionInSequenceDirty = false;
+					this._HeatId_ORIG = this._HeatId;
+					this._HeatName_ORIG = this._HeatName;
+					this._EAFName_ORIG = this._EAFName;
+					this._EAFStartTime_ORIG = this._EAFStartTime;
+					this._TapStartTime_ORIG = this._TapStartTime;
+					this._LadleOpenTime_ORIG = this._LadleOpenTime;
+					this._LadleCloseTime_ORIG = this._LadleCloseTime;
+					this._FinishedTime_ORIG = this._FinishedTime;
+					this._StirMinutes1_ORIG = this._StirMinutes1;
+					this._StirMinutes2_ORIG = this._StirMinutes2;
+					this._StirMinutes_ORIG = this._StirMinutes;
+					this._LanceMinutes_ORIG = this._LanceMinutes;
+					this._ArcMinutes_ORIG = this._ArcMinutes;
+					this._TapTemperature_ORIG = this._TapTemperature;
+					this._HoldMinutes_ORIG = this._HoldMinutes;
+					this._LMFName_ORIG = this._LMFName;
+					this._CasterCode_ORIG = this._CasterCode;
+					this._CasterName_ORIG = this._CasterName;
+					this._SortOrder_ORIG = this._SortOrder;
+					this._HeatInSequence_ORIG = this._HeatInSequence;
+					this._SequenceId_ORIG = this._SequenceId;
+					this._LadleId_ORIG = this._LadleId;
+					this._TundishId_ORIG = this._TundishId;
+					this._StirPerformanceId_ORIG = this._StirPerformanceId;
+					this._LadleOpenTypeId_ORIG = this._LadleOpenTypeId;
+					this._ServiceLocationId_ORIG = this._ServiceLocationId;
+					this._HeatStateId_ORIG = this._HeatStateId;
+					this._IsDumped_ORIG = this._IsDumped;
+					this._ReladledToHeatId_ORIG = this._ReladledToHeatId;
+					this._ReladledFromHeatId_ORIG = this._ReladledFromHeatId;
+					this._ReladledToHeatName_ORIG = this._ReladledToHeatName;
+					this._ReladledFromHeatName_ORIG = this._ReladledFromHeatName;
+					this._Workers_ORIG = this._Workers;
+					this._Components_ORIG = this._Components;
+					this._PositionInSequence_ORIG = this._PositionInSequence;
 
 				}
 			}
@@ -1890,7 +1926,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sqlWhat = string.Format("{0}EAFStartTime = '{1}'", delimitter, _EAFStartTime);
+						sqlWhat = string.Format("{0}EAFStartTime = '{1}'", delimitter, _EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 					delimitter = ",";
 					sqlText += sqlWhat;
@@ -1905,7 +1941,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sqlWhat = string.Format("{0}TapStartTime = '{1}'", delimitter, _TapStartTime);
+						sqlWhat = string.Format("{0}TapStartTime = '{1}'", delimitter, _TapStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 					delimitter = ",";
 					sqlText += sqlWhat;
@@ -1920,7 +1956,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sqlWhat = string.Format("{0}LadleOpenTime = '{1}'", delimitter, _LadleOpenTime);
+						sqlWhat = string.Format("{0}LadleOpenTime = '{1}'", delimitter, _LadleOpenTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 					delimitter = ",";
 					sqlText += sqlWhat;
@@ -1935,7 +1971,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sqlWhat = string.Format("{0}LadleCloseTime = '{1}'", delimitter, _LadleCloseTime);
+						sqlWhat = string.Format("{0}LadleCloseTime = '{1}'", delimitter, _LadleCloseTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 					delimitter = ",";
 					sqlText += sqlWhat;
@@ -1950,7 +1986,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sqlWhat = string.Format("{0}FinishedTime = '{1}'", delimitter, _FinishedTime);
+						sqlWhat = string.Format("{0}FinishedTime = '{1}'", delimitter, _FinishedTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 					delimitter = ",";
 					sqlText += sqlWhat;
@@ -1965,7 +2001,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sqlWhat = string.Format("{0}StirMinutes1 = {1}", delimitter, _StirMinutes1);
+						sqlWhat = string.Format(CultureInfo.InvariantCulture, "{0}StirMinutes1 = {1}", delimitter, _StirMinutes1);
 					}
 					delimitter = ",";
 					sqlText += sqlWhat;
@@ -1980,7 +2016,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sqlWhat = string.Format("{0}StirMinutes2 = {1}", delimitter, _StirMinutes2);
+						sqlWhat = string.Format(CultureInfo.InvariantCulture, "{0}StirMinutes2 = {1}", delimitter, _StirMinutes2);
 					}
 					delimitter = ",";
 					sqlText += sqlWhat;
@@ -1995,7 +2031,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sqlWhat = string.Format("{0}StirMinutes = {1}", delimitter, _StirMinutes);
+						sqlWhat = string.Format(CultureInfo.InvariantCulture, "{0}StirMinutes = {1}", delimitter, _StirMinutes);
 					}
 					delimitter = ",";
 					sqlText += sqlWhat;
@@ -2010,7 +2046,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sqlWhat = string.Format("{0}LanceMinutes = {1}", delimitter, _LanceMinutes);
+						sqlWhat = string.Format(CultureInfo.InvariantCulture, "{0}LanceMinutes = {1}", delimitter, _LanceMinutes);
 					}
 					delimitter = ",";
 					sqlText += sqlWhat;
@@ -2025,7 +2061,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sqlWhat = string.Format("{0}ArcMinutes = {1}", delimitter, _ArcMinutes);
+						sqlWhat = string.Format(CultureInfo.InvariantCulture, "{0}ArcMinutes = {1}", delimitter, _ArcMinutes);
 					}
 					delimitter = ",";
 					sqlText += sqlWhat;
@@ -2040,7 +2076,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sqlWhat = string.Format("{0}TapTemperature = {1}", delimitter, _TapTemperature);
+						sqlWhat = string.Format(CultureInfo.InvariantCulture, "{0}TapTemperature = {1}", delimitter, _TapTemperature);
 					}
 					delimitter = ",";
 					sqlText += sqlWhat;
@@ -2055,7 +2091,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sqlWhat = string.Format("{0}HoldMinutes = {1}", delimitter, _HoldMinutes);
+						sqlWhat = string.Format(CultureInfo.InvariantCulture, "{0}HoldMinutes = {1}", delimitter, _HoldMinutes);
 					}
 					delimitter = ",";
 					sqlText += sqlWhat;
@@ -2411,6 +2447,41 @@ namespace SYTENEX.REF.Models
 					this.WorkersDirty = false;
 					this.ComponentsDirty = false;
 					this.PositionInSequenceDirty = false;
+					this._HeatId_ORIG = this._HeatId;
+					this._HeatName_ORIG = this._HeatName;
+					this._EAFName_ORIG = this._EAFName;
+					this._EAFStartTime_ORIG = this._EAFStartTime;
+					this._TapStartTime_ORIG = this._TapStartTime;
+					this._LadleOpenTime_ORIG = this._LadleOpenTime;
+					this._LadleCloseTime_ORIG = this._LadleCloseTime;
+					this._FinishedTime_ORIG = this._FinishedTime;
+					this._StirMinutes1_ORIG = this._StirMinutes1;
+					this._StirMinutes2_ORIG = this._StirMinutes2;
+					this._StirMinutes_ORIG = this._StirMinutes;
+					this._LanceMinutes_ORIG = this._LanceMinutes;
+					this._ArcMinutes_ORIG = this._ArcMinutes;
+					this._TapTemperature_ORIG = this._TapTemperature;
+					this._HoldMinutes_ORIG = this._HoldMinutes;
+					this._LMFName_ORIG = this._LMFName;
+					this._CasterCode_ORIG = this._CasterCode;
+					this._CasterName_ORIG = this._CasterName;
+					this._SortOrder_ORIG = this._SortOrder;
+					this._HeatInSequence_ORIG = this._HeatInSequence;
+					this._SequenceId_ORIG = this._SequenceId;
+					this._LadleId_ORIG = this._LadleId;
+					this._TundishId_ORIG = this._TundishId;
+					this._StirPerformanceId_ORIG = this._StirPerformanceId;
+					this._LadleOpenTypeId_ORIG = this._LadleOpenTypeId;
+					this._ServiceLocationId_ORIG = this._ServiceLocationId;
+					this._HeatStateId_ORIG = this._HeatStateId;
+					this._IsDumped_ORIG = this._IsDumped;
+					this._ReladledToHeatId_ORIG = this._ReladledToHeatId;
+					this._ReladledFromHeatId_ORIG = this._ReladledFromHeatId;
+					this._ReladledToHeatName_ORIG = this._ReladledToHeatName;
+					this._ReladledFromHeatName_ORIG = this._ReladledFromHeatName;
+					this._Workers_ORIG = this._Workers;
+					this._Components_ORIG = this._Components;
+					this._PositionInSequence_ORIG = this._PositionInSequence;
 
 				}
 			}
@@ -2460,92 +2531,92 @@ namespace SYTENEX.REF.Models
 			if (_EAFName != _EAFName_ORIG)
 			{
 				string esc_EAFName = EAFName;
-				esc_EAFName = esc_EAFName.Replace("'", "''");
-				sqlWhat = string.Format("{0}EAFName = '{1}'", delimitter, esc_EAFName);
+				esc_EAFName = esc_EAFName?.Replace("'", "''");
+				sqlWhat = esc_EAFName == null ? string.Format("{0}EAFName = NULL", delimitter) : string.Format("{0}EAFName = '{1}'", delimitter, esc_EAFName);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_EAFStartTime != _EAFStartTime_ORIG)
 			{
-				sqlWhat = string.Format("{0}EAFStartTime = '{1}'", delimitter, _EAFStartTime);
+				sqlWhat = (_EAFStartTime == null) ? string.Format("{0}EAFStartTime = NULL", delimitter) : string.Format("{0}EAFStartTime = '{1}'", delimitter, _EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_TapStartTime != _TapStartTime_ORIG)
 			{
-				sqlWhat = string.Format("{0}TapStartTime = '{1}'", delimitter, _TapStartTime);
+				sqlWhat = (_TapStartTime == null) ? string.Format("{0}TapStartTime = NULL", delimitter) : string.Format("{0}TapStartTime = '{1}'", delimitter, _TapStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_LadleOpenTime != _LadleOpenTime_ORIG)
 			{
-				sqlWhat = string.Format("{0}LadleOpenTime = '{1}'", delimitter, _LadleOpenTime);
+				sqlWhat = (_LadleOpenTime == null) ? string.Format("{0}LadleOpenTime = NULL", delimitter) : string.Format("{0}LadleOpenTime = '{1}'", delimitter, _LadleOpenTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_LadleCloseTime != _LadleCloseTime_ORIG)
 			{
-				sqlWhat = string.Format("{0}LadleCloseTime = '{1}'", delimitter, _LadleCloseTime);
+				sqlWhat = (_LadleCloseTime == null) ? string.Format("{0}LadleCloseTime = NULL", delimitter) : string.Format("{0}LadleCloseTime = '{1}'", delimitter, _LadleCloseTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_FinishedTime != _FinishedTime_ORIG)
 			{
-				sqlWhat = string.Format("{0}FinishedTime = '{1}'", delimitter, _FinishedTime);
+				sqlWhat = (_FinishedTime == null) ? string.Format("{0}FinishedTime = NULL", delimitter) : string.Format("{0}FinishedTime = '{1}'", delimitter, _FinishedTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_StirMinutes1 != _StirMinutes1_ORIG)
 			{
-				sqlWhat = string.Format("{0}StirMinutes1 = {1}", delimitter, _StirMinutes1);
+				sqlWhat = (_StirMinutes1 == null) ? string.Format("{0}StirMinutes1 = NULL", delimitter) : string.Format(CultureInfo.InvariantCulture, "{0}StirMinutes1 = {1}", delimitter, _StirMinutes1);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_StirMinutes2 != _StirMinutes2_ORIG)
 			{
-				sqlWhat = string.Format("{0}StirMinutes2 = {1}", delimitter, _StirMinutes2);
+				sqlWhat = (_StirMinutes2 == null) ? string.Format("{0}StirMinutes2 = NULL", delimitter) : string.Format(CultureInfo.InvariantCulture, "{0}StirMinutes2 = {1}", delimitter, _StirMinutes2);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_StirMinutes != _StirMinutes_ORIG)
 			{
-				sqlWhat = string.Format("{0}StirMinutes = {1}", delimitter, _StirMinutes);
+				sqlWhat = (_StirMinutes == null) ? string.Format("{0}StirMinutes = NULL", delimitter) : string.Format(CultureInfo.InvariantCulture, "{0}StirMinutes = {1}", delimitter, _StirMinutes);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_LanceMinutes != _LanceMinutes_ORIG)
 			{
-				sqlWhat = string.Format("{0}LanceMinutes = {1}", delimitter, _LanceMinutes);
+				sqlWhat = (_LanceMinutes == null) ? string.Format("{0}LanceMinutes = NULL", delimitter) : string.Format(CultureInfo.InvariantCulture, "{0}LanceMinutes = {1}", delimitter, _LanceMinutes);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_ArcMinutes != _ArcMinutes_ORIG)
 			{
-				sqlWhat = string.Format("{0}ArcMinutes = {1}", delimitter, _ArcMinutes);
+				sqlWhat = (_ArcMinutes == null) ? string.Format("{0}ArcMinutes = NULL", delimitter) : string.Format(CultureInfo.InvariantCulture, "{0}ArcMinutes = {1}", delimitter, _ArcMinutes);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_TapTemperature != _TapTemperature_ORIG)
 			{
-				sqlWhat = string.Format("{0}TapTemperature = {1}", delimitter, _TapTemperature);
+				sqlWhat = (_TapTemperature == null) ? string.Format("{0}TapTemperature = NULL", delimitter) : string.Format(CultureInfo.InvariantCulture, "{0}TapTemperature = {1}", delimitter, _TapTemperature);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_HoldMinutes != _HoldMinutes_ORIG)
 			{
-				sqlWhat = string.Format("{0}HoldMinutes = {1}", delimitter, _HoldMinutes);
+				sqlWhat = (_HoldMinutes == null) ? string.Format("{0}HoldMinutes = NULL", delimitter) : string.Format(CultureInfo.InvariantCulture, "{0}HoldMinutes = {1}", delimitter, _HoldMinutes);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
@@ -2553,15 +2624,15 @@ namespace SYTENEX.REF.Models
 			if (_LMFName != _LMFName_ORIG)
 			{
 				string esc_LMFName = LMFName;
-				esc_LMFName = esc_LMFName.Replace("'", "''");
-				sqlWhat = string.Format("{0}LMFName = '{1}'", delimitter, esc_LMFName);
+				esc_LMFName = esc_LMFName?.Replace("'", "''");
+				sqlWhat = esc_LMFName == null ? string.Format("{0}LMFName = NULL", delimitter) : string.Format("{0}LMFName = '{1}'", delimitter, esc_LMFName);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_CasterCode != _CasterCode_ORIG)
 			{
-				sqlWhat = string.Format("{0}CasterCode = {1}", delimitter, _CasterCode);
+				sqlWhat = (_CasterCode == null) ? string.Format("{0}CasterCode = NULL", delimitter) : string.Format("{0}CasterCode = {1}", delimitter, _CasterCode);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
@@ -2569,64 +2640,64 @@ namespace SYTENEX.REF.Models
 			if (_CasterName != _CasterName_ORIG)
 			{
 				string esc_CasterName = CasterName;
-				esc_CasterName = esc_CasterName.Replace("'", "''");
-				sqlWhat = string.Format("{0}CasterName = '{1}'", delimitter, esc_CasterName);
+				esc_CasterName = esc_CasterName?.Replace("'", "''");
+				sqlWhat = esc_CasterName == null ? string.Format("{0}CasterName = NULL", delimitter) : string.Format("{0}CasterName = '{1}'", delimitter, esc_CasterName);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_SortOrder != _SortOrder_ORIG)
 			{
-				sqlWhat = string.Format("{0}SortOrder = {1}", delimitter, _SortOrder);
+				sqlWhat = (_SortOrder == null) ? string.Format("{0}SortOrder = NULL", delimitter) : string.Format("{0}SortOrder = {1}", delimitter, _SortOrder);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_HeatInSequence != _HeatInSequence_ORIG)
 			{
-				sqlWhat = string.Format("{0}HeatInSequence = {1}", delimitter, _HeatInSequence);
+				sqlWhat = (_HeatInSequence == null) ? string.Format("{0}HeatInSequence = NULL", delimitter) : string.Format("{0}HeatInSequence = {1}", delimitter, _HeatInSequence);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_SequenceId != _SequenceId_ORIG)
 			{
-				sqlWhat = string.Format("{0}SequenceId = {1}", delimitter, _SequenceId);
+				sqlWhat = (_SequenceId == null) ? string.Format("{0}SequenceId = NULL", delimitter) : string.Format("{0}SequenceId = {1}", delimitter, _SequenceId);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_LadleId != _LadleId_ORIG)
 			{
-				sqlWhat = string.Format("{0}LadleId = {1}", delimitter, _LadleId);
+				sqlWhat = (_LadleId == null) ? string.Format("{0}LadleId = NULL", delimitter) : string.Format("{0}LadleId = {1}", delimitter, _LadleId);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_TundishId != _TundishId_ORIG)
 			{
-				sqlWhat = string.Format("{0}TundishId = {1}", delimitter, _TundishId);
+				sqlWhat = (_TundishId == null) ? string.Format("{0}TundishId = NULL", delimitter) : string.Format("{0}TundishId = {1}", delimitter, _TundishId);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_StirPerformanceId != _StirPerformanceId_ORIG)
 			{
-				sqlWhat = string.Format("{0}StirPerformanceId = {1}", delimitter, _StirPerformanceId);
+				sqlWhat = (_StirPerformanceId == null) ? string.Format("{0}StirPerformanceId = NULL", delimitter) : string.Format("{0}StirPerformanceId = {1}", delimitter, _StirPerformanceId);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_LadleOpenTypeId != _LadleOpenTypeId_ORIG)
 			{
-				sqlWhat = string.Format("{0}LadleOpenTypeId = {1}", delimitter, _LadleOpenTypeId);
+				sqlWhat = (_LadleOpenTypeId == null) ? string.Format("{0}LadleOpenTypeId = NULL", delimitter) : string.Format("{0}LadleOpenTypeId = {1}", delimitter, _LadleOpenTypeId);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_ServiceLocationId != _ServiceLocationId_ORIG)
 			{
-				sqlWhat = string.Format("{0}ServiceLocationId = {1}", delimitter, _ServiceLocationId);
+				sqlWhat = (_ServiceLocationId == null) ? string.Format("{0}ServiceLocationId = NULL", delimitter) : string.Format("{0}ServiceLocationId = {1}", delimitter, _ServiceLocationId);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
@@ -2647,14 +2718,14 @@ namespace SYTENEX.REF.Models
 
 			if (_ReladledToHeatId != _ReladledToHeatId_ORIG)
 			{
-				sqlWhat = string.Format("{0}ReladledToHeatId = {1}", delimitter, _ReladledToHeatId);
+				sqlWhat = (_ReladledToHeatId == null) ? string.Format("{0}ReladledToHeatId = NULL", delimitter) : string.Format("{0}ReladledToHeatId = {1}", delimitter, _ReladledToHeatId);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_ReladledFromHeatId != _ReladledFromHeatId_ORIG)
 			{
-				sqlWhat = string.Format("{0}ReladledFromHeatId = {1}", delimitter, _ReladledFromHeatId);
+				sqlWhat = (_ReladledFromHeatId == null) ? string.Format("{0}ReladledFromHeatId = NULL", delimitter) : string.Format("{0}ReladledFromHeatId = {1}", delimitter, _ReladledFromHeatId);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
@@ -2662,8 +2733,8 @@ namespace SYTENEX.REF.Models
 			if (_ReladledToHeatName != _ReladledToHeatName_ORIG)
 			{
 				string esc_ReladledToHeatName = ReladledToHeatName;
-				esc_ReladledToHeatName = esc_ReladledToHeatName.Replace("'", "''");
-				sqlWhat = string.Format("{0}ReladledToHeatName = '{1}'", delimitter, esc_ReladledToHeatName);
+				esc_ReladledToHeatName = esc_ReladledToHeatName?.Replace("'", "''");
+				sqlWhat = esc_ReladledToHeatName == null ? string.Format("{0}ReladledToHeatName = NULL", delimitter) : string.Format("{0}ReladledToHeatName = '{1}'", delimitter, esc_ReladledToHeatName);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
@@ -2671,8 +2742,8 @@ namespace SYTENEX.REF.Models
 			if (_ReladledFromHeatName != _ReladledFromHeatName_ORIG)
 			{
 				string esc_ReladledFromHeatName = ReladledFromHeatName;
-				esc_ReladledFromHeatName = esc_ReladledFromHeatName.Replace("'", "''");
-				sqlWhat = string.Format("{0}ReladledFromHeatName = '{1}'", delimitter, esc_ReladledFromHeatName);
+				esc_ReladledFromHeatName = esc_ReladledFromHeatName?.Replace("'", "''");
+				sqlWhat = esc_ReladledFromHeatName == null ? string.Format("{0}ReladledFromHeatName = NULL", delimitter) : string.Format("{0}ReladledFromHeatName = '{1}'", delimitter, esc_ReladledFromHeatName);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
@@ -2680,8 +2751,8 @@ namespace SYTENEX.REF.Models
 			if (_Workers != _Workers_ORIG)
 			{
 				string esc_Workers = Workers;
-				esc_Workers = esc_Workers.Replace("'", "''");
-				sqlWhat = string.Format("{0}Workers = '{1}'", delimitter, esc_Workers);
+				esc_Workers = esc_Workers?.Replace("'", "''");
+				sqlWhat = esc_Workers == null ? string.Format("{0}Workers = NULL", delimitter) : string.Format("{0}Workers = '{1}'", delimitter, esc_Workers);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
@@ -2689,22 +2760,22 @@ namespace SYTENEX.REF.Models
 			if (_Components != _Components_ORIG)
 			{
 				string esc_Components = Components;
-				esc_Components = esc_Components.Replace("'", "''");
-				sqlWhat = string.Format("{0}Components = '{1}'", delimitter, esc_Components);
+				esc_Components = esc_Components?.Replace("'", "''");
+				sqlWhat = esc_Components == null ? string.Format("{0}Components = NULL", delimitter) : string.Format("{0}Components = '{1}'", delimitter, esc_Components);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			if (_PositionInSequence != _PositionInSequence_ORIG)
 			{
-				sqlWhat = string.Format("{0}PositionInSequence = {1}", delimitter, _PositionInSequence);
+				sqlWhat = (_PositionInSequence == null) ? string.Format("{0}PositionInSequence = NULL", delimitter) : string.Format("{0}PositionInSequence = {1}", delimitter, _PositionInSequence);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
 
 			sqlText += " ";
 			sqlText += where;
-			if (sqlText.Length > 0)
+			if (delimitter.Length > 0)
 			{
 				retVal = database.ExecuteUpdate(sqlText) > 0;
 			}
@@ -2726,7 +2797,7 @@ namespace SYTENEX.REF.Models
 			if (doInsert)
 			{
 				insertResults = this.Insert(database);
-				insertResults.IdentityValid();
+				insertResults?.IdentityValid();
 				if (insertResults != null && insertResults.RowCount > 0)
 				{
 					this.dirty = false;
