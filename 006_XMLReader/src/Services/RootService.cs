@@ -47,12 +47,19 @@ namespace XMLReader.Services
 
             var response = await Client.PatchAsync(xurl, httpContent);
             using var responseStream = await response.Content.ReadAsStreamAsync();
-            // The body is parsed as JSON even on error statuses, so an empty or non-JSON body
-            // throws here instead of returning a response. A parsed value is a JsonElement, and
+            // The body is parsed as JSON even on error statuses; an empty or non-JSON body leaves
+            // the data null and the status is still returned. A parsed value is a JsonElement, and
             // its ToString gives the JSON text.
-            var data = await JsonSerializer.DeserializeAsync<Object>(responseStream);
-            // A body of literal JSON null is reported as the text "NULL".
-            var responseObj = data ?? "NULL";
+            object data = null;
+            try
+            {
+                // A body of literal JSON null is reported as the text "NULL".
+                data = await JsonSerializer.DeserializeAsync<Object>(responseStream) ?? "NULL";
+            }
+            catch (JsonException)
+            {
+            }
+            var responseObj = data;
             var returnObject = new APIResponse
             {
                 Success = response.IsSuccessStatusCode,
@@ -82,7 +89,15 @@ namespace XMLReader.Services
             // Non-success statuses do not throw. They are reported through Success and StatusCode.
             var response = await Client.PatchAsync(xurl, httpContent);
             using var responseStream = await response.Content.ReadAsStreamAsync();
-            var data = await JsonSerializer.DeserializeAsync<Object>(responseStream);
+            object data = null;
+            try
+            {
+                data = await JsonSerializer.DeserializeAsync<Object>(responseStream);
+            }
+            catch (JsonException)
+            {
+                // An empty or non-JSON body leaves data null; the status is still returned.
+            }
             var responseObj = data;
             var returnObject = new APIResponse
             {
@@ -134,7 +149,15 @@ namespace XMLReader.Services
             var response = await Client.PostAsync("/broker/message", content);
 
             using var responseStream = await response.Content.ReadAsStreamAsync();
-            var data = await JsonSerializer.DeserializeAsync<Object>(responseStream);
+            object data = null;
+            try
+            {
+                data = await JsonSerializer.DeserializeAsync<Object>(responseStream);
+            }
+            catch (JsonException)
+            {
+                // An empty or non-JSON body leaves data null; the status is still returned.
+            }
             var responseObj = data;
 
             var returnObject = new APIResponse
