@@ -61,12 +61,16 @@ namespace XMLReader.Services
             HttpResponseMessage response = await Client.PatchAsync(methodUrl, data);
 
             using var responseStream = await response.Content.ReadAsStreamAsync();
-            // The body must be JSON. An empty or non-JSON body makes DeserializeAsync throw, even
-            // when the status code was a success.
-            var responseData = await System.Text.Json.JsonSerializer.DeserializeAsync<dynamic>(responseStream);
-
-            // A JSON literal null yields the text "NULL" in Data.
-            var finalResponseData = responseData ?? "NULL";
+            // An empty or non-JSON body leaves the data null; the status is still returned.
+            dynamic finalResponseData = null;
+            try
+            {
+                // A JSON literal null yields the text "NULL" in Data.
+                finalResponseData = await System.Text.Json.JsonSerializer.DeserializeAsync<dynamic>(responseStream) ?? "NULL";
+            }
+            catch (System.Text.Json.JsonException)
+            {
+            }
 
             var apir = new APIResponse();
             apir.Success = response.IsSuccessStatusCode;
@@ -99,9 +103,15 @@ namespace XMLReader.Services
             HttpResponseMessage response = await Client.PatchAsync(methodUrl, data);
 
             using var responseStream = await response.Content.ReadAsStreamAsync();
-            var responseData = await System.Text.Json.JsonSerializer.DeserializeAsync<dynamic>(responseStream);
-
-            var finalResponseData = responseData;
+            dynamic finalResponseData = null;
+            try
+            {
+                finalResponseData = await System.Text.Json.JsonSerializer.DeserializeAsync<dynamic>(responseStream);
+            }
+            catch (System.Text.Json.JsonException)
+            {
+                // An empty or non-JSON body leaves the data null; the status is still returned.
+            }
 
             var apir = new APIResponse();
             apir.Success = response.IsSuccessStatusCode;
@@ -159,9 +169,15 @@ namespace XMLReader.Services
 
 
             using var responseStream = await response.Content.ReadAsStreamAsync();
-            var responseData = await System.Text.Json.JsonSerializer.DeserializeAsync<dynamic>(responseStream);
-
-            var finalResponseData = responseData;
+            dynamic finalResponseData = null;
+            try
+            {
+                finalResponseData = await System.Text.Json.JsonSerializer.DeserializeAsync<dynamic>(responseStream);
+            }
+            catch (System.Text.Json.JsonException)
+            {
+                // An empty or non-JSON body leaves the data null; the status is still returned.
+            }
 
             var apir = new APIResponse();
             apir.Success = response.IsSuccessStatusCode;
