@@ -419,7 +419,7 @@ public class Root
 					sourceColumnIndex++;
 					destColumnIndex++;
 				} else {
-					sourceColumnIndex++;
+					if (destColumnIndex == 0) sourceColumnIndex++;
 					destColumnIndex = 0;
 					columnToSourceMap.Clear();
 				}
@@ -564,8 +564,8 @@ public class Root
 		if (StateCommentsDirty) {
 			sqlFields += string.Format("{0}StateComments", separator);
 			string localVar = StateComments;
-			localVar = localVar.Replace("'", "''");
-			sqlValues += string.Format("{0}'{1}'", separator, localVar);
+			localVar = localVar?.Replace("'", "''");
+			sqlValues += localVar == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, localVar);
 			separator = ",";
 		}
 		if (NeedsAttentionDirty) {
@@ -576,28 +576,28 @@ public class Root
 		if (AttentionCommentsDirty) {
 			sqlFields += string.Format("{0}AttentionComments", separator);
 			string localVar = AttentionComments;
-			localVar = localVar.Replace("'", "''");
-			sqlValues += string.Format("{0}'{1}'", separator, localVar);
+			localVar = localVar?.Replace("'", "''");
+			sqlValues += localVar == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, localVar);
 			separator = ",";
 		}
 		if (SupervisorInstructionsDirty) {
 			sqlFields += string.Format("{0}SupervisorInstructions", separator);
 			string localVar = SupervisorInstructions;
-			localVar = localVar.Replace("'", "''");
-			sqlValues += string.Format("{0}'{1}'", separator, localVar);
+			localVar = localVar?.Replace("'", "''");
+			sqlValues += localVar == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, localVar);
 			separator = ",";
 		}
 		if (WorkerCommentsDirty) {
 			sqlFields += string.Format("{0}WorkerComments", separator);
 			string localVar = WorkerComments;
-			localVar = localVar.Replace("'", "''");
-			sqlValues += string.Format("{0}'{1}'", separator, localVar);
+			localVar = localVar?.Replace("'", "''");
+			sqlValues += localVar == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, localVar);
 			separator = ",";
 		}
 		retVal += sqlFields + ")";
 		retVal += sqlValues + ")";
 
-		return retVal;
+		return separator.Length > 0 ? retVal : "";
 	}
 
 	public CommonLibrary.Database.InsertResults Insert(CommonLibrary.Database.Database database) {
@@ -618,6 +618,17 @@ public class Root
 				this.AttentionCommentsDirty = false;
 				this.SupervisorInstructionsDirty = false;
 				this.WorkerCommentsDirty = false;
+				this._RootId_ORIG = this._RootId;
+				this._RootName_ORIG = this._RootName;
+				this._RootTypeId_ORIG = this._RootTypeId;
+				this._IsActive_ORIG = this._IsActive;
+				this._LocationId_ORIG = this._LocationId;
+				this._RootStateId_ORIG = this._RootStateId;
+				this._StateComments_ORIG = this._StateComments;
+				this._NeedsAttention_ORIG = this._NeedsAttention;
+				this._AttentionComments_ORIG = this._AttentionComments;
+				this._SupervisorInstructions_ORIG = this._SupervisorInstructions;
+				this._WorkerComments_ORIG = this._WorkerComments;
 			}
 		}
 		return identity;
@@ -751,7 +762,7 @@ public class Root
 			}
 			retVal += " WHERE ";
 
-			statement = string.Format("RootId = {0}", _RootId);
+			statement = string.Format("RootId = {0}", _RootId_ORIG != Constants.UNDEFINEDINT ? _RootId_ORIG : _RootId);
 			retVal += statement;
 		}
 		if (!dirty) {
@@ -779,6 +790,17 @@ public class Root
 				this.AttentionCommentsDirty = false;
 				this.SupervisorInstructionsDirty = false;
 				this.WorkerCommentsDirty = false;
+				this._RootId_ORIG = this._RootId;
+				this._RootName_ORIG = this._RootName;
+				this._RootTypeId_ORIG = this._RootTypeId;
+				this._IsActive_ORIG = this._IsActive;
+				this._LocationId_ORIG = this._LocationId;
+				this._RootStateId_ORIG = this._RootStateId;
+				this._StateComments_ORIG = this._StateComments;
+				this._NeedsAttention_ORIG = this._NeedsAttention;
+				this._AttentionComments_ORIG = this._AttentionComments;
+				this._SupervisorInstructions_ORIG = this._SupervisorInstructions;
+				this._WorkerComments_ORIG = this._WorkerComments;
 			}
 		}
 
@@ -844,8 +866,8 @@ public class Root
 
 		if (_StateComments != _StateComments_ORIG) {
 			string localVar = StateComments;
-			localVar = localVar.Replace("'", "''");
-			statement = string.Format("{0}StateComments = '{1}'", separator, localVar);
+			localVar = localVar?.Replace("'", "''");
+			statement = localVar == null ? string.Format("{0}StateComments = NULL", separator) : string.Format("{0}StateComments = '{1}'", separator, localVar);
 			separator = ",";
 			sqlUpdateString += statement;
 		}
@@ -858,24 +880,24 @@ public class Root
 
 		if (_AttentionComments != _AttentionComments_ORIG) {
 			string localVar = AttentionComments;
-			localVar = localVar.Replace("'", "''");
-			statement = string.Format("{0}AttentionComments = '{1}'", separator, localVar);
+			localVar = localVar?.Replace("'", "''");
+			statement = localVar == null ? string.Format("{0}AttentionComments = NULL", separator) : string.Format("{0}AttentionComments = '{1}'", separator, localVar);
 			separator = ",";
 			sqlUpdateString += statement;
 		}
 
 		if (_SupervisorInstructions != _SupervisorInstructions_ORIG) {
 			string localVar = SupervisorInstructions;
-			localVar = localVar.Replace("'", "''");
-			statement = string.Format("{0}SupervisorInstructions = '{1}'", separator, localVar);
+			localVar = localVar?.Replace("'", "''");
+			statement = localVar == null ? string.Format("{0}SupervisorInstructions = NULL", separator) : string.Format("{0}SupervisorInstructions = '{1}'", separator, localVar);
 			separator = ",";
 			sqlUpdateString += statement;
 		}
 
 		if (_WorkerComments != _WorkerComments_ORIG) {
 			string localVar = WorkerComments;
-			localVar = localVar.Replace("'", "''");
-			statement = string.Format("{0}WorkerComments = '{1}'", separator, localVar);
+			localVar = localVar?.Replace("'", "''");
+			statement = localVar == null ? string.Format("{0}WorkerComments = NULL", separator) : string.Format("{0}WorkerComments = '{1}'", separator, localVar);
 			separator = ",";
 			sqlUpdateString += statement;
 		}
@@ -883,7 +905,7 @@ public class Root
 		sqlUpdateString += " ";
 		sqlUpdateString += where;
 
-		if (sqlUpdateString.Length > 0) {
+		if (separator.Length > 0) {
 			retVal = database.ExecuteUpdate(sqlUpdateString) > 0;
 		}
 
@@ -905,7 +927,7 @@ public class Root
 
 		if (insertFlag) {
 			results = Insert(database);
-			if (results.IdentityValid()) {
+			if (results != null && results.IdentityValid()) {
 				this._RootId = (int)results.Identity32;
 				this._RootId_ORIG = this._RootId;
 			}
@@ -942,7 +964,7 @@ public class Root
 
 		retVal += " WHERE ";
 
-		statement = string.Format("RootId = {0}", _RootId);
+		statement = string.Format("RootId = {0}", _RootId_ORIG != Constants.UNDEFINEDINT ? _RootId_ORIG : _RootId);
 		retVal += statement;
 
 		return retVal;
