@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
+using System.Globalization;
 using CommonLibrary;
 namespace SYTENEX.REF.Models
 {
@@ -184,7 +185,7 @@ namespace SYTENEX.REF.Models
                             }
                             else {
                                 // we need to try again with source table column starting from first required column name
-                                ++i;
+                                if (j == 0) ++i;
                                 j = 0;
                                 result.Clear();
                             }
@@ -415,7 +416,7 @@ namespace SYTENEX.REF.Models
                     if (TimestampDirty) 
                     {
                         valuesString += string.Format("{0}Timestamp", valueTerminator);
-                        valueString += string.Format("{0}'{1}'", valueTerminator, _Timestamp);
+                        valueString += string.Format("{0}'{1}'", valueTerminator, _Timestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                         valueTerminator = ",";
                     }
 
@@ -437,7 +438,7 @@ namespace SYTENEX.REF.Models
             
                     insertString += valuesString + ")";
                     insertString += valueString + ")";
-                    return insertString;
+                    return valueTerminator.Length > 0 ? insertString : "";
                 }
 
                 public CommonLibrary.Database.InsertResults Insert(CommonLibrary.Database.Database database)
@@ -458,6 +459,13 @@ namespace SYTENEX.REF.Models
                             TimestampDirty = false;
                             DescriptionDirty = false;
                             CommentsDirty = false;
+                            _RootEventId_ORIG = _RootEventId;
+                            _RootId_ORIG = _RootId;
+                            _RootEventTypeId_ORIG = _RootEventTypeId;
+                            _LocationId_ORIG = _LocationId;
+                            _Timestamp_ORIG = _Timestamp;
+                            _Description_ORIG = _Description;
+                            _Comments_ORIG = _Comments;
                         }
                     }
                     return results;
@@ -524,7 +532,7 @@ namespace SYTENEX.REF.Models
                             if ( _Timestamp == Constants.UNDEFINEDTIME ) {
                                 tempString = string.Format("{0}Timestamp = NULL", dirtyString, _Timestamp);
                             } else {
-                                tempString = string.Format("{0}Timestamp = '{1}'", dirtyString, _Timestamp);
+                                tempString = string.Format("{0}Timestamp = '{1}'", dirtyString, _Timestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                             }
                             dirtyString = ",";
                             updateString += tempString;
@@ -586,6 +594,12 @@ namespace SYTENEX.REF.Models
                             TimestampDirty = false;
                             DescriptionDirty = false;
                             CommentsDirty = false;
+                            _RootId_ORIG = _RootId;
+                            _RootEventTypeId_ORIG = _RootEventTypeId;
+                            _LocationId_ORIG = _LocationId;
+                            _Timestamp_ORIG = _Timestamp;
+                            _Description_ORIG = _Description;
+                            _Comments_ORIG = _Comments;
                         }
                     }
                     return results;
@@ -640,7 +654,7 @@ namespace SYTENEX.REF.Models
                     }
 
                     if (_Timestamp != _Timestamp_ORIG) {
-                        tempString = string.Format("{0}Timestamp = '{1}'", dirtyString, _Timestamp);
+                        tempString = string.Format("{0}Timestamp = '{1}'", dirtyString, _Timestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                         dirtyString = ",";
                         updateString += tempString;
                     }
@@ -683,7 +697,7 @@ namespace SYTENEX.REF.Models
             
                     if (tempBool) {
                         results = Insert(database);
-                        if ( results.IdentityValid() ) {
+                        if ( results != null && results.IdentityValid() ) {
                             _RootEventId = (int)results.Identity32;
                             _RootEventId_ORIG = _RootEventId;
                         }
