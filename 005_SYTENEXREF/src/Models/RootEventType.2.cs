@@ -209,7 +209,7 @@ namespace SYTENEX.REF.Models
 
             sqlStatement += strCols + ")";
             sqlStatement += strValues + ")";
-            return sqlStatement;
+            return prefix.Length > 0 ? sqlStatement : "";
         }
 
         public InsertResults Insert(CommonLibrary.Database.Database database)
@@ -227,6 +227,9 @@ namespace SYTENEX.REF.Models
                     this.RootEventTypeIdDirty = false;
                     this.RootEventTypeNameDirty = false;
                     this.RootTypeIdDirty = false;
+                    this._RootEventTypeId_ORIG = this._RootEventTypeId;
+                    this._RootEventTypeName_ORIG = this._RootEventTypeName;
+                    this._RootTypeId_ORIG = this._RootTypeId;
                 }
             }
 
@@ -398,7 +401,7 @@ namespace SYTENEX.REF.Models
              if (doInsert)
              {
                  result = this.Insert(database);
-                 if (result.IdentityValid())
+                 if (result != null && result.IdentityValid())
                  {
                      this._RootEventTypeId = result.Identity32.Value;
                      this._RootEventTypeId_ORIG = this._RootEventTypeId;
@@ -594,7 +597,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        colIndex++;
+                        if (nameIndex == 0) colIndex++;
                         nameIndex = 0;
                         Columns.Clear();
                     }
