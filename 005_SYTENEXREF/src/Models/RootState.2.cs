@@ -73,7 +73,7 @@ namespace SYTENEX.REF.Models {
             idxSource++;
             idxDest++;
           } else {
-            idxSource++;
+            if (idxDest == 0) idxSource++;
             idxDest = 0;
             hashTable.Clear();
           }
@@ -291,7 +291,7 @@ namespace SYTENEX.REF.Models {
 
       SQL += cols + ")";
       SQL += vals + ")";
-      return SQL;
+      return comma.Length > 0 ? SQL : "";
     }
     /// <summary>
     /// Insert Only this Record - No Child Records
@@ -309,6 +309,9 @@ namespace SYTENEX.REF.Models {
           RootStateIdDirty = false;
           RootStateNameDirty = false;
           RootTypeIdDirty = false;
+          _RootStateId_ORIG = _RootStateId;
+          _RootStateName_ORIG = _RootStateName;
+          _RootTypeId_ORIG = _RootTypeId;
         }
       }
       return results;
@@ -364,7 +367,7 @@ namespace SYTENEX.REF.Models {
           SQL += set;
         }
         SQL += " WHERE ";
-        set = string.Format("RootStateId = {0}", _RootStateId);
+        set = string.Format("RootStateId = {0}", _RootStateId_ORIG != Constants.UNDEFINEDINT ? _RootStateId_ORIG : _RootStateId);
         SQL += set;
 
       }
@@ -389,6 +392,9 @@ namespace SYTENEX.REF.Models {
           RootStateIdDirty = false;
           RootStateNameDirty = false;
           RootTypeIdDirty = false;
+          _RootStateId_ORIG = _RootStateId;
+          _RootStateName_ORIG = _RootStateName;
+          _RootTypeId_ORIG = _RootTypeId;
         }
       }
       return success;
@@ -464,7 +470,7 @@ namespace SYTENEX.REF.Models {
       }
       if (NewRecord) {
         results = Insert(database);
-        if (results.IdentityValid()) {
+        if (results != null && results.IdentityValid()) {
           _RootStateId = (int)results.Identity32!;
           _RootStateId_ORIG = _RootStateId;
         }
@@ -496,7 +502,7 @@ namespace SYTENEX.REF.Models {
       string SQL = "DELETE FROM RootState ";
       string set = "";
       SQL += " WHERE ";
-      set = string.Format("RootStateId = {0}", _RootStateId);
+      set = string.Format("RootStateId = {0}", _RootStateId_ORIG != Constants.UNDEFINEDINT ? _RootStateId_ORIG : _RootStateId);
       SQL += set;
       return SQL;
     }
