@@ -64,7 +64,7 @@ namespace SYTENEX.REF.Models {
             idxSource++;
             idxDest++;
           } else {
-            idxSource++;
+            if (idxDest == 0) idxSource++;
             idxDest = 0;
             hashTable.Clear();
           }
@@ -259,7 +259,7 @@ namespace SYTENEX.REF.Models {
 
       SQL += cols + ")";
       SQL += vals + ")";
-      return SQL;
+      return comma.Length > 0 ? SQL : "";
     }
     /// <summary>
     /// Insert Only this Record - No Child Records
@@ -276,6 +276,8 @@ namespace SYTENEX.REF.Models {
           dirty = false;
           RootTypeIdDirty = false;
           RootTypeNameDirty = false;
+          _RootTypeId_ORIG = _RootTypeId;
+          _RootTypeName_ORIG = _RootTypeName;
         }
       }
       return results;
@@ -350,6 +352,7 @@ namespace SYTENEX.REF.Models {
           _RootTypeId_ORIG = _RootTypeId;
           RootTypeIdDirty = false;
           RootTypeNameDirty = false;
+          _RootTypeName_ORIG = _RootTypeName;
         }
       }
       return success;
@@ -416,7 +419,7 @@ namespace SYTENEX.REF.Models {
       }
       if (NewRecord) {
         results = Insert(database);
-        if (results.IdentityValid()) {
+        if (results != null && results.IdentityValid()) {
           _RootTypeId = (int)results.Identity32!;
           _RootTypeId_ORIG = _RootTypeId;
         }
