@@ -395,7 +395,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        curr_SourceColumnNumber++;
+                        if (curr_ColumnNumber == 0) curr_SourceColumnNumber++;
                         curr_ColumnNumber = 0;
                         ret.Clear();
                     }
@@ -861,8 +861,8 @@ namespace SYTENEX.REF.Models
             {
                 sqlCols += string.Format("{0}SequenceName", delim);
 				string sqlSequenceName = this.SequenceName;
-				sqlSequenceName = sqlSequenceName.Replace("'", "''");
-                sqlVals += string.Format("{0}'{1}'", delim, sqlSequenceName);
+				sqlSequenceName = sqlSequenceName?.Replace("'", "''");
+                sqlVals += sqlSequenceName == null ? string.Format("{0}null", delim) : string.Format("{0}'{1}'", delim, sqlSequenceName);
                 delim = ",";
             }
 
@@ -961,15 +961,15 @@ namespace SYTENEX.REF.Models
             {
                 sqlCols += string.Format("{0}CasterName", delim);
 				string sqlCasterName = this.CasterName;
-				sqlCasterName = sqlCasterName.Replace("'", "''");
-                sqlVals += string.Format("{0}'{1}'", delim, sqlCasterName);
+				sqlCasterName = sqlCasterName?.Replace("'", "''");
+                sqlVals += sqlCasterName == null ? string.Format("{0}null", delim) : string.Format("{0}'{1}'", delim, sqlCasterName);
                 delim = ",";
             }
 
             ret += sqlCols + ")";
             ret += sqlVals + ")";
 
-            return ret;
+            return delim.Length > 0 ? ret : "";
         }
         #endregion
 
@@ -1004,6 +1004,25 @@ namespace SYTENEX.REF.Models
 					SequenceStateIdDirty = false;
 					HoldMinutesDirty = false;
 					CasterNameDirty = false;
+					_SequenceId_ORIG = _SequenceId;
+					_CasterCode_ORIG = _CasterCode;
+					_FirstHeatId_ORIG = _FirstHeatId;
+					_LastHeatId_ORIG = _LastHeatId;
+					_SequenceName_ORIG = _SequenceName;
+					_TundishId_ORIG = _TundishId;
+					_StopperRodOpen_ORIG = _StopperRodOpen;
+					_StopperRodClose_ORIG = _StopperRodClose;
+					_AimDeskullTime_ORIG = _AimDeskullTime;
+					_DeskullTime_ORIG = _DeskullTime;
+					_TundishCar_ORIG = _TundishCar;
+					_SkullWeight_ORIG = _SkullWeight;
+					_SlagDepth_ORIG = _SlagDepth;
+					_Heats_ORIG = _Heats;
+					_IsFirstAfterRelining_ORIG = _IsFirstAfterRelining;
+					_MandrelUsed_ORIG = _MandrelUsed;
+					_SequenceStateId_ORIG = _SequenceStateId;
+					_HoldMinutes_ORIG = _HoldMinutes;
+					_CasterName_ORIG = _CasterName;
 				}
             }
             return ret;
@@ -1295,7 +1314,7 @@ namespace SYTENEX.REF.Models
 
                 ret += " WHERE ";
 
-                sqlCols = string.Format("SequenceId = {0}", this._SequenceId);
+                sqlCols = string.Format("SequenceId = {0}", this._SequenceId_ORIG != Constants.UNDEFINEDINT ? this._SequenceId_ORIG : this._SequenceId);
                 ret += sqlCols;
             }
 
@@ -1337,6 +1356,25 @@ namespace SYTENEX.REF.Models
                     SequenceStateIdDirty = false;
                     HoldMinutesDirty = false;
                     CasterNameDirty = false;
+                    _SequenceId_ORIG = _SequenceId;
+                    _CasterCode_ORIG = _CasterCode;
+                    _FirstHeatId_ORIG = _FirstHeatId;
+                    _LastHeatId_ORIG = _LastHeatId;
+                    _SequenceName_ORIG = _SequenceName;
+                    _TundishId_ORIG = _TundishId;
+                    _StopperRodOpen_ORIG = _StopperRodOpen;
+                    _StopperRodClose_ORIG = _StopperRodClose;
+                    _AimDeskullTime_ORIG = _AimDeskullTime;
+                    _DeskullTime_ORIG = _DeskullTime;
+                    _TundishCar_ORIG = _TundishCar;
+                    _SkullWeight_ORIG = _SkullWeight;
+                    _SlagDepth_ORIG = _SlagDepth;
+                    _Heats_ORIG = _Heats;
+                    _IsFirstAfterRelining_ORIG = _IsFirstAfterRelining;
+                    _MandrelUsed_ORIG = _MandrelUsed;
+                    _SequenceStateId_ORIG = _SequenceStateId;
+                    _HoldMinutes_ORIG = _HoldMinutes;
+                    _CasterName_ORIG = _CasterName;
                 }
             }
             return ret;
@@ -1403,8 +1441,8 @@ namespace SYTENEX.REF.Models
             if (this._SequenceName != this._SequenceName_ORIG)  //Column Value is Different From Last Read
             {
                 string sqlSequenceName = this.SequenceName;
-                sqlSequenceName = sqlSequenceName.Replace("'", "''");
-                sqlCols = string.Format("{0}SequenceName = '{1}'", delim, sqlSequenceName);
+                sqlSequenceName = sqlSequenceName?.Replace("'", "''");
+                sqlCols = sqlSequenceName == null ? string.Format("{0}SequenceName = NULL", delim) : string.Format("{0}SequenceName = '{1}'", delim, sqlSequenceName);
                 delim = ",";
                 sSQL += sqlCols;
             }
@@ -1517,8 +1555,8 @@ namespace SYTENEX.REF.Models
             if (this._CasterName != this._CasterName_ORIG)  //Column Value is Different From Last Read
             {
                 string sqlCasterName = this.CasterName;
-                sqlCasterName = sqlCasterName.Replace("'", "''");
-                sqlCols = string.Format("{0}CasterName = '{1}'", delim, sqlCasterName);
+                sqlCasterName = sqlCasterName?.Replace("'", "''");
+                sqlCols = sqlCasterName == null ? string.Format("{0}CasterName = NULL", delim) : string.Format("{0}CasterName = '{1}'", delim, sqlCasterName);
                 delim = ",";
                 sSQL += sqlCols;
             }
@@ -1554,7 +1592,7 @@ namespace SYTENEX.REF.Models
             if (bInsertRecord)
             {
                 ret = Insert(database);
-                if (ret.IdentityValid())
+                if (ret != null && ret.IdentityValid())
                 {
                     _SequenceId = ret.Identity32.Value;
                     this._SequenceId_ORIG = _SequenceId;
@@ -1605,7 +1643,7 @@ namespace SYTENEX.REF.Models
 
             sSQL += " WHERE ";
 
-            sqlCols = string.Format("SequenceId = {0}", this._SequenceId);
+            sqlCols = string.Format("SequenceId = {0}", this._SequenceId_ORIG != Constants.UNDEFINEDINT ? this._SequenceId_ORIG : this._SequenceId);
             sSQL += sqlCols;
 
             return sSQL;
