@@ -110,8 +110,8 @@ namespace SYTENEX.REF.Models
                     else
                     {
                         // On a mismatch the run starts over from the first column name, and the
-                        // column that broke the run is not tested against it again.
-                        colIdx++;
+                        // column that broke a partial run is tested against it again.
+                        if (seqIdx == 0) colIdx++;
                         seqIdx = 0;
                         foundColNames.Clear();
                     }
@@ -314,7 +314,7 @@ namespace SYTENEX.REF.Models
             }
             sqlString += columns + ")";
             sqlString += values + ")";
-            return sqlString;
+            return delimiter.Length > 0 ? sqlString : "";
         }
         public CommonLibrary.Database.InsertResults Insert(CommonLibrary.Database.Database database)
         {
@@ -330,6 +330,8 @@ namespace SYTENEX.REF.Models
                     this.dirty = false;
                     this.SequenceStateIdDirty = false;
                     this.SequenceStateNameDirty = false;
+                    this._SequenceStateId_ORIG = this._SequenceStateId;
+                    this._SequenceStateName_ORIG = this._SequenceStateName;
                 }
             }
             return result;
@@ -410,6 +412,7 @@ namespace SYTENEX.REF.Models
                     this.dirty = false;
                     this.SequenceStateIdDirty = false;
                     this.SequenceStateNameDirty = false;
+                    this._SequenceStateName_ORIG = this._SequenceStateName;
                 }
             }
             return result;
@@ -489,9 +492,9 @@ namespace SYTENEX.REF.Models
             if (doInsert)
             {
                 result = Insert(database);
-                // result is used here before the null check on the next line. A valid identity
+                // A null result skips this step. A valid identity
                 // returned by the insert replaces the id and also becomes its _ORIG value.
-                if (result.IdentityValid()) { _SequenceStateId = result.Identity32.Value; _SequenceStateId_ORIG = _SequenceStateId; }
+                if (result != null && result.IdentityValid()) { _SequenceStateId = result.Identity32.Value; _SequenceStateId_ORIG = _SequenceStateId; }
                 if ((result != null) && (result.RowCount > 0))
                 {
                     this.dirty = false;
