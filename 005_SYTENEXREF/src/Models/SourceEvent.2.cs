@@ -152,7 +152,7 @@ namespace SYTENEX.REF.Models
               else
               {
                 // membership fail
-                    sourceIndex++;
+                    if (targetIndex == 0) sourceIndex++;
                     targetIndex = 0;
                     fieldCol.Clear();
               }
@@ -431,6 +431,10 @@ namespace SYTENEX.REF.Models
                     this.RootIdDirty = false;
                     this.TimestampDirty = false;
                     this.IdentifierDirty = false;
+                    this._SourceEventId_ORIG = this._SourceEventId;
+                    this._RootId_ORIG = this._RootId;
+                    this._Timestamp_ORIG = this._Timestamp;
+                    this._Identifier_ORIG = this._Identifier;
                 }
       }
       return results;
@@ -510,7 +514,7 @@ namespace SYTENEX.REF.Models
         // Now, set the WHERE cluase of the SQL statement.
         sqlString += " WHERE ";
         //   Only update the record with matching RecordID
-        names = string.Format("SourceEventId = {0}", _SourceEventId);
+        names = string.Format("SourceEventId = {0}", _SourceEventId_ORIG != Constants.UNDEFINEDINT ? _SourceEventId_ORIG : _SourceEventId);
         sqlString += names;
       }
       if (!this.dirty)
@@ -534,6 +538,10 @@ namespace SYTENEX.REF.Models
                 this.RootIdDirty = false;
                 this.TimestampDirty = false;
                 this.IdentifierDirty = false;
+                this._SourceEventId_ORIG = this._SourceEventId;
+                this._RootId_ORIG = this._RootId;
+                this._Timestamp_ORIG = this._Timestamp;
+                this._Identifier_ORIG = this._Identifier;
             }
       }
       return success;
@@ -626,7 +634,7 @@ namespace SYTENEX.REF.Models
       if (insert)
       {
          results = Insert(database);
-         if (results.IdentityValid())
+         if (results != null && results.IdentityValid())
          {
             _SourceEventId = results.Identity32.Value;
             _SourceEventId_ORIG = _SourceEventId;
@@ -671,7 +679,7 @@ namespace SYTENEX.REF.Models
       var names = "";
       sqlString += " WHERE ";
       // Only delete the record with matching identifier.
-      names = string.Format("SourceEventId = {0}", _SourceEventId);
+      names = string.Format("SourceEventId = {0}", _SourceEventId_ORIG != Constants.UNDEFINEDINT ? _SourceEventId_ORIG : _SourceEventId);
       sqlString += names;
       return sqlString;
     }
