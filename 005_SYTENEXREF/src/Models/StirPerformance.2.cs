@@ -114,7 +114,7 @@ namespace SYTENEX.REF.Models
               else
               {
                 // membership fail
-                    sourceIndex++;
+                    if (targetIndex == 0) sourceIndex++;
                     targetIndex = 0;
                     fieldCol.Clear();
               }
@@ -332,7 +332,7 @@ namespace SYTENEX.REF.Models
 
       sqlString += names + ")";
       sqlString += values + ")";
-      return sqlString;
+      return comma.Length > 0 ? sqlString : "";
     }
 
     public InsertResults Insert(CommonLibrary.Database.Database database)
@@ -347,6 +347,8 @@ namespace SYTENEX.REF.Models
                     this.dirty = false;
                     this.StirPerformanceIdDirty = false;
                     this.StirPerformanceNameDirty = false;
+                    this._StirPerformanceId_ORIG = this._StirPerformanceId;
+                    this._StirPerformanceName_ORIG = this._StirPerformanceName;
                 }
       }
       return results;
@@ -435,6 +437,7 @@ namespace SYTENEX.REF.Models
                 this.dirty = false;
                 this.StirPerformanceIdDirty = false;
                 this.StirPerformanceNameDirty = false;
+                this._StirPerformanceName_ORIG = this._StirPerformanceName;
             }
       }
       return success;
@@ -515,7 +518,7 @@ namespace SYTENEX.REF.Models
       if (insert)
       {
          results = Insert(database);
-         if (results.IdentityValid())
+         if (results != null && results.IdentityValid())
          {
             _StirPerformanceId = results.Identity32.Value;
             _StirPerformanceId_ORIG = _StirPerformanceId;
