@@ -339,7 +339,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sc++;
+						if (tc == 0) sc++;
 						tc = 0;
 						CN.Clear();
 
@@ -743,24 +743,24 @@ namespace SYTENEX.REF.Models
             if (CommentsDirty)
             {
 				var stValue = Comments;
-				stValue = stValue.Replace("'", "''");
+				stValue = stValue?.Replace("'", "''");
                 sqlCmd += string.Format("{0}Comments", delim);
-                sqlCmdValue += string.Format("{0}'{1}'", delim, stValue);
+                sqlCmdValue += stValue == null ? string.Format("{0}null", delim) : string.Format("{0}'{1}'", delim, stValue);
                 delim = ",";
             }
             if (RemoveCommentsDirty)
             {
 				var stValue = RemoveComments;
-				stValue = stValue.Replace("'", "''");
+				stValue = stValue?.Replace("'", "''");
                 sqlCmd += string.Format("{0}RemoveComments", delim);
-                sqlCmdValue += string.Format("{0}'{1}'", delim, stValue);
+                sqlCmdValue += stValue == null ? string.Format("{0}null", delim) : string.Format("{0}'{1}'", delim, stValue);
                 delim = ",";
             }
 
             insert += sqlCmd + ")";
             insert += sqlCmdValue + ")";
 
-            return insert;
+            return delim.Length > 0 ? insert : "";
         }
 
 
@@ -790,6 +790,15 @@ namespace SYTENEX.REF.Models
                     QuantityDirty = false;
                     CommentsDirty = false;
                     RemoveCommentsDirty = false;
+                    _TaskId_ORIG = _TaskId;
+                    _RootId_ORIG = _RootId;
+                    _ComponentTypeId_ORIG = _ComponentTypeId;
+                    _PartId_ORIG = _PartId;
+                    _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+                    _PerformTime_ORIG = _PerformTime;
+                    _Quantity_ORIG = _Quantity;
+                    _Comments_ORIG = _Comments;
+                    _RemoveComments_ORIG = _RemoveComments;
                     //Insert No Key
                 }
             }
@@ -998,6 +1007,14 @@ namespace SYTENEX.REF.Models
                     QuantityDirty = false;
                     CommentsDirty = false;
                     RemoveCommentsDirty = false;
+                    _RootId_ORIG = _RootId;
+                    _ComponentTypeId_ORIG = _ComponentTypeId;
+                    _PartId_ORIG = _PartId;
+                    _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+                    _PerformTime_ORIG = _PerformTime;
+                    _Quantity_ORIG = _Quantity;
+                    _Comments_ORIG = _Comments;
+                    _RemoveComments_ORIG = _RemoveComments;
                 }
             }
             return rc;
@@ -1099,8 +1116,8 @@ namespace SYTENEX.REF.Models
             if (_Comments != _Comments_ORIG)
             {
 				var stValue = Comments;
-				stValue = stValue.Replace("'", "''");
-				colValue = string.Format("{0}Comments = '{1}'", delim, stValue);
+				stValue = stValue?.Replace("'", "''");
+				colValue = stValue == null ? string.Format("{0}Comments = NULL", delim) : string.Format("{0}Comments = '{1}'", delim, stValue);
                 delim = ",";
                 update += colValue;
             }
@@ -1108,8 +1125,8 @@ namespace SYTENEX.REF.Models
             if (_RemoveComments != _RemoveComments_ORIG)
             {
 				var stValue = RemoveComments;
-				stValue = stValue.Replace("'", "''");
-				colValue = string.Format("{0}RemoveComments = '{1}'", delim, stValue);
+				stValue = stValue?.Replace("'", "''");
+				colValue = stValue == null ? string.Format("{0}RemoveComments = NULL", delim) : string.Format("{0}RemoveComments = '{1}'", delim, stValue);
                 delim = ",";
                 update += colValue;
             }
@@ -1144,7 +1161,7 @@ namespace SYTENEX.REF.Models
             if (needToInsert)
             {
                 rc = Insert(database);
-                if (rc.IdentityValid())
+                if (rc != null && rc.IdentityValid())
                 {
                     _TaskId = rc.Identity32.Value;
 					_TaskId_ORIG = TaskId;
