@@ -117,7 +117,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sourceColumn++;
+						if (columnName == 0) sourceColumn++;
 						columnName = 0;
 						aliasResults.Clear();
 					}
@@ -450,7 +450,7 @@ namespace SYTENEX.REF.Models
 
 			insCmd = insCmd + values + ")";
 			insCmd = insCmd + valueKeys + ")";
-			return insCmd;
+			return comma.Length > 0 ? insCmd : "";
 		}
 
 		/// <summary>
@@ -475,6 +475,10 @@ namespace SYTENEX.REF.Models
 					this.TaskGroupNameDirty = false;
 					this.RootTypeIdDirty = false;
 					this.IsActiveDirty = false;
+					this._TaskGroupId_ORIG = this._TaskGroupId;
+					this._TaskGroupName_ORIG = this._TaskGroupName;
+					this._RootTypeId_ORIG = this._RootTypeId;
+					this._IsActive_ORIG = this._IsActive;
 				}
 			}
 			return results;
@@ -604,6 +608,9 @@ namespace SYTENEX.REF.Models
 					this.TaskGroupNameDirty = false;
 					this.RootTypeIdDirty = false;
 					this.IsActiveDirty = false;
+					this._TaskGroupName_ORIG = this._TaskGroupName;
+					this._RootTypeId_ORIG = this._RootTypeId;
+					this._IsActive_ORIG = this._IsActive;
 				}
 			}
 			return result;
@@ -685,7 +692,7 @@ namespace SYTENEX.REF.Models
 			//Where clause
 			updateQuery += " ";
 			updateQuery += where;
-			if (updateQuery.Length > 0)
+			if (comma.Length > 0)
 			{
 				result = (database.ExecuteUpdate(updateQuery) > 0);
 			}
@@ -712,7 +719,7 @@ namespace SYTENEX.REF.Models
 			if (insert)
 			{
 				results = Insert(database);
-				if (results.IdentityValid())
+				if (results != null && results.IdentityValid())
 				{
 					this._TaskGroupId = (int)results.Identity32;
 					this._TaskGroupId_ORIG = this._TaskGroupId;
