@@ -484,6 +484,12 @@ namespace SYTENEX.REF.Models
                         this.SourceEventIdDirty = false;
                         this.LocationIdDirty = false;
                         this.CreationTimestampDirty = false;
+                        this._TaskGroupInstanceId_ORIG = this._TaskGroupInstanceId;
+                        this._TaskGroupId_ORIG = this._TaskGroupId;
+                        this._RootId_ORIG = this._RootId;
+                        this._SourceEventId_ORIG = this._SourceEventId;
+                        this._LocationId_ORIG = this._LocationId;
+                        this._CreationTimestamp_ORIG = this._CreationTimestamp;
                     }
 				}
             }
@@ -606,6 +612,11 @@ namespace SYTENEX.REF.Models
                     this.SourceEventIdDirty = false;
                     this.LocationIdDirty = false;
                     this.CreationTimestampDirty = false;
+                    this._TaskGroupId_ORIG = this._TaskGroupId;
+                    this._RootId_ORIG = this._RootId;
+                    this._SourceEventId_ORIG = this._SourceEventId;
+                    this._LocationId_ORIG = this._LocationId;
+                    this._CreationTimestamp_ORIG = this._CreationTimestamp;
                 }
             }
             return results;
