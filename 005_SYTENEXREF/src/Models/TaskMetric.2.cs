@@ -1,5 +1,6 @@
 using System.Data;
 using System.Dynamic;
+using System.Globalization;
 
 namespace SYTENEX.REF.Models
 {
@@ -66,7 +67,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            i++;
+            if (j == 0) i++;
             j = 0;
             columns.Clear();
           }
@@ -263,12 +264,12 @@ namespace SYTENEX.REF.Models
           if (ValueDirty)
           {
             prefix += string.Format("{0}Value",comma);
-            valuesPrefix += string.Format("{0}{1}", comma, _Value);
+            valuesPrefix += string.Format(CultureInfo.InvariantCulture, "{0}{1}", comma, _Value);
             comma = ",";
           }
       sql += prefix + ")";
       sql += valuesPrefix + ")";
-      return sql;
+      return comma.Length > 0 ? sql : "";
     }
 
     // Insert a record into the database from the TaskMetric object.
@@ -288,6 +289,9 @@ namespace SYTENEX.REF.Models
             TaskIdDirty = false;
             MetricTypeIdDirty = false;
             ValueDirty = false;
+            _TaskId_ORIG = _TaskId;
+            _MetricTypeId_ORIG = _MetricTypeId;
+            _Value_ORIG = _Value;
           }
         }
       }
@@ -334,7 +338,7 @@ namespace SYTENEX.REF.Models
           if (ValueDirty)
           {
             dirty = true;  // Still dirty, it wasn't updated
-            setValue = string.Format("{0}Value = {1}",comma, _Value);
+            setValue = string.Format(CultureInfo.InvariantCulture, "{0}Value = {1}",comma, _Value);
             comma = ",";
             ReturnValue += setValue;
           }
@@ -369,6 +373,7 @@ namespace SYTENEX.REF.Models
           TaskIdDirty = false;
           MetricTypeIdDirty = false;
           ValueDirty = false;
+          _Value_ORIG = _Value;
         } 
       }
       return ReturnValue;
@@ -409,7 +414,7 @@ namespace SYTENEX.REF.Models
           }
           if (_Value != _Value_ORIG)
           {
-            setValue = string.Format("{0}Value = {1}", comma, _Value);
+            setValue = string.Format(CultureInfo.InvariantCulture, "{0}Value = {1}", comma, _Value);
             comma = ",";
             sqlUpdate += setValue;
           }
