@@ -308,8 +308,8 @@ namespace SYTENEX.REF.Models
             {
                 columns += string.Format("{0}Instructions", delimiter);
                 String tempString = Instructions;
-                tempString = tempString.Replace("'", "''");
-                values += string.Format("{0}'{1}'" ,delimiter ,tempString);
+                tempString = tempString?.Replace("'", "''");
+                values += tempString == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'" ,delimiter ,tempString);
                 delimiter = ",";
             }
             if(IsQuantityRequiredDirty == true)
@@ -320,7 +320,7 @@ namespace SYTENEX.REF.Models
             }
             insert += columns + ")";
             insert += values + ")";
-            return(insert);
+            return(delimiter.Length > 0 ? insert : "");
         }
 
         public InsertResults Insert(Database database)
@@ -342,6 +342,12 @@ namespace SYTENEX.REF.Models
                         ComponentTypeIdDirty = false;
                         InstructionsDirty = false;
                         IsQuantityRequiredDirty = false;
+                        _TaskTemplateId_ORIG = _TaskTemplateId;
+                        _TaskTemplateName_ORIG = _TaskTemplateName;
+                        _TaskGroupId_ORIG = _TaskGroupId;
+                        _ComponentTypeId_ORIG = _ComponentTypeId;
+                        _Instructions_ORIG = _Instructions;
+                        _IsQuantityRequired_ORIG = _IsQuantityRequired;
                     }
                 }
             }
@@ -433,7 +439,7 @@ namespace SYTENEX.REF.Models
                     updateStatement += setValues;
                 }
                 updateStatement += " WHERE ";
-                setValues = string.Format("TaskTemplateId = {0}", _TaskTemplateId);
+                setValues = string.Format("TaskTemplateId = {0}", _TaskTemplateId_ORIG != Constants.UNDEFINEDINT ? _TaskTemplateId_ORIG : _TaskTemplateId);
                 updateStatement += setValues;
             }
             if(dirty == false)
@@ -459,6 +465,12 @@ namespace SYTENEX.REF.Models
                     ComponentTypeIdDirty = false;
                     InstructionsDirty = false;
                     IsQuantityRequiredDirty = false;
+                    _TaskTemplateId_ORIG = _TaskTemplateId;
+                    _TaskTemplateName_ORIG = _TaskTemplateName;
+                    _TaskGroupId_ORIG = _TaskGroupId;
+                    _ComponentTypeId_ORIG = _ComponentTypeId;
+                    _Instructions_ORIG = _Instructions;
+                    _IsQuantityRequired_ORIG = _IsQuantityRequired;
                 }
             }
             return(status);
@@ -515,8 +527,8 @@ namespace SYTENEX.REF.Models
             if(_Instructions != _Instructions_ORIG)
             {
                 String fixInstructions = Instructions;
-                fixInstructions = fixInstructions.Replace("'", "''");
-                setValues = string.Format("{0}Instructions = '{1}'" ,delimiter, fixInstructions);
+                fixInstructions = fixInstructions?.Replace("'", "''");
+                setValues = fixInstructions == null ? string.Format("{0}Instructions = NULL", delimiter) : string.Format("{0}Instructions = '{1}'" ,delimiter, fixInstructions);
                 delimiter = ",";
                 updateStatement += setValues;
             }
@@ -529,7 +541,7 @@ namespace SYTENEX.REF.Models
             updateStatement += " ";
             updateStatement += where;
 
-            if(updateStatement.Length > 0)
+            if(delimiter.Length > 0)
             {
                 status = (database.ExecuteUpdate(updateStatement) > 0);
             }
@@ -599,7 +611,7 @@ namespace SYTENEX.REF.Models
             deleteStatement = "DELETE FROM TaskTemplate ";
             String setValues = "";
             deleteStatement += " WHERE ";
-            setValues = string.Format("TaskTemplateId = {0}", _TaskTemplateId);
+            setValues = string.Format("TaskTemplateId = {0}", _TaskTemplateId_ORIG != Constants.UNDEFINEDINT ? _TaskTemplateId_ORIG : _TaskTemplateId);
             deleteStatement += setValues;
             return(deleteStatement );
         }
@@ -691,7 +703,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        x += 1;
+                        if (i == 0) x += 1;
                         i = 0;
                         columnMap.Clear();
                     }
