@@ -98,8 +98,8 @@ namespace SYTENEX.REF.Models
                     else
                     {
                         // On a mismatch the partial run is dropped and matching starts again from
-                        // the first field name at the next column.
-                        i++; 
+                        // the first field name, retrying the column that broke a partial run.
+                        if (k == 0) i++; 
                         k = 0;
                         dc.Clear();
                     }
@@ -359,6 +359,8 @@ namespace SYTENEX.REF.Models
 
                     TaskIdDirty = false;
                     WorkerIdDirty = false;
+                    _TaskId_ORIG = _TaskId;
+                    _WorkerId_ORIG = _WorkerId;
                 }
             }
             return retValue;
@@ -416,14 +418,14 @@ namespace SYTENEX.REF.Models
                     retValue += expression;
                 }
 
-                // The WHERE clause matches on the current field values, after any edits made to
-                // them.
+                // The WHERE clause matches on the loaded ids when there are any, so edits made to
+                // them still target the loaded row.
                 retValue += " WHERE ";
-                expression = string.Format("TaskId = {0}", _TaskId);
+                expression = string.Format("TaskId = {0}", _TaskId_ORIG != Constants.UNDEFINEDINT ? _TaskId_ORIG : _TaskId);
                 retValue += expression;
 
                 retValue += " AND ";
-                expression = string.Format("WorkerId = {0}", _WorkerId);
+                expression = string.Format("WorkerId = {0}", _WorkerId_ORIG != Constants.UNDEFINEDINT ? _WorkerId_ORIG : _WorkerId);
                 retValue += expression;
 
             }
@@ -451,6 +453,8 @@ namespace SYTENEX.REF.Models
 
                     TaskIdDirty = false;
                     WorkerIdDirty = false;
+                    _TaskId_ORIG = _TaskId;
+                    _WorkerId_ORIG = _WorkerId;
                 }
             }
             return retValue;
@@ -571,8 +575,8 @@ namespace SYTENEX.REF.Models
             #region Delete
 
         /// <summary>
-        /// The row is chosen by both ids as they are now. Changing either id before deleting
-        /// targets a different row.
+        /// The row is chosen by both ids as loaded when there are any. Changing either id before
+        /// deleting still targets the loaded row.
         /// </summary>
         public string CreateDelete()
         {
@@ -580,11 +584,11 @@ namespace SYTENEX.REF.Models
             string expression = "";
 
             retValue += " WHERE ";
-            expression = string.Format("TaskId = {0}", _TaskId);
+            expression = string.Format("TaskId = {0}", _TaskId_ORIG != Constants.UNDEFINEDINT ? _TaskId_ORIG : _TaskId);
             retValue += expression;
 
             retValue += " AND ";
-            expression = string.Format("WorkerId = {0}", _WorkerId);
+            expression = string.Format("WorkerId = {0}", _WorkerId_ORIG != Constants.UNDEFINEDINT ? _WorkerId_ORIG : _WorkerId);
             retValue += expression;
 
             return retValue;
