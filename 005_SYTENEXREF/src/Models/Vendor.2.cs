@@ -341,7 +341,7 @@ namespace SYTENEX.REF.Models
 
             sql += cols + ")";
             sql += vals + ")";
-            return sql;
+            return delimiter.Length > 0 ? sql : "";
         }
         public InsertResults Insert(Database database)
         {
@@ -357,6 +357,10 @@ namespace SYTENEX.REF.Models
                     this.VendorNameDirty = false;
                     this.NSBLVendorIdDirty = false;
                     this.IsActiveDirty = false;
+                    this._VendorId_ORIG = this._VendorId;
+                    this._VendorName_ORIG = this._VendorName;
+                    this._NSBLVendorId_ORIG = this._NSBLVendorId;
+                    this._IsActive_ORIG = this._IsActive;
                 }
             }
             return results;
@@ -434,7 +438,7 @@ namespace SYTENEX.REF.Models
                     sql += assignStr;
                 }
                 sql += " WHERE ";
-                assignStr = string.Format("VendorId = {0}", this._VendorId);
+                assignStr = string.Format("VendorId = {0}", this._VendorId_ORIG != Constants.UNDEFINEDINT ? this._VendorId_ORIG : this._VendorId);
                 sql += assignStr;
             }
             if (dirty == false)
@@ -457,6 +461,10 @@ namespace SYTENEX.REF.Models
                     this.VendorNameDirty = false;
                     this.NSBLVendorIdDirty = false;
                     this.IsActiveDirty = false;
+                    this._VendorId_ORIG = this._VendorId;
+                    this._VendorName_ORIG = this._VendorName;
+                    this._NSBLVendorId_ORIG = this._NSBLVendorId;
+                    this._IsActive_ORIG = this._IsActive;
                 }
             }
             return bSuccess;
@@ -520,7 +528,7 @@ namespace SYTENEX.REF.Models
             sql += " ";
             sql += where;
 
-            if (sql.Length > 0)
+            if (delimiter.Length > 0)
             {
                 bSuccess = (database.ExecuteUpdate(sql) > 0);
             }
@@ -547,7 +555,7 @@ namespace SYTENEX.REF.Models
             if (insert)
             {
                 results = Insert(database);
-                if (results.IdentityValid())
+                if (results != null && results.IdentityValid())
                 {
                     this._VendorId = results.Identity32.Value;
                     this._VendorId_ORIG = this._VendorId;
@@ -593,7 +601,7 @@ namespace SYTENEX.REF.Models
             string sql = "DELETE FROM Vendor ";
             string assignStr = "";
             sql += " WHERE ";
-            assignStr = string.Format("VendorId = {0}", this._VendorId);
+            assignStr = string.Format("VendorId = {0}", this._VendorId_ORIG != Constants.UNDEFINEDINT ? this._VendorId_ORIG : this._VendorId);
             sql += assignStr;
             return sql;
         }
