@@ -71,7 +71,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						colIndex++; reqIndex = 0;
+						if (reqIndex == 0) colIndex++; reqIndex = 0;
 						response.Clear();
 					}
 				}
@@ -224,6 +224,8 @@ namespace SYTENEX.REF.Models
 					dirty = false;
 					WorkerTypeIdDirty = false;
 					WorkerTypeNameDirty = false;
+					_WorkerTypeId_ORIG = _WorkerTypeId;
+					_WorkerTypeName_ORIG = _WorkerTypeName;
 				}
 			}
 			return results;
@@ -280,6 +282,7 @@ namespace SYTENEX.REF.Models
 					_WorkerTypeId_ORIG = _WorkerTypeId;
 					WorkerTypeIdDirty = false;
 					WorkerTypeNameDirty = false;
+					_WorkerTypeName_ORIG = _WorkerTypeName;
 				}
 			}
 			return response;
@@ -310,7 +313,7 @@ namespace SYTENEX.REF.Models
 			update += " ";
 			update += where;
 
-			if (update.Length > 0)
+			if (separator.Length > 0)
 			{
 				response = (database.ExecuteUpdate(update) > 0);
 			}
