@@ -128,7 +128,7 @@ namespace SYTENEX.REF.Models
 						i++;
 						j++;
 					} else {
-						i++;
+						if (j == 0) i++;
 						j = 0;
 						colNameDict.Clear();
 					}
@@ -324,9 +324,9 @@ namespace SYTENEX.REF.Models
 			if (EAFNameDirty) 
 			{
 				columnSection += string.Format("{0}EAFName", andString);
-				string outputString = (string) EAFName.Clone();
-				outputString = outputString.Replace("'", "''");
-				valuesSection += string.Format("{0}'{1}'", andString, outputString);
+				string outputString = (string) EAFName?.Clone();
+				outputString = outputString?.Replace("'", "''");
+				valuesSection += outputString == null ? string.Format("{0}null", andString) : string.Format("{0}'{1}'", andString, outputString);
 				andString = ",";
 			}
 
@@ -363,7 +363,7 @@ namespace SYTENEX.REF.Models
 			sqlCommand += columnSection + ")";
 			sqlCommand += valuesSection + ")";
 			
-			return sqlCommand;
+			return andString.Length > 0 ? sqlCommand : "";
 		}
 		
 		public CommonLibrary.Database.InsertResults Insert(CommonLibrary.Database.Database database)
@@ -380,6 +380,10 @@ namespace SYTENEX.REF.Models
 					this.EAFStartTimeDirty = false;
 					this.HeatNameDirty = false;
 					this.HeatIdDirty = false;
+					this._EAFName_ORIG = this._EAFName;
+					this._EAFStartTime_ORIG = this._EAFStartTime;
+					this._HeatName_ORIG = this._HeatName;
+					this._HeatId_ORIG = this._HeatId;
 				}
 			}
 			
@@ -493,6 +497,10 @@ namespace SYTENEX.REF.Models
 					EAFStartTimeDirty = false;
 					HeatNameDirty = false;
 					HeatIdDirty = false;
+					_EAFName_ORIG = _EAFName;
+					_EAFStartTime_ORIG = _EAFStartTime;
+					_HeatName_ORIG = _HeatName;
+					_HeatId_ORIG = _HeatId;
 				}
 			}
 			return returnResult; 
@@ -523,8 +531,8 @@ namespace SYTENEX.REF.Models
 
 			if (_EAFName != _EAFName_ORIG)
 			{
-				var outputValue = EAFName.Replace("'", "''");
-				columnUpdate = string.Format("{0}EAFName = '{1}'", andString, outputValue);
+				var outputValue = EAFName?.Replace("'", "''");
+				columnUpdate = outputValue == null ? string.Format("{0}EAFName = NULL", andString) : string.Format("{0}EAFName = '{1}'", andString, outputValue);
 				andString = ",";
 				
 				sqlCommand += columnUpdate;
@@ -560,7 +568,7 @@ namespace SYTENEX.REF.Models
 			
  			sqlCommand += " ";			
             sqlCommand += where;
-			if (sqlCommand.Length > 0)
+			if (andString.Length > 0)
 			{
 				returnResult = (database.ExecuteUpdate(sqlCommand) > 0);
 			}
