@@ -298,7 +298,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            s += 1;
+            if (b == 0) s += 1;
             b = 0;
             retVal.Clear();
           }
@@ -539,7 +539,7 @@ namespace SYTENEX.REF.Models
     public static vLadle SelectOne(CommonLibrary.Database.Database database)
     {
       vLadle retVal = null;
-      string sqlString = "SELECT * FROM vLadle WHERE ";
+      string sqlString = "SELECT * FROM vLadle";
 
       System.Data.DataTable retRows = database.ExecuteSelect(sqlString);
 
@@ -727,8 +727,8 @@ namespace SYTENEX.REF.Models
       {
         columns += string.Format("{0}Components", tempString);
         string tempComponents = Components;
-        tempComponents = tempComponents.Replace("'", "''");
-        values += string.Format("{0}'{1}'", tempString, tempComponents);
+        tempComponents = tempComponents?.Replace("'", "''");
+        values += tempComponents == null ? string.Format("{0}null", tempString) : string.Format("{0}'{1}'", tempString, tempComponents);
         tempString = ",";
       }
 
@@ -738,7 +738,7 @@ namespace SYTENEX.REF.Models
       sqlString += values;
       sqlString += ")";
 
-      return sqlString;
+      return tempString.Length > 0 ? sqlString : "";
     }
     //--------------------------------------------------------------------------
     public CommonLibrary.Database.InsertResults Insert(CommonLibrary.Database.Database database)
@@ -767,6 +767,19 @@ namespace SYTENEX.REF.Models
           WorkerCommentsDirty = false;
           SlideGateLeftOpenForPreheatDirty = false;
           ComponentsDirty = false;
+          _RootId_ORIG = _RootId;
+          _RootName_ORIG = _RootName;
+          _RootTypeId_ORIG = _RootTypeId;
+          _IsActive_ORIG = _IsActive;
+          _LocationId_ORIG = _LocationId;
+          _RootStateId_ORIG = _RootStateId;
+          _StateComments_ORIG = _StateComments;
+          _NeedsAttention_ORIG = _NeedsAttention;
+          _AttentionComments_ORIG = _AttentionComments;
+          _SupervisorInstructions_ORIG = _SupervisorInstructions;
+          _WorkerComments_ORIG = _WorkerComments;
+          _SlideGateLeftOpenForPreheat_ORIG = _SlideGateLeftOpenForPreheat;
+          _Components_ORIG = _Components;
         }
       }
 
@@ -1019,6 +1032,19 @@ namespace SYTENEX.REF.Models
           WorkerCommentsDirty = false;
           SlideGateLeftOpenForPreheatDirty = false;
           ComponentsDirty = false;
+          _RootId_ORIG = _RootId;
+          _RootName_ORIG = _RootName;
+          _RootTypeId_ORIG = _RootTypeId;
+          _IsActive_ORIG = _IsActive;
+          _LocationId_ORIG = _LocationId;
+          _RootStateId_ORIG = _RootStateId;
+          _StateComments_ORIG = _StateComments;
+          _NeedsAttention_ORIG = _NeedsAttention;
+          _AttentionComments_ORIG = _AttentionComments;
+          _SupervisorInstructions_ORIG = _SupervisorInstructions;
+          _WorkerComments_ORIG = _WorkerComments;
+          _SlideGateLeftOpenForPreheat_ORIG = _SlideGateLeftOpenForPreheat;
+          _Components_ORIG = _Components;
         }
       }
 
@@ -1150,8 +1176,8 @@ namespace SYTENEX.REF.Models
         if (_Components != _Components_ORIG)
         {
           string tempComponents = Components;
-          tempComponents = tempComponents.Replace("'", "''");
-          tempString = string.Format("{0}Components = '{1}'", tempString2, tempComponents);
+          tempComponents = tempComponents?.Replace("'", "''");
+          tempString = tempComponents == null ? string.Format("{0}Components = NULL", tempString2) : string.Format("{0}Components = '{1}'", tempString2, tempComponents);
           tempString2 = ",";
           sqlString += tempString;
         }
@@ -1159,7 +1185,7 @@ namespace SYTENEX.REF.Models
         sqlString += " ";
         sqlString += where;
 
-        if (sqlString.Length > 0)
+        if (tempString2.Length > 0)
         {
           retVal = database.ExecuteUpdate(sqlString) > 0;
         }
@@ -1187,7 +1213,7 @@ namespace SYTENEX.REF.Models
       if (isInsert)
       {
         retVal = Insert(database);
-        retVal.IdentityValid();
+        retVal?.IdentityValid();
 
         if (retVal != null && retVal.RowCount > 0)
         {
