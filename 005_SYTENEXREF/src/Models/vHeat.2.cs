@@ -544,7 +544,7 @@ namespace SYTENEX.REF.Models
 		public static vHeat SelectOne(CommonLibrary.Database.Database database)
         {
             vHeat returnValue = null;
-            string sql = "SELECT * FROM vHeat WHERE ";
+            string sql = "SELECT * FROM vHeat";
 
             DataTable results = database.ExecuteSelect( sql );
             if (results.Rows.Count > 0)
@@ -652,43 +652,43 @@ namespace SYTENEX.REF.Models
 			{
 				fields += string.Format("{0}EAFName", delimiter);
 				string pvEAFName = this.EAFName;
-				pvEAFName = pvEAFName.Replace("'", "''");
-				values += string.Format("{0}'{1}'", delimiter, pvEAFName);
+				pvEAFName = pvEAFName?.Replace("'", "''");
+				values += pvEAFName == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, pvEAFName);
 				delimiter = ",";
 			}    
             
 			if (EAFStartTimeDirty)
 			{
 				fields += string.Format("{0}EAFStartTime", delimiter);
-				values += (_EAFStartTime == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}'{1}'", delimiter, _EAFStartTime);
+				values += (_EAFStartTime == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}'{1}'", delimiter, _EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				delimiter = ",";
 			}    
             
 			if (TapStartTimeDirty)
 			{
 				fields += string.Format("{0}TapStartTime", delimiter);
-				values += (_TapStartTime == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}'{1}'", delimiter, _TapStartTime);
+				values += (_TapStartTime == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}'{1}'", delimiter, _TapStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				delimiter = ",";
 			}    
             
 			if (LadleOpenTimeDirty)
 			{
 				fields += string.Format("{0}LadleOpenTime", delimiter);
-				values += (_LadleOpenTime == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}'{1}'", delimiter, _LadleOpenTime);
+				values += (_LadleOpenTime == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}'{1}'", delimiter, _LadleOpenTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				delimiter = ",";
 			}    
             
 			if (LadleCloseTimeDirty)
 			{
 				fields += string.Format("{0}LadleCloseTime", delimiter);
-				values += (_LadleCloseTime == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}'{1}'", delimiter, _LadleCloseTime);
+				values += (_LadleCloseTime == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}'{1}'", delimiter, _LadleCloseTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				delimiter = ",";
 			}    
             
 			if (FinishedTimeDirty)
 			{
 				fields += string.Format("{0}FinishedTime", delimiter);
-				values += (_FinishedTime == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}'{1}'", delimiter, _FinishedTime);
+				values += (_FinishedTime == null) ? string.Format("{0}NULL", delimiter) : string.Format("{0}'{1}'", delimiter, _FinishedTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				delimiter = ",";
 			}    
             
@@ -745,8 +745,8 @@ namespace SYTENEX.REF.Models
 			{
 				fields += string.Format("{0}LMFName", delimiter);
 				string pvLMFName = this.LMFName;
-				pvLMFName = pvLMFName.Replace("'", "''");
-				values += string.Format("{0}'{1}'", delimiter, pvLMFName);
+				pvLMFName = pvLMFName?.Replace("'", "''");
+				values += pvLMFName == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, pvLMFName);
 				delimiter = ",";
 			}    
             
@@ -761,8 +761,8 @@ namespace SYTENEX.REF.Models
 			{
 				fields += string.Format("{0}CasterName", delimiter);
 				string pvCasterName = this.CasterName;
-				pvCasterName = pvCasterName.Replace("'", "''");
-				values += string.Format("{0}'{1}'", delimiter, pvCasterName);
+				pvCasterName = pvCasterName?.Replace("'", "''");
+				values += pvCasterName == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, pvCasterName);
 				delimiter = ",";
 			}    
             
@@ -854,8 +854,8 @@ namespace SYTENEX.REF.Models
 			{
 				fields += string.Format("{0}ReladledToHeatName", delimiter);
 				string pvReladledToHeatName = this.ReladledToHeatName;
-				pvReladledToHeatName = pvReladledToHeatName.Replace("'", "''");
-				values += string.Format("{0}'{1}'", delimiter, pvReladledToHeatName);
+				pvReladledToHeatName = pvReladledToHeatName?.Replace("'", "''");
+				values += pvReladledToHeatName == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, pvReladledToHeatName);
 				delimiter = ",";
 			}    
             
@@ -863,8 +863,8 @@ namespace SYTENEX.REF.Models
 			{
 				fields += string.Format("{0}ReladledFromHeatName", delimiter);
 				string pvReladledFromHeatName = this.ReladledFromHeatName;
-				pvReladledFromHeatName = pvReladledFromHeatName.Replace("'", "''");
-				values += string.Format("{0}'{1}'", delimiter, pvReladledFromHeatName);
+				pvReladledFromHeatName = pvReladledFromHeatName?.Replace("'", "''");
+				values += pvReladledFromHeatName == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, pvReladledFromHeatName);
 				delimiter = ",";
 			}    
             
@@ -872,8 +872,8 @@ namespace SYTENEX.REF.Models
 			{
 				fields += string.Format("{0}Workers", delimiter);
 				string pvWorkers = this.Workers;
-				pvWorkers = pvWorkers.Replace("'", "''");
-				values += string.Format("{0}'{1}'", delimiter, pvWorkers);
+				pvWorkers = pvWorkers?.Replace("'", "''");
+				values += pvWorkers == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, pvWorkers);
 				delimiter = ",";
 			}    
             
@@ -881,8 +881,8 @@ namespace SYTENEX.REF.Models
 			{
 				fields += string.Format("{0}Components", delimiter);
 				string pvComponents = this.Components;
-				pvComponents = pvComponents.Replace("'", "''");
-				values += string.Format("{0}'{1}'", delimiter, pvComponents);
+				pvComponents = pvComponents?.Replace("'", "''");
+				values += pvComponents == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, pvComponents);
 				delimiter = ",";
 			}    
             
@@ -896,7 +896,7 @@ namespace SYTENEX.REF.Models
             sql = sql + fields + ")";
             sql = sql + values + ")";
             
-            return sql;
+            return delimiter.Length > 0 ? sql : "";
         }  //  End of CreateInsert
 
         //  Insert
@@ -947,6 +947,41 @@ namespace SYTENEX.REF.Models
                     WorkersDirty = false;                 
                     ComponentsDirty = false;                 
                     PositionInSequenceDirty = false;                 
+                    _HeatId_ORIG = _HeatId;
+                    _HeatName_ORIG = _HeatName;
+                    _EAFName_ORIG = _EAFName;
+                    _EAFStartTime_ORIG = _EAFStartTime;
+                    _TapStartTime_ORIG = _TapStartTime;
+                    _LadleOpenTime_ORIG = _LadleOpenTime;
+                    _LadleCloseTime_ORIG = _LadleCloseTime;
+                    _FinishedTime_ORIG = _FinishedTime;
+                    _StirMinutes1_ORIG = _StirMinutes1;
+                    _StirMinutes2_ORIG = _StirMinutes2;
+                    _StirMinutes_ORIG = _StirMinutes;
+                    _LanceMinutes_ORIG = _LanceMinutes;
+                    _ArcMinutes_ORIG = _ArcMinutes;
+                    _TapTemperature_ORIG = _TapTemperature;
+                    _HoldMinutes_ORIG = _HoldMinutes;
+                    _LMFName_ORIG = _LMFName;
+                    _CasterCode_ORIG = _CasterCode;
+                    _CasterName_ORIG = _CasterName;
+                    _SortOrder_ORIG = _SortOrder;
+                    _HeatInSequence_ORIG = _HeatInSequence;
+                    _SequenceId_ORIG = _SequenceId;
+                    _LadleId_ORIG = _LadleId;
+                    _TundishId_ORIG = _TundishId;
+                    _StirPerformanceId_ORIG = _StirPerformanceId;
+                    _LadleOpenTypeId_ORIG = _LadleOpenTypeId;
+                    _ServiceLocationId_ORIG = _ServiceLocationId;
+                    _HeatStateId_ORIG = _HeatStateId;
+                    _IsDumped_ORIG = _IsDumped;
+                    _ReladledToHeatId_ORIG = _ReladledToHeatId;
+                    _ReladledFromHeatId_ORIG = _ReladledFromHeatId;
+                    _ReladledToHeatName_ORIG = _ReladledToHeatName;
+                    _ReladledFromHeatName_ORIG = _ReladledFromHeatName;
+                    _Workers_ORIG = _Workers;
+                    _Components_ORIG = _Components;
+                    _PositionInSequence_ORIG = _PositionInSequence;
                 }
             }
 
@@ -1035,7 +1070,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fieldAssign = string.Format("{0}EAFStartTime = '{1}'", delimiter, _EAFStartTime);
+                        fieldAssign = string.Format("{0}EAFStartTime = '{1}'", delimiter, _EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     delimiter   = ",";
                     sql += fieldAssign;
@@ -1050,7 +1085,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fieldAssign = string.Format("{0}TapStartTime = '{1}'", delimiter, _TapStartTime);
+                        fieldAssign = string.Format("{0}TapStartTime = '{1}'", delimiter, _TapStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     delimiter   = ",";
                     sql += fieldAssign;
@@ -1065,7 +1100,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fieldAssign = string.Format("{0}LadleOpenTime = '{1}'", delimiter, _LadleOpenTime);
+                        fieldAssign = string.Format("{0}LadleOpenTime = '{1}'", delimiter, _LadleOpenTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     delimiter   = ",";
                     sql += fieldAssign;
@@ -1080,7 +1115,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fieldAssign = string.Format("{0}LadleCloseTime = '{1}'", delimiter, _LadleCloseTime);
+                        fieldAssign = string.Format("{0}LadleCloseTime = '{1}'", delimiter, _LadleCloseTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     delimiter   = ",";
                     sql += fieldAssign;
@@ -1095,7 +1130,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fieldAssign = string.Format("{0}FinishedTime = '{1}'", delimiter, _FinishedTime);
+                        fieldAssign = string.Format("{0}FinishedTime = '{1}'", delimiter, _FinishedTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     delimiter   = ",";
                     sql += fieldAssign;
@@ -1599,6 +1634,41 @@ namespace SYTENEX.REF.Models
 						
 						PositionInSequenceDirty = false;
 						
+						_HeatId_ORIG = _HeatId;
+						_HeatName_ORIG = _HeatName;
+						_EAFName_ORIG = _EAFName;
+						_EAFStartTime_ORIG = _EAFStartTime;
+						_TapStartTime_ORIG = _TapStartTime;
+						_LadleOpenTime_ORIG = _LadleOpenTime;
+						_LadleCloseTime_ORIG = _LadleCloseTime;
+						_FinishedTime_ORIG = _FinishedTime;
+						_StirMinutes1_ORIG = _StirMinutes1;
+						_StirMinutes2_ORIG = _StirMinutes2;
+						_StirMinutes_ORIG = _StirMinutes;
+						_LanceMinutes_ORIG = _LanceMinutes;
+						_ArcMinutes_ORIG = _ArcMinutes;
+						_TapTemperature_ORIG = _TapTemperature;
+						_HoldMinutes_ORIG = _HoldMinutes;
+						_LMFName_ORIG = _LMFName;
+						_CasterCode_ORIG = _CasterCode;
+						_CasterName_ORIG = _CasterName;
+						_SortOrder_ORIG = _SortOrder;
+						_HeatInSequence_ORIG = _HeatInSequence;
+						_SequenceId_ORIG = _SequenceId;
+						_LadleId_ORIG = _LadleId;
+						_TundishId_ORIG = _TundishId;
+						_StirPerformanceId_ORIG = _StirPerformanceId;
+						_LadleOpenTypeId_ORIG = _LadleOpenTypeId;
+						_ServiceLocationId_ORIG = _ServiceLocationId;
+						_HeatStateId_ORIG = _HeatStateId;
+						_IsDumped_ORIG = _IsDumped;
+						_ReladledToHeatId_ORIG = _ReladledToHeatId;
+						_ReladledFromHeatId_ORIG = _ReladledFromHeatId;
+						_ReladledToHeatName_ORIG = _ReladledToHeatName;
+						_ReladledFromHeatName_ORIG = _ReladledFromHeatName;
+						_Workers_ORIG = _Workers;
+						_Components_ORIG = _Components;
+						_PositionInSequence_ORIG = _PositionInSequence;
                 }
             }
 
@@ -1646,43 +1716,43 @@ namespace SYTENEX.REF.Models
             if (_EAFName != _EAFName_ORIG)
             {
             string pvEAFName = this.EAFName;
-            pvEAFName = pvEAFName.Replace("'", "''");
-            fieldAssign = string.Format("{0}EAFName = '{1}'", delimiter, pvEAFName);
+            pvEAFName = pvEAFName?.Replace("'", "''");
+            fieldAssign = pvEAFName == null ? string.Format("{0}EAFName = NULL", delimiter) : string.Format("{0}EAFName = '{1}'", delimiter, pvEAFName);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_EAFStartTime != _EAFStartTime_ORIG)
             {
-                fieldAssign = (_EAFStartTime == null) ? string.Format("{0}EAFStartTime = NULL", delimiter) : string.Format("{0}EAFStartTime = '{1}'", delimiter, _EAFStartTime);
+                fieldAssign = (_EAFStartTime == null) ? string.Format("{0}EAFStartTime = NULL", delimiter) : string.Format("{0}EAFStartTime = '{1}'", delimiter, _EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_TapStartTime != _TapStartTime_ORIG)
             {
-                fieldAssign = (_TapStartTime == null) ? string.Format("{0}TapStartTime = NULL", delimiter) : string.Format("{0}TapStartTime = '{1}'", delimiter, _TapStartTime);
+                fieldAssign = (_TapStartTime == null) ? string.Format("{0}TapStartTime = NULL", delimiter) : string.Format("{0}TapStartTime = '{1}'", delimiter, _TapStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_LadleOpenTime != _LadleOpenTime_ORIG)
             {
-                fieldAssign = (_LadleOpenTime == null) ? string.Format("{0}LadleOpenTime = NULL", delimiter) : string.Format("{0}LadleOpenTime = '{1}'", delimiter, _LadleOpenTime);
+                fieldAssign = (_LadleOpenTime == null) ? string.Format("{0}LadleOpenTime = NULL", delimiter) : string.Format("{0}LadleOpenTime = '{1}'", delimiter, _LadleOpenTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_LadleCloseTime != _LadleCloseTime_ORIG)
             {
-                fieldAssign = (_LadleCloseTime == null) ? string.Format("{0}LadleCloseTime = NULL", delimiter) : string.Format("{0}LadleCloseTime = '{1}'", delimiter, _LadleCloseTime);
+                fieldAssign = (_LadleCloseTime == null) ? string.Format("{0}LadleCloseTime = NULL", delimiter) : string.Format("{0}LadleCloseTime = '{1}'", delimiter, _LadleCloseTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 delimiter   = ",";
                 sql += fieldAssign;
             }
           
             if (_FinishedTime != _FinishedTime_ORIG)
             {
-                fieldAssign = (_FinishedTime == null) ? string.Format("{0}FinishedTime = NULL", delimiter) : string.Format("{0}FinishedTime = '{1}'", delimiter, _FinishedTime);
+                fieldAssign = (_FinishedTime == null) ? string.Format("{0}FinishedTime = NULL", delimiter) : string.Format("{0}FinishedTime = '{1}'", delimiter, _FinishedTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 delimiter   = ",";
                 sql += fieldAssign;
             }
@@ -1739,8 +1809,8 @@ namespace SYTENEX.REF.Models
             if (_LMFName != _LMFName_ORIG)
             {
             string pvLMFName = this.LMFName;
-            pvLMFName = pvLMFName.Replace("'", "''");
-            fieldAssign = string.Format("{0}LMFName = '{1}'", delimiter, pvLMFName);
+            pvLMFName = pvLMFName?.Replace("'", "''");
+            fieldAssign = pvLMFName == null ? string.Format("{0}LMFName = NULL", delimiter) : string.Format("{0}LMFName = '{1}'", delimiter, pvLMFName);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
@@ -1755,8 +1825,8 @@ namespace SYTENEX.REF.Models
             if (_CasterName != _CasterName_ORIG)
             {
             string pvCasterName = this.CasterName;
-            pvCasterName = pvCasterName.Replace("'", "''");
-            fieldAssign = string.Format("{0}CasterName = '{1}'", delimiter, pvCasterName);
+            pvCasterName = pvCasterName?.Replace("'", "''");
+            fieldAssign = pvCasterName == null ? string.Format("{0}CasterName = NULL", delimiter) : string.Format("{0}CasterName = '{1}'", delimiter, pvCasterName);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
@@ -1848,8 +1918,8 @@ namespace SYTENEX.REF.Models
             if (_ReladledToHeatName != _ReladledToHeatName_ORIG)
             {
             string pvReladledToHeatName = this.ReladledToHeatName;
-            pvReladledToHeatName = pvReladledToHeatName.Replace("'", "''");
-            fieldAssign = string.Format("{0}ReladledToHeatName = '{1}'", delimiter, pvReladledToHeatName);
+            pvReladledToHeatName = pvReladledToHeatName?.Replace("'", "''");
+            fieldAssign = pvReladledToHeatName == null ? string.Format("{0}ReladledToHeatName = NULL", delimiter) : string.Format("{0}ReladledToHeatName = '{1}'", delimiter, pvReladledToHeatName);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
@@ -1857,8 +1927,8 @@ namespace SYTENEX.REF.Models
             if (_ReladledFromHeatName != _ReladledFromHeatName_ORIG)
             {
             string pvReladledFromHeatName = this.ReladledFromHeatName;
-            pvReladledFromHeatName = pvReladledFromHeatName.Replace("'", "''");
-            fieldAssign = string.Format("{0}ReladledFromHeatName = '{1}'", delimiter, pvReladledFromHeatName);
+            pvReladledFromHeatName = pvReladledFromHeatName?.Replace("'", "''");
+            fieldAssign = pvReladledFromHeatName == null ? string.Format("{0}ReladledFromHeatName = NULL", delimiter) : string.Format("{0}ReladledFromHeatName = '{1}'", delimiter, pvReladledFromHeatName);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
@@ -1866,8 +1936,8 @@ namespace SYTENEX.REF.Models
             if (_Workers != _Workers_ORIG)
             {
             string pvWorkers = this.Workers;
-            pvWorkers = pvWorkers.Replace("'", "''");
-            fieldAssign = string.Format("{0}Workers = '{1}'", delimiter, pvWorkers);
+            pvWorkers = pvWorkers?.Replace("'", "''");
+            fieldAssign = pvWorkers == null ? string.Format("{0}Workers = NULL", delimiter) : string.Format("{0}Workers = '{1}'", delimiter, pvWorkers);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
@@ -1875,8 +1945,8 @@ namespace SYTENEX.REF.Models
             if (_Components != _Components_ORIG)
             {
             string pvComponents = this.Components;
-            pvComponents = pvComponents.Replace("'", "''");
-            fieldAssign = string.Format("{0}Components = '{1}'", delimiter, pvComponents);
+            pvComponents = pvComponents?.Replace("'", "''");
+            fieldAssign = pvComponents == null ? string.Format("{0}Components = NULL", delimiter) : string.Format("{0}Components = '{1}'", delimiter, pvComponents);
                 delimiter   = ",";
                 sql += fieldAssign;
             }
@@ -1922,7 +1992,7 @@ namespace SYTENEX.REF.Models
             if (performInsert)
             {
                 returnValue = Insert( database );
-                returnValue.IdentityValid();
+                returnValue?.IdentityValid();
                 
                 if ((returnValue != null) && (returnValue.RowCount > 0))
                 {
@@ -2645,7 +2715,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        ndx++;
+                        if (scndx == 0) ndx++;
                         scndx = 0;
                         columnNames.Clear();
                     }
