@@ -155,7 +155,7 @@ public class ComponentType
                 }
                 else
                 {
-                    i++;
+                    if (j == 0) i++;
                     j = 0;
                     columns.Clear();
                 }
@@ -406,8 +406,8 @@ public class ComponentType
         {
             columns += $"{separator}ComponentTypeName";
             string escapedString = ComponentTypeName;
-            escapedString = escapedString.Replace("'", "''");
-            values += $"{separator}'{escapedString}'";
+            escapedString = escapedString?.Replace("'", "''");
+            values += escapedString == null ? $"{separator}null" : $"{separator}'{escapedString}'";
             separator = ",";
         }
 
@@ -442,7 +442,7 @@ public class ComponentType
         insertStatement += columns + ")";
         insertStatement += values + ")";
 
-        return insertStatement;
+        return separator.Length > 0 ? insertStatement : "";
     }
 
     public InsertResults? Insert(Database database)
@@ -461,6 +461,12 @@ public class ComponentType
                 this.IsRepairDirty = false;
                 this.IsTrackedDirty = false;
                 this.SortOrderDirty = false;
+                this._ComponentTypeId_ORIG = _ComponentTypeId;
+                this._RootTypeId_ORIG = _RootTypeId;
+                this._ComponentTypeName_ORIG = _ComponentTypeName;
+                this._IsRepair_ORIG = _IsRepair;
+                this._IsTracked_ORIG = _IsTracked;
+                this._SortOrder_ORIG = _SortOrder;
             }
         }
         return insertResults;
@@ -518,8 +524,8 @@ public class ComponentType
                 else
                 {
                     string escapedString = ComponentTypeName;
-                    escapedString = escapedString.Replace("'", "''");
-                    update = $"{separator}ComponentTypeName = '{escapedString}'";
+                    escapedString = escapedString?.Replace("'", "''");
+                    update = escapedString == null ? $"{separator}ComponentTypeName = NULL" : $"{separator}ComponentTypeName = '{escapedString}'";
                 }
                 separator = ",";
                 updateStatement += update;
@@ -584,6 +590,11 @@ public class ComponentType
                 this.IsTrackedDirty = false;
                 this.SortOrderDirty = false;
                 this._ComponentTypeId_ORIG = _ComponentTypeId;
+                this._RootTypeId_ORIG = _RootTypeId;
+                this._ComponentTypeName_ORIG = _ComponentTypeName;
+                this._IsRepair_ORIG = _IsRepair;
+                this._IsTracked_ORIG = _IsTracked;
+                this._SortOrder_ORIG = _SortOrder;
             }
         }
         return results;
@@ -626,8 +637,8 @@ public class ComponentType
         if (_ComponentTypeName != _ComponentTypeName_ORIG)
         {
             string escapedString = ComponentTypeName;
-            escapedString = escapedString.Replace("'", "''");
-            update = $"{separator}ComponentTypeName = '{escapedString}'";
+            escapedString = escapedString?.Replace("'", "''");
+            update = escapedString == null ? $"{separator}ComponentTypeName = NULL" : $"{separator}ComponentTypeName = '{escapedString}'";
             separator = ",";
             updateStatement += update;
         }
@@ -680,7 +691,7 @@ public class ComponentType
         if (newObject)
         {
             updateResult = this.Insert(database);
-            if (updateResult.IdentityValid())
+            if (updateResult != null && updateResult.IdentityValid())
             {
                 _ComponentTypeId = updateResult.Identity32.Value;
                 _ComponentTypeId_ORIG = _ComponentTypeId;
