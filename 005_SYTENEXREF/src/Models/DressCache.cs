@@ -2,7 +2,7 @@
  * Holds one row of the DressCache table, keyed by SourceEventId and ComponentTypeId, and turns its
  * state into SQL text that a CommonLibrary Database object runs. Values come from a constructor (a
  * DataRow, a copy or defaults) or from setters. Each setter raises the record-wide dirty flag and
- * a per-column flag, while the _ORIG fields keep the values as loaded. Insert and the keyed Update
+ * a per-column flag, while the _ORIG fields keep the values as loaded or last saved. Insert and the keyed Update
  * build their statements from the per-column flags and clear them once the database reports
  * affected rows, and InsertOrUpdate counts rows with the key to choose between them. The
  * parameterless Insert, Update, InsertOrUpdate and Delete use a Database stored by a constructor
@@ -48,7 +48,8 @@ namespace SYTENEX.REF.Models
 		string[] ColumnNames = { "SourceEventId", "ComponentTypeId", "TaskId", "InstallSourceEventId" };
 		bool SourceEventIdDirty = false;
 		/// <summary>
-		/// The _ORIG fields hold the values captured at construction; ResetRecord restores them and
+		/// The _ORIG fields hold the values captured at construction or at the last successful Insert
+		/// or keyed Update; ResetRecord restores them and
 		/// Update(database, where) compares against them to pick columns.
 		/// </summary>
 		private int _SourceEventId = Constants.UNDEFINEDINT;
@@ -168,7 +169,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						column++;
+						if (columnNames == 0) column++;
 						// A mismatch discards the partial run and starts matching again at the
 						// first expected name.
 						columnNames = 0;
@@ -385,7 +386,7 @@ namespace SYTENEX.REF.Models
 
 		/// <summary>
 		/// Lists only the columns whose flag is set, so a record loaded from a row and left
-		/// unchanged names no columns. separator is empty before the first column and a comma after
+		/// unchanged gives an empty string. separator is empty before the first column and a comma after
 		/// it. Setting SourceEventId 5, ComponentTypeId 12 and TaskId null gives "INSERT INTO
 		/// DressCache(SourceEventId,ComponentTypeId,TaskId) VALUES (5,12,null)".
 		/// </summary>
@@ -442,13 +443,13 @@ namespace SYTENEX.REF.Models
 			}
 			retVal += columns + ")";
 			retVal += values + ")";
-			return retVal;
+			return separator.Length > 0 ? retVal : "";
 		}
 
 		/// <summary>
 		/// The column flags are cleared only when ExecuteInsert returns results with a RowCount
-		/// above zero; on failure they stay set, so a retry sends the same columns. The _ORIG
-		/// values are not refreshed.
+		/// above zero, and the _ORIG values are then refreshed; on failure they stay set, so a retry
+		/// sends the same columns.
 		/// </summary>
 		public CommonLibrary.Database.InsertResults Insert(CommonLibrary.Database.Database database)
 		{
@@ -465,6 +466,10 @@ namespace SYTENEX.REF.Models
 					ComponentTypeIdDirty = false;
 					TaskIdDirty = false;
 					InstallSourceEventIdDirty = false;
+					this._SourceEventId_ORIG = this._SourceEventId;
+					this._ComponentTypeId_ORIG = this._ComponentTypeId;
+					this._TaskId_ORIG = this._TaskId;
+					this._InstallSourceEventId_ORIG = this._InstallSourceEventId;
 				}
 			}
 			return identity;
@@ -486,8 +491,8 @@ namespace SYTENEX.REF.Models
 		}
 
 		/// <summary>
-		/// Builds the SET list from the column flags and the WHERE clause from the current key
-		/// values, not the _ORIG ones. dirty is cleared on entry and raised again by each flagged
+		/// Builds the SET list from the column flags and the WHERE clause from the _ORIG key
+		/// values, or the current ones while no original is set. dirty is cleared on entry and raised again by each flagged
 		/// column, so the method returns an empty string unless at least one flag is set. With keys
 		/// 5 and 12 and TaskId set to 7, the result is "UPDATE DressCache SET TaskId = 7 WHERE
 		/// SourceEventId = 5 AND ComponentTypeId = 12".
@@ -546,10 +551,10 @@ namespace SYTENEX.REF.Models
 					SQLCmd += colValue;
 				}
 				SQLCmd += " WHERE ";
-				colValue = string.Format("SourceEventId = {0}", _SourceEventId);
+				colValue = string.Format("SourceEventId = {0}", _SourceEventId_ORIG != Constants.UNDEFINEDINT ? _SourceEventId_ORIG : _SourceEventId);
 				SQLCmd += colValue;
 				SQLCmd += " AND ";
-				colValue = string.Format("ComponentTypeId = {0}", _ComponentTypeId);
+				colValue = string.Format("ComponentTypeId = {0}", _ComponentTypeId_ORIG != Constants.UNDEFINEDINT ? _ComponentTypeId_ORIG : _ComponentTypeId);
 				SQLCmd += colValue;
 			}
 			if (!this.dirty)
@@ -561,7 +566,8 @@ namespace SYTENEX.REF.Models
 
 		/// <summary>
 		/// Returns true when there is nothing to send. Otherwise it returns true only if the
-		/// database reports affected rows, and in that case it also clears every flag.
+		/// database reports affected rows, and in that case it also clears every flag and
+		/// refreshes the _ORIG values.
 		/// </summary>
 		public bool Update(CommonLibrary.Database.Database database)
 		{
@@ -577,6 +583,10 @@ namespace SYTENEX.REF.Models
 					ComponentTypeIdDirty = false;
 					TaskIdDirty = false;
 					InstallSourceEventIdDirty = false;
+					this._SourceEventId_ORIG = this._SourceEventId;
+					this._ComponentTypeId_ORIG = this._ComponentTypeId;
+					this._TaskId_ORIG = this._TaskId;
+					this._InstallSourceEventId_ORIG = this._InstallSourceEventId;
 				}
 			}
 			return retVal;
@@ -737,7 +747,7 @@ namespace SYTENEX.REF.Models
 		}
 
 		/// <summary>
-		/// Deletes by the current key values, for example "DELETE FROM DressCache  WHERE
+		/// Deletes by the _ORIG key values (the current ones while no original is set), for example "DELETE FROM DressCache  WHERE
 		/// SourceEventId = 5 AND ComponentTypeId = 12"; markForDelete plays no part.
 		/// </summary>
 		public string CreateDelete()
@@ -745,10 +755,10 @@ namespace SYTENEX.REF.Models
 			string SQLCmd = "DELETE FROM DressCache ";
 			string colValue = "";
 			SQLCmd += " WHERE ";
-			colValue = string.Format("SourceEventId = {0}", _SourceEventId);
+			colValue = string.Format("SourceEventId = {0}", _SourceEventId_ORIG != Constants.UNDEFINEDINT ? _SourceEventId_ORIG : _SourceEventId);
 			SQLCmd += colValue;
 			SQLCmd += " AND ";
-			colValue = string.Format("ComponentTypeId = {0}", _ComponentTypeId);
+			colValue = string.Format("ComponentTypeId = {0}", _ComponentTypeId_ORIG != Constants.UNDEFINEDINT ? _ComponentTypeId_ORIG : _ComponentTypeId);
 			SQLCmd += colValue;
 			return SQLCmd;
 		}
