@@ -4,6 +4,7 @@ using System.Data;
 using System.Collections.Generic;
 using CommonLibrary;
 using CommonLibrary.Database;
+using System.Globalization;
 
 namespace SYTENEX.REF.Models
 {
@@ -424,7 +425,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            sourceColIdx++;
+            if (nameIdx == 0) sourceColIdx++;
             nameIdx = 0;
             columns.Clear();
           }
@@ -1034,8 +1035,8 @@ namespace SYTENEX.REF.Models
       {
         fields += String.Format("{0}HeatName", delim);
         string compliantValue = HeatName;
-        compliantValue = compliantValue.Replace("'", "''");
-        values += String.Format("{0}'{1}'", delim, compliantValue);
+        compliantValue = compliantValue?.Replace("'", "''");
+        values += String.Format("{0}{1}", delim, compliantValue != null ? String.Format("'{0}'", compliantValue) : "NULL");
         delim = ",";
       }
       if (EAFNameDirty)
@@ -1049,7 +1050,7 @@ namespace SYTENEX.REF.Models
       if (EAFStartTimeDirty)
       {
         fields += String.Format("{0}EAFStartTime", delim);
-        values += String.Format("{0}{1}", delim, this._EAFStartTime.HasValue ? String.Format("'{0}'", this._EAFStartTime) : "NULL");
+        values += String.Format("{0}{1}", delim, this._EAFStartTime.HasValue ? String.Format("'{0}'", this._EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : "NULL");
         delim = ",";
       }
       if (LadleIdDirty)
@@ -1061,7 +1062,7 @@ namespace SYTENEX.REF.Models
       if (TapStartTimeDirty)
       {
         fields += String.Format("{0}TapStartTime", delim);
-        values += String.Format("{0}{1}", delim, this._TapStartTime.HasValue ? String.Format("'{0}'", this._TapStartTime) : "NULL");
+        values += String.Format("{0}{1}", delim, this._TapStartTime.HasValue ? String.Format("'{0}'", this._TapStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : "NULL");
         delim = ",";
       }
       if (CasterCodeDirty)
@@ -1085,19 +1086,19 @@ namespace SYTENEX.REF.Models
       if (LadleOpenTimeDirty)
       {
         fields += String.Format("{0}LadleOpenTime", delim);
-        values += String.Format("{0}{1}", delim, this._LadleOpenTime.HasValue ? String.Format("'{0}'", this._LadleOpenTime) : "NULL");
+        values += String.Format("{0}{1}", delim, this._LadleOpenTime.HasValue ? String.Format("'{0}'", this._LadleOpenTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : "NULL");
         delim = ",";
       }
       if (LadleCloseTimeDirty)
       {
         fields += String.Format("{0}LadleCloseTime", delim);
-        values += String.Format("{0}{1}", delim, this._LadleCloseTime.HasValue ? String.Format("'{0}'", this._LadleCloseTime) : "NULL");
+        values += String.Format("{0}{1}", delim, this._LadleCloseTime.HasValue ? String.Format("'{0}'", this._LadleCloseTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : "NULL");
         delim = ",";
       }
       if (FinishedTimeDirty)
       {
         fields += String.Format("{0}FinishedTime", delim);
-        values += String.Format("{0}{1}", delim, this._FinishedTime.HasValue ? String.Format("'{0}'", this._FinishedTime) : "NULL");
+        values += String.Format("{0}{1}", delim, this._FinishedTime.HasValue ? String.Format("'{0}'", this._FinishedTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : "NULL");
         delim = ",";
       }
       if (IsDumpedDirty)
@@ -1133,31 +1134,31 @@ namespace SYTENEX.REF.Models
       if (StirMinutes1Dirty)
       {
         fields += String.Format("{0}StirMinutes1", delim);
-        values += String.Format("{0}{1}", delim, (object)this._StirMinutes1 ?? "NULL");
+        values += String.Format(CultureInfo.InvariantCulture, "{0}{1}", delim, (object)this._StirMinutes1 ?? "NULL");
         delim = ",";
       }
       if (StirMinutes2Dirty)
       {
         fields += String.Format("{0}StirMinutes2", delim);
-        values += String.Format("{0}{1}", delim, (object)this._StirMinutes2 ?? "NULL");
+        values += String.Format(CultureInfo.InvariantCulture, "{0}{1}", delim, (object)this._StirMinutes2 ?? "NULL");
         delim = ",";
       }
       if (LanceMinutesDirty)
       {
         fields += String.Format("{0}LanceMinutes", delim);
-        values += String.Format("{0}{1}", delim, (object)this._LanceMinutes ?? "NULL");
+        values += String.Format(CultureInfo.InvariantCulture, "{0}{1}", delim, (object)this._LanceMinutes ?? "NULL");
         delim = ",";
       }
       if (ArcMinutesDirty)
       {
         fields += String.Format("{0}ArcMinutes", delim);
-        values += String.Format("{0}{1}", delim, (object)this._ArcMinutes ?? "NULL");
+        values += String.Format(CultureInfo.InvariantCulture, "{0}{1}", delim, (object)this._ArcMinutes ?? "NULL");
         delim = ",";
       }
       if (TapTemperatureDirty)
       {
         fields += String.Format("{0}TapTemperature", delim);
-        values += String.Format("{0}{1}", delim, (object)this._TapTemperature ?? "NULL");
+        values += String.Format(CultureInfo.InvariantCulture, "{0}{1}", delim, (object)this._TapTemperature ?? "NULL");
         delim = ",";
       }
       if (ServiceLocationIdDirty)
@@ -1215,24 +1216,24 @@ namespace SYTENEX.REF.Models
       if (StirMinutesDirty)
       {
         fields += String.Format("{0}StirMinutes", delim);
-        values += String.Format("{0}{1}", delim, (object)this._StirMinutes ?? "NULL");
+        values += String.Format(CultureInfo.InvariantCulture, "{0}{1}", delim, (object)this._StirMinutes ?? "NULL");
         delim = ",";
       }
       if (HoldMinutesDirty)
       {
         fields += String.Format("{0}HoldMinutes", delim);
-        values += String.Format("{0}{1}", delim, (object)this._HoldMinutes ?? "NULL");
+        values += String.Format(CultureInfo.InvariantCulture, "{0}{1}", delim, (object)this._HoldMinutes ?? "NULL");
         delim = ",";
       }
       if (CastMinutesDirty)
       {
         fields += String.Format("{0}CastMinutes", delim);
-        values += String.Format("{0}{1}", delim, (object)this._CastMinutes ?? "NULL");
+        values += String.Format(CultureInfo.InvariantCulture, "{0}{1}", delim, (object)this._CastMinutes ?? "NULL");
         delim = ",";
       }
       returnValue += fields + ")";
       returnValue += values + ")";
-      return returnValue;
+      return delim.Length > 0 ? returnValue : "";
     }
 
     public InsertResults Insert(CommonLibrary.Database.Database database)
@@ -1278,6 +1279,39 @@ namespace SYTENEX.REF.Models
           this.StirMinutesDirty = false;
           this.HoldMinutesDirty = false;
           this.CastMinutesDirty = false;
+          this._HeatId_ORIG = this._HeatId;
+          this._HeatName_ORIG = this._HeatName;
+          this._EAFName_ORIG = this._EAFName;
+          this._EAFStartTime_ORIG = this._EAFStartTime;
+          this._LadleId_ORIG = this._LadleId;
+          this._TapStartTime_ORIG = this._TapStartTime;
+          this._CasterCode_ORIG = this._CasterCode;
+          this._SequenceId_ORIG = this._SequenceId;
+          this._HeatInSequence_ORIG = this._HeatInSequence;
+          this._LadleOpenTime_ORIG = this._LadleOpenTime;
+          this._LadleCloseTime_ORIG = this._LadleCloseTime;
+          this._FinishedTime_ORIG = this._FinishedTime;
+          this._IsDumped_ORIG = this._IsDumped;
+          this._ReladledToHeatId_ORIG = this._ReladledToHeatId;
+          this._ReladledFromHeatId_ORIG = this._ReladledFromHeatId;
+          this._StirPerformanceId_ORIG = this._StirPerformanceId;
+          this._LadleOpenTypeId_ORIG = this._LadleOpenTypeId;
+          this._StirMinutes1_ORIG = this._StirMinutes1;
+          this._StirMinutes2_ORIG = this._StirMinutes2;
+          this._LanceMinutes_ORIG = this._LanceMinutes;
+          this._ArcMinutes_ORIG = this._ArcMinutes;
+          this._TapTemperature_ORIG = this._TapTemperature;
+          this._ServiceLocationId_ORIG = this._ServiceLocationId;
+          this._SortOrder_ORIG = this._SortOrder;
+          this._LMFName_ORIG = this._LMFName;
+          this._DrainHeat_ORIG = this._DrainHeat;
+          this._DrainLadle_ORIG = this._DrainLadle;
+          this._Hidden_ORIG = this._Hidden;
+          this._HeatStateId_ORIG = this._HeatStateId;
+          this._CasterName_ORIG = this._CasterName;
+          this._StirMinutes_ORIG = this._StirMinutes;
+          this._HoldMinutes_ORIG = this._HoldMinutes;
+          this._CastMinutes_ORIG = this._CastMinutes;
         }
       }
       return results;
@@ -1326,8 +1360,8 @@ namespace SYTENEX.REF.Models
           else
           {
             string compliantValue = HeatName;
-            compliantValue = compliantValue.Replace("'", "''");
-            updateStatement = String.Format("{0}HeatName = '{1}'", delim, compliantValue);
+            compliantValue = compliantValue?.Replace("'", "''");
+            updateStatement = String.Format("{0}HeatName = {1}", delim, compliantValue != null ? String.Format("'{0}'", compliantValue) : "NULL");
           }
           delim = ",";
           returnValue += updateStatement;
@@ -1357,7 +1391,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            updateStatement = String.Format("{0}EAFStartTime = '{1}'", delim, this._EAFStartTime);
+            updateStatement = String.Format("{0}EAFStartTime = '{1}'", delim, this._EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
           }
           delim = ",";
           returnValue += updateStatement;
@@ -1385,7 +1419,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            updateStatement = String.Format("{0}TapStartTime = '{1}'", delim, this._TapStartTime);
+            updateStatement = String.Format("{0}TapStartTime = '{1}'", delim, this._TapStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
           }
           delim = ",";
           returnValue += updateStatement;
@@ -1441,7 +1475,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            updateStatement = String.Format("{0}LadleOpenTime = '{1}'", delim, this._LadleOpenTime);
+            updateStatement = String.Format("{0}LadleOpenTime = '{1}'", delim, this._LadleOpenTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
           }
           delim = ",";
           returnValue += updateStatement;
@@ -1455,7 +1489,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            updateStatement = String.Format("{0}LadleCloseTime = '{1}'", delim, this._LadleCloseTime);
+            updateStatement = String.Format("{0}LadleCloseTime = '{1}'", delim, this._LadleCloseTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
           }
           delim = ",";
           returnValue += updateStatement;
@@ -1469,7 +1503,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            updateStatement = String.Format("{0}FinishedTime = '{1}'", delim, this._FinishedTime);
+            updateStatement = String.Format("{0}FinishedTime = '{1}'", delim, this._FinishedTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
           }
           delim = ",";
           returnValue += updateStatement;
@@ -1546,7 +1580,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            updateStatement = String.Format("{0}StirMinutes1 = {1}", delim, this._StirMinutes1);
+            updateStatement = String.Format(CultureInfo.InvariantCulture, "{0}StirMinutes1 = {1}", delim, this._StirMinutes1);
           }
           delim = ",";
           returnValue += updateStatement;
@@ -1560,7 +1594,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            updateStatement = String.Format("{0}StirMinutes2 = {1}", delim, this._StirMinutes2);
+            updateStatement = String.Format(CultureInfo.InvariantCulture, "{0}StirMinutes2 = {1}", delim, this._StirMinutes2);
           }
           delim = ",";
           returnValue += updateStatement;
@@ -1574,7 +1608,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            updateStatement = String.Format("{0}LanceMinutes = {1}", delim, this._LanceMinutes);
+            updateStatement = String.Format(CultureInfo.InvariantCulture, "{0}LanceMinutes = {1}", delim, this._LanceMinutes);
           }
           delim = ",";
           returnValue += updateStatement;
@@ -1588,7 +1622,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            updateStatement = String.Format("{0}ArcMinutes = {1}", delim, this._ArcMinutes);
+            updateStatement = String.Format(CultureInfo.InvariantCulture, "{0}ArcMinutes = {1}", delim, this._ArcMinutes);
           }
           delim = ",";
           returnValue += updateStatement;
@@ -1602,7 +1636,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            updateStatement = String.Format("{0}TapTemperature = {1}", delim, this._TapTemperature);
+            updateStatement = String.Format(CultureInfo.InvariantCulture, "{0}TapTemperature = {1}", delim, this._TapTemperature);
           }
           delim = ",";
           returnValue += updateStatement;
@@ -1718,7 +1752,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            updateStatement = String.Format("{0}StirMinutes = {1}", delim, this._StirMinutes);
+            updateStatement = String.Format(CultureInfo.InvariantCulture, "{0}StirMinutes = {1}", delim, this._StirMinutes);
           }
           delim = ",";
           returnValue += updateStatement;
@@ -1732,7 +1766,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            updateStatement = String.Format("{0}HoldMinutes = {1}", delim, this._HoldMinutes);
+            updateStatement = String.Format(CultureInfo.InvariantCulture, "{0}HoldMinutes = {1}", delim, this._HoldMinutes);
           }
           delim = ",";
           returnValue += updateStatement;
@@ -1746,7 +1780,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            updateStatement = String.Format("{0}CastMinutes = {1}", delim, this._CastMinutes);
+            updateStatement = String.Format(CultureInfo.InvariantCulture, "{0}CastMinutes = {1}", delim, this._CastMinutes);
           }
           delim = ",";
           returnValue += updateStatement;
@@ -1873,8 +1907,8 @@ namespace SYTENEX.REF.Models
       if (this._HeatName != this._HeatName_ORIG)
       {
         string compliantValue = HeatName;
-        compliantValue = compliantValue.Replace("'", "''");
-        setClause = String.Format("{0}HeatName = '{1}'", delim, compliantValue);
+        compliantValue = compliantValue?.Replace("'", "''");
+        setClause = String.Format("{0}HeatName = {1}", delim, compliantValue != null ? String.Format("'{0}'", compliantValue) : "NULL");
         delim = ",";
         updateStatement += setClause;
       }
@@ -1888,7 +1922,7 @@ namespace SYTENEX.REF.Models
       }
       if (_EAFStartTime.HasValue != _EAFStartTime_ORIG.HasValue || _EAFStartTime.HasValue && _EAFStartTime.GetValueOrDefault() != _EAFStartTime_ORIG.GetValueOrDefault())
       {
-        setClause = String.Format("{0}EAFStartTime = {1}", delim, this._EAFStartTime.HasValue ? String.Format("'{0}'", this._EAFStartTime) : "NULL");
+        setClause = String.Format("{0}EAFStartTime = {1}", delim, this._EAFStartTime.HasValue ? String.Format("'{0}'", this._EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : "NULL");
         delim = ",";
         updateStatement += setClause;
       }
@@ -1900,7 +1934,7 @@ namespace SYTENEX.REF.Models
       }
       if (_TapStartTime.HasValue != _TapStartTime_ORIG.HasValue || _TapStartTime.HasValue && _TapStartTime.GetValueOrDefault() != _TapStartTime_ORIG.GetValueOrDefault())
       {
-        setClause = String.Format("{0}TapStartTime = {1}", delim, this._TapStartTime.HasValue ? String.Format("'{0}'", this._TapStartTime) : "NULL");
+        setClause = String.Format("{0}TapStartTime = {1}", delim, this._TapStartTime.HasValue ? String.Format("'{0}'", this._TapStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : "NULL");
         delim = ",";
         updateStatement += setClause;
       }
@@ -1924,19 +1958,19 @@ namespace SYTENEX.REF.Models
       }
       if (_LadleOpenTime.HasValue != _LadleOpenTime_ORIG.HasValue || _LadleOpenTime.HasValue && _LadleOpenTime.GetValueOrDefault() != _LadleOpenTime_ORIG.GetValueOrDefault())
       {
-        setClause = String.Format("{0}LadleOpenTime = {1}", delim, this._LadleOpenTime.HasValue ? String.Format("'{0}'", this._LadleOpenTime) : "NULL");
+        setClause = String.Format("{0}LadleOpenTime = {1}", delim, this._LadleOpenTime.HasValue ? String.Format("'{0}'", this._LadleOpenTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_LadleCloseTime.HasValue != _LadleCloseTime_ORIG.HasValue || _LadleCloseTime.HasValue && _LadleCloseTime.GetValueOrDefault() != _LadleCloseTime_ORIG.GetValueOrDefault())
       {
-        setClause = String.Format("{0}LadleCloseTime = {1}", delim, this._LadleCloseTime.HasValue ? String.Format("'{0}'", this._LadleCloseTime) : "NULL");
+        setClause = String.Format("{0}LadleCloseTime = {1}", delim, this._LadleCloseTime.HasValue ? String.Format("'{0}'", this._LadleCloseTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_FinishedTime.HasValue != _FinishedTime_ORIG.HasValue || _FinishedTime.HasValue && _FinishedTime.GetValueOrDefault() != _FinishedTime_ORIG.GetValueOrDefault())
       {
-        setClause = String.Format("{0}FinishedTime = {1}", delim, this._FinishedTime.HasValue ? String.Format("'{0}'", this._FinishedTime) : "NULL");
+        setClause = String.Format("{0}FinishedTime = {1}", delim, this._FinishedTime.HasValue ? String.Format("'{0}'", this._FinishedTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : "NULL");
         delim = ",";
         updateStatement += setClause;
       }
@@ -1972,31 +2006,31 @@ namespace SYTENEX.REF.Models
       }
       if (_StirMinutes1.GetValueOrDefault() != _StirMinutes1_ORIG.GetValueOrDefault() || _StirMinutes1.HasValue != _StirMinutes1_ORIG.HasValue)
       {
-        setClause = String.Format("{0}StirMinutes1 = {1}", delim, (object)this._StirMinutes1 ?? "NULL");
+        setClause = String.Format(CultureInfo.InvariantCulture, "{0}StirMinutes1 = {1}", delim, (object)this._StirMinutes1 ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_StirMinutes2.GetValueOrDefault() != _StirMinutes2_ORIG.GetValueOrDefault() || _StirMinutes2.HasValue != _StirMinutes2_ORIG.HasValue)
       {
-        setClause = String.Format("{0}StirMinutes2 = {1}", delim, (object)this._StirMinutes2 ?? "NULL");
+        setClause = String.Format(CultureInfo.InvariantCulture, "{0}StirMinutes2 = {1}", delim, (object)this._StirMinutes2 ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_LanceMinutes.GetValueOrDefault() != _LanceMinutes_ORIG.GetValueOrDefault() || _LanceMinutes.HasValue != _LanceMinutes_ORIG.HasValue)
       {
-        setClause = String.Format("{0}LanceMinutes = {1}", delim, (object)this._LanceMinutes ?? "NULL");
+        setClause = String.Format(CultureInfo.InvariantCulture, "{0}LanceMinutes = {1}", delim, (object)this._LanceMinutes ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_ArcMinutes.GetValueOrDefault() != _ArcMinutes_ORIG.GetValueOrDefault() || _ArcMinutes.HasValue != _ArcMinutes_ORIG.HasValue)
       {
-        setClause = String.Format("{0}ArcMinutes = {1}", delim, (object)this._ArcMinutes ?? "NULL");
+        setClause = String.Format(CultureInfo.InvariantCulture, "{0}ArcMinutes = {1}", delim, (object)this._ArcMinutes ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_TapTemperature.GetValueOrDefault() != _TapTemperature_ORIG.GetValueOrDefault() || _TapTemperature.HasValue != _TapTemperature_ORIG.HasValue)
       {
-        setClause = String.Format("{0}TapTemperature = {1}", delim, (object)this._TapTemperature ?? "NULL");
+        setClause = String.Format(CultureInfo.InvariantCulture, "{0}TapTemperature = {1}", delim, (object)this._TapTemperature ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
@@ -2054,19 +2088,19 @@ namespace SYTENEX.REF.Models
       }
       if (_StirMinutes.GetValueOrDefault() != _StirMinutes_ORIG.GetValueOrDefault() || _StirMinutes.HasValue != _StirMinutes_ORIG.HasValue)
       {
-        setClause = String.Format("{0}StirMinutes = {1}", delim, (object)this._StirMinutes ?? "NULL");
+        setClause = String.Format(CultureInfo.InvariantCulture, "{0}StirMinutes = {1}", delim, (object)this._StirMinutes ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_HoldMinutes.GetValueOrDefault() != _HoldMinutes_ORIG.GetValueOrDefault() || _HoldMinutes.HasValue != _HoldMinutes_ORIG.HasValue)
       {
-        setClause = String.Format("{0}HoldMinutes = {1}", delim, (object)this._HoldMinutes ?? "NULL");
+        setClause = String.Format(CultureInfo.InvariantCulture, "{0}HoldMinutes = {1}", delim, (object)this._HoldMinutes ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
       if (_CastMinutes.GetValueOrDefault() != _CastMinutes_ORIG.GetValueOrDefault() || _CastMinutes.HasValue != _CastMinutes_ORIG.HasValue)
       {
-        setClause = String.Format("{0}CastMinutes = {1}", delim, (object)this._CastMinutes ?? "NULL");
+        setClause = String.Format(CultureInfo.InvariantCulture, "{0}CastMinutes = {1}", delim, (object)this._CastMinutes ?? "NULL");
         delim = ",";
         updateStatement += setClause;
       }
@@ -2094,7 +2128,7 @@ namespace SYTENEX.REF.Models
       if (appendResult == true)
       {
         results = Insert(database);
-        if (results.IdentityValid())
+        if (results != null && results.IdentityValid())
         {
           this._HeatId = results.Identity32.Value;
           this._HeatId_ORIG = this._HeatId;
