@@ -398,8 +398,8 @@ namespace SYTENEX.REF.Models
 			{
 				fieldNames += string.Format("{0}HeatName",fieldArgs);
 				 string _val = HeatName;
-				_val=_val.Replace("'","''");
-				fieldValues += string.Format("{0}'{1}'",fieldArgs,_val);
+				_val=_val?.Replace("'","''");
+				fieldValues += _val == null ? string.Format("{0}null",fieldArgs) : string.Format("{0}'{1}'",fieldArgs,_val);
 				fieldArgs = ",";
 			}
 			if (HeatEventTypeIdDirty)
@@ -412,16 +412,16 @@ namespace SYTENEX.REF.Models
 			{
 				fieldNames += string.Format("{0}LadleName",fieldArgs);
 				 string _val = LadleName;
-				_val=_val.Replace("'","''");
-				fieldValues += string.Format("{0}'{1}'",fieldArgs,_val);
+				_val=_val?.Replace("'","''");
+				fieldValues += _val == null ? string.Format("{0}null",fieldArgs) : string.Format("{0}'{1}'",fieldArgs,_val);
 				fieldArgs = ",";
 			}
 			if (LocationNameDirty)
 			{
 				fieldNames += string.Format("{0}LocationName",fieldArgs);
 				 string _val = LocationName;
-				_val=_val.Replace("'","''");
-				fieldValues += string.Format("{0}'{1}'",fieldArgs,_val);
+				_val=_val?.Replace("'","''");
+				fieldValues += _val == null ? string.Format("{0}null",fieldArgs) : string.Format("{0}'{1}'",fieldArgs,_val);
 				fieldArgs = ",";
 			}
 			if (TimestampDirty)
@@ -434,30 +434,30 @@ namespace SYTENEX.REF.Models
 			{
 				fieldNames += string.Format("{0}Description",fieldArgs);
 				 string _val = Description;
-				_val=_val.Replace("'","''");
-				fieldValues += string.Format("{0}'{1}'",fieldArgs,_val);
+				_val=_val?.Replace("'","''");
+				fieldValues += _val == null ? string.Format("{0}null",fieldArgs) : string.Format("{0}'{1}'",fieldArgs,_val);
 				fieldArgs = ",";
 			}
 			if (CommentsDirty)
 			{
 				fieldNames += string.Format("{0}Comments",fieldArgs);
 				 string _val = Comments;
-				_val=_val.Replace("'","''");
-				fieldValues += string.Format("{0}'{1}'",fieldArgs,_val);
+				_val=_val?.Replace("'","''");
+				fieldValues += _val == null ? string.Format("{0}null",fieldArgs) : string.Format("{0}'{1}'",fieldArgs,_val);
 				fieldArgs = ",";
 			}
 			if (ValueDirty)
 			{
 				fieldNames += string.Format("{0}Value",fieldArgs);
 				 string _val = Value;
-				_val=_val.Replace("'","''");
-				fieldValues += string.Format("{0}'{1}'",fieldArgs,_val);
+				_val=_val?.Replace("'","''");
+				fieldValues += _val == null ? string.Format("{0}null",fieldArgs) : string.Format("{0}'{1}'",fieldArgs,_val);
 				fieldArgs = ",";
 			}
 			sql += fieldNames + ")";
 			sql += fieldValues + ")";
 
-			return sql;
+			return fieldArgs.Length > 0 ? sql : "";
 		}
 
 		/// <summary>
@@ -486,6 +486,16 @@ namespace SYTENEX.REF.Models
 				DescriptionDirty = false;
 				CommentsDirty = false;
 				ValueDirty = false;
+				_HeatEventId_ORIG = _HeatEventId;
+				_HeatId_ORIG = _HeatId;
+				_HeatName_ORIG = _HeatName;
+				_HeatEventTypeId_ORIG = _HeatEventTypeId;
+				_LadleName_ORIG = _LadleName;
+				_LocationName_ORIG = _LocationName;
+				_Timestamp_ORIG = _Timestamp;
+				_Description_ORIG = _Description;
+				_Comments_ORIG = _Comments;
+				_Value_ORIG = _Value;
 				}
 			}
 
@@ -705,6 +715,15 @@ namespace SYTENEX.REF.Models
 				DescriptionDirty = false;
 				CommentsDirty = false;
 				ValueDirty = false;
+				_HeatId_ORIG = _HeatId;
+				_HeatName_ORIG = _HeatName;
+				_HeatEventTypeId_ORIG = _HeatEventTypeId;
+				_LadleName_ORIG = _LadleName;
+				_LocationName_ORIG = _LocationName;
+				_Timestamp_ORIG = _Timestamp;
+				_Description_ORIG = _Description;
+				_Comments_ORIG = _Comments;
+				_Value_ORIG = _Value;
 				}
 			}
 
@@ -753,8 +772,8 @@ namespace SYTENEX.REF.Models
 			if ( this.HeatName != _HeatName_ORIG )
 			{
 				 string _val = HeatName;
-				_val=_val.Replace("'","''");
-				fieldValue = string.Format("{0}HeatName = '{1}'",fieldArgs,_val);
+				_val=_val?.Replace("'","''");
+				fieldValue = _val == null ? string.Format("{0}HeatName = NULL",fieldArgs) : string.Format("{0}HeatName = '{1}'",fieldArgs,_val);
 				fieldArgs = ",";
 					sql += fieldValue;
 			}
@@ -767,16 +786,16 @@ namespace SYTENEX.REF.Models
 			if ( this.LadleName != _LadleName_ORIG )
 			{
 				 string _val = LadleName;
-				_val=_val.Replace("'","''");
-				fieldValue = string.Format("{0}LadleName = '{1}'",fieldArgs,_val);
+				_val=_val?.Replace("'","''");
+				fieldValue = _val == null ? string.Format("{0}LadleName = NULL",fieldArgs) : string.Format("{0}LadleName = '{1}'",fieldArgs,_val);
 				fieldArgs = ",";
 					sql += fieldValue;
 			}
 			if ( this.LocationName != _LocationName_ORIG )
 			{
 				 string _val = LocationName;
-				_val=_val.Replace("'","''");
-				fieldValue = string.Format("{0}LocationName = '{1}'",fieldArgs,_val);
+				_val=_val?.Replace("'","''");
+				fieldValue = _val == null ? string.Format("{0}LocationName = NULL",fieldArgs) : string.Format("{0}LocationName = '{1}'",fieldArgs,_val);
 				fieldArgs = ",";
 					sql += fieldValue;
 			}
@@ -789,29 +808,29 @@ namespace SYTENEX.REF.Models
 			if ( this.Description != _Description_ORIG )
 			{
 				 string _val = Description;
-				_val=_val.Replace("'","''");
-				fieldValue = string.Format("{0}Description = '{1}'",fieldArgs,_val);
+				_val=_val?.Replace("'","''");
+				fieldValue = _val == null ? string.Format("{0}Description = NULL",fieldArgs) : string.Format("{0}Description = '{1}'",fieldArgs,_val);
 				fieldArgs = ",";
 					sql += fieldValue;
 			}
 			if ( this.Comments != _Comments_ORIG )
 			{
 				 string _val = Comments;
-				_val=_val.Replace("'","''");
-				fieldValue = string.Format("{0}Comments = '{1}'",fieldArgs,_val);
+				_val=_val?.Replace("'","''");
+				fieldValue = _val == null ? string.Format("{0}Comments = NULL",fieldArgs) : string.Format("{0}Comments = '{1}'",fieldArgs,_val);
 				fieldArgs = ",";
 					sql += fieldValue;
 			}
 			if ( this.Value != _Value_ORIG )
 			{
 				 string _val = Value;
-				_val=_val.Replace("'","''");
-				fieldValue = string.Format("{0}Value = '{1}'",fieldArgs,_val);
+				_val=_val?.Replace("'","''");
+				fieldValue = _val == null ? string.Format("{0}Value = NULL",fieldArgs) : string.Format("{0}Value = '{1}'",fieldArgs,_val);
 				fieldArgs = ",";
 					sql += fieldValue;
 			}
 			sql += " " + where;
-			if (sql.Length > 0)
+			if (fieldArgs.Length > 0)
 			{
 				retVal = database.ExecuteUpdate(sql) > 0 ? true : false;			
 			}
@@ -1009,7 +1028,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        j++;
+                        if (j2 == 0) j++;
                         j2 = 0;
                         myLookup.Clear();
                     }
