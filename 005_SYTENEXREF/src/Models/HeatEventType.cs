@@ -107,7 +107,7 @@ namespace SYTENEX.REF.Models {
                         i++;
                         j++;
                     } else {
-                        i++;
+                        if (j == 0) i++;
                         j = 0;
                         activeColumnNames.Clear();
                     }
@@ -314,8 +314,8 @@ namespace SYTENEX.REF.Models {
             if (HeatEventTypeNameDirty) {
                 columnList += string.Format("{0}HeatEventTypeName", delimiter);
                 string tempField = HeatEventTypeName;
-                tempField = tempField.Replace("'", "''");
-                valueList += string.Format("{0}'{1}'", delimiter, tempField);
+                tempField = tempField?.Replace("'", "''");
+                valueList += tempField == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, tempField);
                 delimiter = ",";
             }
             if (IsRelevantToQualityDirty) {
@@ -327,7 +327,7 @@ namespace SYTENEX.REF.Models {
             result += columnList + ")";
             result += valueList + ")";
 
-            return result;
+            return delimiter.Length > 0 ? result : "";
         }
         public InsertResults Insert(Database database) {
             InsertResults results = null;
@@ -341,6 +341,9 @@ namespace SYTENEX.REF.Models {
                     HeatEventTypeIdDirty = false;
                     HeatEventTypeNameDirty = false;
                     IsRelevantToQualityDirty = false;
+                    _HeatEventTypeId_ORIG = _HeatEventTypeId;
+                    _HeatEventTypeName_ORIG = _HeatEventTypeName;
+                    _IsRelevantToQuality_ORIG = _IsRelevantToQuality;
                 }
             }
             return results;
@@ -377,8 +380,8 @@ namespace SYTENEX.REF.Models {
                         pairValue = string.Format("{0}HeatEventTypeName = NULL", delimiter, _HeatEventTypeName);
                     } else {
                         string tempField = HeatEventTypeName;
-                        tempField = tempField.Replace("'", "''");
-                        pairValue = string.Format("{0}HeatEventTypeName = '{1}'", delimiter, tempField);
+                        tempField = tempField?.Replace("'", "''");
+                        pairValue = tempField == null ? string.Format("{0}HeatEventTypeName = NULL", delimiter) : string.Format("{0}HeatEventTypeName = '{1}'", delimiter, tempField);
                     }
                     delimiter = ",";
                     result += pairValue;
@@ -414,6 +417,8 @@ namespace SYTENEX.REF.Models {
                     HeatEventTypeIdDirty = false;
                     HeatEventTypeNameDirty = false;
                     IsRelevantToQualityDirty = false;
+                    _HeatEventTypeName_ORIG = _HeatEventTypeName;
+                    _IsRelevantToQuality_ORIG = _IsRelevantToQuality;
                 }
             }
             return results;
@@ -442,8 +447,8 @@ namespace SYTENEX.REF.Models {
             }
             if (_HeatEventTypeName != _HeatEventTypeName_ORIG) {
                 string tempField = HeatEventTypeName;
-                tempField = tempField.Replace("'", "''");
-                pairValue = string.Format("{0}HeatEventTypeName = '{1}'", delimiter, tempField);
+                tempField = tempField?.Replace("'", "''");
+                pairValue = tempField == null ? string.Format("{0}HeatEventTypeName = NULL", delimiter) : string.Format("{0}HeatEventTypeName = '{1}'", delimiter, tempField);
                 delimiter = ",";
                 sql += pairValue;
             }
@@ -455,7 +460,7 @@ namespace SYTENEX.REF.Models {
             sql += " ";
             sql += where;
 
-            if (sql.Length > 0) {
+            if (delimiter.Length > 0) {
                 results = database.ExecuteUpdate(sql) > 0;
             }
             return results;
@@ -476,7 +481,7 @@ namespace SYTENEX.REF.Models {
 
             if (retVal) {
                 results = Insert(database);
-                if (results.IdentityValid()) {
+                if (results != null && results.IdentityValid()) {
                     _HeatEventTypeId = results.Identity32.Value;
                     _HeatEventTypeId_ORIG = _HeatEventTypeId;
                 }
