@@ -103,7 +103,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sourceRowIdx++;
+						if (columnNamesIdx == 0) sourceRowIdx++;
 						columnNamesIdx = 0;
 						ColumnSources.Clear();
 					}
@@ -304,7 +304,7 @@ namespace SYTENEX.REF.Models
 
 			insertSql = insertSql + columnListStr + ")";
 			insertSql = insertSql + valueListStr + ")";
-			return insertSql;
+			return delimiter.Length > 0 ? insertSql : "";
 		}
 		public InsertResults? Insert(Database database)
 		{			
@@ -319,6 +319,8 @@ namespace SYTENEX.REF.Models
 					dirty = false;
 					HeatStateIdDirty = false;
 					HeatStateNameDirty = false;
+					_HeatStateId_ORIG = _HeatStateId;
+					_HeatStateName_ORIG = _HeatStateName;
 				}
 			}
 			return results;
@@ -396,6 +398,7 @@ namespace SYTENEX.REF.Models
 					dirty = false;
 					HeatStateIdDirty = false;
 					HeatStateNameDirty = false;
+					_HeatStateName_ORIG = _HeatStateName;
 				}
 			}
 			return results;
@@ -452,7 +455,7 @@ namespace SYTENEX.REF.Models
 			}
 			updateSql += " ";
 			updateSql += where;
-			if(updateSql.Length > 0)
+			if(delimiter.Length > 0)
 			{
 				results = database.ExecuteUpdate(updateSql) > 0;
 			}
@@ -486,7 +489,7 @@ namespace SYTENEX.REF.Models
 			if(doInsert)
 			{
 				results = Insert(database);
-				if(results.IdentityValid())
+				if(results != null && results.IdentityValid())
 	            {
 					_HeatStateId = results.Identity32!.Value;
 					_HeatStateId_ORIG = _HeatStateId;
