@@ -101,7 +101,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sourceRowIdx++;
+						if (columnNamesIdx == 0) sourceRowIdx++;
 						columnNamesIdx = 0;
 						ColumnSources.Clear();
 					}
@@ -297,6 +297,8 @@ namespace SYTENEX.REF.Models
 					dirty = false;
 					HeatIdDirty = false;
 					WorkerIdDirty = false;
+					_HeatId_ORIG = _HeatId;
+					_WorkerId_ORIG = _WorkerId;
 				}
 			}
 			return results;
@@ -342,10 +344,10 @@ namespace SYTENEX.REF.Models
 					updateSql += itemSql;
 				}
 				updateSql += " WHERE ";
-				itemSql = string.Format("HeatId = {0}", _HeatId);
+				itemSql = string.Format("HeatId = {0}", _HeatId_ORIG != Constants.UNDEFINEDINT ? _HeatId_ORIG : _HeatId);
 				updateSql += itemSql;
 				updateSql += " AND ";
-				itemSql = string.Format("WorkerId = {0}", _WorkerId);
+				itemSql = string.Format("WorkerId = {0}", _WorkerId_ORIG != Constants.UNDEFINEDINT ? _WorkerId_ORIG : _WorkerId);
 				updateSql += itemSql;
 			}
 			if(!dirty)
@@ -367,6 +369,8 @@ namespace SYTENEX.REF.Models
 					dirty = false;
 					HeatIdDirty = false;
 					WorkerIdDirty = false;
+					_HeatId_ORIG = _HeatId;
+					_WorkerId_ORIG = _WorkerId;
 				}
 			}
 			return results;
@@ -492,11 +496,11 @@ namespace SYTENEX.REF.Models
 
 			deleteSql += " WHERE ";
 
-			itemSql = string.Format("HeatId = {0}", _HeatId);
+			itemSql = string.Format("HeatId = {0}", _HeatId_ORIG != Constants.UNDEFINEDINT ? _HeatId_ORIG : _HeatId);
 			deleteSql += itemSql;
 			deleteSql += " AND ";
 
-			itemSql = string.Format("WorkerId = {0}", _WorkerId);
+			itemSql = string.Format("WorkerId = {0}", _WorkerId_ORIG != Constants.UNDEFINEDINT ? _WorkerId_ORIG : _WorkerId);
 			deleteSql += itemSql;
 			return deleteSql;
 		} 
