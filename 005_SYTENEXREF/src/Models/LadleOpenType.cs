@@ -196,7 +196,7 @@ namespace SYTENEX.REF.Models
 
         /// <summary>
         /// Only fields whose setters ran are listed, so untouched columns take the database
-        /// defaults. With nothing dirty the result is "INSERT INTO LadleOpenType() VALUES ()".
+        /// defaults. With nothing dirty the result is an empty string.
         /// </summary>
         public string CreateInsert()
         {
@@ -217,19 +217,19 @@ namespace SYTENEX.REF.Models
                 string tmpLadleOpenTypeName = LadleOpenTypeName;
                 // Doubling single quotes keeps a name such as O'Neil inside its SQL string
                 // literal.
-                tmpLadleOpenTypeName = tmpLadleOpenTypeName.Replace("'", "''");
-                valueList += string.Format("{0}'{1}'", separator, tmpLadleOpenTypeName);
+                tmpLadleOpenTypeName = tmpLadleOpenTypeName?.Replace("'", "''");
+                valueList += tmpLadleOpenTypeName == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, tmpLadleOpenTypeName);
                 separator = ",";
             }
 
             commandString += columnList + ")";
             commandString += valueList + ")";
-            return commandString;
+            return separator.Length > 0 ? commandString : "";
         }
 
         /// <summary>
-        /// Dirty flags are cleared only when a row was actually written, so a failed insert can be
-        /// retried with the same pending fields.
+        /// Dirty flags are cleared, and the loaded values refreshed, only when a row was actually
+        /// written, so a failed insert can be retried with the same pending fields.
         /// </summary>
         public CommonLibrary.Database.InsertResults Insert(CommonLibrary.Database.Database database)
         {
@@ -245,6 +245,8 @@ namespace SYTENEX.REF.Models
                         dirty = false;
                         LadleOpenTypeIdDirty = false;
                         LadleOpenTypeNameDirty = false;
+                        _LadleOpenTypeId_ORIG = _LadleOpenTypeId;
+                        _LadleOpenTypeName_ORIG = _LadleOpenTypeName;
                     }
                 }
             }
@@ -270,8 +272,8 @@ namespace SYTENEX.REF.Models
         /// <summary>
         /// dirty is cleared first and set again by each dirty field, so a record marked dirty with
         /// no field flags yields an empty string and Update skips the database call. The WHERE uses
-        /// the current id, so after changing LadleOpenTypeId the statement targets the new id, not
-        /// the loaded one.
+        /// the loaded id (the current one while none is loaded), so after changing LadleOpenTypeId
+        /// the statement still targets the loaded row.
         /// </summary>
         public string CreateUpdate()
         {
@@ -302,8 +304,8 @@ namespace SYTENEX.REF.Models
                     else
                     {
                         string tmpLadleOpenTypeName = LadleOpenTypeName;
-                        tmpLadleOpenTypeName = tmpLadleOpenTypeName.Replace("'", "''");
-                        subString = string.Format("{0}LadleOpenTypeName = '{1}'", separator, tmpLadleOpenTypeName);
+                        tmpLadleOpenTypeName = tmpLadleOpenTypeName?.Replace("'", "''");
+                        subString = tmpLadleOpenTypeName == null ? string.Format("{0}LadleOpenTypeName = NULL", separator) : string.Format("{0}LadleOpenTypeName = '{1}'", separator, tmpLadleOpenTypeName);
                     }
 
                     separator = ",";
@@ -311,7 +313,7 @@ namespace SYTENEX.REF.Models
                 }
 
                 commandString += " WHERE ";
-                subString = string.Format("LadleOpenTypeId = {0}", _LadleOpenTypeId);
+                subString = string.Format("LadleOpenTypeId = {0}", _LadleOpenTypeId_ORIG != Constants.UNDEFINEDINT ? _LadleOpenTypeId_ORIG : _LadleOpenTypeId);
                 commandString += subString;
             }
 
@@ -338,6 +340,8 @@ namespace SYTENEX.REF.Models
                     dirty = false;
                     LadleOpenTypeIdDirty = false;
                     LadleOpenTypeNameDirty = false;
+                    _LadleOpenTypeId_ORIG = _LadleOpenTypeId;
+                    _LadleOpenTypeName_ORIG = _LadleOpenTypeName;
                 }
             }
 
@@ -380,8 +384,8 @@ namespace SYTENEX.REF.Models
             if (_LadleOpenTypeName != _LadleOpenTypeName_ORIG)
             {
                 string tmpLadleOpenTypeName = LadleOpenTypeName;
-                tmpLadleOpenTypeName = tmpLadleOpenTypeName.Replace("'", "''");
-                subString = string.Format("{0}LadleOpenTypeName = '{1}'", separator, tmpLadleOpenTypeName);
+                tmpLadleOpenTypeName = tmpLadleOpenTypeName?.Replace("'", "''");
+                subString = tmpLadleOpenTypeName == null ? string.Format("{0}LadleOpenTypeName = NULL", separator) : string.Format("{0}LadleOpenTypeName = '{1}'", separator, tmpLadleOpenTypeName);
                 separator = ",";
                 commandString += subString;
             }
@@ -460,15 +464,15 @@ namespace SYTENEX.REF.Models
         }
 
         /// <summary>
-        /// Deletes by the current id value, which may differ from the loaded id if the property was
-        /// changed.
+        /// Deletes by the loaded id value (the current one while none is loaded), even if the
+        /// property was changed.
         /// </summary>
         public string CreateDelete()
         {
             string commandString = "DELETE FROM LadleOpenType ";
             string subString = "";
             commandString += " WHERE ";
-            subString = string.Format("LadleOpenTypeId = {0}", _LadleOpenTypeId);
+            subString = string.Format("LadleOpenTypeId = {0}", _LadleOpenTypeId_ORIG != Constants.UNDEFINEDINT ? _LadleOpenTypeId_ORIG : _LadleOpenTypeId);
             commandString += subString;
             return commandString;
         }
@@ -547,7 +551,8 @@ namespace SYTENEX.REF.Models
         /// <summary>
         /// Matches the record's columns against the table as a consecutive run, in ColumnNames
         /// order, by name prefix. This lets a joined result whose columns carry suffixes still map.
-        /// Any mismatch restarts the search from the next table column. A table with no more
+        /// A mismatch restarts the search at the same table column, or at the next one when no run
+        /// was under way. A table with no more
         /// columns than ColumnNames, or a run that never completes, falls back to the plain names
         /// or aliases.
         /// </summary>
@@ -572,7 +577,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        tableColumnIndex++;
+                        if (nameIndex == 0) tableColumnIndex++;
                         nameIndex = 0;
                         columnList.Clear();
                     }
