@@ -180,6 +180,8 @@ namespace SYTENEX.REF.Models
                         dirty = false;
                         LadleIdDirty = false;
                         SlideGateLeftOpenForPreheatDirty = false;
+                        _LadleId_ORIG = _LadleId;
+                        _SlideGateLeftOpenForPreheat_ORIG = _SlideGateLeftOpenForPreheat;
                     }
                 }
             }
@@ -256,6 +258,8 @@ namespace SYTENEX.REF.Models
                     dirty = false;
                     LadleIdDirty = false;
                     SlideGateLeftOpenForPreheatDirty = false;
+                    _LadleId_ORIG = _LadleId;
+                    _SlideGateLeftOpenForPreheat_ORIG = _SlideGateLeftOpenForPreheat;
                 }
             }
 
@@ -475,7 +479,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        tableColumnIndex++;
+                        if (nameIndex == 0) tableColumnIndex++;
                         nameIndex = 0;
                         columnList.Clear();
                     }
