@@ -302,7 +302,7 @@ namespace SYTENEX.REF.Models
 						cColumn++;
 
 					} else {
-						sColumn++;
+						if (cColumn == 0) sColumn++;
 						cColumn = 0;
 						SqlToDataRowMap.Clear();
 						
@@ -586,8 +586,8 @@ namespace SYTENEX.REF.Models
 				if (this.LocationNameDirty) { 
 				columnsSQL += $"{delimiter}LocationName";
 				string newString = this.LocationName;
-		        newString = newString.Replace("'", "''");
-				valuesSQL += $"{delimiter}'{newString}'";
+		        newString = newString?.Replace("'", "''");
+				valuesSQL += newString == null ? $"{delimiter}null" : $"{delimiter}'{newString}'";
 				delimiter = ",";
 			}
 
@@ -629,7 +629,7 @@ namespace SYTENEX.REF.Models
 				SQL = SQL + columnsSQL + ")";	
 				SQL = SQL + valuesSQL + ")";	
 
-				return SQL;
+				return delimiter.Length > 0 ? SQL : "";
 			//Finished
 			}
 
@@ -655,6 +655,13 @@ namespace SYTENEX.REF.Models
 						this.LocationTypeIdDirty = false;
 						this.SortOrderDirty = false;
 						this.TemporaryHeatIdDirty = false;
+						this._LocationId_ORIG = this._LocationId;
+						this._RootTypeId_ORIG = this._RootTypeId;
+						this._LocationName_ORIG = this._LocationName;
+						this._IsActive_ORIG = this._IsActive;
+						this._LocationTypeId_ORIG = this._LocationTypeId;
+						this._SortOrder_ORIG = this._SortOrder;
+						this._TemporaryHeatId_ORIG = this._TemporaryHeatId;
 					}
 				}
 				return results;
@@ -716,8 +723,8 @@ namespace SYTENEX.REF.Models
 							PartialSQL = $"{Delimiter}LocationName = NULL";
 						} else {
 							string newString = this.LocationName;
-	 						newString = newString.Replace("'", "''");
-							PartialSQL = $"{Delimiter}LocationName = '{newString}'";
+	 						newString = newString?.Replace("'", "''");
+							PartialSQL = newString == null ? $"{Delimiter}LocationName = NULL" : $"{Delimiter}LocationName = '{newString}'";
 						}
 						Delimiter = ",";
 						SQL += PartialSQL;
@@ -800,6 +807,12 @@ namespace SYTENEX.REF.Models
 						this.LocationTypeIdDirty = false;
 						this.SortOrderDirty = false;
 						this.TemporaryHeatIdDirty = false;
+						this._RootTypeId_ORIG = this._RootTypeId;
+						this._LocationName_ORIG = this._LocationName;
+						this._IsActive_ORIG = this._IsActive;
+						this._LocationTypeId_ORIG = this._LocationTypeId;
+						this._SortOrder_ORIG = this._SortOrder;
+						this._TemporaryHeatId_ORIG = this._TemporaryHeatId;
 					}
 				}
 
@@ -856,8 +869,8 @@ namespace SYTENEX.REF.Models
 
 				if (this._LocationName != this._LocationName_ORIG) {
 					string newString = this.LocationName;
-			        newString = newString.Replace("'", "''");
-					PartialSQL = $"{Delimiter}LocationName = '{newString}'";
+			        newString = newString?.Replace("'", "''");
+					PartialSQL = newString == null ? $"{Delimiter}LocationName = NULL" : $"{Delimiter}LocationName = '{newString}'";
 					Delimiter = ",";
 					SQL += PartialSQL;
 				}
@@ -922,7 +935,7 @@ namespace SYTENEX.REF.Models
 				{
 					// Try to insert it.
 					results = this.Insert(database);
-					if (results.IdentityValid())
+					if (results != null && results.IdentityValid())
 					{
 						this._LocationId = results.Identity32.Value;
 					this._LocationId_ORIG = this._LocationId;
