@@ -115,7 +115,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sourceColIndex++;
+                        if (colfoundIndex == 0) sourceColIndex++;
                         colfoundIndex = 0;
                         ret.Clear();
                     }
@@ -355,15 +355,15 @@ namespace SYTENEX.REF.Models
             {
                 sColumnNames += String.Format("{0}LocationTypeName", comma);
                 string sSafeSQL = LocationTypeName;
-                sSafeSQL = sSafeSQL.Replace("'", "''");
-                sValues += String.Format("{0}'{1}'", comma, sSafeSQL);
+                sSafeSQL = sSafeSQL?.Replace("'", "''");
+                sValues += sSafeSQL == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, sSafeSQL);
                 comma = ",";
             }
 
             sInsertCommand += sColumnNames + ")";
             sInsertCommand += sValues + ")";
 
-            return sInsertCommand;
+            return comma.Length > 0 ? sInsertCommand : "";
         }
 
 
@@ -384,6 +384,8 @@ namespace SYTENEX.REF.Models
                         dirty = false;
                         LocationTypeIdDirty = false;
                         LocationTypeNameDirty = false;
+                        _LocationTypeId_ORIG = _LocationTypeId;
+                        _LocationTypeName_ORIG = _LocationTypeName;
                     }
                 }
             }
@@ -433,8 +435,8 @@ namespace SYTENEX.REF.Models
                     else
                     {
                         string sSafeSQL = LocationTypeName;
-                        sSafeSQL = sSafeSQL.Replace("'", "''");
-                        sqlColumn = String.Format("{0}LocationTypeName = '{1}'", comma, sSafeSQL);
+                        sSafeSQL = sSafeSQL?.Replace("'", "''");
+                        sqlColumn = sSafeSQL == null ? String.Format("{0}LocationTypeName = NULL", comma) : String.Format("{0}LocationTypeName = '{1}'", comma, sSafeSQL);
                     }
                     comma = ",";
                     sqlCommand += sqlColumn;
@@ -472,6 +474,7 @@ namespace SYTENEX.REF.Models
                     dirty = false;
                     LocationTypeIdDirty = false;
                     LocationTypeNameDirty = false;
+                    _LocationTypeName_ORIG = _LocationTypeName;
                 }
             }
 
@@ -517,8 +520,8 @@ namespace SYTENEX.REF.Models
             if (_LocationTypeName != _LocationTypeName_ORIG)
             {
                 string sSafeSQL = LocationTypeName;
-                sSafeSQL = sSafeSQL.Replace("'", "''");
-                sqlColumn = String.Format("{0}LocationTypeName = '{1}'", comma, sSafeSQL);
+                sSafeSQL = sSafeSQL?.Replace("'", "''");
+                sqlColumn = sSafeSQL == null ? String.Format("{0}LocationTypeName = NULL", comma) : String.Format("{0}LocationTypeName = '{1}'", comma, sSafeSQL);
                 comma = ",";
                 sqlCommand += sqlColumn;
             }
