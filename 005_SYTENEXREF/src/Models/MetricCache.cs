@@ -227,7 +227,7 @@ _MetricTypeId_ORIG = _MetricTypeId;
       }
       CommandText += Columns + ")";
       CommandText += Values + ")";
-      return CommandText;
+      return Separator.Length > 0 ? CommandText : "";
     }
 
     public InsertResults Insert(CommonLibrary.Database.Database database)
@@ -242,6 +242,9 @@ _MetricTypeId_ORIG = _MetricTypeId;
           dirty = false;
           _SourceEventId_ORIG = _SourceEventId;
           _MetricTypeId_ORIG = _MetricTypeId;
+          _Value_ORIG = _Value;
+          _CalcSum_ORIG = _CalcSum;
+          _CalcCount_ORIG = _CalcCount;
           SourceEventIdDirty = false;
           MetricTypeIdDirty = false;
           ValueDirty = false;
@@ -354,6 +357,9 @@ _MetricTypeId_ORIG = _MetricTypeId;
           dirty = false;
           _SourceEventId_ORIG = _SourceEventId;
           _MetricTypeId_ORIG = _MetricTypeId;
+          _Value_ORIG = _Value;
+          _CalcSum_ORIG = _CalcSum;
+          _CalcCount_ORIG = _CalcCount;
           SourceEventIdDirty = false;
           MetricTypeIdDirty = false;
           ValueDirty = false;
@@ -416,7 +422,7 @@ _MetricTypeId_ORIG = _MetricTypeId;
       }
       CommandText += " ";
       CommandText += where;
-      if (CommandText.Length > 0)
+      if (delim.Length > 0)
       {
         updated = database.ExecuteUpdate(CommandText) > 0;
       }
@@ -648,7 +654,7 @@ _MetricTypeId_ORIG = _MetricTypeId;
           }
           else
           {
-            sourceIndex++;
+            if (columnIndex == 0) sourceIndex++;
             columnIndex = 0;
             columnAliases.Clear();
           }
