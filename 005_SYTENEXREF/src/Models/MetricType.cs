@@ -116,7 +116,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        i++;
+                        if (j == 0) i++;
                         j = 0;
                         dict.Clear();
                     }
@@ -354,8 +354,8 @@ namespace SYTENEX.REF.Models
             {
                 columns += string.Format("{0}MetricTypeName", leadingComma);
                 string formattedValue = MetricTypeName;
-                formattedValue = formattedValue.Replace("'", "''");
-                values += string.Format("{0}'{1}'", leadingComma, formattedValue);
+                formattedValue = formattedValue?.Replace("'", "''");
+                values += formattedValue == null ? string.Format("{0}null", leadingComma) : string.Format("{0}'{1}'", leadingComma, formattedValue);
                 leadingComma = ",";
             }
 
@@ -373,14 +373,14 @@ namespace SYTENEX.REF.Models
             {
                 columns += string.Format("{0}CalculationCode", leadingComma);
                 string formattedValue = CalculationCode;
-                formattedValue = formattedValue.Replace("'", "''");
-                values += string.Format("{0}'{1}'", leadingComma, formattedValue);
+                formattedValue = formattedValue?.Replace("'", "''");
+                values += formattedValue == null ? string.Format("{0}null", leadingComma) : string.Format("{0}'{1}'", leadingComma, formattedValue);
                 leadingComma = ",";
             }
 
             statement += columns + ")";
             statement += values + ")";
-            return statement;
+            return leadingComma.Length > 0 ? statement : "";
         }
 
         public CommonLibrary.Database.InsertResults Insert(CommonLibrary.Database.Database database)
@@ -399,6 +399,11 @@ namespace SYTENEX.REF.Models
                     MetricTypeNameDirty = false;
                     ProjectedAmountPerSourceEventDirty = false;
                     CalculationCodeDirty = false;
+                    _MetricTypeId_ORIG = _MetricTypeId;
+                    _RootTypeId_ORIG = _RootTypeId;
+                    _MetricTypeName_ORIG = _MetricTypeName;
+                    _ProjectedAmountPerSourceEvent_ORIG = _ProjectedAmountPerSourceEvent;
+                    _CalculationCode_ORIG = _CalculationCode;
                 }
             }
             return reply;
@@ -454,8 +459,8 @@ namespace SYTENEX.REF.Models
                     else
                     {
                         string formattedValue = MetricTypeName;
-                        formattedValue = formattedValue.Replace("'", "''");
-                        columnAssignment = String.Format("{0}MetricTypeName = '{1}'", leadingComma, formattedValue);
+                        formattedValue = formattedValue?.Replace("'", "''");
+                        columnAssignment = formattedValue == null ? String.Format("{0}MetricTypeName = NULL", leadingComma) : String.Format("{0}MetricTypeName = '{1}'", leadingComma, formattedValue);
                     }
                     leadingComma = ",";
                     statement += columnAssignment;
@@ -486,8 +491,8 @@ namespace SYTENEX.REF.Models
                     else
                     {
                         string formattedValue = CalculationCode;
-                        formattedValue = formattedValue.Replace("'", "''");
-                        columnAssignment = String.Format("{0}CalculationCode = '{1}'", leadingComma, formattedValue);
+                        formattedValue = formattedValue?.Replace("'", "''");
+                        columnAssignment = formattedValue == null ? String.Format("{0}CalculationCode = NULL", leadingComma) : String.Format("{0}CalculationCode = '{1}'", leadingComma, formattedValue);
                     }
                     leadingComma = ",";
                     statement += columnAssignment;
@@ -495,7 +500,7 @@ namespace SYTENEX.REF.Models
 
                 statement += " WHERE ";
 
-                columnAssignment = String.Format("MetricTypeId = {0}", _MetricTypeId);
+                columnAssignment = String.Format("MetricTypeId = {0}", _MetricTypeId_ORIG != Constants.UNDEFINEDINT ? _MetricTypeId_ORIG : _MetricTypeId);
                 statement += columnAssignment;
             }
             if (!dirty)
@@ -568,8 +573,8 @@ namespace SYTENEX.REF.Models
             if (_MetricTypeName != _MetricTypeName_ORIG)
             {
                 string formattedValue = MetricTypeName;
-                formattedValue = formattedValue.Replace("'", "''");
-                columnAssignment = string.Format("{0}MetricTypeName = '{1}'", leadingComma, formattedValue);
+                formattedValue = formattedValue?.Replace("'", "''");
+                columnAssignment = formattedValue == null ? string.Format("{0}MetricTypeName = NULL", leadingComma) : string.Format("{0}MetricTypeName = '{1}'", leadingComma, formattedValue);
                 leadingComma = ",";
                 sqlCommand += columnAssignment;
             }
@@ -585,8 +590,8 @@ namespace SYTENEX.REF.Models
             if (_CalculationCode != _CalculationCode_ORIG)
             {
                 string formattedValue = CalculationCode;
-                formattedValue = formattedValue.Replace("'", "''");
-                columnAssignment = string.Format("{0}CalculationCode = '{1}'", leadingComma, formattedValue);
+                formattedValue = formattedValue?.Replace("'", "''");
+                columnAssignment = formattedValue == null ? string.Format("{0}CalculationCode = NULL", leadingComma) : string.Format("{0}CalculationCode = '{1}'", leadingComma, formattedValue);
                 leadingComma = ",";
                 sqlCommand += columnAssignment;
             }
@@ -616,7 +621,7 @@ namespace SYTENEX.REF.Models
             if (insert)
             {
                 reply = Insert(database);
-                if (reply.IdentityValid())
+                if (reply != null && reply.IdentityValid())
                 {
                     _MetricTypeId = reply.Identity32.Value;
                     _MetricTypeId_ORIG = _MetricTypeId;
@@ -661,7 +666,7 @@ namespace SYTENEX.REF.Models
             string columnAssignment = "";
             statement += " WHERE ";
 
-            columnAssignment = string.Format("MetricTypeId = {0}", _MetricTypeId);
+            columnAssignment = string.Format("MetricTypeId = {0}", _MetricTypeId_ORIG != Constants.UNDEFINEDINT ? _MetricTypeId_ORIG : _MetricTypeId);
             statement += columnAssignment;
             return statement;
         }
