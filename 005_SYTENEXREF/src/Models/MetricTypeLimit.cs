@@ -78,7 +78,7 @@ namespace SYTENEX.REF.Models
                     resolvedColumns = GetAlias(aliases, ColumnNames[compareCounter]);
                     if(sourceRow.Table.Columns[sourceCounter].ColumnName.StartsWith(resolvedColumns))
                     { resolveColumns.Add(ColumnNames[compareCounter], sourceRow.Table.Columns[sourceCounter].ColumnName); sourceCounter++; compareCounter++; }
-                    else { sourceCounter++; compareCounter = 0; resolveColumns.Clear(); }
+                    else { if (compareCounter == 0) sourceCounter++; compareCounter = 0; resolveColumns.Clear(); }
                 }
                 //Peform a final check to see if we've found everything, if not then we won't be using native names ...
                 if(compareCounter != ColumnNames.Length) { resolveColumns.Clear(); }
@@ -192,7 +192,7 @@ namespace SYTENEX.REF.Models
             if(Limit2Dirty) { columns += string.Format("{0}Limit2", delimiter); if(_Limit2 == null) { values += string.Format("{0}null", delimiter); } else { values += string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimiter, _Limit2); } delimiter = ","; }
             insertStatement += columns + ")";
             insertStatement += values + ")";
-            return insertStatement;
+            return delimiter.Length > 0 ? insertStatement : "";
         }
         public InsertResults? Insert(Database database)
         {
@@ -206,7 +206,7 @@ namespace SYTENEX.REF.Models
                   if(myResults != null && myResults.RowCount > 0)
                   {
                     dirty = false;
-                    _MetricTypeId_ORIG = _MetricTypeId; _ComponentTypeId_ORIG = _ComponentTypeId;
+                    _MetricTypeId_ORIG = _MetricTypeId; _ComponentTypeId_ORIG = _ComponentTypeId; _IsRelevant_ORIG = _IsRelevant; _Limit1_ORIG = _Limit1; _Limit2_ORIG = _Limit2;
                     MetricTypeIdDirty = false;
                     ComponentTypeIdDirty = false;
                     IsRelevantDirty = false;
@@ -258,7 +258,7 @@ namespace SYTENEX.REF.Models
                 if(isUpdated)
                   {
                     dirty = false;
-                    _MetricTypeId_ORIG = _MetricTypeId; _ComponentTypeId_ORIG = _ComponentTypeId;
+                    _MetricTypeId_ORIG = _MetricTypeId; _ComponentTypeId_ORIG = _ComponentTypeId; _IsRelevant_ORIG = _IsRelevant; _Limit1_ORIG = _Limit1; _Limit2_ORIG = _Limit2;
                     MetricTypeIdDirty = false;
                     ComponentTypeIdDirty = false;
                     IsRelevantDirty = false;
@@ -293,7 +293,7 @@ namespace SYTENEX.REF.Models
             if(_Limit2 != _Limit2_ORIG) { column = string.Format(CultureInfo.InvariantCulture, "{0}Limit2 = {1}", delimiter, (object?)_Limit2 ?? "NULL"); delimiter = ","; updateStatement += column; }
             updateStatement += " ";
             updateStatement += where; }
-            if(updateStatement.Length > 0)
+            if(delimiter.Length > 0)
             {
                 //Execute the update using the database object ...
                 isUpdated = (database.ExecuteUpdate(updateStatement) > 0);
@@ -317,7 +317,7 @@ namespace SYTENEX.REF.Models
             {
                 //Insert of insertOrUpdate operation ...
                 insertResults = Insert(database);
-                insertResults.IdentityValid();
+                insertResults?.IdentityValid();
                 if(insertResults != null && insertResults.RowCount > 0)
                 {
                     //Make sure that our internal dirty flag has been reset ...
