@@ -310,7 +310,7 @@ namespace SYTENEX.REF.Models
             query += fields + ")";
             query += vals + ")";
 
-            return query;
+            return delimiter.Length > 0 ? query : "";
         }
 
         public InsertResults Insert(Database database)
@@ -327,6 +327,10 @@ namespace SYTENEX.REF.Models
                     this.RootIdDirty = false;
                     this.TimestampDirty = false;
                     this.IdentifierDirty = false;
+                    this._SourceEventId_ORIG = this._SourceEventId;
+                    this._RootId_ORIG = this._RootId;
+                    this._Timestamp_ORIG = this._Timestamp;
+                    this._Identifier_ORIG = this._Identifier;
                 }
             }
             return results;
@@ -399,7 +403,7 @@ namespace SYTENEX.REF.Models
 
 
                 query += " WHERE ";
-                updates = String.Format("SourceEventId = {0}", _SourceEventId);
+                updates = String.Format("SourceEventId = {0}", _SourceEventId_ORIG != Constants.UNDEFINEDINT ? _SourceEventId_ORIG : _SourceEventId);
                 query += updates;
 
             }
@@ -512,7 +516,7 @@ namespace SYTENEX.REF.Models
             if (doUpdate)
             {
                 results = this.Insert(database);
-                if (results.IdentityValid())
+                if (results != null && results.IdentityValid())
                 {
                     this._SourceEventId = results.Identity32.Value;
                     this._SourceEventId_ORIG = this._SourceEventId;
@@ -559,7 +563,7 @@ namespace SYTENEX.REF.Models
             String query = "DELETE FROM SourceEvent ";
             String where = "";
             query += " WHERE ";
-            where = String.Format("SourceEventId = {0}", _SourceEventId);
+            where = String.Format("SourceEventId = {0}", _SourceEventId_ORIG != Constants.UNDEFINEDINT ? _SourceEventId_ORIG : _SourceEventId);
             query += where;
             return query;
         }
@@ -661,7 +665,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        ++x;
+                        if (y == 0) ++x;
                         y = 0;
                         columns.Clear();
                     }
