@@ -242,15 +242,15 @@ namespace SYTENEX.REF.Models
             {
                 fields += String.Format("{0}StirPerformanceName", delimiter);
                 string tempValue = StirPerformanceName;
-                tempValue = tempValue.Replace("'","''");
-                vals += String.Format("{0}'{1}'", delimiter, tempValue);
+                tempValue = tempValue?.Replace("'","''");
+                vals += tempValue == null ? String.Format("{0}null", delimiter) : String.Format("{0}'{1}'", delimiter, tempValue);
                 delimiter = ",";
             }
 
             query += fields + ")";
             query += vals + ")";
 
-            return query;
+            return delimiter.Length > 0 ? query : "";
         }
 
         public InsertResults Insert(Database database)
@@ -265,6 +265,8 @@ namespace SYTENEX.REF.Models
                     this.dirty = false;
                     this.StirPerformanceIdDirty = false;
                     this.StirPerformanceNameDirty = false;
+                    this._StirPerformanceId_ORIG = this._StirPerformanceId;
+                    this._StirPerformanceName_ORIG = this._StirPerformanceName;
                 }
             }
             return results;
@@ -314,8 +316,8 @@ namespace SYTENEX.REF.Models
                     else
                     {
                         string tempValue = StirPerformanceName;
-                        tempValue = tempValue.Replace("'","''");
-                        updates = String.Format("{0}StirPerformanceName = '{1}'", delimiter, tempValue);
+                        tempValue = tempValue?.Replace("'","''");
+                        updates = tempValue == null ? String.Format("{0}StirPerformanceName = NULL", delimiter) : String.Format("{0}StirPerformanceName = '{1}'", delimiter, tempValue);
                     }
                     delimiter = ",";
                     query += updates;
@@ -348,6 +350,7 @@ namespace SYTENEX.REF.Models
                     this.dirty = false;
                     this.StirPerformanceIdDirty = false;
                     this.StirPerformanceNameDirty = false;
+                    this._StirPerformanceName_ORIG = this._StirPerformanceName;
                 }
             }
             return results;
@@ -383,8 +386,8 @@ namespace SYTENEX.REF.Models
             if (_StirPerformanceName != _StirPerformanceName_ORIG)
             {
                 string tempValue = StirPerformanceName;
-                tempValue = tempValue.Replace("'","''");
-                updates = String.Format("{0}StirPerformanceName = '{1}'", delimiter, tempValue);
+                tempValue = tempValue?.Replace("'","''");
+                updates = tempValue == null ? String.Format("{0}StirPerformanceName = NULL", delimiter) : String.Format("{0}StirPerformanceName = '{1}'", delimiter, tempValue);
                 delimiter = ",";
                 query += updates;
             }
@@ -392,7 +395,7 @@ namespace SYTENEX.REF.Models
             query += " ";
             query += where;
 
-            if (query.Length > 0)
+            if (delimiter.Length > 0)
             {
                 ret = database.ExecuteUpdate(query) > 0;
             }
@@ -419,7 +422,7 @@ namespace SYTENEX.REF.Models
             if (doUpdate)
             {
                 results = this.Insert(database);
-                if (results.IdentityValid())
+                if (results != null && results.IdentityValid())
                 {
                     this._StirPerformanceId = results.Identity32.Value;
                     this._StirPerformanceId_ORIG = this._StirPerformanceId;
@@ -562,7 +565,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        ++x;
+                        if (y == 0) ++x;
                         y = 0;
                         columns.Clear();
                     }
