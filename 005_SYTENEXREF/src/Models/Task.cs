@@ -151,7 +151,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        i++;
+                        if (j == 0) i++;
                         j = 0;
                         columnsDictionary.Clear();
                     }
@@ -476,7 +476,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    values += string.Format("{0}'{1}'", delimiter, _PerformTime);
+                    values += string.Format("{0}'{1}'", delimiter, _PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 delimiter = ",";
             }
@@ -511,7 +511,7 @@ namespace SYTENEX.REF.Models
             }
             query += fields + ")";
             query += values + ")";
-            return query;
+            return delimiter.Length > 0 ? query : "";
         }
         public InsertResults Insert(Database database)
         {
@@ -536,6 +536,15 @@ namespace SYTENEX.REF.Models
                         QuantityDirty = false;
                         CommentsDirty = false;
                         RemoveCommentsDirty = false;
+                        _TaskId_ORIG = _TaskId;
+                        _RootId_ORIG = _RootId;
+                        _ComponentTypeId_ORIG = _ComponentTypeId;
+                        _PartId_ORIG = _PartId;
+                        _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+                        _PerformTime_ORIG = _PerformTime;
+                        _Quantity_ORIG = _Quantity;
+                        _Comments_ORIG = _Comments;
+                        _RemoveComments_ORIG = _RemoveComments;
                     }
                 }
             }
@@ -623,7 +632,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        fields = string.Format("{0}PerformTime = '{1}'", delimiter, _PerformTime);
+                        fields = string.Format("{0}PerformTime = '{1}'", delimiter, _PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     delimiter = ",";
                     query += fields;
@@ -676,7 +685,7 @@ namespace SYTENEX.REF.Models
                 }
 
                 query += " WHERE ";
-                fields = string.Format("TaskId = {0}", _TaskId);
+                fields = string.Format("TaskId = {0}", _TaskId_ORIG != Constants.UNDEFINEDINT ? _TaskId_ORIG : _TaskId);
                 query += fields;
             }
 
@@ -706,6 +715,15 @@ namespace SYTENEX.REF.Models
                     QuantityDirty = false;
                     CommentsDirty = false;
                     RemoveCommentsDirty = false;
+                    _TaskId_ORIG = _TaskId;
+                    _RootId_ORIG = _RootId;
+                    _ComponentTypeId_ORIG = _ComponentTypeId;
+                    _PartId_ORIG = _PartId;
+                    _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+                    _PerformTime_ORIG = _PerformTime;
+                    _Quantity_ORIG = _Quantity;
+                    _Comments_ORIG = _Comments;
+                    _RemoveComments_ORIG = _RemoveComments;
                 }
             }
 
@@ -765,7 +783,7 @@ namespace SYTENEX.REF.Models
             }
             if (_PerformTime != _PerformTime_ORIG)
             {
-                fields = _PerformTime == null ? string.Format("{0}PerformTime = NULL", delimiter) : string.Format("{0}PerformTime = '{1}'", delimiter, _PerformTime);
+                fields = _PerformTime == null ? string.Format("{0}PerformTime = NULL", delimiter) : string.Format("{0}PerformTime = '{1}'", delimiter, _PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 delimiter = ",";
                 query += fields;
             }
@@ -820,7 +838,7 @@ namespace SYTENEX.REF.Models
             if (checkInsert)
             { // Insert Record
                 rc = this.Insert(database);
-                if (rc.IdentityValid())
+                if (rc != null && rc.IdentityValid())
                 {
                     _TaskId = rc.Identity32.Value;
                     _TaskId_ORIG = _TaskId;
@@ -867,7 +885,7 @@ namespace SYTENEX.REF.Models
             string where = "";
 
             query += " WHERE ";
-            where = string.Format("TaskId = {0}", _TaskId);
+            where = string.Format("TaskId = {0}", _TaskId_ORIG != Constants.UNDEFINEDINT ? _TaskId_ORIG : _TaskId);
             query += where;
 
             return query;
