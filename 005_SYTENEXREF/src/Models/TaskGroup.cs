@@ -177,7 +177,7 @@ namespace SYTENEX.REF.Models;
                     }
                     else
                     {
-                        indexSource++;
+                        if (indexTarget == 0) indexSource++;
                         indexTarget = 0;
                         resolveResult.Clear();
                     }
@@ -521,8 +521,8 @@ namespace SYTENEX.REF.Models;
             {
                 myValues += string.Format("{0}TaskGroupName",AndString);
                 string SQLValue = TaskGroupName;
-                SQLValue = SQLValue.Replace("'", "''");
-                myColumns += string.Format("{0}'{1}'",AndString, SQLValue);
+                SQLValue = SQLValue?.Replace("'", "''");
+                myColumns += SQLValue == null ? string.Format("{0}null",AndString) : string.Format("{0}'{1}'",AndString, SQLValue);
                 AndString = ",";
             }
             if (RootTypeIdDirty)
@@ -573,6 +573,10 @@ namespace SYTENEX.REF.Models;
                         TaskGroupNameDirty = false;
                         RootTypeIdDirty = false;
                         IsActiveDirty = false;
+                        _TaskGroupId_ORIG = _TaskGroupId;
+                        _TaskGroupName_ORIG = _TaskGroupName;
+                        _RootTypeId_ORIG = _RootTypeId;
+                        _IsActive_ORIG = _IsActive;
                     }
                 }
             }
@@ -628,8 +632,8 @@ namespace SYTENEX.REF.Models;
                     else
                     {
                         string SQLValue = TaskGroupName;
-                        SQLValue = SQLValue.Replace("'", "''");
-                        miniString = string.Format("{0}TaskGroupName = '{1}'", AndString, SQLValue);
+                        SQLValue = SQLValue?.Replace("'", "''");
+                        miniString = SQLValue == null ? string.Format("{0}TaskGroupName = NULL", AndString) : string.Format("{0}TaskGroupName = '{1}'", AndString, SQLValue);
                     }
                     AndString = ",";
                     updateString += miniString;
@@ -689,6 +693,9 @@ namespace SYTENEX.REF.Models;
                     TaskGroupNameDirty = false;
                     RootTypeIdDirty = false;
                     IsActiveDirty = false;
+                    _TaskGroupName_ORIG = _TaskGroupName;
+                    _RootTypeId_ORIG = _RootTypeId;
+                    _IsActive_ORIG = _IsActive;
                 }
             }
             return result;
@@ -738,8 +745,8 @@ namespace SYTENEX.REF.Models;
             if (_TaskGroupName != _TaskGroupName_ORIG)
             {
                 string SQLValue = TaskGroupName;
-                SQLValue = SQLValue.Replace("'", "''");
-                miniString = string.Format("{0}TaskGroupName = '{1}'", AndString, SQLValue);
+                SQLValue = SQLValue?.Replace("'", "''");
+                miniString = SQLValue == null ? string.Format("{0}TaskGroupName = NULL", AndString) : string.Format("{0}TaskGroupName = '{1}'", AndString, SQLValue);
                 AndString = ",";
                 updateString += miniString;
             }
