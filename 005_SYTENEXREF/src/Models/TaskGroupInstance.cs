@@ -418,7 +418,7 @@ namespace SYTENEX.REF.Models
 
       SQL += SQLFirstPart + ")";
       SQL += SQLSecondPart + ")";
-      return SQL;
+      return commaSeparator.Length > 0 ? SQL : "";
     }
 
 
@@ -435,6 +435,11 @@ namespace SYTENEX.REF.Models
           {
             dirty = false;
             _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+            _TaskGroupId_ORIG = _TaskGroupId;
+            _RootId_ORIG = _RootId;
+            _SourceEventId_ORIG = _SourceEventId;
+            _LocationId_ORIG = _LocationId;
+            _CreationTimestamp_ORIG = _CreationTimestamp;
             TaskGroupInstanceIdDirty = false;
             TaskGroupIdDirty = false;
             RootIdDirty = false;
@@ -553,6 +558,11 @@ namespace SYTENEX.REF.Models
         {
           dirty = false;
           _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+          _TaskGroupId_ORIG = _TaskGroupId;
+          _RootId_ORIG = _RootId;
+          _SourceEventId_ORIG = _SourceEventId;
+          _LocationId_ORIG = _LocationId;
+          _CreationTimestamp_ORIG = _CreationTimestamp;
           TaskGroupInstanceIdDirty = false;
           TaskGroupIdDirty = false;
           RootIdDirty = false;
@@ -655,7 +665,7 @@ namespace SYTENEX.REF.Models
       {
         insertResult = Insert(database);
         // Set record to assigned id value.
-        if ((insertResult.IdentityValid()))
+        if ((insertResult != null && insertResult.IdentityValid()))
         {
           _TaskGroupInstanceId = insertResult.Identity32.Value;
           _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
@@ -809,7 +819,7 @@ namespace SYTENEX.REF.Models
           else
           {
             // Reset
-            column++;
+            if (found == 0) column++;
             found = 0;
             results.Clear();
           }
