@@ -132,7 +132,7 @@ public class TaskMetric
                 }
                 else
                 {
-                    tableIndex++;
+                    if (columnNameIndex == 0) tableIndex++;
                     columnNameIndex = 0;
                     columnList.Clear();
                 }
@@ -347,6 +347,9 @@ public class TaskMetric
                 TaskIdDirty = false;
                 MetricTypeIdDirty = false;
                 ValueDirty = false;
+                _TaskId_ORIG = _TaskId;
+                _MetricTypeId_ORIG = _MetricTypeId;
+                _Value_ORIG = _Value;
             }
         }
 
@@ -398,9 +401,9 @@ public class TaskMetric
             }
 
             sqlText += " WHERE ";
-            sqlText += string.Format("TaskId = {0}", _TaskId);
+            sqlText += string.Format("TaskId = {0}", _TaskId_ORIG != Constants.UNDEFINEDINT ? _TaskId_ORIG : _TaskId);
             sqlText += " AND ";
-            sqlText += string.Format("MetricTypeId = {0}", _MetricTypeId);
+            sqlText += string.Format("MetricTypeId = {0}", _MetricTypeId_ORIG != Constants.UNDEFINEDINT ? _MetricTypeId_ORIG : _MetricTypeId);
 
             if (!dirty)
                 sqlText = "";   // No dirty columns found so no update needed
@@ -422,6 +425,9 @@ public class TaskMetric
                 TaskIdDirty = false;
                 MetricTypeIdDirty = false;
                 ValueDirty = false;
+                _TaskId_ORIG = _TaskId;
+                _MetricTypeId_ORIG = _MetricTypeId;
+                _Value_ORIG = _Value;
             }
         }
         
@@ -526,10 +532,10 @@ public class TaskMetric
         string sqlColumns = "";
 
         sqlText += " WHERE ";
-        sqlColumns = string.Format("TaskId = {0}", _TaskId);
+        sqlColumns = string.Format("TaskId = {0}", _TaskId_ORIG != Constants.UNDEFINEDINT ? _TaskId_ORIG : _TaskId);
         sqlText += sqlColumns;
         sqlText += " AND ";
-        sqlColumns = string.Format("MetricTypeId = {0}", _MetricTypeId);
+        sqlColumns = string.Format("MetricTypeId = {0}", _MetricTypeId_ORIG != Constants.UNDEFINEDINT ? _MetricTypeId_ORIG : _MetricTypeId);
         sqlText += sqlColumns;
 
         return sqlText;
