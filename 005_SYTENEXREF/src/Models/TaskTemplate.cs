@@ -167,7 +167,7 @@ namespace SYTENEX.REF.Models {
                         ++m;
                         ++modelIndex;
                     } else {
-                        ++m;
+                        if (modelIndex == 0) ++m;
                         modelIndex = 0;
                         columns.Clear();
                     }
@@ -388,8 +388,8 @@ namespace SYTENEX.REF.Models {
             if (TaskTemplateNameDirty) {
                 columns += $"{comma}TaskTemplateName";
                 string TaskTemplateName = this.TaskTemplateName;
-                TaskTemplateName = TaskTemplateName.Replace("'", "''");
-                values += $"{comma}'{TaskTemplateName}'";
+                TaskTemplateName = TaskTemplateName?.Replace("'", "''");
+                values += TaskTemplateName == null ? $"{comma}null" : $"{comma}'{TaskTemplateName}'";
                 comma = ",";
             }
             if (TaskGroupIdDirty) {
@@ -405,8 +405,8 @@ namespace SYTENEX.REF.Models {
             if (InstructionsDirty) {
                 columns += $"{comma}Instructions";
                 string Instructions = this.Instructions;
-                Instructions = Instructions.Replace("'", "''");
-                values += $"{comma}'{Instructions}'";
+                Instructions = Instructions?.Replace("'", "''");
+                values += Instructions == null ? $"{comma}null" : $"{comma}'{Instructions}'";
                 comma = ",";
             }
             if (IsQuantityRequiredDirty) {
@@ -416,7 +416,7 @@ namespace SYTENEX.REF.Models {
             }
             commandText += $"{columns})";
             commandText += $"{values})";
-            return commandText;
+            return comma.Length > 0 ? commandText : "";
         }
 
         public InsertResults Insert(Database database) {
@@ -432,6 +432,12 @@ namespace SYTENEX.REF.Models {
                     ComponentTypeIdDirty = false;
                     InstructionsDirty = false;
                     IsQuantityRequiredDirty = false;
+                    _TaskTemplateId_ORIG = _TaskTemplateId;
+                    _TaskTemplateName_ORIG = _TaskTemplateName;
+                    _TaskGroupId_ORIG = _TaskGroupId;
+                    _ComponentTypeId_ORIG = _ComponentTypeId;
+                    _Instructions_ORIG = _Instructions;
+                    _IsQuantityRequired_ORIG = _IsQuantityRequired;
                 }
             }
             return result;
@@ -471,8 +477,8 @@ namespace SYTENEX.REF.Models {
                         values = $"{comma}TaskTemplateName = NULL";
                     } else {
                         string TaskTemplateName = this.TaskTemplateName;
-                        TaskTemplateName = TaskTemplateName.Replace("'", "''");
-                        values = $"{comma}TaskTemplateName = '{TaskTemplateName}'";
+                        TaskTemplateName = TaskTemplateName?.Replace("'", "''");
+                        values = TaskTemplateName == null ? $"{comma}TaskTemplateName = NULL" : $"{comma}TaskTemplateName = '{TaskTemplateName}'";
                     }
                     comma = ",";
                     commandText += values;
@@ -495,8 +501,8 @@ namespace SYTENEX.REF.Models {
                         values = $"{comma}Instructions = NULL";
                     } else {
                         string Instructions = this.Instructions;
-                        Instructions = Instructions.Replace("'", "''");
-                        values = $"{comma}Instructions = '{Instructions}'";
+                        Instructions = Instructions?.Replace("'", "''");
+                        values = Instructions == null ? $"{comma}Instructions = NULL" : $"{comma}Instructions = '{Instructions}'";
                     }
                     comma = ",";
                     commandText += values;
@@ -508,7 +514,7 @@ namespace SYTENEX.REF.Models {
                     commandText += values;
                 }
                 commandText += " WHERE ";
-                values = $"TaskTemplateId = {_TaskTemplateId}";
+                values = $"TaskTemplateId = {(_TaskTemplateId_ORIG != Constants.UNDEFINEDINT ? _TaskTemplateId_ORIG : _TaskTemplateId)}";
                 commandText += values;
             }
             if (dirty == false) {
@@ -530,6 +536,12 @@ namespace SYTENEX.REF.Models {
                     ComponentTypeIdDirty = false;
                     InstructionsDirty = false;
                     IsQuantityRequiredDirty = false;
+                    _TaskTemplateId_ORIG = _TaskTemplateId;
+                    _TaskTemplateName_ORIG = _TaskTemplateName;
+                    _TaskGroupId_ORIG = _TaskGroupId;
+                    _ComponentTypeId_ORIG = _ComponentTypeId;
+                    _Instructions_ORIG = _Instructions;
+                    _IsQuantityRequired_ORIG = _IsQuantityRequired;
                 }
             }
             return result;
@@ -558,8 +570,8 @@ namespace SYTENEX.REF.Models {
             }
             if (_TaskTemplateName != _TaskTemplateName_ORIG) {
                 string TaskTemplateName = this.TaskTemplateName;
-                TaskTemplateName = TaskTemplateName.Replace("'", "''");
-                values = $"{comma}TaskTemplateName = '{TaskTemplateName}'";
+                TaskTemplateName = TaskTemplateName?.Replace("'", "''");
+                values = TaskTemplateName == null ? $"{comma}TaskTemplateName = NULL" : $"{comma}TaskTemplateName = '{TaskTemplateName}'";
                 comma = ",";
                 commandText += values;
             }
@@ -575,8 +587,8 @@ namespace SYTENEX.REF.Models {
             }
             if (_Instructions != _Instructions_ORIG) {
                 string Instructions = this.Instructions;
-                Instructions = Instructions.Replace("'", "''");
-                values = $"{comma}Instructions = '{Instructions}'";
+                Instructions = Instructions?.Replace("'", "''");
+                values = Instructions == null ? $"{comma}Instructions = NULL" : $"{comma}Instructions = '{Instructions}'";
                 comma = ",";
                 commandText += values;
             }
@@ -605,7 +617,7 @@ namespace SYTENEX.REF.Models {
             }
             if (doInsert) {
                 result = Insert(database);
-                if (result.IdentityValid()) {
+                if (result != null && result.IdentityValid()) {
                     _TaskTemplateId = (int)result.Identity32;
                     _TaskTemplateId_ORIG = _TaskTemplateId;
                 }
@@ -637,7 +649,7 @@ namespace SYTENEX.REF.Models {
             string commandText = "DELETE FROM TaskTemplate ";
             String values = "";
             commandText += " WHERE ";
-            values = $"TaskTemplateId = {_TaskTemplateId}";
+            values = $"TaskTemplateId = {(_TaskTemplateId_ORIG != Constants.UNDEFINEDINT ? _TaskTemplateId_ORIG : _TaskTemplateId)}";
             commandText += values;
             return commandText;
         }
