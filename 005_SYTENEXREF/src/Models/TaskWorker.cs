@@ -40,7 +40,8 @@ namespace SYTENEX.REF.Models
 
 		/// <summary>
 		/// Starts as Constants.UNDEFINEDINT until it is set or loaded. The matching _ORIG field
-		/// keeps the loaded value for ResetRecord and for the where-based Update.
+		/// keeps the loaded (or last saved) value for ResetRecord, the where-based Update and the
+		/// key of Update and Delete.
 		/// </summary>
 		private int _TaskId = Constants.UNDEFINEDINT;
 		/// <summary>
@@ -126,8 +127,8 @@ namespace SYTENEX.REF.Models
 		/// <summary>
 		/// Example with no aliases and columns Id, TaskId, WorkerId: "Id" fails against "TaskId",
 		/// so the scan moves on; "TaskId" and then "WorkerId" match, c2 reaches 2, and both names
-		/// map to those columns. A mismatch discards the partial run and restarts from the next
-		/// column.
+		/// map to those columns. A mismatch discards the partial run and restarts at the same
+		/// column, or at the next one when no run was under way.
 		/// </summary>
 		public Dictionary<string, string> ResolveColumns(DataRow sourceRow, Tuple<string,string>[] aliases)
 		{
@@ -155,7 +156,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						c1++;
+						if (c2 == 0) c1++;
 						c2 = 0;
 						myDictionary.Clear();
 					}
@@ -247,6 +248,8 @@ namespace SYTENEX.REF.Models
 					dirty = false;
 					TaskIdDirty = false;
 					WorkerIdDirty = false;
+					_TaskId_ORIG = _TaskId;
+					_WorkerId_ORIG = _WorkerId;
 				}
 			}
 			return retValue;
@@ -303,12 +306,12 @@ namespace SYTENEX.REF.Models
 				// Set the Where clause
 				mySQL += " WHERE ";
 
-				SetPhrase = "TaskId = " + _TaskId;
+				SetPhrase = "TaskId = " + (_TaskId_ORIG != Constants.UNDEFINEDINT ? _TaskId_ORIG : _TaskId);
 				mySQL += SetPhrase;
 
 				mySQL += " AND ";
 
-				SetPhrase = "WorkerId = " + _WorkerId;
+				SetPhrase = "WorkerId = " + (_WorkerId_ORIG != Constants.UNDEFINEDINT ? _WorkerId_ORIG : _WorkerId);
 				mySQL += SetPhrase;
 			}
 
@@ -341,6 +344,8 @@ namespace SYTENEX.REF.Models
 					dirty = false;
 					TaskIdDirty = false;
 					WorkerIdDirty = false;
+					_TaskId_ORIG = _TaskId;
+					_WorkerId_ORIG = _WorkerId;
 				}
 			}
 
@@ -483,12 +488,12 @@ namespace SYTENEX.REF.Models
 			// Set the Where clause
 			mySQL += " WHERE ";
 
-			SetPhrase = "TaskId = " + _TaskId;
+			SetPhrase = "TaskId = " + (_TaskId_ORIG != Constants.UNDEFINEDINT ? _TaskId_ORIG : _TaskId);
 			mySQL += SetPhrase;
 
 			mySQL += " AND ";
 
-			SetPhrase = "WorkerId = " + _WorkerId;
+			SetPhrase = "WorkerId = " + (_WorkerId_ORIG != Constants.UNDEFINEDINT ? _WorkerId_ORIG : _WorkerId);
 			mySQL += SetPhrase;
 
 			return mySQL;
