@@ -119,7 +119,7 @@ namespace SYTENEX.REF.Models
                }
                else
                {
-                  sourceColumnIndex++;
+                  if (columnNamesIndex == 0) sourceColumnIndex++;
                   columnNamesIndex = 0;
                   sourceColumns.Clear();
                }
@@ -372,8 +372,8 @@ namespace SYTENEX.REF.Models
          {
             columnList += string.Format(@"{0}VendorName", comma);
             string valueString=VendorName;
-            valueString=valueString.Replace(@"'", @"''");
-            valueList += string.Format(@"{0}'{1}'", comma, valueString);
+            valueString=valueString?.Replace(@"'", @"''");
+            valueList += valueString == null ? string.Format(@"{0}null", comma) : string.Format(@"{0}'{1}'", comma, valueString);
             comma = ",";
          }
          if (NSBLVendorIdDirty)
@@ -397,7 +397,7 @@ namespace SYTENEX.REF.Models
          }
          sql = sql + columnList + ")";
          sql = sql + valueList + ")";
-         return sql;
+         return comma.Length > 0 ? sql : "";
       }
 
       public InsertResults Insert(Database database)
@@ -410,6 +410,10 @@ namespace SYTENEX.REF.Models
             if(iResults != null && iResults.RowCount>0)
             {
                dirty=false;
+               _VendorId_ORIG = _VendorId;
+               _VendorName_ORIG = _VendorName;
+               _NSBLVendorId_ORIG = _NSBLVendorId;
+               _IsActive_ORIG = _IsActive;
 
                VendorIdDirty = false;
                VendorNameDirty = false;
@@ -463,8 +467,8 @@ namespace SYTENEX.REF.Models
                else
                {               
                   string valueString=VendorName;
-                  valueString=valueString.Replace(@"'", @"''");
-                  setValue = string.Format(@"{0}VendorName = '{1}'", comma,valueString);
+                  valueString=valueString?.Replace(@"'", @"''");
+                  setValue = valueString == null ? string.Format(@"{0}VendorName = NULL", comma) : string.Format(@"{0}VendorName = '{1}'", comma,valueString);
                }
                comma = ",";
                sql += setValue;
@@ -558,8 +562,8 @@ namespace SYTENEX.REF.Models
          if (_VendorName != _VendorName_ORIG)
          {
             string valueString=VendorName;
-            valueString=valueString.Replace(@"'", @"''");
-            setValue = string.Format(@"{0}VendorName = '{1}'", comma,valueString);
+            valueString=valueString?.Replace(@"'", @"''");
+            setValue = valueString == null ? string.Format(@"{0}VendorName = NULL", comma) : string.Format(@"{0}VendorName = '{1}'", comma,valueString);
             comma = ",";
             sql += setValue;
          }
@@ -611,7 +615,7 @@ namespace SYTENEX.REF.Models
          if (needsInsert)
          {
             iResults = Insert(database);
-            if(iResults.IdentityValid())
+            if(iResults != null && iResults.IdentityValid())
             {
                _VendorId = iResults.Identity32.Value;
                _VendorId_ORIG = _VendorId;
