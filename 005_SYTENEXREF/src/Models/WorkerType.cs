@@ -107,7 +107,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sourceIndex++;
+                        if (aliasIndex == 0) sourceIndex++;
                         aliasIndex = 0;
                         columns.Clear();
                     }
@@ -346,14 +346,14 @@ namespace SYTENEX.REF.Models
             {
                 columns += string.Format("{0}WorkerTypeName", seperator);
                 string setWorkerTypeName = WorkerTypeName;
-                setWorkerTypeName = setWorkerTypeName.Replace("'", "''");
-                parameters += string.Format("{0}'{1}'", seperator, setWorkerTypeName);
+                setWorkerTypeName = setWorkerTypeName?.Replace("'", "''");
+                parameters += setWorkerTypeName == null ? string.Format("{0}null", seperator) : string.Format("{0}'{1}'", seperator, setWorkerTypeName);
                 seperator = ",";
             }
 
             insert += columns + ")";
             insert += parameters + ")";
-            return insert;
+            return seperator.Length > 0 ? insert : "";
         }
 
         /// <summary>
@@ -426,8 +426,8 @@ namespace SYTENEX.REF.Models
                     else
                     {
                         string setWorkerTypeName = WorkerTypeName;
-                        setWorkerTypeName = setWorkerTypeName.Replace("'", "''");
-                        updates = string.Format("{0}WorkerTypeName = '{1}'", seperator, setWorkerTypeName);
+                        setWorkerTypeName = setWorkerTypeName?.Replace("'", "''");
+                        updates = setWorkerTypeName == null ? string.Format("{0}WorkerTypeName = NULL", seperator) : string.Format("{0}WorkerTypeName = '{1}'", seperator, setWorkerTypeName);
                     }
 
                     seperator = ",";
@@ -508,15 +508,15 @@ namespace SYTENEX.REF.Models
             if(_WorkerTypeName != _WorkerTypeName_ORIG)
             {
                 string setWorkerTypeName = WorkerTypeName;
-                setWorkerTypeName = setWorkerTypeName.Replace("'", "''");
-                updates = string.Format("{0}WorkerTypeName = '{1}'", seperator, setWorkerTypeName);
+                setWorkerTypeName = setWorkerTypeName?.Replace("'", "''");
+                updates = setWorkerTypeName == null ? string.Format("{0}WorkerTypeName = NULL", seperator) : string.Format("{0}WorkerTypeName = '{1}'", seperator, setWorkerTypeName);
                 seperator = ",";
                 update += updates;
             }
             update += " ";
             update += where;
 
-            if (update.Length > 0)
+            if (seperator.Length > 0)
                 success = database.ExecuteUpdate(update) > 0;
             return success;
         }
@@ -543,7 +543,7 @@ namespace SYTENEX.REF.Models
             {
                 InsertResults = Insert(database);
 
-                if(InsertResults.IdentityValid())
+                if(InsertResults != null && InsertResults.IdentityValid())
                 {
                     _WorkerTypeId = InsertResults.Identity32.Value;
                     _WorkerTypeId_ORIG = _WorkerTypeId;
