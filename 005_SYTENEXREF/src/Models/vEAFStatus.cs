@@ -10,6 +10,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using CommonLibrary;
 
 namespace SYTENEX.REF.Models
@@ -42,8 +43,8 @@ namespace SYTENEX.REF.Models
         /// </summary>
         private string[] ColumnNames = { "EAFName", "EAFStartTime", "HeatName", "HeatId" };
         /// <summary>
-        /// Each column has a current value, an _ORIG value captured at load for ResetRecord and
-        /// Update to compare against, and a flag that marks it for CreateInsert and CreateUpdate.
+        /// Each column has a current value, an _ORIG value captured at load or at the last Insert or
+        /// UpdateNoWhereClause for ResetRecord and Update to compare against, and a flag that marks it for CreateInsert and CreateUpdate.
         /// </summary>
         private string _EAFName;
         private string _EAFName_ORIG;
@@ -146,8 +147,9 @@ namespace SYTENEX.REF.Models
                     else
                     {
                         // A mismatch partway through a run discards the partial mapping, and
-                        // matching starts again from EAFName at the next source column.
-                        ++source;
+                        // matching starts again from EAFName at the same source column (the next
+                        // one when no run was under way).
+                        if (column == 0) ++source;
                         column = 0;
                         columns.Clear();
                     }
@@ -333,8 +335,8 @@ namespace SYTENEX.REF.Models
                 values = String.Format("{0}{1}EAFName", values, _delimiter);
                 string val = this.EAFName;
                 // Doubling single quotes keeps the value inside its SQL string literal.
-                val = val.Replace("'", "''");
-                value = String.Format("{0}{1}'{2}'", value, _delimiter, val);
+                val = val?.Replace("'", "''");
+                value = val == null ? String.Format("{0}{1}null", value, _delimiter) : String.Format("{0}{1}'{2}'", value, _delimiter, val);
                 _delimiter = ",";
             }
             if (this.EAFStartTimeDirty)
@@ -346,9 +348,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    // The date is written inside quotes using DateTime's default text for the
-                    // current culture, because String.Format is called without a format provider.
-                    value = String.Format("{0}{1}'{2}'", value, _delimiter, this._EAFStartTime);
+                    value = String.Format("{0}{1}'{2}'", value, _delimiter, this._EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 _delimiter = ",";
             }
@@ -356,8 +356,8 @@ namespace SYTENEX.REF.Models
             {
                 values = String.Format("{0}{1}HeatName", values, _delimiter);
                 string val = this.HeatName;
-                val = val.Replace("'", "''");
-                value = String.Format("{0}{1}'{2}'", value, _delimiter, val);
+                val = val?.Replace("'", "''");
+                value = val == null ? String.Format("{0}{1}null", value, _delimiter) : String.Format("{0}{1}'{2}'", value, _delimiter, val);
                 _delimiter = ",";
             }
             if (this.HeatIdDirty)
@@ -368,7 +368,7 @@ namespace SYTENEX.REF.Models
             }
             sqlStmt += values + ")";
             sqlStmt += value + ")";
-            return sqlStmt;
+            return _delimiter.Length > 0 ? sqlStmt : "";
         }
         /// <summary>
         /// Flags are cleared only when the database reports at least one inserted row; after a
@@ -388,6 +388,10 @@ namespace SYTENEX.REF.Models
                     this.EAFStartTimeDirty = false;
                     this.HeatNameDirty = false;
                     this.HeatIdDirty = false;
+                    this._EAFName_ORIG = this._EAFName;
+                    this._EAFStartTime_ORIG = this._EAFStartTime;
+                    this._HeatName_ORIG = this._HeatName;
+                    this._HeatId_ORIG = this._HeatId;
                 }
             }
             return _results;
@@ -445,7 +449,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        values = String.Format("{0}EAFStartTime = '{1}'", _delimiter, this._EAFStartTime);
+                        values = String.Format("{0}EAFStartTime = '{1}'", _delimiter, this._EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     _delimiter = ",";
                     sqlStmt += values;
@@ -462,8 +466,8 @@ namespace SYTENEX.REF.Models
                     else
                     {
                         string val = this.HeatName;
-                        val = val.Replace("'", "''");
-                        values = String.Format("{0}HeatName = '{1}'", _delimiter, val);
+                        val = val?.Replace("'", "''");
+                        values = val == null ? String.Format("{0}HeatName = NULL", _delimiter) : String.Format("{0}HeatName = '{1}'", _delimiter, val);
                     }
                     _delimiter = ",";
                     sqlStmt += values;
@@ -498,6 +502,10 @@ namespace SYTENEX.REF.Models
                     this.EAFStartTimeDirty = false;
                     this.HeatNameDirty = false;
                     this.HeatIdDirty = false;
+                    this._EAFName_ORIG = this._EAFName;
+                    this._EAFStartTime_ORIG = this._EAFStartTime;
+                    this._HeatName_ORIG = this._HeatName;
+                    this._HeatId_ORIG = this._HeatId;
                 }
             }
             return _results;
@@ -520,8 +528,8 @@ namespace SYTENEX.REF.Models
         }
 
         /// <summary>
-        /// Picks columns by comparing current values with the _ORIG values captured at load, so a
-        /// column set back to its loaded value is left out. It neither reads nor clears the dirty
+        /// Picks columns by comparing current values with the _ORIG values captured at load or at
+        /// the last save, so a column set back to its original value is left out. It neither reads nor clears the dirty
         /// flags and does not refresh the originals. where is appended after a space as given, so
         /// it must include the WHERE keyword. Example: HeatId changed from 3 to 4 with where "WHERE
         /// EAFName = 'X'" gives UPDATE vEAFStatus SET HeatId = 4 WHERE EAFName = 'X'.
@@ -535,8 +543,8 @@ namespace SYTENEX.REF.Models
             if (this._EAFName != this._EAFName_ORIG)
             {
                 string val = this.EAFName;
-                val = val.Replace("'", "''");
-                values = String.Format("{0}EAFName = '{1}'", _delimiter, val);
+                val = val?.Replace("'", "''");
+                values = val == null ? String.Format("{0}EAFName = NULL", _delimiter) : String.Format("{0}EAFName = '{1}'", _delimiter, val);
                 _delimiter = ",";
                 sqlStmt += values;
             }
@@ -546,15 +554,15 @@ namespace SYTENEX.REF.Models
                 (this._EAFStartTime.HasValue
                     && this._EAFStartTime.GetValueOrDefault() != this._EAFStartTime_ORIG.GetValueOrDefault()))
                 {
-                values = this._EAFStartTime == null ? String.Format("{0}EAFStartTime = NULL", _delimiter) : String.Format("{0}EAFStartTime = '{1}'", _delimiter, this._EAFStartTime);
+                values = this._EAFStartTime == null ? String.Format("{0}EAFStartTime = NULL", _delimiter) : String.Format("{0}EAFStartTime = '{1}'", _delimiter, this._EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 _delimiter = ",";
                 sqlStmt += values;
             }
             if (this._HeatName != this._HeatName_ORIG)
             {
                 string val = this.HeatName;
-                val = val.Replace("'", "''");
-                values = String.Format("{0}HeatName = '{1}'", _delimiter, val);
+                val = val?.Replace("'", "''");
+                values = val == null ? String.Format("{0}HeatName = NULL", _delimiter) : String.Format("{0}HeatName = '{1}'", _delimiter, val);
                 _delimiter = ",";
                 sqlStmt += values;
             }
@@ -587,7 +595,7 @@ namespace SYTENEX.REF.Models
             if (bInsert)
             {
                 _results = Insert(database);
-                _results.IdentityValid();
+                _results?.IdentityValid();
                 if (_results != null && _results.RowCount > 0) { this.dirty = false; }
             }
             else
