@@ -572,8 +572,8 @@ namespace SYTENEX.REF.Models
 			{
 				columns += string.Format("{0}RootName", delimiter);
 				string temp = this.RootName;
-				temp = temp.Replace("'", "''");
-				values += string.Format("{0}'{1}'", delimiter, temp);
+				temp = temp?.Replace("'", "''");
+				values += temp == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, temp);
 				delimiter = ",";
 			}
 			if (this.RootTypeIdDirty == true)
@@ -675,7 +675,7 @@ namespace SYTENEX.REF.Models
 			}
 			returnStr += columns + ")";
 			returnStr += values + ")";
-			return returnStr;
+			return delimiter.Length > 0 ? returnStr : "";
 		}
 
 		public CommonLibrary.Database.InsertResults Insert(CommonLibrary.Database.Database database)
@@ -702,6 +702,19 @@ namespace SYTENEX.REF.Models
 					this.WorkerCommentsDirty = false;
 					this.SlideGateLeftOpenForPreheatDirty = false;
 					this.ComponentsDirty = false;
+					this._RootId_ORIG = this._RootId;
+					this._RootName_ORIG = this._RootName;
+					this._RootTypeId_ORIG = this._RootTypeId;
+					this._IsActive_ORIG = this._IsActive;
+					this._LocationId_ORIG = this._LocationId;
+					this._RootStateId_ORIG = this._RootStateId;
+					this._StateComments_ORIG = this._StateComments;
+					this._NeedsAttention_ORIG = this._NeedsAttention;
+					this._AttentionComments_ORIG = this._AttentionComments;
+					this._SupervisorInstructions_ORIG = this._SupervisorInstructions;
+					this._WorkerComments_ORIG = this._WorkerComments;
+					this._SlideGateLeftOpenForPreheat_ORIG = this._SlideGateLeftOpenForPreheat;
+					this._Components_ORIG = this._Components;
 				}
 			}
 			return results;
@@ -747,8 +760,8 @@ namespace SYTENEX.REF.Models
 					else
 					{
 					string temp = this.RootName;
-					temp = temp.Replace("'", "''");
-						updateStr = string.Format("{0}RootName = '{1}'", delimiter, temp); delimiter = ",";
+					temp = temp?.Replace("'", "''");
+						updateStr = temp == null ? string.Format("{0}RootName = NULL", delimiter) : string.Format("{0}RootName = '{1}'", delimiter, temp); delimiter = ",";
 					}
 					returnStr += updateStr;
 				}
@@ -915,6 +928,19 @@ namespace SYTENEX.REF.Models
 					this.WorkerCommentsDirty = false;
 					this.SlideGateLeftOpenForPreheatDirty = false;
 					this.ComponentsDirty = false;
+					this._RootId_ORIG = this._RootId;
+					this._RootName_ORIG = this._RootName;
+					this._RootTypeId_ORIG = this._RootTypeId;
+					this._IsActive_ORIG = this._IsActive;
+					this._LocationId_ORIG = this._LocationId;
+					this._RootStateId_ORIG = this._RootStateId;
+					this._StateComments_ORIG = this._StateComments;
+					this._NeedsAttention_ORIG = this._NeedsAttention;
+					this._AttentionComments_ORIG = this._AttentionComments;
+					this._SupervisorInstructions_ORIG = this._SupervisorInstructions;
+					this._WorkerComments_ORIG = this._WorkerComments;
+					this._SlideGateLeftOpenForPreheat_ORIG = this._SlideGateLeftOpenForPreheat;
+					this._Components_ORIG = this._Components;
 				}
 			}
 			return returnObj;
@@ -947,8 +973,8 @@ namespace SYTENEX.REF.Models
 			if (_RootName != _RootName_ORIG)
 			{
 				string temp = this.RootName;
-				temp = temp.Replace("'", "''");
-				updateStr = string.Format("{0}RootName = '{1}'", delimiter, temp); delimiter = ",";
+				temp = temp?.Replace("'", "''");
+				updateStr = temp == null ? string.Format("{0}RootName = NULL", delimiter) : string.Format("{0}RootName = '{1}'", delimiter, temp); delimiter = ",";
 				updateString += updateStr;
 			}
 			if (_RootTypeId != _RootTypeId_ORIG)
@@ -1055,7 +1081,7 @@ namespace SYTENEX.REF.Models
 			if (doInsert)
 			{
 				results = Insert(database);
-					results.IdentityValid();
+					results?.IdentityValid();
 					if ((results != null) && (results.RowCount > 0))
 				{
 					this.dirty = false;
@@ -1220,8 +1246,8 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						//No match, increment database column and reset structure column
-						columnIndex = columnIndex + 1;
+						//No match, retry the database column as a new start (or move past it) and reset structure column
+						if (structureIndex == 0) columnIndex = columnIndex + 1;
 						structureIndex = 0;
 						//Reset any added references;
 						returnValues.Clear();
