@@ -62,7 +62,7 @@ namespace SYTENEX.REF.Models
                     else
                     {
                         // reset since we didn't find a match
-                        expectedColumnIndex++;
+                        if (actualColumnIndex == 0) expectedColumnIndex++;
                         actualColumnIndex = 0;
                         mappings.Clear();
                     }
