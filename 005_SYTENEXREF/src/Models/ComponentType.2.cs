@@ -172,7 +172,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						x++;
+						if (y == 0) x++;
 						y = 0;
 						ResolvedColumns.Clear();
 					}
@@ -465,6 +465,7 @@ namespace SYTENEX.REF.Models
 				comma = ",";
 			}
 
+			if (comma.Length == 0) return "";
 			query = query + fieldList + ")";
 			query = query + insertValues + ")";
 
@@ -488,6 +489,12 @@ namespace SYTENEX.REF.Models
 					IsRepairDirty = false;
 					IsTrackedDirty = false;
 					SortOrderDirty = false;
+					_ComponentTypeId_ORIG = _ComponentTypeId;
+					_RootTypeId_ORIG = _RootTypeId;
+					_ComponentTypeName_ORIG = _ComponentTypeName;
+					_IsRepair_ORIG = _IsRepair;
+					_IsTracked_ORIG = _IsTracked;
+					_SortOrder_ORIG = _SortOrder;
 				}
 			}
 			return Identity;
@@ -582,7 +589,7 @@ namespace SYTENEX.REF.Models
 						query += item;
 				}
 				query += " WHERE ";
-				item = string.Format("ComponentTypeId = {0}", _ComponentTypeId);
+				item = string.Format("ComponentTypeId = {0}", _ComponentTypeId_ORIG != Constants.UNDEFINEDINT ? _ComponentTypeId_ORIG : _ComponentTypeId);
 				query += item;
 			}
 			if (dirty == false)
@@ -609,6 +616,12 @@ namespace SYTENEX.REF.Models
 					IsRepairDirty = false;
 					IsTrackedDirty = false;
 					SortOrderDirty = false;
+					_ComponentTypeId_ORIG = _ComponentTypeId;
+					_RootTypeId_ORIG = _RootTypeId;
+					_ComponentTypeName_ORIG = _ComponentTypeName;
+					_IsRepair_ORIG = _IsRepair;
+					_IsTracked_ORIG = _IsTracked;
+					_SortOrder_ORIG = _SortOrder;
 				}
 			}
 			return result;
@@ -683,7 +696,7 @@ namespace SYTENEX.REF.Models
 			}
 			Query += " ";
 			Query += where;
-			if (Query.Length > 0)
+			if (comma.Length > 0)
 			{
 				result = database.ExecuteUpdate(Query) > 0;
 			}
@@ -707,7 +720,7 @@ namespace SYTENEX.REF.Models
 			if (dbInsert)
 			{
 				Identity = Insert(database);
-				if (Identity.IdentityValid())
+				if (Identity != null && Identity.IdentityValid())
 				{
 					// Reset the current id.
 					_ComponentTypeId = Identity.Identity32.Value;
@@ -757,7 +770,7 @@ namespace SYTENEX.REF.Models
 			string item = "";
 
 			query += " WHERE ";
-			item = string.Format("ComponentTypeId = {0}" , _ComponentTypeId);
+			item = string.Format("ComponentTypeId = {0}" , _ComponentTypeId_ORIG != Constants.UNDEFINEDINT ? _ComponentTypeId_ORIG : _ComponentTypeId);
 			query += item;
 			return query;
 		}
