@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using CommonLibrary;
 using CommonLibrary.Database;
 
@@ -415,7 +416,7 @@ namespace SYTENEX.REF.Models
                else
                {
                   // Table Column does not match
-                  i++;
+                  if (j == 0) i++;
                   j = 0;
                   columns.Clear();
                }
@@ -455,7 +456,7 @@ namespace SYTENEX.REF.Models
       {
          vLadleCampaign model = null;
 
-         String sqlText = "SELECT * FROM vLadleCampaign WHERE ";
+         String sqlText = "SELECT * FROM vLadleCampaign";
 
          DataTable dt = database.ExecuteSelect(sqlText);
 
@@ -548,15 +549,15 @@ namespace SYTENEX.REF.Models
             insertText += String.Format("{0}RootName", seperator);
 
             String tmpRootName = RootName;
-            tmpRootName = tmpRootName.Replace("'", "''");
-            valueText += String.Format("{0}'{1}'", seperator, tmpRootName);
+            tmpRootName = tmpRootName?.Replace("'", "''");
+            valueText += tmpRootName == null ? String.Format("{0}null", seperator) : String.Format("{0}'{1}'", seperator, tmpRootName);
             seperator = ",";
          }
           
          if( ComponentTypeIdDirty == true )
          {
             insertText += String.Format("{0}ComponentTypeId", seperator);
-            valueText += String.Format("{0}{1}", seperator, _ComponentTypeId );
+            valueText += String.Format("{0}{1}", seperator, _ComponentTypeId?.ToString() ?? "NULL");
             seperator = ",";
          }
           
@@ -565,8 +566,8 @@ namespace SYTENEX.REF.Models
             insertText += String.Format("{0}ComponentTypeName", seperator);
 
             String tmpComponentTypeName = ComponentTypeName;
-            tmpComponentTypeName = tmpComponentTypeName.Replace("'", "''");
-            valueText += String.Format("{0}'{1}'", seperator, tmpComponentTypeName);
+            tmpComponentTypeName = tmpComponentTypeName?.Replace("'", "''");
+            valueText += tmpComponentTypeName == null ? String.Format("{0}null", seperator) : String.Format("{0}'{1}'", seperator, tmpComponentTypeName);
             seperator = ",";
          }
           
@@ -575,8 +576,8 @@ namespace SYTENEX.REF.Models
             insertText += String.Format("{0}PartName", seperator);
 
             String tmpPartName = PartName;
-            tmpPartName = tmpPartName.Replace("'", "''");
-            valueText += String.Format("{0}'{1}'", seperator, tmpPartName);
+            tmpPartName = tmpPartName?.Replace("'", "''");
+            valueText += tmpPartName == null ? String.Format("{0}null", seperator) : String.Format("{0}'{1}'", seperator, tmpPartName);
             seperator = ",";
          }
           
@@ -585,22 +586,22 @@ namespace SYTENEX.REF.Models
             insertText += String.Format("{0}VendorName", seperator);
 
             String tmpVendorName = VendorName;
-            tmpVendorName = tmpVendorName.Replace("'", "''");
-            valueText += String.Format("{0}'{1}'", seperator, tmpVendorName);
+            tmpVendorName = tmpVendorName?.Replace("'", "''");
+            valueText += tmpVendorName == null ? String.Format("{0}null", seperator) : String.Format("{0}'{1}'", seperator, tmpVendorName);
             seperator = ",";
          }
           
          if( TaskGroupInstanceIdDirty == true )
          {
             insertText += String.Format("{0}TaskGroupInstanceId", seperator);
-            valueText += String.Format("{0}{1}", seperator, _TaskGroupInstanceId );
+            valueText += String.Format("{0}{1}", seperator, _TaskGroupInstanceId?.ToString() ?? "NULL");
             seperator = ",";
          }
           
          if( InstallTimeDirty == true )
          {
             insertText += String.Format("{0}InstallTime", seperator);
-            valueText += String.Format("{0}'{1}'", seperator, _InstallTime );
+            valueText += _InstallTime == null ? String.Format("{0}null", seperator) : String.Format("{0}'{1}'", seperator, _InstallTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
             seperator = ",";
          }
           
@@ -609,15 +610,15 @@ namespace SYTENEX.REF.Models
             insertText += String.Format("{0}InstallWorkerId", seperator);
 
             String tmpInstallWorkerId = InstallWorkerId;
-            tmpInstallWorkerId = tmpInstallWorkerId.Replace("'", "''");
-            valueText += String.Format("{0}'{1}'", seperator, tmpInstallWorkerId);
+            tmpInstallWorkerId = tmpInstallWorkerId?.Replace("'", "''");
+            valueText += tmpInstallWorkerId == null ? String.Format("{0}null", seperator) : String.Format("{0}'{1}'", seperator, tmpInstallWorkerId);
             seperator = ",";
          }
           
          if( RemoveTimeDirty == true )
          {
             insertText += String.Format("{0}RemoveTime", seperator);
-            valueText += String.Format("{0}'{1}'", seperator, _RemoveTime );
+            valueText += _RemoveTime == null ? String.Format("{0}null", seperator) : String.Format("{0}'{1}'", seperator, _RemoveTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
             seperator = ",";
          }
           
@@ -626,8 +627,8 @@ namespace SYTENEX.REF.Models
             insertText += String.Format("{0}RemoveWorkerId", seperator);
 
             String tmpRemoveWorkerId = RemoveWorkerId;
-            tmpRemoveWorkerId = tmpRemoveWorkerId.Replace("'", "''");
-            valueText += String.Format("{0}'{1}'", seperator, tmpRemoveWorkerId);
+            tmpRemoveWorkerId = tmpRemoveWorkerId?.Replace("'", "''");
+            valueText += tmpRemoveWorkerId == null ? String.Format("{0}null", seperator) : String.Format("{0}'{1}'", seperator, tmpRemoveWorkerId);
             seperator = ",";
          }
           
@@ -636,8 +637,8 @@ namespace SYTENEX.REF.Models
             insertText += String.Format("{0}LastEvent", seperator);
 
             String tmpLastEvent = LastEvent;
-            tmpLastEvent = tmpLastEvent.Replace("'", "''");
-            valueText += String.Format("{0}'{1}'", seperator, tmpLastEvent);
+            tmpLastEvent = tmpLastEvent?.Replace("'", "''");
+            valueText += tmpLastEvent == null ? String.Format("{0}null", seperator) : String.Format("{0}'{1}'", seperator, tmpLastEvent);
             seperator = ",";
          }
           
@@ -646,8 +647,8 @@ namespace SYTENEX.REF.Models
             insertText += String.Format("{0}Metrics", seperator);
 
             String tmpMetrics = Metrics;
-            tmpMetrics = tmpMetrics.Replace("'", "''");
-            valueText += String.Format("{0}'{1}'", seperator, tmpMetrics);
+            tmpMetrics = tmpMetrics?.Replace("'", "''");
+            valueText += tmpMetrics == null ? String.Format("{0}null", seperator) : String.Format("{0}'{1}'", seperator, tmpMetrics);
             seperator = ",";
          }
           
@@ -656,11 +657,12 @@ namespace SYTENEX.REF.Models
             insertText += String.Format("{0}Workers", seperator);
 
             String tmpWorkers = Workers;
-            tmpWorkers = tmpWorkers.Replace("'", "''");
-            valueText += String.Format("{0}'{1}'", seperator, tmpWorkers);
+            tmpWorkers = tmpWorkers?.Replace("'", "''");
+            valueText += tmpWorkers == null ? String.Format("{0}null", seperator) : String.Format("{0}'{1}'", seperator, tmpWorkers);
             seperator = ",";
          }
           
+         if (seperator.Length == 0) return "";
          sqlText += insertText + ")";
          sqlText += valueText + ")";
 
@@ -696,6 +698,21 @@ namespace SYTENEX.REF.Models
                LastEventDirty = false;
                MetricsDirty = false;
                WorkersDirty = false;
+               _RootId_ORIG = _RootId;
+               _TaskId_ORIG = _TaskId;
+               _RootName_ORIG = _RootName;
+               _ComponentTypeId_ORIG = _ComponentTypeId;
+               _ComponentTypeName_ORIG = _ComponentTypeName;
+               _PartName_ORIG = _PartName;
+               _VendorName_ORIG = _VendorName;
+               _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+               _InstallTime_ORIG = _InstallTime;
+               _InstallWorkerId_ORIG = _InstallWorkerId;
+               _RemoveTime_ORIG = _RemoveTime;
+               _RemoveWorkerId_ORIG = _RemoveWorkerId;
+               _LastEvent_ORIG = _LastEvent;
+               _Metrics_ORIG = _Metrics;
+               _Workers_ORIG = _Workers;
       }
          }
 
@@ -873,7 +890,7 @@ namespace SYTENEX.REF.Models
                   }
                   else
                   {
-                     setText = String.Format("{0}InstallTime = '{1}'", seperator, _InstallTime);
+                     setText = String.Format("{0}InstallTime = '{1}'", seperator, _InstallTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                   }
                   
                   seperator = ",";
@@ -908,7 +925,7 @@ namespace SYTENEX.REF.Models
                   }
                   else
                   {
-                     setText = String.Format("{0}RemoveTime = '{1}'", seperator, _RemoveTime);
+                     setText = String.Format("{0}RemoveTime = '{1}'", seperator, _RemoveTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                   }
                   
                   seperator = ",";
@@ -1031,6 +1048,21 @@ namespace SYTENEX.REF.Models
                LastEventDirty = false;
                MetricsDirty = false;
                WorkersDirty = false;
+               _RootId_ORIG = _RootId;
+               _TaskId_ORIG = _TaskId;
+               _RootName_ORIG = _RootName;
+               _ComponentTypeId_ORIG = _ComponentTypeId;
+               _ComponentTypeName_ORIG = _ComponentTypeName;
+               _PartName_ORIG = _PartName;
+               _VendorName_ORIG = _VendorName;
+               _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+               _InstallTime_ORIG = _InstallTime;
+               _InstallWorkerId_ORIG = _InstallWorkerId;
+               _RemoveTime_ORIG = _RemoveTime;
+               _RemoveWorkerId_ORIG = _RemoveWorkerId;
+               _LastEvent_ORIG = _LastEvent;
+               _Metrics_ORIG = _Metrics;
+               _Workers_ORIG = _Workers;
             }
          }
 
@@ -1086,8 +1118,8 @@ namespace SYTENEX.REF.Models
                {
 
                   String tmpRootName = RootName;
-                  tmpRootName = tmpRootName.Replace("'", "''");
-                  setText = String.Format("{0}RootName = '{1}'", seperator, tmpRootName);
+                  tmpRootName = tmpRootName?.Replace("'", "''");
+                  setText = tmpRootName == null ? String.Format("{0}RootName = NULL", seperator) : String.Format("{0}RootName = '{1}'", seperator, tmpRootName);
                      
                   seperator = ",";
                   sqlText += setText;
@@ -1095,7 +1127,7 @@ namespace SYTENEX.REF.Models
                   
                if( _ComponentTypeId != _ComponentTypeId_ORIG )
                {
-                  setText = String.Format("{0}ComponentTypeId = {1}", seperator, _ComponentTypeId);
+                  setText = String.Format("{0}ComponentTypeId = {1}", seperator, _ComponentTypeId?.ToString() ?? "NULL");
                   
                   seperator = ",";
                   sqlText += setText;
@@ -1105,8 +1137,8 @@ namespace SYTENEX.REF.Models
                {
 
                   String tmpComponentTypeName = ComponentTypeName;
-                  tmpComponentTypeName = tmpComponentTypeName.Replace("'", "''");
-                  setText = String.Format("{0}ComponentTypeName = '{1}'", seperator, tmpComponentTypeName);
+                  tmpComponentTypeName = tmpComponentTypeName?.Replace("'", "''");
+                  setText = tmpComponentTypeName == null ? String.Format("{0}ComponentTypeName = NULL", seperator) : String.Format("{0}ComponentTypeName = '{1}'", seperator, tmpComponentTypeName);
                      
                   seperator = ",";
                   sqlText += setText;
@@ -1116,8 +1148,8 @@ namespace SYTENEX.REF.Models
                {
 
                   String tmpPartName = PartName;
-                  tmpPartName = tmpPartName.Replace("'", "''");
-                  setText = String.Format("{0}PartName = '{1}'", seperator, tmpPartName);
+                  tmpPartName = tmpPartName?.Replace("'", "''");
+                  setText = tmpPartName == null ? String.Format("{0}PartName = NULL", seperator) : String.Format("{0}PartName = '{1}'", seperator, tmpPartName);
                      
                   seperator = ",";
                   sqlText += setText;
@@ -1127,8 +1159,8 @@ namespace SYTENEX.REF.Models
                {
 
                   String tmpVendorName = VendorName;
-                  tmpVendorName = tmpVendorName.Replace("'", "''");
-                  setText = String.Format("{0}VendorName = '{1}'", seperator, tmpVendorName);
+                  tmpVendorName = tmpVendorName?.Replace("'", "''");
+                  setText = tmpVendorName == null ? String.Format("{0}VendorName = NULL", seperator) : String.Format("{0}VendorName = '{1}'", seperator, tmpVendorName);
                      
                   seperator = ",";
                   sqlText += setText;
@@ -1136,7 +1168,7 @@ namespace SYTENEX.REF.Models
                   
                if( _TaskGroupInstanceId != _TaskGroupInstanceId_ORIG )
                {
-                  setText = String.Format("{0}TaskGroupInstanceId = {1}", seperator, _TaskGroupInstanceId);
+                  setText = String.Format("{0}TaskGroupInstanceId = {1}", seperator, _TaskGroupInstanceId?.ToString() ?? "NULL");
                   
                   seperator = ",";
                   sqlText += setText;
@@ -1144,7 +1176,7 @@ namespace SYTENEX.REF.Models
                   
                if( _InstallTime != _InstallTime_ORIG )
                {
-                  setText = String.Format("{0}InstallTime = '{1}'", seperator, _InstallTime);
+                  setText = _InstallTime == null ? String.Format("{0}InstallTime = NULL", seperator) : String.Format("{0}InstallTime = '{1}'", seperator, _InstallTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                   
                   seperator = ",";
                   sqlText += setText;
@@ -1154,8 +1186,8 @@ namespace SYTENEX.REF.Models
                {
 
                   String tmpInstallWorkerId = InstallWorkerId;
-                  tmpInstallWorkerId = tmpInstallWorkerId.Replace("'", "''");
-                  setText = String.Format("{0}InstallWorkerId = '{1}'", seperator, tmpInstallWorkerId);
+                  tmpInstallWorkerId = tmpInstallWorkerId?.Replace("'", "''");
+                  setText = tmpInstallWorkerId == null ? String.Format("{0}InstallWorkerId = NULL", seperator) : String.Format("{0}InstallWorkerId = '{1}'", seperator, tmpInstallWorkerId);
                      
                   seperator = ",";
                   sqlText += setText;
@@ -1163,7 +1195,7 @@ namespace SYTENEX.REF.Models
                   
                if( _RemoveTime != _RemoveTime_ORIG )
                {
-                  setText = String.Format("{0}RemoveTime = '{1}'", seperator, _RemoveTime);
+                  setText = _RemoveTime == null ? String.Format("{0}RemoveTime = NULL", seperator) : String.Format("{0}RemoveTime = '{1}'", seperator, _RemoveTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                   
                   seperator = ",";
                   sqlText += setText;
@@ -1173,8 +1205,8 @@ namespace SYTENEX.REF.Models
                {
 
                   String tmpRemoveWorkerId = RemoveWorkerId;
-                  tmpRemoveWorkerId = tmpRemoveWorkerId.Replace("'", "''");
-                  setText = String.Format("{0}RemoveWorkerId = '{1}'", seperator, tmpRemoveWorkerId);
+                  tmpRemoveWorkerId = tmpRemoveWorkerId?.Replace("'", "''");
+                  setText = tmpRemoveWorkerId == null ? String.Format("{0}RemoveWorkerId = NULL", seperator) : String.Format("{0}RemoveWorkerId = '{1}'", seperator, tmpRemoveWorkerId);
                      
                   seperator = ",";
                   sqlText += setText;
@@ -1184,8 +1216,8 @@ namespace SYTENEX.REF.Models
                {
 
                   String tmpLastEvent = LastEvent;
-                  tmpLastEvent = tmpLastEvent.Replace("'", "''");
-                  setText = String.Format("{0}LastEvent = '{1}'", seperator, tmpLastEvent);
+                  tmpLastEvent = tmpLastEvent?.Replace("'", "''");
+                  setText = tmpLastEvent == null ? String.Format("{0}LastEvent = NULL", seperator) : String.Format("{0}LastEvent = '{1}'", seperator, tmpLastEvent);
                      
                   seperator = ",";
                   sqlText += setText;
@@ -1195,8 +1227,8 @@ namespace SYTENEX.REF.Models
                {
 
                   String tmpMetrics = Metrics;
-                  tmpMetrics = tmpMetrics.Replace("'", "''");
-                  setText = String.Format("{0}Metrics = '{1}'", seperator, tmpMetrics);
+                  tmpMetrics = tmpMetrics?.Replace("'", "''");
+                  setText = tmpMetrics == null ? String.Format("{0}Metrics = NULL", seperator) : String.Format("{0}Metrics = '{1}'", seperator, tmpMetrics);
                      
                   seperator = ",";
                   sqlText += setText;
@@ -1206,8 +1238,8 @@ namespace SYTENEX.REF.Models
                {
 
                   String tmpWorkers = Workers;
-                  tmpWorkers = tmpWorkers.Replace("'", "''");
-                  setText = String.Format("{0}Workers = '{1}'", seperator, tmpWorkers);
+                  tmpWorkers = tmpWorkers?.Replace("'", "''");
+                  setText = tmpWorkers == null ? String.Format("{0}Workers = NULL", seperator) : String.Format("{0}Workers = '{1}'", seperator, tmpWorkers);
                      
                   seperator = ",";
                   sqlText += setText;
@@ -1216,7 +1248,7 @@ namespace SYTENEX.REF.Models
          sqlText += " ";
          sqlText += where;
 
-         if ( sqlText.Length > 0 )
+         if ( seperator.Length > 0 )
          {
             successFlag = database.ExecuteUpdate(sqlText)>0;
          }
@@ -1243,7 +1275,7 @@ namespace SYTENEX.REF.Models
          {
             ir = Insert(database);
 
-            ir.IdentityValid();
+            if (ir != null) ir.IdentityValid();
             
             if(ir !=null && ir.RowCount > 0 )
             {
