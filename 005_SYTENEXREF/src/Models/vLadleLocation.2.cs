@@ -320,7 +320,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        colStart++;
+                        if (expectedColStart == 0) colStart++;
                         expectedColStart = 0;
                         aliasColumnNames.Clear();
                     }
@@ -559,7 +559,7 @@ namespace SYTENEX.REF.Models
         {
             vLadleLocation selectResult = null;
 
-            string selectQuery = string.Format("SELECT * FROM vLadleLocation WHERE ");
+            string selectQuery = string.Format("SELECT * FROM vLadleLocation");
             DataTable selectTable = database.ExecuteSelect(selectQuery);
             if (selectTable.Rows.Count > 0)
             {
@@ -717,8 +717,8 @@ namespace SYTENEX.REF.Models
             {
                 columns += string.Format("{0}HeatName", delim);
                 string HeatName = this.HeatName;
-                HeatName = HeatName.Replace("'", "''");
-                values += string.Format("{0}'{1}'", delim, HeatName);
+                HeatName = HeatName?.Replace("'", "''");
+                values += HeatName == null ? string.Format("{0}null", delim) : string.Format("{0}'{1}'", delim, HeatName);
                 delim = ",";
             }
             if (LocationStateIdDirty)
@@ -734,6 +734,7 @@ namespace SYTENEX.REF.Models
                 }
                 delim = ",";
             }
+            if (delim.Length == 0) return "";
             insertCommand += columns + ")";
             insertCommand += values + ")";
             return insertCommand;
@@ -764,6 +765,16 @@ namespace SYTENEX.REF.Models
                     HeatIdDirty = false;
                     HeatNameDirty = false;
                     LocationStateIdDirty = false;
+                    _LocationId_ORIG = _LocationId;
+                    _RootTypeId_ORIG = _RootTypeId;
+                    _LocationName_ORIG = _LocationName;
+                    _IsActive_ORIG = _IsActive;
+                    _LocationTypeId_ORIG = _LocationTypeId;
+                    _SortOrder_ORIG = _SortOrder;
+                    _RootId_ORIG = _RootId;
+                    _HeatId_ORIG = _HeatId;
+                    _HeatName_ORIG = _HeatName;
+                    _LocationStateId_ORIG = _LocationStateId;
                 }
             }
 
@@ -958,6 +969,16 @@ namespace SYTENEX.REF.Models
                     HeatIdDirty = false;
                     HeatNameDirty = false;
                     LocationStateIdDirty = false;
+                    _LocationId_ORIG = _LocationId;
+                    _RootTypeId_ORIG = _RootTypeId;
+                    _LocationName_ORIG = _LocationName;
+                    _IsActive_ORIG = _IsActive;
+                    _LocationTypeId_ORIG = _LocationTypeId;
+                    _SortOrder_ORIG = _SortOrder;
+                    _RootId_ORIG = _RootId;
+                    _HeatId_ORIG = _HeatId;
+                    _HeatName_ORIG = _HeatName;
+                    _LocationStateId_ORIG = _LocationStateId;
                 }
             }
             return Success;
@@ -1021,45 +1042,45 @@ namespace SYTENEX.REF.Models
             }
             if (_LocationTypeId != _LocationTypeId_ORIG)
             {
-                newpart = string.Format("{0}LocationTypeId = {1}", delim, _LocationTypeId);
+                newpart = string.Format("{0}LocationTypeId = {1}", delim, _LocationTypeId?.ToString() ?? "NULL");
                 delim = ",";
                 updateCommand += newpart;
             }
             if (_SortOrder != _SortOrder_ORIG)
             {
-                newpart = string.Format("{0}SortOrder = {1}", delim, _SortOrder);
+                newpart = string.Format("{0}SortOrder = {1}", delim, _SortOrder?.ToString() ?? "NULL");
                 delim = ",";
                 updateCommand += newpart;
             }
             if (_RootId != _RootId_ORIG)
             {
-                newpart = string.Format("{0}RootId = {1}", delim, _RootId);
+                newpart = string.Format("{0}RootId = {1}", delim, _RootId?.ToString() ?? "NULL");
                 delim = ",";
                 updateCommand += newpart;
             }
             if (_HeatId != _HeatId_ORIG)
             {
-                newpart = string.Format("{0}HeatId = {1}", delim, _HeatId);
+                newpart = string.Format("{0}HeatId = {1}", delim, _HeatId?.ToString() ?? "NULL");
                 delim = ",";
                 updateCommand += newpart;
             }
             if (_HeatName != _HeatName_ORIG)
             {
                 string HeatName = this.HeatName;
-                HeatName = HeatName.Replace("'", "''");
-                newpart = string.Format("{0}HeatName = '{1}'", delim, HeatName);
+                HeatName = HeatName?.Replace("'", "''");
+                newpart = HeatName == null ? string.Format("{0}HeatName = NULL", delim) : string.Format("{0}HeatName = '{1}'", delim, HeatName);
                 delim = ",";
                 updateCommand += newpart;
             }
             if (_LocationStateId != _LocationStateId_ORIG)
             {
-                newpart = string.Format("{0}LocationStateId = {1}", delim, _LocationStateId);
+                newpart = string.Format("{0}LocationStateId = {1}", delim, _LocationStateId?.ToString() ?? "NULL");
                 delim = ",";
                 updateCommand += newpart;
             }
             updateCommand += " ";
             updateCommand += where;
-            if (updateCommand.Length > 0)
+            if (delim.Length > 0)
             {
                 Success = (database.ExecuteUpdate(updateCommand) > 0);
             }
@@ -1088,7 +1109,7 @@ namespace SYTENEX.REF.Models
             if (insert)
             {   // No records found, create a new one
                 insertResult = Insert(database);
-                insertResult.IdentityValid();
+                if (insertResult != null) insertResult.IdentityValid();
                 if ((insertResult != null) && (insertResult.RowCount > 0))
                 {   // Reset dirty properties
                     dirty = false;
