@@ -315,7 +315,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        x ++;
+                        if (y == 0) x ++;
                         y = 0;
                         columns.Clear();
                     }
@@ -717,7 +717,7 @@ namespace SYTENEX.REF.Models
         {
             vLadleWOComponents model = null;
 
-            string sqlCommand = @"SELECT * FROM vLadleWOComponents WHERE ";
+            string sqlCommand = @"SELECT * FROM vLadleWOComponents";
             DataTable results = database.ExecuteSelect(sqlCommand);
 
             if (results.Rows.Count > 0)
@@ -866,8 +866,8 @@ namespace SYTENEX.REF.Models
             {
                 columns += String.Format("{0}StateComments", separator);
                 String holdStateComments = this.StateComments;
-                holdStateComments = holdStateComments.Replace("'", "''");
-                values += String.Format("{0}'{1}'", separator, holdStateComments);
+                holdStateComments = holdStateComments?.Replace("'", "''");
+                values += holdStateComments == null ? String.Format("{0}null", separator) : String.Format("{0}'{1}'", separator, holdStateComments);
                 separator = ",";
             }
 
@@ -882,8 +882,8 @@ namespace SYTENEX.REF.Models
             {
                 columns += String.Format("{0}AttentionComments", separator);
                 String holdAttentionComments = this.AttentionComments;
-                holdAttentionComments = holdAttentionComments.Replace("'", "''");
-                values += String.Format("{0}'{1}'", separator, holdAttentionComments);
+                holdAttentionComments = holdAttentionComments?.Replace("'", "''");
+                values += holdAttentionComments == null ? String.Format("{0}null", separator) : String.Format("{0}'{1}'", separator, holdAttentionComments);
                 separator = ",";
             }
 
@@ -891,8 +891,8 @@ namespace SYTENEX.REF.Models
             {
                 columns += String.Format("{0}SupervisorInstructions", separator);
                 String holdSupervisorInstructions = this.SupervisorInstructions;
-                holdSupervisorInstructions = holdSupervisorInstructions.Replace("'", "''");
-                values += String.Format("{0}'{1}'", separator, holdSupervisorInstructions);
+                holdSupervisorInstructions = holdSupervisorInstructions?.Replace("'", "''");
+                values += holdSupervisorInstructions == null ? String.Format("{0}null", separator) : String.Format("{0}'{1}'", separator, holdSupervisorInstructions);
                 separator = ",";
             }
 
@@ -900,8 +900,8 @@ namespace SYTENEX.REF.Models
             {
                 columns += String.Format("{0}WorkerComments", separator);
                 String holdWorkerComments = this.WorkerComments;
-                holdWorkerComments = holdWorkerComments.Replace("'", "''");
-                values += String.Format("{0}'{1}'", separator, holdWorkerComments);
+                holdWorkerComments = holdWorkerComments?.Replace("'", "''");
+                values += holdWorkerComments == null ? String.Format("{0}null", separator) : String.Format("{0}'{1}'", separator, holdWorkerComments);
                 separator = ",";
             }
 
@@ -920,6 +920,7 @@ namespace SYTENEX.REF.Models
             }
 
 
+            if (separator.Length == 0) return "";
             sqlCommand += columns;
             sqlCommand += ")";
             sqlCommand += values;
@@ -962,6 +963,18 @@ namespace SYTENEX.REF.Models
                         SupervisorInstructionsDirty = false;
                         WorkerCommentsDirty = false;
                         SlideGateLeftOpenForPreheatDirty = false;
+                        _RootId_ORIG = _RootId;
+                        _RootName_ORIG = _RootName;
+                        _RootTypeId_ORIG = _RootTypeId;
+                        _IsActive_ORIG = _IsActive;
+                        _LocationId_ORIG = _LocationId;
+                        _RootStateId_ORIG = _RootStateId;
+                        _StateComments_ORIG = _StateComments;
+                        _NeedsAttention_ORIG = _NeedsAttention;
+                        _AttentionComments_ORIG = _AttentionComments;
+                        _SupervisorInstructions_ORIG = _SupervisorInstructions;
+                        _WorkerComments_ORIG = _WorkerComments;
+                        _SlideGateLeftOpenForPreheat_ORIG = _SlideGateLeftOpenForPreheat;
                     }
                 }
             }
@@ -1219,6 +1232,18 @@ namespace SYTENEX.REF.Models
                     SupervisorInstructionsDirty = false;
                     WorkerCommentsDirty = false;
                     SlideGateLeftOpenForPreheatDirty = false;
+                    _RootId_ORIG = _RootId;
+                    _RootName_ORIG = _RootName;
+                    _RootTypeId_ORIG = _RootTypeId;
+                    _IsActive_ORIG = _IsActive;
+                    _LocationId_ORIG = _LocationId;
+                    _RootStateId_ORIG = _RootStateId;
+                    _StateComments_ORIG = _StateComments;
+                    _NeedsAttention_ORIG = _NeedsAttention;
+                    _AttentionComments_ORIG = _AttentionComments;
+                    _SupervisorInstructions_ORIG = _SupervisorInstructions;
+                    _WorkerComments_ORIG = _WorkerComments;
+                    _SlideGateLeftOpenForPreheat_ORIG = _SlideGateLeftOpenForPreheat;
                 }
             }
 
@@ -1318,8 +1343,8 @@ namespace SYTENEX.REF.Models
             if (this._StateComments != this._StateComments_ORIG)
             {
                 String holdStateComments = this.StateComments;
-                holdStateComments = holdStateComments.Replace("'", "''");
-                updateData = String.Format("{0}StateComments = '{1}'", separator, holdStateComments);
+                holdStateComments = holdStateComments?.Replace("'", "''");
+                updateData = holdStateComments == null ? String.Format("{0}StateComments = NULL", separator) : String.Format("{0}StateComments = '{1}'", separator, holdStateComments);
                 separator = ",";
                 sqlCommand += updateData;
             }
@@ -1334,8 +1359,8 @@ namespace SYTENEX.REF.Models
             if (this._AttentionComments != this._AttentionComments_ORIG)
             {
                 String holdAttentionComments = this.AttentionComments;
-                holdAttentionComments = holdAttentionComments.Replace("'", "''");
-                updateData = String.Format("{0}AttentionComments = '{1}'", separator, holdAttentionComments);
+                holdAttentionComments = holdAttentionComments?.Replace("'", "''");
+                updateData = holdAttentionComments == null ? String.Format("{0}AttentionComments = NULL", separator) : String.Format("{0}AttentionComments = '{1}'", separator, holdAttentionComments);
                 separator = ",";
                 sqlCommand += updateData;
             }
@@ -1343,8 +1368,8 @@ namespace SYTENEX.REF.Models
             if (this._SupervisorInstructions != this._SupervisorInstructions_ORIG)
             {
                 String holdSupervisorInstructions = this.SupervisorInstructions;
-                holdSupervisorInstructions = holdSupervisorInstructions.Replace("'", "''");
-                updateData = String.Format("{0}SupervisorInstructions = '{1}'", separator, holdSupervisorInstructions);
+                holdSupervisorInstructions = holdSupervisorInstructions?.Replace("'", "''");
+                updateData = holdSupervisorInstructions == null ? String.Format("{0}SupervisorInstructions = NULL", separator) : String.Format("{0}SupervisorInstructions = '{1}'", separator, holdSupervisorInstructions);
                 separator = ",";
                 sqlCommand += updateData;
             }
@@ -1352,8 +1377,8 @@ namespace SYTENEX.REF.Models
             if (this._WorkerComments != this._WorkerComments_ORIG)
             {
                 String holdWorkerComments = this.WorkerComments;
-                holdWorkerComments = holdWorkerComments.Replace("'", "''");
-                updateData = String.Format("{0}WorkerComments = '{1}'", separator, holdWorkerComments);
+                holdWorkerComments = holdWorkerComments?.Replace("'", "''");
+                updateData = holdWorkerComments == null ? String.Format("{0}WorkerComments = NULL", separator) : String.Format("{0}WorkerComments = '{1}'", separator, holdWorkerComments);
                 separator = ",";
                 sqlCommand += updateData;
             }
@@ -1375,7 +1400,7 @@ namespace SYTENEX.REF.Models
 
             sqlCommand += " " + where;
 
-            if (sqlCommand.Length > 0)
+            if (separator.Length > 0)
             {
                 result = database.ExecuteUpdate(sqlCommand) > 0;
             }
@@ -1411,7 +1436,7 @@ namespace SYTENEX.REF.Models
             if (insert)
             {
                 results = Insert(database);
-                results.IdentityValid();
+                if (results != null) results.IdentityValid();
                 if (results != null)
                 {
                     if (results.RowCount > 0)
