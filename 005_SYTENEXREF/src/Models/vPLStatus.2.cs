@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using CommonLibrary;
 using CommonLibrary.Database;
 
@@ -439,7 +440,7 @@ namespace SYTENEX.REF.Models
                }
                else
                {
-                  currentPosition++;
+                  if (baseStringSearchIndex == 0) currentPosition++;
                   baseStringSearchIndex = 0;
                   resolvedColumns.Clear();
                }
@@ -850,7 +851,7 @@ namespace SYTENEX.REF.Models
       public static vPLStatus SelectOne(CommonLibrary.Database.Database database)
       {
          vPLStatus row = null;
-         string sql = "SELECT * FROM vPLStatus WHERE ";
+         string sql = "SELECT * FROM vPLStatus";
 
          DataTable table = database.ExecuteSelect(sql);
          if (table.Rows.Count > 0)
@@ -989,8 +990,8 @@ namespace SYTENEX.REF.Models
          {
             fields += string.Format("{0}SequenceName", delimiter);
             string tempSequenceName = SequenceName;
-            tempSequenceName = tempSequenceName.Replace("'", "''");
-            values += string.Format("{0}'{1}'", delimiter, tempSequenceName);
+            tempSequenceName = tempSequenceName?.Replace("'", "''");
+            values += tempSequenceName == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, tempSequenceName);
 
             delimiter = ",";
          }
@@ -1007,8 +1008,8 @@ namespace SYTENEX.REF.Models
          {
             fields += string.Format("{0}LocationStateName", delimiter);
             string tempLocationStateName = LocationStateName;
-            tempLocationStateName = tempLocationStateName.Replace("'", "''");
-            values += string.Format("{0}'{1}'", delimiter, tempLocationStateName);
+            tempLocationStateName = tempLocationStateName?.Replace("'", "''");
+            values += tempLocationStateName == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, tempLocationStateName);
 
             delimiter = ",";
          }
@@ -1019,7 +1020,7 @@ namespace SYTENEX.REF.Models
             if (_TundishFinalSince.HasValue == false)
                values += string.Format("{0}null", delimiter);
             else
-               values += string.Format("{0}'{1}'", delimiter, _TundishFinalSince);
+               values += string.Format("{0}'{1}'", delimiter, _TundishFinalSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 
             delimiter = ",";
          }
@@ -1030,7 +1031,7 @@ namespace SYTENEX.REF.Models
             if (_ReadyForUseSince.HasValue == false)
                values += string.Format("{0}null", delimiter);
             else
-               values += string.Format("{0}'{1}'", delimiter, _ReadyForUseSince);
+               values += string.Format("{0}'{1}'", delimiter, _ReadyForUseSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 
             delimiter = ",";
          }
@@ -1041,7 +1042,7 @@ namespace SYTENEX.REF.Models
             if (_AimDeskullTime.HasValue == false)
                values += string.Format("{0}null", delimiter);
             else
-               values += string.Format("{0}'{1}'", delimiter, _AimDeskullTime);
+               values += string.Format("{0}'{1}'", delimiter, _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 
             delimiter = ",";
          }
@@ -1050,8 +1051,8 @@ namespace SYTENEX.REF.Models
          {
             fields += string.Format("{0}SupervisorComments", delimiter);
             string tempSupervisorComments = SupervisorComments;
-            tempSupervisorComments = tempSupervisorComments.Replace("'", "''");
-            values += string.Format("{0}'{1}'", delimiter, tempSupervisorComments);
+            tempSupervisorComments = tempSupervisorComments?.Replace("'", "''");
+            values += tempSupervisorComments == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, tempSupervisorComments);
 
             delimiter = ",";
          }
@@ -1060,8 +1061,8 @@ namespace SYTENEX.REF.Models
          {
             fields += string.Format("{0}OperatorComments", delimiter);
             string tempOperatorComments = OperatorComments;
-            tempOperatorComments = tempOperatorComments.Replace("'", "''");
-            values += string.Format("{0}'{1}'", delimiter, tempOperatorComments);
+            tempOperatorComments = tempOperatorComments?.Replace("'", "''");
+            values += tempOperatorComments == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, tempOperatorComments);
 
             delimiter = ",";
          }
@@ -1070,8 +1071,8 @@ namespace SYTENEX.REF.Models
          {
             fields += string.Format("{0}Metrics", delimiter);
             string tempMetrics = Metrics;
-            tempMetrics = tempMetrics.Replace("'", "''");
-            values += string.Format("{0}'{1}'", delimiter, tempMetrics);
+            tempMetrics = tempMetrics?.Replace("'", "''");
+            values += tempMetrics == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, tempMetrics);
 
             delimiter = ",";
          }
@@ -1080,13 +1081,14 @@ namespace SYTENEX.REF.Models
          {
             fields += string.Format("{0}LastRefurbishment", delimiter);
             string tempLastRefurbishment = LastRefurbishment;
-            tempLastRefurbishment = tempLastRefurbishment.Replace("'", "''");
-            values += string.Format("{0}'{1}'", delimiter, tempLastRefurbishment);
+            tempLastRefurbishment = tempLastRefurbishment?.Replace("'", "''");
+            values += tempLastRefurbishment == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, tempLastRefurbishment);
 
             delimiter = ",";
          }
 
          //This is added at the end
+         if (delimiter.Length == 0) return "";
          sql += fields + ")";
          sql += values + ")";
 
@@ -1124,6 +1126,23 @@ namespace SYTENEX.REF.Models
                   OperatorCommentsDirty = false;
                   MetricsDirty = false;
                   LastRefurbishmentDirty = false;
+                  _RootId_ORIG = _RootId;
+                  _RootName_ORIG = _RootName;
+                  _IsActive_ORIG = _IsActive;
+                  _RootStateId_ORIG = _RootStateId;
+                  _LocationId_ORIG = _LocationId;
+                  _LocationName_ORIG = _LocationName;
+                  _SequenceId_ORIG = _SequenceId;
+                  _SequenceName_ORIG = _SequenceName;
+                  _LocationStateId_ORIG = _LocationStateId;
+                  _LocationStateName_ORIG = _LocationStateName;
+                  _TundishFinalSince_ORIG = _TundishFinalSince;
+                  _ReadyForUseSince_ORIG = _ReadyForUseSince;
+                  _AimDeskullTime_ORIG = _AimDeskullTime;
+                  _SupervisorComments_ORIG = _SupervisorComments;
+                  _OperatorComments_ORIG = _OperatorComments;
+                  _Metrics_ORIG = _Metrics;
+                  _LastRefurbishment_ORIG = _LastRefurbishment;
                }
             }
          }
@@ -1301,7 +1320,7 @@ namespace SYTENEX.REF.Models
                }
                else
                {
-                  tempSQL = string.Format("{0}TundishFinalSince = '{1}'", delimiter, _TundishFinalSince);
+                  tempSQL = string.Format("{0}TundishFinalSince = '{1}'", delimiter, _TundishFinalSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                }
                delimiter = ",";
                sql += tempSQL;
@@ -1317,7 +1336,7 @@ namespace SYTENEX.REF.Models
                }
                else
                {
-                  tempSQL = string.Format("{0}ReadyForUseSince = '{1}'", delimiter, _ReadyForUseSince);
+                  tempSQL = string.Format("{0}ReadyForUseSince = '{1}'", delimiter, _ReadyForUseSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                }
                delimiter = ",";
                sql += tempSQL;
@@ -1333,7 +1352,7 @@ namespace SYTENEX.REF.Models
                }
                else
                {
-                  tempSQL = string.Format("{0}AimDeskullTime = '{1}'", delimiter, _AimDeskullTime);
+                  tempSQL = string.Format("{0}AimDeskullTime = '{1}'", delimiter, _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                }
                delimiter = ",";
                sql += tempSQL;
@@ -1451,6 +1470,23 @@ namespace SYTENEX.REF.Models
                   OperatorCommentsDirty = false;
                   MetricsDirty = false;
                   LastRefurbishmentDirty = false;
+                  _RootId_ORIG = _RootId;
+                  _RootName_ORIG = _RootName;
+                  _IsActive_ORIG = _IsActive;
+                  _RootStateId_ORIG = _RootStateId;
+                  _LocationId_ORIG = _LocationId;
+                  _LocationName_ORIG = _LocationName;
+                  _SequenceId_ORIG = _SequenceId;
+                  _SequenceName_ORIG = _SequenceName;
+                  _LocationStateId_ORIG = _LocationStateId;
+                  _LocationStateName_ORIG = _LocationStateName;
+                  _TundishFinalSince_ORIG = _TundishFinalSince;
+                  _ReadyForUseSince_ORIG = _ReadyForUseSince;
+                  _AimDeskullTime_ORIG = _AimDeskullTime;
+                  _SupervisorComments_ORIG = _SupervisorComments;
+                  _OperatorComments_ORIG = _OperatorComments;
+                  _Metrics_ORIG = _Metrics;
+                  _LastRefurbishment_ORIG = _LastRefurbishment;
             }
          }
          return success;
@@ -1500,7 +1536,7 @@ namespace SYTENEX.REF.Models
 
          if (_RootStateId != _RootStateId_ORIG)
          {
-            tempSQL = string.Format("{0}RootStateId = {1}", delimiter, _RootStateId);
+            tempSQL = string.Format("{0}RootStateId = {1}", delimiter, _RootStateId?.ToString() ?? "NULL");
             delimiter = ",";
             sql += tempSQL;
          }
@@ -1523,7 +1559,7 @@ namespace SYTENEX.REF.Models
 
          if (_SequenceId != _SequenceId_ORIG)
          {
-            tempSQL = string.Format("{0}SequenceId = {1}", delimiter, _SequenceId);
+            tempSQL = string.Format("{0}SequenceId = {1}", delimiter, _SequenceId?.ToString() ?? "NULL");
             delimiter = ",";
             sql += tempSQL;
          }
@@ -1531,8 +1567,8 @@ namespace SYTENEX.REF.Models
          if (_SequenceName != _SequenceName_ORIG)
          {
             string tempSequenceName = SequenceName;
-            tempSequenceName = tempSequenceName.Replace("'", "''");
-            tempSQL = string.Format("{0}SequenceName = '{1}'", delimiter, tempSequenceName);
+            tempSequenceName = tempSequenceName?.Replace("'", "''");
+            tempSQL = tempSequenceName == null ? string.Format("{0}SequenceName = NULL", delimiter) : string.Format("{0}SequenceName = '{1}'", delimiter, tempSequenceName);
             delimiter = ",";
             sql += tempSQL;
          }
@@ -1547,29 +1583,29 @@ namespace SYTENEX.REF.Models
          if (_LocationStateName != _LocationStateName_ORIG)
          {
             string tempLocationStateName = LocationStateName;
-            tempLocationStateName = tempLocationStateName.Replace("'", "''");
-            tempSQL = string.Format("{0}LocationStateName = '{1}'", delimiter, tempLocationStateName);
+            tempLocationStateName = tempLocationStateName?.Replace("'", "''");
+            tempSQL = tempLocationStateName == null ? string.Format("{0}LocationStateName = NULL", delimiter) : string.Format("{0}LocationStateName = '{1}'", delimiter, tempLocationStateName);
             delimiter = ",";
             sql += tempSQL;
          }
 
          if (_TundishFinalSince != _TundishFinalSince_ORIG)
          {
-            tempSQL = string.Format("{0}TundishFinalSince = '{1}'", delimiter, _TundishFinalSince);
+            tempSQL = _TundishFinalSince == null ? string.Format("{0}TundishFinalSince = NULL", delimiter) : string.Format("{0}TundishFinalSince = '{1}'", delimiter, _TundishFinalSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
             delimiter = ",";
             sql += tempSQL;
          }
 
          if (_ReadyForUseSince != _ReadyForUseSince_ORIG)
          {
-            tempSQL = string.Format("{0}ReadyForUseSince = '{1}'", delimiter, _ReadyForUseSince);
+            tempSQL = _ReadyForUseSince == null ? string.Format("{0}ReadyForUseSince = NULL", delimiter) : string.Format("{0}ReadyForUseSince = '{1}'", delimiter, _ReadyForUseSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
             delimiter = ",";
             sql += tempSQL;
          }
 
          if (_AimDeskullTime != _AimDeskullTime_ORIG)
          {
-            tempSQL = string.Format("{0}AimDeskullTime = '{1}'", delimiter, _AimDeskullTime);
+            tempSQL = _AimDeskullTime == null ? string.Format("{0}AimDeskullTime = NULL", delimiter) : string.Format("{0}AimDeskullTime = '{1}'", delimiter, _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
             delimiter = ",";
             sql += tempSQL;
          }
@@ -1577,8 +1613,8 @@ namespace SYTENEX.REF.Models
          if (_SupervisorComments != _SupervisorComments_ORIG)
          {
             string tempSupervisorComments = SupervisorComments;
-            tempSupervisorComments = tempSupervisorComments.Replace("'", "''");
-            tempSQL = string.Format("{0}SupervisorComments = '{1}'", delimiter, tempSupervisorComments);
+            tempSupervisorComments = tempSupervisorComments?.Replace("'", "''");
+            tempSQL = tempSupervisorComments == null ? string.Format("{0}SupervisorComments = NULL", delimiter) : string.Format("{0}SupervisorComments = '{1}'", delimiter, tempSupervisorComments);
             delimiter = ",";
             sql += tempSQL;
          }
@@ -1586,8 +1622,8 @@ namespace SYTENEX.REF.Models
          if (_OperatorComments != _OperatorComments_ORIG)
          {
             string tempOperatorComments = OperatorComments;
-            tempOperatorComments = tempOperatorComments.Replace("'", "''");
-            tempSQL = string.Format("{0}OperatorComments = '{1}'", delimiter, tempOperatorComments);
+            tempOperatorComments = tempOperatorComments?.Replace("'", "''");
+            tempSQL = tempOperatorComments == null ? string.Format("{0}OperatorComments = NULL", delimiter) : string.Format("{0}OperatorComments = '{1}'", delimiter, tempOperatorComments);
             delimiter = ",";
             sql += tempSQL;
          }
@@ -1595,8 +1631,8 @@ namespace SYTENEX.REF.Models
          if (_Metrics != _Metrics_ORIG)
          {
             string tempMetrics = Metrics;
-            tempMetrics = tempMetrics.Replace("'", "''");
-            tempSQL = string.Format("{0}Metrics = '{1}'", delimiter, tempMetrics);
+            tempMetrics = tempMetrics?.Replace("'", "''");
+            tempSQL = tempMetrics == null ? string.Format("{0}Metrics = NULL", delimiter) : string.Format("{0}Metrics = '{1}'", delimiter, tempMetrics);
             delimiter = ",";
             sql += tempSQL;
          }
@@ -1604,8 +1640,8 @@ namespace SYTENEX.REF.Models
          if (_LastRefurbishment != _LastRefurbishment_ORIG)
          {
             string tempLastRefurbishment = LastRefurbishment;
-            tempLastRefurbishment = tempLastRefurbishment.Replace("'", "''");
-            tempSQL = string.Format("{0}LastRefurbishment = '{1}'", delimiter, tempLastRefurbishment);
+            tempLastRefurbishment = tempLastRefurbishment?.Replace("'", "''");
+            tempSQL = tempLastRefurbishment == null ? string.Format("{0}LastRefurbishment = NULL", delimiter) : string.Format("{0}LastRefurbishment = '{1}'", delimiter, tempLastRefurbishment);
             delimiter = ",";
             sql += tempSQL;
          }
@@ -1613,7 +1649,7 @@ namespace SYTENEX.REF.Models
          //This is added at the end
          sql += " ";
          sql += where;
-         if (sql.Length > 0)
+         if (delimiter.Length > 0)
          {
             success = database.ExecuteUpdate(sql) > 0;
          }
@@ -1639,7 +1675,7 @@ namespace SYTENEX.REF.Models
          {
             result = Insert(database);
 
-            result.IdentityValid();
+            if (result != null) result.IdentityValid();
             if (result != null)
             {
                //If the insert did not error reset the record or we could get duplicate keys
