@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using CommonLibrary;
 using CommonLibrary.Database;
 
@@ -167,7 +168,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sourceColumnIndex++;
+						if (poccoColumnIndex == 0) sourceColumnIndex++;
 						poccoColumnIndex = 0;
 						dicColumns.Clear();
 					}
@@ -521,7 +522,7 @@ namespace SYTENEX.REF.Models
 		public static vPart SelectOne(Database database)
 		{
 			vPart objvPart = null;
-			string strSQL = "SELECT * FROM vPart WHERE ";
+			string strSQL = "SELECT * FROM vPart";
 			DataTable dt = database.ExecuteSelect(strSQL);
 			if (dt.Rows.Count > 0)
 			{
@@ -613,24 +614,24 @@ namespace SYTENEX.REF.Models
 			{
 				strSQLcolumns += $"{strSQLdelimiter}Description";
 				string strDescription = Description;
-				strDescription = strDescription.Replace("'", "''");
-				strSQLvalues += $"{strSQLdelimiter}'{strDescription}'";
+				strDescription = strDescription?.Replace("'", "''");
+				strSQLvalues += strDescription == null ? $"{strSQLdelimiter}null" : $"{strSQLdelimiter}'{strDescription}'";
 				strSQLdelimiter = ",";
 			}
 			if (SkuDirty)
 			{
 				strSQLcolumns += $"{strSQLdelimiter}SKU";
 				string strSKU = Sku;
-				strSKU = strSKU.Replace("'", "''");
-				strSQLvalues += $"{strSQLdelimiter}'{strSKU}'";
+				strSKU = strSKU?.Replace("'", "''");
+				strSQLvalues += strSKU == null ? $"{strSQLdelimiter}null" : $"{strSQLdelimiter}'{strSKU}'";
 				strSQLdelimiter = ",";
 			}
 			if (UnitDirty)
 			{
 				strSQLcolumns += $"{strSQLdelimiter}Unit";
 				string strUnit = Unit;
-				strUnit = strUnit.Replace("'", "''");
-				strSQLvalues += $"{strSQLdelimiter}'{strUnit}'";
+				strUnit = strUnit?.Replace("'", "''");
+				strSQLvalues += strUnit == null ? $"{strSQLdelimiter}null" : $"{strSQLdelimiter}'{strUnit}'";
 				strSQLdelimiter = ",";
 			}
 			if (RootIdDirty)
@@ -687,7 +688,7 @@ namespace SYTENEX.REF.Models
 				}
 				else
 				{
-					strSQLvalues += $"{strSQLdelimiter}'{_RefurbishRequiredDate}'";
+					strSQLvalues += $"{strSQLdelimiter}'{_RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				}
 				strSQLdelimiter = ",";
 			}
@@ -700,7 +701,7 @@ namespace SYTENEX.REF.Models
 				}
 				else
 				{
-					strSQLvalues += $"{strSQLdelimiter}'{_DepartureDate}'";
+					strSQLvalues += $"{strSQLdelimiter}'{_DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				}
 				strSQLdelimiter = ",";
 			}
@@ -713,7 +714,7 @@ namespace SYTENEX.REF.Models
 				}
 				else
 				{
-					strSQLvalues += $"{strSQLdelimiter}'{_EstimatedArrivalDate}'";
+					strSQLvalues += $"{strSQLdelimiter}'{_EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				}
 				strSQLdelimiter = ",";
 			}
@@ -726,7 +727,7 @@ namespace SYTENEX.REF.Models
 				}
 				else
 				{
-					strSQLvalues += $"{strSQLdelimiter}'{_ArrivalDate}'";
+					strSQLvalues += $"{strSQLdelimiter}'{_ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				}
 				strSQLdelimiter = ",";
 			}
@@ -734,8 +735,8 @@ namespace SYTENEX.REF.Models
 			{
 				strSQLcolumns += $"{strSQLdelimiter}Comments";
 				string strComments = Comments;
-				strComments = strComments.Replace("'", "''");
-				strSQLvalues += $"{strSQLdelimiter}'{strComments}'";
+				strComments = strComments?.Replace("'", "''");
+				strSQLvalues += strComments == null ? $"{strSQLdelimiter}null" : $"{strSQLdelimiter}'{strComments}'";
 				strSQLdelimiter = ",";
 			}
 			if (IsActiveDirty)
@@ -748,8 +749,8 @@ namespace SYTENEX.REF.Models
 			{
 				strSQLcolumns += $"{strSQLdelimiter}ComponentTypeIds";
 				string strComponentTypeIds = ComponentTypeIds;
-				strComponentTypeIds = strComponentTypeIds.Replace("'", "''");
-				strSQLvalues += $"{strSQLdelimiter}'{strComponentTypeIds}'";
+				strComponentTypeIds = strComponentTypeIds?.Replace("'", "''");
+				strSQLvalues += strComponentTypeIds == null ? $"{strSQLdelimiter}null" : $"{strSQLdelimiter}'{strComponentTypeIds}'";
 				strSQLdelimiter = ",";
 			}
 			if (IsTrackedDirty)
@@ -769,18 +770,19 @@ namespace SYTENEX.REF.Models
 			{
 				strSQLcolumns += $"{strSQLdelimiter}Vendor";
 				string strVendor = Vendor;
-				strVendor = strVendor.Replace("'", "''");
-				strSQLvalues += $"{strSQLdelimiter}'{strVendor}'";
+				strVendor = strVendor?.Replace("'", "''");
+				strSQLvalues += strVendor == null ? $"{strSQLdelimiter}null" : $"{strSQLdelimiter}'{strVendor}'";
 				strSQLdelimiter = ",";
 			}
 			if (RefurbishVendorDirty)
 			{
 				strSQLcolumns += $"{strSQLdelimiter}RefurbishVendor";
 				string strRefurbishVendor = RefurbishVendor;
-				strRefurbishVendor = strRefurbishVendor.Replace("'", "''");
-				strSQLvalues += $"{strSQLdelimiter}'{strRefurbishVendor}'";
+				strRefurbishVendor = strRefurbishVendor?.Replace("'", "''");
+				strSQLvalues += strRefurbishVendor == null ? $"{strSQLdelimiter}null" : $"{strSQLdelimiter}'{strRefurbishVendor}'";
 				strSQLdelimiter = ",";
 			}
+			if (strSQLdelimiter.Length == 0) return "";
 			strSQLinsert += strSQLcolumns + ")";
 			strSQLinsert += strSQLvalues + ")";
 			return strSQLinsert;
@@ -820,6 +822,25 @@ namespace SYTENEX.REF.Models
 					IsTrackedDirty = false;
 					VendorDirty = false;
 					RefurbishVendorDirty = false;
+					_Description_ORIG = _Description;
+					_SKU_ORIG = _SKU;
+					_Unit_ORIG = _Unit;
+					_RootId_ORIG = _RootId;
+					_PartLifeStateId_ORIG = _PartLifeStateId;
+					_RefurbishRequiredByWorkerId_ORIG = _RefurbishRequiredByWorkerId;
+					_RefurbishRequiredDate_ORIG = _RefurbishRequiredDate;
+					_DepartureDate_ORIG = _DepartureDate;
+					_EstimatedArrivalDate_ORIG = _EstimatedArrivalDate;
+					_ArrivalDate_ORIG = _ArrivalDate;
+					_Comments_ORIG = _Comments;
+					_IsActive_ORIG = _IsActive;
+					_ComponentTypeIds_ORIG = _ComponentTypeIds;
+					_IsTracked_ORIG = _IsTracked;
+					_Vendor_ORIG = _Vendor;
+					_RefurbishVendor_ORIG = _RefurbishVendor;
+					_PartId_ORIG = _PartId;
+					_PartName_ORIG = _PartName;
+					_PartStateId_ORIG = _PartStateId;
 				}
 			}
 			return insertResult;
@@ -986,7 +1007,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						strUpdateClause = $"{strDelimiter}RefurbishRequiredDate = '{_RefurbishRequiredDate}'";
+						strUpdateClause = $"{strDelimiter}RefurbishRequiredDate = '{_RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 					}
 					strDelimiter = ",";
 					strSQLupdate += strUpdateClause;
@@ -1000,7 +1021,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						strUpdateClause = $"{strDelimiter}DepartureDate = '{_DepartureDate}'";
+						strUpdateClause = $"{strDelimiter}DepartureDate = '{_DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 					}
 					strDelimiter = ",";
 					strSQLupdate += strUpdateClause;
@@ -1014,7 +1035,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						strUpdateClause = $"{strDelimiter}EstimatedArrivalDate = '{_EstimatedArrivalDate}'";
+						strUpdateClause = $"{strDelimiter}EstimatedArrivalDate = '{_EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 					}
 					strDelimiter = ",";
 					strSQLupdate += strUpdateClause;
@@ -1028,7 +1049,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						strUpdateClause = $"{strDelimiter}ArrivalDate = '{_ArrivalDate}'";
+						strUpdateClause = $"{strDelimiter}ArrivalDate = '{_ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 					}
 					strDelimiter = ",";
 					strSQLupdate += strUpdateClause;
@@ -1160,6 +1181,25 @@ namespace SYTENEX.REF.Models
 					IsTrackedDirty = false;
 					VendorDirty = false;
 					RefurbishVendorDirty = false;
+					_Description_ORIG = _Description;
+					_SKU_ORIG = _SKU;
+					_Unit_ORIG = _Unit;
+					_RootId_ORIG = _RootId;
+					_PartLifeStateId_ORIG = _PartLifeStateId;
+					_RefurbishRequiredByWorkerId_ORIG = _RefurbishRequiredByWorkerId;
+					_RefurbishRequiredDate_ORIG = _RefurbishRequiredDate;
+					_DepartureDate_ORIG = _DepartureDate;
+					_EstimatedArrivalDate_ORIG = _EstimatedArrivalDate;
+					_ArrivalDate_ORIG = _ArrivalDate;
+					_Comments_ORIG = _Comments;
+					_IsActive_ORIG = _IsActive;
+					_ComponentTypeIds_ORIG = _ComponentTypeIds;
+					_IsTracked_ORIG = _IsTracked;
+					_Vendor_ORIG = _Vendor;
+					_RefurbishVendor_ORIG = _RefurbishVendor;
+					_PartId_ORIG = _PartId;
+					_PartName_ORIG = _PartName;
+					_PartStateId_ORIG = _PartStateId;
 				}
 			}
 			return success;
@@ -1214,36 +1254,36 @@ namespace SYTENEX.REF.Models
 			if (_Description != _Description_ORIG)
 			{
 				string strDescription = Description;
-				strDescription = strDescription.Replace("'", "''");
-				update = $"{stringDelimiter}Description = '{strDescription}'";
+				strDescription = strDescription?.Replace("'", "''");
+				update = strDescription == null ? $"{stringDelimiter}Description = NULL" : $"{stringDelimiter}Description = '{strDescription}'";
 				stringDelimiter = ",";
 				sqlUpdate += update;
 			}
 			if (_SKU != _SKU_ORIG)
 			{
 				string strSKU = Sku;
-				strSKU = strSKU.Replace("'", "''");
-				update = $"{stringDelimiter}SKU = '{strSKU}'";
+				strSKU = strSKU?.Replace("'", "''");
+				update = strSKU == null ? $"{stringDelimiter}SKU = NULL" : $"{stringDelimiter}SKU = '{strSKU}'";
 				stringDelimiter = ",";
 				sqlUpdate += update;
 			}
 			if (_Unit != _Unit_ORIG)
 			{
 				string strUnit = Unit;
-				strUnit = strUnit.Replace("'", "''");
-				update = $"{stringDelimiter}Unit = '{strUnit}'";
+				strUnit = strUnit?.Replace("'", "''");
+				update = strUnit == null ? $"{stringDelimiter}Unit = NULL" : $"{stringDelimiter}Unit = '{strUnit}'";
 				stringDelimiter = ",";
 				sqlUpdate += update;
 			}
 			if (_RootId != _RootId_ORIG)
 			{
-				update = $"{stringDelimiter}RootId = {_RootId}";
+				update = $"{stringDelimiter}RootId = {_RootId?.ToString() ?? "NULL"}";
 				stringDelimiter = ",";
 				sqlUpdate += update;
 			}
 			if (_PartLifeStateId != _PartLifeStateId_ORIG)
 			{
-				update = $"{stringDelimiter}PartLifeStateId = {_PartLifeStateId}";
+				update = $"{stringDelimiter}PartLifeStateId = {_PartLifeStateId?.ToString() ?? "NULL"}";
 				stringDelimiter = ",";
 				sqlUpdate += update;
 			}
@@ -1255,39 +1295,39 @@ namespace SYTENEX.REF.Models
 			}
 			if (_RefurbishRequiredByWorkerId != _RefurbishRequiredByWorkerId_ORIG)
 			{
-				update = $"{stringDelimiter}RefurbishRequiredByWorkerId = {_RefurbishRequiredByWorkerId}";
+				update = $"{stringDelimiter}RefurbishRequiredByWorkerId = {_RefurbishRequiredByWorkerId?.ToString() ?? "NULL"}";
 				stringDelimiter = ",";
 				sqlUpdate += update;
 			}
 			if (_RefurbishRequiredDate != _RefurbishRequiredDate_ORIG)
 			{
-				update = $"{stringDelimiter}RefurbishRequiredDate = '{_RefurbishRequiredDate}'";
+				update = _RefurbishRequiredDate == null ? $"{stringDelimiter}RefurbishRequiredDate = NULL" : $"{stringDelimiter}RefurbishRequiredDate = '{_RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				stringDelimiter = ",";
 				sqlUpdate += update;
 			}
 			if (_DepartureDate != _DepartureDate_ORIG)
 			{
-				update = $"{stringDelimiter}DepartureDate = '{_DepartureDate}'";
+				update = _DepartureDate == null ? $"{stringDelimiter}DepartureDate = NULL" : $"{stringDelimiter}DepartureDate = '{_DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				stringDelimiter = ",";
 				sqlUpdate += update;
 			}
 			if (_EstimatedArrivalDate != _EstimatedArrivalDate_ORIG)
 			{
-				update = $"{stringDelimiter}EstimatedArrivalDate = '{_EstimatedArrivalDate}'";
+				update = _EstimatedArrivalDate == null ? $"{stringDelimiter}EstimatedArrivalDate = NULL" : $"{stringDelimiter}EstimatedArrivalDate = '{_EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				stringDelimiter = ",";
 				sqlUpdate += update;
 			}
 			if (_ArrivalDate != _ArrivalDate_ORIG)
 			{
-				update = $"{stringDelimiter}ArrivalDate = '{_ArrivalDate}'";
+				update = _ArrivalDate == null ? $"{stringDelimiter}ArrivalDate = NULL" : $"{stringDelimiter}ArrivalDate = '{_ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				stringDelimiter = ",";
 				sqlUpdate += update;
 			}
 			if (_Comments != _Comments_ORIG)
 			{
 				string strComments = Comments;
-				strComments = strComments.Replace("'", "''");
-				update = $"{stringDelimiter}Comments = '{strComments}'";
+				strComments = strComments?.Replace("'", "''");
+				update = strComments == null ? $"{stringDelimiter}Comments = NULL" : $"{stringDelimiter}Comments = '{strComments}'";
 				stringDelimiter = ",";
 				sqlUpdate += update;
 			}
@@ -1300,36 +1340,36 @@ namespace SYTENEX.REF.Models
 			if (_ComponentTypeIds != _ComponentTypeIds_ORIG)
 			{
 				string strComponentTypeIds = ComponentTypeIds;
-				strComponentTypeIds = strComponentTypeIds.Replace("'", "''");
-				update = $"{stringDelimiter}ComponentTypeIds = '{strComponentTypeIds}'";
+				strComponentTypeIds = strComponentTypeIds?.Replace("'", "''");
+				update = strComponentTypeIds == null ? $"{stringDelimiter}ComponentTypeIds = NULL" : $"{stringDelimiter}ComponentTypeIds = '{strComponentTypeIds}'";
 				stringDelimiter = ",";
 				sqlUpdate += update;
 			}
 			if (_IsTracked != _IsTracked_ORIG)
 			{
-				update = $"{stringDelimiter}IsTracked = {_IsTracked}";
+				update = $"{stringDelimiter}IsTracked = {_IsTracked?.ToString() ?? "NULL"}";
 				stringDelimiter = ",";
 				sqlUpdate += update;
 			}
 			if (_Vendor != _Vendor_ORIG)
 			{
 				string strVendor = Vendor;
-				strVendor = strVendor.Replace("'", "''");
-				update = $"{stringDelimiter}Vendor = '{strVendor}'";
+				strVendor = strVendor?.Replace("'", "''");
+				update = strVendor == null ? $"{stringDelimiter}Vendor = NULL" : $"{stringDelimiter}Vendor = '{strVendor}'";
 				stringDelimiter = ",";
 				sqlUpdate += update;
 			}
 			if (_RefurbishVendor != _RefurbishVendor_ORIG)
 			{
 				string strRefurbishVendor = RefurbishVendor;
-				strRefurbishVendor = strRefurbishVendor.Replace("'", "''");
-				update = $"{stringDelimiter}RefurbishVendor = '{strRefurbishVendor}'";
+				strRefurbishVendor = strRefurbishVendor?.Replace("'", "''");
+				update = strRefurbishVendor == null ? $"{stringDelimiter}RefurbishVendor = NULL" : $"{stringDelimiter}RefurbishVendor = '{strRefurbishVendor}'";
 				stringDelimiter = ",";
 				sqlUpdate += update;
 			}
 			sqlUpdate += " ";
 			sqlUpdate += where;
-			if (sqlUpdate.Length > 0)
+			if (stringDelimiter.Length > 0)
 			{
 				success = database.ExecuteUpdate(sqlUpdate) > 0;
 			}
@@ -1354,7 +1394,7 @@ namespace SYTENEX.REF.Models
 			if (insertFlag)
 			{
 				insertResult = Insert(database);
-				insertResult.IdentityValid();
+				if (insertResult != null) insertResult.IdentityValid();
 				if (insertResult != null && insertResult.RowCount > 0)
 				{
 					dirty = false;
