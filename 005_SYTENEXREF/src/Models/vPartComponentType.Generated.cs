@@ -2,6 +2,7 @@ namespace SYTENEX.REF.Models {
 	using System;
 	using System.Collections.Generic;
 	using System.Data;
+	using System.Globalization;
 	using CommonLibrary;
 	using CommonLibrary.Database;
 	
@@ -618,7 +619,7 @@ namespace SYTENEX.REF.Models {
 					}
 					else
 					{
-						sourceColumnIndex += 1;
+						if (columnNameIndex == 0) sourceColumnIndex += 1;
 						columnNameIndex = 0;
 						resolvedColumns.Clear();
 					}
@@ -671,7 +672,7 @@ namespace SYTENEX.REF.Models {
 		/* Accessor Functions Sort/Filter */
 		public static vPartComponentType SelectOne(Database database) {
 			vPartComponentType result = null;
-			string sqlStatement = string.Format("SELECT * FROM vPartComponentType WHERE ");
+			string sqlStatement = string.Format("SELECT * FROM vPartComponentType");
 			DataTable dTable = database.ExecuteSelect(sqlStatement);
 
 			if (dTable.Rows.Count > 0)
@@ -732,128 +733,129 @@ namespace SYTENEX.REF.Models {
 			if (this.PartIdDirty) {
 
 				sqlColumns += string.Format("{0}PartId", columnPrefix);
-				sqlValues += string.Format("{0}{1}", columnPrefix, this._PartId);
+				sqlValues += string.Format("{0}{1}", columnPrefix, this._PartId?.ToString() ?? "NULL");
 				columnPrefix = ",";
 			}
 
 			if (this.PartNameDirty) {
 				string newPartName = this.PartName;
-				newPartName = newPartName.Replace("'", "''");
+				newPartName = newPartName?.Replace("'", "''");
 
 				sqlColumns += string.Format("{0}PartName", columnPrefix);
-				sqlValues += string.Format("{0}'{1}'", columnPrefix, newPartName);
+				sqlValues += newPartName == null ? string.Format("{0}null", columnPrefix) : string.Format("{0}'{1}'", columnPrefix, newPartName);
 				columnPrefix = ",";
 			}
 
 			if (this.DescriptionDirty) {
 				string newDescription = this.Description;
-				newDescription = newDescription.Replace("'", "''");
+				newDescription = newDescription?.Replace("'", "''");
 
 				sqlColumns += string.Format("{0}Description", columnPrefix);
-				sqlValues += string.Format("{0}'{1}'", columnPrefix, newDescription);
+				sqlValues += newDescription == null ? string.Format("{0}null", columnPrefix) : string.Format("{0}'{1}'", columnPrefix, newDescription);
 				columnPrefix = ",";
 			}
 
 			if (this.SkuDirty) {
 				string newSku = this.Sku;
-				newSku = newSku.Replace("'", "''");
+				newSku = newSku?.Replace("'", "''");
 
 				sqlColumns += string.Format("{0}SKU", columnPrefix);
-				sqlValues += string.Format("{0}'{1}'", columnPrefix, newSku);
+				sqlValues += newSku == null ? string.Format("{0}null", columnPrefix) : string.Format("{0}'{1}'", columnPrefix, newSku);
 				columnPrefix = ",";
 			}
 
 			if (this.UnitDirty) {
 				string newUnit = this.Unit;
-				newUnit = newUnit.Replace("'", "''");
+				newUnit = newUnit?.Replace("'", "''");
 
 				sqlColumns += string.Format("{0}Unit", columnPrefix);
-				sqlValues += string.Format("{0}'{1}'", columnPrefix, newUnit);
+				sqlValues += newUnit == null ? string.Format("{0}null", columnPrefix) : string.Format("{0}'{1}'", columnPrefix, newUnit);
 				columnPrefix = ",";
 			}
 
 			if (this.RefurbishVendorDirty) {
 				string newRefurbishVendor = this.RefurbishVendor;
-				newRefurbishVendor = newRefurbishVendor.Replace("'", "''");
+				newRefurbishVendor = newRefurbishVendor?.Replace("'", "''");
 
 				sqlColumns += string.Format("{0}RefurbishVendor", columnPrefix);
-				sqlValues += string.Format("{0}'{1}'", columnPrefix, newRefurbishVendor);
+				sqlValues += newRefurbishVendor == null ? string.Format("{0}null", columnPrefix) : string.Format("{0}'{1}'", columnPrefix, newRefurbishVendor);
 				columnPrefix = ",";
 			}
 
 			if (this.RefurbishRequiredByWorkerIdDirty) {
 
 				sqlColumns += string.Format("{0}RefurbishRequiredByWorkerId", columnPrefix);
-				sqlValues += string.Format("{0}{1}", columnPrefix, this._RefurbishRequiredByWorkerId);
+				sqlValues += string.Format("{0}{1}", columnPrefix, this._RefurbishRequiredByWorkerId?.ToString() ?? "NULL");
 				columnPrefix = ",";
 			}
 
 			if (this.RefurbishRequiredDateDirty) {
 
 				sqlColumns += string.Format("{0}RefurbishRequiredDate", columnPrefix);
-				sqlValues += string.Format("{0}'{1}'", columnPrefix, this._RefurbishRequiredDate);
+				sqlValues += this._RefurbishRequiredDate == null ? string.Format("{0}null", columnPrefix) : string.Format("{0}'{1}'", columnPrefix, this._RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				columnPrefix = ",";
 			}
 
 			if (this.DepartureDateDirty) {
 
 				sqlColumns += string.Format("{0}DepartureDate", columnPrefix);
-				sqlValues += string.Format("{0}'{1}'", columnPrefix, this._DepartureDate);
+				sqlValues += this._DepartureDate == null ? string.Format("{0}null", columnPrefix) : string.Format("{0}'{1}'", columnPrefix, this._DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				columnPrefix = ",";
 			}
 
 			if (this.EstimatedArrivalDateDirty) {
 
 				sqlColumns += string.Format("{0}EstimatedArrivalDate", columnPrefix);
-				sqlValues += string.Format("{0}'{1}'", columnPrefix, this._EstimatedArrivalDate);
+				sqlValues += this._EstimatedArrivalDate == null ? string.Format("{0}null", columnPrefix) : string.Format("{0}'{1}'", columnPrefix, this._EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				columnPrefix = ",";
 			}
 
 			if (this.ArrivalDateDirty) {
 
 				sqlColumns += string.Format("{0}ArrivalDate", columnPrefix);
-				sqlValues += string.Format("{0}'{1}'", columnPrefix, this._ArrivalDate);
+				sqlValues += this._ArrivalDate == null ? string.Format("{0}null", columnPrefix) : string.Format("{0}'{1}'", columnPrefix, this._ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				columnPrefix = ",";
 			}
 
 			if (this.IsActiveDirty) {
 
 				sqlColumns += string.Format("{0}IsActive", columnPrefix);
-				sqlValues += string.Format("{0}{1}", columnPrefix, this._IsActive);
+				sqlValues += string.Format("{0}{1}", columnPrefix, this._IsActive?.ToString() ?? "NULL");
 				columnPrefix = ",";
 			}
 
 			if (this.VendorDirty) {
 				string newVendor = this.Vendor;
-				newVendor = newVendor.Replace("'", "''");
+				newVendor = newVendor?.Replace("'", "''");
 
 				sqlColumns += string.Format("{0}Vendor", columnPrefix);
-				sqlValues += string.Format("{0}'{1}'", columnPrefix, newVendor);
+				sqlValues += newVendor == null ? string.Format("{0}null", columnPrefix) : string.Format("{0}'{1}'", columnPrefix, newVendor);
 				columnPrefix = ",";
 			}
 
 			if (this.PartStateIdDirty) {
 
 				sqlColumns += string.Format("{0}PartStateId", columnPrefix);
-				sqlValues += string.Format("{0}{1}", columnPrefix, this._PartStateId);
+				sqlValues += string.Format("{0}{1}", columnPrefix, this._PartStateId?.ToString() ?? "NULL");
 				columnPrefix = ",";
 			}
 
 			if (this.PartInUseStateIdDirty) {
 
 				sqlColumns += string.Format("{0}PartInUseStateId", columnPrefix);
-				sqlValues += string.Format("{0}{1}", columnPrefix, this._PartInUseStateId);
+				sqlValues += string.Format("{0}{1}", columnPrefix, this._PartInUseStateId?.ToString() ?? "NULL");
 				columnPrefix = ",";
 			}
 
 			if (this.PartLifeStateIdDirty) {
 
 				sqlColumns += string.Format("{0}PartLifeStateId", columnPrefix);
-				sqlValues += string.Format("{0}{1}", columnPrefix, this._PartLifeStateId);
+				sqlValues += string.Format("{0}{1}", columnPrefix, this._PartLifeStateId?.ToString() ?? "NULL");
 				columnPrefix = ",";
 			}
 
 			
+			if (columnPrefix.Length == 0) return "";
 			insertStatement += sqlColumns + ")";
 			insertStatement += sqlValues + ")";
 			return insertStatement;
@@ -884,6 +886,23 @@ namespace SYTENEX.REF.Models {
 					this.PartStateIdDirty = false;
 					this.PartInUseStateIdDirty = false;
 					this.PartLifeStateIdDirty = false;
+					this._ComponentTypeId_ORIG = this._ComponentTypeId;
+					this._PartId_ORIG = this._PartId;
+					this._PartName_ORIG = this._PartName;
+					this._Description_ORIG = this._Description;
+					this._SKU_ORIG = this._SKU;
+					this._Unit_ORIG = this._Unit;
+					this._RefurbishVendor_ORIG = this._RefurbishVendor;
+					this._RefurbishRequiredByWorkerId_ORIG = this._RefurbishRequiredByWorkerId;
+					this._RefurbishRequiredDate_ORIG = this._RefurbishRequiredDate;
+					this._DepartureDate_ORIG = this._DepartureDate;
+					this._EstimatedArrivalDate_ORIG = this._EstimatedArrivalDate;
+					this._ArrivalDate_ORIG = this._ArrivalDate;
+					this._IsActive_ORIG = this._IsActive;
+					this._Vendor_ORIG = this._Vendor;
+					this._PartStateId_ORIG = this._PartStateId;
+					this._PartInUseStateId_ORIG = this._PartInUseStateId;
+					this._PartLifeStateId_ORIG = this._PartLifeStateId;
 				}
 			}
 			return newID;
@@ -1013,7 +1032,7 @@ namespace SYTENEX.REF.Models {
 						sqlColumns = string.Format("{0}RefurbishRequiredDate = NULL", columnPrefix, this._RefurbishRequiredDate);
 					}
 					else {
-						sqlColumns = string.Format("{0}RefurbishRequiredDate = '{1}'", columnPrefix, this._RefurbishRequiredDate);
+						sqlColumns = string.Format("{0}RefurbishRequiredDate = '{1}'", columnPrefix, this._RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 					columnPrefix = ",";
 					updateStatement += sqlColumns;
@@ -1025,7 +1044,7 @@ namespace SYTENEX.REF.Models {
 						sqlColumns = string.Format("{0}DepartureDate = NULL", columnPrefix, this._DepartureDate);
 					}
 					else {
-						sqlColumns = string.Format("{0}DepartureDate = '{1}'", columnPrefix, this._DepartureDate);
+						sqlColumns = string.Format("{0}DepartureDate = '{1}'", columnPrefix, this._DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 					columnPrefix = ",";
 					updateStatement += sqlColumns;
@@ -1037,7 +1056,7 @@ namespace SYTENEX.REF.Models {
 						sqlColumns = string.Format("{0}EstimatedArrivalDate = NULL", columnPrefix, this._EstimatedArrivalDate);
 					}
 					else {
-						sqlColumns = string.Format("{0}EstimatedArrivalDate = '{1}'", columnPrefix, this._EstimatedArrivalDate);
+						sqlColumns = string.Format("{0}EstimatedArrivalDate = '{1}'", columnPrefix, this._EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 					columnPrefix = ",";
 					updateStatement += sqlColumns;
@@ -1049,7 +1068,7 @@ namespace SYTENEX.REF.Models {
 						sqlColumns = string.Format("{0}ArrivalDate = NULL", columnPrefix, this._ArrivalDate);
 					}
 					else {
-						sqlColumns = string.Format("{0}ArrivalDate = '{1}'", columnPrefix, this._ArrivalDate);
+						sqlColumns = string.Format("{0}ArrivalDate = '{1}'", columnPrefix, this._ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
 					columnPrefix = ",";
 					updateStatement += sqlColumns;
@@ -1148,6 +1167,23 @@ namespace SYTENEX.REF.Models {
 					this.PartStateIdDirty = false;
 					this.PartInUseStateIdDirty = false;
 					this.PartLifeStateIdDirty = false;
+					this._ComponentTypeId_ORIG = this._ComponentTypeId;
+					this._PartId_ORIG = this._PartId;
+					this._PartName_ORIG = this._PartName;
+					this._Description_ORIG = this._Description;
+					this._SKU_ORIG = this._SKU;
+					this._Unit_ORIG = this._Unit;
+					this._RefurbishVendor_ORIG = this._RefurbishVendor;
+					this._RefurbishRequiredByWorkerId_ORIG = this._RefurbishRequiredByWorkerId;
+					this._RefurbishRequiredDate_ORIG = this._RefurbishRequiredDate;
+					this._DepartureDate_ORIG = this._DepartureDate;
+					this._EstimatedArrivalDate_ORIG = this._EstimatedArrivalDate;
+					this._ArrivalDate_ORIG = this._ArrivalDate;
+					this._IsActive_ORIG = this._IsActive;
+					this._Vendor_ORIG = this._Vendor;
+					this._PartStateId_ORIG = this._PartStateId;
+					this._PartInUseStateId_ORIG = this._PartInUseStateId;
+					this._PartLifeStateId_ORIG = this._PartLifeStateId;
 				}
 			}
 			return success;
@@ -1176,116 +1212,116 @@ namespace SYTENEX.REF.Models {
 			}
 
 			if (this._PartId != this._PartId_ORIG) {
-				sqlColumns = string.Format("{0}PartId = {1}", columnPrefix, this._PartId);
+				sqlColumns = string.Format("{0}PartId = {1}", columnPrefix, this._PartId?.ToString() ?? "NULL");
 				columnPrefix = ",";
 				updateStatement += sqlColumns;
 			}
 
 			if (this._PartName != this._PartName_ORIG) {
 				string newPartName = this.PartName;
-				newPartName = newPartName.Replace("'", "''");
-				sqlColumns = string.Format("{0}PartName = '{1}'", columnPrefix, newPartName);
+				newPartName = newPartName?.Replace("'", "''");
+				sqlColumns = newPartName == null ? string.Format("{0}PartName = NULL", columnPrefix) : string.Format("{0}PartName = '{1}'", columnPrefix, newPartName);
 				columnPrefix = ",";
 				updateStatement += sqlColumns;
 			}
 
 			if (this._Description != this._Description_ORIG) {
 				string newDescription = this.Description;
-				newDescription = newDescription.Replace("'", "''");
-				sqlColumns = string.Format("{0}Description = '{1}'", columnPrefix, newDescription);
+				newDescription = newDescription?.Replace("'", "''");
+				sqlColumns = newDescription == null ? string.Format("{0}Description = NULL", columnPrefix) : string.Format("{0}Description = '{1}'", columnPrefix, newDescription);
 				columnPrefix = ",";
 				updateStatement += sqlColumns;
 			}
 
 			if (this._SKU != this._SKU_ORIG) {
 				string newSku = this.Sku;
-				newSku = newSku.Replace("'", "''");
-				sqlColumns = string.Format("{0}SKU = '{1}'", columnPrefix, newSku);
+				newSku = newSku?.Replace("'", "''");
+				sqlColumns = newSku == null ? string.Format("{0}SKU = NULL", columnPrefix) : string.Format("{0}SKU = '{1}'", columnPrefix, newSku);
 				columnPrefix = ",";
 				updateStatement += sqlColumns;
 			}
 
 			if (this._Unit != this._Unit_ORIG) {
 				string newUnit = this.Unit;
-				newUnit = newUnit.Replace("'", "''");
-				sqlColumns = string.Format("{0}Unit = '{1}'", columnPrefix, newUnit);
+				newUnit = newUnit?.Replace("'", "''");
+				sqlColumns = newUnit == null ? string.Format("{0}Unit = NULL", columnPrefix) : string.Format("{0}Unit = '{1}'", columnPrefix, newUnit);
 				columnPrefix = ",";
 				updateStatement += sqlColumns;
 			}
 
 			if (this._RefurbishVendor != this._RefurbishVendor_ORIG) {
 				string newRefurbishVendor = this.RefurbishVendor;
-				newRefurbishVendor = newRefurbishVendor.Replace("'", "''");
-				sqlColumns = string.Format("{0}RefurbishVendor = '{1}'", columnPrefix, newRefurbishVendor);
+				newRefurbishVendor = newRefurbishVendor?.Replace("'", "''");
+				sqlColumns = newRefurbishVendor == null ? string.Format("{0}RefurbishVendor = NULL", columnPrefix) : string.Format("{0}RefurbishVendor = '{1}'", columnPrefix, newRefurbishVendor);
 				columnPrefix = ",";
 				updateStatement += sqlColumns;
 			}
 
 			if (this._RefurbishRequiredByWorkerId != this._RefurbishRequiredByWorkerId_ORIG) {
-				sqlColumns = string.Format("{0}RefurbishRequiredByWorkerId = {1}", columnPrefix, this._RefurbishRequiredByWorkerId);
+				sqlColumns = string.Format("{0}RefurbishRequiredByWorkerId = {1}", columnPrefix, this._RefurbishRequiredByWorkerId?.ToString() ?? "NULL");
 				columnPrefix = ",";
 				updateStatement += sqlColumns;
 			}
 
 			if (this._RefurbishRequiredDate != this._RefurbishRequiredDate_ORIG) {
-				sqlColumns = string.Format("{0}RefurbishRequiredDate = '{1}'", columnPrefix, this._RefurbishRequiredDate);
+				sqlColumns = this._RefurbishRequiredDate == null ? string.Format("{0}RefurbishRequiredDate = NULL", columnPrefix) : string.Format("{0}RefurbishRequiredDate = '{1}'", columnPrefix, this._RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				columnPrefix = ",";
 				updateStatement += sqlColumns;
 			}
 
 			if (this._DepartureDate != this._DepartureDate_ORIG) {
-				sqlColumns = string.Format("{0}DepartureDate = '{1}'", columnPrefix, this._DepartureDate);
+				sqlColumns = this._DepartureDate == null ? string.Format("{0}DepartureDate = NULL", columnPrefix) : string.Format("{0}DepartureDate = '{1}'", columnPrefix, this._DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				columnPrefix = ",";
 				updateStatement += sqlColumns;
 			}
 
 			if (this._EstimatedArrivalDate != this._EstimatedArrivalDate_ORIG) {
-				sqlColumns = string.Format("{0}EstimatedArrivalDate = '{1}'", columnPrefix, this._EstimatedArrivalDate);
+				sqlColumns = this._EstimatedArrivalDate == null ? string.Format("{0}EstimatedArrivalDate = NULL", columnPrefix) : string.Format("{0}EstimatedArrivalDate = '{1}'", columnPrefix, this._EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				columnPrefix = ",";
 				updateStatement += sqlColumns;
 			}
 
 			if (this._ArrivalDate != this._ArrivalDate_ORIG) {
-				sqlColumns = string.Format("{0}ArrivalDate = '{1}'", columnPrefix, this._ArrivalDate);
+				sqlColumns = this._ArrivalDate == null ? string.Format("{0}ArrivalDate = NULL", columnPrefix) : string.Format("{0}ArrivalDate = '{1}'", columnPrefix, this._ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				columnPrefix = ",";
 				updateStatement += sqlColumns;
 			}
 
 			if (this._IsActive != this._IsActive_ORIG) {
-				sqlColumns = string.Format("{0}IsActive = {1}", columnPrefix, this._IsActive);
+				sqlColumns = string.Format("{0}IsActive = {1}", columnPrefix, this._IsActive?.ToString() ?? "NULL");
 				columnPrefix = ",";
 				updateStatement += sqlColumns;
 			}
 
 			if (this._Vendor != this._Vendor_ORIG) {
 				string newVendor = this.Vendor;
-				newVendor = newVendor.Replace("'", "''");
-				sqlColumns = string.Format("{0}Vendor = '{1}'", columnPrefix, newVendor);
+				newVendor = newVendor?.Replace("'", "''");
+				sqlColumns = newVendor == null ? string.Format("{0}Vendor = NULL", columnPrefix) : string.Format("{0}Vendor = '{1}'", columnPrefix, newVendor);
 				columnPrefix = ",";
 				updateStatement += sqlColumns;
 			}
 
 			if (this._PartStateId != this._PartStateId_ORIG) {
-				sqlColumns = string.Format("{0}PartStateId = {1}", columnPrefix, this._PartStateId);
+				sqlColumns = string.Format("{0}PartStateId = {1}", columnPrefix, this._PartStateId?.ToString() ?? "NULL");
 				columnPrefix = ",";
 				updateStatement += sqlColumns;
 			}
 
 			if (this._PartInUseStateId != this._PartInUseStateId_ORIG) {
-				sqlColumns = string.Format("{0}PartInUseStateId = {1}", columnPrefix, this._PartInUseStateId);
+				sqlColumns = string.Format("{0}PartInUseStateId = {1}", columnPrefix, this._PartInUseStateId?.ToString() ?? "NULL");
 				columnPrefix = ",";
 				updateStatement += sqlColumns;
 			}
 
 			if (this._PartLifeStateId != this._PartLifeStateId_ORIG) {
-				sqlColumns = string.Format("{0}PartLifeStateId = {1}", columnPrefix, this._PartLifeStateId);
+				sqlColumns = string.Format("{0}PartLifeStateId = {1}", columnPrefix, this._PartLifeStateId?.ToString() ?? "NULL");
 				columnPrefix = ",";
 				updateStatement += sqlColumns;
 			}
 
 			updateStatement += " ";
 			updateStatement += where;
-			if (updateStatement.Length > 0) {
+			if (columnPrefix.Length > 0) {
 				success = (database.ExecuteUpdate(updateStatement) > 0);
 			}
 			return success;
@@ -1302,7 +1338,7 @@ namespace SYTENEX.REF.Models {
 			}
 			if (Insert) {
 				newID = this.Insert(database);
-				newID.IdentityValid();
+				if (newID != null) newID.IdentityValid();
 				if (newID != null && newID.RowCount > 0) {
 					this.dirty = false;
 				}
