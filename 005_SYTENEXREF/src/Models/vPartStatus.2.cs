@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using CommonLibrary;
 using CommonLibrary.Database;
 
@@ -861,7 +862,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        ++columnIndex;
+                        if (aliasIndex == 0) ++columnIndex;
                         aliasIndex = 0;
                         resolvedAliases.Clear();
                     }
@@ -905,7 +906,7 @@ namespace SYTENEX.REF.Models
         public static vPartStatus SelectOne(Database database)
         {
             vPartStatus member =  null;
-            string query = "SELECT * FROM vPartStatus WHERE ";
+            string query = "SELECT * FROM vPartStatus";
             DataTable results = database.ExecuteSelect(query);
             if (results.Rows.Count > 0)
             {
@@ -1002,8 +1003,8 @@ namespace SYTENEX.REF.Models
             {
             sqlFields += string.Format("{0}RootName", sqlDelimiter);
                 string RootNameTemp = RootName; 
-                RootNameTemp = RootNameTemp.Replace("'", "''");
-            sqlInsertValues += string.Format("{0}'{1}'", sqlDelimiter, RootNameTemp);
+                RootNameTemp = RootNameTemp?.Replace("'", "''");
+            sqlInsertValues += RootNameTemp == null ? string.Format("{0}null", sqlDelimiter) : string.Format("{0}'{1}'", sqlDelimiter, RootNameTemp);
                 sqlDelimiter = ",";
             }
 
@@ -1039,8 +1040,8 @@ namespace SYTENEX.REF.Models
             {
             sqlFields += string.Format("{0}LocationStateName", sqlDelimiter);
                 string LocationStateNameTemp = LocationStateName; 
-                LocationStateNameTemp = LocationStateNameTemp.Replace("'", "''");
-            sqlInsertValues += string.Format("{0}'{1}'", sqlDelimiter, LocationStateNameTemp);
+                LocationStateNameTemp = LocationStateNameTemp?.Replace("'", "''");
+            sqlInsertValues += LocationStateNameTemp == null ? string.Format("{0}null", sqlDelimiter) : string.Format("{0}'{1}'", sqlDelimiter, LocationStateNameTemp);
                 sqlDelimiter = ",";
             }
 
@@ -1075,7 +1076,7 @@ namespace SYTENEX.REF.Models
                 {
                        sqlInsertValues += string.Format("{0}null", sqlDelimiter);
                 }else{
-                  sqlInsertValues += string.Format("{0}'{1}'", sqlDelimiter, _PerformTime);
+                  sqlInsertValues += string.Format("{0}'{1}'", sqlDelimiter, _PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 sqlDelimiter = ",";
             }
@@ -1087,7 +1088,7 @@ namespace SYTENEX.REF.Models
                 {
                        sqlInsertValues += string.Format("{0}null", sqlDelimiter);
                 }else{
-                  sqlInsertValues += string.Format("{0}'{1}'", sqlDelimiter, _RefurbishRequiredDate);
+                  sqlInsertValues += string.Format("{0}'{1}'", sqlDelimiter, _RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 sqlDelimiter = ",";
             }
@@ -1123,7 +1124,7 @@ namespace SYTENEX.REF.Models
                 {
                        sqlInsertValues += string.Format("{0}null", sqlDelimiter);
                 }else{
-                  sqlInsertValues += string.Format("{0}'{1}'", sqlDelimiter, _DepartureDate);
+                  sqlInsertValues += string.Format("{0}'{1}'", sqlDelimiter, _DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 sqlDelimiter = ",";
             }
@@ -1135,7 +1136,7 @@ namespace SYTENEX.REF.Models
                 {
                        sqlInsertValues += string.Format("{0}null", sqlDelimiter);
                 }else{
-                  sqlInsertValues += string.Format("{0}'{1}'", sqlDelimiter, _EstimatedArrivalDate);
+                  sqlInsertValues += string.Format("{0}'{1}'", sqlDelimiter, _EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 sqlDelimiter = ",";
             }
@@ -1147,7 +1148,7 @@ namespace SYTENEX.REF.Models
                 {
                        sqlInsertValues += string.Format("{0}null", sqlDelimiter);
                 }else{
-                  sqlInsertValues += string.Format("{0}'{1}'", sqlDelimiter, _ArrivalDate);
+                  sqlInsertValues += string.Format("{0}'{1}'", sqlDelimiter, _ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 sqlDelimiter = ",";
             }
@@ -1156,8 +1157,8 @@ namespace SYTENEX.REF.Models
             {
             sqlFields += string.Format("{0}Comments", sqlDelimiter);
                 string CommentsTemp = Comments; 
-                CommentsTemp = CommentsTemp.Replace("'", "''");
-            sqlInsertValues += string.Format("{0}'{1}'", sqlDelimiter, CommentsTemp);
+                CommentsTemp = CommentsTemp?.Replace("'", "''");
+            sqlInsertValues += CommentsTemp == null ? string.Format("{0}null", sqlDelimiter) : string.Format("{0}'{1}'", sqlDelimiter, CommentsTemp);
                 sqlDelimiter = ",";
             }
 
@@ -1192,6 +1193,7 @@ namespace SYTENEX.REF.Models
                 sqlDelimiter = ",";
             }
 
+          if (sqlDelimiter.Length == 0) return "";
           string sqlCommand = sqlInsertFields;
             sqlCommand += sqlFields + ")";
             sqlCommand += sqlInsertValues + ")";
@@ -1233,6 +1235,27 @@ namespace SYTENEX.REF.Models
                      PartLifeStateIdDirty = false;
                      PartStateIdDirty = false;
                      PartInUseStateIdDirty = false;
+                     _PartId_ORIG = _PartId;
+                     _PartName_ORIG = _PartName;
+                     _RootId_ORIG = _RootId;
+                     _RootName_ORIG = _RootName;
+                     _ComponentTypeId_ORIG = _ComponentTypeId;
+                     _ComponentTypeName_ORIG = _ComponentTypeName;
+                     _LocationStateId_ORIG = _LocationStateId;
+                     _LocationStateName_ORIG = _LocationStateName;
+                     _TaskId_ORIG = _TaskId;
+                     _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+                     _PerformTime_ORIG = _PerformTime;
+                     _RefurbishRequiredDate_ORIG = _RefurbishRequiredDate;
+                     _RefurbishRequiredByWorkerId_ORIG = _RefurbishRequiredByWorkerId;
+                     _RefurbishVendorId_ORIG = _RefurbishVendorId;
+                     _DepartureDate_ORIG = _DepartureDate;
+                     _EstimatedArrivalDate_ORIG = _EstimatedArrivalDate;
+                     _ArrivalDate_ORIG = _ArrivalDate;
+                     _Comments_ORIG = _Comments;
+                     _PartLifeStateId_ORIG = _PartLifeStateId;
+                     _PartStateId_ORIG = _PartStateId;
+                     _PartInUseStateId_ORIG = _PartInUseStateId;
                     
                 }
             }
@@ -1422,7 +1445,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sqlClause = string.Format("{0}PerformTime = '{1}'", sqlDelimiter, _PerformTime);
+                        sqlClause = string.Format("{0}PerformTime = '{1}'", sqlDelimiter, _PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     sqlDelimiter = ",";
                     sqlCommand += sqlClause;
@@ -1437,7 +1460,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sqlClause = string.Format("{0}RefurbishRequiredDate = '{1}'", sqlDelimiter, _RefurbishRequiredDate);
+                        sqlClause = string.Format("{0}RefurbishRequiredDate = '{1}'", sqlDelimiter, _RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     sqlDelimiter = ",";
                     sqlCommand += sqlClause;
@@ -1482,7 +1505,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sqlClause = string.Format("{0}DepartureDate = '{1}'", sqlDelimiter, _DepartureDate);
+                        sqlClause = string.Format("{0}DepartureDate = '{1}'", sqlDelimiter, _DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     sqlDelimiter = ",";
                     sqlCommand += sqlClause;
@@ -1497,7 +1520,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sqlClause = string.Format("{0}EstimatedArrivalDate = '{1}'", sqlDelimiter, _EstimatedArrivalDate);
+                        sqlClause = string.Format("{0}EstimatedArrivalDate = '{1}'", sqlDelimiter, _EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     sqlDelimiter = ",";
                     sqlCommand += sqlClause;
@@ -1512,7 +1535,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sqlClause = string.Format("{0}ArrivalDate = '{1}'", sqlDelimiter, _ArrivalDate);
+                        sqlClause = string.Format("{0}ArrivalDate = '{1}'", sqlDelimiter, _ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     sqlDelimiter = ",";
                     sqlCommand += sqlClause;
@@ -1617,6 +1640,27 @@ namespace SYTENEX.REF.Models
                      PartLifeStateIdDirty = false;
                      PartStateIdDirty = false;
                      PartInUseStateIdDirty = false;
+                     _PartId_ORIG = _PartId;
+                     _PartName_ORIG = _PartName;
+                     _RootId_ORIG = _RootId;
+                     _RootName_ORIG = _RootName;
+                     _ComponentTypeId_ORIG = _ComponentTypeId;
+                     _ComponentTypeName_ORIG = _ComponentTypeName;
+                     _LocationStateId_ORIG = _LocationStateId;
+                     _LocationStateName_ORIG = _LocationStateName;
+                     _TaskId_ORIG = _TaskId;
+                     _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+                     _PerformTime_ORIG = _PerformTime;
+                     _RefurbishRequiredDate_ORIG = _RefurbishRequiredDate;
+                     _RefurbishRequiredByWorkerId_ORIG = _RefurbishRequiredByWorkerId;
+                     _RefurbishVendorId_ORIG = _RefurbishVendorId;
+                     _DepartureDate_ORIG = _DepartureDate;
+                     _EstimatedArrivalDate_ORIG = _EstimatedArrivalDate;
+                     _ArrivalDate_ORIG = _ArrivalDate;
+                     _Comments_ORIG = _Comments;
+                     _PartLifeStateId_ORIG = _PartLifeStateId;
+                     _PartStateId_ORIG = _PartStateId;
+                     _PartInUseStateId_ORIG = _PartInUseStateId;
                     
                 }
             }
@@ -1665,15 +1709,15 @@ namespace SYTENEX.REF.Models
             }
             if (_RootId != _RootId_ORIG)
             {
-                sqlClause = string.Format("{0}RootId = {1}", sqlDelimiter, _RootId);
+                sqlClause = string.Format("{0}RootId = {1}", sqlDelimiter, _RootId?.ToString() ?? "NULL");
                 sqlDelimiter = ",";
                 sqlCommand += sqlClause;
             }
             if (_RootName != _RootName_ORIG)
             {
                 string RootNameTemp = RootName;
-                RootNameTemp = RootNameTemp.Replace("'", "''");
-                sqlClause = string.Format("{0}RootName = '{1}'", sqlDelimiter, RootNameTemp);
+                RootNameTemp = RootNameTemp?.Replace("'", "''");
+                sqlClause = RootNameTemp == null ? string.Format("{0}RootName = NULL", sqlDelimiter) : string.Format("{0}RootName = '{1}'", sqlDelimiter, RootNameTemp);
                 sqlDelimiter = ",";
                 sqlCommand += sqlClause;
             }
@@ -1693,83 +1737,83 @@ namespace SYTENEX.REF.Models
             }
             if (_LocationStateId != _LocationStateId_ORIG)
             {
-                sqlClause = string.Format("{0}LocationStateId = {1}", sqlDelimiter, _LocationStateId);
+                sqlClause = string.Format("{0}LocationStateId = {1}", sqlDelimiter, _LocationStateId?.ToString() ?? "NULL");
                 sqlDelimiter = ",";
                 sqlCommand += sqlClause;
             }
             if (_LocationStateName != _LocationStateName_ORIG)
             {
                 string LocationStateNameTemp = LocationStateName;
-                LocationStateNameTemp = LocationStateNameTemp.Replace("'", "''");
-                sqlClause = string.Format("{0}LocationStateName = '{1}'", sqlDelimiter, LocationStateNameTemp);
+                LocationStateNameTemp = LocationStateNameTemp?.Replace("'", "''");
+                sqlClause = LocationStateNameTemp == null ? string.Format("{0}LocationStateName = NULL", sqlDelimiter) : string.Format("{0}LocationStateName = '{1}'", sqlDelimiter, LocationStateNameTemp);
                 sqlDelimiter = ",";
                 sqlCommand += sqlClause;
             }
             if (_TaskId != _TaskId_ORIG)
             {
-                sqlClause = string.Format("{0}TaskId = {1}", sqlDelimiter, _TaskId);
+                sqlClause = string.Format("{0}TaskId = {1}", sqlDelimiter, _TaskId?.ToString() ?? "NULL");
                 sqlDelimiter = ",";
                 sqlCommand += sqlClause;
             }
             if (_TaskGroupInstanceId != _TaskGroupInstanceId_ORIG)
             {
-                sqlClause = string.Format("{0}TaskGroupInstanceId = {1}", sqlDelimiter, _TaskGroupInstanceId);
+                sqlClause = string.Format("{0}TaskGroupInstanceId = {1}", sqlDelimiter, _TaskGroupInstanceId?.ToString() ?? "NULL");
                 sqlDelimiter = ",";
                 sqlCommand += sqlClause;
             }
             if (_PerformTime != _PerformTime_ORIG)
             {
-                sqlClause = string.Format("{0}PerformTime = '{1}'", sqlDelimiter, _PerformTime);
+                sqlClause = _PerformTime == null ? string.Format("{0}PerformTime = NULL", sqlDelimiter) : string.Format("{0}PerformTime = '{1}'", sqlDelimiter, _PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 sqlDelimiter = ",";
                 sqlCommand += sqlClause;
             }
             if (_RefurbishRequiredDate != _RefurbishRequiredDate_ORIG)
             {
-                sqlClause = string.Format("{0}RefurbishRequiredDate = '{1}'", sqlDelimiter, _RefurbishRequiredDate);
+                sqlClause = _RefurbishRequiredDate == null ? string.Format("{0}RefurbishRequiredDate = NULL", sqlDelimiter) : string.Format("{0}RefurbishRequiredDate = '{1}'", sqlDelimiter, _RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 sqlDelimiter = ",";
                 sqlCommand += sqlClause;
             }
             if (_RefurbishRequiredByWorkerId != _RefurbishRequiredByWorkerId_ORIG)
             {
-                sqlClause = string.Format("{0}RefurbishRequiredByWorkerId = {1}", sqlDelimiter, _RefurbishRequiredByWorkerId);
+                sqlClause = string.Format("{0}RefurbishRequiredByWorkerId = {1}", sqlDelimiter, _RefurbishRequiredByWorkerId?.ToString() ?? "NULL");
                 sqlDelimiter = ",";
                 sqlCommand += sqlClause;
             }
             if (_RefurbishVendorId != _RefurbishVendorId_ORIG)
             {
-                sqlClause = string.Format("{0}RefurbishVendorId = {1}", sqlDelimiter, _RefurbishVendorId);
+                sqlClause = string.Format("{0}RefurbishVendorId = {1}", sqlDelimiter, _RefurbishVendorId?.ToString() ?? "NULL");
                 sqlDelimiter = ",";
                 sqlCommand += sqlClause;
             }
             if (_DepartureDate != _DepartureDate_ORIG)
             {
-                sqlClause = string.Format("{0}DepartureDate = '{1}'", sqlDelimiter, _DepartureDate);
+                sqlClause = _DepartureDate == null ? string.Format("{0}DepartureDate = NULL", sqlDelimiter) : string.Format("{0}DepartureDate = '{1}'", sqlDelimiter, _DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 sqlDelimiter = ",";
                 sqlCommand += sqlClause;
             }
             if (_EstimatedArrivalDate != _EstimatedArrivalDate_ORIG)
             {
-                sqlClause = string.Format("{0}EstimatedArrivalDate = '{1}'", sqlDelimiter, _EstimatedArrivalDate);
+                sqlClause = _EstimatedArrivalDate == null ? string.Format("{0}EstimatedArrivalDate = NULL", sqlDelimiter) : string.Format("{0}EstimatedArrivalDate = '{1}'", sqlDelimiter, _EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 sqlDelimiter = ",";
                 sqlCommand += sqlClause;
             }
             if (_ArrivalDate != _ArrivalDate_ORIG)
             {
-                sqlClause = string.Format("{0}ArrivalDate = '{1}'", sqlDelimiter, _ArrivalDate);
+                sqlClause = _ArrivalDate == null ? string.Format("{0}ArrivalDate = NULL", sqlDelimiter) : string.Format("{0}ArrivalDate = '{1}'", sqlDelimiter, _ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 sqlDelimiter = ",";
                 sqlCommand += sqlClause;
             }
             if (_Comments != _Comments_ORIG)
             {
                 string CommentsTemp = Comments;
-                CommentsTemp = CommentsTemp.Replace("'", "''");
-                sqlClause = string.Format("{0}Comments = '{1}'", sqlDelimiter, CommentsTemp);
+                CommentsTemp = CommentsTemp?.Replace("'", "''");
+                sqlClause = CommentsTemp == null ? string.Format("{0}Comments = NULL", sqlDelimiter) : string.Format("{0}Comments = '{1}'", sqlDelimiter, CommentsTemp);
                 sqlDelimiter = ",";
                 sqlCommand += sqlClause;
             }
             if (_PartLifeStateId != _PartLifeStateId_ORIG)
             {
-                sqlClause = string.Format("{0}PartLifeStateId = {1}", sqlDelimiter, _PartLifeStateId);
+                sqlClause = string.Format("{0}PartLifeStateId = {1}", sqlDelimiter, _PartLifeStateId?.ToString() ?? "NULL");
                 sqlDelimiter = ",";
                 sqlCommand += sqlClause;
             }
@@ -1781,12 +1825,12 @@ namespace SYTENEX.REF.Models
             }
             if (_PartInUseStateId != _PartInUseStateId_ORIG)
             {
-                sqlClause = string.Format("{0}PartInUseStateId = {1}", sqlDelimiter, _PartInUseStateId);
+                sqlClause = string.Format("{0}PartInUseStateId = {1}", sqlDelimiter, _PartInUseStateId?.ToString() ?? "NULL");
                 sqlDelimiter = ",";
                 sqlCommand += sqlClause;
             }
      sqlCommand += " " + where;
-      if (sqlCommand.Length > 0)
+      if (sqlDelimiter.Length > 0)
             {
                 updatestatus = database.ExecuteUpdate(sqlCommand) > 0;
       }
@@ -1812,7 +1856,7 @@ namespace SYTENEX.REF.Models
             if (insert)
             {
                 ret = Insert(database);
-                ret.IdentityValid();
+                if (ret != null) ret.IdentityValid();
                 if (ret != null && ret.RowCount > 0)
                 {
                     dirty = false;
