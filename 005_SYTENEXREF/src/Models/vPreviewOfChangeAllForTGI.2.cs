@@ -238,7 +238,7 @@ namespace SYTENEX.REF.Models
 						localIndex++;
 					} else {
 						//Try going to the next sourceIndex
-						sourceIndex++;
+						if (localIndex == 0) sourceIndex++;
 						localIndex = 0;
 						allColumnsWithAlias.Clear();
 					}
@@ -472,7 +472,7 @@ namespace SYTENEX.REF.Models
 		{
 			vPreviewOfChangeAllForTGI? myObject = null;
 
-			string selectCmd = "SELECT * FROM vPreviewOfChangeAllForTGI WHERE ";
+			string selectCmd = "SELECT * FROM vPreviewOfChangeAllForTGI";
 
 			DataTable table = database.ExecuteSelect(selectCmd);
 			if (table.Rows.Count > 0)
@@ -554,8 +554,8 @@ namespace SYTENEX.REF.Models
 			{
 				sql1 += string.Format("{0}TaskGroupName", separator);
 				string TaskGroupName1 = TaskGroupName;
-				TaskGroupName1 = TaskGroupName1.Replace("'","''");
-				sql2 += string.Format("{0}'{1}'", separator, TaskGroupName1);
+				TaskGroupName1 = TaskGroupName1?.Replace("'","''");
+				sql2 += TaskGroupName1 == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, TaskGroupName1);
 				separator = ",";
 			}
 
@@ -563,15 +563,15 @@ namespace SYTENEX.REF.Models
 			{
 				sql1 += string.Format("{0}TaskTemplateName", separator);
 				string TaskTemplateName1 = TaskTemplateName;
-				TaskTemplateName1 = TaskTemplateName1.Replace("'","''");
-				sql2 += string.Format("{0}'{1}'", separator, TaskTemplateName1);
+				TaskTemplateName1 = TaskTemplateName1?.Replace("'","''");
+				sql2 += TaskTemplateName1 == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, TaskTemplateName1);
 				separator = ",";
 			}
 
 			if (ComponentTypeIdDirty)
 			{
 				sql1 += string.Format("{0}ComponentTypeId", separator);
-				sql2 += string.Format("{0}{1}", separator, _ComponentTypeId);
+				sql2 += string.Format("{0}{1}", separator, _ComponentTypeId?.ToString() ?? "NULL");
 				separator = ",";
 			}
 
@@ -579,15 +579,15 @@ namespace SYTENEX.REF.Models
 			{
 				sql1 += string.Format("{0}Instructions", separator);
 				string Instructions1 = Instructions;
-				Instructions1 = Instructions1.Replace("'","''");
-				sql2 += string.Format("{0}'{1}'", separator, Instructions1);
+				Instructions1 = Instructions1?.Replace("'","''");
+				sql2 += Instructions1 == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, Instructions1);
 				separator = ",";
 			}
 
 			if (PartIdDirty)
 			{
 				sql1 += string.Format("{0}PartId", separator);
-				sql2 += string.Format("{0}{1}", separator, _PartId);
+				sql2 += string.Format("{0}{1}", separator, _PartId?.ToString() ?? "NULL");
 				separator = ",";
 			}
 
@@ -595,8 +595,8 @@ namespace SYTENEX.REF.Models
 			{
 				sql1 += string.Format("{0}PartName", separator);
 				string PartName1 = PartName;
-				PartName1 = PartName1.Replace("'","''");
-				sql2 += string.Format("{0}'{1}'", separator, PartName1);
+				PartName1 = PartName1?.Replace("'","''");
+				sql2 += PartName1 == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, PartName1);
 				separator = ",";
 			}
 
@@ -604,11 +604,12 @@ namespace SYTENEX.REF.Models
 			{
 				sql1 += string.Format("{0}VendorName", separator);
 				string VendorName1 = VendorName;
-				VendorName1 = VendorName1.Replace("'","''");
-				sql2 += string.Format("{0}'{1}'", separator, VendorName1);
+				VendorName1 = VendorName1?.Replace("'","''");
+				sql2 += VendorName1 == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, VendorName1);
 				separator = ",";
 			}
 
+			if (separator.Length == 0) return "";
 			sqlInsert += $"{sql1})";
 			sqlInsert += $"{sql2})";
 
@@ -639,6 +640,15 @@ namespace SYTENEX.REF.Models
 					PartIdDirty = false;
 					PartNameDirty = false;
 					VendorNameDirty = false;
+					_TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+					_TaskGroupId_ORIG = _TaskGroupId;
+					_TaskGroupName_ORIG = _TaskGroupName;
+					_TaskTemplateName_ORIG = _TaskTemplateName;
+					_ComponentTypeId_ORIG = _ComponentTypeId;
+					_Instructions_ORIG = _Instructions;
+					_PartId_ORIG = _PartId;
+					_PartName_ORIG = _PartName;
+					_VendorName_ORIG = _VendorName;
 				}
 			}
 			return insertResults;
@@ -806,6 +816,15 @@ namespace SYTENEX.REF.Models
 					PartIdDirty = false;
 					PartNameDirty = false;
 					VendorNameDirty = false;
+					_TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+					_TaskGroupId_ORIG = _TaskGroupId;
+					_TaskGroupName_ORIG = _TaskGroupName;
+					_TaskTemplateName_ORIG = _TaskTemplateName;
+					_ComponentTypeId_ORIG = _ComponentTypeId;
+					_Instructions_ORIG = _Instructions;
+					_PartId_ORIG = _PartId;
+					_PartName_ORIG = _PartName;
+					_VendorName_ORIG = _VendorName;
 				}
 			}
 			return RC;
@@ -853,58 +872,58 @@ namespace SYTENEX.REF.Models
 			
 			if (_TaskGroupName != _TaskGroupName_ORIG) {
 				string TaskGroupName1 = TaskGroupName;
-				TaskGroupName1 = TaskGroupName1.Replace("'","''");
-				sqlClause = string.Format("{0}TaskGroupName = '{1}'", separator, TaskGroupName1);
+				TaskGroupName1 = TaskGroupName1?.Replace("'","''");
+				sqlClause = TaskGroupName1 == null ? string.Format("{0}TaskGroupName = NULL", separator) : string.Format("{0}TaskGroupName = '{1}'", separator, TaskGroupName1);
 				separator = ",";
 				sqlUpdate += sqlClause;
 			}
 			
 			if (_TaskTemplateName != _TaskTemplateName_ORIG) {
 				string TaskTemplateName1 = TaskTemplateName;
-				TaskTemplateName1 = TaskTemplateName1.Replace("'","''");
-				sqlClause = string.Format("{0}TaskTemplateName = '{1}'", separator, TaskTemplateName1);
+				TaskTemplateName1 = TaskTemplateName1?.Replace("'","''");
+				sqlClause = TaskTemplateName1 == null ? string.Format("{0}TaskTemplateName = NULL", separator) : string.Format("{0}TaskTemplateName = '{1}'", separator, TaskTemplateName1);
 				separator = ",";
 				sqlUpdate += sqlClause;
 			}
 			
 			if (_ComponentTypeId != _ComponentTypeId_ORIG) {
-				sqlClause = string.Format("{0}ComponentTypeId = {1}", separator, _ComponentTypeId);
+				sqlClause = string.Format("{0}ComponentTypeId = {1}", separator, _ComponentTypeId?.ToString() ?? "NULL");
 				separator = ",";
 				sqlUpdate += sqlClause;
 			}
 			
 			if (_Instructions != _Instructions_ORIG) {
 				string Instructions1 = Instructions;
-				Instructions1 = Instructions1.Replace("'","''");
-				sqlClause = string.Format("{0}Instructions = '{1}'", separator, Instructions1);
+				Instructions1 = Instructions1?.Replace("'","''");
+				sqlClause = Instructions1 == null ? string.Format("{0}Instructions = NULL", separator) : string.Format("{0}Instructions = '{1}'", separator, Instructions1);
 				separator = ",";
 				sqlUpdate += sqlClause;
 			}
 			
 			if (_PartId != _PartId_ORIG) {
-				sqlClause = string.Format("{0}PartId = {1}", separator, _PartId);
+				sqlClause = string.Format("{0}PartId = {1}", separator, _PartId?.ToString() ?? "NULL");
 				separator = ",";
 				sqlUpdate += sqlClause;
 			}
 			
 			if (_PartName != _PartName_ORIG) {
 				string PartName1 = PartName;
-				PartName1 = PartName1.Replace("'","''");
-				sqlClause = string.Format("{0}PartName = '{1}'", separator, PartName1);
+				PartName1 = PartName1?.Replace("'","''");
+				sqlClause = PartName1 == null ? string.Format("{0}PartName = NULL", separator) : string.Format("{0}PartName = '{1}'", separator, PartName1);
 				separator = ",";
 				sqlUpdate += sqlClause;
 			}
 			
 			if (_VendorName != _VendorName_ORIG) {
 				string VendorName1 = VendorName;
-				VendorName1 = VendorName1.Replace("'","''");
-				sqlClause = string.Format("{0}VendorName = '{1}'", separator, VendorName1);
+				VendorName1 = VendorName1?.Replace("'","''");
+				sqlClause = VendorName1 == null ? string.Format("{0}VendorName = NULL", separator) : string.Format("{0}VendorName = '{1}'", separator, VendorName1);
 				separator = ",";
 				sqlUpdate += sqlClause;
 			}
 			sqlUpdate += " " + where;
 
-			if (sqlUpdate.Length > 0)
+			if (separator.Length > 0)
 			{
 				RC = database.ExecuteUpdate(sqlUpdate) > 0;
 			}
@@ -931,7 +950,7 @@ namespace SYTENEX.REF.Models
 			if (isNew)
 			{
 				insertResults = Insert(database);
-				insertResults.IdentityValid();
+				if (insertResults != null) insertResults.IdentityValid();
 				if (insertResults != null && insertResults.RowCount > 0)
 				{
 					dirty = false;
