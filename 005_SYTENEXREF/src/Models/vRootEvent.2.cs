@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 
 using System.Data;
 using System.Data.Common;
@@ -375,7 +376,7 @@ namespace SYTENEX.REF.Models
         {
             vRootEvent retVal = null;
 
-            string SQL = "SELECT * FROM vRootEvent WHERE ";
+            string SQL = "SELECT * FROM vRootEvent";
 
             DataTable dt = database.ExecuteSelect(SQL);
             if (dt.Rows.Count > 0)
@@ -472,9 +473,9 @@ namespace SYTENEX.REF.Models
                 SQLColumns = SQLColumns + String.Format("{0}RootEventTypeName", comma);
 
                 String vRootEventTypeName = this.RootEventTypeName;
-                vRootEventTypeName = vRootEventTypeName.Replace("'", "''");
+                vRootEventTypeName = vRootEventTypeName?.Replace("'", "''");
 
-                SQLValues = SQLValues + String.Format("{0}'{1}'", comma, vRootEventTypeName);
+                SQLValues = SQLValues + (vRootEventTypeName == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, vRootEventTypeName));
                 comma = ",";
             }
 
@@ -482,7 +483,7 @@ namespace SYTENEX.REF.Models
             {
                 SQLColumns = SQLColumns + String.Format("{0}LocationId", comma);
 
-                SQLValues = SQLValues + String.Format("{0}{1}", comma, LocationId);
+                SQLValues = SQLValues + String.Format("{0}{1}", comma, LocationId?.ToString() ?? "NULL");
                 comma = ",";
             }
 
@@ -491,9 +492,9 @@ namespace SYTENEX.REF.Models
                 SQLColumns = SQLColumns + String.Format("{0}LocationName", comma);
 
                 String vLocationName = this.LocationName;
-                vLocationName = vLocationName.Replace("'", "''");
+                vLocationName = vLocationName?.Replace("'", "''");
 
-                SQLValues = SQLValues + String.Format("{0}'{1}'", comma, vLocationName);
+                SQLValues = SQLValues + (vLocationName == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, vLocationName));
                 comma = ",";
             }
 
@@ -501,7 +502,7 @@ namespace SYTENEX.REF.Models
             {
                 SQLColumns = SQLColumns + String.Format("{0}Timestamp", comma);
 
-                SQLValues = SQLValues + String.Format("{0}'{1}'", comma, Timestamp);
+                SQLValues = SQLValues + String.Format("{0}'{1}'", comma, Timestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 comma = ",";
             }
 
@@ -510,9 +511,9 @@ namespace SYTENEX.REF.Models
                 SQLColumns = SQLColumns + String.Format("{0}Description", comma);
 
                 String vDescription = this.Description;
-                vDescription = vDescription.Replace("'", "''");
+                vDescription = vDescription?.Replace("'", "''");
 
-                SQLValues = SQLValues + String.Format("{0}'{1}'", comma, vDescription);
+                SQLValues = SQLValues + (vDescription == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, vDescription));
                 comma = ",";
             }
 
@@ -521,12 +522,13 @@ namespace SYTENEX.REF.Models
                 SQLColumns = SQLColumns + String.Format("{0}Comments", comma);
 
                 String vComments = this.Comments;
-                vComments = vComments.Replace("'", "''");
+                vComments = vComments?.Replace("'", "''");
 
-                SQLValues = SQLValues + String.Format("{0}'{1}'", comma, vComments);
+                SQLValues = SQLValues + (vComments == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, vComments));
                 comma = ",";
             }
 
+            if (comma.Length == 0) return "";
             SQL = SQL + SQLColumns + ")";
             SQL = SQL + SQLValues + ")";
 
@@ -557,6 +559,15 @@ namespace SYTENEX.REF.Models
                         TimestampDirty = false;
                         DescriptionDirty = false;
                         CommentsDirty = false;
+                        _RootId_ORIG = _RootId;
+                        _RootEventId_ORIG = _RootEventId;
+                        _RootEventTypeId_ORIG = _RootEventTypeId;
+                        _RootEventTypeName_ORIG = _RootEventTypeName;
+                        _LocationId_ORIG = _LocationId;
+                        _LocationName_ORIG = _LocationName;
+                        _Timestamp_ORIG = _Timestamp;
+                        _Description_ORIG = _Description;
+                        _Comments_ORIG = _Comments;
                     }
                 }
             }
@@ -691,7 +702,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        SQLColumn = String.Format("{0}Timestamp = '{1}'", comma, Timestamp);
+                        SQLColumn = String.Format("{0}Timestamp = '{1}'", comma, Timestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
 
                     comma = ",";
@@ -769,6 +780,15 @@ namespace SYTENEX.REF.Models
                     TimestampDirty = false;
                     DescriptionDirty = false;
                     CommentsDirty = false;
+                    _RootId_ORIG = _RootId;
+                    _RootEventId_ORIG = _RootEventId;
+                    _RootEventTypeId_ORIG = _RootEventTypeId;
+                    _RootEventTypeName_ORIG = _RootEventTypeName;
+                    _LocationId_ORIG = _LocationId;
+                    _LocationName_ORIG = _LocationName;
+                    _Timestamp_ORIG = _Timestamp;
+                    _Description_ORIG = _Description;
+                    _Comments_ORIG = _Comments;
                 }
             }
 
@@ -877,7 +897,7 @@ namespace SYTENEX.REF.Models
 
             if (Timestamp != _Timestamp_ORIG)
             {
-                SQLColumn = String.Format("{0}Timestamp = '{1}'", comma, Timestamp);
+                SQLColumn = String.Format("{0}Timestamp = '{1}'", comma, Timestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 
                 comma = ",";
                 SQL = SQL + SQLColumn;
@@ -922,7 +942,7 @@ namespace SYTENEX.REF.Models
             SQL += " ";
             SQL = SQL + where;
 
-            if (SQL.Length > 0)
+            if (comma.Length > 0)
             {
                 retVal = database.ExecuteUpdate(SQL) > 0;
             }
@@ -946,7 +966,7 @@ namespace SYTENEX.REF.Models
             if (doInsert)
             {
                 retVal = Insert(database);
-                retVal.IdentityValid();
+                if (retVal != null) retVal.IdentityValid();
                 if (retVal != null)
                 {
                     if (retVal.RowCount > 0)
@@ -1119,7 +1139,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sourceCol++;
+                        if (destinyCol == 0) sourceCol++;
                         destinyCol = 0;
                         mapping.Clear();
                     }
