@@ -7,6 +7,7 @@ namespace SYTENEX.REF.Models
     using CommonLibrary;
     using CommonLibrary.Database;
     using System.Data;
+    using System.Globalization;
     using System.Data.Common;
     using WELSAVAN.Models;
 
@@ -386,7 +387,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        i++;
+                        if (j == 0) i++;
                         j = 0;
                         columnAliases.Clear();
                     }
@@ -606,7 +607,7 @@ namespace SYTENEX.REF.Models
         {
             vSequence? obj = null;
 
-            string selectCommand = "SELECT * FROM vSequence WHERE ";
+            string selectCommand = "SELECT * FROM vSequence";
 
             DataTable dt = database.ExecuteSelect(selectCommand);
 
@@ -691,15 +692,15 @@ namespace SYTENEX.REF.Models
             {
                 insertColumns += string.Format("{0}SequenceName", separator);
                 string sTmp = SequenceName;
-                sTmp = sTmp.Replace("'", "''");
-                insertValues += string.Format("{0}'{1}'", separator, sTmp);
+                sTmp = sTmp?.Replace("'", "''");
+                insertValues += sTmp == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, sTmp);
                 separator = ",";
             }
 
             if (CasterCodeDirty)
             {
                 insertColumns += string.Format("{0}CasterCode", separator);
-                insertValues += string.Format("{0}{1}", separator, _CasterCode);
+                insertValues += string.Format("{0}{1}", separator, _CasterCode?.ToString() ?? "NULL");
                 separator = ",";
             }
 
@@ -707,8 +708,8 @@ namespace SYTENEX.REF.Models
             {
                 insertColumns += string.Format("{0}CasterName", separator);
                 string sTmp = CasterName;
-                sTmp = sTmp.Replace("'", "''");
-                insertValues += string.Format("{0}'{1}'", separator, sTmp);
+                sTmp = sTmp?.Replace("'", "''");
+                insertValues += sTmp == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, sTmp);
                 separator = ",";
             }
 
@@ -722,63 +723,63 @@ namespace SYTENEX.REF.Models
             if (StopperRodOpenDirty)
             {
                 insertColumns += string.Format("{0}StopperRodOpen", separator);
-                insertValues += string.Format("{0}'{1}'", separator, _StopperRodOpen);
+                insertValues += _StopperRodOpen == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, _StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 separator = ",";
             }
 
             if (StopperRodCloseDirty)
             {
                 insertColumns += string.Format("{0}StopperRodClose", separator);
-                insertValues += string.Format("{0}'{1}'", separator, _StopperRodClose);
+                insertValues += _StopperRodClose == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, _StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 separator = ",";
             }
 
             if (DeskullTimeDirty)
             {
                 insertColumns += string.Format("{0}DeskullTime", separator);
-                insertValues += string.Format("{0}'{1}'", separator, _DeskullTime);
+                insertValues += _DeskullTime == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, _DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 separator = ",";
             }
 
             if (HoldMinutesDirty)
             {
                 insertColumns += string.Format("{0}HoldMinutes", separator);
-                insertValues += string.Format("{0}{1}", separator, _HoldMinutes);
+                insertValues += string.Format("{0}{1}", separator, _HoldMinutes?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 separator = ",";
             }
 
             if (TundishCarDirty)
             {
                 insertColumns += string.Format("{0}TundishCar", separator);
-                insertValues += string.Format("{0}{1}", separator, _TundishCar);
+                insertValues += string.Format("{0}{1}", separator, _TundishCar?.ToString() ?? "NULL");
                 separator = ",";
             }
 
             if (SkullWeightDirty)
             {
                 insertColumns += string.Format("{0}SkullWeight", separator);
-                insertValues += string.Format("{0}{1}", separator, _SkullWeight);
+                insertValues += string.Format("{0}{1}", separator, _SkullWeight?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 separator = ",";
             }
 
             if (SlagDepthDirty)
             {
                 insertColumns += string.Format("{0}SlagDepth", separator);
-                insertValues += string.Format("{0}{1}", separator, _SlagDepth);
+                insertValues += string.Format("{0}{1}", separator, _SlagDepth?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 separator = ",";
             }
 
             if (MandrelUsedDirty)
             {
                 insertColumns += string.Format("{0}MandrelUsed", separator);
-                insertValues += string.Format("{0}{1}", separator, _MandrelUsed);
+                insertValues += string.Format("{0}{1}", separator, _MandrelUsed?.ToString() ?? "NULL");
                 separator = ",";
             }
 
             if (HeatsDirty)
             {
                 insertColumns += string.Format("{0}Heats", separator);
-                insertValues += string.Format("{0}{1}", separator, _Heats);
+                insertValues += string.Format("{0}{1}", separator, _Heats?.ToString() ?? "NULL");
                 separator = ",";
             }
 
@@ -792,21 +793,21 @@ namespace SYTENEX.REF.Models
             if (FirstHeatIdDirty)
             {
                 insertColumns += string.Format("{0}FirstHeatId", separator);
-                insertValues += string.Format("{0}{1}", separator, _FirstHeatId);
+                insertValues += string.Format("{0}{1}", separator, _FirstHeatId?.ToString() ?? "NULL");
                 separator = ",";
             }
 
             if (LastHeatIdDirty)
             {
                 insertColumns += string.Format("{0}LastHeatId", separator);
-                insertValues += string.Format("{0}{1}", separator, _LastHeatId);
+                insertValues += string.Format("{0}{1}", separator, _LastHeatId?.ToString() ?? "NULL");
                 separator = ",";
             }
 
             if (AimDeskullTimeDirty)
             {
                 insertColumns += string.Format("{0}AimDeskullTime", separator);
-                insertValues += string.Format("{0}'{1}'", separator, _AimDeskullTime);
+                insertValues += _AimDeskullTime == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 separator = ",";
             }
 
@@ -814,8 +815,8 @@ namespace SYTENEX.REF.Models
             {
                 insertColumns += string.Format("{0}FirstHeatName", separator);
                 string sTmp = FirstHeatName;
-                sTmp = sTmp.Replace("'", "''");
-                insertValues += string.Format("{0}'{1}'", separator, sTmp);
+                sTmp = sTmp?.Replace("'", "''");
+                insertValues += sTmp == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, sTmp);
                 separator = ",";
             }
 
@@ -823,15 +824,15 @@ namespace SYTENEX.REF.Models
             {
                 insertColumns += string.Format("{0}LastHeatName", separator);
                 string sTmp = LastHeatName;
-                sTmp = sTmp.Replace("'", "''");
-                insertValues += string.Format("{0}'{1}'", separator, sTmp);
+                sTmp = sTmp?.Replace("'", "''");
+                insertValues += sTmp == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, sTmp);
                 separator = ",";
             }
 
             if (TaskGroupInstanceIdDirty)
             {
                 insertColumns += string.Format("{0}TaskGroupInstanceId", separator);
-                insertValues += string.Format("{0}{1}", separator, _TaskGroupInstanceId);
+                insertValues += string.Format("{0}{1}", separator, _TaskGroupInstanceId?.ToString() ?? "NULL");
                 separator = ",";
             }
 
@@ -839,26 +840,27 @@ namespace SYTENEX.REF.Models
             {
                 insertColumns += string.Format("{0}Components", separator);
                 string sTmp = Components;
-                sTmp = sTmp.Replace("'", "''");
-                insertValues += string.Format("{0}'{1}'", separator, sTmp);
+                sTmp = sTmp?.Replace("'", "''");
+                insertValues += sTmp == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, sTmp);
                 separator = ",";
             }
 
             if (PreviousDeskullTimeDirty)
             {
                 insertColumns += string.Format("{0}PreviousDeskullTime", separator);
-                insertValues += string.Format("{0}'{1}'", separator, _PreviousDeskullTime);
+                insertValues += _PreviousDeskullTime == null ? string.Format("{0}null", separator) : string.Format("{0}'{1}'", separator, _PreviousDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 separator = ",";
             }
 
             if (FromDeskullTimeToDryVibeDirty)
             {
                 insertColumns += string.Format("{0}FromDeskullTimeToDryVibe", separator);
-                insertValues += string.Format("{0}{1}", separator, _FromDeskullTimeToDryVibe);
+                insertValues += string.Format("{0}{1}", separator, _FromDeskullTimeToDryVibe?.ToString() ?? "NULL");
                 separator = ",";
             }
 
 
+            if (separator.Length == 0) return "";
             sCommand = sCommand + insertColumns + ")";
             sCommand = sCommand + insertValues + ")";
 
@@ -903,6 +905,30 @@ namespace SYTENEX.REF.Models
                     ComponentsDirty = false;
                     PreviousDeskullTimeDirty = false;
                     FromDeskullTimeToDryVibeDirty = false;
+                    _SequenceId_ORIG = _SequenceId;
+                    _SequenceName_ORIG = _SequenceName;
+                    _CasterCode_ORIG = _CasterCode;
+                    _CasterName_ORIG = _CasterName;
+                    _TundishId_ORIG = _TundishId;
+                    _StopperRodOpen_ORIG = _StopperRodOpen;
+                    _StopperRodClose_ORIG = _StopperRodClose;
+                    _DeskullTime_ORIG = _DeskullTime;
+                    _HoldMinutes_ORIG = _HoldMinutes;
+                    _TundishCar_ORIG = _TundishCar;
+                    _SkullWeight_ORIG = _SkullWeight;
+                    _SlagDepth_ORIG = _SlagDepth;
+                    _MandrelUsed_ORIG = _MandrelUsed;
+                    _Heats_ORIG = _Heats;
+                    _SequenceStateId_ORIG = _SequenceStateId;
+                    _FirstHeatId_ORIG = _FirstHeatId;
+                    _LastHeatId_ORIG = _LastHeatId;
+                    _AimDeskullTime_ORIG = _AimDeskullTime;
+                    _FirstHeatName_ORIG = _FirstHeatName;
+                    _LastHeatName_ORIG = _LastHeatName;
+                    _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+                    _Components_ORIG = _Components;
+                    _PreviousDeskullTime_ORIG = _PreviousDeskullTime;
+                    _FromDeskullTimeToDryVibe_ORIG = _FromDeskullTimeToDryVibe;
                 }
             }
 
@@ -1016,7 +1042,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sTmp = string.Format("{0}StopperRodOpen = '{1}'", separator, _StopperRodOpen);
+                        sTmp = string.Format("{0}StopperRodOpen = '{1}'", separator, _StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     separator = ",";
 
@@ -1032,7 +1058,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sTmp = string.Format("{0}StopperRodClose = '{1}'", separator, _StopperRodClose);
+                        sTmp = string.Format("{0}StopperRodClose = '{1}'", separator, _StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     separator = ",";
 
@@ -1048,7 +1074,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sTmp = string.Format("{0}DeskullTime = '{1}'", separator, _DeskullTime);
+                        sTmp = string.Format("{0}DeskullTime = '{1}'", separator, _DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     separator = ",";
 
@@ -1064,7 +1090,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sTmp = string.Format("{0}HoldMinutes = {1}", separator, _HoldMinutes);
+                        sTmp = string.Format(CultureInfo.InvariantCulture, "{0}HoldMinutes = {1}", separator, _HoldMinutes);
                     }
                     separator = ",";
 
@@ -1096,7 +1122,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sTmp = string.Format("{0}SkullWeight = {1}", separator, _SkullWeight);
+                        sTmp = string.Format(CultureInfo.InvariantCulture, "{0}SkullWeight = {1}", separator, _SkullWeight);
                     }
                     separator = ",";
 
@@ -1112,7 +1138,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sTmp = string.Format("{0}SlagDepth = {1}", separator, _SlagDepth);
+                        sTmp = string.Format(CultureInfo.InvariantCulture, "{0}SlagDepth = {1}", separator, _SlagDepth);
                     }
                     separator = ",";
 
@@ -1201,7 +1227,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sTmp = string.Format("{0}AimDeskullTime = '{1}'", separator, _AimDeskullTime);
+                        sTmp = string.Format("{0}AimDeskullTime = '{1}'", separator, _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     separator = ",";
 
@@ -1287,7 +1313,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sTmp = string.Format("{0}PreviousDeskullTime = '{1}'", separator, _PreviousDeskullTime);
+                        sTmp = string.Format("{0}PreviousDeskullTime = '{1}'", separator, _PreviousDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     separator = ",";
 
@@ -1361,6 +1387,30 @@ namespace SYTENEX.REF.Models
                     ComponentsDirty = false;
                     PreviousDeskullTimeDirty = false;
                     FromDeskullTimeToDryVibeDirty = false;
+                    _SequenceId_ORIG = _SequenceId;
+                    _SequenceName_ORIG = _SequenceName;
+                    _CasterCode_ORIG = _CasterCode;
+                    _CasterName_ORIG = _CasterName;
+                    _TundishId_ORIG = _TundishId;
+                    _StopperRodOpen_ORIG = _StopperRodOpen;
+                    _StopperRodClose_ORIG = _StopperRodClose;
+                    _DeskullTime_ORIG = _DeskullTime;
+                    _HoldMinutes_ORIG = _HoldMinutes;
+                    _TundishCar_ORIG = _TundishCar;
+                    _SkullWeight_ORIG = _SkullWeight;
+                    _SlagDepth_ORIG = _SlagDepth;
+                    _MandrelUsed_ORIG = _MandrelUsed;
+                    _Heats_ORIG = _Heats;
+                    _SequenceStateId_ORIG = _SequenceStateId;
+                    _FirstHeatId_ORIG = _FirstHeatId;
+                    _LastHeatId_ORIG = _LastHeatId;
+                    _AimDeskullTime_ORIG = _AimDeskullTime;
+                    _FirstHeatName_ORIG = _FirstHeatName;
+                    _LastHeatName_ORIG = _LastHeatName;
+                    _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+                    _Components_ORIG = _Components;
+                    _PreviousDeskullTime_ORIG = _PreviousDeskullTime;
+                    _FromDeskullTimeToDryVibe_ORIG = _FromDeskullTimeToDryVibe;
                 }
             }
 
@@ -1409,8 +1459,8 @@ namespace SYTENEX.REF.Models
             if (this._SequenceName != _SequenceName_ORIG)
             {
                 string sValue = SequenceName;
-                sValue = sValue.Replace("'", "''");
-                sTmp = string.Format("{0}SequenceName = '{1}'", separator, sValue);
+                sValue = sValue?.Replace("'", "''");
+                sTmp = sValue == null ? string.Format("{0}SequenceName = NULL", separator) : string.Format("{0}SequenceName = '{1}'", separator, sValue);
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1418,7 +1468,7 @@ namespace SYTENEX.REF.Models
 
             if (this._CasterCode != _CasterCode_ORIG)
             {
-                sTmp = string.Format("{0}CasterCode = {1}", separator, _CasterCode);
+                sTmp = string.Format("{0}CasterCode = {1}", separator, _CasterCode?.ToString() ?? "NULL");
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1427,8 +1477,8 @@ namespace SYTENEX.REF.Models
             if (this._CasterName != _CasterName_ORIG)
             {
                 string sValue = CasterName;
-                sValue = sValue.Replace("'", "''");
-                sTmp = string.Format("{0}CasterName = '{1}'", separator, sValue);
+                sValue = sValue?.Replace("'", "''");
+                sTmp = sValue == null ? string.Format("{0}CasterName = NULL", separator) : string.Format("{0}CasterName = '{1}'", separator, sValue);
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1444,7 +1494,7 @@ namespace SYTENEX.REF.Models
 
             if (this._StopperRodOpen != _StopperRodOpen_ORIG)
             {
-                sTmp = string.Format("{0}StopperRodOpen = '{1}'", separator, _StopperRodOpen);
+                sTmp = _StopperRodOpen == null ? string.Format("{0}StopperRodOpen = NULL", separator) : string.Format("{0}StopperRodOpen = '{1}'", separator, _StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1452,7 +1502,7 @@ namespace SYTENEX.REF.Models
 
             if (this._StopperRodClose != _StopperRodClose_ORIG)
             {
-                sTmp = string.Format("{0}StopperRodClose = '{1}'", separator, _StopperRodClose);
+                sTmp = _StopperRodClose == null ? string.Format("{0}StopperRodClose = NULL", separator) : string.Format("{0}StopperRodClose = '{1}'", separator, _StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1460,7 +1510,7 @@ namespace SYTENEX.REF.Models
 
             if (this._DeskullTime != _DeskullTime_ORIG)
             {
-                sTmp = string.Format("{0}DeskullTime = '{1}'", separator, _DeskullTime);
+                sTmp = _DeskullTime == null ? string.Format("{0}DeskullTime = NULL", separator) : string.Format("{0}DeskullTime = '{1}'", separator, _DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1468,7 +1518,7 @@ namespace SYTENEX.REF.Models
 
             if (this._HoldMinutes != _HoldMinutes_ORIG)
             {
-                sTmp = string.Format("{0}HoldMinutes = {1}", separator, _HoldMinutes);
+                sTmp = string.Format("{0}HoldMinutes = {1}", separator, _HoldMinutes?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1476,7 +1526,7 @@ namespace SYTENEX.REF.Models
 
             if (this._TundishCar != _TundishCar_ORIG)
             {
-                sTmp = string.Format("{0}TundishCar = {1}", separator, _TundishCar);
+                sTmp = string.Format("{0}TundishCar = {1}", separator, _TundishCar?.ToString() ?? "NULL");
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1484,7 +1534,7 @@ namespace SYTENEX.REF.Models
 
             if (this._SkullWeight != _SkullWeight_ORIG)
             {
-                sTmp = string.Format("{0}SkullWeight = {1}", separator, _SkullWeight);
+                sTmp = string.Format("{0}SkullWeight = {1}", separator, _SkullWeight?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1492,7 +1542,7 @@ namespace SYTENEX.REF.Models
 
             if (this._SlagDepth != _SlagDepth_ORIG)
             {
-                sTmp = string.Format("{0}SlagDepth = {1}", separator, _SlagDepth);
+                sTmp = string.Format("{0}SlagDepth = {1}", separator, _SlagDepth?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1500,7 +1550,7 @@ namespace SYTENEX.REF.Models
 
             if (this._MandrelUsed != _MandrelUsed_ORIG)
             {
-                sTmp = string.Format("{0}MandrelUsed = {1}", separator, _MandrelUsed);
+                sTmp = string.Format("{0}MandrelUsed = {1}", separator, _MandrelUsed?.ToString() ?? "NULL");
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1508,7 +1558,7 @@ namespace SYTENEX.REF.Models
 
             if (this._Heats != _Heats_ORIG)
             {
-                sTmp = string.Format("{0}Heats = {1}", separator, _Heats);
+                sTmp = string.Format("{0}Heats = {1}", separator, _Heats?.ToString() ?? "NULL");
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1524,7 +1574,7 @@ namespace SYTENEX.REF.Models
 
             if (this._FirstHeatId != _FirstHeatId_ORIG)
             {
-                sTmp = string.Format("{0}FirstHeatId = {1}", separator, _FirstHeatId);
+                sTmp = string.Format("{0}FirstHeatId = {1}", separator, _FirstHeatId?.ToString() ?? "NULL");
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1532,7 +1582,7 @@ namespace SYTENEX.REF.Models
 
             if (this._LastHeatId != _LastHeatId_ORIG)
             {
-                sTmp = string.Format("{0}LastHeatId = {1}", separator, _LastHeatId);
+                sTmp = string.Format("{0}LastHeatId = {1}", separator, _LastHeatId?.ToString() ?? "NULL");
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1540,7 +1590,7 @@ namespace SYTENEX.REF.Models
 
             if (this._AimDeskullTime != _AimDeskullTime_ORIG)
             {
-                sTmp = string.Format("{0}AimDeskullTime = '{1}'", separator, _AimDeskullTime);
+                sTmp = _AimDeskullTime == null ? string.Format("{0}AimDeskullTime = NULL", separator) : string.Format("{0}AimDeskullTime = '{1}'", separator, _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1549,8 +1599,8 @@ namespace SYTENEX.REF.Models
             if (this._FirstHeatName != _FirstHeatName_ORIG)
             {
                 string sValue = FirstHeatName;
-                sValue = sValue.Replace("'", "''");
-                sTmp = string.Format("{0}FirstHeatName = '{1}'", separator, sValue);
+                sValue = sValue?.Replace("'", "''");
+                sTmp = sValue == null ? string.Format("{0}FirstHeatName = NULL", separator) : string.Format("{0}FirstHeatName = '{1}'", separator, sValue);
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1559,8 +1609,8 @@ namespace SYTENEX.REF.Models
             if (this._LastHeatName != _LastHeatName_ORIG)
             {
                 string sValue = LastHeatName;
-                sValue = sValue.Replace("'", "''");
-                sTmp = string.Format("{0}LastHeatName = '{1}'", separator, sValue);
+                sValue = sValue?.Replace("'", "''");
+                sTmp = sValue == null ? string.Format("{0}LastHeatName = NULL", separator) : string.Format("{0}LastHeatName = '{1}'", separator, sValue);
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1568,7 +1618,7 @@ namespace SYTENEX.REF.Models
 
             if (this._TaskGroupInstanceId != _TaskGroupInstanceId_ORIG)
             {
-                sTmp = string.Format("{0}TaskGroupInstanceId = {1}", separator, _TaskGroupInstanceId);
+                sTmp = string.Format("{0}TaskGroupInstanceId = {1}", separator, _TaskGroupInstanceId?.ToString() ?? "NULL");
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1577,8 +1627,8 @@ namespace SYTENEX.REF.Models
             if (this._Components != _Components_ORIG)
             {
                 string sValue = Components;
-                sValue = sValue.Replace("'", "''");
-                sTmp = string.Format("{0}Components = '{1}'", separator, sValue);
+                sValue = sValue?.Replace("'", "''");
+                sTmp = sValue == null ? string.Format("{0}Components = NULL", separator) : string.Format("{0}Components = '{1}'", separator, sValue);
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1586,7 +1636,7 @@ namespace SYTENEX.REF.Models
 
             if (this._PreviousDeskullTime != _PreviousDeskullTime_ORIG)
             {
-                sTmp = string.Format("{0}PreviousDeskullTime = '{1}'", separator, _PreviousDeskullTime);
+                sTmp = _PreviousDeskullTime == null ? string.Format("{0}PreviousDeskullTime = NULL", separator) : string.Format("{0}PreviousDeskullTime = '{1}'", separator, _PreviousDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1594,7 +1644,7 @@ namespace SYTENEX.REF.Models
 
             if (this._FromDeskullTimeToDryVibe != _FromDeskullTimeToDryVibe_ORIG)
             {
-                sTmp = string.Format("{0}FromDeskullTimeToDryVibe = {1}", separator, _FromDeskullTimeToDryVibe);
+                sTmp = string.Format("{0}FromDeskullTimeToDryVibe = {1}", separator, _FromDeskullTimeToDryVibe?.ToString() ?? "NULL");
                 separator = ",";
 
                 sCommand += sTmp;
@@ -1604,7 +1654,7 @@ namespace SYTENEX.REF.Models
             sCommand += " ";
             sCommand += where;
 
-            if (sCommand.Length > 0)
+            if (separator.Length > 0)
             {
                 bReturn = database.ExecuteUpdate(sCommand) > 0;
             }
@@ -1628,7 +1678,7 @@ namespace SYTENEX.REF.Models
             if (bInsert)
             {
                 results = Insert(database);
-                results.IdentityValid();
+                if (results != null) results.IdentityValid();
 
                 if (results != null && results.RowCount > 0)
                 {
