@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Collections.Generic;
 using CommonLibrary;
 using CommonLibrary.Database;
@@ -384,7 +385,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						si++;
+						if (ci == 0) si++;
 						ci = 0;
 						resolvedCols.Clear();
 					}
@@ -807,7 +808,7 @@ namespace SYTENEX.REF.Models
 		{
 			vSequenceV2 vsequencev2 = null;
 
-			string sqlStmt = "SELECT * FROM vSequenceV2 WHERE ";
+			string sqlStmt = "SELECT * FROM vSequenceV2";
 
 
 			DataTable sourceTable = database.ExecuteSelect(sqlStmt);
@@ -903,27 +904,27 @@ namespace SYTENEX.REF.Models
 			if (this.CasterCodeDirty)
 			{ 
 				fieldsStmt += $"{sep}CasterCode";
-				valuesStmt += $"{sep}{_CasterCode}";
+				valuesStmt += $"{sep}{_CasterCode?.ToString() ?? "NULL"}";
 				sep = ",";
 			}
 			if (this.FirstHeatIdDirty)
 			{ 
 				fieldsStmt += $"{sep}FirstHeatId";
-				valuesStmt += $"{sep}{_FirstHeatId}";
+				valuesStmt += $"{sep}{_FirstHeatId?.ToString() ?? "NULL"}";
 				sep = ",";
 			}
 			if (this.LastHeatIdDirty)
 			{ 
 				fieldsStmt += $"{sep}LastHeatId";
-				valuesStmt += $"{sep}{_LastHeatId}";
+				valuesStmt += $"{sep}{_LastHeatId?.ToString() ?? "NULL"}";
 				sep = ",";
 			}
 			if (this.SequenceNameDirty)
 			{ 
 				fieldsStmt += $"{sep}SequenceName";
 				string tmpSequenceName = this.SequenceName;
-				tmpSequenceName = tmpSequenceName.Replace("'", "''");
-				valuesStmt += $"{sep}'{tmpSequenceName}'";
+				tmpSequenceName = tmpSequenceName?.Replace("'", "''");
+				valuesStmt += tmpSequenceName == null ? $"{sep}null" : $"{sep}'{tmpSequenceName}'";
 				sep = ","; 
 			}
 			if (this.TundishIdDirty)
@@ -935,49 +936,49 @@ namespace SYTENEX.REF.Models
 			if (this.StopperRodOpenDirty)
 			{ 
 				fieldsStmt += $"{sep}StopperRodOpen";
-				valuesStmt += $"{sep}'{_StopperRodOpen}'";
+				valuesStmt += _StopperRodOpen == null ? $"{sep}null" : $"{sep}'{_StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				sep = ","; 
 			}
 			if (this.StopperRodCloseDirty)
 			{ 
 				fieldsStmt += $"{sep}StopperRodClose";
-				valuesStmt += $"{sep}'{_StopperRodClose}'";
+				valuesStmt += _StopperRodClose == null ? $"{sep}null" : $"{sep}'{_StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				sep = ","; 
 			}
 			if (this.AimDeskullTimeDirty)
 			{ 
 				fieldsStmt += $"{sep}AimDeskullTime";
-				valuesStmt += $"{sep}'{_AimDeskullTime}'";
+				valuesStmt += _AimDeskullTime == null ? $"{sep}null" : $"{sep}'{_AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				sep = ","; 
 			}
 			if (this.DeskullTimeDirty)
 			{ 
 				fieldsStmt += $"{sep}DeskullTime";
-				valuesStmt += $"{sep}'{_DeskullTime}'";
+				valuesStmt += _DeskullTime == null ? $"{sep}null" : $"{sep}'{_DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				sep = ","; 
 			}
 			if (this.TundishCarDirty)
 			{ 
 				fieldsStmt += $"{sep}TundishCar";
-				valuesStmt += $"{sep}{_TundishCar}";
+				valuesStmt += $"{sep}{_TundishCar?.ToString() ?? "NULL"}";
 				sep = ",";
 			}
 			if (this.SkullWeightDirty)
 			{ 
 				fieldsStmt += $"{sep}SkullWeight";
-				valuesStmt += $"{sep}{_SkullWeight}";
+				valuesStmt += $"{sep}{_SkullWeight?.ToString(CultureInfo.InvariantCulture) ?? "NULL"}";
 				sep = ",";
 			}
 			if (this.SlagDepthDirty)
 			{ 
 				fieldsStmt += $"{sep}SlagDepth";
-				valuesStmt += $"{sep}{_SlagDepth}";
+				valuesStmt += $"{sep}{_SlagDepth?.ToString(CultureInfo.InvariantCulture) ?? "NULL"}";
 				sep = ",";
 			}
 			if (this.HeatsDirty)
 			{ 
 				fieldsStmt += $"{sep}Heats";
-				valuesStmt += $"{sep}{_Heats}";
+				valuesStmt += $"{sep}{_Heats?.ToString() ?? "NULL"}";
 				sep = ",";
 			}
 			if (this.SequenceStateIdDirty)
@@ -990,53 +991,54 @@ namespace SYTENEX.REF.Models
 			{ 
 				fieldsStmt += $"{sep}FirstHeatName";
 				string tmpFirstHeatName = this.FirstHeatName;
-				tmpFirstHeatName = tmpFirstHeatName.Replace("'", "''");
-				valuesStmt += $"{sep}'{tmpFirstHeatName}'";
+				tmpFirstHeatName = tmpFirstHeatName?.Replace("'", "''");
+				valuesStmt += tmpFirstHeatName == null ? $"{sep}null" : $"{sep}'{tmpFirstHeatName}'";
 				sep = ","; 
 			}
 			if (this.LastHeatNameDirty)
 			{ 
 				fieldsStmt += $"{sep}LastHeatName";
 				string tmpLastHeatName = this.LastHeatName;
-				tmpLastHeatName = tmpLastHeatName.Replace("'", "''");
-				valuesStmt += $"{sep}'{tmpLastHeatName}'";
+				tmpLastHeatName = tmpLastHeatName?.Replace("'", "''");
+				valuesStmt += tmpLastHeatName == null ? $"{sep}null" : $"{sep}'{tmpLastHeatName}'";
 				sep = ","; 
 			}
 			if (this.HoldMinutesDirty)
 			{ 
 				fieldsStmt += $"{sep}HoldMinutes";
-				valuesStmt += $"{sep}{_HoldMinutes}";
+				valuesStmt += $"{sep}{_HoldMinutes?.ToString(CultureInfo.InvariantCulture) ?? "NULL"}";
 				sep = ",";
 			}
 			if (this.CasterNameDirty)
 			{ 
 				fieldsStmt += $"{sep}CasterName";
 				string tmpCasterName = this.CasterName;
-				tmpCasterName = tmpCasterName.Replace("'", "''");
-				valuesStmt += $"{sep}'{tmpCasterName}'";
+				tmpCasterName = tmpCasterName?.Replace("'", "''");
+				valuesStmt += tmpCasterName == null ? $"{sep}null" : $"{sep}'{tmpCasterName}'";
 				sep = ","; 
 			}
 			if (this.MandrelUsedDirty)
 			{ 
 				fieldsStmt += $"{sep}MandrelUsed";
-				valuesStmt += $"{sep}{_MandrelUsed}";
+				valuesStmt += $"{sep}{_MandrelUsed?.ToString() ?? "NULL"}";
 				sep = ",";
 			}
 			if (this.TaskGroupInstanceIdDirty)
 			{ 
 				fieldsStmt += $"{sep}TaskGroupInstanceId";
-				valuesStmt += $"{sep}{_TaskGroupInstanceId}";
+				valuesStmt += $"{sep}{_TaskGroupInstanceId?.ToString() ?? "NULL"}";
 				sep = ",";
 			}
 			if (this.TasksDirty)
 			{ 
 				fieldsStmt += $"{sep}Tasks";
 				string tmpTasks = this.Tasks;
-				tmpTasks = tmpTasks.Replace("'", "''");
-				valuesStmt += $"{sep}'{tmpTasks}'";
+				tmpTasks = tmpTasks?.Replace("'", "''");
+				valuesStmt += tmpTasks == null ? $"{sep}null" : $"{sep}'{tmpTasks}'";
 				sep = ","; 
 			}
 
+			if (sep.Length == 0) return "";
 			sqlStmt += fieldsStmt + ")";
 			sqlStmt += valuesStmt + ")";
 				
@@ -1084,6 +1086,28 @@ namespace SYTENEX.REF.Models
 						MandrelUsedDirty = false; 
 						TaskGroupInstanceIdDirty = false; 
 						TasksDirty = false; 
+						_SequenceId_ORIG = _SequenceId;
+						_CasterCode_ORIG = _CasterCode;
+						_FirstHeatId_ORIG = _FirstHeatId;
+						_LastHeatId_ORIG = _LastHeatId;
+						_SequenceName_ORIG = _SequenceName;
+						_TundishId_ORIG = _TundishId;
+						_StopperRodOpen_ORIG = _StopperRodOpen;
+						_StopperRodClose_ORIG = _StopperRodClose;
+						_AimDeskullTime_ORIG = _AimDeskullTime;
+						_DeskullTime_ORIG = _DeskullTime;
+						_TundishCar_ORIG = _TundishCar;
+						_SkullWeight_ORIG = _SkullWeight;
+						_SlagDepth_ORIG = _SlagDepth;
+						_Heats_ORIG = _Heats;
+						_SequenceStateId_ORIG = _SequenceStateId;
+						_FirstHeatName_ORIG = _FirstHeatName;
+						_LastHeatName_ORIG = _LastHeatName;
+						_HoldMinutes_ORIG = _HoldMinutes;
+						_CasterName_ORIG = _CasterName;
+						_MandrelUsed_ORIG = _MandrelUsed;
+						_TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+						_Tasks_ORIG = _Tasks;
 					}
 				}
 			}
@@ -1214,7 +1238,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						setClause = $"{sep}StopperRodOpen = '{_StopperRodOpen}'";
+						setClause = $"{sep}StopperRodOpen = '{_StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 					}
 					sep = ","; 
 					sqlStmt += setClause;
@@ -1228,7 +1252,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						setClause = $"{sep}StopperRodClose = '{_StopperRodClose}'";
+						setClause = $"{sep}StopperRodClose = '{_StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 					}
 					sep = ","; 
 					sqlStmt += setClause;
@@ -1242,7 +1266,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						setClause = $"{sep}AimDeskullTime = '{_AimDeskullTime}'";
+						setClause = $"{sep}AimDeskullTime = '{_AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 					}
 					sep = ","; 
 					sqlStmt += setClause;
@@ -1256,7 +1280,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						setClause = $"{sep}DeskullTime = '{_DeskullTime}'";
+						setClause = $"{sep}DeskullTime = '{_DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 					}
 					sep = ","; 
 					sqlStmt += setClause;
@@ -1284,7 +1308,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						setClause = $"{sep}SkullWeight = {_SkullWeight}";
+						setClause = $"{sep}SkullWeight = {_SkullWeight.Value.ToString(CultureInfo.InvariantCulture)}";
 					}
 					sep = ","; 
 					sqlStmt += setClause;
@@ -1298,7 +1322,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						setClause = $"{sep}SlagDepth = {_SlagDepth}";
+						setClause = $"{sep}SlagDepth = {_SlagDepth.Value.ToString(CultureInfo.InvariantCulture)}";
 					}
 					sep = ","; 
 					sqlStmt += setClause;
@@ -1365,7 +1389,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						setClause = $"{sep}HoldMinutes = {_HoldMinutes}";
+						setClause = $"{sep}HoldMinutes = {_HoldMinutes.Value.ToString(CultureInfo.InvariantCulture)}";
 					}
 					sep = ","; 
 					sqlStmt += setClause;
@@ -1480,6 +1504,28 @@ namespace SYTENEX.REF.Models
 					MandrelUsedDirty = false; 
 					TaskGroupInstanceIdDirty = false; 
 					TasksDirty = false; 
+					_SequenceId_ORIG = _SequenceId;
+					_CasterCode_ORIG = _CasterCode;
+					_FirstHeatId_ORIG = _FirstHeatId;
+					_LastHeatId_ORIG = _LastHeatId;
+					_SequenceName_ORIG = _SequenceName;
+					_TundishId_ORIG = _TundishId;
+					_StopperRodOpen_ORIG = _StopperRodOpen;
+					_StopperRodClose_ORIG = _StopperRodClose;
+					_AimDeskullTime_ORIG = _AimDeskullTime;
+					_DeskullTime_ORIG = _DeskullTime;
+					_TundishCar_ORIG = _TundishCar;
+					_SkullWeight_ORIG = _SkullWeight;
+					_SlagDepth_ORIG = _SlagDepth;
+					_Heats_ORIG = _Heats;
+					_SequenceStateId_ORIG = _SequenceStateId;
+					_FirstHeatName_ORIG = _FirstHeatName;
+					_LastHeatName_ORIG = _LastHeatName;
+					_HoldMinutes_ORIG = _HoldMinutes;
+					_CasterName_ORIG = _CasterName;
+					_MandrelUsed_ORIG = _MandrelUsed;
+					_TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+					_Tasks_ORIG = _Tasks;
 				}
 			}
 
@@ -1529,21 +1575,21 @@ namespace SYTENEX.REF.Models
 			}
 			if (this.CasterCode != _CasterCode_ORIG) // CasterCode is not part of the primary key, or it would be in the where clause so check if the value has changed
 			{
-				setClause = $"{sep}CasterCode = {_CasterCode}";
+				setClause = $"{sep}CasterCode = {_CasterCode?.ToString() ?? "NULL"}";
 				sep = ","; 
 				sqlStmt += setClause;
 
 			}
 			if (this.FirstHeatId != _FirstHeatId_ORIG) // FirstHeatId is not part of the primary key, or it would be in the where clause so check if the value has changed
 			{
-				setClause = $"{sep}FirstHeatId = {_FirstHeatId}";
+				setClause = $"{sep}FirstHeatId = {_FirstHeatId?.ToString() ?? "NULL"}";
 				sep = ","; 
 				sqlStmt += setClause;
 
 			}
 			if (this.LastHeatId != _LastHeatId_ORIG) // LastHeatId is not part of the primary key, or it would be in the where clause so check if the value has changed
 			{
-				setClause = $"{sep}LastHeatId = {_LastHeatId}";
+				setClause = $"{sep}LastHeatId = {_LastHeatId?.ToString() ?? "NULL"}";
 				sep = ","; 
 				sqlStmt += setClause;
 
@@ -1551,8 +1597,8 @@ namespace SYTENEX.REF.Models
 			if (this.SequenceName != _SequenceName_ORIG) // SequenceName is not part of the primary key, or it would be in the where clause so check if the value has changed
 			{
 				string tmpSequenceName = this.SequenceName;
-				tmpSequenceName = tmpSequenceName.Replace("'", "''");
-				setClause = $"{sep}SequenceName = '{tmpSequenceName}'";
+				tmpSequenceName = tmpSequenceName?.Replace("'", "''");
+				setClause = tmpSequenceName == null ? $"{sep}SequenceName = NULL" : $"{sep}SequenceName = '{tmpSequenceName}'";
 				sep = ","; 
 				sqlStmt += setClause;
 
@@ -1566,56 +1612,56 @@ namespace SYTENEX.REF.Models
 			}
 			if (this.StopperRodOpen != _StopperRodOpen_ORIG) // StopperRodOpen is not part of the primary key, or it would be in the where clause so check if the value has changed
 			{
-				setClause = $"{sep}StopperRodOpen = '{_StopperRodOpen}'";
+				setClause = _StopperRodOpen == null ? $"{sep}StopperRodOpen = NULL" : $"{sep}StopperRodOpen = '{_StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				sep = ","; 
 				sqlStmt += setClause;
 
 			}
 			if (this.StopperRodClose != _StopperRodClose_ORIG) // StopperRodClose is not part of the primary key, or it would be in the where clause so check if the value has changed
 			{
-				setClause = $"{sep}StopperRodClose = '{_StopperRodClose}'";
+				setClause = _StopperRodClose == null ? $"{sep}StopperRodClose = NULL" : $"{sep}StopperRodClose = '{_StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				sep = ","; 
 				sqlStmt += setClause;
 
 			}
 			if (this.AimDeskullTime != _AimDeskullTime_ORIG) // AimDeskullTime is not part of the primary key, or it would be in the where clause so check if the value has changed
 			{
-				setClause = $"{sep}AimDeskullTime = '{_AimDeskullTime}'";
+				setClause = _AimDeskullTime == null ? $"{sep}AimDeskullTime = NULL" : $"{sep}AimDeskullTime = '{_AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				sep = ","; 
 				sqlStmt += setClause;
 
 			}
 			if (this.DeskullTime != _DeskullTime_ORIG) // DeskullTime is not part of the primary key, or it would be in the where clause so check if the value has changed
 			{
-				setClause = $"{sep}DeskullTime = '{_DeskullTime}'";
+				setClause = _DeskullTime == null ? $"{sep}DeskullTime = NULL" : $"{sep}DeskullTime = '{_DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				sep = ","; 
 				sqlStmt += setClause;
 
 			}
 			if (this.TundishCar != _TundishCar_ORIG) // TundishCar is not part of the primary key, or it would be in the where clause so check if the value has changed
 			{
-				setClause = $"{sep}TundishCar = {_TundishCar}";
+				setClause = $"{sep}TundishCar = {_TundishCar?.ToString() ?? "NULL"}";
 				sep = ","; 
 				sqlStmt += setClause;
 
 			}
 			if (this.SkullWeight != _SkullWeight_ORIG) // SkullWeight is not part of the primary key, or it would be in the where clause so check if the value has changed
 			{
-				setClause = $"{sep}SkullWeight = {_SkullWeight}";
+				setClause = $"{sep}SkullWeight = {_SkullWeight?.ToString(CultureInfo.InvariantCulture) ?? "NULL"}";
 				sep = ","; 
 				sqlStmt += setClause;
 
 			}
 			if (this.SlagDepth != _SlagDepth_ORIG) // SlagDepth is not part of the primary key, or it would be in the where clause so check if the value has changed
 			{
-				setClause = $"{sep}SlagDepth = {_SlagDepth}";
+				setClause = $"{sep}SlagDepth = {_SlagDepth?.ToString(CultureInfo.InvariantCulture) ?? "NULL"}";
 				sep = ","; 
 				sqlStmt += setClause;
 
 			}
 			if (this.Heats != _Heats_ORIG) // Heats is not part of the primary key, or it would be in the where clause so check if the value has changed
 			{
-				setClause = $"{sep}Heats = {_Heats}";
+				setClause = $"{sep}Heats = {_Heats?.ToString() ?? "NULL"}";
 				sep = ","; 
 				sqlStmt += setClause;
 
@@ -1630,8 +1676,8 @@ namespace SYTENEX.REF.Models
 			if (this.FirstHeatName != _FirstHeatName_ORIG) // FirstHeatName is not part of the primary key, or it would be in the where clause so check if the value has changed
 			{
 				string tmpFirstHeatName = this.FirstHeatName;
-				tmpFirstHeatName = tmpFirstHeatName.Replace("'", "''");
-				setClause = $"{sep}FirstHeatName = '{tmpFirstHeatName}'";
+				tmpFirstHeatName = tmpFirstHeatName?.Replace("'", "''");
+				setClause = tmpFirstHeatName == null ? $"{sep}FirstHeatName = NULL" : $"{sep}FirstHeatName = '{tmpFirstHeatName}'";
 				sep = ","; 
 				sqlStmt += setClause;
 
@@ -1639,15 +1685,15 @@ namespace SYTENEX.REF.Models
 			if (this.LastHeatName != _LastHeatName_ORIG) // LastHeatName is not part of the primary key, or it would be in the where clause so check if the value has changed
 			{
 				string tmpLastHeatName = this.LastHeatName;
-				tmpLastHeatName = tmpLastHeatName.Replace("'", "''");
-				setClause = $"{sep}LastHeatName = '{tmpLastHeatName}'";
+				tmpLastHeatName = tmpLastHeatName?.Replace("'", "''");
+				setClause = tmpLastHeatName == null ? $"{sep}LastHeatName = NULL" : $"{sep}LastHeatName = '{tmpLastHeatName}'";
 				sep = ","; 
 				sqlStmt += setClause;
 
 			}
 			if (this.HoldMinutes != _HoldMinutes_ORIG) // HoldMinutes is not part of the primary key, or it would be in the where clause so check if the value has changed
 			{
-				setClause = $"{sep}HoldMinutes = {_HoldMinutes}";
+				setClause = $"{sep}HoldMinutes = {_HoldMinutes?.ToString(CultureInfo.InvariantCulture) ?? "NULL"}";
 				sep = ","; 
 				sqlStmt += setClause;
 
@@ -1655,22 +1701,22 @@ namespace SYTENEX.REF.Models
 			if (this.CasterName != _CasterName_ORIG) // CasterName is not part of the primary key, or it would be in the where clause so check if the value has changed
 			{
 				string tmpCasterName = this.CasterName;
-				tmpCasterName = tmpCasterName.Replace("'", "''");
-				setClause = $"{sep}CasterName = '{tmpCasterName}'";
+				tmpCasterName = tmpCasterName?.Replace("'", "''");
+				setClause = tmpCasterName == null ? $"{sep}CasterName = NULL" : $"{sep}CasterName = '{tmpCasterName}'";
 				sep = ","; 
 				sqlStmt += setClause;
 
 			}
 			if (this.MandrelUsed != _MandrelUsed_ORIG) // MandrelUsed is not part of the primary key, or it would be in the where clause so check if the value has changed
 			{
-				setClause = $"{sep}MandrelUsed = {_MandrelUsed}";
+				setClause = $"{sep}MandrelUsed = {_MandrelUsed?.ToString() ?? "NULL"}";
 				sep = ","; 
 				sqlStmt += setClause;
 
 			}
 			if (this.TaskGroupInstanceId != _TaskGroupInstanceId_ORIG) // TaskGroupInstanceId is not part of the primary key, or it would be in the where clause so check if the value has changed
 			{
-				setClause = $"{sep}TaskGroupInstanceId = {_TaskGroupInstanceId}";
+				setClause = $"{sep}TaskGroupInstanceId = {_TaskGroupInstanceId?.ToString() ?? "NULL"}";
 				sep = ","; 
 				sqlStmt += setClause;
 
@@ -1678,8 +1724,8 @@ namespace SYTENEX.REF.Models
 			if (this.Tasks != _Tasks_ORIG) // Tasks is not part of the primary key, or it would be in the where clause so check if the value has changed
 			{
 				string tmpTasks = this.Tasks;
-				tmpTasks = tmpTasks.Replace("'", "''");
-				setClause = $"{sep}Tasks = '{tmpTasks}'";
+				tmpTasks = tmpTasks?.Replace("'", "''");
+				setClause = tmpTasks == null ? $"{sep}Tasks = NULL" : $"{sep}Tasks = '{tmpTasks}'";
 				sep = ","; 
 				sqlStmt += setClause;
 
@@ -1687,7 +1733,7 @@ namespace SYTENEX.REF.Models
 
 			sqlStmt += $" {where}";
 
-			if (sqlStmt.Length > 0)
+			if (sep.Length > 0)
 			{
 				retVal = (database.ExecuteUpdate(sqlStmt) > 0);
 			}
@@ -1724,7 +1770,7 @@ namespace SYTENEX.REF.Models
 			if (doInsert)
 			{
 				iResults = this.Insert(database);
-				iResults.IdentityValid();
+				if (iResults != null) iResults.IdentityValid();
 				if (iResults != null)
 				{
 					if (iResults.RowCount > 0)
