@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Data.SqlTypes;
 using CommonLibrary;
 
@@ -133,8 +134,8 @@ namespace SYTENEX.REF.Models
                     else
                     {
                         // A mismatch throws away the partial run and starts matching again from
-                        // the first field at the next source column.
-                        sourceIndex++;
+                        // the first field, at the column that broke the run or else the next one.
+                        if (targetIndex == 0) sourceIndex++;
                         targetIndex = 0;
                         columnMap.Clear();
                     }
@@ -289,7 +290,7 @@ namespace SYTENEX.REF.Models
         public static vShortTaskGroupInstance SelectOne(CommonLibrary.Database.Database database)
 		{
 			vShortTaskGroupInstance retVal = null;
-            string sqlStatement = "SELECT * FROM vShortTaskGroupInstance WHERE ";
+            string sqlStatement = "SELECT * FROM vShortTaskGroupInstance";
 			DataTable myTable = database.ExecuteSelect(sqlStatement);
 			if (myTable.Rows.Count > 0)
 			{
@@ -377,22 +378,23 @@ namespace SYTENEX.REF.Models
 			if (RootIdDirty)
 			{
                 partTwo += string.Format("{0}RootId", sep);
-                partThree += string.Format("{0}{1}", sep, _RootId);
+                partThree += string.Format("{0}{1}", sep, _RootId?.ToString() ?? "NULL");
 				sep = ",";
 			}
 			if (CreationTimestampDirty)
 			{
                 partTwo += string.Format("{0}CreationTimestamp", sep);
-                partThree += string.Format("{0}'{1}'", sep, _CreationTimestamp);
+                partThree += string.Format("{0}'{1}'", sep, _CreationTimestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				sep = ",";
 			}
 			if (TaskGroupIdDirty)
 			{
                 partTwo += string.Format("{0}TaskGroupId", sep);
-                partThree += string.Format("{0}{1}", sep, _TaskGroupId);
+                partThree += string.Format("{0}{1}", sep, _TaskGroupId?.ToString() ?? "NULL");
 				sep = ",";
 			}
 
+			if (sep.Length == 0) return "";
 			sqlStatement += partTwo + ")";
 			sqlStatement += partThree + ")";
 
@@ -419,6 +421,10 @@ namespace SYTENEX.REF.Models
 					RootIdDirty = false;
 					CreationTimestampDirty = false;
 					TaskGroupIdDirty = false;
+					_TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+					_RootId_ORIG = _RootId;
+					_CreationTimestamp_ORIG = _CreationTimestamp;
+					_TaskGroupId_ORIG = _TaskGroupId;
 				}
 			}
 
@@ -479,7 +485,7 @@ namespace SYTENEX.REF.Models
 					if (_CreationTimestamp == Constants.UNDEFINEDTIME)
                         partTwo = string.Format("{0}CreationTimestamp = NULL", sep, _CreationTimestamp);
                     else
-                        partTwo = string.Format("{0}CreationTimestamp = '{1}'", sep, _CreationTimestamp);
+                        partTwo = string.Format("{0}CreationTimestamp = '{1}'", sep, _CreationTimestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					sep = ",";
 					sqlStatement += partTwo;
 				}
@@ -525,6 +531,10 @@ namespace SYTENEX.REF.Models
 					RootIdDirty = false;
 					CreationTimestampDirty = false;
 					TaskGroupIdDirty = false;
+					_TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+					_RootId_ORIG = _RootId;
+					_CreationTimestamp_ORIG = _CreationTimestamp;
+					_TaskGroupId_ORIG = _TaskGroupId;
 				}
 			}
 
@@ -572,19 +582,19 @@ namespace SYTENEX.REF.Models
 			}
 			if (_RootId != _RootId_ORIG)
 			{
-				partTwo = string.Format("{0}RootId = {1}", sep, _RootId);
+				partTwo = string.Format("{0}RootId = {1}", sep, _RootId?.ToString() ?? "NULL");
 				sep = ",";
 				sqlStatement += partTwo;
 			}
 			if (_CreationTimestamp != _CreationTimestamp_ORIG)
 			{
-				partTwo = string.Format("{0}CreationTimestamp = '{1}'", sep, _CreationTimestamp);
+				partTwo = string.Format("{0}CreationTimestamp = '{1}'", sep, _CreationTimestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				sep = ",";
 				sqlStatement += partTwo;
 			}
 			if (_TaskGroupId != _TaskGroupId_ORIG)
 			{
-				partTwo = string.Format("{0}TaskGroupId = {1}", sep, _TaskGroupId);
+				partTwo = string.Format("{0}TaskGroupId = {1}", sep, _TaskGroupId?.ToString() ?? "NULL");
 				sep = ",";
 				sqlStatement += partTwo;
 			}
@@ -595,7 +605,7 @@ namespace SYTENEX.REF.Models
 				sqlStatement += "WHERE ";
 			sqlStatement += where;
 
-			if (sqlStatement.Length > 0)
+			if (sep.Length > 0)
 			{
 				retVal = database.ExecuteUpdate(sqlStatement) > 0;
 			}
@@ -626,7 +636,7 @@ namespace SYTENEX.REF.Models
 			if (doInsert)
 			{
 				retVal = Insert(database);
-				retVal.IdentityValid();
+				if (retVal != null) retVal.IdentityValid();
 				if (retVal != null && retVal.RowCount > 0)
 				{
 					dirty = false;
