@@ -218,7 +218,7 @@ public class vSpecialComponent
 				}
 				else
 				{
-					i++;
+					if (j == 0) i++;
 					j = 0; // start over
 					resolvedColumnNames.Clear();
 				}
@@ -430,7 +430,7 @@ public class vSpecialComponent
 	static public vSpecialComponent SelectOne(Database database)
 	{
 		vSpecialComponent objectInstance = null;
-		string sqlStatement = "SELECT * FROM vSpecialComponent WHERE ";
+		string sqlStatement = "SELECT * FROM vSpecialComponent";
 
 		DataTable selectResults = database.ExecuteSelect(sqlStatement);
 		if (selectResults.Rows.Count > 0)
@@ -545,8 +545,8 @@ public class vSpecialComponent
 		{
 			columnClause += string.Format("{0}Part", delimiter);
 			temp = Part;
-			temp = temp.Replace("'", "''");
-			valueClause += string.Format("{0}'{1}'", delimiter, temp);
+			temp = temp?.Replace("'", "''");
+			valueClause += temp == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, temp);
 			delimiter = ",";
 		}
 
@@ -554,8 +554,8 @@ public class vSpecialComponent
 		{
 			columnClause += string.Format("{0}PartMetrics", delimiter);
 			temp = PartMetrics;
-			temp = temp.Replace("'", "''");
-			valueClause += string.Format("{0}'{1}'", delimiter, temp);
+			temp = temp?.Replace("'", "''");
+			valueClause += temp == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, temp);
 			delimiter = ",";
 		}
 
@@ -563,11 +563,12 @@ public class vSpecialComponent
 		{
 			columnClause += string.Format("{0}LastTask", delimiter);
 			temp = LastTask;
-			temp = temp.Replace("'", "''");
-			valueClause += string.Format("{0}'{1}'", delimiter, temp);
+			temp = temp?.Replace("'", "''");
+			valueClause += temp == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, temp);
 			delimiter = ",";
 		}
 
+		if (delimiter.Length == 0) return "";
 		insertStatement += columnClause + ")";
 		insertStatement += valueClause + ")";
 		return insertStatement;
@@ -591,6 +592,12 @@ public class vSpecialComponent
 				PartDirty = false;
 				PartMetricsDirty = false;
 				LastTaskDirty = false;
+				_ComponentTypeId_ORIG = _ComponentTypeId;
+				_RootId_ORIG = _RootId;
+				_LocationId_ORIG = _LocationId;
+				_Part_ORIG = _Part;
+				_PartMetrics_ORIG = _PartMetrics;
+				_LastTask_ORIG = _LastTask;
 			}
 		}
 		return insertResults;
@@ -742,6 +749,12 @@ public class vSpecialComponent
 					PartDirty = false;
 					PartMetricsDirty = false;
 					LastTaskDirty = false;
+					_ComponentTypeId_ORIG = _ComponentTypeId;
+					_RootId_ORIG = _RootId;
+					_LocationId_ORIG = _LocationId;
+					_Part_ORIG = _Part;
+					_PartMetrics_ORIG = _PartMetrics;
+					_LastTask_ORIG = _LastTask;
 				}
 		}
 		return returnValue;
@@ -779,14 +792,14 @@ public class vSpecialComponent
 
 		if (RootId != _RootId_ORIG)
 		{
-			fullColumn = string.Format("{0}RootId = {1}", delimiter, _RootId);
+			fullColumn = string.Format("{0}RootId = {1}", delimiter, _RootId?.ToString() ?? "NULL");
 			delimiter = ",";
 			updateStatement += fullColumn;
 		}
 
 		if (LocationId != _LocationId_ORIG)
 		{
-			fullColumn = string.Format("{0}LocationId = {1}", delimiter, _LocationId);
+			fullColumn = string.Format("{0}LocationId = {1}", delimiter, _LocationId?.ToString() ?? "NULL");
 			delimiter = ",";
 			updateStatement += fullColumn;
 		}
@@ -794,8 +807,8 @@ public class vSpecialComponent
 		if (Part != _Part_ORIG)
 		{
 			string temp = Part;
-			temp = temp.Replace("'", "''");
-			fullColumn = string.Format("{0}Part = '{1}'", delimiter, temp);
+			temp = temp?.Replace("'", "''");
+			fullColumn = temp == null ? string.Format("{0}Part = NULL", delimiter) : string.Format("{0}Part = '{1}'", delimiter, temp);
 			delimiter = ",";
 			updateStatement += fullColumn;
 		}
@@ -803,8 +816,8 @@ public class vSpecialComponent
 		if (PartMetrics != _PartMetrics_ORIG)
 		{
 			string temp = PartMetrics;
-			temp = temp.Replace("'", "''");
-			fullColumn = string.Format("{0}PartMetrics = '{1}'", delimiter, temp);
+			temp = temp?.Replace("'", "''");
+			fullColumn = temp == null ? string.Format("{0}PartMetrics = NULL", delimiter) : string.Format("{0}PartMetrics = '{1}'", delimiter, temp);
 			delimiter = ",";
 			updateStatement += fullColumn;
 		}
@@ -812,8 +825,8 @@ public class vSpecialComponent
 		if (LastTask != _LastTask_ORIG)
 		{
 			string temp = LastTask;
-			temp = temp.Replace("'", "''");
-			fullColumn = string.Format("{0}LastTask = '{1}'", delimiter, temp);
+			temp = temp?.Replace("'", "''");
+			fullColumn = temp == null ? string.Format("{0}LastTask = NULL", delimiter) : string.Format("{0}LastTask = '{1}'", delimiter, temp);
 			delimiter = ",";
 			updateStatement += fullColumn;
 		}
@@ -821,7 +834,7 @@ public class vSpecialComponent
 		updateStatement += " ";
 		updateStatement += where;
 
-		if (updateStatement.Length > 0)
+		if (delimiter.Length > 0)
 		{
 			returnValue = database.ExecuteUpdate(updateStatement) > 0;
 		}
@@ -841,7 +854,7 @@ public class vSpecialComponent
 		if (doInsert)
 		{
 			results = Insert(database);
-			results.IdentityValid();
+			if (results != null) results.IdentityValid();
 			if (results != null && results.RowCount > 0)
 			{
 				dirty = false;
