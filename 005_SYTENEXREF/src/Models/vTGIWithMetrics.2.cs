@@ -3,6 +3,7 @@ using CommonLibrary.Database;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 
 
@@ -284,7 +285,7 @@ namespace SYTENEX.REF.Models;
                     }
                     else
                     {
-                        sourceColPos++;
+                        if (targetColPos == 0) sourceColPos++;
                         targetColPos = 0;
                         columnsToUse.Clear();
                     }
@@ -515,7 +516,7 @@ namespace SYTENEX.REF.Models;
         public static vTGIWithMetrics SelectOne(Database database)
         {
             vTGIWithMetrics task = null;
-            var sql = "SELECT * FROM vTGIWithMetrics WHERE ";
+            var sql = "SELECT * FROM vTGIWithMetrics";
             DataTable results = database.ExecuteSelect(sql);
             if (results.Rows.Count > 0)
             {
@@ -587,14 +588,15 @@ namespace SYTENEX.REF.Models;
             if (RootIdDirty) { fields += string.Format("{0}RootId",comma); values += string.Format("{0}{1}",comma,_RootId); comma = ","; }
             if (ComponentTypeIdDirty) { fields += string.Format("{0}ComponentTypeId", comma); if (_ComponentTypeId == null) { values += string.Format("{0}null", comma, _ComponentTypeId); } else { values += string.Format("{0}{1}", comma, _ComponentTypeId); } comma = ","; }
             if (PartIdDirty) { fields += string.Format("{0}PartId", comma); if (_PartId == null) { values += string.Format("{0}null", comma, _PartId); } else { values += string.Format("{0}{1}", comma, _PartId); } comma = ","; }
-            if (PerformTimeDirty) { fields += string.Format("{0}PerformTime", comma); if (_PerformTime == null) { values += string.Format("{0}null", comma, _PerformTime); } else { values += string.Format("{0}'{1}'", comma, _PerformTime); } comma = ","; }
-            if (ComponentTypeNameDirty) { fields += string.Format("{0}ComponentTypeName",comma); var temp = ComponentTypeName; temp = temp.Replace("'","''"); values += string.Format("{0}'{1}'",comma,temp); comma = ","; }
+            if (PerformTimeDirty) { fields += string.Format("{0}PerformTime", comma); if (_PerformTime == null) { values += string.Format("{0}null", comma, _PerformTime); } else { values += string.Format("{0}'{1}'", comma, _PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)); } comma = ","; }
+            if (ComponentTypeNameDirty) { fields += string.Format("{0}ComponentTypeName",comma); var temp = ComponentTypeName; temp = temp?.Replace("'","''"); values += temp == null ? string.Format("{0}null",comma) : string.Format("{0}'{1}'",comma,temp); comma = ","; }
             if (IsRepairDirty) { fields += string.Format("{0}IsRepair", comma); if (_IsRepair == null) { values += string.Format("{0}null", comma, _IsRepair); } else { values += string.Format("{0}{1}", comma, _IsRepair); } comma = ","; }
             if (IsOrphanDirty) { fields += string.Format("{0}IsOrphan", comma); if (_IsOrphan == null) { values += string.Format("{0}null", comma, _IsOrphan); } else { values += string.Format("{0}{1}", comma, _IsOrphan); } comma = ","; }
-            if (TimestampDirty) { fields += string.Format("{0}Timestamp", comma); if (_Timestamp == null) { values += string.Format("{0}null", comma, _Timestamp); } else { values += string.Format("{0}'{1}'", comma, _Timestamp); } comma = ","; }
-            if (MetricsDirty) { fields += string.Format("{0}Metrics",comma); var temp = Metrics; temp = temp.Replace("'","''"); values += string.Format("{0}'{1}'",comma,temp); comma = ","; }
-            if (WorkersDirty) { fields += string.Format("{0}Workers",comma); var temp = Workers; temp = temp.Replace("'","''"); values += string.Format("{0}'{1}'",comma,temp); comma = ","; }
-            if (PartDirty) { fields += string.Format("{0}Part",comma); var temp = Part; temp = temp.Replace("'","''"); values += string.Format("{0}'{1}'",comma,temp); comma = ","; }
+            if (TimestampDirty) { fields += string.Format("{0}Timestamp", comma); if (_Timestamp == null) { values += string.Format("{0}null", comma, _Timestamp); } else { values += string.Format("{0}'{1}'", comma, _Timestamp.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)); } comma = ","; }
+            if (MetricsDirty) { fields += string.Format("{0}Metrics",comma); var temp = Metrics; temp = temp?.Replace("'","''"); values += temp == null ? string.Format("{0}null",comma) : string.Format("{0}'{1}'",comma,temp); comma = ","; }
+            if (WorkersDirty) { fields += string.Format("{0}Workers",comma); var temp = Workers; temp = temp?.Replace("'","''"); values += temp == null ? string.Format("{0}null",comma) : string.Format("{0}'{1}'",comma,temp); comma = ","; }
+            if (PartDirty) { fields += string.Format("{0}Part",comma); var temp = Part; temp = temp?.Replace("'","''"); values += temp == null ? string.Format("{0}null",comma) : string.Format("{0}'{1}'",comma,temp); comma = ","; }
+            if (comma.Length == 0) return "";
             results += fields + ")";
             results += values + ")";
 
@@ -629,6 +631,19 @@ namespace SYTENEX.REF.Models;
                         MetricsDirty = false;
                         WorkersDirty = false;
                         PartDirty = false;
+                        _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+                        _TaskId_ORIG = _TaskId;
+                        _RootId_ORIG = _RootId;
+                        _ComponentTypeId_ORIG = _ComponentTypeId;
+                        _PartId_ORIG = _PartId;
+                        _PerformTime_ORIG = _PerformTime;
+                        _ComponentTypeName_ORIG = _ComponentTypeName;
+                        _IsRepair_ORIG = _IsRepair;
+                        _IsOrphan_ORIG = _IsOrphan;
+                        _Timestamp_ORIG = _Timestamp;
+                        _Metrics_ORIG = _Metrics;
+                        _Workers_ORIG = _Workers;
+                        _Part_ORIG = _Part;
                     }
                 }
             }
@@ -668,11 +683,11 @@ namespace SYTENEX.REF.Models;
                 if (RootIdDirty) { dirty = true; temp = string.Format("{0}RootId = {1}",comma,_RootId); comma = ","; results += temp; }
                 if (ComponentTypeIdDirty) { dirty = true; if (_ComponentTypeId == null) { temp = string.Format("{0}ComponentTypeId = NULL",comma,_ComponentTypeId); } else { temp = string.Format("{0}ComponentTypeId = {1}",comma,_ComponentTypeId); } comma = ","; results += temp; }
                 if (PartIdDirty) { dirty = true; if (_PartId == null) { temp = string.Format("{0}PartId = NULL",comma,_PartId); } else { temp = string.Format("{0}PartId = {1}",comma,_PartId); } comma = ","; results += temp; }
-                if (PerformTimeDirty) { dirty = true; if (_PerformTime == null) { temp = string.Format("{0}PerformTime = NULL",comma,_PerformTime); } else { temp = string.Format("{0}PerformTime = '{1}'",comma,_PerformTime); } comma = ","; results += temp; }
+                if (PerformTimeDirty) { dirty = true; if (_PerformTime == null) { temp = string.Format("{0}PerformTime = NULL",comma,_PerformTime); } else { temp = string.Format("{0}PerformTime = '{1}'",comma,_PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)); } comma = ","; results += temp; }
                 if (ComponentTypeNameDirty) { dirty = true; if (_ComponentTypeName == null) { temp = string.Format("{0}ComponentTypeName = NULL",comma,_ComponentTypeName); } else { var stringTemp = ComponentTypeName; stringTemp = stringTemp.Replace("'","''"); temp = string.Format("{0}ComponentTypeName = '{1}'",comma,stringTemp); } comma = ","; results += temp; }
                 if (IsRepairDirty) { dirty = true; if (_IsRepair == null) { temp = string.Format("{0}IsRepair = NULL",comma,_IsRepair); } else { temp = string.Format("{0}IsRepair = {1}",comma,(_IsRepair.GetValueOrDefault() ? 1 : 0)); } comma = ","; results += temp; }
                 if (IsOrphanDirty) { dirty = true; if (_IsOrphan == null) { temp = string.Format("{0}IsOrphan = NULL",comma,_IsOrphan); } else { temp = string.Format("{0}IsOrphan = {1}",comma,(_IsOrphan.GetValueOrDefault() ? 1 : 0)); } comma = ","; results += temp; }
-                if (TimestampDirty) { dirty = true; if (_Timestamp == null) { temp = string.Format("{0}Timestamp = NULL",comma,_Timestamp); } else { temp = string.Format("{0}Timestamp = '{1}'",comma,_Timestamp); } comma = ","; results += temp; }
+                if (TimestampDirty) { dirty = true; if (_Timestamp == null) { temp = string.Format("{0}Timestamp = NULL",comma,_Timestamp); } else { temp = string.Format("{0}Timestamp = '{1}'",comma,_Timestamp.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)); } comma = ","; results += temp; }
                 if (MetricsDirty) { dirty = true; if (_Metrics == null) { temp = string.Format("{0}Metrics = NULL",comma,_Metrics); } else { var stringTemp = Metrics; stringTemp = stringTemp.Replace("'","''"); temp = string.Format("{0}Metrics = '{1}'",comma,stringTemp); } comma = ","; results += temp; }
                 if (WorkersDirty) { dirty = true; if (_Workers == null) { temp = string.Format("{0}Workers = NULL",comma,_Workers); } else { var stringTemp = Workers; stringTemp = stringTemp.Replace("'","''"); temp = string.Format("{0}Workers = '{1}'",comma,stringTemp); } comma = ","; results += temp; }
                 if (PartDirty) { dirty = true; if (_Part == null) { temp = string.Format("{0}Part = NULL",comma,_Part); } else { var stringTemp = Part; stringTemp = stringTemp.Replace("'","''"); temp = string.Format("{0}Part = '{1}'",comma,stringTemp); } comma = ","; results += temp; }
@@ -706,6 +721,19 @@ namespace SYTENEX.REF.Models;
                         MetricsDirty = false;
                         WorkersDirty = false;
                         PartDirty = false;
+                        _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+                        _TaskId_ORIG = _TaskId;
+                        _RootId_ORIG = _RootId;
+                        _ComponentTypeId_ORIG = _ComponentTypeId;
+                        _PartId_ORIG = _PartId;
+                        _PerformTime_ORIG = _PerformTime;
+                        _ComponentTypeName_ORIG = _ComponentTypeName;
+                        _IsRepair_ORIG = _IsRepair;
+                        _IsOrphan_ORIG = _IsOrphan;
+                        _Timestamp_ORIG = _Timestamp;
+                        _Metrics_ORIG = _Metrics;
+                        _Workers_ORIG = _Workers;
+                        _Part_ORIG = _Part;
                 }
             }
 
@@ -736,21 +764,21 @@ namespace SYTENEX.REF.Models;
             var temp = "";
             var update = "UPDATE vTGIWithMetrics SET ";
             if (_TaskGroupInstanceId != _TaskGroupInstanceId_ORIG) { temp = string.Format("{0}TaskGroupInstanceId = {1}",comma,_TaskGroupInstanceId); comma = ","; update += temp; }
-            if (_TaskId != _TaskId_ORIG) { temp = string.Format("{0}TaskId = {1}",comma,_TaskId); comma = ","; update += temp; }
+            if (_TaskId != _TaskId_ORIG) { temp = string.Format("{0}TaskId = {1}",comma,_TaskId?.ToString() ?? "NULL"); comma = ","; update += temp; }
             if (_RootId != _RootId_ORIG) { temp = string.Format("{0}RootId = {1}",comma,_RootId); comma = ","; update += temp; }
-            if (_ComponentTypeId != _ComponentTypeId_ORIG) { temp = string.Format("{0}ComponentTypeId = {1}",comma,_ComponentTypeId); comma = ","; update += temp; }
-            if (_PartId != _PartId_ORIG) { temp = string.Format("{0}PartId = {1}",comma,_PartId); comma = ","; update += temp; }
-            if (_PerformTime != _PerformTime_ORIG) { temp = string.Format("{0}PerformTime = '{1}'",comma,_PerformTime); comma = ","; update += temp; }
-            if (_ComponentTypeName != _ComponentTypeName_ORIG) { var stringTemp = ComponentTypeName; stringTemp = stringTemp.Replace("'","''"); temp = string.Format("{0}ComponentTypeName = '{1}'",comma,stringTemp); comma = ","; update += temp; }
-            if (_IsRepair != _IsRepair_ORIG) { temp = string.Format("{0}IsRepair = {1}",comma,_IsRepair); comma = ","; update += temp; }
-            if (_IsOrphan != _IsOrphan_ORIG) { temp = string.Format("{0}IsOrphan = {1}",comma,_IsOrphan); comma = ","; update += temp; }
-            if (_Timestamp != _Timestamp_ORIG) { temp = string.Format("{0}Timestamp = '{1}'",comma,_Timestamp); comma = ","; update += temp; }
-            if (_Metrics != _Metrics_ORIG) { var stringTemp = Metrics; stringTemp = stringTemp.Replace("'","''"); temp = string.Format("{0}Metrics = '{1}'",comma,stringTemp); comma = ","; update += temp; }
-            if (_Workers != _Workers_ORIG) { var stringTemp = Workers; stringTemp = stringTemp.Replace("'","''"); temp = string.Format("{0}Workers = '{1}'",comma,stringTemp); comma = ","; update += temp; }
-            if (_Part != _Part_ORIG) { var stringTemp = Part; stringTemp = stringTemp.Replace("'","''"); temp = string.Format("{0}Part = '{1}'",comma,stringTemp); comma = ","; update += temp; }
+            if (_ComponentTypeId != _ComponentTypeId_ORIG) { temp = string.Format("{0}ComponentTypeId = {1}",comma,_ComponentTypeId?.ToString() ?? "NULL"); comma = ","; update += temp; }
+            if (_PartId != _PartId_ORIG) { temp = string.Format("{0}PartId = {1}",comma,_PartId?.ToString() ?? "NULL"); comma = ","; update += temp; }
+            if (_PerformTime != _PerformTime_ORIG) { temp = _PerformTime == null ? string.Format("{0}PerformTime = NULL",comma) : string.Format("{0}PerformTime = '{1}'",comma,_PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)); comma = ","; update += temp; }
+            if (_ComponentTypeName != _ComponentTypeName_ORIG) { var stringTemp = ComponentTypeName; stringTemp = stringTemp?.Replace("'","''"); temp = stringTemp == null ? string.Format("{0}ComponentTypeName = NULL",comma) : string.Format("{0}ComponentTypeName = '{1}'",comma,stringTemp); comma = ","; update += temp; }
+            if (_IsRepair != _IsRepair_ORIG) { temp = string.Format("{0}IsRepair = {1}",comma,_IsRepair?.ToString() ?? "NULL"); comma = ","; update += temp; }
+            if (_IsOrphan != _IsOrphan_ORIG) { temp = string.Format("{0}IsOrphan = {1}",comma,_IsOrphan?.ToString() ?? "NULL"); comma = ","; update += temp; }
+            if (_Timestamp != _Timestamp_ORIG) { temp = _Timestamp == null ? string.Format("{0}Timestamp = NULL",comma) : string.Format("{0}Timestamp = '{1}'",comma,_Timestamp.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)); comma = ","; update += temp; }
+            if (_Metrics != _Metrics_ORIG) { var stringTemp = Metrics; stringTemp = stringTemp?.Replace("'","''"); temp = stringTemp == null ? string.Format("{0}Metrics = NULL",comma) : string.Format("{0}Metrics = '{1}'",comma,stringTemp); comma = ","; update += temp; }
+            if (_Workers != _Workers_ORIG) { var stringTemp = Workers; stringTemp = stringTemp?.Replace("'","''"); temp = stringTemp == null ? string.Format("{0}Workers = NULL",comma) : string.Format("{0}Workers = '{1}'",comma,stringTemp); comma = ","; update += temp; }
+            if (_Part != _Part_ORIG) { var stringTemp = Part; stringTemp = stringTemp?.Replace("'","''"); temp = stringTemp == null ? string.Format("{0}Part = NULL",comma) : string.Format("{0}Part = '{1}'",comma,stringTemp); comma = ","; update += temp; }
             update += " ";
             update += where;
-            if (update.Length > 0)
+            if (comma.Length > 0)
             {
                 results = database.ExecuteUpdate(update) > 0;
             }
@@ -770,7 +798,7 @@ namespace SYTENEX.REF.Models;
             if (insert == true)
             {
                 results = Insert(database);
-                results.IdentityValid();
+                if (results != null) results.IdentityValid();
                 
                 if (results != null)
                 {
