@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using CommonLibrary;
 using System.Data;
+using System.Globalization;
 using System.Data.SqlClient;
 using CommonLibrary.Database;
 
@@ -180,7 +181,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        i++;
+                        if (j == 0) i++;
                         j = 0;
                         columnMap.Clear();
                     }
@@ -553,7 +554,7 @@ namespace SYTENEX.REF.Models
         {
             vTask retVal = null;
 
-            string sql = "SELECT * FROM vTask WHERE ";
+            string sql = "SELECT * FROM vTask";
 
             DataTable dt = database.ExecuteSelect(sql);
             if (dt.Rows.Count > 0)
@@ -672,7 +673,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    sqlValueStatement += string.Format("{0}'{1}'", delimiter, _PerformTime);
+                    sqlValueStatement += string.Format("{0}'{1}'", delimiter, _PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 delimiter = ",";
             }
@@ -693,8 +694,8 @@ namespace SYTENEX.REF.Models
             {
                 sqlColumnStatement += String.Format("{0}Comments", delimiter);
                 string valueString = Comments;
-                valueString = valueString.Replace("'", "''");
-                sqlValueStatement += string.Format("{0}'{1}'", delimiter, valueString);
+                valueString = valueString?.Replace("'", "''");
+                sqlValueStatement += valueString == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, valueString);
                 delimiter = ",";
             }
             if (QuantityDirty)
@@ -706,7 +707,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    sqlValueStatement += string.Format("{0}{1}", delimiter, _Quantity);
+                    sqlValueStatement += string.Format(CultureInfo.InvariantCulture, "{0}{1}", delimiter, _Quantity);
                 }
                 delimiter = ",";
             }
@@ -714,8 +715,8 @@ namespace SYTENEX.REF.Models
             {
                 sqlColumnStatement += String.Format("{0}RemoveComments", delimiter);
                 string valueString = RemoveComments;
-                valueString = valueString.Replace("'", "''");
-                sqlValueStatement += string.Format("{0}'{1}'", delimiter, valueString);
+                valueString = valueString?.Replace("'", "''");
+                sqlValueStatement += valueString == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, valueString);
                 delimiter = ",";
             }
             if (IsRepairDirty)
@@ -735,28 +736,29 @@ namespace SYTENEX.REF.Models
             {
                 sqlColumnStatement += String.Format("{0}Part", delimiter);
                 string valueString = Part;
-                valueString = valueString.Replace("'", "''");
-                sqlValueStatement += string.Format("{0}'{1}'", delimiter, valueString);
+                valueString = valueString?.Replace("'", "''");
+                sqlValueStatement += valueString == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, valueString);
                 delimiter = ",";
             }
             if (TaskGroupInstanceDirty)
             {
                 sqlColumnStatement += String.Format("{0}TaskGroupInstance", delimiter);
                 string valueString = TaskGroupInstance;
-                valueString = valueString.Replace("'", "''");
-                sqlValueStatement += string.Format("{0}'{1}'", delimiter, valueString);
+                valueString = valueString?.Replace("'", "''");
+                sqlValueStatement += valueString == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, valueString);
                 delimiter = ",";
             }
             if (WorkersDirty)
             {
                 sqlColumnStatement += String.Format("{0}Workers", delimiter);
                 string valueString = Workers;
-                valueString = valueString.Replace("'", "''");
-                sqlValueStatement += string.Format("{0}'{1}'", delimiter, valueString);
+                valueString = valueString?.Replace("'", "''");
+                sqlValueStatement += valueString == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, valueString);
                 delimiter = ",";
             }
 
 
+            if (delimiter.Length == 0) return "";
             sqlStatement += sqlColumnStatement + ")";
             sqlStatement += sqlValueStatement + ")";
 
@@ -789,6 +791,19 @@ namespace SYTENEX.REF.Models
                     PartDirty = false;
                     TaskGroupInstanceDirty = false;
                     WorkersDirty = false;
+                    _TaskId_ORIG = _TaskId;
+                    _RootId_ORIG = _RootId;
+                    _ComponentTypeId_ORIG = _ComponentTypeId;
+                    _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+                    _PerformTime_ORIG = _PerformTime;
+                    _PartId_ORIG = _PartId;
+                    _Comments_ORIG = _Comments;
+                    _Quantity_ORIG = _Quantity;
+                    _RemoveComments_ORIG = _RemoveComments;
+                    _IsRepair_ORIG = _IsRepair;
+                    _Part_ORIG = _Part;
+                    _TaskGroupInstance_ORIG = _TaskGroupInstance;
+                    _Workers_ORIG = _Workers;
                 }
             }
 
@@ -874,7 +889,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sqlColumnStatement = string.Format("{0}PerformTime = '{1}'", delimiter, _PerformTime);
+                        sqlColumnStatement = string.Format("{0}PerformTime = '{1}'", delimiter, _PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     delimiter = ",";
                     sqlStatement += sqlColumnStatement;
@@ -918,7 +933,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sqlColumnStatement = string.Format("{0}Quantity = {1}", delimiter, _Quantity);
+                        sqlColumnStatement = string.Format(CultureInfo.InvariantCulture, "{0}Quantity = {1}", delimiter, _Quantity);
                     }
                     delimiter = ",";
                     sqlStatement += sqlColumnStatement;
@@ -1039,6 +1054,19 @@ namespace SYTENEX.REF.Models
                     PartDirty = false;
                     TaskGroupInstanceDirty = false;
                     WorkersDirty = false;
+                    _TaskId_ORIG = _TaskId;
+                    _RootId_ORIG = _RootId;
+                    _ComponentTypeId_ORIG = _ComponentTypeId;
+                    _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+                    _PerformTime_ORIG = _PerformTime;
+                    _PartId_ORIG = _PartId;
+                    _Comments_ORIG = _Comments;
+                    _Quantity_ORIG = _Quantity;
+                    _RemoveComments_ORIG = _RemoveComments;
+                    _IsRepair_ORIG = _IsRepair;
+                    _Part_ORIG = _Part;
+                    _TaskGroupInstance_ORIG = _TaskGroupInstance;
+                    _Workers_ORIG = _Workers;
                 }
             }
 
@@ -1076,7 +1104,7 @@ namespace SYTENEX.REF.Models
             }
             if (_RootId != _RootId_ORIG)
             {
-                sqlColumnStatement = string.Format("{0}RootId = {1}", delimiter, _RootId);
+                sqlColumnStatement = string.Format("{0}RootId = {1}", delimiter, _RootId?.ToString() ?? "NULL");
                 delimiter = ",";
                 sqlStatement += sqlColumnStatement;
             }
@@ -1088,71 +1116,71 @@ namespace SYTENEX.REF.Models
             }
             if (_TaskGroupInstanceId != _TaskGroupInstanceId_ORIG)
             {
-                sqlColumnStatement = string.Format("{0}TaskGroupInstanceId = {1}", delimiter, _TaskGroupInstanceId);
+                sqlColumnStatement = string.Format("{0}TaskGroupInstanceId = {1}", delimiter, _TaskGroupInstanceId?.ToString() ?? "NULL");
                 delimiter = ",";
                 sqlStatement += sqlColumnStatement;
             }
             if (_PerformTime != _PerformTime_ORIG)
             {
-                sqlColumnStatement = string.Format("{0}PerformTime = '{1}'", delimiter, _PerformTime);
+                sqlColumnStatement = _PerformTime == null ? string.Format("{0}PerformTime = NULL", delimiter) : string.Format("{0}PerformTime = '{1}'", delimiter, _PerformTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 delimiter = ",";
                 sqlStatement += sqlColumnStatement;
             }
             if (_PartId != _PartId_ORIG)
             {
-                sqlColumnStatement = string.Format("{0}PartId = {1}", delimiter, _PartId);
+                sqlColumnStatement = string.Format("{0}PartId = {1}", delimiter, _PartId?.ToString() ?? "NULL");
                 delimiter = ",";
                 sqlStatement += sqlColumnStatement;
             }
             if (_Comments != _Comments_ORIG)
             {
                 string valueString = Comments;
-                valueString = valueString.Replace("'", "''");
-                sqlColumnStatement = string.Format("{0}Comments = '{1}'", delimiter, valueString);
+                valueString = valueString?.Replace("'", "''");
+                sqlColumnStatement = valueString == null ? string.Format("{0}Comments = NULL", delimiter) : string.Format("{0}Comments = '{1}'", delimiter, valueString);
                 delimiter = ",";
                 sqlStatement += sqlColumnStatement;
             }
             if (_Quantity != _Quantity_ORIG)
             {
-                sqlColumnStatement = string.Format("{0}Quantity = {1}", delimiter, _Quantity);
+                sqlColumnStatement = string.Format("{0}Quantity = {1}", delimiter, _Quantity?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 delimiter = ",";
                 sqlStatement += sqlColumnStatement;
             }
             if (_RemoveComments != _RemoveComments_ORIG)
             {
                 string valueString = RemoveComments;
-                valueString = valueString.Replace("'", "''");
-                sqlColumnStatement = string.Format("{0}RemoveComments = '{1}'", delimiter, valueString);
+                valueString = valueString?.Replace("'", "''");
+                sqlColumnStatement = valueString == null ? string.Format("{0}RemoveComments = NULL", delimiter) : string.Format("{0}RemoveComments = '{1}'", delimiter, valueString);
                 delimiter = ",";
                 sqlStatement += sqlColumnStatement;
             }
             if (_IsRepair != _IsRepair_ORIG)
             {
-                sqlColumnStatement = string.Format("{0}IsRepair = {1}", delimiter, _IsRepair);
+                sqlColumnStatement = string.Format("{0}IsRepair = {1}", delimiter, _IsRepair?.ToString() ?? "NULL");
                 delimiter = ",";
                 sqlStatement += sqlColumnStatement;
             }
             if (_Part != _Part_ORIG)
             {
                 string valueString = Part;
-                valueString = valueString.Replace("'", "''");
-                sqlColumnStatement = string.Format("{0}Part = '{1}'", delimiter, valueString);
+                valueString = valueString?.Replace("'", "''");
+                sqlColumnStatement = valueString == null ? string.Format("{0}Part = NULL", delimiter) : string.Format("{0}Part = '{1}'", delimiter, valueString);
                 delimiter = ",";
                 sqlStatement += sqlColumnStatement;
             }
             if (_TaskGroupInstance != _TaskGroupInstance_ORIG)
             {
                 string valueString = TaskGroupInstance;
-                valueString = valueString.Replace("'", "''");
-                sqlColumnStatement = string.Format("{0}TaskGroupInstance = '{1}'", delimiter, valueString);
+                valueString = valueString?.Replace("'", "''");
+                sqlColumnStatement = valueString == null ? string.Format("{0}TaskGroupInstance = NULL", delimiter) : string.Format("{0}TaskGroupInstance = '{1}'", delimiter, valueString);
                 delimiter = ",";
                 sqlStatement += sqlColumnStatement;
             }
             if (_Workers != _Workers_ORIG)
             {
                 string valueString = Workers;
-                valueString = valueString.Replace("'", "''");
-                sqlColumnStatement = string.Format("{0}Workers = '{1}'", delimiter, valueString);
+                valueString = valueString?.Replace("'", "''");
+                sqlColumnStatement = valueString == null ? string.Format("{0}Workers = NULL", delimiter) : string.Format("{0}Workers = '{1}'", delimiter, valueString);
                 delimiter = ",";
                 sqlStatement += sqlColumnStatement;
             }
@@ -1161,7 +1189,7 @@ namespace SYTENEX.REF.Models
             sqlStatement += " ";
             sqlStatement += where;
 
-            if (sqlStatement.Length > 0)
+            if (delimiter.Length > 0)
             {
                 retVal = database.ExecuteUpdate(sqlStatement) > 0;
             }
@@ -1186,7 +1214,7 @@ namespace SYTENEX.REF.Models
             if (insert)
             {
                 retVal = Insert(database);
-                retVal.IdentityValid();
+                if (retVal != null) retVal.IdentityValid();
                 if (retVal != null && retVal.RowCount > 0)
                 {
                     dirty = false;
