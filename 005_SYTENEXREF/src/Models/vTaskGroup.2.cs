@@ -250,7 +250,7 @@ namespace SYTENEX.REF.Models
                     }
                     else 
                     {
-                        x++;
+                        if (z == 0) x++;
                         z = 0;
                         outputColumns.Clear();
                     }
@@ -289,7 +289,7 @@ namespace SYTENEX.REF.Models
             string sql;
 
             //Select
-            sql = "SELECT * FROM vTaskGroup WHERE ";
+            sql = "SELECT * FROM vTaskGroup";
             DataTable resultTable = database.ExecuteSelect(sql);
             if (resultTable.Rows.Count > 0)
             {
@@ -396,11 +396,12 @@ namespace SYTENEX.REF.Models
             {
                 sqlColumns += string.Format("{0}Template", sqlComma);
                 String val_Template = Template;
-                val_Template= val_Template.Replace("'","''");
-                sqlValues += string.Format("{0}'{1}'", sqlComma, val_Template);
+                val_Template= val_Template?.Replace("'","''");
+                sqlValues += val_Template == null ? string.Format("{0}null", sqlComma) : string.Format("{0}'{1}'", sqlComma, val_Template);
                 sqlComma = ",";
             }
             
+            if (sqlComma.Length == 0) return "";
             sql += sqlColumns + ")";
             sql += sqlValues + ")";
             
@@ -423,6 +424,11 @@ namespace SYTENEX.REF.Models
                     RootTypeIdDirty = false; 
                     IsActiveDirty = false; 
                     TemplateDirty = false; 
+                    _TaskGroupId_ORIG = _TaskGroupId;
+                    _TaskGroupName_ORIG = _TaskGroupName;
+                    _RootTypeId_ORIG = _RootTypeId;
+                    _IsActive_ORIG = _IsActive;
+                    _Template_ORIG = _Template;
                 }
             }
             return(resultID);
@@ -543,6 +549,11 @@ namespace SYTENEX.REF.Models
                     RootTypeIdDirty = false; 
                     IsActiveDirty = false; 
                     TemplateDirty = false; 
+                    _TaskGroupId_ORIG = _TaskGroupId;
+                    _TaskGroupName_ORIG = _TaskGroupName;
+                    _RootTypeId_ORIG = _RootTypeId;
+                    _IsActive_ORIG = _IsActive;
+                    _Template_ORIG = _Template;
                 }
             }
             return returnStatus;
@@ -611,8 +622,8 @@ namespace SYTENEX.REF.Models
             if (_Template != _Template_ORIG) 
             {
                 String val_Template = Template;
-                val_Template= val_Template.Replace("'","''");
-                sqlColumns = string.Format("{0}Template = '{1}'", sqlComma, val_Template);
+                val_Template= val_Template?.Replace("'","''");
+                sqlColumns = val_Template == null ? string.Format("{0}Template = NULL", sqlComma) : string.Format("{0}Template = '{1}'", sqlComma, val_Template);
                 sqlComma = ",";
                 sqlCommand += sqlColumns;
             }
@@ -620,7 +631,7 @@ namespace SYTENEX.REF.Models
             sqlCommand += " ";
             sqlCommand += where;
             
-            if (sqlCommand.Length > 0) 
+            if (sqlComma.Length > 0) 
             {
                 returnStatus = ((database.ExecuteUpdate(sqlCommand) > 0));
             }
@@ -645,7 +656,7 @@ namespace SYTENEX.REF.Models
             if (doInsert)
             {
                 resultID = Insert(database);
-                resultID.IdentityValid();
+                if (resultID != null) resultID.IdentityValid();
                 if (resultID != null && resultID.RowCount > 0)
                 {
                     dirty = false;
