@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 
 namespace SYTENEX.REF.Models
 {	///<summary>
@@ -217,7 +218,7 @@ namespace SYTENEX.REF.Models
 				}
 				else
 				{
-					i++;
+					if (j == 0) i++;
 					j = 0;
 					map.Clear();
 				}
@@ -390,7 +391,7 @@ namespace SYTENEX.REF.Models
 		vTaskGroupInstance? item = null;
 
 		// Select a single row
-		string sql = "SELECT * FROM vTaskGroupInstance WHERE ";
+		string sql = "SELECT * FROM vTaskGroupInstance";
 		DataTable dt = database.ExecuteSelect(sql);
 		if (dt.Rows.Count > 0)
 		{
@@ -481,7 +482,7 @@ namespace SYTENEX.REF.Models
 		if (CreationTimestampDirty)
 		{
 			columns += $"{separator}CreationTimestamp";
-			values += $"{separator}'{_CreationTimestamp}'";
+			values += $"{separator}'{_CreationTimestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 			separator = ",";
 		}
 		if (TaskGroupIdDirty)
@@ -501,10 +502,11 @@ namespace SYTENEX.REF.Models
 		{
 			columns += $"{separator}Tasks";
 			string tempTasks = Tasks;
-			tempTasks = tempTasks.Replace("'", "''");
-			values += $"{separator}'{tempTasks}'";
+			tempTasks = tempTasks?.Replace("'", "''");
+			values += tempTasks == null ? $"{separator}null" : $"{separator}'{tempTasks}'";
 			separator = ",";
 		}
+		if (separator.Length == 0) return "";
 		sql += columns + ")";
 		sql += values+ ")";
 		return sql;
@@ -527,6 +529,11 @@ namespace SYTENEX.REF.Models
 					CreationTimestampDirty = false;
 					TaskGroupIdDirty = false;
 					TasksDirty = false;
+					_TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+					_RootId_ORIG = _RootId;
+					_CreationTimestamp_ORIG = _CreationTimestamp;
+					_TaskGroupId_ORIG = _TaskGroupId;
+					_Tasks_ORIG = _Tasks;
 				}
 			}
 
@@ -591,7 +598,7 @@ namespace SYTENEX.REF.Models
 				else
 				{
 					
-				columnList = $"{delimiter}CreationTimestamp = '{_CreationTimestamp}'";
+				columnList = $"{delimiter}CreationTimestamp = '{_CreationTimestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				}
 				delimiter = ",";
 				sql += columnList;
@@ -653,6 +660,11 @@ namespace SYTENEX.REF.Models
 				CreationTimestampDirty = false;
 				TaskGroupIdDirty = false;
 				TasksDirty = false;
+				_TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+				_RootId_ORIG = _RootId;
+				_CreationTimestamp_ORIG = _CreationTimestamp;
+				_TaskGroupId_ORIG = _TaskGroupId;
+				_Tasks_ORIG = _Tasks;
 			}
 		}
  
@@ -691,30 +703,30 @@ namespace SYTENEX.REF.Models
 			sql += columnList;
 		}		if (this._RootId != this._RootId_ORIG)
 		{
-			columnList = $"{delimiter}RootId = {_RootId}";
+			columnList = $"{delimiter}RootId = {_RootId?.ToString() ?? "NULL"}";
 			delimiter = ",";
 			sql += columnList;
 		}		if (this._CreationTimestamp != this._CreationTimestamp_ORIG)
 		{
-			columnList = $"{delimiter}CreationTimestamp = '{_CreationTimestamp}'";
+			columnList = $"{delimiter}CreationTimestamp = '{_CreationTimestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 			delimiter = ",";
 			sql += columnList;
 		}		if (this._TaskGroupId != this._TaskGroupId_ORIG)
 		{
-			columnList = $"{delimiter}TaskGroupId = {_TaskGroupId}";
+			columnList = $"{delimiter}TaskGroupId = {_TaskGroupId?.ToString() ?? "NULL"}";
 			delimiter = ",";
 			sql += columnList;
 		}		if (this._Tasks != this._Tasks_ORIG)
 		{
 			string tempTasks = Tasks;
-			tempTasks = tempTasks.Replace("'", "''");
-			columnList = $"{delimiter}Tasks = '{tempTasks}'";
+			tempTasks = tempTasks?.Replace("'", "''");
+			columnList = tempTasks == null ? $"{delimiter}Tasks = NULL" : $"{delimiter}Tasks = '{tempTasks}'";
 			delimiter = ",";
 			sql += columnList;
 		}
 		sql += " ";
 		sql += where;
-		if(sql.Length>0)
+		if(delimiter.Length>0)
 		{
 			results = (database.ExecuteUpdate( sql ) > 0);
 		}
@@ -737,7 +749,7 @@ namespace SYTENEX.REF.Models
 		if(insert)
 		{
 			results = Insert(database);
-			results.IdentityValid();
+			if (results != null) results.IdentityValid();
 			if((results!=null) && (results.RowCount>0))
 			{
 				dirty=false;
