@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Collections.Generic;
 using CommonLibrary;
 using CommonLibrary.Database;
@@ -764,7 +765,7 @@ namespace SYTENEX.REF.Models
         public static vTundish SelectOne(Database database)
         {
             vTundish record = null;
-            string sqlSelect = "SELECT * FROM vTundish WHERE ";
+            string sqlSelect = "SELECT * FROM vTundish";
 
             DataTable queryResults = database.ExecuteSelect(sqlSelect);
             if (queryResults.Rows.Count > 0)
@@ -845,14 +846,14 @@ namespace SYTENEX.REF.Models
             if (LocationIdDirty)
             {
                 tableColumns += String.Format("{0}LocationId", comma);
-                tableValues += String.Format("{0}{1}", comma, _LocationId);
+                tableValues += String.Format("{0}{1}", comma, _LocationId?.ToString() ?? "NULL");
                 comma = ",";
             }
 
             if (RootStateIdDirty)
             {
                 tableColumns += String.Format("{0}RootStateId", comma);
-                tableValues += String.Format("{0}{1}", comma, _RootStateId);
+                tableValues += String.Format("{0}{1}", comma, _RootStateId?.ToString() ?? "NULL");
                 comma = ",";
             }
 
@@ -860,8 +861,8 @@ namespace SYTENEX.REF.Models
             {
                 tableColumns += String.Format("{0}StateComments", comma);
                 string StateCommentsForSQL = this.StateComments;
-                StateCommentsForSQL = StateCommentsForSQL.Replace("'", "''");
-                tableValues += String.Format ("{0}'{1}'", comma, StateCommentsForSQL);
+                StateCommentsForSQL = StateCommentsForSQL?.Replace("'", "''");
+                tableValues += StateCommentsForSQL == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, StateCommentsForSQL);
                 comma = ",";
             }
 
@@ -876,8 +877,8 @@ namespace SYTENEX.REF.Models
             {
                 tableColumns += String.Format("{0}AttentionComments", comma);
                 string AttentionCommentsForSQL = this.AttentionComments;
-                AttentionCommentsForSQL = AttentionCommentsForSQL.Replace("'", "''");
-                tableValues += String.Format ("{0}'{1}'", comma, AttentionCommentsForSQL);
+                AttentionCommentsForSQL = AttentionCommentsForSQL?.Replace("'", "''");
+                tableValues += AttentionCommentsForSQL == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, AttentionCommentsForSQL);
                 comma = ",";
             }
 
@@ -885,8 +886,8 @@ namespace SYTENEX.REF.Models
             {
                 tableColumns += String.Format("{0}SupervisorInstructions", comma);
                 string SupervisorInstructionsForSQL = this.SupervisorInstructions;
-                SupervisorInstructionsForSQL = SupervisorInstructionsForSQL.Replace("'", "''");
-                tableValues += String.Format ("{0}'{1}'", comma, SupervisorInstructionsForSQL);
+                SupervisorInstructionsForSQL = SupervisorInstructionsForSQL?.Replace("'", "''");
+                tableValues += SupervisorInstructionsForSQL == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, SupervisorInstructionsForSQL);
                 comma = ",";
             }
 
@@ -894,15 +895,15 @@ namespace SYTENEX.REF.Models
             {
                 tableColumns += String.Format("{0}WorkerComments", comma);
                 string WorkerCommentsForSQL = this.WorkerComments;
-                WorkerCommentsForSQL = WorkerCommentsForSQL.Replace("'", "''");
-                tableValues += String.Format ("{0}'{1}'", comma, WorkerCommentsForSQL);
+                WorkerCommentsForSQL = WorkerCommentsForSQL?.Replace("'", "''");
+                tableValues += WorkerCommentsForSQL == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, WorkerCommentsForSQL);
                 comma = ",";
             }
 
             if (SequenceIdDirty)
             {
                 tableColumns += String.Format("{0}SequenceId", comma);
-                tableValues += String.Format("{0}{1}", comma, _SequenceId);
+                tableValues += String.Format("{0}{1}", comma, _SequenceId?.ToString() ?? "NULL");
                 comma = ",";
             }
 
@@ -910,78 +911,78 @@ namespace SYTENEX.REF.Models
             {
                 tableColumns += String.Format("{0}SequenceName", comma);
                 string SequenceNameForSQL = this.SequenceName;
-                SequenceNameForSQL = SequenceNameForSQL.Replace("'", "''");
-                tableValues += String.Format ("{0}'{1}'", comma, SequenceNameForSQL);
+                SequenceNameForSQL = SequenceNameForSQL?.Replace("'", "''");
+                tableValues += SequenceNameForSQL == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, SequenceNameForSQL);
                 comma = ",";
             }
 
             if (StopperRodOpenDirty)
             {
                 tableColumns += String.Format("{0}StopperRodOpen", comma);
-                tableValues += String.Format("{0}'{1}'", comma, _StopperRodOpen);
+                tableValues += _StopperRodOpen == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, _StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 comma = ",";
             }
 
             if (StopperRodCloseDirty)
             {
                 tableColumns += String.Format("{0}StopperRodClose", comma);
-                tableValues += String.Format("{0}'{1}'", comma, _StopperRodClose);
+                tableValues += _StopperRodClose == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, _StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 comma = ",";
             }
 
             if (SequenceStateIdDirty)
             {
                 tableColumns += String.Format("{0}SequenceStateId", comma);
-                tableValues += String.Format("{0}{1}", comma, _SequenceStateId);
+                tableValues += String.Format("{0}{1}", comma, _SequenceStateId?.ToString() ?? "NULL");
                 comma = ",";
             }
 
             if (HeatsDirty)
             {
                 tableColumns += String.Format("{0}Heats", comma);
-                tableValues += String.Format("{0}{1}", comma, _Heats);
+                tableValues += String.Format("{0}{1}", comma, _Heats?.ToString() ?? "NULL");
                 comma = ",";
             }
 
             if (DeskullTimeDirty)
             {
                 tableColumns += String.Format("{0}DeskullTime", comma);
-                tableValues += String.Format("{0}'{1}'", comma, _DeskullTime);
+                tableValues += _DeskullTime == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, _DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 comma = ",";
             }
 
             if (AimDeskullTimeDirty)
             {
                 tableColumns += String.Format("{0}AimDeskullTime", comma);
-                tableValues += String.Format("{0}'{1}'", comma, _AimDeskullTime);
+                tableValues += _AimDeskullTime == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 comma = ",";
             }
 
             if (TundishCarDirty)
             {
                 tableColumns += String.Format("{0}TundishCar", comma);
-                tableValues += String.Format("{0}{1}", comma, _TundishCar);
+                tableValues += String.Format("{0}{1}", comma, _TundishCar?.ToString() ?? "NULL");
                 comma = ",";
             }
 
             if (SkullWeightDirty)
             {
                 tableColumns += String.Format("{0}SkullWeight", comma);
-                tableValues += String.Format("{0}{1}", comma, _SkullWeight);
+                tableValues += String.Format("{0}{1}", comma, _SkullWeight?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
             }
 
             if (SlagDepthDirty)
             {
                 tableColumns += String.Format("{0}SlagDepth", comma);
-                tableValues += String.Format("{0}{1}", comma, _SlagDepth);
+                tableValues += String.Format("{0}{1}", comma, _SlagDepth?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
             }
 
             if (HoldMinutesDirty)
             {
                 tableColumns += String.Format("{0}HoldMinutes", comma);
-                tableValues += String.Format("{0}{1}", comma, _HoldMinutes);
+                tableValues += String.Format("{0}{1}", comma, _HoldMinutes?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
             }
 
@@ -989,15 +990,15 @@ namespace SYTENEX.REF.Models
             {
                 tableColumns += String.Format("{0}CasterName", comma);
                 string CasterNameForSQL = this.CasterName;
-                CasterNameForSQL = CasterNameForSQL.Replace("'", "''");
-                tableValues += String.Format ("{0}'{1}'", comma, CasterNameForSQL);
+                CasterNameForSQL = CasterNameForSQL?.Replace("'", "''");
+                tableValues += CasterNameForSQL == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, CasterNameForSQL);
                 comma = ",";
             }
 
             if (MandrelUsedDirty)
             {
                 tableColumns += String.Format("{0}MandrelUsed", comma);
-                tableValues += String.Format("{0}{1}", comma, _MandrelUsed);
+                tableValues += String.Format("{0}{1}", comma, _MandrelUsed?.ToString() ?? "NULL");
                 comma = ",";
             }
 
@@ -1005,8 +1006,8 @@ namespace SYTENEX.REF.Models
             {
                 tableColumns += String.Format("{0}FirstHeatName", comma);
                 string FirstHeatNameForSQL = this.FirstHeatName;
-                FirstHeatNameForSQL = FirstHeatNameForSQL.Replace("'", "''");
-                tableValues += String.Format ("{0}'{1}'", comma, FirstHeatNameForSQL);
+                FirstHeatNameForSQL = FirstHeatNameForSQL?.Replace("'", "''");
+                tableValues += FirstHeatNameForSQL == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, FirstHeatNameForSQL);
                 comma = ",";
             }
 
@@ -1014,15 +1015,15 @@ namespace SYTENEX.REF.Models
             {
                 tableColumns += String.Format("{0}LastHeatName", comma);
                 string LastHeatNameForSQL = this.LastHeatName;
-                LastHeatNameForSQL = LastHeatNameForSQL.Replace("'", "''");
-                tableValues += String.Format ("{0}'{1}'", comma, LastHeatNameForSQL);
+                LastHeatNameForSQL = LastHeatNameForSQL?.Replace("'", "''");
+                tableValues += LastHeatNameForSQL == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, LastHeatNameForSQL);
                 comma = ",";
             }
 
             if (TaskGroupInstanceIdDirty)
             {
                 tableColumns += String.Format("{0}TaskGroupInstanceId", comma);
-                tableValues += String.Format("{0}{1}", comma, _TaskGroupInstanceId);
+                tableValues += String.Format("{0}{1}", comma, _TaskGroupInstanceId?.ToString() ?? "NULL");
                 comma = ",";
             }
 
@@ -1030,8 +1031,8 @@ namespace SYTENEX.REF.Models
             {
                 tableColumns += String.Format("{0}Components", comma);
                 string ComponentsForSQL = this.Components;
-                ComponentsForSQL = ComponentsForSQL.Replace("'", "''");
-                tableValues += String.Format ("{0}'{1}'", comma, ComponentsForSQL);
+                ComponentsForSQL = ComponentsForSQL?.Replace("'", "''");
+                tableValues += ComponentsForSQL == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, ComponentsForSQL);
                 comma = ",";
             }
 
@@ -1045,24 +1046,25 @@ namespace SYTENEX.REF.Models
             if (TundishFinalSinceDirty)
             {
                 tableColumns += String.Format("{0}TundishFinalSince", comma);
-                tableValues += String.Format("{0}'{1}'", comma, _TundishFinalSince);
+                tableValues += _TundishFinalSince == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, _TundishFinalSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 comma = ",";
             }
 
             if (ReadyForUseSinceDirty)
             {
                 tableColumns += String.Format("{0}ReadyForUseSince", comma);
-                tableValues += String.Format("{0}'{1}'", comma, _ReadyForUseSince);
+                tableValues += _ReadyForUseSince == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, _ReadyForUseSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 comma = ",";
             }
 
             if (PreviousDeskullTimeDirty)
             {
                 tableColumns += String.Format("{0}PreviousDeskullTime", comma);
-                tableValues += String.Format("{0}'{1}'", comma, _PreviousDeskullTime);
+                tableValues += _PreviousDeskullTime == null ? String.Format("{0}null", comma) : String.Format("{0}'{1}'", comma, _PreviousDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 comma = ",";
             }
 
+            if (comma.Length == 0) return "";
             sqlInsert +=  tableColumns + ")";
             sqlInsert +=  tableValues + ")";
 
@@ -1142,6 +1144,37 @@ namespace SYTENEX.REF.Models
                     ReadyForUseSinceDirty = false; 
                     
                     PreviousDeskullTimeDirty = false; 
+                    _RootId_ORIG = _RootId;
+                    _RootName_ORIG = _RootName;
+                    _LocationId_ORIG = _LocationId;
+                    _RootStateId_ORIG = _RootStateId;
+                    _StateComments_ORIG = _StateComments;
+                    _NeedsAttention_ORIG = _NeedsAttention;
+                    _AttentionComments_ORIG = _AttentionComments;
+                    _SupervisorInstructions_ORIG = _SupervisorInstructions;
+                    _WorkerComments_ORIG = _WorkerComments;
+                    _SequenceId_ORIG = _SequenceId;
+                    _SequenceName_ORIG = _SequenceName;
+                    _StopperRodOpen_ORIG = _StopperRodOpen;
+                    _StopperRodClose_ORIG = _StopperRodClose;
+                    _SequenceStateId_ORIG = _SequenceStateId;
+                    _Heats_ORIG = _Heats;
+                    _DeskullTime_ORIG = _DeskullTime;
+                    _AimDeskullTime_ORIG = _AimDeskullTime;
+                    _TundishCar_ORIG = _TundishCar;
+                    _SkullWeight_ORIG = _SkullWeight;
+                    _SlagDepth_ORIG = _SlagDepth;
+                    _HoldMinutes_ORIG = _HoldMinutes;
+                    _CasterName_ORIG = _CasterName;
+                    _MandrelUsed_ORIG = _MandrelUsed;
+                    _FirstHeatName_ORIG = _FirstHeatName;
+                    _LastHeatName_ORIG = _LastHeatName;
+                    _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+                    _Components_ORIG = _Components;
+                    _LocationStateId_ORIG = _LocationStateId;
+                    _TundishFinalSince_ORIG = _TundishFinalSince;
+                    _ReadyForUseSince_ORIG = _ReadyForUseSince;
+                    _PreviousDeskullTime_ORIG = _PreviousDeskullTime;
                     
                     
                 }
@@ -1333,7 +1366,7 @@ namespace SYTENEX.REF.Models
                     if (!_StopperRodOpen.HasValue) 
                         tableValues = String.Format ("{0}StopperRodOpen = NULL", comma, _StopperRodOpen);
                     else
-                        tableValues = String.Format ("{0}StopperRodOpen = '{1}'", comma, _StopperRodOpen);
+                        tableValues = String.Format("{0}StopperRodOpen = '{1}'", comma, _StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     comma = ",";
                     sqlUpdate += tableValues;
                 
@@ -1345,7 +1378,7 @@ namespace SYTENEX.REF.Models
                     if (!_StopperRodClose.HasValue) 
                         tableValues = String.Format ("{0}StopperRodClose = NULL", comma, _StopperRodClose);
                     else
-                        tableValues = String.Format ("{0}StopperRodClose = '{1}'", comma, _StopperRodClose);
+                        tableValues = String.Format("{0}StopperRodClose = '{1}'", comma, _StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     comma = ",";
                     sqlUpdate += tableValues;
                 
@@ -1381,7 +1414,7 @@ namespace SYTENEX.REF.Models
                     if (!_DeskullTime.HasValue) 
                         tableValues = String.Format ("{0}DeskullTime = NULL", comma, _DeskullTime);
                     else
-                        tableValues = String.Format ("{0}DeskullTime = '{1}'", comma, _DeskullTime);
+                        tableValues = String.Format("{0}DeskullTime = '{1}'", comma, _DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     comma = ",";
                     sqlUpdate += tableValues;
                 
@@ -1393,7 +1426,7 @@ namespace SYTENEX.REF.Models
                     if (!_AimDeskullTime.HasValue) 
                         tableValues = String.Format ("{0}AimDeskullTime = NULL", comma, _AimDeskullTime);
                     else
-                        tableValues = String.Format ("{0}AimDeskullTime = '{1}'", comma, _AimDeskullTime);
+                        tableValues = String.Format("{0}AimDeskullTime = '{1}'", comma, _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     comma = ",";
                     sqlUpdate += tableValues;
                 
@@ -1417,7 +1450,7 @@ namespace SYTENEX.REF.Models
                     if (!_SkullWeight.HasValue) 
                         tableValues = String.Format ("{0}SkullWeight = NULL", comma, _SkullWeight);
                     else
-                        tableValues = String.Format ("{0}SkullWeight = {1}", comma, _SkullWeight);
+                        tableValues = String.Format(CultureInfo.InvariantCulture, "{0}SkullWeight = {1}", comma, _SkullWeight);
                     comma = ",";
                     sqlUpdate += tableValues;
                 
@@ -1429,7 +1462,7 @@ namespace SYTENEX.REF.Models
                     if (!_SlagDepth.HasValue) 
                         tableValues = String.Format ("{0}SlagDepth = NULL", comma, _SlagDepth);
                     else
-                        tableValues = String.Format ("{0}SlagDepth = {1}", comma, _SlagDepth);
+                        tableValues = String.Format(CultureInfo.InvariantCulture, "{0}SlagDepth = {1}", comma, _SlagDepth);
                     comma = ",";
                     sqlUpdate += tableValues;
                 
@@ -1441,7 +1474,7 @@ namespace SYTENEX.REF.Models
                     if (!_HoldMinutes.HasValue) 
                         tableValues = String.Format ("{0}HoldMinutes = NULL", comma, _HoldMinutes);
                     else
-                        tableValues = String.Format ("{0}HoldMinutes = {1}", comma, _HoldMinutes);
+                        tableValues = String.Format(CultureInfo.InvariantCulture, "{0}HoldMinutes = {1}", comma, _HoldMinutes);
                     comma = ",";
                     sqlUpdate += tableValues;
                 
@@ -1550,7 +1583,7 @@ namespace SYTENEX.REF.Models
                     if (!_TundishFinalSince.HasValue) 
                         tableValues = String.Format ("{0}TundishFinalSince = NULL", comma, _TundishFinalSince);
                     else
-                        tableValues = String.Format ("{0}TundishFinalSince = '{1}'", comma, _TundishFinalSince);
+                        tableValues = String.Format("{0}TundishFinalSince = '{1}'", comma, _TundishFinalSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     comma = ",";
                     sqlUpdate += tableValues;
                 
@@ -1562,7 +1595,7 @@ namespace SYTENEX.REF.Models
                     if (!_ReadyForUseSince.HasValue) 
                         tableValues = String.Format ("{0}ReadyForUseSince = NULL", comma, _ReadyForUseSince);
                     else
-                        tableValues = String.Format ("{0}ReadyForUseSince = '{1}'", comma, _ReadyForUseSince);
+                        tableValues = String.Format("{0}ReadyForUseSince = '{1}'", comma, _ReadyForUseSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     comma = ",";
                     sqlUpdate += tableValues;
                 
@@ -1574,7 +1607,7 @@ namespace SYTENEX.REF.Models
                     if (!_PreviousDeskullTime.HasValue) 
                         tableValues = String.Format ("{0}PreviousDeskullTime = NULL", comma, _PreviousDeskullTime);
                     else
-                        tableValues = String.Format ("{0}PreviousDeskullTime = '{1}'", comma, _PreviousDeskullTime);
+                        tableValues = String.Format("{0}PreviousDeskullTime = '{1}'", comma, _PreviousDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     comma = ",";
                     sqlUpdate += tableValues;
                 }
@@ -1662,6 +1695,37 @@ namespace SYTENEX.REF.Models
                     ReadyForUseSinceDirty = false; 
                     
                     PreviousDeskullTimeDirty = false; 
+                    _RootId_ORIG = _RootId;
+                    _RootName_ORIG = _RootName;
+                    _LocationId_ORIG = _LocationId;
+                    _RootStateId_ORIG = _RootStateId;
+                    _StateComments_ORIG = _StateComments;
+                    _NeedsAttention_ORIG = _NeedsAttention;
+                    _AttentionComments_ORIG = _AttentionComments;
+                    _SupervisorInstructions_ORIG = _SupervisorInstructions;
+                    _WorkerComments_ORIG = _WorkerComments;
+                    _SequenceId_ORIG = _SequenceId;
+                    _SequenceName_ORIG = _SequenceName;
+                    _StopperRodOpen_ORIG = _StopperRodOpen;
+                    _StopperRodClose_ORIG = _StopperRodClose;
+                    _SequenceStateId_ORIG = _SequenceStateId;
+                    _Heats_ORIG = _Heats;
+                    _DeskullTime_ORIG = _DeskullTime;
+                    _AimDeskullTime_ORIG = _AimDeskullTime;
+                    _TundishCar_ORIG = _TundishCar;
+                    _SkullWeight_ORIG = _SkullWeight;
+                    _SlagDepth_ORIG = _SlagDepth;
+                    _HoldMinutes_ORIG = _HoldMinutes;
+                    _CasterName_ORIG = _CasterName;
+                    _MandrelUsed_ORIG = _MandrelUsed;
+                    _FirstHeatName_ORIG = _FirstHeatName;
+                    _LastHeatName_ORIG = _LastHeatName;
+                    _TaskGroupInstanceId_ORIG = _TaskGroupInstanceId;
+                    _Components_ORIG = _Components;
+                    _LocationStateId_ORIG = _LocationStateId;
+                    _TundishFinalSince_ORIG = _TundishFinalSince;
+                    _ReadyForUseSince_ORIG = _ReadyForUseSince;
+                    _PreviousDeskullTime_ORIG = _PreviousDeskullTime;
                     
                     
                 }
@@ -1706,14 +1770,14 @@ namespace SYTENEX.REF.Models
 
             if (_LocationId != _LocationId_ORIG)
             {
-                tableValues = String.Format ("{0}LocationId = {1}", comma, _LocationId);
+                tableValues = String.Format("{0}LocationId = {1}", comma, _LocationId?.ToString() ?? "NULL");
                 comma = ",";
                 sqlUpdate += tableValues;
             }
 
             if (_RootStateId != _RootStateId_ORIG)
             {
-                tableValues = String.Format ("{0}RootStateId = {1}", comma, _RootStateId);
+                tableValues = String.Format("{0}RootStateId = {1}", comma, _RootStateId?.ToString() ?? "NULL");
                 comma = ",";
                 sqlUpdate += tableValues;
             }
@@ -1721,8 +1785,8 @@ namespace SYTENEX.REF.Models
             if (_StateComments != _StateComments_ORIG)
             {
                 string StateCommentsForSQL = this.StateComments;
-                StateCommentsForSQL = StateCommentsForSQL.Replace("'", "''");
-                tableValues = String.Format ("{0}StateComments = '{1}'", comma, StateCommentsForSQL);
+                StateCommentsForSQL = StateCommentsForSQL?.Replace("'", "''");
+                tableValues = StateCommentsForSQL == null ? String.Format("{0}StateComments = NULL", comma) : String.Format("{0}StateComments = '{1}'", comma, StateCommentsForSQL);
                 comma = ",";
                 sqlUpdate += tableValues;
             }
@@ -1737,8 +1801,8 @@ namespace SYTENEX.REF.Models
             if (_AttentionComments != _AttentionComments_ORIG)
             {
                 string AttentionCommentsForSQL = this.AttentionComments;
-                AttentionCommentsForSQL = AttentionCommentsForSQL.Replace("'", "''");
-                tableValues = String.Format ("{0}AttentionComments = '{1}'", comma, AttentionCommentsForSQL);
+                AttentionCommentsForSQL = AttentionCommentsForSQL?.Replace("'", "''");
+                tableValues = AttentionCommentsForSQL == null ? String.Format("{0}AttentionComments = NULL", comma) : String.Format("{0}AttentionComments = '{1}'", comma, AttentionCommentsForSQL);
                 comma = ",";
                 sqlUpdate += tableValues;
             }
@@ -1746,8 +1810,8 @@ namespace SYTENEX.REF.Models
             if (_SupervisorInstructions != _SupervisorInstructions_ORIG)
             {
                 string SupervisorInstructionsForSQL = this.SupervisorInstructions;
-                SupervisorInstructionsForSQL = SupervisorInstructionsForSQL.Replace("'", "''");
-                tableValues = String.Format ("{0}SupervisorInstructions = '{1}'", comma, SupervisorInstructionsForSQL);
+                SupervisorInstructionsForSQL = SupervisorInstructionsForSQL?.Replace("'", "''");
+                tableValues = SupervisorInstructionsForSQL == null ? String.Format("{0}SupervisorInstructions = NULL", comma) : String.Format("{0}SupervisorInstructions = '{1}'", comma, SupervisorInstructionsForSQL);
                 comma = ",";
                 sqlUpdate += tableValues;
             }
@@ -1755,15 +1819,15 @@ namespace SYTENEX.REF.Models
             if (_WorkerComments != _WorkerComments_ORIG)
             {
                 string WorkerCommentsForSQL = this.WorkerComments;
-                WorkerCommentsForSQL = WorkerCommentsForSQL.Replace("'", "''");
-                tableValues = String.Format ("{0}WorkerComments = '{1}'", comma, WorkerCommentsForSQL);
+                WorkerCommentsForSQL = WorkerCommentsForSQL?.Replace("'", "''");
+                tableValues = WorkerCommentsForSQL == null ? String.Format("{0}WorkerComments = NULL", comma) : String.Format("{0}WorkerComments = '{1}'", comma, WorkerCommentsForSQL);
                 comma = ",";
                 sqlUpdate += tableValues;
             }
 
             if (_SequenceId != _SequenceId_ORIG)
             {
-                tableValues = String.Format ("{0}SequenceId = {1}", comma, _SequenceId);
+                tableValues = String.Format("{0}SequenceId = {1}", comma, _SequenceId?.ToString() ?? "NULL");
                 comma = ",";
                 sqlUpdate += tableValues;
             }
@@ -1771,78 +1835,78 @@ namespace SYTENEX.REF.Models
             if (_SequenceName != _SequenceName_ORIG)
             {
                 string SequenceNameForSQL = this.SequenceName;
-                SequenceNameForSQL = SequenceNameForSQL.Replace("'", "''");
-                tableValues = String.Format ("{0}SequenceName = '{1}'", comma, SequenceNameForSQL);
+                SequenceNameForSQL = SequenceNameForSQL?.Replace("'", "''");
+                tableValues = SequenceNameForSQL == null ? String.Format("{0}SequenceName = NULL", comma) : String.Format("{0}SequenceName = '{1}'", comma, SequenceNameForSQL);
                 comma = ",";
                 sqlUpdate += tableValues;
             }
 
             if (_StopperRodOpen != _StopperRodOpen_ORIG)
             {
-                tableValues = String.Format ("{0}StopperRodOpen = '{1}'", comma, _StopperRodOpen);
+                tableValues = _StopperRodOpen == null ? String.Format("{0}StopperRodOpen = NULL", comma) : String.Format("{0}StopperRodOpen = '{1}'", comma, _StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 comma = ",";
                 sqlUpdate += tableValues;
             }
 
             if (_StopperRodClose != _StopperRodClose_ORIG)
             {
-                tableValues = String.Format ("{0}StopperRodClose = '{1}'", comma, _StopperRodClose);
+                tableValues = _StopperRodClose == null ? String.Format("{0}StopperRodClose = NULL", comma) : String.Format("{0}StopperRodClose = '{1}'", comma, _StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 comma = ",";
                 sqlUpdate += tableValues;
             }
 
             if (_SequenceStateId != _SequenceStateId_ORIG)
             {
-                tableValues = String.Format ("{0}SequenceStateId = {1}", comma, _SequenceStateId);
+                tableValues = String.Format("{0}SequenceStateId = {1}", comma, _SequenceStateId?.ToString() ?? "NULL");
                 comma = ",";
                 sqlUpdate += tableValues;
             }
 
             if (_Heats != _Heats_ORIG)
             {
-                tableValues = String.Format ("{0}Heats = {1}", comma, _Heats);
+                tableValues = String.Format("{0}Heats = {1}", comma, _Heats?.ToString() ?? "NULL");
                 comma = ",";
                 sqlUpdate += tableValues;
             }
 
             if (_DeskullTime != _DeskullTime_ORIG)
             {
-                tableValues = String.Format ("{0}DeskullTime = '{1}'", comma, _DeskullTime);
+                tableValues = _DeskullTime == null ? String.Format("{0}DeskullTime = NULL", comma) : String.Format("{0}DeskullTime = '{1}'", comma, _DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 comma = ",";
                 sqlUpdate += tableValues;
             }
 
             if (_AimDeskullTime != _AimDeskullTime_ORIG)
             {
-                tableValues = String.Format ("{0}AimDeskullTime = '{1}'", comma, _AimDeskullTime);
+                tableValues = _AimDeskullTime == null ? String.Format("{0}AimDeskullTime = NULL", comma) : String.Format("{0}AimDeskullTime = '{1}'", comma, _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 comma = ",";
                 sqlUpdate += tableValues;
             }
 
             if (_TundishCar != _TundishCar_ORIG)
             {
-                tableValues = String.Format ("{0}TundishCar = {1}", comma, _TundishCar);
+                tableValues = String.Format("{0}TundishCar = {1}", comma, _TundishCar?.ToString() ?? "NULL");
                 comma = ",";
                 sqlUpdate += tableValues;
             }
 
             if (_SkullWeight != _SkullWeight_ORIG)
             {
-                tableValues = String.Format ("{0}SkullWeight = {1}", comma, _SkullWeight);
+                tableValues = String.Format("{0}SkullWeight = {1}", comma, _SkullWeight?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 sqlUpdate += tableValues;
             }
 
             if (_SlagDepth != _SlagDepth_ORIG)
             {
-                tableValues = String.Format ("{0}SlagDepth = {1}", comma, _SlagDepth);
+                tableValues = String.Format("{0}SlagDepth = {1}", comma, _SlagDepth?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 sqlUpdate += tableValues;
             }
 
             if (_HoldMinutes != _HoldMinutes_ORIG)
             {
-                tableValues = String.Format ("{0}HoldMinutes = {1}", comma, _HoldMinutes);
+                tableValues = String.Format("{0}HoldMinutes = {1}", comma, _HoldMinutes?.ToString(CultureInfo.InvariantCulture) ?? "NULL");
                 comma = ",";
                 sqlUpdate += tableValues;
             }
@@ -1850,15 +1914,15 @@ namespace SYTENEX.REF.Models
             if (_CasterName != _CasterName_ORIG)
             {
                 string CasterNameForSQL = this.CasterName;
-                CasterNameForSQL = CasterNameForSQL.Replace("'", "''");
-                tableValues = String.Format ("{0}CasterName = '{1}'", comma, CasterNameForSQL);
+                CasterNameForSQL = CasterNameForSQL?.Replace("'", "''");
+                tableValues = CasterNameForSQL == null ? String.Format("{0}CasterName = NULL", comma) : String.Format("{0}CasterName = '{1}'", comma, CasterNameForSQL);
                 comma = ",";
                 sqlUpdate += tableValues;
             }
 
             if (_MandrelUsed != _MandrelUsed_ORIG)
             {
-                tableValues = String.Format ("{0}MandrelUsed = {1}", comma, _MandrelUsed);
+                tableValues = String.Format("{0}MandrelUsed = {1}", comma, _MandrelUsed?.ToString() ?? "NULL");
                 comma = ",";
                 sqlUpdate += tableValues;
             }
@@ -1866,8 +1930,8 @@ namespace SYTENEX.REF.Models
             if (_FirstHeatName != _FirstHeatName_ORIG)
             {
                 string FirstHeatNameForSQL = this.FirstHeatName;
-                FirstHeatNameForSQL = FirstHeatNameForSQL.Replace("'", "''");
-                tableValues = String.Format ("{0}FirstHeatName = '{1}'", comma, FirstHeatNameForSQL);
+                FirstHeatNameForSQL = FirstHeatNameForSQL?.Replace("'", "''");
+                tableValues = FirstHeatNameForSQL == null ? String.Format("{0}FirstHeatName = NULL", comma) : String.Format("{0}FirstHeatName = '{1}'", comma, FirstHeatNameForSQL);
                 comma = ",";
                 sqlUpdate += tableValues;
             }
@@ -1875,15 +1939,15 @@ namespace SYTENEX.REF.Models
             if (_LastHeatName != _LastHeatName_ORIG)
             {
                 string LastHeatNameForSQL = this.LastHeatName;
-                LastHeatNameForSQL = LastHeatNameForSQL.Replace("'", "''");
-                tableValues = String.Format ("{0}LastHeatName = '{1}'", comma, LastHeatNameForSQL);
+                LastHeatNameForSQL = LastHeatNameForSQL?.Replace("'", "''");
+                tableValues = LastHeatNameForSQL == null ? String.Format("{0}LastHeatName = NULL", comma) : String.Format("{0}LastHeatName = '{1}'", comma, LastHeatNameForSQL);
                 comma = ",";
                 sqlUpdate += tableValues;
             }
 
             if (_TaskGroupInstanceId != _TaskGroupInstanceId_ORIG)
             {
-                tableValues = String.Format ("{0}TaskGroupInstanceId = {1}", comma, _TaskGroupInstanceId);
+                tableValues = String.Format("{0}TaskGroupInstanceId = {1}", comma, _TaskGroupInstanceId?.ToString() ?? "NULL");
                 comma = ",";
                 sqlUpdate += tableValues;
             }
@@ -1891,8 +1955,8 @@ namespace SYTENEX.REF.Models
             if (_Components != _Components_ORIG)
             {
                 string ComponentsForSQL = this.Components;
-                ComponentsForSQL = ComponentsForSQL.Replace("'", "''");
-                tableValues = String.Format ("{0}Components = '{1}'", comma, ComponentsForSQL);
+                ComponentsForSQL = ComponentsForSQL?.Replace("'", "''");
+                tableValues = ComponentsForSQL == null ? String.Format("{0}Components = NULL", comma) : String.Format("{0}Components = '{1}'", comma, ComponentsForSQL);
                 comma = ",";
                 sqlUpdate += tableValues;
             }
@@ -1906,21 +1970,21 @@ namespace SYTENEX.REF.Models
 
             if (_TundishFinalSince != _TundishFinalSince_ORIG)
             {
-                tableValues = String.Format ("{0}TundishFinalSince = '{1}'", comma, _TundishFinalSince);
+                tableValues = _TundishFinalSince == null ? String.Format("{0}TundishFinalSince = NULL", comma) : String.Format("{0}TundishFinalSince = '{1}'", comma, _TundishFinalSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 comma = ",";
                 sqlUpdate += tableValues;
             }
 
             if (_ReadyForUseSince != _ReadyForUseSince_ORIG)
             {
-                tableValues = String.Format ("{0}ReadyForUseSince = '{1}'", comma, _ReadyForUseSince);
+                tableValues = _ReadyForUseSince == null ? String.Format("{0}ReadyForUseSince = NULL", comma) : String.Format("{0}ReadyForUseSince = '{1}'", comma, _ReadyForUseSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 comma = ",";
                 sqlUpdate += tableValues;
             }
 
             if (_PreviousDeskullTime != _PreviousDeskullTime_ORIG)
             {
-                tableValues = String.Format ("{0}PreviousDeskullTime = '{1}'", comma, _PreviousDeskullTime);
+                tableValues = _PreviousDeskullTime == null ? String.Format("{0}PreviousDeskullTime = NULL", comma) : String.Format("{0}PreviousDeskullTime = '{1}'", comma, _PreviousDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 comma = ",";
                 sqlUpdate += tableValues;
             }
@@ -1928,7 +1992,7 @@ namespace SYTENEX.REF.Models
 
             sqlUpdate += " " + where;       // Append the where clause
 
-            if (sqlUpdate.Length > 0)
+            if (comma.Length > 0)
             {
                 success = database.ExecuteUpdate(sqlUpdate) > 0;
             }
@@ -1956,7 +2020,7 @@ namespace SYTENEX.REF.Models
             if (insert)
             {
                 insertResults = Insert(database);
-                insertResults.IdentityValid();
+                if (insertResults != null) insertResults.IdentityValid();
                 if (insertResults != null && insertResults.RowCount > 0)
                     dirty = false;
             }
@@ -2183,7 +2247,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sci++;
+                        if (hci == 0) sci++;
                         hci = 0;
                         hm.Clear();
                     }
