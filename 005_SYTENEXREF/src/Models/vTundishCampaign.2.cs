@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using CommonLibrary;
 
 namespace SYTENEX.REF.Models
@@ -284,7 +285,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        i++; j = 0;
+                        if (j == 0) i++; j = 0;
                         columnMap.Clear();
                     }
                 }
@@ -647,7 +648,7 @@ namespace SYTENEX.REF.Models
         public static vTundishCampaign SelectOne(CommonLibrary.Database.Database database)
         {
             vTundishCampaign record = null;
-            string sel = $"SELECT * FROM vTundishCampaign WHERE ";
+            string sel = $"SELECT * FROM vTundishCampaign";
             DataTable data = database.ExecuteSelect(sel);
             if (data.Rows.Count > 0)
             {
@@ -739,8 +740,8 @@ namespace SYTENEX.REF.Models
             {
                 fieldList += $"{delimiter}RootName";
                 string _StringRootName = RootName;
-                _StringRootName = _StringRootName.Replace("'", "''");
-                valueList += $"{delimiter}'{_StringRootName}'";
+                _StringRootName = _StringRootName?.Replace("'", "''");
+                valueList += _StringRootName == null ? $"{delimiter}null" : $"{delimiter}'{_StringRootName}'";
                 delimiter = ",";
             }
             if (ComponentTypeIdDirty)
@@ -760,24 +761,24 @@ namespace SYTENEX.REF.Models
             {
                 fieldList += $"{delimiter}ComponentTypeName";
                 string _StringComponentTypeName = ComponentTypeName;
-                _StringComponentTypeName = _StringComponentTypeName.Replace("'", "''");
-                valueList += $"{delimiter}'{_StringComponentTypeName}'";
+                _StringComponentTypeName = _StringComponentTypeName?.Replace("'", "''");
+                valueList += _StringComponentTypeName == null ? $"{delimiter}null" : $"{delimiter}'{_StringComponentTypeName}'";
                 delimiter = ",";
             }
             if (PartNameDirty)
             {
                 fieldList += $"{delimiter}PartName";
                 string _StringPartName = PartName;
-                _StringPartName = _StringPartName.Replace("'", "''");
-                valueList += $"{delimiter}'{_StringPartName}'";
+                _StringPartName = _StringPartName?.Replace("'", "''");
+                valueList += _StringPartName == null ? $"{delimiter}null" : $"{delimiter}'{_StringPartName}'";
                 delimiter = ",";
             }
             if (VendorNameDirty)
             {
                 fieldList += $"{delimiter}VendorName";
                 string _StringVendorName = VendorName;
-                _StringVendorName = _StringVendorName.Replace("'", "''");
-                valueList += $"{delimiter}'{_StringVendorName}'";
+                _StringVendorName = _StringVendorName?.Replace("'", "''");
+                valueList += _StringVendorName == null ? $"{delimiter}null" : $"{delimiter}'{_StringVendorName}'";
                 delimiter = ",";
             }
             if (InstallTimeDirty)
@@ -789,7 +790,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    valueList += $"{delimiter}'{_InstallTime}'";
+                    valueList += $"{delimiter}'{_InstallTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
                 }
                 delimiter = ",";
             }
@@ -797,8 +798,8 @@ namespace SYTENEX.REF.Models
             {
                 fieldList += $"{delimiter}InstallWorkerId";
                 string _StringInstallWorkerId = InstallWorkerId;
-                _StringInstallWorkerId = _StringInstallWorkerId.Replace("'", "''");
-                valueList += $"{delimiter}'{_StringInstallWorkerId}'";
+                _StringInstallWorkerId = _StringInstallWorkerId?.Replace("'", "''");
+                valueList += _StringInstallWorkerId == null ? $"{delimiter}null" : $"{delimiter}'{_StringInstallWorkerId}'";
                 delimiter = ",";
             }
             if (RemoveTimeDirty)
@@ -810,7 +811,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    valueList += $"{delimiter}'{_RemoveTime}'";
+                    valueList += $"{delimiter}'{_RemoveTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
                 }
                 delimiter = ",";
             }
@@ -818,35 +819,36 @@ namespace SYTENEX.REF.Models
             {
                 fieldList += $"{delimiter}RemoveWorkerId";
                 string _StringRemoveWorkerId = RemoveWorkerId;
-                _StringRemoveWorkerId = _StringRemoveWorkerId.Replace("'", "''");
-                valueList += $"{delimiter}'{_StringRemoveWorkerId}'";
+                _StringRemoveWorkerId = _StringRemoveWorkerId?.Replace("'", "''");
+                valueList += _StringRemoveWorkerId == null ? $"{delimiter}null" : $"{delimiter}'{_StringRemoveWorkerId}'";
                 delimiter = ",";
             }
             if (LastEventDirty)
             {
                 fieldList += $"{delimiter}LastEvent";
                 string _StringLastEvent = LastEvent;
-                _StringLastEvent = _StringLastEvent.Replace("'", "''");
-                valueList += $"{delimiter}'{_StringLastEvent}'";
+                _StringLastEvent = _StringLastEvent?.Replace("'", "''");
+                valueList += _StringLastEvent == null ? $"{delimiter}null" : $"{delimiter}'{_StringLastEvent}'";
                 delimiter = ",";
             }
             if (MetricsDirty)
             {
                 fieldList += $"{delimiter}Metrics";
                 string _StringMetrics = Metrics;
-                _StringMetrics = _StringMetrics.Replace("'", "''");
-                valueList += $"{delimiter}'{_StringMetrics}'";
+                _StringMetrics = _StringMetrics?.Replace("'", "''");
+                valueList += _StringMetrics == null ? $"{delimiter}null" : $"{delimiter}'{_StringMetrics}'";
                 delimiter = ",";
             }
             if (WorkersDirty)
             {
                 fieldList += $"{delimiter}Workers";
                 string _StringWorkers = Workers;
-                _StringWorkers = _StringWorkers.Replace("'", "''");
-                valueList += $"{delimiter}'{_StringWorkers}'";
+                _StringWorkers = _StringWorkers?.Replace("'", "''");
+                valueList += _StringWorkers == null ? $"{delimiter}null" : $"{delimiter}'{_StringWorkers}'";
                 delimiter = ",";
             }
 
+            if (delimiter.Length == 0) return "";
             insert += fieldList + ")";
             insert += valueList + ")";
             return insert;
@@ -882,6 +884,20 @@ namespace SYTENEX.REF.Models
                     LastEventDirty = false;
                     MetricsDirty = false;
                     WorkersDirty = false;
+                    _RootId_ORIG = _RootId;
+                    _TaskId_ORIG = _TaskId;
+                    _RootName_ORIG = _RootName;
+                    _ComponentTypeId_ORIG = _ComponentTypeId;
+                    _ComponentTypeName_ORIG = _ComponentTypeName;
+                    _PartName_ORIG = _PartName;
+                    _VendorName_ORIG = _VendorName;
+                    _InstallTime_ORIG = _InstallTime;
+                    _InstallWorkerId_ORIG = _InstallWorkerId;
+                    _RemoveTime_ORIG = _RemoveTime;
+                    _RemoveWorkerId_ORIG = _RemoveWorkerId;
+                    _LastEvent_ORIG = _LastEvent;
+                    _Metrics_ORIG = _Metrics;
+                    _Workers_ORIG = _Workers;
                 }
             }
 
@@ -1036,7 +1052,7 @@ namespace SYTENEX.REF.Models
                         }
                         else
                         {
-                            clause = $"{delimiter}InstallTime = '{_InstallTime}'";
+                            clause = $"{delimiter}InstallTime = '{_InstallTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
                         }
         delimiter = ",";
     updateString += clause;
@@ -1070,7 +1086,7 @@ namespace SYTENEX.REF.Models
                         }
                         else
                         {
-                            clause = $"{delimiter}RemoveTime = '{_RemoveTime}'";
+                            clause = $"{delimiter}RemoveTime = '{_RemoveTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
                         }
         delimiter = ",";
     updateString += clause;
@@ -1188,6 +1204,20 @@ namespace SYTENEX.REF.Models
                     LastEventDirty = false;
                     MetricsDirty = false;
                     WorkersDirty = false;
+                    _RootId_ORIG = _RootId;
+                    _TaskId_ORIG = _TaskId;
+                    _RootName_ORIG = _RootName;
+                    _ComponentTypeId_ORIG = _ComponentTypeId;
+                    _ComponentTypeName_ORIG = _ComponentTypeName;
+                    _PartName_ORIG = _PartName;
+                    _VendorName_ORIG = _VendorName;
+                    _InstallTime_ORIG = _InstallTime;
+                    _InstallWorkerId_ORIG = _InstallWorkerId;
+                    _RemoveTime_ORIG = _RemoveTime;
+                    _RemoveWorkerId_ORIG = _RemoveWorkerId;
+                    _LastEvent_ORIG = _LastEvent;
+                    _Metrics_ORIG = _Metrics;
+                    _Workers_ORIG = _Workers;
                 }
 
             }
@@ -1239,97 +1269,97 @@ namespace SYTENEX.REF.Models
             if (_RootName != _RootName_ORIG)
             {
                 string _StringRootName = RootName;
-                _StringRootName = _StringRootName.Replace("'", "''");
-                clause = $"{delimiter}RootName = '{_StringRootName}'";
+                _StringRootName = _StringRootName?.Replace("'", "''");
+                clause = _StringRootName == null ? $"{delimiter}RootName = NULL" : $"{delimiter}RootName = '{_StringRootName}'";
                 delimiter = ",";
                 updateString += clause;
             }
             if (_ComponentTypeId != _ComponentTypeId_ORIG)
             {
-                clause = $"{delimiter}ComponentTypeId = {_ComponentTypeId}";
+                clause = $"{delimiter}ComponentTypeId = {_ComponentTypeId?.ToString() ?? "NULL"}";
                 delimiter = ",";
                 updateString += clause;
             }
             if (_ComponentTypeName != _ComponentTypeName_ORIG)
             {
                 string _StringComponentTypeName = ComponentTypeName;
-                _StringComponentTypeName = _StringComponentTypeName.Replace("'", "''");
-                clause = $"{delimiter}ComponentTypeName = '{_StringComponentTypeName}'";
+                _StringComponentTypeName = _StringComponentTypeName?.Replace("'", "''");
+                clause = _StringComponentTypeName == null ? $"{delimiter}ComponentTypeName = NULL" : $"{delimiter}ComponentTypeName = '{_StringComponentTypeName}'";
                 delimiter = ",";
                 updateString += clause;
             }
             if (_PartName != _PartName_ORIG)
             {
                 string _StringPartName = PartName;
-                _StringPartName = _StringPartName.Replace("'", "''");
-                clause = $"{delimiter}PartName = '{_StringPartName}'";
+                _StringPartName = _StringPartName?.Replace("'", "''");
+                clause = _StringPartName == null ? $"{delimiter}PartName = NULL" : $"{delimiter}PartName = '{_StringPartName}'";
                 delimiter = ",";
                 updateString += clause;
             }
             if (_VendorName != _VendorName_ORIG)
             {
                 string _StringVendorName = VendorName;
-                _StringVendorName = _StringVendorName.Replace("'", "''");
-                clause = $"{delimiter}VendorName = '{_StringVendorName}'";
+                _StringVendorName = _StringVendorName?.Replace("'", "''");
+                clause = _StringVendorName == null ? $"{delimiter}VendorName = NULL" : $"{delimiter}VendorName = '{_StringVendorName}'";
                 delimiter = ",";
                 updateString += clause;
             }
             if (_InstallTime != _InstallTime_ORIG)
             {
-                clause = $"{delimiter}InstallTime = '{_InstallTime}'";
+                clause = _InstallTime == null ? $"{delimiter}InstallTime = NULL" : $"{delimiter}InstallTime = '{_InstallTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
                 delimiter = ",";
                 updateString += clause;
             }
             if (_InstallWorkerId != _InstallWorkerId_ORIG)
             {
                 string _StringInstallWorkerId = InstallWorkerId;
-                _StringInstallWorkerId = _StringInstallWorkerId.Replace("'", "''");
-                clause = $"{delimiter}InstallWorkerId = '{_StringInstallWorkerId}'";
+                _StringInstallWorkerId = _StringInstallWorkerId?.Replace("'", "''");
+                clause = _StringInstallWorkerId == null ? $"{delimiter}InstallWorkerId = NULL" : $"{delimiter}InstallWorkerId = '{_StringInstallWorkerId}'";
                 delimiter = ",";
                 updateString += clause;
             }
             if (_RemoveTime != _RemoveTime_ORIG)
             {
-                clause = $"{delimiter}RemoveTime = '{_RemoveTime}'";
+                clause = _RemoveTime == null ? $"{delimiter}RemoveTime = NULL" : $"{delimiter}RemoveTime = '{_RemoveTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
                 delimiter = ",";
                 updateString += clause;
             }
             if (_RemoveWorkerId != _RemoveWorkerId_ORIG)
             {
                 string _StringRemoveWorkerId = RemoveWorkerId;
-                _StringRemoveWorkerId = _StringRemoveWorkerId.Replace("'", "''");
-                clause = $"{delimiter}RemoveWorkerId = '{_StringRemoveWorkerId}'";
+                _StringRemoveWorkerId = _StringRemoveWorkerId?.Replace("'", "''");
+                clause = _StringRemoveWorkerId == null ? $"{delimiter}RemoveWorkerId = NULL" : $"{delimiter}RemoveWorkerId = '{_StringRemoveWorkerId}'";
                 delimiter = ",";
                 updateString += clause;
             }
             if (_LastEvent != _LastEvent_ORIG)
             {
                 string _StringLastEvent = LastEvent;
-                _StringLastEvent = _StringLastEvent.Replace("'", "''");
-                clause = $"{delimiter}LastEvent = '{_StringLastEvent}'";
+                _StringLastEvent = _StringLastEvent?.Replace("'", "''");
+                clause = _StringLastEvent == null ? $"{delimiter}LastEvent = NULL" : $"{delimiter}LastEvent = '{_StringLastEvent}'";
                 delimiter = ",";
                 updateString += clause;
             }
             if (_Metrics != _Metrics_ORIG)
             {
                 string _StringMetrics = Metrics;
-                _StringMetrics = _StringMetrics.Replace("'", "''");
-                clause = $"{delimiter}Metrics = '{_StringMetrics}'";
+                _StringMetrics = _StringMetrics?.Replace("'", "''");
+                clause = _StringMetrics == null ? $"{delimiter}Metrics = NULL" : $"{delimiter}Metrics = '{_StringMetrics}'";
                 delimiter = ",";
                 updateString += clause;
             }
             if (_Workers != _Workers_ORIG)
             {
                 string _StringWorkers = Workers;
-                _StringWorkers = _StringWorkers.Replace("'", "''");
-                clause = $"{delimiter}Workers = '{_StringWorkers}'";
+                _StringWorkers = _StringWorkers?.Replace("'", "''");
+                clause = _StringWorkers == null ? $"{delimiter}Workers = NULL" : $"{delimiter}Workers = '{_StringWorkers}'";
                 delimiter = ",";
                 updateString += clause;
             }
             updateString += " ";
             updateString += where;
 
-            if (updateString.Length > 0)
+            if (delimiter.Length > 0)
             {
                 returnValue = (database.ExecuteUpdate(updateString) > 0 ? true : false);
             }
@@ -1357,7 +1387,7 @@ namespace SYTENEX.REF.Models
             if (doInsert)
             {
                 returnValue = Insert(database);
-                returnValue.IdentityValid();
+                if (returnValue != null) returnValue.IdentityValid();
 
                 if(returnValue != null && returnValue.RowCount > 0)
                 {
