@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 
 using CommonLibrary;
@@ -366,7 +367,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						outerIdx++;
+						if (innerIdx == 0) outerIdx++;
 						innerIdx = 0;
 						keyValuePairs.Clear();
 					}
@@ -748,7 +749,7 @@ namespace SYTENEX.REF.Models
 		public static vTundishLocation SelectOne(CommonLibrary.Database.Database database)
 		{
 			vTundishLocation retVal = null;
-			string sqlStatement = string.Format("SELECT * FROM vTundishLocation WHERE ");
+			string sqlStatement = string.Format("SELECT * FROM vTundishLocation");
 			DataTable dt = database.ExecuteSelect(sqlStatement);
 			if (dt.Rows.Count > 0)
 			{
@@ -840,22 +841,22 @@ namespace SYTENEX.REF.Models
 			if (RootIdDirty)
 			{
 				columns += string.Format("{0}RootId", comma);
-				values += string.Format("{0}{1}", comma, _RootId);
+				values += string.Format("{0}{1}", comma, _RootId?.ToString() ?? "NULL");
 				comma = ",";
 			}
 
 			if (SequenceIdDirty)
 			{
 				columns += string.Format("{0}SequenceId", comma);
-				values += string.Format("{0}{1}", comma, _SequenceId);
+				values += string.Format("{0}{1}", comma, _SequenceId?.ToString() ?? "NULL");
 				comma = ",";
 			}
 
 			if (SequenceNameDirty)
 			{
 				columns += string.Format("{0}SequenceName", comma);
-				String escapedSequenceName = this.SequenceName.Replace("'", "''");
-				values += string.Format("{0}'{1}'", comma, escapedSequenceName);
+				String escapedSequenceName = this.SequenceName?.Replace("'", "''");
+				values += escapedSequenceName == null ? string.Format("{0}null", comma) : string.Format("{0}'{1}'", comma, escapedSequenceName);
 				comma = ",";
 			}
 
@@ -869,48 +870,49 @@ namespace SYTENEX.REF.Models
 			if (LocationStateNameDirty)
 			{
 				columns += string.Format("{0}LocationStateName", comma);
-				String escapedLocationStateName = this.LocationStateName.Replace("'", "''");
-				values += string.Format("{0}'{1}'", comma, escapedLocationStateName);
+				String escapedLocationStateName = this.LocationStateName?.Replace("'", "''");
+				values += escapedLocationStateName == null ? string.Format("{0}null", comma) : string.Format("{0}'{1}'", comma, escapedLocationStateName);
 				comma = ",";
 			}
 
 			if (TundishFinalSinceDirty)
 			{
 				columns += string.Format("{0}TundishFinalSince", comma);
-				values += string.Format("{0}'{1}'", comma, _TundishFinalSince);
+				values += _TundishFinalSince == null ? string.Format("{0}null", comma) : string.Format("{0}'{1}'", comma, _TundishFinalSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				comma = ",";
 			}
 
 			if (ReadyForUseSinceDirty)
 			{
 				columns += string.Format("{0}ReadyForUseSince", comma);
-				values += string.Format("{0}'{1}'", comma, _ReadyForUseSince);
+				values += _ReadyForUseSince == null ? string.Format("{0}null", comma) : string.Format("{0}'{1}'", comma, _ReadyForUseSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				comma = ",";
 			}
 
 			if (AimDeskullTimeDirty)
 			{
 				columns += string.Format("{0}AimDeskullTime", comma);
-				values += string.Format("{0}'{1}'", comma, _AimDeskullTime);
+				values += _AimDeskullTime == null ? string.Format("{0}null", comma) : string.Format("{0}'{1}'", comma, _AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				comma = ",";
 			}
 
 			if (SupervisorCommentsDirty)
 			{
 				columns += string.Format("{0}SupervisorComments", comma);
-				String escapedSupervisorComments = this.SupervisorComments.Replace("'", "''");
-				values += string.Format("{0}'{1}'", comma, escapedSupervisorComments);
+				String escapedSupervisorComments = this.SupervisorComments?.Replace("'", "''");
+				values += escapedSupervisorComments == null ? string.Format("{0}null", comma) : string.Format("{0}'{1}'", comma, escapedSupervisorComments);
 				comma = ",";
 			}
 
 			if (OperatorCommentsDirty)
 			{
 				columns += string.Format("{0}OperatorComments", comma);
-				String escapedOperatorComments = this.OperatorComments.Replace("'", "''");
-				values += string.Format("{0}'{1}'", comma, escapedOperatorComments);
+				String escapedOperatorComments = this.OperatorComments?.Replace("'", "''");
+				values += escapedOperatorComments == null ? string.Format("{0}null", comma) : string.Format("{0}'{1}'", comma, escapedOperatorComments);
 				comma = ",";
 			}
 
+			if (comma.Length == 0) return "";
 			sqlStatement += columns + ")";
 			sqlStatement += values + ")";
 			return sqlStatement;
@@ -944,6 +946,18 @@ namespace SYTENEX.REF.Models
 					AimDeskullTimeDirty = false;
 					SupervisorCommentsDirty = false;
 					OperatorCommentsDirty = false;
+					_LocationId_ORIG = _LocationId;
+					_LocationName_ORIG = _LocationName;
+					_RootId_ORIG = _RootId;
+					_SequenceId_ORIG = _SequenceId;
+					_SequenceName_ORIG = _SequenceName;
+					_LocationStateId_ORIG = _LocationStateId;
+					_LocationStateName_ORIG = _LocationStateName;
+					_TundishFinalSince_ORIG = _TundishFinalSince;
+					_ReadyForUseSince_ORIG = _ReadyForUseSince;
+					_AimDeskullTime_ORIG = _AimDeskullTime;
+					_SupervisorComments_ORIG = _SupervisorComments;
+					_OperatorComments_ORIG = _OperatorComments;
 				}
 			}
 
@@ -1094,7 +1108,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sqlColumnPair = $"{comma}TundishFinalSince = '{_TundishFinalSince}'";
+						sqlColumnPair = $"{comma}TundishFinalSince = '{_TundishFinalSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 					}
 
 					comma = ",";
@@ -1111,7 +1125,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sqlColumnPair = $"{comma}ReadyForUseSince = '{_ReadyForUseSince}'";
+						sqlColumnPair = $"{comma}ReadyForUseSince = '{_ReadyForUseSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 					}
 
 					comma = ",";
@@ -1128,7 +1142,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						sqlColumnPair = $"{comma}AimDeskullTime = '{_AimDeskullTime}'";
+						sqlColumnPair = $"{comma}AimDeskullTime = '{_AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 					}
 
 					comma = ",";
@@ -1211,6 +1225,18 @@ namespace SYTENEX.REF.Models
 					AimDeskullTimeDirty = false;
 					SupervisorCommentsDirty = false;
 					OperatorCommentsDirty = false;
+					_LocationId_ORIG = _LocationId;
+					_LocationName_ORIG = _LocationName;
+					_RootId_ORIG = _RootId;
+					_SequenceId_ORIG = _SequenceId;
+					_SequenceName_ORIG = _SequenceName;
+					_LocationStateId_ORIG = _LocationStateId;
+					_LocationStateName_ORIG = _LocationStateName;
+					_TundishFinalSince_ORIG = _TundishFinalSince;
+					_ReadyForUseSince_ORIG = _ReadyForUseSince;
+					_AimDeskullTime_ORIG = _AimDeskullTime;
+					_SupervisorComments_ORIG = _SupervisorComments;
+					_OperatorComments_ORIG = _OperatorComments;
 				}
 			}
 
@@ -1268,7 +1294,7 @@ namespace SYTENEX.REF.Models
 
 			if (_RootId != _RootId_ORIG)
 			{
-				sqlColumnPair = $"{comma}RootId = {_RootId}";
+				sqlColumnPair = $"{comma}RootId = {_RootId?.ToString() ?? "NULL"}";
 				comma = ",";
 
 				sqlStatement += sqlColumnPair;
@@ -1276,7 +1302,7 @@ namespace SYTENEX.REF.Models
 
 			if (_SequenceId != _SequenceId_ORIG)
 			{
-				sqlColumnPair = $"{comma}SequenceId = {_SequenceId}";
+				sqlColumnPair = $"{comma}SequenceId = {_SequenceId?.ToString() ?? "NULL"}";
 				comma = ",";
 
 				sqlStatement += sqlColumnPair;
@@ -1284,8 +1310,8 @@ namespace SYTENEX.REF.Models
 
 			if (_SequenceName != _SequenceName_ORIG)
 			{
-				String escapedSequenceName = this.SequenceName.Replace("'", "''");
-				sqlColumnPair = $"{comma}SequenceName = '{escapedSequenceName}'";
+				String escapedSequenceName = this.SequenceName?.Replace("'", "''");
+				sqlColumnPair = escapedSequenceName == null ? $"{comma}SequenceName = NULL" : $"{comma}SequenceName = '{escapedSequenceName}'";
 				comma = ",";
 
 				sqlStatement += sqlColumnPair;
@@ -1301,8 +1327,8 @@ namespace SYTENEX.REF.Models
 
 			if (_LocationStateName != _LocationStateName_ORIG)
 			{
-				String escapedLocationStateName = this.LocationStateName.Replace("'", "''");
-				sqlColumnPair = $"{comma}LocationStateName = '{escapedLocationStateName}'";
+				String escapedLocationStateName = this.LocationStateName?.Replace("'", "''");
+				sqlColumnPair = escapedLocationStateName == null ? $"{comma}LocationStateName = NULL" : $"{comma}LocationStateName = '{escapedLocationStateName}'";
 				comma = ",";
 
 				sqlStatement += sqlColumnPair;
@@ -1310,7 +1336,7 @@ namespace SYTENEX.REF.Models
 
 			if (_TundishFinalSince != _TundishFinalSince_ORIG)
 			{
-				sqlColumnPair = $"{comma}TundishFinalSince = '{_TundishFinalSince}'";
+				sqlColumnPair = _TundishFinalSince == null ? $"{comma}TundishFinalSince = NULL" : $"{comma}TundishFinalSince = '{_TundishFinalSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				comma = ",";
 
 				sqlStatement += sqlColumnPair;
@@ -1318,7 +1344,7 @@ namespace SYTENEX.REF.Models
 
 			if (_ReadyForUseSince != _ReadyForUseSince_ORIG)
 			{
-				sqlColumnPair = $"{comma}ReadyForUseSince = '{_ReadyForUseSince}'";
+				sqlColumnPair = _ReadyForUseSince == null ? $"{comma}ReadyForUseSince = NULL" : $"{comma}ReadyForUseSince = '{_ReadyForUseSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				comma = ",";
 
 				sqlStatement += sqlColumnPair;
@@ -1326,7 +1352,7 @@ namespace SYTENEX.REF.Models
 
 			if (_AimDeskullTime != _AimDeskullTime_ORIG)
 			{
-				sqlColumnPair = $"{comma}AimDeskullTime = '{_AimDeskullTime}'";
+				sqlColumnPair = _AimDeskullTime == null ? $"{comma}AimDeskullTime = NULL" : $"{comma}AimDeskullTime = '{_AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				comma = ",";
 
 				sqlStatement += sqlColumnPair;
@@ -1334,8 +1360,8 @@ namespace SYTENEX.REF.Models
 
 			if (_SupervisorComments != _SupervisorComments_ORIG)
 			{
-				String escapedSupervisorComments = this.SupervisorComments.Replace("'", "''");
-				sqlColumnPair = $"{comma}SupervisorComments = '{escapedSupervisorComments}'";
+				String escapedSupervisorComments = this.SupervisorComments?.Replace("'", "''");
+				sqlColumnPair = escapedSupervisorComments == null ? $"{comma}SupervisorComments = NULL" : $"{comma}SupervisorComments = '{escapedSupervisorComments}'";
 				comma = ",";
 
 				sqlStatement += sqlColumnPair;
@@ -1343,8 +1369,8 @@ namespace SYTENEX.REF.Models
 
 			if (_OperatorComments != _OperatorComments_ORIG)
 			{
-				String escapedOperatorComments = this.OperatorComments.Replace("'", "''");
-				sqlColumnPair = $"{comma}OperatorComments = '{escapedOperatorComments}'";
+				String escapedOperatorComments = this.OperatorComments?.Replace("'", "''");
+				sqlColumnPair = escapedOperatorComments == null ? $"{comma}OperatorComments = NULL" : $"{comma}OperatorComments = '{escapedOperatorComments}'";
 				comma = ",";
 
 				sqlStatement += sqlColumnPair;
@@ -1353,7 +1379,7 @@ namespace SYTENEX.REF.Models
 			sqlStatement += " ";
 			sqlStatement += where;
 
-			if (sqlStatement.Length > 0)
+			if (comma.Length > 0)
 			{
 				retVal = database.ExecuteUpdate(sqlStatement) > 0 ? true : false;
 			}
@@ -1379,7 +1405,7 @@ namespace SYTENEX.REF.Models
 			if (insertOperation)
 			{
 				retVal = this.Insert(database);
-				retVal.IdentityValid();
+				if (retVal != null) retVal.IdentityValid();
 				if (retVal != null && retVal.RowCount > 0)
 				{
 					this.dirty = false;
