@@ -260,8 +260,8 @@ namespace SYTENEX.REF.Models
                     else
                     {
                         // A mismatch drops any partial run and starts matching again from the
-                        // first model column at the next row column.
-                        rowColumn++;
+                        // first model column, at this row column when a run was cut short.
+                        if (modelColumn == 0) rowColumn++;
                         modelColumn = 0;
                         columns.Clear();
                     }
@@ -413,7 +413,7 @@ namespace SYTENEX.REF.Models
             }
             sql = sql + columns + ")";
             sql = sql + values + ")";
-            return sql;
+            return separator.Length > 0 ? sql : "";
         }
 
         public InsertResults Insert(Database database)
@@ -432,6 +432,10 @@ namespace SYTENEX.REF.Models
                     ComponentTypeIdDirty = false;
                     TaskIdDirty = false;
                     InstallSourceEventIdDirty = false;
+                    _SourceEventId_ORIG = _SourceEventId;
+                    _ComponentTypeId_ORIG = _ComponentTypeId;
+                    _TaskId_ORIG = _TaskId;
+                    _InstallSourceEventId_ORIG = _InstallSourceEventId;
                 }
             }
             return result;
@@ -511,14 +515,13 @@ namespace SYTENEX.REF.Models
                     separator = ",";
                     sql += clause;
                 }
-                // The key in the WHERE clause uses the current values. If SourceEventId or
-                // ComponentTypeId was changed, the statement targets the row with the new key, not
-                // the loaded one.
+                // The key in the WHERE clause uses the loaded values, so a changed SourceEventId or
+                // ComponentTypeId still targets the loaded row.
                 sql += " WHERE ";
-                clause = string.Format("SourceEventId = {0}", _SourceEventId);
+                clause = string.Format("SourceEventId = {0}", _SourceEventId_ORIG != Constants.UNDEFINEDINT ? _SourceEventId_ORIG : _SourceEventId);
                 sql += clause;
                 sql += " AND ";
-                clause = string.Format("ComponentTypeId = {0}", _ComponentTypeId);
+                clause = string.Format("ComponentTypeId = {0}", _ComponentTypeId_ORIG != Constants.UNDEFINEDINT ? _ComponentTypeId_ORIG : _ComponentTypeId);
                 sql += clause;
             }
             if (!dirty)
@@ -546,6 +549,10 @@ namespace SYTENEX.REF.Models
                     ComponentTypeIdDirty = false;
                     TaskIdDirty = false;
                     InstallSourceEventIdDirty = false;
+                    _SourceEventId_ORIG = _SourceEventId;
+                    _ComponentTypeId_ORIG = _ComponentTypeId;
+                    _TaskId_ORIG = _TaskId;
+                    _InstallSourceEventId_ORIG = _InstallSourceEventId;
                 }
             }
             return result;
@@ -618,7 +625,7 @@ namespace SYTENEX.REF.Models
             }
             sql += " ";
             sql += where;
-            if (sql.Length > 0)
+            if (separator.Length > 0)
             {
                 result = database.ExecuteUpdate(sql) > 0;
             }
@@ -686,18 +693,18 @@ namespace SYTENEX.REF.Models
         }
 
         /// <summary>
-        /// The key pair uses the current values, so changing either key before deleting targets the
-        /// row with the new key.
+        /// The key pair uses the loaded values, so changing either key before deleting still targets
+        /// the loaded row.
         /// </summary>
         public string CreateDelete()
         {
             string sql = "DELETE FROM DressCache ";
             string clause = "";
             sql += " WHERE ";
-            clause = string.Format("SourceEventId = {0}", _SourceEventId);
+            clause = string.Format("SourceEventId = {0}", _SourceEventId_ORIG != Constants.UNDEFINEDINT ? _SourceEventId_ORIG : _SourceEventId);
             sql += clause;
             sql += " AND ";
-            clause = string.Format("ComponentTypeId = {0}", _ComponentTypeId);
+            clause = string.Format("ComponentTypeId = {0}", _ComponentTypeId_ORIG != Constants.UNDEFINEDINT ? _ComponentTypeId_ORIG : _ComponentTypeId);
             sql += clause;
             return sql;
         }
