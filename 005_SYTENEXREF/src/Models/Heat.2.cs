@@ -214,7 +214,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sColIndex++;
+                        if (dColIndex == 0) sColIndex++;
                         dColIndex = 0;
                         // Clear the dictionary on a failure to match
                         temp.Clear();
@@ -1345,8 +1345,8 @@ namespace SYTENEX.REF.Models
             {
                 strInsertFields.Append(string.Format("{0}HeatName", comma));
                 string sqlHeatName = HeatName;
-                sqlHeatName = sqlHeatName.Replace("'", "''");
-                strInsertValues.Append(string.Format("{0}'{1}'", comma, sqlHeatName));
+                sqlHeatName = sqlHeatName?.Replace("'", "''");
+                strInsertValues.Append(sqlHeatName == null ? string.Format("{0}NULL", comma) : string.Format("{0}'{1}'", comma, sqlHeatName));
                 comma = ",";
             }
             if (EAFNameDirty)
@@ -1546,7 +1546,7 @@ namespace SYTENEX.REF.Models
             strInsert.Append(strInsertValues);
             strInsert.Append(")");
 
-            return strInsert.ToString();
+            return comma.Length > 0 ? strInsert.ToString() : "";
         }
 
         public InsertResults Insert(Database database)
@@ -1594,6 +1594,39 @@ namespace SYTENEX.REF.Models
                     StirMinutesDirty = false;
                     HoldMinutesDirty = false;
                     CastMinutesDirty = false;
+                    _HeatId_ORIG = _HeatId;
+                    _HeatName_ORIG = _HeatName;
+                    _EAFName_ORIG = _EAFName;
+                    _EAFStartTime_ORIG = _EAFStartTime;
+                    _LadleId_ORIG = _LadleId;
+                    _TapStartTime_ORIG = _TapStartTime;
+                    _CasterCode_ORIG = _CasterCode;
+                    _SequenceId_ORIG = _SequenceId;
+                    _HeatInSequence_ORIG = _HeatInSequence;
+                    _LadleOpenTime_ORIG = _LadleOpenTime;
+                    _LadleCloseTime_ORIG = _LadleCloseTime;
+                    _FinishedTime_ORIG = _FinishedTime;
+                    _IsDumped_ORIG = _IsDumped;
+                    _ReladledToHeatId_ORIG = _ReladledToHeatId;
+                    _ReladledFromHeatId_ORIG = _ReladledFromHeatId;
+                    _StirPerformanceId_ORIG = _StirPerformanceId;
+                    _LadleOpenTypeId_ORIG = _LadleOpenTypeId;
+                    _StirMinutes1_ORIG = _StirMinutes1;
+                    _StirMinutes2_ORIG = _StirMinutes2;
+                    _LanceMinutes_ORIG = _LanceMinutes;
+                    _ArcMinutes_ORIG = _ArcMinutes;
+                    _TapTemperature_ORIG = _TapTemperature;
+                    _ServiceLocationId_ORIG = _ServiceLocationId;
+                    _SortOrder_ORIG = _SortOrder;
+                    _LMFName_ORIG = _LMFName;
+                    _DrainHeat_ORIG = _DrainHeat;
+                    _DrainLadle_ORIG = _DrainLadle;
+                    _Hidden_ORIG = _Hidden;
+                    _HeatStateId_ORIG = _HeatStateId;
+                    _CasterName_ORIG = _CasterName;
+                    _StirMinutes_ORIG = _StirMinutes;
+                    _HoldMinutes_ORIG = _HoldMinutes;
+                    _CastMinutes_ORIG = _CastMinutes;
                 }
             }
 
@@ -1643,8 +1676,8 @@ namespace SYTENEX.REF.Models
                     else
                     {
                         string sqlHeatName = HeatName;
-                        sqlHeatName = sqlHeatName.Replace("'", "''");
-                        strSet = string.Format("{0}HeatName = '{1}'", comma, sqlHeatName);
+                        sqlHeatName = sqlHeatName?.Replace("'", "''");
+                        strSet = sqlHeatName == null ? string.Format("{0}HeatName = NULL", comma) : string.Format("{0}HeatName = '{1}'", comma, sqlHeatName);
                     }
                     comma = ",";
                     strUpdate.Append(strSet);
@@ -2069,7 +2102,7 @@ namespace SYTENEX.REF.Models
                     strUpdate.Append(strSet);
                 }
                 strUpdate.Append(" WHERE ");
-                strSet = string.Format("HeatId = {0}", _HeatId);
+                strSet = string.Format("HeatId = {0}", _HeatId_ORIG != Constants.UNDEFINEDINT ? _HeatId_ORIG : _HeatId);
                 strUpdate.Append(strSet);
             }
 
@@ -2125,6 +2158,39 @@ namespace SYTENEX.REF.Models
                     StirMinutesDirty = false;
                     HoldMinutesDirty = false;
                     CastMinutesDirty = false;
+                    _HeatId_ORIG = _HeatId;
+                    _HeatName_ORIG = _HeatName;
+                    _EAFName_ORIG = _EAFName;
+                    _EAFStartTime_ORIG = _EAFStartTime;
+                    _LadleId_ORIG = _LadleId;
+                    _TapStartTime_ORIG = _TapStartTime;
+                    _CasterCode_ORIG = _CasterCode;
+                    _SequenceId_ORIG = _SequenceId;
+                    _HeatInSequence_ORIG = _HeatInSequence;
+                    _LadleOpenTime_ORIG = _LadleOpenTime;
+                    _LadleCloseTime_ORIG = _LadleCloseTime;
+                    _FinishedTime_ORIG = _FinishedTime;
+                    _IsDumped_ORIG = _IsDumped;
+                    _ReladledToHeatId_ORIG = _ReladledToHeatId;
+                    _ReladledFromHeatId_ORIG = _ReladledFromHeatId;
+                    _StirPerformanceId_ORIG = _StirPerformanceId;
+                    _LadleOpenTypeId_ORIG = _LadleOpenTypeId;
+                    _StirMinutes1_ORIG = _StirMinutes1;
+                    _StirMinutes2_ORIG = _StirMinutes2;
+                    _LanceMinutes_ORIG = _LanceMinutes;
+                    _ArcMinutes_ORIG = _ArcMinutes;
+                    _TapTemperature_ORIG = _TapTemperature;
+                    _ServiceLocationId_ORIG = _ServiceLocationId;
+                    _SortOrder_ORIG = _SortOrder;
+                    _LMFName_ORIG = _LMFName;
+                    _DrainHeat_ORIG = _DrainHeat;
+                    _DrainLadle_ORIG = _DrainLadle;
+                    _Hidden_ORIG = _Hidden;
+                    _HeatStateId_ORIG = _HeatStateId;
+                    _CasterName_ORIG = _CasterName;
+                    _StirMinutes_ORIG = _StirMinutes;
+                    _HoldMinutes_ORIG = _HoldMinutes;
+                    _CastMinutes_ORIG = _CastMinutes;
                 }
             }
 
@@ -2165,8 +2231,8 @@ namespace SYTENEX.REF.Models
             if (_HeatName != _HeatName_ORIG)
             {
                 string sqlHeatName = HeatName;
-                sqlHeatName = sqlHeatName.Replace("'", "''");
-                strSet = string.Format("{0}HeatName = '{1}'", comma, sqlHeatName);
+                sqlHeatName = sqlHeatName?.Replace("'", "''");
+                strSet = sqlHeatName == null ? string.Format("{0}HeatName = NULL", comma) : string.Format("{0}HeatName = '{1}'", comma, sqlHeatName);
                 comma = ",";
                 strUpdate.Append(strSet);
             }
@@ -2389,7 +2455,7 @@ namespace SYTENEX.REF.Models
             if (doInsert == true)
             {
                 insertResults = Insert(database);
-                if ( insertResults.IdentityValid()) // Capture the updated Identity
+                if (insertResults != null && insertResults.IdentityValid()) // Capture the updated Identity
                 {
                     _HeatId = insertResults.Identity32.Value;
                     _HeatId_ORIG = _HeatId;
@@ -2436,7 +2502,7 @@ namespace SYTENEX.REF.Models
             strDelete.Append("DELETE FROM Heat ");
             string where = "";
             strDelete.Append(" WHERE ");
-            where = string.Format("HeatId = {0}", _HeatId);
+            where = string.Format("HeatId = {0}", _HeatId_ORIG != Constants.UNDEFINEDINT ? _HeatId_ORIG : _HeatId);
             strDelete.Append(where);
 
             return strDelete.ToString();
