@@ -76,7 +76,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						i++;
+						if (j == 0) i++;
 						j = 0;
 						resolvedColumnNames.Clear();
 					}
@@ -284,14 +284,14 @@ namespace SYTENEX.REF.Models
 			{
 				Values += string.Format("{0}HeatStateName", Separator);
 				string tempHeatStateName = HeatStateName;
-				tempHeatStateName = tempHeatStateName.Replace("'", "''");
-				ValuesFormat += string.Format("{0}'{1}'", Separator, tempHeatStateName);
+				tempHeatStateName = tempHeatStateName?.Replace("'", "''");
+				ValuesFormat += tempHeatStateName == null ? string.Format("{0}null", Separator) : string.Format("{0}'{1}'", Separator, tempHeatStateName);
 				Separator = ",";
 			}
 			Query += Values + ")";
 			Query += ValuesFormat + ")";
 
-			return Query;
+			return Separator.Length > 0 ? Query : "";
 		}
 
 		public CommonLibrary.Database.InsertResults Insert(CommonLibrary.Database.Database database)
@@ -306,6 +306,8 @@ namespace SYTENEX.REF.Models
 					dirty = false;
 							HeatStateIdDirty = false;
 							HeatStateNameDirty = false;
+							_HeatStateId_ORIG = _HeatStateId;
+							_HeatStateName_ORIG = _HeatStateName;
 				}
 			}
 			return result;
@@ -391,6 +393,7 @@ namespace SYTENEX.REF.Models
 							HeatStateIdDirty = false;
 							_HeatStateId_ORIG = _HeatStateId;
 							HeatStateNameDirty = false;
+							_HeatStateName_ORIG = _HeatStateName;
 				}
 			}
 			return result;
@@ -428,8 +431,8 @@ namespace SYTENEX.REF.Models
 						if (_HeatStateName != _HeatStateName_ORIG)
 						{
 							string tempHeatStateName = HeatStateName;
-							tempHeatStateName = tempHeatStateName.Replace("'", "''");
-							Value = string.Format("{0}HeatStateName = '{1}'", Separator, tempHeatStateName);
+							tempHeatStateName = tempHeatStateName?.Replace("'", "''");
+							Value = tempHeatStateName == null ? string.Format("{0}HeatStateName = NULL", Separator) : string.Format("{0}HeatStateName = '{1}'", Separator, tempHeatStateName);
 							Separator = ",";
 							Query += Value;
 						}
@@ -437,7 +440,7 @@ namespace SYTENEX.REF.Models
 			Query += " ";
 			Query += where;
 
-			if (Query.Length > 0)
+			if (Separator.Length > 0)
 			{
 				result = database.ExecuteUpdate(Query) > 0;
 			}
@@ -463,7 +466,7 @@ namespace SYTENEX.REF.Models
 			if (insert)
 			{
 				result = Insert(database);
-				if(result.IdentityValid())
+				if(result != null && result.IdentityValid())
 				{
 					// save the inserted identity value
 							_HeatStateId = result.Identity32.Value;
@@ -640,7 +643,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						i++;
+						if (j == 0) i++;
 						j = 0;
 						resolvedColumnNames.Clear();
 					}
@@ -836,7 +839,7 @@ namespace SYTENEX.REF.Models
 			Query += Values + ")";
 			Query += ValuesFormat + ")";
 
-			return Query;
+			return Separator.Length > 0 ? Query : "";
 		}
 
 		public CommonLibrary.Database.InsertResults Insert(CommonLibrary.Database.Database database)
@@ -851,6 +854,8 @@ namespace SYTENEX.REF.Models
 					dirty = false;
 							HeatIdDirty = false;
 							WorkerIdDirty = false;
+							_HeatId_ORIG = _HeatId;
+							_WorkerId_ORIG = _WorkerId;
 				}
 			}
 			return result;
@@ -975,7 +980,7 @@ namespace SYTENEX.REF.Models
 			Query += " ";
 			Query += where;
 
-			if (Query.Length > 0)
+			if (Separator.Length > 0)
 			{
 				result = database.ExecuteUpdate(Query) > 0;
 			}
@@ -1005,7 +1010,7 @@ namespace SYTENEX.REF.Models
 			if (insert)
 			{
 				result = Insert(database);
-				result.IdentityValid();
+				result?.IdentityValid();
 				if (result != null && result.RowCount > 0)
 				{
 					dirty = false;
