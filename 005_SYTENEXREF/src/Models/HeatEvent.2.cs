@@ -192,7 +192,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        tableIndex++;
+                        if (nameIndex == 0) tableIndex++;
                         nameIndex = 0;
                         columnMap.Clear();
                     }
@@ -480,8 +480,8 @@ namespace SYTENEX.REF.Models
 				{
 					sqlFields += string.Format("{0}HeatName", sqlSeparator);
                     var sqlCleanedString = HeatName;
-                    sqlCleanedString = sqlCleanedString.Replace("'", "''");
-					sqlValues += string.Format("{0}'{1}'", sqlSeparator, sqlCleanedString);
+                    sqlCleanedString = sqlCleanedString?.Replace("'", "''");
+					sqlValues += sqlCleanedString == null ? string.Format("{0}null", sqlSeparator) : string.Format("{0}'{1}'", sqlSeparator, sqlCleanedString);
 					sqlSeparator = ",";
 				}
 
@@ -496,8 +496,8 @@ namespace SYTENEX.REF.Models
 				{
 					sqlFields += string.Format("{0}LadleName", sqlSeparator);
                     var sqlCleanedString = LadleName;
-                    sqlCleanedString = sqlCleanedString.Replace("'", "''");
-					sqlValues += string.Format("{0}'{1}'", sqlSeparator, sqlCleanedString);
+                    sqlCleanedString = sqlCleanedString?.Replace("'", "''");
+					sqlValues += sqlCleanedString == null ? string.Format("{0}null", sqlSeparator) : string.Format("{0}'{1}'", sqlSeparator, sqlCleanedString);
 					sqlSeparator = ",";
 				}
 
@@ -505,8 +505,8 @@ namespace SYTENEX.REF.Models
 				{
 					sqlFields += string.Format("{0}LocationName", sqlSeparator);
                     var sqlCleanedString = LocationName;
-                    sqlCleanedString = sqlCleanedString.Replace("'", "''");
-					sqlValues += string.Format("{0}'{1}'", sqlSeparator, sqlCleanedString);
+                    sqlCleanedString = sqlCleanedString?.Replace("'", "''");
+					sqlValues += sqlCleanedString == null ? string.Format("{0}null", sqlSeparator) : string.Format("{0}'{1}'", sqlSeparator, sqlCleanedString);
 					sqlSeparator = ",";
 				}
 
@@ -521,8 +521,8 @@ namespace SYTENEX.REF.Models
 				{
 					sqlFields += string.Format("{0}Description", sqlSeparator);
                     var sqlCleanedString = Description;
-                    sqlCleanedString = sqlCleanedString.Replace("'", "''");
-					sqlValues += string.Format("{0}'{1}'", sqlSeparator, sqlCleanedString);
+                    sqlCleanedString = sqlCleanedString?.Replace("'", "''");
+					sqlValues += sqlCleanedString == null ? string.Format("{0}null", sqlSeparator) : string.Format("{0}'{1}'", sqlSeparator, sqlCleanedString);
 					sqlSeparator = ",";
 				}
 
@@ -530,8 +530,8 @@ namespace SYTENEX.REF.Models
 				{
 					sqlFields += string.Format("{0}Comments", sqlSeparator);
                     var sqlCleanedString = Comments;
-                    sqlCleanedString = sqlCleanedString.Replace("'", "''");
-					sqlValues += string.Format("{0}'{1}'", sqlSeparator, sqlCleanedString);
+                    sqlCleanedString = sqlCleanedString?.Replace("'", "''");
+					sqlValues += sqlCleanedString == null ? string.Format("{0}null", sqlSeparator) : string.Format("{0}'{1}'", sqlSeparator, sqlCleanedString);
 					sqlSeparator = ",";
 				}
 
@@ -539,15 +539,15 @@ namespace SYTENEX.REF.Models
 				{
 					sqlFields += string.Format("{0}Value", sqlSeparator);
                     var sqlCleanedString = Value;
-                    sqlCleanedString = sqlCleanedString.Replace("'", "''");
-					sqlValues += string.Format("{0}'{1}'", sqlSeparator, sqlCleanedString);
+                    sqlCleanedString = sqlCleanedString?.Replace("'", "''");
+					sqlValues += sqlCleanedString == null ? string.Format("{0}null", sqlSeparator) : string.Format("{0}'{1}'", sqlSeparator, sqlCleanedString);
 					sqlSeparator = ",";
 				}
 
 				sqlInsert = sqlInsert + sqlFields + ")";
 				sqlInsert = sqlInsert + sqlValues + ")";
 
-				return sqlInsert;
+				return sqlSeparator.Length > 0 ? sqlInsert : "";
 			}
 
 			public InsertResults Insert(Database database)
@@ -572,6 +572,16 @@ namespace SYTENEX.REF.Models
 						DescriptionDirty = false;
 						CommentsDirty = false;
 						ValueDirty = false;
+						_HeatEventId_ORIG = _HeatEventId;
+						_HeatId_ORIG = _HeatId;
+						_HeatName_ORIG = _HeatName;
+						_HeatEventTypeId_ORIG = _HeatEventTypeId;
+						_LadleName_ORIG = _LadleName;
+						_LocationName_ORIG = _LocationName;
+						_Timestamp_ORIG = _Timestamp;
+						_Description_ORIG = _Description;
+						_Comments_ORIG = _Comments;
+						_Value_ORIG = _Value;
 					}
 				}
 				return rval;
@@ -751,7 +761,7 @@ namespace SYTENEX.REF.Models
 
 					// if dirty - complete update, else this will be skipped
 					sqlCmd += " WHERE ";
-					tmpCmd = string.Format("HeatEventId = {0}", _HeatEventId);
+					tmpCmd = string.Format("HeatEventId = {0}", _HeatEventId_ORIG != Constants.UNDEFINEDINT ? _HeatEventId_ORIG : _HeatEventId);
 					sqlCmd += tmpCmd;
 				}
 				// Nothing is dirty - don't return an update command
@@ -783,6 +793,16 @@ namespace SYTENEX.REF.Models
 						DescriptionDirty = false;
 						CommentsDirty = false;
 						ValueDirty = false;
+						_HeatEventId_ORIG = _HeatEventId;
+						_HeatId_ORIG = _HeatId;
+						_HeatName_ORIG = _HeatName;
+						_HeatEventTypeId_ORIG = _HeatEventTypeId;
+						_LadleName_ORIG = _LadleName;
+						_LocationName_ORIG = _LocationName;
+						_Timestamp_ORIG = _Timestamp;
+						_Description_ORIG = _Description;
+						_Comments_ORIG = _Comments;
+						_Value_ORIG = _Value;
 					}
 
 				}
@@ -830,8 +850,8 @@ namespace SYTENEX.REF.Models
 				if (_HeatName != _HeatName_ORIG)
 				{
                     var cleanedString = HeatName;
-                    cleanedString = cleanedString.Replace("'", "''");
-					tmpCmd = string.Format("{0}HeatName = '{1}'", separator, cleanedString);
+                    cleanedString = cleanedString?.Replace("'", "''");
+					tmpCmd = cleanedString == null ? string.Format("{0}HeatName = NULL", separator) : string.Format("{0}HeatName = '{1}'", separator, cleanedString);
 					separator = ",";
 					sqlCmd += tmpCmd;
 				}
@@ -846,8 +866,8 @@ namespace SYTENEX.REF.Models
 				if (_LadleName != _LadleName_ORIG)
 				{
                     var cleanedString = LadleName;
-                    cleanedString = cleanedString.Replace("'", "''");
-					tmpCmd = string.Format("{0}LadleName = '{1}'", separator, cleanedString);
+                    cleanedString = cleanedString?.Replace("'", "''");
+					tmpCmd = cleanedString == null ? string.Format("{0}LadleName = NULL", separator) : string.Format("{0}LadleName = '{1}'", separator, cleanedString);
 					separator = ",";
 					sqlCmd += tmpCmd;
 				}
@@ -855,8 +875,8 @@ namespace SYTENEX.REF.Models
 				if (_LocationName != _LocationName_ORIG)
 				{
                     var cleanedString = LocationName;
-                    cleanedString = cleanedString.Replace("'", "''");
-					tmpCmd = string.Format("{0}LocationName = '{1}'", separator, cleanedString);
+                    cleanedString = cleanedString?.Replace("'", "''");
+					tmpCmd = cleanedString == null ? string.Format("{0}LocationName = NULL", separator) : string.Format("{0}LocationName = '{1}'", separator, cleanedString);
 					separator = ",";
 					sqlCmd += tmpCmd;
 				}
@@ -871,8 +891,8 @@ namespace SYTENEX.REF.Models
 				if (_Description != _Description_ORIG)
 				{
                     var cleanedString = Description;
-                    cleanedString = cleanedString.Replace("'", "''");
-					tmpCmd = string.Format("{0}Description = '{1}'", separator, cleanedString);
+                    cleanedString = cleanedString?.Replace("'", "''");
+					tmpCmd = cleanedString == null ? string.Format("{0}Description = NULL", separator) : string.Format("{0}Description = '{1}'", separator, cleanedString);
 					separator = ",";
 					sqlCmd += tmpCmd;
 				}
@@ -880,8 +900,8 @@ namespace SYTENEX.REF.Models
 				if (_Comments != _Comments_ORIG)
 				{
                     var cleanedString = Comments;
-                    cleanedString = cleanedString.Replace("'", "''");
-					tmpCmd = string.Format("{0}Comments = '{1}'", separator, cleanedString);
+                    cleanedString = cleanedString?.Replace("'", "''");
+					tmpCmd = cleanedString == null ? string.Format("{0}Comments = NULL", separator) : string.Format("{0}Comments = '{1}'", separator, cleanedString);
 					separator = ",";
 					sqlCmd += tmpCmd;
 				}
@@ -889,8 +909,8 @@ namespace SYTENEX.REF.Models
 				if (_Value != _Value_ORIG)
 				{
                     var cleanedString = Value;
-                    cleanedString = cleanedString.Replace("'", "''");
-					tmpCmd = string.Format("{0}Value = '{1}'", separator, cleanedString);
+                    cleanedString = cleanedString?.Replace("'", "''");
+					tmpCmd = cleanedString == null ? string.Format("{0}Value = NULL", separator) : string.Format("{0}Value = '{1}'", separator, cleanedString);
 					separator = ",";
 					sqlCmd += tmpCmd;
 				}
@@ -926,7 +946,7 @@ namespace SYTENEX.REF.Models
 				if (performInsert)
 				{
 					rval = Insert(database);
-                    if (rval.IdentityValid())
+                    if (rval != null && rval.IdentityValid())
                     {
                         _HeatEventId = (int)rval.Identity32;
                         _HeatEventId_ORIG = _HeatEventId;
@@ -975,7 +995,7 @@ namespace SYTENEX.REF.Models
 				string tmpCmd = "";
 
 				sqlCmd += " WHERE ";
-				tmpCmd = string.Format("HeatEventId = {0}", _HeatEventId);
+				tmpCmd = string.Format("HeatEventId = {0}", _HeatEventId_ORIG != Constants.UNDEFINEDINT ? _HeatEventId_ORIG : _HeatEventId);
 				sqlCmd += tmpCmd;
 
 				return sqlCmd;
