@@ -113,7 +113,7 @@ namespace SYTENEX.REF.Models
         /// </summary>
         public void ResetRecord()
         {
-            // Restores the values last loaded or saved by identity insert and clears every dirty
+            // Restores the values last loaded or saved and clears every dirty
             // and delete flag.
             _HeatEventTypeId = _HeatEventTypeId_ORIG;
             HeatEventTypeIdDirty = false;
@@ -366,8 +366,8 @@ namespace SYTENEX.REF.Models
                 string tempString = this.HeatEventTypeName;
                 // Doubling single quotes keeps a name such as O'Brien inside the string literal,
                 // giving 'O''Brien'.
-                tempString = tempString.Replace("'", "''");
-                valueString += String.Format("{0}'{1}'", columnSeparator, tempString);
+                tempString = tempString?.Replace("'", "''");
+                valueString += tempString == null ? String.Format("{0}null", columnSeparator) : String.Format("{0}'{1}'", columnSeparator, tempString);
                 columnSeparator = ",";
             }
 
@@ -382,7 +382,7 @@ namespace SYTENEX.REF.Models
             sqlString += columnString + ")";
             sqlString += valueString + ")";
 
-            return sqlString;
+            return columnSeparator.Length > 0 ? sqlString : "";
         }
 
         #endregion
@@ -412,6 +412,9 @@ namespace SYTENEX.REF.Models
                         HeatEventTypeIdDirty = false;
                         HeatEventTypeNameDirty = false;
                         IsRelevantToQualityDirty = false;
+                        _HeatEventTypeId_ORIG = _HeatEventTypeId;
+                        _HeatEventTypeName_ORIG = _HeatEventTypeName;
+                        _IsRelevantToQuality_ORIG = _IsRelevantToQuality;
                     }
                 }
             }
@@ -480,8 +483,8 @@ namespace SYTENEX.REF.Models
                     else
                     {
                         string tempString = this.HeatEventTypeName;
-                        tempString = tempString.Replace("'", "''");
-                        columnString = String.Format("{0}HeatEventTypeName = '{1}'", columnSeparator, tempString);
+                        tempString = tempString?.Replace("'", "''");
+                        columnString = tempString == null ? String.Format("{0}HeatEventTypeName = NULL", columnSeparator) : String.Format("{0}HeatEventTypeName = '{1}'", columnSeparator, tempString);
                     }
                     columnSeparator = ",";
                     sqlString += columnString;
@@ -496,10 +499,8 @@ namespace SYTENEX.REF.Models
                 }
 
                 sqlString += " WHERE ";
-                // Keys on the current id value. If the id itself was changed, the WHERE matches
-                // the new id rather than the loaded one, so the row to change must already carry
-                // that id.
-                columnString = String.Format("HeatEventTypeId = {0}", _HeatEventTypeId);
+                // Keys on the loaded id value, so a changed id still updates the loaded row.
+                columnString = String.Format("HeatEventTypeId = {0}", _HeatEventTypeId_ORIG != Constants.UNDEFINEDINT ? _HeatEventTypeId_ORIG : _HeatEventTypeId);
                 sqlString += columnString;
             }
             // Reached both when nothing was dirty on entry and when no column flag was set. Either
@@ -537,6 +538,9 @@ namespace SYTENEX.REF.Models
                     HeatEventTypeIdDirty = false;
                     HeatEventTypeNameDirty = false;
                     IsRelevantToQualityDirty = false;
+                    _HeatEventTypeId_ORIG = _HeatEventTypeId;
+                    _HeatEventTypeName_ORIG = _HeatEventTypeName;
+                    _IsRelevantToQuality_ORIG = _IsRelevantToQuality;
                 }
             }
             return results;
@@ -588,8 +592,8 @@ namespace SYTENEX.REF.Models
             if (_HeatEventTypeName != _HeatEventTypeName_ORIG)
             {
                 string tempString = this.HeatEventTypeName;
-                tempString = tempString.Replace("'", "''");
-                columnString = String.Format("{0}HeatEventTypeName = '{1}'", columnSeparator, tempString);
+                tempString = tempString?.Replace("'", "''");
+                columnString = tempString == null ? String.Format("{0}HeatEventTypeName = NULL", columnSeparator) : String.Format("{0}HeatEventTypeName = '{1}'", columnSeparator, tempString);
                 columnSeparator = ",";
                 sqlString += columnString;
             }
@@ -703,13 +707,12 @@ namespace SYTENEX.REF.Models
         /// <returns>Delete command as a string</returns>
         public string CreateDelete()
         {
-            // Deletes by the current id, which may differ from the loaded one if the id was
-            // changed.
+            // Deletes by the loaded id, even if the id was changed.
             string sqlString = "DELETE FROM HeatEventType ";
             string columnString = "";
 
             sqlString += " WHERE ";
-            columnString = String.Format("HeatEventTypeId = {0}", _HeatEventTypeId);
+            columnString = String.Format("HeatEventTypeId = {0}", _HeatEventTypeId_ORIG != Constants.UNDEFINEDINT ? _HeatEventTypeId_ORIG : _HeatEventTypeId);
             sqlString += columnString;
 
             return sqlString;
