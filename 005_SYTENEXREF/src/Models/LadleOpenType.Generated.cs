@@ -41,8 +41,8 @@ namespace SYTENEX.REF.Models
         private string[] ColumnNames = new string[] { "LadleOpenTypeId", "LadleOpenTypeName" };
         private int _LadleOpenTypeId = Constants.UNDEFINEDINT;
         /// <summary>
-        /// The _ORIG fields snapshot the values at construction; Update(database, where) compares
-        /// against them and ResetRecord restores them.
+        /// The _ORIG fields snapshot the values at construction and after a save; Update(database,
+        /// where) compares against them and ResetRecord restores them.
         /// </summary>
         private int _LadleOpenTypeId_ORIG = Constants.UNDEFINEDINT;
         private string _LadleOpenTypeName = Constants.UNDEFINEDSTRING;
@@ -277,20 +277,20 @@ namespace SYTENEX.REF.Models
                 string LadleOpenTypeName_ = LadleOpenTypeName;
                 // Doubling single quotes keeps a quote inside the name from ending the SQL string
                 // literal.
-                LadleOpenTypeName_ = LadleOpenTypeName_.Replace("'", "''");
+                LadleOpenTypeName_ = LadleOpenTypeName_?.Replace("'", "''");
 
-                sqlValues += String.Format("{0}'{1}'", delim, LadleOpenTypeName_);
+                sqlValues += LadleOpenTypeName_ == null ? String.Format("{0}null", delim) : String.Format("{0}'{1}'", delim, LadleOpenTypeName_);
                 delim = ",";
             }
             sqlCommand += sqlColumns + ")";
             sqlCommand += sqlValues + ")";
 
-            return sqlCommand;
+            return delim.Length > 0 ? sqlCommand : "";
         }
 
         /// <summary>
         /// Flags are cleared only when the database reports an affected row, so a failed insert can
-        /// be retried with the same columns; the originals are not refreshed.
+        /// be retried with the same columns; the originals are then refreshed.
         /// </summary>
         public InsertResults Insert(CommonLibrary.Database.Database database)
         {
@@ -306,6 +306,8 @@ namespace SYTENEX.REF.Models
                     dirty = false;
                     LadleOpenTypeIdDirty = false;
                     LadleOpenTypeNameDirty = false;
+                    _LadleOpenTypeId_ORIG = _LadleOpenTypeId;
+                    _LadleOpenTypeName_ORIG = _LadleOpenTypeName;
                 }
             }
             return result;
@@ -363,16 +365,16 @@ namespace SYTENEX.REF.Models
                     else
                     {
                         string LadleOpenTypeName_ = LadleOpenTypeName;
-                        LadleOpenTypeName_ = LadleOpenTypeName_.Replace("'", "''");
+                        LadleOpenTypeName_ = LadleOpenTypeName_?.Replace("'", "''");
 
-                        thisColumn = String.Format("{0}LadleOpenTypeName = '{1}'", delim, LadleOpenTypeName_);
+                        thisColumn = LadleOpenTypeName_ == null ? String.Format("{0}LadleOpenTypeName = NULL", delim) : String.Format("{0}LadleOpenTypeName = '{1}'", delim, LadleOpenTypeName_);
                     }
                     delim = ",";
                     sqlCommand += thisColumn;
                 }
                 sqlCommand += " WHERE ";
 
-                thisColumn = String.Format("LadleOpenTypeId = {0}", _LadleOpenTypeId);
+                thisColumn = String.Format("LadleOpenTypeId = {0}", _LadleOpenTypeId_ORIG != Constants.UNDEFINEDINT ? _LadleOpenTypeId_ORIG : _LadleOpenTypeId);
                 sqlCommand += thisColumn;
             }
 
@@ -399,6 +401,8 @@ namespace SYTENEX.REF.Models
                     dirty = false;
                     LadleOpenTypeIdDirty = false;
                     LadleOpenTypeNameDirty = false;
+                    _LadleOpenTypeId_ORIG = _LadleOpenTypeId;
+                    _LadleOpenTypeName_ORIG = _LadleOpenTypeName;
                 }
             }
             return success;
@@ -440,9 +444,9 @@ namespace SYTENEX.REF.Models
             if (_LadleOpenTypeName != _LadleOpenTypeName_ORIG)
             {
                 string LadleOpenTypeName_ = LadleOpenTypeName;
-                LadleOpenTypeName_ = LadleOpenTypeName_.Replace("'", "''");
+                LadleOpenTypeName_ = LadleOpenTypeName_?.Replace("'", "''");
 
-                thisColumn = String.Format("{0}LadleOpenTypeName = '{1}'", delim, LadleOpenTypeName_);
+                thisColumn = LadleOpenTypeName_ == null ? String.Format("{0}LadleOpenTypeName = NULL", delim) : String.Format("{0}LadleOpenTypeName = '{1}'", delim, LadleOpenTypeName_);
                 delim = ",";
                 sqlCommand += thisColumn;
             }
@@ -483,7 +487,7 @@ namespace SYTENEX.REF.Models
             if (insertRow)
             {
                 result = Insert(database);
-                if (result.IdentityValid())
+                if (result != null && result.IdentityValid())
                 {
                     _LadleOpenTypeId = result.Identity32.Value;
                     _LadleOpenTypeId_ORIG = _LadleOpenTypeId;
@@ -525,7 +529,7 @@ namespace SYTENEX.REF.Models
 
         #region delete
         /// <summary>
-        /// Keys the delete on the current id field, so assigning LadleOpenTypeId beforehand changes
+        /// Keys the delete on the loaded id, so assigning LadleOpenTypeId beforehand does not change
         /// which row is removed.
         /// </summary>
         public string CreateDelete()
@@ -535,7 +539,7 @@ namespace SYTENEX.REF.Models
             string thisColumn = "";
             sqlCommand += " WHERE ";
 
-            thisColumn = String.Format("LadleOpenTypeId = {0}", _LadleOpenTypeId);
+            thisColumn = String.Format("LadleOpenTypeId = {0}", _LadleOpenTypeId_ORIG != Constants.UNDEFINEDINT ? _LadleOpenTypeId_ORIG : _LadleOpenTypeId);
             sqlCommand += thisColumn;
 
             return sqlCommand;
@@ -603,9 +607,8 @@ namespace SYTENEX.REF.Models
 
         #region other instance methods
         /// <summary>
-        /// Originals are set only by the constructors and by InsertOrUpdate's identity step, so
-        /// after a successful Insert or Update this returns to the values loaded at construction,
-        /// not to the saved ones.
+        /// Originals are set by the constructors, by a successful Insert or Update and by
+        /// InsertOrUpdate's identity step, so this returns to the values last loaded or saved.
         /// </summary>
         public void ResetRecord()
         {
@@ -642,8 +645,8 @@ namespace SYTENEX.REF.Models
                 {
                     tableColumnAlias = GetAlias(aliases, ColumnNames[targetIndex]);
                     // StartsWith is a prefix test, so a column named with the alias plus a suffix
-                    // also matches; after a mismatch, the failed column is not retried as the
-                    // start of a new run.
+                    // also matches; after a mismatch, the failed column is retried as the start of
+                    // a new run.
                     if (sourceRow.Table.Columns[sourceIndex].ColumnName.StartsWith(tableColumnAlias))
                     {
                         nameMapping.Add(ColumnNames[targetIndex], sourceRow.Table.Columns[sourceIndex].ColumnName);
@@ -652,7 +655,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sourceIndex++;
+                        if (targetIndex == 0) sourceIndex++;
                         targetIndex = 0;
                         nameMapping.Clear();
                     }
