@@ -252,7 +252,7 @@ namespace SYTENEX.REF.Models
         }
 
         /// <summary>
-        /// Flags clear only when a row is reported inserted, and the originals stay as loaded.
+        /// Flags clear only when a row is reported inserted, and the originals are then refreshed.
         /// </summary>
         public InsertResults Insert(CommonLibrary.Database.Database database)
         {
@@ -268,6 +268,8 @@ namespace SYTENEX.REF.Models
                     dirty = false;
                     LadleIdDirty = false;
                     SlideGateLeftOpenForPreheatDirty = false;
+                    _LadleId_ORIG = _LadleId;
+                    _SlideGateLeftOpenForPreheat_ORIG = _SlideGateLeftOpenForPreheat;
                 }
             }
             return result;
@@ -347,6 +349,8 @@ namespace SYTENEX.REF.Models
                     dirty = false;
                     LadleIdDirty = false;
                     SlideGateLeftOpenForPreheatDirty = false;
+                    _LadleId_ORIG = _LadleId;
+                    _SlideGateLeftOpenForPreheat_ORIG = _SlideGateLeftOpenForPreheat;
                 }
             }
             return success;
@@ -539,8 +543,7 @@ namespace SYTENEX.REF.Models
 
         #region other instance methods
         /// <summary>
-        /// Restores the values loaded at construction, since no save refreshes the originals, and
-        /// clears every flag.
+        /// Restores the values loaded at construction or last saved, and clears every flag.
         /// </summary>
         public void ResetRecord()
         {
@@ -584,8 +587,8 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        // The failed column is not tried again as the start of a new run.
-                        sourceIndex++;
+                        // The failed column is tried again as the start of a new run.
+                        if (targetIndex == 0) sourceIndex++;
                         targetIndex = 0;
                         nameMapping.Clear();
                     }
