@@ -560,8 +560,8 @@ namespace SYTENEX.REF.Models
 				columns += $"{leadingComma}LocationName";
 				// Fix Single Quote
 				string workString_LocationName = LocationName;
-				workString_LocationName = workString_LocationName.Replace("'", "''");
-				values += $"{leadingComma}'{workString_LocationName}'";
+				workString_LocationName = workString_LocationName?.Replace("'", "''");
+				values += workString_LocationName == null ? $"{leadingComma}null" : $"{leadingComma}'{workString_LocationName}'";
 				leadingComma = ",";
 			}
 			if (IsActiveDirty) {
@@ -605,7 +605,7 @@ namespace SYTENEX.REF.Models
 			}
 			sql += columns + ")";
 			sql += values + ")";
-			return sql;
+			return leadingComma.Length > 0 ? sql : "";
 		}// Insert SQL
 		/// <summary>
 		/// Method <c>Insert</c>
@@ -620,6 +620,13 @@ namespace SYTENEX.REF.Models
 				results = database.ExecuteInsert(sQL);
 				if ((results != null) && (results.RowCount > 0)) {
 					// All good --> reset dirty
+					_LocationId_ORIG = _LocationId;
+					_RootTypeId_ORIG = _RootTypeId;
+					_LocationName_ORIG = _LocationName;
+					_IsActive_ORIG = _IsActive;
+					_LocationTypeId_ORIG = _LocationTypeId;
+					_SortOrder_ORIG = _SortOrder;
+					_TemporaryHeatId_ORIG = _TemporaryHeatId;
 					dirty = false;
 					LocationIdDirty = false;
 					RootTypeIdDirty = false;
@@ -681,8 +688,8 @@ namespace SYTENEX.REF.Models
 					} else {
 						// Fix Single Quote
 						string workString_LocationName = LocationName;
-						workString_LocationName = workString_LocationName.Replace("'", "''");
-						where = $"{comma}LocationName = '{workString_LocationName}'";
+						workString_LocationName = workString_LocationName?.Replace("'", "''");
+						where = workString_LocationName == null ? $"{comma}LocationName = NULL" : $"{comma}LocationName = '{workString_LocationName}'";
 					}
 					comma = ",";
 					sql += where;
@@ -751,6 +758,12 @@ namespace SYTENEX.REF.Models
 				if (result) {
 					// All good --> reset dirty
 					_LocationId_ORIG = _LocationId;
+					_RootTypeId_ORIG = _RootTypeId;
+					_LocationName_ORIG = _LocationName;
+					_IsActive_ORIG = _IsActive;
+					_LocationTypeId_ORIG = _LocationTypeId;
+					_SortOrder_ORIG = _SortOrder;
+					_TemporaryHeatId_ORIG = _TemporaryHeatId;
 					dirty = false;
 					LocationIdDirty = false;
 					RootTypeIdDirty = false;
@@ -809,8 +822,8 @@ namespace SYTENEX.REF.Models
 			if (_LocationName != _LocationName_ORIG) {
 				// Fix Single Quote
 				string workString_LocationName = LocationName;
-				workString_LocationName = workString_LocationName.Replace("'", "''");
-				updateWhere = $"{comma}LocationName = '{workString_LocationName}'";
+				workString_LocationName = workString_LocationName?.Replace("'", "''");
+				updateWhere = workString_LocationName == null ? $"{comma}LocationName = NULL" : $"{comma}LocationName = '{workString_LocationName}'";
 				comma = ",";
 				sql += updateWhere;
 			}
@@ -859,7 +872,7 @@ namespace SYTENEX.REF.Models
 			}
 			if (isInsert) {
 				results = Insert(database);
-				if (results.IdentityValid()) {
+				if (results != null && results.IdentityValid()) {
 					_LocationId = results.Identity32.Value;
 					_LocationId_ORIG = _LocationId;
 				}
@@ -1035,7 +1048,7 @@ namespace SYTENEX.REF.Models
 						objectColumnIndex = objectColumnIndex + 1;
 					} else {
 						// Reset
-						sourceColumnIndex = sourceColumnIndex + 1;
+						if (objectColumnIndex == 0) sourceColumnIndex = sourceColumnIndex + 1;
 						objectColumnIndex = 0;
 						workingColumns.Clear();
 					}
