@@ -88,8 +88,8 @@ namespace SYTENEX.REF.Models {
             sourceCol++;
             propIndex++;
           } else {
-            // Need to start over, so just increment source to start
-            sourceCol++;
+            // Need to start over, retrying this source column if a run was under way
+            if (propIndex == 0) sourceCol++;
             propIndex = 0;
             aliasMap.Clear();
           }
@@ -169,13 +169,13 @@ namespace SYTENEX.REF.Models {
       if (LocationTypeNameDirty) {
         columns = columns + string.Format("{0}LocationTypeName", seperator);
         string transVal = LocationTypeName;
-        transVal = transVal.Replace("'", "''");
-        values = values + string.Format("{0}'{1}'", seperator, transVal);
+        transVal = transVal?.Replace("'", "''");
+        values = values + (transVal == null ? string.Format("{0}null", seperator) : string.Format("{0}'{1}'", seperator, transVal));
         seperator = ",";
       }
       s = s + columns + ")";
       s = s + values + ")";
-      return s;
+      return seperator.Length > 0 ? s : "";
     }
 
     public InsertResults Insert(Database database) {
@@ -187,6 +187,8 @@ namespace SYTENEX.REF.Models {
           this.dirty = false;
           LocationTypeIdDirty = false;
           LocationTypeNameDirty = false;
+          this._LocationTypeId_ORIG = this._LocationTypeId;
+          this._LocationTypeName_ORIG = this._LocationTypeName;
         }
       }
       return ret;
@@ -221,8 +223,8 @@ namespace SYTENEX.REF.Models {
             values = string.Format("{0}LocationTypeName = NULL", seperator, this._LocationTypeName);
           } else {
             string transVal = LocationTypeName;
-            transVal = transVal.Replace("'", "''");
-            values = string.Format("{0}LocationTypeName = '{1}'", seperator, transVal);
+            transVal = transVal?.Replace("'", "''");
+            values = transVal == null ? string.Format("{0}LocationTypeName = NULL", seperator) : string.Format("{0}LocationTypeName = '{1}'", seperator, transVal);
           }
           seperator = ",";
           ret = ret + values;
@@ -244,6 +246,7 @@ namespace SYTENEX.REF.Models {
         ret = database.ExecuteUpdate(sql) > 0;
         if (ret) {
           this._LocationTypeId_ORIG = this._LocationTypeId;
+          this._LocationTypeName_ORIG = this._LocationTypeName;
           this.dirty = false;
           LocationTypeIdDirty = false;
           LocationTypeNameDirty = false;
@@ -274,14 +277,14 @@ namespace SYTENEX.REF.Models {
       }
       if (this._LocationTypeName != this._LocationTypeName_ORIG) {
         string transVal = LocationTypeName;
-        transVal = transVal.Replace("'", "''");
-        values = string.Format("{0}LocationTypeName = '{1}'", seperator, transVal);
+        transVal = transVal?.Replace("'", "''");
+        values = transVal == null ? string.Format("{0}LocationTypeName = NULL", seperator) : string.Format("{0}LocationTypeName = '{1}'", seperator, transVal);
         seperator = ",";
         sql = sql + values;
       }
       sql = sql + " ";
       sql = sql + where;
-      if (sql.Length > 0) {
+      if (seperator.Length > 0) {
         ret = database.ExecuteUpdate(sql) > 0;
       }
       return ret;
@@ -299,7 +302,7 @@ namespace SYTENEX.REF.Models {
       }
       if (doInsert) {
         ret = this.Insert(database);
-        if (ret.IdentityValid()) {
+        if (ret != null && ret.IdentityValid()) {
           this._LocationTypeId = ret.Identity32.Value;
           this._LocationTypeId_ORIG = this._LocationTypeId;
         }
