@@ -109,7 +109,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						colIndex++;
+						if (nameIndex == 0) colIndex++;
 						nameIndex = 0;
 						resolvedColumns.Clear();
 					}
@@ -366,6 +366,11 @@ namespace SYTENEX.REF.Models
 						ValueDirty = false;
 						CalcSumDirty = false;
 						CalcCountDirty = false;
+						_SourceEventId_ORIG = _SourceEventId;
+						_MetricTypeId_ORIG = _MetricTypeId;
+						_Value_ORIG = _Value;
+						_CalcSum_ORIG = _CalcSum;
+						_CalcCount_ORIG = _CalcCount;
 					}
 				}
 			}
@@ -454,10 +459,10 @@ namespace SYTENEX.REF.Models
 					strSQL += setClause;
 				}
 				strSQL += " WHERE ";
-				setClause = string.Format("SourceEventId = {0}", _SourceEventId);
+				setClause = string.Format("SourceEventId = {0}", _SourceEventId_ORIG != Constants.UNDEFINEDINT ? _SourceEventId_ORIG : _SourceEventId);
 				strSQL += setClause;
 				strSQL += " AND ";
-				setClause = string.Format("MetricTypeId = {0}", _MetricTypeId);
+				setClause = string.Format("MetricTypeId = {0}", _MetricTypeId_ORIG != Constants.UNDEFINEDINT ? _MetricTypeId_ORIG : _MetricTypeId);
 				strSQL += setClause;
 			}
 			if (dirty == false) { strSQL = ""; } //clear the sql if nothing is dirty
@@ -478,6 +483,11 @@ namespace SYTENEX.REF.Models
 					ValueDirty = false;
 					CalcSumDirty = false;
 					CalcCountDirty = false;
+					_SourceEventId_ORIG = _SourceEventId;
+					_MetricTypeId_ORIG = _MetricTypeId;
+					_Value_ORIG = _Value;
+					_CalcSum_ORIG = _CalcSum;
+					_CalcCount_ORIG = _CalcCount;
 				}
 			}
 			return results;
@@ -600,10 +610,10 @@ namespace SYTENEX.REF.Models
 			string strSQL = "DELETE FROM MetricCache ";
 			string whereClause = "";
 			strSQL += " WHERE ";
-			whereClause = string.Format("SourceEventId = {0}", _SourceEventId);
+			whereClause = string.Format("SourceEventId = {0}", _SourceEventId_ORIG != Constants.UNDEFINEDINT ? _SourceEventId_ORIG : _SourceEventId);
 			strSQL += whereClause;
 			strSQL += " AND ";
-			whereClause = string.Format("MetricTypeId = {0}", _MetricTypeId);
+			whereClause = string.Format("MetricTypeId = {0}", _MetricTypeId_ORIG != Constants.UNDEFINEDINT ? _MetricTypeId_ORIG : _MetricTypeId);
 			strSQL += whereClause;
 			return strSQL;
 		}
