@@ -163,7 +163,7 @@ namespace SYTENEX.REF.Models
 					else
 					{
 						// Miss.
-						i++;
+						if (j == 0) i++;
 						j = 0;
 						d.Clear();
 					}
@@ -448,8 +448,8 @@ namespace SYTENEX.REF.Models
 			{
 				fieldNames += string.Format("{0}MetricTypeName", delimiter);
 				string tempValue = MetricTypeName;
-				tempValue = tempValue.Replace("'", "''");
-				values += string.Format("{0}'{1}'", delimiter, tempValue);
+				tempValue = tempValue?.Replace("'", "''");
+				values += tempValue == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, tempValue);
 				delimiter = ",";
 			}
 
@@ -471,8 +471,8 @@ namespace SYTENEX.REF.Models
 			{
 				fieldNames += string.Format("{0}CalculationCode", delimiter);
 				string tempValue = CalculationCode;
-				tempValue = tempValue.Replace("'", "''");
-				values += string.Format("{0}'{1}'", delimiter, tempValue);
+				tempValue = tempValue?.Replace("'", "''");
+				values += tempValue == null ? string.Format("{0}null", delimiter) : string.Format("{0}'{1}'", delimiter, tempValue);
 				delimiter = ",";
 			}
 
@@ -480,7 +480,7 @@ namespace SYTENEX.REF.Models
 
 			retVal += fieldNames + ")";
 			retVal += values + ")";
-			return retVal;
+			return delimiter.Length > 0 ? retVal : "";
 		}
 		
 		public InsertResults Insert(Database database)
@@ -500,6 +500,11 @@ namespace SYTENEX.REF.Models
 						MetricTypeNameDirty = false;
 						ProjectedAmountPerSourceEventDirty = false;
 						CalculationCodeDirty = false;
+						_MetricTypeId_ORIG = _MetricTypeId;
+						_RootTypeId_ORIG = _RootTypeId;
+						_MetricTypeName_ORIG = _MetricTypeName;
+						_ProjectedAmountPerSourceEvent_ORIG = _ProjectedAmountPerSourceEvent;
+						_CalculationCode_ORIG = _CalculationCode;
 					}
 				}
 			}
@@ -558,8 +563,8 @@ namespace SYTENEX.REF.Models
 					{
 					// text
 						string tempValue = MetricTypeName;
-						tempValue = tempValue.Replace("'", "''");
-						assignments = string.Format("{0}MetricTypeName = '{1}'", delimiter, tempValue);
+						tempValue = tempValue?.Replace("'", "''");
+						assignments = tempValue == null ? string.Format("{0}MetricTypeName = NULL", delimiter) : string.Format("{0}MetricTypeName = '{1}'", delimiter, tempValue);
 					}
 					
 					delimiter = ",";
@@ -592,8 +597,8 @@ namespace SYTENEX.REF.Models
 					{
 					// text
 						string tempValue = CalculationCode;
-						tempValue = tempValue.Replace("'", "''");
-						assignments = string.Format("{0}CalculationCode = '{1}'", delimiter, tempValue);
+						tempValue = tempValue?.Replace("'", "''");
+						assignments = tempValue == null ? string.Format("{0}CalculationCode = NULL", delimiter) : string.Format("{0}CalculationCode = '{1}'", delimiter, tempValue);
 					}
 					
 					delimiter = ",";
@@ -623,6 +628,10 @@ namespace SYTENEX.REF.Models
 				{
 					dirty = false;
 					_MetricTypeId_ORIG = _MetricTypeId;
+					_RootTypeId_ORIG = _RootTypeId;
+					_MetricTypeName_ORIG = _MetricTypeName;
+					_ProjectedAmountPerSourceEvent_ORIG = _ProjectedAmountPerSourceEvent;
+					_CalculationCode_ORIG = _CalculationCode;
 					MetricTypeIdDirty = false;
 					RootTypeIdDirty = false;
 					MetricTypeNameDirty = false;
@@ -671,8 +680,8 @@ namespace SYTENEX.REF.Models
 			if (_MetricTypeName != _MetricTypeName_ORIG)
 			{
 				string tempValue = MetricTypeName;
-				tempValue = tempValue.Replace("'", "''");
-				assignments = string.Format("{0}MetricTypeName = '{1}'", delimiter, tempValue);
+				tempValue = tempValue?.Replace("'", "''");
+				assignments = tempValue == null ? string.Format("{0}MetricTypeName = NULL", delimiter) : string.Format("{0}MetricTypeName = '{1}'", delimiter, tempValue);
 				delimiter = ",";
 				sql += assignments;
 			}
@@ -692,8 +701,8 @@ namespace SYTENEX.REF.Models
 			if (_CalculationCode != _CalculationCode_ORIG)
 			{
 				string tempValue = CalculationCode;
-				tempValue = tempValue.Replace("'", "''");
-				assignments = string.Format("{0}CalculationCode = '{1}'", delimiter, tempValue);
+				tempValue = tempValue?.Replace("'", "''");
+				assignments = tempValue == null ? string.Format("{0}CalculationCode = NULL", delimiter) : string.Format("{0}CalculationCode = '{1}'", delimiter, tempValue);
 				delimiter = ",";
 				sql += assignments;
 			}
@@ -724,7 +733,7 @@ namespace SYTENEX.REF.Models
 			if (doInsert)
 			{
 				insertResults = Insert(database);
-				if (insertResults.IdentityValid())
+				if (insertResults != null && insertResults.IdentityValid())
 				{
 					_MetricTypeId = insertResults.Identity32.Value;
 					_MetricTypeId_ORIG = _MetricTypeId;
