@@ -93,8 +93,8 @@ namespace SYTENEX.REF.Models
 
         #region Business Logic
         /// <summary>
-        /// Discards unsaved property changes by restoring the values loaded at construction and
-        /// clearing all flags, including the delete mark.
+        /// Discards unsaved property changes by restoring the values loaded at construction or last
+        /// saved and clearing all flags, including the delete mark.
         /// </summary>
         public void ResetRecord()
         {
@@ -143,9 +143,9 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        // On a mismatch the run restarts from the first name at the next source
-                        // column, so a partial run is discarded.
-                        sourceIdx++;
+                        // On a mismatch the run restarts from the first name, retrying this source
+                        // column when a partial run is discarded.
+                        if (targetIdx == 0) sourceIdx++;
                         targetIdx = 0;
                         columns.Clear();
                     }
@@ -475,6 +475,11 @@ namespace SYTENEX.REF.Models
                     IsRelevantDirty = false;
                     Limit1Dirty = false;
                     Limit2Dirty = false;
+                    _MetricTypeId_ORIG = _MetricTypeId;
+                    _ComponentTypeId_ORIG = _ComponentTypeId;
+                    _IsRelevant_ORIG = _IsRelevant;
+                    _Limit1_ORIG = _Limit1;
+                    _Limit2_ORIG = _Limit2;
                 }
 
             }
@@ -568,13 +573,13 @@ namespace SYTENEX.REF.Models
                 }
 
 
-            // The row is located by the current key values, so the key fields are part of both SET
-            // (when dirty) and WHERE.
+            // The row is located by the loaded key values, so a changed key is set in SET (when
+            // dirty) while WHERE still finds the loaded row.
             sql += " WHERE ";
-            set = $"MetricTypeId = {_MetricTypeId}";
+            set = $"MetricTypeId = {(_MetricTypeId_ORIG != Constants.UNDEFINEDINT ? _MetricTypeId_ORIG : _MetricTypeId)}";
             sql += set;
             sql += " AND ";
-            set = $"ComponentTypeId = {_ComponentTypeId}";
+            set = $"ComponentTypeId = {(_ComponentTypeId_ORIG != Constants.UNDEFINEDINT ? _ComponentTypeId_ORIG : _ComponentTypeId)}";
             sql += set;
 
             }
@@ -587,7 +592,7 @@ namespace SYTENEX.REF.Models
         }
         /// <summary>
         /// Returns true without touching the database when CreateUpdate produced no SQL. Flags are
-        /// cleared only when at least one row was affected. The _ORIG values are left unchanged.
+        /// cleared and the _ORIG values refreshed only when at least one row was affected.
         /// </summary>
         public bool Update(Database database)
         {
@@ -604,6 +609,11 @@ namespace SYTENEX.REF.Models
                     IsRelevantDirty = false;
                     Limit1Dirty = false;
                     Limit2Dirty = false;
+                    _MetricTypeId_ORIG = _MetricTypeId;
+                    _ComponentTypeId_ORIG = _ComponentTypeId;
+                    _IsRelevant_ORIG = _IsRelevant;
+                    _Limit1_ORIG = _Limit1;
+                    _Limit2_ORIG = _Limit2;
                 }
             }
             return result;
@@ -744,10 +754,10 @@ namespace SYTENEX.REF.Models
             string sql = $"DELETE FROM MetricTypeLimit ";
             string set = "";
             sql += " WHERE ";
-            set = $"MetricTypeId = {_MetricTypeId}";
+            set = $"MetricTypeId = {(_MetricTypeId_ORIG != Constants.UNDEFINEDINT ? _MetricTypeId_ORIG : _MetricTypeId)}";
             sql += set;
             sql += " AND ";
-            set = $"ComponentTypeId = {_ComponentTypeId}";
+            set = $"ComponentTypeId = {(_ComponentTypeId_ORIG != Constants.UNDEFINEDINT ? _ComponentTypeId_ORIG : _ComponentTypeId)}";
             sql += set;
 
             return sql;
