@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using CommonLibrary;
 using CommonLibrary.Database;
@@ -414,7 +415,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        index1++;
+                        if (index2 == 0) index1++;
                         index2 = 0;
                         newColumns.Clear();
                     }
@@ -831,8 +832,8 @@ namespace SYTENEX.REF.Models
      {
        sColList += string.Format("{0}PartName", sComma);
         string PartNameTemp = PartName;
-        PartNameTemp = PartNameTemp.Replace("'", "''");
-        sValueList += string.Format("{0}'{1}'", sComma, PartNameTemp);
+        PartNameTemp = PartNameTemp?.Replace("'", "''");
+        sValueList += PartNameTemp == null ? string.Format("{0}NULL", sComma) : string.Format("{0}'{1}'", sComma, PartNameTemp);
           sComma = ",";
      }
 
@@ -840,8 +841,8 @@ namespace SYTENEX.REF.Models
      {
        sColList += string.Format("{0}Description", sComma);
         string DescriptionTemp = Description;
-        DescriptionTemp = DescriptionTemp.Replace("'", "''");
-        sValueList += string.Format("{0}'{1}'", sComma, DescriptionTemp);
+        DescriptionTemp = DescriptionTemp?.Replace("'", "''");
+        sValueList += DescriptionTemp == null ? string.Format("{0}NULL", sComma) : string.Format("{0}'{1}'", sComma, DescriptionTemp);
           sComma = ",";
      }
 
@@ -849,8 +850,8 @@ namespace SYTENEX.REF.Models
      {
        sColList += string.Format("{0}SKU", sComma);
         string SkuTemp = Sku;
-        SkuTemp = SkuTemp.Replace("'", "''");
-        sValueList += string.Format("{0}'{1}'", sComma, SkuTemp);
+        SkuTemp = SkuTemp?.Replace("'", "''");
+        sValueList += SkuTemp == null ? string.Format("{0}NULL", sComma) : string.Format("{0}'{1}'", sComma, SkuTemp);
           sComma = ",";
      }
 
@@ -858,8 +859,8 @@ namespace SYTENEX.REF.Models
      {
        sColList += string.Format("{0}Unit", sComma);
         string UnitTemp = Unit;
-        UnitTemp = UnitTemp.Replace("'", "''");
-        sValueList += string.Format("{0}'{1}'", sComma, UnitTemp);
+        UnitTemp = UnitTemp?.Replace("'", "''");
+        sValueList += UnitTemp == null ? string.Format("{0}NULL", sComma) : string.Format("{0}'{1}'", sComma, UnitTemp);
           sComma = ",";
      }
 
@@ -887,7 +888,7 @@ namespace SYTENEX.REF.Models
      if (RefurbishRequiredDateDirty)
      {
        sColList += string.Format("{0}RefurbishRequiredDate", sComma);
-       sValueList += string.Format("{0}'{1}'", sComma, _RefurbishRequiredDate);
+       sValueList += _RefurbishRequiredDate.HasValue ? string.Format("{0}'{1}'", sComma, _RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}NULL", sComma);
           sComma = ",";
      }
 
@@ -908,21 +909,21 @@ namespace SYTENEX.REF.Models
      if (DepartureDateDirty)
      {
        sColList += string.Format("{0}DepartureDate", sComma);
-       sValueList += string.Format("{0}'{1}'", sComma, _DepartureDate);
+       sValueList += _DepartureDate.HasValue ? string.Format("{0}'{1}'", sComma, _DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}NULL", sComma);
           sComma = ",";
      }
 
      if (EstimatedArrivalDateDirty)
      {
        sColList += string.Format("{0}EstimatedArrivalDate", sComma);
-       sValueList += string.Format("{0}'{1}'", sComma, _EstimatedArrivalDate);
+       sValueList += _EstimatedArrivalDate.HasValue ? string.Format("{0}'{1}'", sComma, _EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}NULL", sComma);
           sComma = ",";
      }
 
      if (ArrivalDateDirty)
      {
        sColList += string.Format("{0}ArrivalDate", sComma);
-       sValueList += string.Format("{0}'{1}'", sComma, _ArrivalDate);
+       sValueList += _ArrivalDate.HasValue ? string.Format("{0}'{1}'", sComma, _ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}NULL", sComma);
           sComma = ",";
      }
 
@@ -937,14 +938,14 @@ namespace SYTENEX.REF.Models
      {
        sColList += string.Format("{0}PartNameOldLadleTrack", sComma);
         string PartNameOldLadleTrackTemp = PartNameOldLadleTrack;
-        PartNameOldLadleTrackTemp = PartNameOldLadleTrackTemp.Replace("'", "''");
-        sValueList += string.Format("{0}'{1}'", sComma, PartNameOldLadleTrackTemp);
+        PartNameOldLadleTrackTemp = PartNameOldLadleTrackTemp?.Replace("'", "''");
+        sValueList += PartNameOldLadleTrackTemp == null ? string.Format("{0}NULL", sComma) : string.Format("{0}'{1}'", sComma, PartNameOldLadleTrackTemp);
           sComma = ",";
      }
 
       s += sColList + ")";
       s += sValueList + ")";
-      return s;
+      return sComma.Length > 0 ? s : "";
     }
 
     /// <summary>
@@ -982,6 +983,22 @@ namespace SYTENEX.REF.Models
             ArrivalDateDirty = false;
             PartLifeStateIdDirty = false;
             PartNameOldLadleTrackDirty = false;
+            _PartId_ORIG = _PartId;
+            _PartName_ORIG = _PartName;
+            _Description_ORIG = _Description;
+            _SKU_ORIG = _SKU;
+            _Unit_ORIG = _Unit;
+            _VendorId_ORIG = _VendorId;
+            _PartStateId_ORIG = _PartStateId;
+            _IsActive_ORIG = _IsActive;
+            _RefurbishRequiredDate_ORIG = _RefurbishRequiredDate;
+            _RefurbishRequiredByWorkerId_ORIG = _RefurbishRequiredByWorkerId;
+            _RefurbishVendorId_ORIG = _RefurbishVendorId;
+            _DepartureDate_ORIG = _DepartureDate;
+            _EstimatedArrivalDate_ORIG = _EstimatedArrivalDate;
+            _ArrivalDate_ORIG = _ArrivalDate;
+            _PartLifeStateId_ORIG = _PartLifeStateId;
+            _PartNameOldLadleTrack_ORIG = _PartNameOldLadleTrack;
         }
         }
       }
@@ -1040,8 +1057,8 @@ namespace SYTENEX.REF.Models
           { 
 
             string PartNameTemp = PartName;
-            PartNameTemp = PartNameTemp.Replace("'", "''");
-            sName = string.Format("{0}PartName = '{1}'", sComma, PartNameTemp);
+            PartNameTemp = PartNameTemp?.Replace("'", "''");
+            sName = PartNameTemp == null ? string.Format("{0}PartName = NULL", sComma) : string.Format("{0}PartName = '{1}'", sComma, PartNameTemp);
           }
           sComma = ",";
                        s += sName;
@@ -1157,7 +1174,7 @@ namespace SYTENEX.REF.Models
           else
           { 
 
-            sName = string.Format("{0}RefurbishRequiredDate = '{1}'", sComma, _RefurbishRequiredDate);
+            sName = string.Format("{0}RefurbishRequiredDate = '{1}'", sComma, _RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
           }
           sComma = ",";
                        s += sName;
@@ -1208,7 +1225,7 @@ namespace SYTENEX.REF.Models
           else
           { 
 
-            sName = string.Format("{0}DepartureDate = '{1}'", sComma, _DepartureDate);
+            sName = string.Format("{0}DepartureDate = '{1}'", sComma, _DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
           }
           sComma = ",";
                        s += sName;
@@ -1225,7 +1242,7 @@ namespace SYTENEX.REF.Models
           else
           { 
 
-            sName = string.Format("{0}EstimatedArrivalDate = '{1}'", sComma, _EstimatedArrivalDate);
+            sName = string.Format("{0}EstimatedArrivalDate = '{1}'", sComma, _EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
           }
           sComma = ",";
                        s += sName;
@@ -1242,7 +1259,7 @@ namespace SYTENEX.REF.Models
           else
           { 
 
-            sName = string.Format("{0}ArrivalDate = '{1}'", sComma, _ArrivalDate);
+            sName = string.Format("{0}ArrivalDate = '{1}'", sComma, _ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
           }
           sComma = ",";
                        s += sName;
@@ -1277,7 +1294,7 @@ namespace SYTENEX.REF.Models
 
         s += " WHERE ";
 
-          sName = string.Format("PartId = {0}", _PartId);
+          sName = string.Format("PartId = {0}", _PartId_ORIG != Constants.UNDEFINEDINT ? _PartId_ORIG : _PartId);
 
         s += sName;
       }
@@ -1334,6 +1351,22 @@ namespace SYTENEX.REF.Models
           PartLifeStateIdDirty = false; 
 
           PartNameOldLadleTrackDirty = false; 
+          _PartId_ORIG = _PartId;
+          _PartName_ORIG = _PartName;
+          _Description_ORIG = _Description;
+          _SKU_ORIG = _SKU;
+          _Unit_ORIG = _Unit;
+          _VendorId_ORIG = _VendorId;
+          _PartStateId_ORIG = _PartStateId;
+          _IsActive_ORIG = _IsActive;
+          _RefurbishRequiredDate_ORIG = _RefurbishRequiredDate;
+          _RefurbishRequiredByWorkerId_ORIG = _RefurbishRequiredByWorkerId;
+          _RefurbishVendorId_ORIG = _RefurbishVendorId;
+          _DepartureDate_ORIG = _DepartureDate;
+          _EstimatedArrivalDate_ORIG = _EstimatedArrivalDate;
+          _ArrivalDate_ORIG = _ArrivalDate;
+          _PartLifeStateId_ORIG = _PartLifeStateId;
+          _PartNameOldLadleTrack_ORIG = _PartNameOldLadleTrack;
 
         }
       }
@@ -1381,8 +1414,8 @@ namespace SYTENEX.REF.Models
       if (_PartName != _PartName_ORIG)
       {
         string PartNameTemp = PartName;
-        PartNameTemp = PartNameTemp.Replace("'", "''");
-        sName = string.Format("{0}PartName = '{1}'", sComma, PartNameTemp);
+        PartNameTemp = PartNameTemp?.Replace("'", "''");
+        sName = PartNameTemp == null ? string.Format("{0}PartName = NULL", sComma) : string.Format("{0}PartName = '{1}'", sComma, PartNameTemp);
         sComma = ",";
         s += sName;
       }
@@ -1390,8 +1423,8 @@ namespace SYTENEX.REF.Models
       if (_Description != _Description_ORIG)
       {
         string DescriptionTemp = Description;
-        DescriptionTemp = DescriptionTemp.Replace("'", "''");
-        sName = string.Format("{0}Description = '{1}'", sComma, DescriptionTemp);
+        DescriptionTemp = DescriptionTemp?.Replace("'", "''");
+        sName = DescriptionTemp == null ? string.Format("{0}Description = NULL", sComma) : string.Format("{0}Description = '{1}'", sComma, DescriptionTemp);
         sComma = ",";
         s += sName;
       }
@@ -1399,8 +1432,8 @@ namespace SYTENEX.REF.Models
       if (_SKU != _SKU_ORIG)
       {
         string SkuTemp = Sku;
-        SkuTemp = SkuTemp.Replace("'", "''");
-        sName = string.Format("{0}SKU = '{1}'", sComma, SkuTemp);
+        SkuTemp = SkuTemp?.Replace("'", "''");
+        sName = SkuTemp == null ? string.Format("{0}SKU = NULL", sComma) : string.Format("{0}SKU = '{1}'", sComma, SkuTemp);
         sComma = ",";
         s += sName;
       }
@@ -1408,8 +1441,8 @@ namespace SYTENEX.REF.Models
       if (_Unit != _Unit_ORIG)
       {
         string UnitTemp = Unit;
-        UnitTemp = UnitTemp.Replace("'", "''");
-        sName = string.Format("{0}Unit = '{1}'", sComma, UnitTemp);
+        UnitTemp = UnitTemp?.Replace("'", "''");
+        sName = UnitTemp == null ? string.Format("{0}Unit = NULL", sComma) : string.Format("{0}Unit = '{1}'", sComma, UnitTemp);
         sComma = ",";
         s += sName;
       }
@@ -1437,7 +1470,7 @@ namespace SYTENEX.REF.Models
 
       if (_RefurbishRequiredDate != _RefurbishRequiredDate_ORIG)
       {
-        sName = string.Format("{0}RefurbishRequiredDate = '{1}'", sComma, _RefurbishRequiredDate);
+        sName = _RefurbishRequiredDate.HasValue ? string.Format("{0}RefurbishRequiredDate = '{1}'", sComma, _RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}RefurbishRequiredDate = NULL", sComma);
         sComma = ",";
         s += sName;
       }
@@ -1458,21 +1491,21 @@ namespace SYTENEX.REF.Models
 
       if (_DepartureDate != _DepartureDate_ORIG)
       {
-        sName = string.Format("{0}DepartureDate = '{1}'", sComma, _DepartureDate);
+        sName = _DepartureDate.HasValue ? string.Format("{0}DepartureDate = '{1}'", sComma, _DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}DepartureDate = NULL", sComma);
         sComma = ",";
         s += sName;
       }
 
       if (_EstimatedArrivalDate != _EstimatedArrivalDate_ORIG)
       {
-        sName = string.Format("{0}EstimatedArrivalDate = '{1}'", sComma, _EstimatedArrivalDate);
+        sName = _EstimatedArrivalDate.HasValue ? string.Format("{0}EstimatedArrivalDate = '{1}'", sComma, _EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}EstimatedArrivalDate = NULL", sComma);
         sComma = ",";
         s += sName;
       }
 
       if (_ArrivalDate != _ArrivalDate_ORIG)
       {
-        sName = string.Format("{0}ArrivalDate = '{1}'", sComma, _ArrivalDate);
+        sName = _ArrivalDate.HasValue ? string.Format("{0}ArrivalDate = '{1}'", sComma, _ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}ArrivalDate = NULL", sComma);
         sComma = ",";
         s += sName;
       }
@@ -1487,8 +1520,8 @@ namespace SYTENEX.REF.Models
       if (_PartNameOldLadleTrack != _PartNameOldLadleTrack_ORIG)
       {
         string PartNameOldLadleTrackTemp = PartNameOldLadleTrack;
-        PartNameOldLadleTrackTemp = PartNameOldLadleTrackTemp.Replace("'", "''");
-        sName = string.Format("{0}PartNameOldLadleTrack = '{1}'", sComma, PartNameOldLadleTrackTemp);
+        PartNameOldLadleTrackTemp = PartNameOldLadleTrackTemp?.Replace("'", "''");
+        sName = PartNameOldLadleTrackTemp == null ? string.Format("{0}PartNameOldLadleTrack = NULL", sComma) : string.Format("{0}PartNameOldLadleTrack = '{1}'", sComma, PartNameOldLadleTrackTemp);
         sComma = ",";
         s += sName;
       }
@@ -1496,7 +1529,7 @@ namespace SYTENEX.REF.Models
       s += " ";
       s +=  where;
 
-      if (s.Length > 0)
+      if (sComma.Length > 0)
         op = (database.ExecuteUpdate(s) > 0);
       return op;
 
@@ -1527,7 +1560,7 @@ namespace SYTENEX.REF.Models
       {
                 //otherwise create insert statement
                 ir = Insert(database);
-                if (ir.IdentityValid())
+                if (ir != null && ir.IdentityValid())
                 {
                     _PartId = (Int32)ir.Identity32;
                     _PartId_ORIG = _PartId;
@@ -1582,7 +1615,7 @@ namespace SYTENEX.REF.Models
       string s = "DELETE FROM Part ";
       string sName = "";
       s += " WHERE ";
-          sName = string.Format("PartId = {0}", _PartId);
+          sName = string.Format("PartId = {0}", _PartId_ORIG != Constants.UNDEFINEDINT ? _PartId_ORIG : _PartId);
       s += sName;
 
       return s;
