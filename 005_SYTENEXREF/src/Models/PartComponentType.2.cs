@@ -165,8 +165,8 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        // column mismatch, reset and try next source column
-                        i++;
+                        // column mismatch, reset and retry this source column if a run was under way
+                        if (j == 0) i++;
                         j=0;
                         ret.Clear();
                     }
@@ -293,7 +293,7 @@ namespace SYTENEX.REF.Models
 			}
 			Sql += columns + ")";
 			Sql += values + ")";
-			return Sql;
+			return delim.Length > 0 ? Sql : "";
 		}
         
 		public InsertResults Insert(Database database)
@@ -419,7 +419,7 @@ namespace SYTENEX.REF.Models
 				}
             Sql += " ";
          	Sql += where;
-            if (Sql.Length > 0)
+            if (delim.Length > 0)
             {
                 ret = database.ExecuteUpdate(Sql) > 0;
             }
@@ -445,7 +445,7 @@ namespace SYTENEX.REF.Models
             if(wasInsert)
             {
                 ret = Insert(database);
-                ret.IdentityValid();
+                ret?.IdentityValid();
 
                 if (ret != null && ret.RowCount > 0)
                 {
