@@ -138,7 +138,7 @@ namespace SYTENEX.REF.Models
           }
           else
           {
-            SourceIndex++;
+            if (ColumnIndex == 0) SourceIndex++;
             ColumnIndex = 0;
             columns.Clear();
           }
@@ -404,23 +404,23 @@ namespace SYTENEX.REF.Models
       {
         fieldList += string.Format("{0}Description", comma);
         string scrubSingleQuotes = Description;
-        scrubSingleQuotes = scrubSingleQuotes.Replace("'", "''");
-        valueList += string.Format("{0}'{1}'", comma, scrubSingleQuotes);
+        scrubSingleQuotes = scrubSingleQuotes?.Replace("'", "''");
+        valueList += scrubSingleQuotes == null ? string.Format("{0}null", comma) : string.Format("{0}'{1}'", comma, scrubSingleQuotes);
         comma = ",";
       }
       if (CommentsDirty == true)
       {
         fieldList += string.Format("{0}Comments", comma);
         string scrubSingleQuotes = Comments;
-        scrubSingleQuotes = scrubSingleQuotes.Replace("'", "''");
-        valueList += string.Format("{0}'{1}'", comma, scrubSingleQuotes);
+        scrubSingleQuotes = scrubSingleQuotes?.Replace("'", "''");
+        valueList += scrubSingleQuotes == null ? string.Format("{0}null", comma) : string.Format("{0}'{1}'", comma, scrubSingleQuotes);
         comma = ",";
       }
 
       insertStatement += fieldList + ")";
       insertStatement += valueList + ")";
 
-      return insertStatement;
+      return comma.Length > 0 ? insertStatement : "";
     }
 
     public InsertResults Insert(CommonLibrary.Database.Database database)
@@ -440,6 +440,12 @@ namespace SYTENEX.REF.Models
           TimestampDirty = false;
           DescriptionDirty = false;
           CommentsDirty = false;
+          _PartEventId_ORIG = _PartEventId;
+          _PartId_ORIG = _PartId;
+          _PartEventTypeId_ORIG = _PartEventTypeId;
+          _Timestamp_ORIG = _Timestamp;
+          _Description_ORIG = _Description;
+          _Comments_ORIG = _Comments;
         }
       }
       return insertResults;
@@ -539,7 +545,7 @@ namespace SYTENEX.REF.Models
         }
 
         updateStatement += " WHERE ";
-        columnUpdate = string.Format("PartEventId = {0}", _PartEventId);
+        columnUpdate = string.Format("PartEventId = {0}", _PartEventId_ORIG != Constants.UNDEFINEDINT ? _PartEventId_ORIG : _PartEventId);
         updateStatement += columnUpdate;
       }
       if (dirty == false)
@@ -567,6 +573,12 @@ namespace SYTENEX.REF.Models
           TimestampDirty = false;
           DescriptionDirty = false;
           CommentsDirty = false;
+          _PartEventId_ORIG = _PartEventId;
+          _PartId_ORIG = _PartId;
+          _PartEventTypeId_ORIG = _PartEventTypeId;
+          _Timestamp_ORIG = _Timestamp;
+          _Description_ORIG = _Description;
+          _Comments_ORIG = _Comments;
         }
       }
 
@@ -622,16 +634,16 @@ namespace SYTENEX.REF.Models
       if (_Description != _Description_ORIG)
       {
         string scrubSingleQuotes = Description;
-        scrubSingleQuotes = scrubSingleQuotes.Replace("'", "''");
-        columnUpdate = string.Format("{0}Description = '{1}'", comma, scrubSingleQuotes);
+        scrubSingleQuotes = scrubSingleQuotes?.Replace("'", "''");
+        columnUpdate = scrubSingleQuotes == null ? string.Format("{0}Description = NULL", comma) : string.Format("{0}Description = '{1}'", comma, scrubSingleQuotes);
         comma = ",";
         updateStatement += columnUpdate;
       }
       if (_Comments != _Comments_ORIG)
       {
         string scrubSingleQuotes = Comments;
-        scrubSingleQuotes = scrubSingleQuotes.Replace("'", "''");
-        columnUpdate = string.Format("{0}Comments = '{1}'", comma, scrubSingleQuotes);
+        scrubSingleQuotes = scrubSingleQuotes?.Replace("'", "''");
+        columnUpdate = scrubSingleQuotes == null ? string.Format("{0}Comments = NULL", comma) : string.Format("{0}Comments = '{1}'", comma, scrubSingleQuotes);
         comma = ",";
         updateStatement += columnUpdate;
       }
@@ -662,7 +674,7 @@ namespace SYTENEX.REF.Models
       if (useInsert)
       {
         results = Insert(database);
-        if (results.IdentityValid())
+        if (results != null && results.IdentityValid())
         {
           _PartEventId = results.Identity32.Value;
           _PartEventId_ORIG = _PartEventId;
@@ -708,7 +720,7 @@ namespace SYTENEX.REF.Models
       string deleteStatement = "DELETE FROM PartEvent ";
       String columnUpdate = "";
       deleteStatement += " WHERE ";
-      columnUpdate += string.Format("PartEventId = {0}", _PartEventId);
+      columnUpdate += string.Format("PartEventId = {0}", _PartEventId_ORIG != Constants.UNDEFINEDINT ? _PartEventId_ORIG : _PartEventId);
       deleteStatement += columnUpdate;
 
       return deleteStatement;
