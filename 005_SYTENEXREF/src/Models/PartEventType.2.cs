@@ -171,8 +171,8 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        // column mismatch, reset and try next source column
-                        i++;
+                        // column mismatch, reset and retry this source column if a run was under way
+                        if (j == 0) i++;
                         j=0;
                         ret.Clear();
                     }
@@ -308,13 +308,13 @@ namespace SYTENEX.REF.Models
 			{
 				columns += string.Format("{0}PartEventTypeName", delim);
 				string PartEventTypeNameMod = this.PartEventTypeName;
-				PartEventTypeNameMod = PartEventTypeNameMod.Replace("'", "''");
-				values += string.Format("{0}'{1}'", delim, PartEventTypeNameMod);
+				PartEventTypeNameMod = PartEventTypeNameMod?.Replace("'", "''");
+				values += PartEventTypeNameMod == null ? string.Format("{0}null", delim) : string.Format("{0}'{1}'", delim, PartEventTypeNameMod);
 				delim = ",";
 			}
 			Sql += columns + ")";
 			Sql += values + ")";
-			return Sql;
+			return delim.Length > 0 ? Sql : "";
 		}
         
 		public InsertResults Insert(Database database)
@@ -329,6 +329,8 @@ namespace SYTENEX.REF.Models
                     this.dirty = false;
 			this.PartEventTypeIdDirty = false;
 			this.PartEventTypeNameDirty = false;
+			this._PartEventTypeId_ORIG = this._PartEventTypeId;
+			this._PartEventTypeName_ORIG = this._PartEventTypeName;
                 }
             }
 			return ret;
@@ -377,8 +379,8 @@ namespace SYTENEX.REF.Models
 					else
 					{
 						string PartEventTypeNameMod = this.PartEventTypeName;
-						PartEventTypeNameMod = PartEventTypeNameMod.Replace("'", "''");
-						columns = string.Format("{0}PartEventTypeName = '{1}'", delim, PartEventTypeNameMod);
+						PartEventTypeNameMod = PartEventTypeNameMod?.Replace("'", "''");
+						columns = PartEventTypeNameMod == null ? string.Format("{0}PartEventTypeName = NULL", delim) : string.Format("{0}PartEventTypeName = '{1}'", delim, PartEventTypeNameMod);
 					}
 					delim = ",";
 					Sql += columns;
@@ -401,6 +403,7 @@ namespace SYTENEX.REF.Models
                 if (ret)
                 {
                     this._PartEventTypeId_ORIG = this._PartEventTypeId;
+                    this._PartEventTypeName_ORIG = this._PartEventTypeName;
                     this.dirty = false;
                 	this.PartEventTypeIdDirty = false;
                 	this.PartEventTypeNameDirty = false;
@@ -438,8 +441,8 @@ namespace SYTENEX.REF.Models
 				if (this._PartEventTypeName != this._PartEventTypeName_ORIG)
 				{
 					string PartEventTypeNameMod = this.PartEventTypeName;
-					PartEventTypeNameMod = PartEventTypeNameMod.Replace("'", "''");
-					columns = string.Format("{0}PartEventTypeName = '{1}'", delim, PartEventTypeNameMod);
+					PartEventTypeNameMod = PartEventTypeNameMod?.Replace("'", "''");
+					columns = PartEventTypeNameMod == null ? string.Format("{0}PartEventTypeName = NULL", delim) : string.Format("{0}PartEventTypeName = '{1}'", delim, PartEventTypeNameMod);
 					delim = ",";
 					Sql += columns;
 				}
