@@ -82,7 +82,7 @@ namespace SYTENEX.REF.Models
 					}
 					else
 					{
-						k++;
+						if (j == 0) k++;
 						j = 0;
 						columnMap.Clear();
 					}
@@ -286,14 +286,14 @@ namespace SYTENEX.REF.Models
 			{
 				columns += $"{comma}PartLifeStateName";
 				string textDataValuePartLifeStateName = this.PartLifeStateName; 
-				textDataValuePartLifeStateName = textDataValuePartLifeStateName.Replace("'", "''");
-				values += $"{comma}'{textDataValuePartLifeStateName}'";
+				textDataValuePartLifeStateName = textDataValuePartLifeStateName?.Replace("'", "''");
+				values += textDataValuePartLifeStateName == null ? $"{comma}null" : $"{comma}'{textDataValuePartLifeStateName}'";
 				comma = ",";
 			}
 
 			insertStatement += columns + ")";
 			insertStatement += values + ")";
-			return insertStatement;
+			return comma.Length > 0 ? insertStatement : "";
 		}
 		public InsertResults Insert(CommonLibrary.Database.Database database)
 		{
@@ -308,6 +308,8 @@ namespace SYTENEX.REF.Models
 					dirty = false;
 					PartLifeStateIdDirty = false;
 					PartLifeStateNameDirty = false;
+					_PartLifeStateId_ORIG = _PartLifeStateId;
+					_PartLifeStateName_ORIG = _PartLifeStateName;
 				}
 			}
 			return insertResults;
@@ -360,8 +362,8 @@ namespace SYTENEX.REF.Models
 					else
 					{
 						string textDataValuePartLifeStateName = this.PartLifeStateName; 
-						textDataValuePartLifeStateName = textDataValuePartLifeStateName.Replace("'", "''");
-						settings = $"{comma}PartLifeStateName = '{textDataValuePartLifeStateName}'";
+						textDataValuePartLifeStateName = textDataValuePartLifeStateName?.Replace("'", "''");
+						settings = textDataValuePartLifeStateName == null ? $"{comma}PartLifeStateName = NULL" : $"{comma}PartLifeStateName = '{textDataValuePartLifeStateName}'";
 					}
 					comma = ",";
 					updateStatement += settings;
@@ -386,6 +388,7 @@ namespace SYTENEX.REF.Models
 				if (results == true)
 				{
 					_PartLifeStateId_ORIG = _PartLifeStateId;
+					_PartLifeStateName_ORIG = _PartLifeStateName;
 					dirty = false;
 					PartLifeStateIdDirty = false;
 					PartLifeStateNameDirty = false;
@@ -427,8 +430,8 @@ namespace SYTENEX.REF.Models
 			if (_PartLifeStateName != _PartLifeStateName_ORIG)
 			{
 				string textDataValuePartLifeStateName = this.PartLifeStateName; 
-				textDataValuePartLifeStateName = textDataValuePartLifeStateName.Replace("'", "''");
-				settings = $"{comma}PartLifeStateName = '{textDataValuePartLifeStateName}'";
+				textDataValuePartLifeStateName = textDataValuePartLifeStateName?.Replace("'", "''");
+				settings = textDataValuePartLifeStateName == null ? $"{comma}PartLifeStateName = NULL" : $"{comma}PartLifeStateName = '{textDataValuePartLifeStateName}'";
 				comma = ",";
 				updateStatement += settings;
 			}
