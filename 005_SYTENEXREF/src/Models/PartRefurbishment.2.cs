@@ -3,6 +3,7 @@ using CommonLibrary.Database;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 
 namespace SYTENEX.REF.Models
@@ -262,8 +263,8 @@ namespace SYTENEX.REF.Models
                     {
                         // A mismatch restarts the match at the first name, so a contiguous run in
                         // the same order as ColumnNames is required. The source column that broke
-                        // the run is not retried against the first name.
-                        iSource++;
+                        // the run is retried against the first name.
+                        if (iSelf == 0) iSource++;
                         iSelf = 0;
                         results.Clear();
                     }
@@ -662,9 +663,8 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    // Dates are formatted with the current culture's DateTime.ToString and wrapped
-                    // in quotes, so the server must accept that text form.
-                    values += String.Format("{0}'{1}'", comma, _RefurbishRequiredDate);
+                    // Dates are formatted as invariant ISO text and wrapped in quotes.
+                    values += String.Format("{0}'{1}'", comma, _RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 comma = ",";
             }
@@ -703,7 +703,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    values += String.Format("{0}'{1}'", comma, _DepartureDate);
+                    values += String.Format("{0}'{1}'", comma, _DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 comma = ",";
             }
@@ -716,7 +716,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    values += String.Format("{0}'{1}'", comma, _EstimatedArrivalDate);
+                    values += String.Format("{0}'{1}'", comma, _EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 comma = ",";
             }
@@ -729,7 +729,7 @@ namespace SYTENEX.REF.Models
                 }
                 else
                 {
-                    values += String.Format("{0}'{1}'", comma, _ArrivalDate);
+                    values += String.Format("{0}'{1}'", comma, _ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 comma = ",";
             }
@@ -754,7 +754,7 @@ namespace SYTENEX.REF.Models
             sql += fields + ")";
             sql += values + ")";
 
-            return sql;
+            return comma.Length > 0 ? sql : "";
         }
         /// <summary>
         /// Insert this record to the PartRefurbishment table.
@@ -772,9 +772,8 @@ namespace SYTENEX.REF.Models
             if (sql.Length > 0)
             {
                 result = database.ExecuteInsert(sql);
-                // The dirty flags are cleared only when a row was actually written. The _ORIG
-                // values are not updated, so ResetRecord after an insert still reverts to the
-                // values loaded earlier.
+                // The dirty flags are cleared and the _ORIG values refreshed only when a row was
+                // actually written.
                 if (result != null && result.RowCount > 0)
                 {
                     dirty = false;
@@ -789,6 +788,16 @@ namespace SYTENEX.REF.Models
                     ArrivalDateDirty = false;
                     PartLifeStateIdDirty = false;
                     CommentsDirty = false;
+                    _PartRefurbishmentId_ORIG = _PartRefurbishmentId;
+                    _PartId_ORIG = _PartId;
+                    _RefurbishRequiredDate_ORIG = _RefurbishRequiredDate;
+                    _RefurbishRequiredByWorkerId_ORIG = _RefurbishRequiredByWorkerId;
+                    _RefurbishVendorId_ORIG = _RefurbishVendorId;
+                    _DepartureDate_ORIG = _DepartureDate;
+                    _EstimatedArrivalDate_ORIG = _EstimatedArrivalDate;
+                    _ArrivalDate_ORIG = _ArrivalDate;
+                    _PartLifeStateId_ORIG = _PartLifeStateId;
+                    _Comments_ORIG = _Comments;
 
                 }
             }
@@ -861,7 +870,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        set = String.Format("{0}RefurbishRequiredDate = '{1}'", comma, _RefurbishRequiredDate);
+                        set = String.Format("{0}RefurbishRequiredDate = '{1}'", comma, _RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     comma = ",";
                     sql += set;
@@ -903,7 +912,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        set = String.Format("{0}DepartureDate = '{1}'", comma, _DepartureDate);
+                        set = String.Format("{0}DepartureDate = '{1}'", comma, _DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     comma = ",";
                     sql += set;
@@ -917,7 +926,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        set = String.Format("{0}EstimatedArrivalDate = '{1}'", comma, _EstimatedArrivalDate);
+                        set = String.Format("{0}EstimatedArrivalDate = '{1}'", comma, _EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     comma = ",";
                     sql += set;
@@ -931,7 +940,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        set = String.Format("{0}ArrivalDate = '{1}'", comma, _ArrivalDate);
+                        set = String.Format("{0}ArrivalDate = '{1}'", comma, _ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     comma = ",";
                     sql += set;
@@ -961,9 +970,9 @@ namespace SYTENEX.REF.Models
                 }
 
 
-                // The row is matched only on the current PartRefurbishmentId.
+                // The row is matched only on the loaded PartRefurbishmentId.
                 sql += " WHERE ";
-                set = String.Format("PartRefurbishmentId = {0}", _PartRefurbishmentId);
+                set = String.Format("PartRefurbishmentId = {0}", _PartRefurbishmentId_ORIG != Constants.UNDEFINEDINT ? _PartRefurbishmentId_ORIG : _PartRefurbishmentId);
                 sql += set;
             }
             if (dirty == false)
@@ -1001,6 +1010,16 @@ namespace SYTENEX.REF.Models
                     ArrivalDateDirty = false;
                     PartLifeStateIdDirty = false;
                     CommentsDirty = false;
+                    _PartRefurbishmentId_ORIG = _PartRefurbishmentId;
+                    _PartId_ORIG = _PartId;
+                    _RefurbishRequiredDate_ORIG = _RefurbishRequiredDate;
+                    _RefurbishRequiredByWorkerId_ORIG = _RefurbishRequiredByWorkerId;
+                    _RefurbishVendorId_ORIG = _RefurbishVendorId;
+                    _DepartureDate_ORIG = _DepartureDate;
+                    _EstimatedArrivalDate_ORIG = _EstimatedArrivalDate;
+                    _ArrivalDate_ORIG = _ArrivalDate;
+                    _PartLifeStateId_ORIG = _PartLifeStateId;
+                    _Comments_ORIG = _Comments;
                 }
             }
             return result;
@@ -1057,7 +1076,7 @@ namespace SYTENEX.REF.Models
             }
             if (_RefurbishRequiredDate != _RefurbishRequiredDate_ORIG)
             {
-                set = String.Format("{0}RefurbishRequiredDate = {1}", comma, _RefurbishRequiredDate == null ? "NULL" : "'" + _RefurbishRequiredDate + "'");
+                set = String.Format("{0}RefurbishRequiredDate = {1}", comma, _RefurbishRequiredDate == null ? "NULL" : "'" + _RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture) + "'");
                 comma = ",";
                 sql += set;
             }
@@ -1075,19 +1094,19 @@ namespace SYTENEX.REF.Models
             }
             if (_DepartureDate != _DepartureDate_ORIG)
             {
-                set = String.Format("{0}DepartureDate = {1}", comma, _DepartureDate == null ? "NULL" : "'" + _DepartureDate + "'");
+                set = String.Format("{0}DepartureDate = {1}", comma, _DepartureDate == null ? "NULL" : "'" + _DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture) + "'");
                 comma = ",";
                 sql += set;
             }
             if (_EstimatedArrivalDate != _EstimatedArrivalDate_ORIG)
             {
-                set = String.Format("{0}EstimatedArrivalDate = {1}", comma, _EstimatedArrivalDate == null ? "NULL" : "'" + _EstimatedArrivalDate + "'");
+                set = String.Format("{0}EstimatedArrivalDate = {1}", comma, _EstimatedArrivalDate == null ? "NULL" : "'" + _EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture) + "'");
                 comma = ",";
                 sql += set;
             }
             if (_ArrivalDate != _ArrivalDate_ORIG)
             {
-                set = String.Format("{0}ArrivalDate = {1}", comma, _ArrivalDate == null ? "NULL" : "'" + _ArrivalDate + "'");
+                set = String.Format("{0}ArrivalDate = {1}", comma, _ArrivalDate == null ? "NULL" : "'" + _ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture) + "'");
                 comma = ",";
                 sql += set;
             }
@@ -1107,9 +1126,8 @@ namespace SYTENEX.REF.Models
             }
             sql += " ";
             sql += where;
-            // sql is never empty at this point, so ExecuteUpdate always runs, even when no column
-            // changed and the SET list is empty.
-            if (sql.Length > 0)
+            // ExecuteUpdate runs only when some column changed.
+            if (comma.Length > 0)
             {
                 result = (database.ExecuteUpdate(sql) > 0);
             }
@@ -1139,10 +1157,9 @@ namespace SYTENEX.REF.Models
             if (Insert == true)
             {
                 results = this.Insert(database);
-                // results is not checked for null before IdentityValid is called. After a
-                // successful identity insert, both the current and the loaded id take the new key,
-                // so later updates target that row.
-                if (results.IdentityValid())
+                // After a successful identity insert, both the current and the loaded id take the
+                // new key, so later updates target that row.
+                if (results != null && results.IdentityValid())
                 {
                     _PartRefurbishmentId = results.Identity32.Value;
                     _PartRefurbishmentId_ORIG = _PartRefurbishmentId;
@@ -1205,7 +1222,7 @@ namespace SYTENEX.REF.Models
             string sql = "DELETE FROM PartRefurbishment ";
             string where = "";
             sql += " WHERE ";
-            where = String.Format("PartRefurbishmentId = {0}", _PartRefurbishmentId);
+            where = String.Format("PartRefurbishmentId = {0}", _PartRefurbishmentId_ORIG != Constants.UNDEFINEDINT ? _PartRefurbishmentId_ORIG : _PartRefurbishmentId);
             sql += where;
             return sql;
         }
