@@ -109,7 +109,7 @@ namespace SYTENEX.REF.Models
 						iSourceColumn++;
 						iColumnNames++;
 					} else {
-						iSourceColumn++;
+						if (iColumnNames == 0) iSourceColumn++;
 						iColumnNames = 0;
 						result.Clear();
 					}
@@ -331,6 +331,8 @@ namespace SYTENEX.REF.Models
 					dirty = false;
 					PartStateIdDirty = false;
 					PartStateNameDirty = false;
+					_PartStateId_ORIG = _PartStateId;
+					_PartStateName_ORIG = _PartStateName;
 				}
 			}
 
@@ -393,7 +395,7 @@ namespace SYTENEX.REF.Models
 
 				// Where Condition by primary key columns.
 				updateSQL += " WHERE ";
-				setSQL = String.Format("PartStateId = {0}", _PartStateId);
+				setSQL = String.Format("PartStateId = {0}", _PartStateId_ORIG != CommonLibrary.Constants.UNDEFINEDINT ? _PartStateId_ORIG : _PartStateId);
 				updateSQL += setSQL;
 
 			}
@@ -416,6 +418,8 @@ namespace SYTENEX.REF.Models
 					dirty = false;
 					PartStateIdDirty = false;
 					PartStateNameDirty = false;
+					_PartStateId_ORIG = _PartStateId;
+					_PartStateName_ORIG = _PartStateName;
 				}
 			}
 
@@ -503,7 +507,7 @@ namespace SYTENEX.REF.Models
 
 			if (insert) {
 				result = Insert(database);
-				if (result.IdentityValid())
+				if (result != null && result.IdentityValid())
 				{
 					this._PartStateId = result.Identity32.Value;
 					this._PartStateId_ORIG = this._PartStateId;
@@ -538,7 +542,7 @@ namespace SYTENEX.REF.Models
 			string setSQL = "";
 
 			DeleteSQL += " WHERE ";
-			setSQL = String.Format("PartStateId = {0}", this._PartStateId);
+			setSQL = String.Format("PartStateId = {0}", this._PartStateId_ORIG != CommonLibrary.Constants.UNDEFINEDINT ? this._PartStateId_ORIG : this._PartStateId);
 			DeleteSQL += setSQL;
 			return DeleteSQL;
 		}
