@@ -1,4 +1,5 @@
 using System.Data;
+using System.Globalization;
 using System.Linq;
 
 namespace SYTENEX.REF.Models
@@ -232,9 +233,9 @@ public static readonly int CommentsMaxLength = 1000;
         /// </summary>
         public void ResetRecord()
         {
-            // The _ORIG values change only in the constructors and when InsertOrUpdate stores a
-            // new identity. After a successful Insert or Update, this reset therefore returns to
-            // the values held before that save, not to what was written.
+            // The _ORIG values change in the constructors, after a successful Insert or Update
+            // and when InsertOrUpdate stores a new identity, so this reset returns to what was
+            // last loaded or written.
             _PLRefurbishmentId = _PLRefurbishmentId_ORIG;
             PLRefurbishmentIdDirty = false;
 
@@ -317,9 +318,10 @@ public static readonly int CommentsMaxLength = 1000;
                     else
                     {
                         // If the column doesn't align as expected, then reclaim and try again
-                        currentDataColumn++;
-                        // The run restarts at the first model column, tested against the next data
-                        // column. Partial matches gathered so far are dropped.
+                        if (currentModelColumn == 0) currentDataColumn++;
+                        // The run restarts at the first model column, tested against this data
+                        // column again when a run broke here. Partial matches gathered so far are
+                        // dropped.
                         currentModelColumn = 0;
                         columns.Clear();
                     }
@@ -745,9 +747,8 @@ public PLRefurbishment()
                 }
                 else
                 {
-                    // Dates are written as quoted text in the current culture's default date and
-                    // time format, so the server has to be able to read that format.
-                    sqlValues += string.Format("{0}'{1}'",sqlSeperator,RefurbishRequiredDate);
+                    // Dates are written as quoted invariant ISO text.
+                    sqlValues += string.Format("{0}'{1}'",sqlSeperator,RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 sqlSeperator = ",";
             }
@@ -786,7 +787,7 @@ public PLRefurbishment()
                 }
                 else
                 {
-                    sqlValues += string.Format("{0}'{1}'",sqlSeperator,DepartureDate);
+                    sqlValues += string.Format("{0}'{1}'",sqlSeperator,DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 sqlSeperator = ",";
             }
@@ -799,7 +800,7 @@ public PLRefurbishment()
                 }
                 else
                 {
-                    sqlValues += string.Format("{0}'{1}'",sqlSeperator,EstimatedArrivalDate);
+                    sqlValues += string.Format("{0}'{1}'",sqlSeperator,EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 sqlSeperator = ",";
             }
@@ -812,7 +813,7 @@ public PLRefurbishment()
                 }
                 else
                 {
-                    sqlValues += string.Format("{0}'{1}'",sqlSeperator,ArrivalDate);
+                    sqlValues += string.Format("{0}'{1}'",sqlSeperator,ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 sqlSeperator = ",";
             }
@@ -843,15 +844,14 @@ public PLRefurbishment()
                 }
                 else
                 {
-                    sqlValues += string.Format("{0}'{1}'",sqlSeperator,LiningInstalledDate);
+                    sqlValues += string.Format("{0}'{1}'",sqlSeperator,LiningInstalledDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                 }
                 sqlSeperator = ",";
             }
-            // The statement is always built, even with no column set, so the string is never
-            // empty.
+            // With no column set, the string is empty.
             sqlInsert += sqlFields + ")";
             sqlInsert += sqlValues + ")";
-            return (sqlInsert);
+            return sqlSeperator.Length > 0 ? sqlInsert : "";
         }
         /// <summary>
         /// Performs a database INSERT action for the values of this class instance using a database connection returns a number indicating how many rows were affected.
@@ -861,12 +861,12 @@ public PLRefurbishment()
         {
             CommonLibrary.Database.InsertResults results = null;
             string sqlInsert = CreateInsert();
-            // CreateInsert never returns an empty string, so this branch always runs.
+            // CreateInsert returns an empty string when no column is set.
             if (sqlInsert.Length > 0)
             {
                 results = database.ExecuteInsert(sqlInsert);
                 // Flags stay set when no row was inserted, so the same insert can be tried again.
-                // The _ORIG values are not updated here.
+                // The _ORIG values are refreshed on success.
                 if(results!= null && results.RowCount > 0)
                 {
                     dirty = false;
@@ -882,6 +882,17 @@ public PLRefurbishment()
                     PartLifeStateIdDirty = false;
                     CommentsDirty = false;
                     LiningInstalledDateDirty = false;
+                    _PLRefurbishmentId_ORIG = _PLRefurbishmentId;
+                    _TundishId_ORIG = _TundishId;
+                    _RefurbishRequiredDate_ORIG = _RefurbishRequiredDate;
+                    _RefurbishRequiredByWorkerId_ORIG = _RefurbishRequiredByWorkerId;
+                    _RefurbishVendorId_ORIG = _RefurbishVendorId;
+                    _DepartureDate_ORIG = _DepartureDate;
+                    _EstimatedArrivalDate_ORIG = _EstimatedArrivalDate;
+                    _ArrivalDate_ORIG = _ArrivalDate;
+                    _PartLifeStateId_ORIG = _PartLifeStateId;
+                    _Comments_ORIG = _Comments;
+                    _LiningInstalledDate_ORIG = _LiningInstalledDate;
                 }
             }
 
@@ -948,7 +959,7 @@ public PLRefurbishment()
                     }
                     else
                     {
-                        sqlSET = string.Format("{0}RefurbishRequiredDate = '{1}'", sqlSeperator, RefurbishRequiredDate);
+                        sqlSET = string.Format("{0}RefurbishRequiredDate = '{1}'", sqlSeperator, RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     sqlSeperator = ",";
                     sqlUpdate += sqlSET;
@@ -990,7 +1001,7 @@ public PLRefurbishment()
                     }
                     else
                     {
-                        sqlSET = string.Format("{0}DepartureDate = '{1}'", sqlSeperator, DepartureDate);
+                        sqlSET = string.Format("{0}DepartureDate = '{1}'", sqlSeperator, DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     sqlSeperator = ",";
                     sqlUpdate += sqlSET;
@@ -1004,7 +1015,7 @@ public PLRefurbishment()
                     }
                     else
                     {
-                        sqlSET = string.Format("{0}EstimatedArrivalDate = '{1}'", sqlSeperator, EstimatedArrivalDate);
+                        sqlSET = string.Format("{0}EstimatedArrivalDate = '{1}'", sqlSeperator, EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     sqlSeperator = ",";
                     sqlUpdate += sqlSET;
@@ -1018,7 +1029,7 @@ public PLRefurbishment()
                     }
                     else
                     {
-                        sqlSET = string.Format("{0}ArrivalDate = '{1}'", sqlSeperator, ArrivalDate);
+                        sqlSET = string.Format("{0}ArrivalDate = '{1}'", sqlSeperator, ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     sqlSeperator = ",";
                     sqlUpdate += sqlSET;
@@ -1055,15 +1066,15 @@ public PLRefurbishment()
                     }
                     else
                     {
-                        sqlSET = string.Format("{0}LiningInstalledDate = '{1}'", sqlSeperator, LiningInstalledDate);
+                        sqlSET = string.Format("{0}LiningInstalledDate = '{1}'", sqlSeperator, LiningInstalledDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                     }
                     sqlSeperator = ",";
                     sqlUpdate += sqlSET;
                 }
-                // The WHERE uses the current key, not _PLRefurbishmentId_ORIG. After changing the
-                // key, the statement matches the row that already has the new key.
+                // The WHERE uses the loaded key, _PLRefurbishmentId_ORIG, so a changed key still
+                // matches the loaded row.
                 sqlUpdate += " WHERE ";
-                sqlSET = string.Format("PLRefurbishmentId = {0}", _PLRefurbishmentId);
+                sqlSET = string.Format("PLRefurbishmentId = {0}", _PLRefurbishmentId_ORIG != Constants.UNDEFINEDINT ? _PLRefurbishmentId_ORIG : _PLRefurbishmentId);
                 sqlUpdate += sqlSET;
             }
             // An empty string tells Update there is nothing to send.
@@ -1103,6 +1114,17 @@ public PLRefurbishment()
                     PartLifeStateIdDirty = false;
                     CommentsDirty = false;
                     LiningInstalledDateDirty = false;
+                    _PLRefurbishmentId_ORIG = _PLRefurbishmentId;
+                    _TundishId_ORIG = _TundishId;
+                    _RefurbishRequiredDate_ORIG = _RefurbishRequiredDate;
+                    _RefurbishRequiredByWorkerId_ORIG = _RefurbishRequiredByWorkerId;
+                    _RefurbishVendorId_ORIG = _RefurbishVendorId;
+                    _DepartureDate_ORIG = _DepartureDate;
+                    _EstimatedArrivalDate_ORIG = _EstimatedArrivalDate;
+                    _ArrivalDate_ORIG = _ArrivalDate;
+                    _PartLifeStateId_ORIG = _PartLifeStateId;
+                    _Comments_ORIG = _Comments;
+                    _LiningInstalledDate_ORIG = _LiningInstalledDate;
                 }
             }
 
@@ -1164,7 +1186,7 @@ public PLRefurbishment()
             if ((_RefurbishRequiredDate != _RefurbishRequiredDate_ORIG) && (_RefurbishRequiredDate.HasValue != _RefurbishRequiredDate_ORIG.HasValue || (_RefurbishRequiredDate.HasValue && _RefurbishRequiredDate.Value != _RefurbishRequiredDate_ORIG.Value)))
             {
                 sqlUpdateValues = RefurbishRequiredDate.HasValue
-                    ? string.Format("{0}RefurbishRequiredDate = '{1}'", sqlSeperator, RefurbishRequiredDate)
+                    ? string.Format("{0}RefurbishRequiredDate = '{1}'", sqlSeperator, RefurbishRequiredDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture))
                     : string.Format("{0}RefurbishRequiredDate = NULL", sqlSeperator);
                 sqlSeperator = ",";
                 sqlUpdate += sqlUpdateValues;
@@ -1188,7 +1210,7 @@ public PLRefurbishment()
             if ((_DepartureDate != _DepartureDate_ORIG) && (_DepartureDate.HasValue != _DepartureDate_ORIG.HasValue || (_DepartureDate.HasValue && _DepartureDate.Value != _DepartureDate_ORIG.Value)))
             {
                 sqlUpdateValues = DepartureDate.HasValue
-                    ? string.Format("{0}DepartureDate = '{1}'", sqlSeperator, DepartureDate)
+                    ? string.Format("{0}DepartureDate = '{1}'", sqlSeperator, DepartureDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture))
                     : string.Format("{0}DepartureDate = NULL", sqlSeperator);
                 sqlSeperator = ",";
                 sqlUpdate += sqlUpdateValues;
@@ -1196,7 +1218,7 @@ public PLRefurbishment()
             if ((_EstimatedArrivalDate != _EstimatedArrivalDate_ORIG) && (_EstimatedArrivalDate.HasValue != _EstimatedArrivalDate_ORIG.HasValue || (_EstimatedArrivalDate.HasValue && _EstimatedArrivalDate.Value != _EstimatedArrivalDate_ORIG.Value)))
             {
                 sqlUpdateValues = EstimatedArrivalDate.HasValue
-                    ? string.Format("{0}EstimatedArrivalDate = '{1}'", sqlSeperator, EstimatedArrivalDate)
+                    ? string.Format("{0}EstimatedArrivalDate = '{1}'", sqlSeperator, EstimatedArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture))
                     : string.Format("{0}EstimatedArrivalDate = NULL", sqlSeperator);
                 sqlSeperator = ",";
                 sqlUpdate += sqlUpdateValues;
@@ -1204,7 +1226,7 @@ public PLRefurbishment()
             if ((_ArrivalDate != _ArrivalDate_ORIG) && (_ArrivalDate.HasValue != _ArrivalDate_ORIG.HasValue || (_ArrivalDate.HasValue && _ArrivalDate.Value != _ArrivalDate_ORIG.Value)))
             {
                 sqlUpdateValues = ArrivalDate.HasValue
-                    ? string.Format("{0}ArrivalDate = '{1}'", sqlSeperator, ArrivalDate)
+                    ? string.Format("{0}ArrivalDate = '{1}'", sqlSeperator, ArrivalDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture))
                     : string.Format("{0}ArrivalDate = NULL", sqlSeperator);
                 sqlSeperator = ",";
                 sqlUpdate += sqlUpdateValues;
@@ -1228,7 +1250,7 @@ public PLRefurbishment()
             if ((_LiningInstalledDate != _LiningInstalledDate_ORIG) && (_LiningInstalledDate.HasValue != _LiningInstalledDate_ORIG.HasValue || (_LiningInstalledDate.HasValue && _LiningInstalledDate.Value != _LiningInstalledDate_ORIG.Value)))
             {
                 sqlUpdateValues = LiningInstalledDate.HasValue
-                    ? string.Format("{0}LiningInstalledDate = '{1}'", sqlSeperator, LiningInstalledDate)
+                    ? string.Format("{0}LiningInstalledDate = '{1}'", sqlSeperator, LiningInstalledDate.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture))
                     : string.Format("{0}LiningInstalledDate = NULL", sqlSeperator);
                 sqlSeperator = ",";
                 sqlUpdate += sqlUpdateValues;
@@ -1272,7 +1294,7 @@ public PLRefurbishment()
                 results = Insert(database);
                 // When the database reports an identity, it becomes both the current and the
                 // original key. Later updates and deletes then target the inserted row.
-                if (results.IdentityValid())
+                if (results != null && results.IdentityValid())
                 {
                     _PLRefurbishmentId = results.Identity32.Value;
                     _PLRefurbishmentId_ORIG = _PLRefurbishmentId;
@@ -1330,9 +1352,9 @@ public PLRefurbishment()
             string sqlDelete = "DELETE FROM PLRefurbishment ";
             string sqlSET = "";
             sqlDelete += " WHERE ";
-            // Uses the current key; if the key was changed through its setter, the row with the
-            // new key is deleted.
-            sqlSET = string.Format("PLRefurbishmentId = {0}", _PLRefurbishmentId);
+            // Uses the loaded key; if the key was changed through its setter, the loaded row is
+            // still deleted.
+            sqlSET = string.Format("PLRefurbishmentId = {0}", _PLRefurbishmentId_ORIG != Constants.UNDEFINEDINT ? _PLRefurbishmentId_ORIG : _PLRefurbishmentId);
             sqlDelete += sqlSET;
             return(sqlDelete);
         }
