@@ -41,7 +41,7 @@ namespace SYTENEX.REF.Services
             if (componentType == null)
                 return new ActionResponse { Success = false, Result = $"componentTypeId {componentTypeId} not found"};
 
-            componentType.ComponentTypeId = model.componentTypeId;
+            componentType.ComponentTypeId = componentTypeId;
             componentType.ComponentTypeName = model.componentTypeName;
             componentType.RootTypeId = model.rootTypeId;
             componentType.IsRepair = model.isRepair;
@@ -74,12 +74,13 @@ namespace SYTENEX.REF.Services
         }
         public ActionResponse UpdatePartComponentTypes(int componentTypeId, string parts, string username)
         {
-            PartComponentType.Delete(_db, $"ComponentTypeId = {componentTypeId}");
             string[] terms = parts.Split(",", StringSplitOptions.RemoveEmptyEntries).ToArray();
-            foreach (string partIdStr  in terms)
+            int[] partIds = terms.Select(s => Int32.Parse(s)).ToArray();
+            PartComponentType.Delete(_db, $"ComponentTypeId = {componentTypeId}");
+            foreach (int partId in partIds)
             {
                 var componentTypePart = new PartComponentType(_db);
-                componentTypePart.PartId = Int32.Parse(partIdStr);
+                componentTypePart.PartId = partId;
                 componentTypePart.ComponentTypeId = componentTypeId;
                 componentTypePart.Insert();
             }
