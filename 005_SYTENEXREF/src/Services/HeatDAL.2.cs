@@ -172,10 +172,10 @@ namespace SYTENEX.REF.Services
                 .FirstOrDefault();
             if (sourceEvent != null)
             {
-                // Starts at the current time and is pulled back to the earliest previous
+                // Starts at the removed event's time and is pulled back to the earliest previous
                 // SourceEvent that receives a moved task group instance, so metric recalculation
                 // covers every timestamp that changed.
-                DateTime lastSourceEventTime = DateTime.Now;
+                DateTime lastSourceEventTime = sourceEvent.Timestamp;
 
                 var taskGroupInstances = TaskGroupInstance.SelectMany(_db, $"SourceEventId={sourceEvent.SourceEventId}");
                 if (taskGroupInstances != null)
@@ -187,6 +187,12 @@ namespace SYTENEX.REF.Services
                         // re-parented onto it so they stay attached to the ladle history.
                         var newSourceEvent = SourceEvent.SelectMany(_db, $"RootId = {rootId} and [Timestamp]<'{sourceEvent.Timestamp}'", "Timestamp desc")
                             .FirstOrDefault();
+                        if (newSourceEvent == null)
+                        {
+                            _log.LogWarning($"TGI {taskGroupInstance.TaskGroupInstanceId} was deleted because there was no previous Source Event");
+                            taskGroupInstance.Delete();
+                            continue;
+                        }
 
                         var taskGroupInstanceTest = TaskGroupInstance.SelectMany(_db, $"SourceEventId={newSourceEvent.SourceEventId} and TaskGroupId={taskGroupInstance.TaskGroupId}")
                             .FirstOrDefault();
@@ -220,10 +226,9 @@ namespace SYTENEX.REF.Services
                 DressCache.Delete(_db, $"InstallSourceEventId={sourceEvent.SourceEventId}");
 
                 sourceEvent.Delete();
-                sourceEvent.Update();
 
-                // Ladle metrics are rebuilt from the earliest affected time, or from now when no
-                // task group instance was moved.
+                // Ladle metrics are rebuilt from the earliest affected time, or from the removed
+                // event's time when no task group instance was moved.
                 Helpers.UpdateLadleMetrics(_db, rootId, lastSourceEventTime);
             }
 
@@ -544,7 +549,7 @@ namespace SYTENEX.REF.Services
             // inside the low–high range, then the next four numbers after the highest. For
             // example, with 100001, 100003 and 100005 it returns 100002, 100004, 100006, 100007,
             // 100008 and 100009.
-            if (int.TryParse(heatLow.HeatName, out int low) && int.TryParse(heatHigh.HeatName, out int high))
+            if (heatLow != null && heatHigh != null && int.TryParse(heatLow.HeatName, out int low) && int.TryParse(heatHigh.HeatName, out int high))
             {
                 int names = 0;
                 int index = 0;
@@ -583,6 +588,10 @@ namespace SYTENEX.REF.Services
                                 ? DateTime.SpecifyKind(end.Value, DateTimeKind.Utc)
                                 : DateTime.UtcNow;
             var root = Root.SelectOne(_db, rootId);
+            if (root == null)
+            {
+                return new Dictionary<int, HeatEvent>();
+            }
 
             // Heat events are matched to the ladle by name, not by id, so renaming a root
             // separates it from its earlier events. At most the 100 newest events are read and are
@@ -691,9 +700,7 @@ namespace SYTENEX.REF.Services
                     };
                 }
 
-                if (nextHeat.SortOrder == null &&  nextHeat.HeatStateId == (int)Models.HeatStateEnum.Casting 
-                                || nextHeat.HeatStateId == (int)Models.HeatStateEnum.Closed
-                                || nextHeat.HeatStateId == (int)Models.HeatStateEnum.Cycling)
+                if (nextHeat.SortOrder == null)
                 {
                     nextHeat.SortOrder = GetNextSortOrder();
                     nextHeat.Update();
@@ -1018,6 +1025,15 @@ namespace SYTENEX.REF.Services
         {
             var heat = Heat.SelectOne(_db, heatId);
 
+            if (heat == null)
+            {
+                return new ActionResponse()
+                {
+                    Success = false,
+                    Result = $"HeatId {heatId} does not exist"
+                };
+            }
+
             if (timeStamp == null)
             {
                 UpdateLadleClose(heatId, heat.CasterName, null, "removed EAFTap event", source);
@@ -1079,6 +1095,18 @@ namespace SYTENEX.REF.Services
                     // bumped to a free queue spot.
                     if (heatInLadle == null)
                     {
+                        var oldLocation = Helpers.GetLastTapLocation(_db, eafName);
+                        var otherLadle = Root.SelectMany(_db, $"LocationId = {oldLocation.LocationId} and RootId <> {root.RootId}")
+                                                .FirstOrDefault();
+                        Location? newLocation = otherLadle == null ? null : Helpers.GetAvailableLocationInQueue(_db, RootTypeEnum.Ladle);
+                        if (otherLadle != null && newLocation == null)
+                        {
+                            return new ActionResponse()
+                            {
+                                Success = false,
+                                Result = $"Tap location occupied by ladle {otherLadle.RootName} and no room in queue"
+                            };
+                        }
                         heat.LadleId = root.RootId;
                         heat.Update();
                         
@@ -1089,13 +1117,9 @@ namespace SYTENEX.REF.Services
                             tempLocation.TemporaryHeatId = null;
                             tempLocation.Update();
                         }
-                        var oldLocation = Helpers.GetLastTapLocation(_db, eafName);
-                        var otherLadle = Root.SelectMany(_db, $"LocationId = {oldLocation.LocationId}")
-                                                .FirstOrDefault();
                         if (otherLadle != null)
                         {
-                            var newLocation = Helpers.GetAvailableLocationInQueue(_db, RootTypeEnum.Ladle);
-                            otherLadle.LocationId = newLocation.LocationId;
+                            otherLadle.LocationId = newLocation!.LocationId;
                             otherLadle.Update();
                         }
                       
@@ -1652,6 +1676,14 @@ namespace SYTENEX.REF.Services
         public ActionResponse UpdateHeatDateTimes(int heatId, string heatDateTimeEnum, DateTime? value, string source)
         {
             Heat heat = Heat.SelectOne(_db, heatId);
+            if (heat == null)
+            {
+                return new ActionResponse()
+                {
+                    Success = false,
+                    Result = $"HeatId {heatId} does not exist"
+                };
+            }
             switch (heatDateTimeEnum)                                                       
             {
                 case "Start Time":
