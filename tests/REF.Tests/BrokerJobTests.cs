@@ -152,6 +152,24 @@ public class BrokerJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
+    public async Task G1_HeatTapIntoTheFreeLadleAtTheEafNeedsNoFreeQueueSlot()
+    {
+        var heat = NewName("J10B");
+        var free = string.Join(",", Sql(@"SELECT LocationId FROM Location l WHERE RootTypeId = 2 AND LocationTypeId = 3 AND IsActive = 1
+            AND NOT EXISTS (SELECT 1 FROM Root r WHERE r.LocationId = l.LocationId)").AsEnumerable().Select(r => r[0]).Append(0));
+        Sql($"UPDATE Location SET IsActive = 0 WHERE LocationId IN ({free})");
+        try
+        {
+            await Ok("HeatTap", heat, "EAF1", "J10-BL0", "351203100000");
+        }
+        finally
+        {
+            Sql($"UPDATE Location SET IsActive = 1 WHERE LocationId IN ({free})");
+        }
+        Assert.Equal(new object[] { 10050, 56 }, HeatRow(heat, "LadleId, (SELECT LocationId FROM Root WHERE RootId = 10050)").ItemArray);
+    }
+
+    [Fact]
     public async Task G1_LadleOpenAndCloseTimeTheHeatOnItsCasterAndFlagAWronglyReportedLadle()
     {
         var heat = NewName("J10B");

@@ -194,11 +194,11 @@ namespace SYTENEX.REF.Services
             var sourceEvent = SourceEvent.SelectMany(_db, $"Identifier = {heat.HeatId} and RootId = {rootId}").FirstOrDefault();
             if (sourceEvent != null)
             {
-                // Starts at the current time and is lowered only when a TGI is moved to an earlier
-                // event. Example: the removed event is at 10:00 and its predecessor at 08:00;
+                // Starts at the removed event's time and is lowered only when a TGI is moved to an
+                // earlier event. Example: the removed event is at 10:00 and its predecessor at 08:00;
                 // after a move, metrics are rebuilt from 08:00. If no TGI is moved, they are
-                // rebuilt from now.
-                var removedSourceEventTimestamp = DateTime.Now;
+                // rebuilt from 10:00.
+                var removedSourceEventTimestamp = sourceEvent.Timestamp;
                 var tgis = TaskGroupInstance.SelectMany(_db, $"SourceEventId={sourceEvent.SourceEventId}");
                 if (tgis != null)
                 {
@@ -208,6 +208,12 @@ namespace SYTENEX.REF.Services
                         // timestamp, so every TGI in the loop is compared against the same
                         // previous event.
                         var previousSourceEvent = SourceEvent.SelectMany(_db, $"RootId = {rootId} and [Timestamp]<'{sourceEvent.Timestamp}'", "Timestamp desc").FirstOrDefault();
+                        if (previousSourceEvent == null)
+                        {
+                            _log.LogWarning($"TGI {tgi.TaskGroupInstanceId} was deleted because there was no previous Source Event");
+                            tgi.Delete();
+                            continue;
+                        }
                         var existingTgi = TaskGroupInstance.SelectMany(_db, $"SourceEventId={previousSourceEvent.SourceEventId} and TaskGroupId={tgi.TaskGroupId}").FirstOrDefault();
                         if (existingTgi == null)
                         {
@@ -233,7 +239,6 @@ namespace SYTENEX.REF.Services
                 DressCache.Delete(_db, $"InstallSourceEventId={sourceEvent.SourceEventId}");
 
                 sourceEvent.Delete();
-                sourceEvent.Update();
                 Helpers.UpdateLadleMetrics(_db, rootId, removedSourceEventTimestamp);
             }
             return new ActionResponse { Success = true, Result = null };
@@ -347,7 +352,7 @@ namespace SYTENEX.REF.Services
             {
                 Helpers.LogRootEvent(_db, oldLadle, RootEventTypeEnum.Reladle, "reladled by " + source, comments);
             }
-            return new ActionResponse { Success = true, Result = $"reladled {oldHeat.HeatName} in {oldLadle.RootName} to {newHeat.HeatName} in {ladle.RootName} " };
+            return new ActionResponse { Success = true, Result = $"reladled {oldHeat.HeatName} in {oldLadleName} to {newHeat.HeatName} in {ladle.RootName} " };
 
         }
 
@@ -573,7 +578,12 @@ namespace SYTENEX.REF.Services
             DateTime startDate = start == null ? endDate.AddDays(-90) : start.Value;
             startDate = DateTime.SpecifyKind(startDate, DateTimeKind.Utc);
 
-            var rootName = Root.SelectOne(_db, rootId).RootName;
+            var root = Root.SelectOne(_db, rootId);
+            if (root == null)
+            {
+                return new Dictionary<int, HeatEvent>();
+            }
+            var rootName = root.RootName;
             // Heat events are matched to the ladle by its name stored on the event (LadleName),
             // not by an id, so events written under an older ladle name are not found.
             var heatEvents = HeatEvent.SelectMany(
@@ -694,7 +704,7 @@ namespace SYTENEX.REF.Services
                     return new ActionResponse { Success = false, Result = $"nextHeatId {nextHeatId} does not exist" };
                 }
 
-                if (nextHeat.SortOrder==null && nextHeat.HeatStateId == 4||nextHeat.HeatStateId == 5||nextHeat.HeatStateId == 6)
+                if (nextHeat.SortOrder == null)
                 {
                     nextHeat.SortOrder = GetNextSortOrder();
                     nextHeat.Update();
@@ -1017,6 +1027,13 @@ namespace SYTENEX.REF.Services
                     Heat nextAvailableHeat = Helpers.GetHeatInLadle(_db, eafRoot.RootId);
                     if (nextAvailableHeat == null)
                     {                        
+                        Location tapLocation = Helpers.GetLastTapLocation(_db, eafName);
+                        Root movedLadle = Root.SelectMany(_db, $"LocationId = {tapLocation.LocationId} and RootId <> {eafRoot.RootId}").FirstOrDefault();
+                        Location? newLocation = movedLadle == null ? null : Helpers.GetAvailableLocationInQueue(_db, RootTypeEnum.Ladle); //Queue
+                        if (movedLadle != null && newLocation == null)
+                        {
+                            return new ActionResponse { Success = false, Result = $"Tap location occupied by ladle {movedLadle.RootName} and no room in queue" };
+                        }
                         heat.LadleId = eafRoot.RootId;
                         heat.Update();                        //Validates the orphan condition has a value, so it has been assigned
                         Location orphanHeatSlot = Location.SelectMany(_db, $"TemporaryHeatId = {heat.HeatId}").FirstOrDefault(); 
@@ -1028,12 +1045,9 @@ namespace SYTENEX.REF.Services
                         // The ladle already standing at the EAF's last tap location is moved to a
                         // free queue slot first, so the tap location is vacant when eafRoot is
                         // placed there.
-                        Location tapLocation = Helpers.GetLastTapLocation(_db, eafName);
-                        Root movedLadle = Root.SelectMany(_db, $"LocationId = {tapLocation.LocationId}").FirstOrDefault();
                         if (movedLadle != null)
                         {
-                            Location newLocation = Helpers.GetAvailableLocationInQueue(_db, RootTypeEnum.Ladle); //Queue
-                            movedLadle.LocationId = newLocation.LocationId;
+                            movedLadle.LocationId = newLocation!.LocationId;
                             movedLadle.Update();                        
                         }
                         eafRoot.LocationId = tapLocation.LocationId;
@@ -1546,6 +1560,10 @@ namespace SYTENEX.REF.Services
         public ActionResponse UpdateHeatDateTimes(int heatId, string heatDateTimeEnum, DateTime? value, string source)
         {
             var heat = Heat.SelectOne(_db, heatId);
+            if (heat == null)
+            {
+                return new ActionResponse { Success = false, Result = $"HeatId {heatId} does not exist" };
+            }
             switch (heatDateTimeEnum)
             {
                 case "Start Time":
