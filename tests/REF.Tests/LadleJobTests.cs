@@ -44,10 +44,11 @@ public class LadleJobTests : IClassFixture<RefApi>
               (10003, 2, 'J10-A', NULL, 10003), (10004, 2, 'J10-B', NULL, 10004), (10005, 2, 'J10-C', NULL, 10005),
               (10006, 2, 'J10-D', NULL, 10006), (10007, 2, 'J10-E', NULL, 10007), (10008, 2, 'J10-F', NULL, 10008),
               (10009, 2, 'J10-G', NULL, 10009), (10010, 2, 'J10-H', NULL, 10010);
+            INSERT INTO Location (LocationId, RootTypeId, LocationName, IsActive) VALUES (10011, 2, 'J10-OFF', 0);
             INSERT INTO Root (RootId, RootName, RootTypeId, LocationId) VALUES
               (10000, 'J10-L0', 2, 10003), (10001, 'J10-L1', 2, 10004), (10002, 'J10-L2', 2, 10005), (10003, 'J10-L3', 2, 10006),
               (10004, 'J10-L4', 2, NULL), (10005, 'J10-L5', 2, NULL), (10006, 'J10-L6', 2, NULL), (10007, 'J10-L7', 2, NULL),
-              (10008, 'J10-T0', 3, NULL);
+              (10008, 'J10-T0', 3, NULL), (10009, 'J10-L8', 2, 10011);
             INSERT INTO Worker (WorkerId, WorkerName) VALUES (10000, 'J10-W');
             INSERT INTO ComponentType (ComponentTypeId, RootTypeId, ComponentTypeName, IsTracked, SortOrder) VALUES (10000, 2, 'J10 Barrel', 1, 1);
             INSERT INTO SourceEvent (RootId, Timestamp, Identifier) VALUES (10003, UTC_TIMESTAMP(3) - INTERVAL 1 HOUR, 0);
@@ -88,9 +89,12 @@ public class LadleJobTests : IClassFixture<RefApi>
     {
         foreach (var url in new[] { "/Ladle", "/Ladle/all", "/Ladle?with=components" })
         {
-            var ladle = (await Json(await _client.GetAsync(url))).EnumerateArray().Single(l => l.GetProperty("rootId").GetInt32() == 10000);
+            var ladles = (await Json(await _client.GetAsync(url))).EnumerateArray().ToList();
+            var ladle = ladles.Single(l => l.GetProperty("rootId").GetInt32() == 10000);
             Assert.Equal("J10-L0", ladle.GetProperty("rootName").GetString());
             Assert.Equal("J10-A", ladle.GetProperty("location").GetProperty("locationName").GetString());
+            // A ladle on an inactive location is listed, without the location.
+            Assert.Equal(JsonValueKind.Null, ladles.Single(l => l.GetProperty("rootId").GetInt32() == 10009).GetProperty("location").ValueKind);
         }
 
         var overview = await Json(await _client.GetAsync("/Ladle/plant-overview"));
@@ -101,6 +105,7 @@ public class LadleJobTests : IClassFixture<RefApi>
 
         Assert.Equal("J10-L0", (await Json(await _client.GetAsync("/Ladle/details?rootId=10000"))).GetProperty("rootName").GetString());
         Assert.Equal("J10-A", (await Json(await _client.GetAsync("/Ladle/10000/components"))).GetProperty("location").GetProperty("locationName").GetString());
+        Assert.Equal(10011, (await Json(await _client.GetAsync("/Ladle/10009/components"))).GetProperty("locationId").GetInt32());
     }
 
     [Fact]

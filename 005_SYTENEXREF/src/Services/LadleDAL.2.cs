@@ -66,12 +66,12 @@ namespace SYTENEX.REF.Services
 
             if (fromDate)
             {
-                extra += " AND CreationTimestamp >= '" + from.ToString("yyyy-MM-dd HH:mm:ss.fff") + "'";
+                extra += " AND CreationTimestamp >= '" + from.ToUniversalTime().ToString("yyyy-MM-dd HH:mm:ss.fff") + "'";
             
             }
             if (toDate)
             {
-                extra += " AND CreationTimestamp <= '" + to.ToString("yyyy-MM-dd HH:mm:ss.fff") + "'";
+                extra += " AND CreationTimestamp <= '" + to.ToUniversalTime().ToString("yyyy-MM-dd HH:mm:ss.fff") + "'";
 
             }
 
@@ -433,6 +433,7 @@ namespace SYTENEX.REF.Services
                 // The result of the move is ignored. A refused move, for example with no queue
                 // slot, still lets the state update go on and report success.
                 this.ChangeLadleLocation(ladle.RootId, newLocation.LocationId, source);
+                ladle.LocationId = Root.SelectOne(_db, ladle.RootId).LocationId;
             }
 
             if (newStateId != null)
@@ -513,9 +514,8 @@ namespace SYTENEX.REF.Services
                 Helpers.LogRootEvent(_db, ladle, RootEventTypeEnum.ChangeState, "Attention Comments [" + ladle.AttentionComments + "] changed by " + source, "");
             }
 
-            // This write replaces the ladle fields loaded before ChangeLadleLocation ran. The save
-            // works only because that call updates a separately loaded copy and location was not
-            // modified here.
+            // This write replaces the ladle fields loaded before ChangeLadleLocation ran. The
+            // location was reloaded after that call, so the save keeps the ladle where it moved.
             ladle.Update();
 
             return new ActionResponse()
@@ -566,10 +566,12 @@ namespace SYTENEX.REF.Services
                 {
                     _heatDal.XMLUpdateLadleClose(heatInDb.HeatName, nextLocationInDb.LocationName, DateTime.UtcNow, "Heat Closed by depart from caster", "XMLDepartHeat");
                 }
-                // The queue lookup can come back empty when every slot is taken. The target is
-                // then passed through as the heat's new location, and the reported result does not
-                // depend on it.
-                this.XMLChangeHeatLocation(heatName, freeLocationInQueue.LocationName, "XML");
+                // The queue lookup can come back empty when every slot is taken. The heat is
+                // then not moved, and the reported result does not depend on it.
+                if (freeLocationInQueue != null)
+                {
+                    this.XMLChangeHeatLocation(heatName, freeLocationInQueue.LocationName, "XML");
+                }
             }
             // Every path that gets past the lookups returns this same message, including when the
             // move above runs.
@@ -686,8 +688,7 @@ namespace SYTENEX.REF.Services
 
 
 
-            // The arguments are given here as heat id then ladle id. ChangeLadleCurrentStatus
-            // passes ladle id first to the same method.
+            // The arguments are given here as heat id then ladle id, as everywhere else.
             return _heatDal.UpdateLadleAssignment(heatInDb.HeatId, ladleDb.RootId, source);
 
 
@@ -735,10 +736,10 @@ namespace SYTENEX.REF.Services
             LadleDTO ret = vLadle.SelectMany(_db, $"RootId = {ladleId}", "").ConvertAll(ladle =>
             {
                 LadleDTO dto = new LadleDTO(ladle);
-                if (ladle.LocationId != null)
+                if (ladle.LocationId != null && locations.ContainsKey(ladle.LocationId.GetValueOrDefault()))
                 {
                     // Only active locations are in the dictionary. A ladle sitting at an inactive
-                    // location makes the indexer throw.
+                    // location is shown without one.
                     dto.Location = locations[ladle.LocationId.GetValueOrDefault()];
                 }
 
@@ -761,7 +762,7 @@ namespace SYTENEX.REF.Services
             List<LadleDTO> ret = vLadle.SelectMany(_db, "").ConvertAll(ladle =>
             {
                 LadleDTO dto = new LadleDTO(ladle);
-                if (ladle.LocationId != null)
+                if (ladle.LocationId != null && locations.ContainsKey(ladle.LocationId.GetValueOrDefault()))
                 {
                     dto.Location = locations[ladle.LocationId.GetValueOrDefault()];
                 }
@@ -784,7 +785,7 @@ namespace SYTENEX.REF.Services
             List<LadleDTO> ret = vLadleWOComponents.SelectMany(_db, "IsActive = 1", "", 0).ConvertAll(ladle =>
             {
                 LadleDTO dto = new LadleDTO(ladle);
-                if (ladle.LocationId != null)
+                if (ladle.LocationId != null && locations.ContainsKey(ladle.LocationId.GetValueOrDefault()))
                 {
                     dto.Location = locations[ladle.LocationId.GetValueOrDefault()];
                 }
