@@ -201,7 +201,7 @@ namespace SYTENEX.REF.Services
             }
 
             RootState targetState = null;
-            if (form.RootStateId.HasValue && form.RootStateId != root.RootStateId)
+            if (form?.RootStateId != null && form.RootStateId != root.RootStateId)
             {
                 targetState = RootState.SelectOne(_db, form.RootStateId.Value);
                 if (targetState == null || targetState.RootTypeId != (int)RootTypeEnum.Ladle)
@@ -684,7 +684,7 @@ namespace SYTENEX.REF.Services
                         heatInLadle.HeatStateId == (int)HeatStateEnum.CAS ||
                         heatInLadle.HeatStateId == (int)HeatStateEnum.SGPD)
                     {
-                        _heatDal.UpdateLadleAssignment(root.RootId, heatInLadle.HeatId, source);
+                        _heatDal.UpdateLadleAssignment(heatInLadle.HeatId, root.RootId, source);
                     }
                 }
             }
@@ -717,6 +717,7 @@ namespace SYTENEX.REF.Services
                     //       selector is opened to move it again.
 
                     ChangeLadleLocation(root.RootId, newlocation.LocationId, source);
+                    root = Root.SelectOne(_db, root.RootId);
 
                 }
 
@@ -892,7 +893,10 @@ namespace SYTENEX.REF.Services
                     _heatDal.XMLUpdateLadleClose(heat.HeatName, location.LocationName, DateTime.UtcNow, "Heat Closed by depart from caster", "XMLDepartHeat");
                 }
 
-                XMLChangeHeatLocation(heatName, casQueue.LocationName, "XML");
+                if (casQueue != null)
+                {
+                    XMLChangeHeatLocation(heatName, casQueue.LocationName, "XML");
+                }
             }
 
             return new ActionResponse { Success = true, Result = "Depart does not move roots or heats" };
@@ -1054,8 +1058,8 @@ namespace SYTENEX.REF.Services
         }
 
         /// <summary>
-        /// First throws when no ladle has this id. The ladle's location must be among the active
-        /// locations for the dictionary lookup to succeed.
+        /// First throws when no ladle has this id. A ladle at a location that is not among the
+        /// active locations is shown without one.
         /// </summary>
         public LadleDTO GetLadleWithComponents(int ladleId)
         {
@@ -1065,7 +1069,7 @@ namespace SYTENEX.REF.Services
             var  ladle = vLadle.SelectMany(_db, $"RootId = {ladleId}", "").ConvertAll (ladle =>
                 {
                     LadleDTO ladleDTO = new LadleDTO(ladle);
-                    if (ladle.LocationId.HasValue)
+                    if (ladle.LocationId.HasValue && vLocations.ContainsKey(ladle.LocationId.Value))
                     {
                         ladleDTO.Location = vLocations[ladle.LocationId.Value];
                     }
@@ -1088,7 +1092,7 @@ namespace SYTENEX.REF.Services
             var ladles = vLadle.SelectMany(_db, "", "").ConvertAll(ladle =>
             {
                 LadleDTO ladleDTO = new LadleDTO(ladle);
-                if (ladle.LocationId.HasValue)
+                if (ladle.LocationId.HasValue && vLocations.ContainsKey(ladle.LocationId.Value))
                 {
                     ladleDTO.Location = vLocations[ladle.LocationId.Value];
                 }
@@ -1112,7 +1116,7 @@ namespace SYTENEX.REF.Services
             var ladles = vLadleWOComponents.SelectMany(_db, "IsActive = 1", "").ConvertAll(ladle =>
             {
                 LadleDTO ladleDTO = new LadleDTO(ladle);
-                if (ladle.LocationId.HasValue)
+                if (ladle.LocationId.HasValue && vLocations.ContainsKey(ladle.LocationId.Value))
                 {
                     ladleDTO.Location = vLocations[ladle.LocationId.Value];
                 }
