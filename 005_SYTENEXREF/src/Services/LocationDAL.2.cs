@@ -73,7 +73,7 @@ namespace SYTENEX.REF.Services {
             if (location == null) {
                 return new WELSAVAN.Core.API.Models.ActionResponse { Success = false, Result = $"locationId {locationId} not found" };
             }
-            location.LocationId = model.locationId;
+            location.LocationId = locationId;
             location.LocationName = model.locationName;
             location.RootTypeId = model.rootTypeId;
             location.IsActive = model.isActive;
