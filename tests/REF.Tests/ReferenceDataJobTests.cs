@@ -235,9 +235,10 @@ public class ReferenceDataJobTests : IClassFixture<RefApi>
         Assert.Equal(5, (int)shown["sortOrder"]!);
         Assert.Null(Find(await Ok(HttpMethod.Get, "/Location"), "locationId", spare));
         // An update of one location never writes over another whose id the body names.
-        await Call(HttpMethod.Patch, $"/Location/{floor}",
+        await Ok(HttpMethod.Patch, $"/Location/{floor}",
             new { locationId = queue, locationName = $"Other {t}", rootTypeId = 3, isActive = true, locationTypeId = 3 });
         Assert.Equal($"Queue {t}", (string)(await Ok(HttpMethod.Get, $"/Location/{queue}"))["result"]!["locationName"]!);
+        Assert.Equal($"Other {t}", (string)(await Ok(HttpMethod.Get, $"/Location/{floor}"))["result"]!["locationName"]!);
 
         // Only an active tundish location named "Build Stand..."/"Floor Stand..." is a build stand.
         var stands = await Ok(HttpMethod.Get, "/Location/available-build-stands");

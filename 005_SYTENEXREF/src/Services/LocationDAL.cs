@@ -92,7 +92,7 @@ namespace SYTENEX.REF.Services
                     Result = $"locationId {locationId} not found"
                 };
             }
-            location.LocationId = model.locationId;
+            location.LocationId = locationId;
             location.LocationName = model.locationName;
             location.RootTypeId = model.rootTypeId;
             location.IsActive = model.isActive;
