@@ -439,6 +439,9 @@ public class ReferenceDataJobTests : IClassFixture<RefApi>
         Assert.Null(Find(await Ok(HttpMethod.Get, "/Part"), "partName", $"Lone {t}"));
         await AssertBadRequest(HttpMethod.Patch, $"/Part/{brick}", new { partName = " " }, "Part name is required");
         await AssertBadRequest(HttpMethod.Delete, $"/Part?partId={plain}", null, $"Part with Id {plain} does not exist");
+        // A list with an entry that is no id is refused before the part's links are touched.
+        await AssertBadRequest(HttpMethod.Patch, $"/Part/{brick}/component-types?ids={ct1},x", null, "invalid");
+        Assert.Equal(new[] { $"{ct1}", $"{ct2}" }, LinkKeys(await Ok(HttpMethod.Get, $"/PartComponentType/{brick}/component-types")));
     }
 
     [Fact]

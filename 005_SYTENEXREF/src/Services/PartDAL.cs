@@ -100,6 +100,10 @@ namespace SYTENEX.REF.Services
                 return new ActionResponse { Success = false, Result = $"Part {model.partName} needs at least one component type" };
 
             }
+            if (!ComponentTypeIdsValid(model.componentTypeIds))
+            {
+                return new ActionResponse { Success = false, Result = $"Part {model.partName} has an invalid component type list" };
+            }
             
 
             var newPart = new Part(_db)
@@ -139,6 +143,10 @@ namespace SYTENEX.REF.Services
         {
             // Replaces the whole set: every existing link for the part is removed before the new
             // list is inserted.
+            if (!ComponentTypeIdsValid(componentTypes))
+            {
+                return new ActionResponse { Success = false, Result = $"Component type list for partId {partId} is invalid" };
+            }
             PartComponentType.Delete(_db, $"PartId = { partId }");
 
             string[] s2 = componentTypes.Split(",");
@@ -148,7 +156,8 @@ namespace SYTENEX.REF.Services
             {
                 PartComponentType pt = new  PartComponentType(_db);
                 // Each comma-separated entry must parse as an integer. Surrounding spaces are
-                // accepted, but an empty entry such as the one in "3,,4" makes int.Parse throw.
+                // accepted, but an empty entry such as the one in "3,,4" rejects the whole list
+                // before any link is removed.
                 pt.ComponentTypeId = int.Parse(s4);
                 pt.PartId = partId;
                 pt.Insert();
@@ -157,6 +166,16 @@ namespace SYTENEX.REF.Services
             return new ActionResponse { Success = true, Result = null };
 
         }
+
+        private static bool ComponentTypeIdsValid(string componentTypes)
+        {
+            foreach (var s in componentTypes.Split(","))
+            {
+                if (!int.TryParse(s, out _)) return false;
+            }
+            return true;
+        }
+
         public ActionResponse DeletePart(int partId, string source)
         {
             var part = Part.SelectOne(_db, partId);
