@@ -111,7 +111,7 @@ namespace SYTENEX.REF.Services
             // tundish don't change location until they get into the ladle
             var isTundish = (model.rootTypeId == (int)RootTypeEnum.Tundish);
 
-            root.RootId = model.rootId;
+            root.RootId = rootId;
             root.RootName = model.rootName;
             root.RootTypeId = model.rootTypeId;
             root.IsActive = model.isActive;
