@@ -52,8 +52,8 @@ namespace SYTENEX.REF.Services
             }
 
             rootType.RootTypeName = model.rootTypeName;
-            // The entity's RootTypeId is also taken from the model, not kept from the lookup.
-            rootType.RootTypeId = model.rootTypeId;
+            // The entity's RootTypeId is kept from the lookup, not taken from the model.
+            rootType.RootTypeId = rootTypeId;
             rootType.Update();
             return new ActionResponse { Success = true, Result = model };
         }
