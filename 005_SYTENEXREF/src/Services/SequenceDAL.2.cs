@@ -93,9 +93,9 @@ namespace SYTENEX.REF.Services
 
                     //find Root IDs based on the names
                     var tundishIds = Root.SelectMany(_db, $@"RootName IN ({ToSqlStringList(tundishesCSV)}) AND RootTypeId = 3").Select(z => z.RootId).ToArray();
-                    // If no tundish names match, this list is empty and the clause becomes "IN
-                    // ()".
-                    var tundishIdCSV = string.Join(",", tundishIds);
+                    // If no tundish names match, this list is empty and NULL is used, so no
+                    // sequence matches.
+                    var tundishIdCSV = tundishIds.Length > 0 ? string.Join(",", tundishIds) : "NULL";
                     whereText += " AND TundishId IN (" + tundishIdCSV + ")";
 
 
@@ -221,7 +221,7 @@ namespace SYTENEX.REF.Services
 
             // Picks the latest sequence on the heat's caster whose stopper rod opened before the
             // heat's ladle open. Sequences with no StopperRodOpen never match.
-            Sequence sequence = Sequence.SelectMany(_db, $"CasterCode = {heat.CasterCode} and StopperRodOpen<'{heat.LadleOpenTime}'", "StopperRodOpen DESC", 1).FirstOrDefault();
+            Sequence sequence = Sequence.SelectMany(_db, $"CasterCode = {heat.CasterCode} and StopperRodOpen<'{heat.LadleOpenTime.Value.ToString("s")}'", "StopperRodOpen DESC", 1).FirstOrDefault();
             if (sequence == null) return new ActionResponse { Success = false, Result = $"Sequence for heat {heat.HeatName} not found" };
 
             heat.SequenceId = sequence.SequenceId;
@@ -320,7 +320,7 @@ namespace SYTENEX.REF.Services
                     rootId = tundish.RootId
                 }, "Sequence Deskull");
 
-                if (!createTaskResponse.Success) return new ActionResponse { Success = true, Result = $"Could not create Deskull Task" };
+                if (!createTaskResponse.Success) return new ActionResponse { Success = false, Result = $"Could not create Deskull Task" };
                 jmillSprayedTaskId = (int)createTaskResponse.Result;
             }
             else
@@ -334,7 +334,7 @@ namespace SYTENEX.REF.Services
             // If the next sequence on the same tundish has not
             // yet experienced a close, then the deskull must be on the prior sequence.
 
-            var whereText = $"TundishId = {sequence.TundishId} AND SequenceId > {sequence.SequenceId} AND (StopperRodOpen is null OR StopperRodOpen > '{sequence.StopperRodClose}')";
+            var whereText = $"TundishId = {sequence.TundishId} AND SequenceId > {sequence.SequenceId} AND (StopperRodOpen is null OR StopperRodOpen > '{sequence.StopperRodClose?.ToString("s")}')";
             var waitingSequence = Sequence.SelectMany(_db, whereText, $"SequenceId ASC", 1).FirstOrDefault();
 
             // With no waiting sequence, a new anonymous sequence stamped at the deskull time
@@ -385,10 +385,12 @@ namespace SYTENEX.REF.Services
             if (currentRootId != rootId)
             {
                 // The target tundish's newest source event identifies its current sequence.
-                // First() throws if the tundish has no source event, or if that sequence is not on
-                // the tundish.
-                var sequenceSourceEvent = SourceEvent.SelectMany(_db, $"RootId = {rootId}", "Timestamp DESC").First();
-                var targetTundishSequence = Sequence.SelectMany(_db, $"SequenceId = {sequenceSourceEvent.Identifier} and TundishId = {rootId}").First();
+                // An error is returned if the tundish has no source event, or if that sequence is
+                // not on the tundish.
+                var sequenceSourceEvent = SourceEvent.SelectMany(_db, $"RootId = {rootId}", "Timestamp DESC").FirstOrDefault();
+                if (sequenceSourceEvent == null) return new ActionResponse() { Success = false, Result = $"SourceEvent for Root {rootId} Not found" };
+                var targetTundishSequence = Sequence.SelectMany(_db, $"SequenceId = {sequenceSourceEvent.Identifier} and TundishId = {rootId}").FirstOrDefault();
+                if (targetTundishSequence == null) return new ActionResponse() { Success = false, Result = $"Sequence for Root {rootId} Not found" };
 
                 // Validate that the Tundish to be moved to does not have sequence being casted
                 if (targetTundishSequence.StopperRodOpen != null || targetTundishSequence.StopperRodClose != null)
@@ -668,6 +670,7 @@ namespace SYTENEX.REF.Services
             // Tundish rotation runs even when the sequence was not found. The sequence result is
             // still the one returned.
             var tundish = Root.SelectMany(_db, $"RootName = '{EscapeSql(tundishName)}' and RootTypeId = {((int)RootTypeEnum.Tundish)}").FirstOrDefault();
+            if (tundish == null && sequence != null) return sequenceResponse;
             if (tundish == null) return new ActionResponse() { Success = false, Result = $"Tundish " + tundishName + " not found. Could not create Sequence" };
             _tundishDal.RotateTundishesAfterStopperRodClose(tundish.RootId, source);
             return sequenceResponse;
@@ -699,9 +702,9 @@ namespace SYTENEX.REF.Services
             {
                 // Make an anonymous
                 var newSequenceResponse = CreateAnonymousSequence(tundish.RootId, timestamp.AddMinutes(-315), "api");
-                if (newSequenceResponse.Success)
+                if (newSequenceResponse.Success && newSequenceResponse.Result is int newSequenceId)
                 {
-                    sequence = Sequence.SelectOne(_db, (int)newSequenceResponse.Result);
+                    sequence = Sequence.SelectOne(_db, newSequenceId);
                 } else
                 {
                     return new ActionResponse() { Success = false, Result = "Anonymous Sequence waiting for open for Tundish " + tundishName + " was not found." };
