@@ -108,6 +108,8 @@ public class SequenceJobTests : IClassFixture<RefApi>
 
         // Builds with a time first, the ones without any last, whatever their ids.
         Assert.Equal(new[] { cast, waiting }, (await List(tundish.Name)).Select(Id));
+        // Only unknown tundish names: no builds, in the same shape.
+        Assert.Empty(await List(Unique("T")));
 
         var (status, body) = await Call(HttpMethod.Get, $"/Sequence/all-by-tundish?sequenceName={name[..^1]}*");
         Assert.Equal(HttpStatusCode.OK, status);
@@ -309,6 +311,10 @@ public class SequenceJobTests : IClassFixture<RefApi>
         Assert.Equal("Root 987654321 Not found", unknown.Body.GetProperty("result").GetString());
         Assert.Equal(HttpStatusCode.BadRequest, refused.Status);
         Assert.StartsWith($"Tundish {casting.Name} is not prepared to receive", refused.Body.GetProperty("result").GetString());
+        // A tundish with no build yet has none to receive the sequence.
+        var bare = await Call(HttpMethod.Patch, $"/Sequence/{moved}/tundish", new() { ["tundishId"] = NewTundish().Id.ToString() });
+        Assert.Equal(HttpStatusCode.BadRequest, bare.Status);
+        Assert.False(bare.Body.GetProperty("success").GetBoolean());
     }
 
     [Fact]

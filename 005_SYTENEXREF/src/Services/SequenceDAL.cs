@@ -60,7 +60,7 @@ namespace SYTENEX.REF.Services
                     // is quoted again. The names are then turned into Tundish root ids.
                     var names = string.Join(",", tundishesCSV.Split(',').Select(z => "'" + SqlText(z.Trim().Trim('\'')) + "'"));
                     var rootIds = Root.SelectMany(_db, $"RootName IN ({names}) AND RootTypeId = {(int)RootTypeEnum.Tundish}").Select(z => z.RootId).ToArray();
-                    var ids = string.Join(",", rootIds);
+                    var ids = rootIds.Length == 0 ? "NULL" : string.Join(",", rootIds);
                     filter += " AND TundishId IN (" + ids + ")";
                 }
                 if (!string.IsNullOrEmpty(interval))
@@ -176,7 +176,7 @@ namespace SYTENEX.REF.Services
             // Takes the latest sequence on the same caster that opened before the heat's ladle
             // opened. Example: opens at 08:00 and 12:00 with a ladle opening at 13:10 pick the
             // 12:00 sequence.
-            var seq = Sequence.SelectMany(_db, $"CasterCode = {heat.CasterCode} and StopperRodOpen<'{heat.LadleOpenTime}'", "StopperRodOpen DESC", 1).FirstOrDefault();
+            var seq = Sequence.SelectMany(_db, $"CasterCode = {heat.CasterCode} and StopperRodOpen<'{heat.LadleOpenTime.Value.ToString("s")}'", "StopperRodOpen DESC", 1).FirstOrDefault();
             if (seq == null)
             {
                 return new ActionResponse { Success = false, Result = $"Sequence for heat {heat.HeatName} not found" };
@@ -270,7 +270,7 @@ namespace SYTENEX.REF.Services
                 var taskResponse = _taskDAL.CreateTask(new CreateTaskModel { tgiId = tgiId, componentTypeId = deskullComponent.ComponentTypeId, rootId = tundishs.RootId }, "Sequence Deskull");
                 if (!taskResponse.Success)
                 {
-                    return new ActionResponse { Success = true, Result = $"Could not create Deskull Task" };
+                    return new ActionResponse { Success = false, Result = $"Could not create Deskull Task" };
                 }
                 deskullTaskId = (int)taskResponse.Result;
             }
@@ -282,7 +282,7 @@ namespace SYTENEX.REF.Services
             var taskMetricResponse = _taskDAL.UpsertTaskMetric(deskullTaskId, (int)MetricsEnum.DeskullType, deskullType ?? 1, "Sequence Deskull");
             // The next build is the first later sequence of the same tundish that either has not
             // opened or opened after this one closed.
-            var filterSeq = $"TundishId = {seq.TundishId} AND SequenceId > {seq.SequenceId} AND (StopperRodOpen is null OR StopperRodOpen > '{seq.StopperRodClose}')";
+            var filterSeq = $"TundishId = {seq.TundishId} AND SequenceId > {seq.SequenceId} AND (StopperRodOpen is null OR StopperRodOpen > '{seq.StopperRodClose?.ToString("s")}')";
             var nextSeq = Sequence.SelectMany(_db, filterSeq, "SequenceId ASC", 1).FirstOrDefault();
             if (nextSeq == null)
             {
@@ -342,7 +342,11 @@ namespace SYTENEX.REF.Services
             {
                 //Need to move all pouring records from sequence to last sequence of destination
                 //First locate the tundish last sequence:
-                var sequenceSE = SourceEvent.SelectMany(_db, $"RootId = {rootId}", "Timestamp DESC").First();
+                var sequenceSE = SourceEvent.SelectMany(_db, $"RootId = {rootId}", "Timestamp DESC").FirstOrDefault();
+                if (sequenceSE == null)
+                {
+                    return new ActionResponse { Success = false, Result = $"Tundish {tundish.RootName} has no sequence to receive Sequence {seq.SequenceName ?? seq.SequenceId.ToString()}" };
+                }
                 var lastSeqDest = Sequence.SelectMany(_db, $"SequenceId = {sequenceSE.Identifier} and TundishId = {rootId}").First();
 
                 //Check move is allowed:
@@ -1165,6 +1169,10 @@ WHERE s.UnusedTime IS NOT NULL AND ({0})";
             var tundish = Root.SelectMany(_db, $"RootName = '{SqlText(tundishName)}' and RootTypeId = {(int)RootTypeEnum.Tundish}").FirstOrDefault();
             if (tundish == null)
             {
+                if (seq != null)
+                {
+                    return response;
+                }
                 return new ActionResponse { Success = false, Result = "Tundish " + tundishName + " not found. Could not create Sequence" };
             }
             // An inactive named tundish falls back to the sequence's own tundish. If that one is
@@ -1250,9 +1258,9 @@ WHERE s.UnusedTime IS NOT NULL AND ({0})";
             {
                 // Create an Anonymous sequence 315 minutes before timestamp:
                 var response = CreateAnonymousSequence(tundish.RootId, timestamp.AddMinutes(-315), "api");
-                if (response.Success)
+                if (response.Success && response.Result is int newSequenceId)
                 {
-                    seq = Sequence.SelectOne(_db, (int)response.Result);
+                    seq = Sequence.SelectOne(_db, newSequenceId);
                 }
                 else
                 {
