@@ -165,7 +165,7 @@ namespace SYTENEX.REF.Services
             catch (Exception ex)
             {
                 _log.LogError(ex, $" Error in Change Part State");
-                return new ActionResponse { Success = false, Result = $"set Part {partId} to OOS with Comments: {model.Comments} error {ex.Message}" };
+                return new ActionResponse { Success = false, Result = $"set Part {partId} to OOS with Comments: {model?.Comments} error {ex.Message}" };
             }
         }
 
