@@ -238,8 +238,8 @@ namespace SYTENEX.REF.Services
                 var deleteResult = task.Delete();
 
                 // Runs even when the delete failed; it uses the time captured before deletion and
-                // the root of the task group instance.
-                Helpers.UpdateDressCache(_db, tgi.RootId, oldPerformTime);
+                // the root of the task.
+                Helpers.UpdateDressCache(_db, task.RootId, oldPerformTime);
 
                 if (deleteResult)
                 {
@@ -285,8 +285,13 @@ namespace SYTENEX.REF.Services
 
             // Unlike UpdateTask, only values present in the model are applied; absent ones keep
             // the stored data.
+            var cacheFromTime = task.PerformTime;
             if (model.PerformTime.HasValue)
             {
+                if (cacheFromTime == null || model.PerformTime < cacheFromTime)
+                {
+                    cacheFromTime = model.PerformTime;
+                }
                 task.PerformTime = model.PerformTime;
             }
             if (model.Comments != null)
@@ -386,9 +391,9 @@ namespace SYTENEX.REF.Services
             }
 
             Helpers.LogRootEvent(_db, root, RootEventTypeEnum.UpdateTask, $" Root {root.RootName} | Component {componentType.ComponentTypeName} PerformTime {task.PerformTime}  Comments {task.Comments}  RemoveComments {task.RemoveComments} | PartId {task.PartId} | Quantity {task.Quantity}  Workers {operatorNames} by {source} ");
-            Helpers.UpdateDressCache(_db, root.RootId, task.PerformTime);
-            // Dress cache and tundish metrics are refreshed from the task's final perform time,
-            // after all writes.
+            Helpers.UpdateDressCache(_db, root.RootId, cacheFromTime);
+            // The dress cache is refreshed from the earlier of the old and new perform times, and
+            // tundish metrics from the task's final perform time, after all writes.
             Helpers.UpdateTundishMetrics(_db, root.RootId, task.PerformTime);
 
             return new ActionResponse { Success = true };
