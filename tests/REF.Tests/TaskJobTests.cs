@@ -242,6 +242,11 @@ public class TaskJobTests : IClassFixture<RefApi>
         Assert.Empty(Rows($"SELECT TaskId FROM Task WHERE TaskId = {taskId} UNION ALL SELECT TaskId FROM TaskWorker WHERE TaskId = {taskId}"));
         Assert.Equal(400, again);
         Assert.Equal($"The task #{taskId} does not exist.", body.GetProperty("result").GetString());
+
+        // A task without a task group instance is deleted too.
+        Execute("INSERT INTO Task (RootId, ComponentTypeId, PerformTime) VALUES (13303, 13301, '2031-01-02 16:00')");
+        var loose = Rows("SELECT MAX(TaskId) FROM Task WHERE RootId = 13303 AND TaskGroupInstanceId IS NULL").Single();
+        Assert.Equal(200, (await Send(HttpMethod.Delete, $"/Task/{loose}")).Status);
     }
 
     [Fact]

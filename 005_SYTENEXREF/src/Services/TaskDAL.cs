@@ -320,8 +320,8 @@ namespace SYTENEX.REF.Services
                 _db.Execute($"DELETE FROM REF.DressCache where TaskId = {task.TaskId}");
                 bool result = task.Delete();
                 // The rebuild runs whether or not the delete succeeded. It takes its RootId from
-                // the task group instance.
-                Helpers.UpdateDressCache(_db, tgi.RootId, performUpdate);
+                // the task.
+                Helpers.UpdateDressCache(_db, task.RootId, performUpdate);
                 if (result)
                 {
                     return new ActionResponse
@@ -376,8 +376,11 @@ namespace SYTENEX.REF.Services
             }
             var root = Root.SelectOne(_db, task.RootId);
             var componentType = ComponentType.SelectOne(_db, task.ComponentTypeId);
+            var cacheFromTime = task.PerformTime;
             if(model.PerformTime.HasValue)
                 task.PerformTime = model.PerformTime.Value;
+            if(cacheFromTime == null || task.PerformTime < cacheFromTime)
+                cacheFromTime = task.PerformTime;
             if(model.Comments != null)
                 task.Comments = model.Comments;
             // An explicit PartId wins over PartName. A name with no matching part is logged and
@@ -464,7 +467,7 @@ namespace SYTENEX.REF.Services
             $" Root {root.RootName} | Component {componentType.ComponentTypeName} PerformTime {task.PerformTime}  Comments {task.Comments}  RemoveComments {task.RemoveComments} | PartId {task.PartId} | Quantity {task.Quantity}  Workers {operatorsN} by {source} ");
 
 
-            Helpers.UpdateDressCache(_db, root.RootId, task.PerformTime);
+            Helpers.UpdateDressCache(_db, root.RootId, cacheFromTime);
             Helpers.UpdateTundishMetrics(_db, root.RootId, task.PerformTime);
 
 
