@@ -46,12 +46,20 @@ namespace SYTENEX.REF.Services
         }
 
         /// <summary>
-        /// SelectOne must find the instance, since task.SourceEventId is read without a null check.
+        /// Returns a failed response when no instance has the given id.
         /// </summary>
         public ActionResponse GetTaskGroupInstanceById(int tgiId)
         {
             List<vTGIWithMetrics> vtasks = vTGIWithMetrics.SelectMany(_db, $"TaskGroupInstanceId = {tgiId}");
             TaskGroupInstance task = TaskGroupInstance.SelectOne(_db, tgiId);
+            if (task == null)
+            {
+                return new ActionResponse
+                {
+                    Success = false,
+                    Result = "task group instance " + tgiId + " not found"
+                };
+            }
             
             TaskGroupInstanceDTO dto = new TaskGroupInstanceDTO(task, vtasks);
 
@@ -72,7 +80,7 @@ namespace SYTENEX.REF.Services
         }
 
         /// <summary>
-        /// Root and task group are looked up but not null-checked, and the internal method
+        /// Root and task group are looked up and must both be found, since the internal method
         /// dereferences both.
         /// </summary>
         public ActionResponse CreateOrFirstTGI(int taskGroupId, int rootId, int locationId, DateTime timestamp)
@@ -80,6 +88,15 @@ namespace SYTENEX.REF.Services
             TaskGroup taskGroup = TaskGroup.SelectMany(_db, $"TaskGroupId = {taskGroupId}").FirstOrDefault();
             Root root = Root.SelectMany(_db, $"RootId = {rootId}").FirstOrDefault();
             Location location = Location.SelectOne(_db, locationId);
+
+            if (taskGroup == null || root == null)
+            {
+                return new ActionResponse
+                {
+                    Success = false,
+                    Result = taskGroup == null ? "taskgroup " + taskGroupId + " not found" : "root " + rootId + " not found"
+                };
+            }
 
             TGICreationResult result = CreateOrFirstTGIInternal(root, taskGroup, location, timestamp);
 
@@ -167,7 +184,8 @@ namespace SYTENEX.REF.Services
         private TGICreationResult CreateOrFirstTGIInternal(Root root, TaskGroup taskGroup, Location location, DateTime timestamp)
         {
             // Find the most recent source event for this root. The newly created TGI will be bound to this source event.
-            string filter = $"RootId={root.RootId} and [Timestamp]<='{timestamp.ToUniversalTime()}'";
+            timestamp = timestamp.ToUniversalTime();
+            string filter = $"RootId={root.RootId} and [Timestamp]<='{timestamp}'";
             // Only the latest event at or before the timestamp counts, so a TGI attaches to the
             // last heat or sequence before it.
             SourceEvent sourceEvent = SourceEvent.SelectMany(_db, filter, "[Timestamp] desc").FirstOrDefault();
@@ -260,12 +278,19 @@ namespace SYTENEX.REF.Services
         }
 
         /// <summary>
-        /// A null locationId clears the location. The instance must exist, since it is not
-        /// null-checked.
+        /// A null locationId clears the location. A missing instance gives a failed response.
         /// </summary>
         public ActionResponse UpdateTaskGroupInstanceLocation(int tgiId, int? locationId)
         {
             TaskGroupInstance? tgi = TaskGroupInstance.SelectOne(_db, tgiId);
+            if (tgi == null)
+            {
+                return new ActionResponse
+                {
+                    Success = false,
+                    Result = "task group instance " + tgiId + " not found"
+                };
+            }
             tgi.LocationId = locationId;
             tgi.Update();
 
