@@ -198,6 +198,13 @@ public class TaskJobTests : IClassFixture<RefApi>
         Assert.Equal("CT13300 Gate", Assert.Single(tgi.GetProperty("tasks").EnumerateArray()).GetProperty("componentTypeName").GetString());
         Assert.Contains("CT13300 Gate", withTasks.GetProperty("tasks").GetString());
         Assert.Contains(list.EnumerateArray(), t => t.GetProperty("taskGroupInstanceId").GetInt32() == tgiId);
+
+        // An unknown instance, root or task group is answered with success false, not a 500.
+        var (unknownStatus, unknown) = await Send(HttpMethod.Get, "/task-group-instance/0");
+        Assert.Equal((200, "task group instance 0 not found"), (unknownStatus, unknown.GetProperty("result").GetString()));
+        Assert.Equal(200, (await Send(HttpMethod.Patch, "/task-group-instance/0", Form(("locationId", "13301")))).Status);
+        var (noRoot, _) = await Send(HttpMethod.Post, "/task-group-instance", Json("""{"taskGroupId":13300,"rootId":13399,"locationId":13300,"timestamp":"2031-01-01T12:00:00"}"""));
+        Assert.Equal(400, noRoot);
     }
 
     [Fact]

@@ -40,6 +40,10 @@ namespace SYTENEX.REF.Services
            var vtgiWithMetrics = vTGIWithMetrics.SelectMany(_db, $"TaskGroupInstanceId = {tgiId}");
 
             var tgi = TaskGroupInstance.SelectOne(_db, tgiId);
+            if (tgi == null)
+            {
+                return new ActionResponse { Success = false, Result = $"task group instance {tgiId} not found" };
+            }
             var dto = new TaskGroupInstanceDTO(tgi, vtgiWithMetrics);
 
             var sourceEvent = SourceEvent.SelectOne(_db, tgi.SourceEventId);
@@ -58,6 +62,14 @@ namespace SYTENEX.REF.Services
             var root = Root.SelectMany(_db, $"RootId = {rootId}").FirstOrDefault();
             var location = Location.SelectOne(_db, locationId);
 
+            if (taskGroup == null)
+            {
+                return new ActionResponse { Success = false, Result = $"taskgroup {taskGroupId} not found" };
+            }
+            if (root == null)
+            {
+                return new ActionResponse { Success = false, Result = $"root {rootId} not found" };
+            }
 
             var result = CreateOrFirstTGIInternal( root, taskGroup,location,timestamp);   
             return new ActionResponse { Success = true, Result = result };
@@ -107,7 +119,8 @@ namespace SYTENEX.REF.Services
 
         private TGICreationResult CreateOrFirstTGIInternal(Root root, TaskGroup taskGroup, Location? location, DateTime timestamp)
         {
-           string sourceEventWhere = $"RootId={root.RootId} and [Timestamp]<='{timestamp.ToUniversalTime()}'";
+           timestamp = timestamp.ToUniversalTime();
+           string sourceEventWhere = $"RootId={root.RootId} and [Timestamp]<='{timestamp}'";
             var sourceEvent = SourceEvent.SelectMany(_db, sourceEventWhere, "[Timestamp] desc").FirstOrDefault();
             if (sourceEvent == null)
             {
@@ -171,6 +184,10 @@ namespace SYTENEX.REF.Services
         public ActionResponse UpdateTaskGroupInstanceLocation(int tgiId, int? locationId)
         {
             var tgi = TaskGroupInstance.SelectOne(_db, tgiId);
+            if (tgi == null)
+            {
+                return new ActionResponse { Success = false, Result = $"task group instance {tgiId} not found" };
+            }
             tgi.LocationId = locationId;
             tgi.Update();
             return new ActionResponse { Success = true, Result = null };
