@@ -49,7 +49,7 @@ namespace SYTENEX.REF.Services
                 return new ActionResponse { Success = false, Result = $"componentTypeId {componentTypeId} not found" };
             }
 
-            type.ComponentTypeId = model.componentTypeId;
+            type.ComponentTypeId = componentTypeId;
             type.ComponentTypeName = model.componentTypeName;
             type.RootTypeId = model.rootTypeId;
             type.IsRepair = model.isRepair;
@@ -90,14 +90,14 @@ namespace SYTENEX.REF.Services
 
         public ActionResponse UpdatePartComponentTypes(int componentTypeId, string parts, string username)
         {
+            var arr = parts.Split(",", StringSplitOptions.RemoveEmptyEntries).Select(s => int.Parse(s)).ToArray();
             // delete existing parts
             PartComponentType.Delete(_db, $"ComponentTypeId = {componentTypeId}");
-            var arr = parts.Split(",", StringSplitOptions.RemoveEmptyEntries).ToArray();
 
             foreach (var item in arr)
             {
                 var partComponent = new PartComponentType(_db);
-                partComponent.PartId = int.Parse(item);
+                partComponent.PartId = item;
                 partComponent.ComponentTypeId = componentTypeId;
                 partComponent.Insert();
             }
