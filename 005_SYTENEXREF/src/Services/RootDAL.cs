@@ -92,7 +92,7 @@ namespace SYTENEX.REF.Services
             // A model of type 3 keeps the stored location and state. Any other type gets a fresh
             // queue location and state 204 on every update.
             bool wasBroken = model.rootTypeId == 3;
-            root.RootId= model.rootId;
+            root.RootId= rootId;
             root.RootName = model.rootName;
             root.RootTypeId = model.rootTypeId;
             root.IsActive = model.isActive;
