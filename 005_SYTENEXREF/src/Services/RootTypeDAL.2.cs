@@ -67,9 +67,8 @@ namespace SYTENEX.REF.Services
                 };
             }
             p.RootTypeName = model.rootTypeName;
-            // The id is taken from the model, so it may differ from the rootTypeId used to find
-            // the row.
-            p.RootTypeId = model.rootTypeId;
+            // The id is kept from the lookup, not taken from the model.
+            p.RootTypeId = rootTypeId;
             p.Update();
             return new ActionResponse() { Success = true, Result = model };
         }
