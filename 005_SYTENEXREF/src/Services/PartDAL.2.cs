@@ -125,6 +125,14 @@ namespace SYTENEX.REF.Services
                     Result = "Part " + model.partName + " needs at least one component type"
                 };
             }
+            if (model.componentTypeIds.Split(",").Any(s => !int.TryParse(s, out _)))
+            {
+                return new ActionResponse()
+                {
+                    Success = false,
+                    Result = "Part " + model.partName + " has an invalid component type list"
+                };
+            }
 
             var p = new Part(_db);
             p.PartName = partName;
@@ -143,8 +151,7 @@ namespace SYTENEX.REF.Services
                 };
             }
             var id = ir.Identity32.Value;
-            // The result is ignored; a bad id in the list throws after the part row already
-            // exists.
+            // The result is ignored; the list was checked before the part row was inserted.
             UpdatePartComponentTypes(id, model.componentTypeIds, source);
             // A refurbishment row is written only when an arrival date is given, so later
             // PutInService calls need an earlier row.
@@ -164,13 +171,17 @@ namespace SYTENEX.REF.Services
         /// </summary>
         public ActionResponse UpdatePartComponentTypes(int partId, string componentTypes, string username)
         {
-            PartComponentType.Delete(_db, $"PartId = {partId}");
             var componentTypeArray = componentTypes.Split(",").ToArray();
+            // Blanks or non-numbers such as "3,,7" or "3, x" reject the whole list before any
+            // link is removed.
+            if (componentTypeArray.Any(s => !int.TryParse(s, out _)))
+            {
+                return new ActionResponse() { Success = false, Result = $"Component type list for partId {partId} is invalid" };
+            }
+            PartComponentType.Delete(_db, $"PartId = {partId}");
             foreach (var typeId in componentTypeArray)
             {
                 var pct = new PartComponentType(_db);
-                // int.Parse throws on blanks or non-numbers such as "3,,7" or "3, x"; rows
-                // inserted before the failure remain.
                 pct.ComponentTypeId = int.Parse(typeId);
                 pct.PartId = partId;
                 pct.Insert();
