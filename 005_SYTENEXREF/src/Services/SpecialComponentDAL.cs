@@ -196,7 +196,7 @@ namespace SYTENEX.REF.Services
             {
                 _log.LogError(ex, " Error in Change Part State");
                 return new ActionResponse
-                            { Success = false, Result = $"set Part {partId} to OOS with Comments: {model.Comments} error {ex.Message}" };
+                            { Success = false, Result = $"set Part {partId} to OOS with Comments: {model?.Comments} error {ex.Message}" };
             }
         }
 
