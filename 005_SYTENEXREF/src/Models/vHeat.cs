@@ -1696,7 +1696,7 @@ namespace SYTENEX.REF.Models
 			if (this.IsDumpedDirty)
 			{
 				sqlColumns += string.Format("{0}IsDumped", delimitter);
-				sqlValues += string.Format("{0}{1}", delimitter, _IsDumped);
+				sqlValues += string.Format("{0}{1}", delimitter, _IsDumped ? 1 : 0);
 				delimitter = ",";
 			}
 
@@ -2277,7 +2277,7 @@ namespace SYTENEX.REF.Models
 				if (this.IsDumpedDirty)
 				{
 					dirty = true;
-					sqlWhat = string.Format("{0}IsDumped = {1}", delimitter, _IsDumped);
+					sqlWhat = string.Format("{0}IsDumped = {1}", delimitter, _IsDumped ? 1 : 0);
 					delimitter = ",";
 					sqlText += sqlWhat;
 				}
@@ -2711,7 +2711,7 @@ namespace SYTENEX.REF.Models
 
 			if (_IsDumped != _IsDumped_ORIG)
 			{
-				sqlWhat = string.Format("{0}IsDumped = {1}", delimitter, _IsDumped);
+				sqlWhat = string.Format("{0}IsDumped = {1}", delimitter, _IsDumped ? 1 : 0);
 				delimitter = ",";
 				sqlText += sqlWhat;
 			}
