@@ -1398,7 +1398,7 @@ namespace SYTENEX.REF.Models
             }
 
 
-            sqlCommand += " " + where;
+            sqlCommand += " WHERE " + where;
 
             if (separator.Length > 0)
             {
