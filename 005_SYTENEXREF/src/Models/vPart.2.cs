@@ -1372,6 +1372,28 @@ namespace SYTENEX.REF.Models
 			if (stringDelimiter.Length > 0)
 			{
 				success = database.ExecuteUpdate(sqlUpdate) > 0;
+				if (success)
+				{
+					_PartId_ORIG = _PartId;
+					_PartName_ORIG = _PartName;
+					_Description_ORIG = _Description;
+					_SKU_ORIG = _SKU;
+					_Unit_ORIG = _Unit;
+					_RootId_ORIG = _RootId;
+					_PartLifeStateId_ORIG = _PartLifeStateId;
+					_PartStateId_ORIG = _PartStateId;
+					_RefurbishRequiredByWorkerId_ORIG = _RefurbishRequiredByWorkerId;
+					_RefurbishRequiredDate_ORIG = _RefurbishRequiredDate;
+					_DepartureDate_ORIG = _DepartureDate;
+					_EstimatedArrivalDate_ORIG = _EstimatedArrivalDate;
+					_ArrivalDate_ORIG = _ArrivalDate;
+					_Comments_ORIG = _Comments;
+					_IsActive_ORIG = _IsActive;
+					_ComponentTypeIds_ORIG = _ComponentTypeIds;
+					_IsTracked_ORIG = _IsTracked;
+					_Vendor_ORIG = _Vendor;
+					_RefurbishVendor_ORIG = _RefurbishVendor;
+				}
 			}
 			return success;
 		}
