@@ -1067,7 +1067,7 @@ namespace SYTENEX.REF.Models
             if (IsActiveDirty)
             {
                     sqlColumns += string.Format("{0}IsActive", delimiterInsert);
-					sqlValues += string.Format("{0}{1}", delimiterInsert, this._IsActive?.ToString() ?? "null");
+					sqlValues += string.Format("{0}{1}", delimiterInsert, (this._IsActive.HasValue ? (this._IsActive.Value ? "1" : "0") : "null"));
                     delimiterInsert = ",";
             }
 
@@ -1420,7 +1420,7 @@ namespace SYTENEX.REF.Models
                     }
                     else
                     {
-                        sqlSET = string.Format("{0}IsActive = {1}", delimiterUpdate, this._IsActive);
+                        sqlSET = string.Format("{0}IsActive = {1}", delimiterUpdate, (this._IsActive.Value ? 1 : 0));
                     }
 
                     delimiterUpdate = ",";
@@ -1710,7 +1710,7 @@ namespace SYTENEX.REF.Models
 
 				            if (_IsActive != _IsActive_ORIG)
             {
-                sqlSET = string.Format("{0}IsActive = {1}", columnDelimiter, this._IsActive?.ToString() ?? "NULL");
+                sqlSET = string.Format("{0}IsActive = {1}", columnDelimiter, (this._IsActive.HasValue ? (this._IsActive.Value ? "1" : "0") : "NULL"));
                 columnDelimiter = ",";
 
                 sql += sqlSET;
