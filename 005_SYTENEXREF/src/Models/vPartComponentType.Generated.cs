@@ -820,7 +820,7 @@ namespace SYTENEX.REF.Models {
 			if (this.IsActiveDirty) {
 
 				sqlColumns += string.Format("{0}IsActive", columnPrefix);
-				sqlValues += string.Format("{0}{1}", columnPrefix, this._IsActive?.ToString() ?? "NULL");
+				sqlValues += string.Format("{0}{1}", columnPrefix, this._IsActive.HasValue ? (this._IsActive.Value ? "1" : "0") : "NULL");
 				columnPrefix = ",";
 			}
 
@@ -1080,7 +1080,7 @@ namespace SYTENEX.REF.Models {
 						sqlColumns = string.Format("{0}IsActive = NULL", columnPrefix, this._IsActive);
 					}
 					else {
-						sqlColumns = string.Format("{0}IsActive = {1}", columnPrefix, this._IsActive);
+						sqlColumns = string.Format("{0}IsActive = {1}", columnPrefix, this._IsActive.Value ? 1 : 0);
 					}
 					columnPrefix = ",";
 					updateStatement += sqlColumns;
@@ -1288,7 +1288,7 @@ namespace SYTENEX.REF.Models {
 			}
 
 			if (this._IsActive != this._IsActive_ORIG) {
-				sqlColumns = string.Format("{0}IsActive = {1}", columnPrefix, this._IsActive?.ToString() ?? "NULL");
+				sqlColumns = string.Format("{0}IsActive = {1}", columnPrefix, this._IsActive.HasValue ? (this._IsActive.Value ? "1" : "0") : "NULL");
 				columnPrefix = ",";
 				updateStatement += sqlColumns;
 			}
