@@ -1731,7 +1731,7 @@ namespace SYTENEX.REF.Models
 
 			}
 
-			sqlStmt += $" {where}";
+			sqlStmt += $" WHERE {where}";
 
 			if (sep.Length > 0)
 			{
