@@ -1156,7 +1156,7 @@ namespace SYTENEX.REF.Models
             }
             if (_IsRepair != _IsRepair_ORIG)
             {
-                sqlColumnStatement = string.Format("{0}IsRepair = {1}", delimiter, _IsRepair?.ToString() ?? "NULL");
+                sqlColumnStatement = string.Format("{0}IsRepair = {1}", delimiter, _IsRepair == null ? "NULL" : ((bool)_IsRepair ? "1" : "0"));
                 delimiter = ",";
                 sqlStatement += sqlColumnStatement;
             }
