@@ -257,8 +257,8 @@ namespace SYTENEX.REF.Models
             {
                 sqlInsertColumns += string.Format ("{0}TaskGroupName", delimiter);
 				string escapeString = this.TaskGroupName;
-				escapeString = escapeString.Replace("'", "''");
-                sqlInsertValues += string.Format ("{0}'{1}'", delimiter, escapeString);
+				escapeString = escapeString?.Replace("'", "''");
+                sqlInsertValues += escapeString == null ? string.Format ("{0}null", delimiter) : string.Format ("{0}'{1}'", delimiter, escapeString);
 				delimiter = ",";
 			}
 
@@ -365,8 +365,8 @@ namespace SYTENEX.REF.Models
 					else
 					{
 						string escapeString = this.TaskGroupName;
-						escapeString = escapeString.Replace("'", "''");
-						sqlUpdateValues = string.Format ("{0}TaskGroupName = '{1}'", delimiter, escapeString);
+						escapeString = escapeString?.Replace("'", "''");
+						sqlUpdateValues = escapeString == null ? string.Format ("{0}TaskGroupName = NULL", delimiter) : string.Format ("{0}TaskGroupName = '{1}'", delimiter, escapeString);
 					}
 					delimiter = ",";
 					sqlUpdate += sqlUpdateValues;
@@ -476,8 +476,8 @@ namespace SYTENEX.REF.Models
 			if (this._TaskGroupName!= this._TaskGroupName_ORIG)
 			{
 				string escapeString = this.TaskGroupName;
-				escapeString = escapeString.Replace("'", "''");
-				sqlUpdateValues = string.Format ("{0}TaskGroupName = '{1}'", delimiter, escapeString);
+				escapeString = escapeString?.Replace("'", "''");
+				sqlUpdateValues = escapeString == null ? string.Format ("{0}TaskGroupName = NULL", delimiter) : string.Format ("{0}TaskGroupName = '{1}'", delimiter, escapeString);
 				delimiter = ",";
 				sqlUpdate += sqlUpdateValues;
 			}
