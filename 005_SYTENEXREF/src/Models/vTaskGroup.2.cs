@@ -366,8 +366,8 @@ namespace SYTENEX.REF.Models
             {
                 sqlColumns += string.Format("{0}TaskGroupName", sqlComma);
                 String val_TaskGroupName = TaskGroupName;
-                val_TaskGroupName= val_TaskGroupName.Replace("'","''");
-                sqlValues += string.Format("{0}'{1}'", sqlComma, val_TaskGroupName);
+                val_TaskGroupName= val_TaskGroupName?.Replace("'","''");
+                sqlValues += val_TaskGroupName == null ? string.Format("{0}null", sqlComma) : string.Format("{0}'{1}'", sqlComma, val_TaskGroupName);
                 sqlComma = ",";
             }
             
@@ -478,8 +478,8 @@ namespace SYTENEX.REF.Models
                     else 
                     {
                         String val_TaskGroupName = TaskGroupName;
-                        val_TaskGroupName= val_TaskGroupName.Replace("'","''");
-                        sqlColumns = string.Format("{0}TaskGroupName = '{1}'", sqlComma, val_TaskGroupName);
+                        val_TaskGroupName= val_TaskGroupName?.Replace("'","''");
+                        sqlColumns = val_TaskGroupName == null ? string.Format("{0}TaskGroupName = NULL", sqlComma) : string.Format("{0}TaskGroupName = '{1}'", sqlComma, val_TaskGroupName);
                     }
                     sqlComma = ",";
                     sql += sqlColumns;
@@ -592,8 +592,8 @@ namespace SYTENEX.REF.Models
             if (_TaskGroupName != _TaskGroupName_ORIG) 
             {
                 String val_TaskGroupName = TaskGroupName;
-                val_TaskGroupName= val_TaskGroupName.Replace("'","''");
-                sqlColumns = string.Format("{0}TaskGroupName = '{1}'", sqlComma, val_TaskGroupName);
+                val_TaskGroupName= val_TaskGroupName?.Replace("'","''");
+                sqlColumns = val_TaskGroupName == null ? string.Format("{0}TaskGroupName = NULL", sqlComma) : string.Format("{0}TaskGroupName = '{1}'", sqlComma, val_TaskGroupName);
                 sqlComma = ",";
                 sqlCommand += sqlColumns;
             }
