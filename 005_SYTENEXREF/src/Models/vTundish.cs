@@ -1088,8 +1088,8 @@ namespace SYTENEX.REF.Models
           if(RootNameDirty)
           {
               strValues += string.Format("{0}RootName", strSeparator);
-            string rootName = RootName.Replace("'", "''");
-              strInsert += string.Format("{0}'{1}'", strSeparator, rootName);
+            string rootName = RootName?.Replace("'", "''");
+              strInsert += rootName == null ? string.Format("{0}null", strSeparator) : string.Format("{0}'{1}'", strSeparator, rootName);
             strSeparator = ",";
           }
 
@@ -1122,7 +1122,7 @@ namespace SYTENEX.REF.Models
           if(NeedsAttentionDirty)
           {
               strValues += string.Format("{0}NeedsAttention", strSeparator);
-              strInsert += string.Format("{0}{1}", strSeparator, this._NeedsAttention);
+              strInsert += string.Format("{0}{1}", strSeparator, this._NeedsAttention ? 1 : 0);
             strSeparator = ",";
           }
 
@@ -1462,8 +1462,8 @@ namespace SYTENEX.REF.Models
 					if(_RootName == Constants.UNDEFINEDSTRING) {
 						strColumnValue = string.Format("{0}RootName = NULL", strSeparator, this._RootName);
           } else { 
-					  string rootName = RootName.Replace("'", "''");
-						strColumnValue = string.Format("{0}RootName = '{1}'", strSeparator, rootName);
+					  string rootName = RootName?.Replace("'", "''");
+						strColumnValue = rootName == null ? string.Format("{0}RootName = NULL", strSeparator) : string.Format("{0}RootName = '{1}'", strSeparator, rootName);
 					} 
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
@@ -1505,7 +1505,7 @@ namespace SYTENEX.REF.Models
         if(NeedsAttentionDirty)
         {
           dirty=true;
-          strColumnValue = string.Format("{0}NeedsAttention = {1}", strSeparator, this._NeedsAttention);
+          strColumnValue = string.Format("{0}NeedsAttention = {1}", strSeparator, this._NeedsAttention ? 1 : 0);
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
         }
@@ -1908,8 +1908,8 @@ namespace SYTENEX.REF.Models
           sqlUPDATE += strColumnValue;
         } 
 				if(this._RootName != this._RootName_ORIG) { 
-					string rootName = RootName.Replace("'", "''");
-					strColumnValue = string.Format("{0}RootName = '{1}'", strSeparator, rootName);
+					string rootName = RootName?.Replace("'", "''");
+					strColumnValue = rootName == null ? string.Format("{0}RootName = NULL", strSeparator) : string.Format("{0}RootName = '{1}'", strSeparator, rootName);
 					strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
@@ -1930,7 +1930,7 @@ namespace SYTENEX.REF.Models
           sqlUPDATE += strColumnValue;
         } 
 				if(this._NeedsAttention != this._NeedsAttention_ORIG) { 
-          strColumnValue = string.Format("{0}NeedsAttention = {1}", strSeparator, this._NeedsAttention);
+          strColumnValue = string.Format("{0}NeedsAttention = {1}", strSeparator, this._NeedsAttention ? 1 : 0);
           strSeparator = ",";
           sqlUPDATE += strColumnValue;
         } 
@@ -2224,7 +2224,7 @@ namespace SYTENEX.REF.Models
 		  	List<vTundish> collection = new List<vTundish>();
 			  	foreach (DataRow row in table.Rows)
 			  	{
-				  	vTundish record = new vTundish(row);  // Initialize Tundish record from DataRow
+				  	vTundish record = new vTundish(db, row);  // Initialize Tundish record from DataRow
 				  	collection.Add(record);
 			  	}
 	
