@@ -838,8 +838,8 @@ namespace SYTENEX.REF.Models
             {
                 tableColumns += String.Format("{0}RootName", comma);
                 string RootNameForSQL = this.RootName;
-                RootNameForSQL = RootNameForSQL.Replace("'", "''");
-                tableValues += String.Format ("{0}'{1}'", comma, RootNameForSQL);
+                RootNameForSQL = RootNameForSQL?.Replace("'", "''");
+                tableValues += RootNameForSQL == null ? String.Format("{0}null", comma) : String.Format ("{0}'{1}'", comma, RootNameForSQL);
                 comma = ",";
             }
 
@@ -869,7 +869,7 @@ namespace SYTENEX.REF.Models
             if (NeedsAttentionDirty)
             {
                 tableColumns += String.Format("{0}NeedsAttention", comma);
-                tableValues += String.Format("{0}{1}", comma, _NeedsAttention);
+                tableValues += String.Format("{0}{1}", comma, _NeedsAttention ? 1 : 0);
                 comma = ",";
             }
 
@@ -1227,8 +1227,8 @@ namespace SYTENEX.REF.Models
                     else
                     {
                     string RootNameForSQL = this.RootName;
-                    RootNameForSQL = RootNameForSQL.Replace("'", "''");
-                    tableValues = String.Format ("{0}RootName = '{1}'", comma, RootNameForSQL);
+                    RootNameForSQL = RootNameForSQL?.Replace("'", "''");
+                    tableValues = RootNameForSQL == null ? String.Format("{0}RootName = NULL", comma) : String.Format ("{0}RootName = '{1}'", comma, RootNameForSQL);
                     }
                     comma = ",";
                     sqlUpdate += tableValues;
@@ -1278,7 +1278,7 @@ namespace SYTENEX.REF.Models
                 if (NeedsAttentionDirty)
                 {
                     dirty = true; 
-                    tableValues = String.Format ("{0}NeedsAttention = {1}", comma, _NeedsAttention);
+                    tableValues = String.Format ("{0}NeedsAttention = {1}", comma, _NeedsAttention ? 1 : 0);
                     comma = ",";
                     sqlUpdate += tableValues;
                 
@@ -1762,8 +1762,8 @@ namespace SYTENEX.REF.Models
             if (_RootName != _RootName_ORIG)
             {
                 string RootNameForSQL = this.RootName;
-                RootNameForSQL = RootNameForSQL.Replace("'", "''");
-                tableValues = String.Format ("{0}RootName = '{1}'", comma, RootNameForSQL);
+                RootNameForSQL = RootNameForSQL?.Replace("'", "''");
+                tableValues = RootNameForSQL == null ? String.Format("{0}RootName = NULL", comma) : String.Format ("{0}RootName = '{1}'", comma, RootNameForSQL);
                 comma = ",";
                  sqlUpdate += tableValues;
             }
@@ -1793,7 +1793,7 @@ namespace SYTENEX.REF.Models
 
             if (_NeedsAttention != _NeedsAttention_ORIG)
             {
-                tableValues = String.Format ("{0}NeedsAttention = {1}", comma, _NeedsAttention);
+                tableValues = String.Format ("{0}NeedsAttention = {1}", comma, _NeedsAttention ? 1 : 0);
                 comma = ",";
                 sqlUpdate += tableValues;
             }
@@ -2134,7 +2134,7 @@ namespace SYTENEX.REF.Models
             foreach (DataRow row in dataTable.Rows)
             {
                 // Create a new record with only the selected columns
-                var record = new vTundish(row);
+                var record = new vTundish(db, row);
                 records.Add(record);
             }
 
