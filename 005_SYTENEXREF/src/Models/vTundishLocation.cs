@@ -378,6 +378,20 @@ public class vTundishLocation
 			this._SupervisorComments_ORIG = this._SupervisorComments;
 			this._OperatorComments = source.OperatorComments;
 			this._OperatorComments_ORIG = this._OperatorComments;
+			this._RefurbishRequiredDate = source.RefurbishRequiredDate;
+			this._RefurbishRequiredDate_ORIG = this._RefurbishRequiredDate;
+			this._RefurbishRequiredByWorkerName = source.RefurbishRequiredByWorkerName;
+			this._RefurbishRequiredByWorkerName_ORIG = this._RefurbishRequiredByWorkerName;
+			this._RefurbishVendorName = source.RefurbishVendorName;
+			this._RefurbishVendorName_ORIG = this._RefurbishVendorName;
+			this._DepartureDate = source.DepartureDate;
+			this._DepartureDate_ORIG = this._DepartureDate;
+			this._EstimatedArrivalDate = source.EstimatedArrivalDate;
+			this._EstimatedArrivalDate_ORIG = this._EstimatedArrivalDate;
+			this._ArrivalDate = source.ArrivalDate;
+			this._ArrivalDate_ORIG = this._ArrivalDate;
+			this._VendorStatusId = source.VendorStatusId;
+			this._VendorStatusId_ORIG = this._VendorStatusId;
 			this.mySQLObject = source.mySQLObject;
 		}
 	
