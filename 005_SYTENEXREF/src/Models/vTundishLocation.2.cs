@@ -446,6 +446,20 @@ namespace SYTENEX.REF.Models
 			_SupervisorComments_ORIG = _SupervisorComments;
 			_OperatorComments = source.OperatorComments;
 			_OperatorComments_ORIG = _OperatorComments;
+			_RefurbishRequiredDate = source.RefurbishRequiredDate;
+			_RefurbishRequiredDate_ORIG = _RefurbishRequiredDate;
+			_RefurbishRequiredByWorkerName = source.RefurbishRequiredByWorkerName;
+			_RefurbishRequiredByWorkerName_ORIG = _RefurbishRequiredByWorkerName;
+			_RefurbishVendorName = source.RefurbishVendorName;
+			_RefurbishVendorName_ORIG = _RefurbishVendorName;
+			_DepartureDate = source.DepartureDate;
+			_DepartureDate_ORIG = _DepartureDate;
+			_EstimatedArrivalDate = source.EstimatedArrivalDate;
+			_EstimatedArrivalDate_ORIG = _EstimatedArrivalDate;
+			_ArrivalDate = source.ArrivalDate;
+			_ArrivalDate_ORIG = _ArrivalDate;
+			_VendorStatusId = source.VendorStatusId;
+			_VendorStatusId_ORIG = _VendorStatusId;
 			mySQLObject = source.mySQLObject;
 		}
 
