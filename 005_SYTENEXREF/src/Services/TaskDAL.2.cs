@@ -222,7 +222,6 @@ namespace SYTENEX.REF.Services
             {
                 var root = RootModel.SelectOne(_db, task.RootId);
                 var oldPerformTime = task.PerformTime;
-                var tgi = TaskGroupInstance.SelectOne(_db, task.TaskGroupInstanceId.GetValueOrDefault());
 
                 // Workers, metrics and dress cache rows are removed before the task row so no
                 // dependent row is left pointing at a missing task.

@@ -307,8 +307,6 @@ namespace SYTENEX.REF.Services
             {
                 var root = SYTENEX.REF.Models.Root.SelectOne(_db, task.RootId);
                 var performUpdate = task.PerformTime;
-                // A task without a group instance is looked up with 0.
-                var tgi = SYTENEX.REF.Models.TaskGroupInstance.SelectOne(_db, task.TaskGroupInstanceId ?? 0);
 
                 TaskWorker.Delete(_db, $"TaskId = {taskId}");
                 var taskMetric = TaskMetric.SelectMany(_db, $"TaskId = {taskId}");
