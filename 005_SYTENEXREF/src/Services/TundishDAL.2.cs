@@ -329,28 +329,42 @@ namespace SYTENEX.REF.Services
         /// <summary>
         /// Sends an In Service tundish to the vendor. It creates the open refurbishment record,
         /// sets state 301, and moves the tundish to a free OOS location when one exists. It runs
-        /// without a transaction.
+        /// in one transaction under the tundish workflow lock.
         /// </summary>
         public ActionResponse PutTundishOutOfService(int rootId, int workerId, string comments, string source, string supervisorInstructions = null, string operatorComments = null, string stateComments = null)
         {
+            var transactionStarted = false;
+
             try
             {
+                if (!_db.BeginTransaction())
+                {
+                    return new ActionResponse { Success = false, Result = "Could not start the transaction" };
+                }
+
+                transactionStarted = true;
+
+                if (!AcquireTundishWorkflowLock())
+                {
+                    return RollbackTundishFailure("Could not lock the tundish workflow; please try again");
+                }
+
                 var ssql = $"RootId = {rootId}";
                 var root = Root.SelectMany(_db, ssql, "").FirstOrDefault();
                 if (root == null)
                 {
-                    return new ActionResponse { Success = false, Result = $"Tundish {rootId} not found" };
+                    return RollbackTundishFailure($"Tundish {rootId} not found");
                 }
                 // State 301 is checked on its own first, so that case gets a clearer message than
                 // the generic state check.
                 if (root.RootStateId == 301)
                 {
-                    return new ActionResponse { Success = false, Result = $"Tundish is already out of service" };
+                    return RollbackTundishFailure($"Tundish is already out of service");
                 }
                 if (root.RootStateId != 302)
                 {
-                    return new ActionResponse { Success = false, Result = $"Only a tundish 'In Service' (302) can be sent to the vendor; " +
-                            $"Tundish {rootId} is in state {root.RootStateId}" };
+                    return RollbackTundishFailure($"Only a tundish 'In Service' (302) can be sent to the vendor; " +
+                            $"Tundish {rootId} is in state {root.RootStateId}");
                 }
 
                 var refurbishment = new PLRefurbishment(_db);
@@ -365,8 +379,8 @@ namespace SYTENEX.REF.Services
                     refurbishment.Comments = refurbishment.Comments.Substring(0, PLRefurbishment.CommentsMaxLength);
                 }
 
-                // The insert commits before the root update. The refurbishment record therefore
-                // exists even if a later step throws.
+                // The insert and the root update share one transaction, so a later failure
+                // rolls the refurbishment record back.
                 var insertRes = refurbishment.Insert();
 
                 // Only the in-memory state changes here. The database is written by root.Update
@@ -408,11 +422,23 @@ namespace SYTENEX.REF.Services
                     ChangeTundishLocation(root.RootId, availableLocation.LocationId, source, null, true);
                 }
 
+                if (!_db.CommitTransaction())
+                {
+                    throw new InvalidOperationException("Failed to commit the transaction");
+                }
+
+                transactionStarted = false;
+
                 return new ActionResponse { Success = true, Result = $"Tundish {rootId} was put Out Of Service" };
 
             }
             catch (Exception ex)
             {
+                if (transactionStarted)
+                {
+                    RollbackTundishTransaction();
+                }
+
                 _log.LogError(ex, " Error in Change Part State");
                 return new ActionResponse { Success = false, Result = $"Set Tundish {rootId} to OOS with Comments: {comments} error {ex.Message}" };
             }
@@ -877,7 +903,7 @@ namespace SYTENEX.REF.Services
                 // A historic record must come before any open request. Otherwise it would be dated
                 // inside the cycle that is still running.
                 if (openRefurbishment?.RefurbishRequiredDate != null
-                    && arrivalValue >= openRefurbishment.RefurbishRequiredDate.Value)
+                    && arrivalValue >= ToUtc(DateTime.SpecifyKind(openRefurbishment.RefurbishRequiredDate.Value, DateTimeKind.Local)).Value)
                 {
                     return new ActionResponse { Success = false, Result = $"Tundish {root.RootName} has an open refurbishment requested on {openRefurbishment.RefurbishRequiredDate:g}; a historic relining must be dated before it" };
                 }
@@ -1572,9 +1598,12 @@ RootStateId = {(short)RootStateEnum.OOSAtVendor} AND LastRefurbishment IS NOT NU
 
             if (locationOccupiedByRoot != null)
             {
-                // The available location is not checked for null. The occupant is moved before the
-                // root, without a transaction.
+                // The occupant is moved before the root, without a transaction.
                 var availableLocation = Helpers.GetAvailableLocationForTundish(_db);
+                if (availableLocation == null)
+                {
+                    return new ActionResponse { Success = false, Result = $"Location {out_of_service_location.LocationName} Taken by {locationOccupiedByRoot.RootName} and not Queue left" };
+                }
 
                 locationOccupiedByRoot.LocationId = availableLocation.LocationId;
                 locationOccupiedByRoot.Update();
@@ -1720,6 +1749,7 @@ RootStateId = {(short)RootStateEnum.OOSAtVendor} AND LastRefurbishment IS NOT NU
             {
                 // This path bumps any occupant and does not check the result.
                 ChangeTundishLocation(tundish.RootId, location.LocationId, source);
+                tundish = Root.SelectOne(_db, tundish.RootId) ?? tundish;
             }
 
             if (rootState != null)
@@ -1759,9 +1789,9 @@ RootStateId = {(short)RootStateEnum.OOSAtVendor} AND LastRefurbishment IS NOT NU
                 }
             }
 
-            // The tundish object was loaded before the moves above. Saving it here writes its
-            // in-memory LocationId back, which may not be the location just set.
-            ApplyCommentsAndSequenceName(tundish, model, source);
+            // The tundish is read again after the moves above, so the comment events carry the
+            // location just set.
+            ApplyCommentsAndSequenceName(Root.SelectOne(_db, tundish.RootId) ?? tundish, model, source);
 
             return new ActionResponse { Success = true, Result = "State updated" };
         }
