@@ -347,26 +347,31 @@ namespace SYTENEX.REF.Services
             string operatorComments = null,
             string stateComments = null)
         {
+            var transactionStarted = false;
             try
             {
+                if (!_db.BeginTransaction())
+                    return new ActionResponse { Success = false, Result = "Could not start the transaction" };
+                transactionStarted = true;
+
+                if (!AcquireTundishWorkflowLock())
+                    return RollbackTundishFailure("Could not lock the tundish workflow; please try again");
+
                 // Fetch the root
                 var root = Root.SelectMany(_db, $"RootId = {rootId}")
                     .FirstOrDefault();
 
                 if (root == null)
-                    return new ActionResponse { Success = false, Result = $"Tundish {rootId} not found" };
+                    return RollbackTundishFailure($"Tundish {rootId} not found");
 
                 if (root.RootStateId == (int)TundishRootStateEnum.OOSAtVendor)
-                    return new ActionResponse { Success = false, Result = "Tundish is already out of service" };
+                    return RollbackTundishFailure("Tundish is already out of service");
 
                 // Only an In Service tundish can be requested for refurbishment
                 if (root.RootStateId != (int)TundishRootStateEnum.InService)
-                    return new ActionResponse
-                    {
-                        Success = false,
-                        Result = $"Only a tundish 'In Service' ({(int)TundishRootStateEnum.InService}) can be sent to the vendor; " +
-                                 $"Tundish {rootId} is in state {root.RootStateId}"
-                    };
+                    return RollbackTundishFailure(
+                        $"Only a tundish 'In Service' ({(int)TundishRootStateEnum.InService}) can be sent to the vendor; " +
+                        $"Tundish {rootId} is in state {root.RootStateId}");
 
                 var refurbishment = new PLRefurbishment(_db);
                 refurbishment.TundishId = root.RootId;
@@ -410,7 +415,7 @@ namespace SYTENEX.REF.Services
                     source);
 
                 // The 301 state and the three comments are saved together in this one update. A
-                // throw before it leaves the request row inserted with the state unchanged.
+                // throw before it rolls the request row back with the transaction.
                 root.Update();
 
                 // With no free OOS spot, the tundish stays where it is. The default bump applies
@@ -422,10 +427,16 @@ namespace SYTENEX.REF.Services
                     ChangeTundishLocation(root.RootId, locationOOS.LocationId, source);
                 }
 
+                if (!_db.CommitTransaction())
+                    throw new InvalidOperationException("Failed to commit the transaction");
+                transactionStarted = false;
+
                 return new ActionResponse { Success = true, Result = $"Tundish {rootId} was put Out Of Service" };
             }
             catch (Exception ex)
             {
+                if (transactionStarted)
+                    RollbackTundishTransaction();
                 _log.LogError(ex, $" Error in Change Part State");
                 return new ActionResponse { Success = false, Result = $"Set Tundish {rootId} to OOS with Comments: {comments} error {ex.Message}" };
             }
@@ -507,6 +518,7 @@ namespace SYTENEX.REF.Services
                 ChangeTundishLocation(root.RootId,
                                       newLocation.LocationId,
                                       source);
+                root = Root.SelectOne(_db, root.RootId) ?? root;
             }
 
             if (newRootState != null)
@@ -550,7 +562,8 @@ namespace SYTENEX.REF.Services
                 }
             }
 
-            ApplyCommentsAndSequenceName(root, model, source);
+            // Read again after the moves above, so the comment events carry the location just set.
+            ApplyCommentsAndSequenceName(Root.SelectOne(_db, root.RootId) ?? root, model, source);
 
             return new ActionResponse { Success = true, Result = "State updated" };
         }
@@ -806,11 +819,11 @@ namespace SYTENEX.REF.Services
                     // The tundish's state is the same one the actions check, so this lives under
                     // the same lock: a stale snapshot of "at vendor" must not be able to overwrite
                     // the arrival the receive action just set
-                    if (tundishId.HasValue)
+                    if (tundishId.HasValue || plRefurbishmentId.HasValue)
                     {
-                        // This check runs only when the tundish id is given. A call by request id
-                        // alone skips the at-vendor test.
-                        var tundish = Root.SelectOne(_db, tundishId.Value);
+                        // Without a tundish id the request's own tundish is checked, so a call by
+                        // request id alone gets the same at-vendor test.
+                        var tundish = Root.SelectOne(_db, tundishId ?? Convert.ToInt32(refurbishment.TundishId));
                         if (tundish?.RootStateId == (int)TundishRootStateEnum.OOSAtVendor)
                             return RollbackTundishFailure(
                                 "Use the receive action to set Arrival Date for a tundish at the vendor");
@@ -1104,7 +1117,9 @@ namespace SYTENEX.REF.Services
                 var requestDate = GetOpenRefurbishment(tundishId)?.RefurbishRequiredDate;
                 // A historic cycle must end strictly before the open request started; equal times
                 // are rejected as well. With no open request, any date is accepted.
-                if (requestDate.HasValue && cycleDate >= requestDate.GetValueOrDefault())
+                // The request is stamped with local time, so it is taken to UTC before the compare.
+                if (requestDate.HasValue &&
+                    cycleDate >= DateTime.SpecifyKind(requestDate.Value, DateTimeKind.Local).ToUniversalTime())
                     return new ActionResponse
                     {
                         Success = false,
@@ -1806,9 +1821,9 @@ RootStateId = {(int)TundishRootStateEnum.OOSAtVendor} AND LastRefurbishment IS N
         {
             // Try to parse provided date strings
             bool fromParsed = DateTime.TryParse(dateRangeParams.from, DateTimeFormatInfo.InvariantInfo,
-                                       DateTimeStyles.AssumeUniversal, out DateTime fromDate);
+                                       DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out DateTime fromDate);
             bool toParsed = DateTime.TryParse(dateRangeParams.to, DateTimeFormatInfo.InvariantInfo,
-                                     DateTimeStyles.AssumeUniversal, out DateTime toDate);
+                                     DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out DateTime toDate);
 
             string criteria = "";
             // A date that does not parse adds no bound, so bad input widens the range rather than
