@@ -31,7 +31,7 @@ namespace XMLReader.Models
 				.Select(x => new XmlSourceFolder
 				{
 					Id = string.IsNullOrWhiteSpace(x.Id) ? x.Path : x.Id,
-					Name = string.IsNullOrWhiteSpace(x.Name) ? x.Id ?? x.Path : x.Name,
+					Name = string.IsNullOrWhiteSpace(x.Name) ? (string.IsNullOrWhiteSpace(x.Id) ? x.Path : x.Id) : x.Name,
 					Path = x.Path,
 				})
 				.ToList();
