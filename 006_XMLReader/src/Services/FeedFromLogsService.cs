@@ -67,7 +67,7 @@ namespace XMLReader.Services
                             for (int index = 0; index < reader.GetColumnSchema().Count; index++)
                             {
                                 string ColumnName = reader.GetColumnSchema()[index].ColumnName;
-                                var value = reader[index].ToString();  // to get it in Sting format - otherwise it is an ojbect
+                                var value = reader[index] is DateTime dateValue ? dateValue.ToString("o", System.Globalization.CultureInfo.InvariantCulture) : reader[index].ToString();  // to get it in Sting format - otherwise it is an ojbect
                                 // A duplicate column name makes Add throw here. This is outside
                                 // the per-record try, so it ends the whole read rather than
                                 // skipping the row.
@@ -127,7 +127,7 @@ namespace XMLReader.Services
                                 for (int index = 0; index < reader.GetColumnSchema().Count; index++)
                                 {
                                     string ColumnName = reader.GetColumnSchema()[index].ColumnName;
-                                    var value = reader[index].ToString();  // to get it in Sting format - otherwise it is an ojbect
+                                    var value = reader[index] is DateTime dateValue ? dateValue.ToString("o", System.Globalization.CultureInfo.InvariantCulture) : reader[index].ToString();  // to get it in Sting format - otherwise it is an ojbect
                                     record.Add(ColumnName, value!);
                                 }
                                 // check for emailDate is a valid and convert to UTC
@@ -181,7 +181,7 @@ namespace XMLReader.Services
                                 for (int index = 0; index < reader.GetColumnSchema().Count; index++)
                                 {
                                     string ColumnName = reader.GetColumnSchema()[index].ColumnName;
-                                    var value = reader[index].ToString();  // to get it in Sting format - otherwise it is an ojbect
+                                    var value = reader[index] is DateTime dateValue ? dateValue.ToString("o", System.Globalization.CultureInfo.InvariantCulture) : reader[index].ToString();  // to get it in Sting format - otherwise it is an ojbect
                                     record.Add(ColumnName, value!);
                                 }
                                 // check for emailDate is a valid and convert to UTC
