@@ -157,6 +157,7 @@ namespace XMLReader
 
                 APIResponse apiResult;
                 int counter = 0;
+                bool sendFailed = false;
                 watch.Start();
 
                 foreach (QueueElement element in queue)
@@ -165,8 +166,8 @@ namespace XMLReader
                     {
                         apiResult = await element.Resource.SendRequest();
                         // The window also advances after a rejected post, so that event is not
-                        // read again next loop. It does not advance when the call throws.
-                        if (element.Resource.GetTimestampUtc() > maxElementDateTimeUtc)
+                        // read again next loop. It stops advancing for the rest of the batch once a call throws.
+                        if (!sendFailed && element.Resource.GetTimestampUtc() > maxElementDateTimeUtc)
                             maxElementDateTimeUtc = element.Resource.GetTimestampUtc();
 
                         if (apiResult.Success)
@@ -184,10 +185,12 @@ namespace XMLReader
                     {
                         _logger.LogWarning(ex,$"{element.Resource}");
                         _logger.LogWarning(ex, $"ERROR SENDING {element.Resource} ");
+                        sendFailed = true;
                     }
                     catch (Exception ex)
                     {
                         _logger.LogError(ex, $"ERROR SENDING {element.Resource} ");
+                        sendFailed = true;
                     }
                    
                     // On shutdown this throws OperationCanceledException and leaves the loop, with
