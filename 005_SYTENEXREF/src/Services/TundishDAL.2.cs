@@ -626,12 +626,12 @@ namespace SYTENEX.REF.Services
 
                 // This rule applies only when the Arrival Date actually changes. Tundishes in 301
                 // must go through ReceivePermanentLining so that state and location change as
-                // well. When tundishId is null the state is not checked.
+                // well. Without a tundish id the record's own tundish is checked.
                 if (refurbishment.ArrivalDate != model.ArrivalDate)
                 {
-                    if (tundishId != null)
+                    if (tundishId != null || plRefurbishmentId != null)
                     {
-                        Root root_ = Root.SelectOne(_db, (int)tundishId);
+                        Root root_ = Root.SelectOne(_db, tundishId ?? refurbishment.TundishId);
                         if (root_ != null)
                         {
                             if (root_.RootStateId == 301)
@@ -1455,8 +1455,8 @@ RootStateId = {(short)RootStateEnum.OOSAtVendor} AND LastRefurbishment IS NOT NU
             // Unparseable bounds are dropped, so an invalid from or to value leaves that side of
             // the range open. Parsing uses the invariant culture, and values without a zone are
             // read as UTC.
-            var fromIsValid = DateTime.TryParse(dateRangeParams.from, DateTimeFormatInfo.InvariantInfo, DateTimeStyles.AssumeUniversal, out var from);
-            var toIsValid = DateTime.TryParse(dateRangeParams.to, DateTimeFormatInfo.InvariantInfo, DateTimeStyles.AssumeUniversal, out var to);
+            var fromIsValid = DateTime.TryParse(dateRangeParams.from, DateTimeFormatInfo.InvariantInfo, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out var from);
+            var toIsValid = DateTime.TryParse(dateRangeParams.to, DateTimeFormatInfo.InvariantInfo, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out var to);
             var whereClause = "";
 
             if (fromIsValid)
