@@ -61,7 +61,7 @@ namespace FeedFromV1.Services
                             // Every column is stored as text, and a database NULL becomes an empty
                             // string, so a NULL Timestamp fails to parse and the row is logged and
                             // skipped.
-                            var value = reader[i].ToString();
+                            var value = reader[i] is DateTime dateValue ? dateValue.ToString("o", System.Globalization.CultureInfo.InvariantCulture) : reader[i].ToString();
                             // Add throws on a repeated key, so a result set with two columns of
                             // the same name ends the whole read.
                             record.Add(columnName, value);
@@ -120,7 +120,7 @@ namespace FeedFromV1.Services
                             for (int i = 0; i < reader.GetColumnSchema().Count; i++)
                             {
                                 var columnName = reader.GetColumnSchema()[i].ColumnName;
-                                var value = reader[i].ToString();
+                                var value = reader[i] is DateTime dateValue ? dateValue.ToString("o", System.Globalization.CultureInfo.InvariantCulture) : reader[i].ToString();
                                 record.Add(columnName, value);
                             }
 
@@ -172,7 +172,7 @@ namespace FeedFromV1.Services
                             for (int i = 0; i < reader.GetColumnSchema().Count; i++)
                             {
                                 var columnName = reader.GetColumnSchema()[i].ColumnName;
-                                var value = reader[i].ToString();
+                                var value = reader[i] is DateTime dateValue ? dateValue.ToString("o", System.Globalization.CultureInfo.InvariantCulture) : reader[i].ToString();
                                 record.Add(columnName, value);
                             }
 

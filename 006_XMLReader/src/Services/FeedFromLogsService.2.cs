@@ -51,7 +51,7 @@ namespace XMLReader.Services
                                 // Every cell is stored as text, whatever its column type. Any
                                 // consumer of the row therefore receives strings and must parse
                                 // them again.
-                                var cellValue = reader[colNum].ToString();
+                                var cellValue = reader[colNum] is DateTime dateValue ? dateValue.ToString("o", System.Globalization.CultureInfo.InvariantCulture) : reader[colNum].ToString();
                                 row.Add(columnName, cellValue);
                             }
 
@@ -120,7 +120,7 @@ namespace XMLReader.Services
                                 for (int colNum = 0; colNum < reader.GetColumnSchema().Count; colNum++)
                                 {
                                     var columnName = reader.GetColumnSchema()[colNum].ColumnName;
-                                    var cellValue = reader[colNum].ToString();
+                                    var cellValue = reader[colNum] is DateTime dateValue ? dateValue.ToString("o", System.Globalization.CultureInfo.InvariantCulture) : reader[colNum].ToString();
                                     row.Add(columnName, cellValue);
                                 }
                                 {
@@ -179,7 +179,7 @@ namespace XMLReader.Services
                                 for (int colNum = 0; colNum < reader.GetColumnSchema().Count; colNum++)
                                 {
                                     var columnName = reader.GetColumnSchema()[colNum].ColumnName;
-                                    var cellValue = reader[colNum].ToString();
+                                    var cellValue = reader[colNum] is DateTime dateValue ? dateValue.ToString("o", System.Globalization.CultureInfo.InvariantCulture) : reader[colNum].ToString();
                                     row.Add(columnName, cellValue);
                                 }
                                 {
