@@ -157,6 +157,7 @@ namespace FeedFromV1
                 }
 
                 int counter = 0; // Log counter
+                bool sendFailed = false;
 
 
                 watch.Start();
@@ -170,8 +171,9 @@ namespace FeedFromV1
                         // does not block later ones.
                         var response = await element.Resource.SendRequest();
 
-                        // Get latest timestamp from elements sent
-                        if (element.Resource.GetTimestampUtc() > maxElementDateTimeUtc)
+                        // Get latest timestamp from elements sent; it stops advancing for the
+                        // rest of the batch once a call throws, so that event is read again.
+                        if (!sendFailed && element.Resource.GetTimestampUtc() > maxElementDateTimeUtc)
                         {
                             maxElementDateTimeUtc = element.Resource.GetTimestampUtc();
                         }
@@ -194,10 +196,12 @@ namespace FeedFromV1
                     {
                         _logger.LogWarning(ex, $"{element.Resource}");
                         _logger.LogWarning(ex, $"ERROR SENDING {element.Resource} ");
+                        sendFailed = true;
                     }
                     catch (Exception ex)
                     {
                         _logger.LogError(ex, $"ERROR SENDING {element.Resource} ");
+                        sendFailed = true;
                     }
                     
                     // Cancellation throws here and ends the loop without clearing the queue.

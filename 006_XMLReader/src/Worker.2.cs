@@ -203,6 +203,7 @@ namespace XMLReader
 
 
                 int counter = 0;
+                bool sendFailed = false;
 
                 // Start, not Restart: time from earlier cycles keeps counting until the first 10
                 // second report resets it.
@@ -215,9 +216,9 @@ namespace XMLReader
                     {
 
                         response = await element.Resource.SendRequest();
-                        // Updated even when the send fails or the response is unsuccessful, so a
-                        // failed event is not retried next cycle.
-                        if (element.Resource.GetTimestampUtc() > MaxElementDateTimeUtc) MaxElementDateTimeUtc = element.Resource.GetTimestampUtc();
+                        // Updated even when the response is unsuccessful, so a rejected event is
+                        // not retried next cycle. It stops for the rest of the batch once a call throws.
+                        if (!sendFailed && element.Resource.GetTimestampUtc() > MaxElementDateTimeUtc) MaxElementDateTimeUtc = element.Resource.GetTimestampUtc();
                         if (response.Success)
                         {
                             _logger.LogInformation($"{element.Resource}");
@@ -233,10 +234,12 @@ namespace XMLReader
                     {
                         _logger.LogWarning(e, $"{element.Resource}");
                         _logger.LogWarning(e, $"ERROR SENDING {element.Resource} ");
+                        sendFailed = true;
                     }
                     catch (Exception e)
                     {
                         _logger.LogError(e, $"ERROR SENDING {element.Resource} ");
+                        sendFailed = true;
                     }
 
 
