@@ -1,3 +1,8 @@
+extern alias v1;
+
+using Microsoft.Extensions.DependencyInjection;
+using XMLReader.Models;
+using XMLReader.Services;
 using static XMLReader.Tests.Harness;
 using static XMLReader.Tests.RefApi;
 
@@ -65,6 +70,25 @@ public class FeedJobTests(RefApi api) : IClassFixture<RefApi>
 
         Assert.Equal("EAF3 2030-01-15 13:00:00", Sql("SELECT CONCAT(EAFName, ' ', EAFStartTime) FROM Heat WHERE HeatName = @p0", "XRF" + S)?.ToString()?[..24]);
         AssertV1Jobs(ladle, "XRG" + S);
+    }
+
+    [Fact]
+    public async Task V1_log_rows_a_fraction_of_a_second_after_the_start_are_queued_by_006_and_002()
+    {
+        var t = DateTime.UtcNow.AddMinutes(5);
+        t = t.AddTicks(-(t.Ticks % TimeSpan.TicksPerSecond));
+        var logId = Sql("INSERT INTO V1RootLog (Timestamp, Root) VALUES (@p0, @p1); SELECT SCOPE_IDENTITY()", t.AddMilliseconds(500), "XRS" + S);
+        var config = Config(api.Settings("[]", true));
+        using var services006 = Services006(config, new ApiRecorder());
+        using var services002 = Services002(config, new ApiRecorder());
+        var (queue006, queue002) = (new List<QueueElement>(), new List<v1::FeedFromV1.Models.QueueElement>());
+
+        await services006.CreateScope().ServiceProvider.GetRequiredService<FeedFromLogsService>().ReadLogsAndQueue(t.AddMilliseconds(200), queue006);
+        await services002.CreateScope().ServiceProvider.GetRequiredService<v1::FeedFromV1.Services.FeedFromLogsService>().ReadLogsAndQueue(t.AddMilliseconds(200), queue002);
+        Sql("DELETE FROM V1RootLog WHERE LogId = @p0", logId);
+
+        Assert.Contains(t.AddMilliseconds(500), queue006.Select(q => q.timestamp));
+        Assert.Contains(t.AddMilliseconds(500), queue002.Select(q => q.timestamp));
     }
 
     /// <summary>A ladle with its own location, component type, worker and a source event an hour ago.</summary>

@@ -13,11 +13,13 @@ using XMLReader.Services;
 namespace XMLReader.Tests;
 
 /// <summary>The REF API as the workers reach it: every call is recorded, then answered by the inner handler
-/// (the API hosted in the test) or, with none, by an empty JSON object.</summary>
+/// (the API hosted in the test) or, with none, by an empty JSON object. A call whose body holds
+/// <see cref="FailOnce"/> is recorded and then fails once as if the network dropped.</summary>
 public class ApiRecorder(HttpMessageHandler inner = null) : HttpMessageHandler
 {
     private readonly HttpMessageInvoker _inner = inner == null ? null : new HttpMessageInvoker(inner, false);
     public List<(string Method, string Path, string Body)> Calls { get; } = new();
+    public string FailOnce { get; set; }
 
     public List<(string Method, string Path, string Body)> To(string path)
     {
@@ -28,6 +30,11 @@ public class ApiRecorder(HttpMessageHandler inner = null) : HttpMessageHandler
     {
         var body = request.Content == null ? "" : await request.Content.ReadAsStringAsync(ct);
         lock (Calls) Calls.Add((request.Method.Method, request.RequestUri.PathAndQuery, body));
+        if (FailOnce != null && body.Contains(FailOnce))
+        {
+            FailOnce = null;
+            throw new HttpRequestException("connection reset");
+        }
         return _inner != null ? await _inner.SendAsync(request, ct)
             : new HttpResponseMessage(System.Net.HttpStatusCode.OK) { Content = new StringContent("{}", Encoding.UTF8, "application/json") };
     }

@@ -24,10 +24,11 @@ public class WorkerRuleTests
                 { "id": "eaf", "name": "EAF", "path": "/data/eaf" },
                 { "path": "/data/lmf" },
                 { "id": "cas", "path": "/data/cas" },
+                { "id": "", "path": "/data/ccm" },
                 { "id": "nopath", "name": "No path" } ] } }
             """));
 
-        Assert.Equal(new[] { ("eaf", "EAF", "/data/eaf"), ("/data/lmf", "/data/lmf", "/data/lmf"), ("cas", "cas", "/data/cas") },
+        Assert.Equal(new[] { ("eaf", "EAF", "/data/eaf"), ("/data/lmf", "/data/lmf", "/data/lmf"), ("cas", "cas", "/data/cas"), ("/data/ccm", "/data/ccm", "/data/ccm") },
             folders.Select(f => (f.Id, f.Name, f.Path)));
         Assert.Empty(XmlSourceFolder.ReadFrom(Config("""{ "XML": { "SourceFolders": [ "/data/eaf", "/data/lmf" ] } }""")));
     }
@@ -87,6 +88,24 @@ public class WorkerRuleTests
         Assert.Equal(new[] { """{"message":"<b1/>","sourceId":"b"}""", """{"message":"<b2/>","sourceId":"b"}""",
             """{"message":"<a3/>","sourceId":"a"}""", """{"message":"<a4/>","sourceId":"a"}""" },
             api.To("/broker/message").Select(c => c.Body));
+    }
+
+    [Fact]
+    public async Task Worker_sends_again_an_event_whose_post_failed_on_the_network()
+    {
+        var (a, t0) = (TempDir(), DateTime.UtcNow.AddMinutes(1));
+        WriteXml(a, "a1.xml", "<a1/>", t0.AddSeconds(1));
+        WriteXml(a, "a2.xml", "<a2/>", t0.AddSeconds(2));
+        WriteXml(a, "a3.xml", "<a3/>", t0.AddSeconds(3));
+        var api = new ApiRecorder { FailOnce = "<a2/>" };
+        using var services = Services006(Config(Config006($$"""[ { "id": "a", "path": "{{a}}" } ]""")), api);
+
+        var worker = await StartWorker(services);
+        await Until(() => api.To("/broker/message").Count >= 5);
+        await worker.StopAsync(CancellationToken.None);
+
+        Assert.Equal(new[] { "<a1/>", "<a2/>", "<a3/>", "<a2/>", "<a3/>" },
+            api.To("/broker/message").Take(5).Select(c => c.Body.Split('"')[3]));
     }
 
     [Fact]
