@@ -309,6 +309,19 @@ public class TundishJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
+    public async Task D6_two_concurrent_requests_to_send_one_tundish_make_one_refurbishment()
+    {
+        int worker = Worker("D6c"), tundish = NewTundish("D6c", Location("Build Stand D6c", BuildStand));
+        var client = Client("SpecialComponent.ChangePartState");
+
+        var responses = await System.Threading.Tasks.Task.WhenAll(new[] { "worn", "cracked" }.Select(comments =>
+            client.PostAsync($"/special-components/{tundish}/oos", Form(("workerId", worker), ("comments", comments)))));
+
+        Assert.Equal(new[] { HttpStatusCode.OK, HttpStatusCode.BadRequest }, responses.Select(r => r.StatusCode).OrderBy(c => c));
+        Assert.Equal(1, Convert.ToInt32(Sql("SELECT COUNT(*) FROM PLRefurbishment WHERE TundishId = @p0", tundish)));
+    }
+
+    [Fact]
     public async Task D6_each_step_checks_its_state_date_worker_and_permission()
     {
         int stand = Location("Build Stand D6r", BuildStand);
