@@ -629,15 +629,12 @@ namespace SYTENEX.REF.Services
                 // well. Without a tundish id the record's own tundish is checked.
                 if (refurbishment.ArrivalDate != model.ArrivalDate)
                 {
-                    if (tundishId != null || plRefurbishmentId != null)
+                    Root root_ = Root.SelectOne(_db, tundishId ?? refurbishment.TundishId);
+                    if (root_ != null)
                     {
-                        Root root_ = Root.SelectOne(_db, tundishId ?? refurbishment.TundishId);
-                        if (root_ != null)
+                        if (root_.RootStateId == 301)
                         {
-                            if (root_.RootStateId == 301)
-                            {
-                                return RollbackTundishFailure("Use the receive action to set Arrival Date for a tundish at the vendor");
-                            }
+                            return RollbackTundishFailure("Use the receive action to set Arrival Date for a tundish at the vendor");
                         }
                     }
                     if (!canSetArrivalDate)

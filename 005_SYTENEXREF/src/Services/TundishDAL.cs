@@ -819,15 +819,12 @@ namespace SYTENEX.REF.Services
                     // The tundish's state is the same one the actions check, so this lives under
                     // the same lock: a stale snapshot of "at vendor" must not be able to overwrite
                     // the arrival the receive action just set
-                    if (tundishId.HasValue || plRefurbishmentId.HasValue)
-                    {
-                        // Without a tundish id the request's own tundish is checked, so a call by
-                        // request id alone gets the same at-vendor test.
-                        var tundish = Root.SelectOne(_db, tundishId ?? Convert.ToInt32(refurbishment.TundishId));
-                        if (tundish?.RootStateId == (int)TundishRootStateEnum.OOSAtVendor)
-                            return RollbackTundishFailure(
-                                "Use the receive action to set Arrival Date for a tundish at the vendor");
-                    }
+                    // Without a tundish id the request's own tundish is checked, so a call by
+                    // request id alone gets the same at-vendor test.
+                    var tundish = Root.SelectOne(_db, tundishId ?? refurbishment.TundishId);
+                    if (tundish?.RootStateId == (int)TundishRootStateEnum.OOSAtVendor)
+                        return RollbackTundishFailure(
+                            "Use the receive action to set Arrival Date for a tundish at the vendor");
 
                     if (!canSetArrivalDate)
                         return RollbackTundishFailure("The current user cannot change Arrival Date");
