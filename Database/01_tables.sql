@@ -1,4 +1,4 @@
--- REF tables: one per generated model in 005_SYTENEXREF/src/Models (columns and types from its ColumnNames and
+-- REF tables: one per generated model in SYTENEX.REF/src/Models (columns and types from its ColumnNames and
 -- the C# type each column is read as), plus Worker (read through Worker.*) and the columns the hand-written SQL
 -- uses beyond the models (Location.RequiresAmepaTest, Sequence.Unused*). MariaDB dialect, loaded into REF.
 -- bit -> TINYINT(1), datetime -> DATETIME(3), float -> DOUBLE, varchar(max) -> LONGTEXT; identity columns

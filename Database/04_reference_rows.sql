@@ -1,4 +1,4 @@
--- Reference rows the code pins by id (the enums of 005_SYTENEXREF/src/Models/Enums.cs and the ids the DALs
+-- Reference rows the code pins by id (the enums of SYTENEX.REF/src/Models/Enums.cs and the ids the DALs
 -- write as numbers) or looks up by name. Names are the enum members' names; the tundish states carry the
 -- names the code's messages use. Nothing else: the plant's own roots, locations, parts and workers are data.
 

@@ -1,4 +1,4 @@
--- The procedures 001_XmlWriter calls outside the REF schema. They read the REF tables.
+-- The procedures XmlWriter calls outside the REF schema. They read the REF tables.
 
 USE MPS;
 DELIMITER //

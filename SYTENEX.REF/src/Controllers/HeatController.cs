@@ -5,7 +5,7 @@ using SYTENEX.REF.Services;
 namespace SYTENEX.REF.Controllers;
 
 /// <summary>
-/// Heat events the feeds (002_FeedFromV1, 006_XMLReader) report from the V1 logs.
+/// Heat events the feeds (FeedFromV1, XMLReader) report from the V1 logs.
 /// </summary>
 [ApiController]
 [Route("[controller]")]
