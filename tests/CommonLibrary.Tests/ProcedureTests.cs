@@ -9,8 +9,8 @@ using Xunit;
 namespace CommonLibrary.Tests;
 
 /// <summary>
-/// The stored procedures of Database/50_* and 51_*, called the way their callers call them (003's
-/// Database as the 005 DALs use it, SqlCommand as 002/006's feed, ExecutionProcedureService as 001),
+/// The stored procedures of Database/50_* and 51_*, called the way their callers call them (CommonLibrary's
+/// Database as the REF API's DALs use it, SqlCommand as the FeedFromV1/XMLReader feed, ExecutionProcedureService as XmlWriter),
 /// through the SQL Server stand-in, on rows each test inserts with ids of its own range.
 /// </summary>
 public class ProcedureTests

@@ -9,7 +9,7 @@ using Xunit;
 namespace CommonLibrary.Tests;
 
 /// <summary>
-/// Database (003) against the running SQL Server stand-in (bash stubs/start.sh; port from REF_SQL_PORT).
+/// Database (CommonLibrary) against the running SQL Server stand-in (bash stubs/start.sh; port from REF_SQL_PORT).
 /// Each test makes its own tables and procedures under unique names in REF and drops them.
 /// </summary>
 public sealed class StandInTests : IDisposable

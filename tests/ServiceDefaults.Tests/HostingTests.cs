@@ -13,7 +13,7 @@ namespace ServiceDefaults.Tests;
 
 public class HostingTests
 {
-    /// <summary>A service of the program, registered after the defaults, as 001's workers are.</summary>
+    /// <summary>A service of the program, registered after the defaults, as XmlWriter's workers are.</summary>
     private sealed class Worker(ILogger<Worker> logger) : IHostedService
     {
         public Task StartAsync(CancellationToken _) { logger.LogInformation("worker started"); return Task.CompletedTask; }

@@ -8,7 +8,7 @@ using WELSAVAN.Core.ServiceDefaults;
 
 namespace ServiceDefaults.Tests;
 
-/// <summary>A host builder in its own folder (appsettings.json, logs/), the way 001 and 006 build theirs.</summary>
+/// <summary>A host builder in its own folder (appsettings.json, logs/), the way XmlWriter and XMLReader build theirs.</summary>
 internal sealed class TestHost : IDisposable
 {
     public string Folder { get; } = Directory.CreateTempSubdirectory("svcdefaults-").FullName;

@@ -6,7 +6,7 @@ using WELSAVAN.Core.API.Models;
 namespace WELSAVAN.Core.API.Services
 {
     /// <summary>
-    /// Runs stored procedures on the database (ConnectionStrings:Default, as 001 names it) and
+    /// Runs stored procedures on the database (ConnectionStrings:Default, as XmlWriter names it) and
     /// answers permission questions from the permission keys the user holds.
     /// </summary>
     public class ExecutionProcedureService : IExecutionService
