@@ -75,14 +75,14 @@ public class XmlFileWriter
         // A consumer may have deleted the file since the last cycle; a missing
         // file is written again when the output asks for it.
         var fileExists = FileExists(path);
-        var responding = output.Context;
+        var context = output.Context;
 
         // The same context for a file that is still on disk (or gone, not to be rewritten, and with
         // the content last written) means nothing to do.
-        if (responding is not null && (fileExists || (!output.RewriteIfMissing && content == lastWritten.Content)) && responding == lastWritten.Context)
+        if (context is not null && (fileExists || (!output.RewriteIfMissing && content == lastWritten.Content)) && context == lastWritten.Context)
         {
             _logger.LogDebug("{count}> {proc} duplicate context",
-                isNew ? "New entry" : "Update", responding);
+                isNew ? "New entry" : "Update", context);
             return;
         }
 
@@ -90,11 +90,11 @@ public class XmlFileWriter
         {
             // Records the current Context when the stored entry has none, so later cycles with the
             // same Context return at the context check above.
-            if (lastWritten.Context == null && responding is not null) {
-                _lastWritten[destination] = (lastWritten.UtcTimeStamp, responding, lastWritten.Content);
+            if (lastWritten.Context == null && context is not null) {
+                _lastWritten[destination] = (lastWritten.UtcTimeStamp, context, lastWritten.Content);
             }
             _logger.LogDebug("{count}> {proc} no change",
-                isNew ? "New entry" : "Update", responding);
+                isNew ? "New entry" : "Update", context);
             return;
         }
 
@@ -103,8 +103,8 @@ public class XmlFileWriter
             // UTF8Encoding(false) writes no byte order mark, which matches the bytes
             // FileContentEquals builds for its comparison.
             File.WriteAllText(path, content, new UTF8Encoding(false));
-            _lastWritten[destination] = (DateTime.UtcNow, responding, content);
-            _logger.LogInformation("{count}> {proc}", isNew ? "New entry" : "Update", responding);
+            _lastWritten[destination] = (DateTime.UtcNow, context, content);
+            _logger.LogInformation("{count}> {proc}", isNew ? "New entry" : "Update", context);
         }
         catch (Exception ex)
         {
