@@ -423,7 +423,7 @@ namespace CommonLibrary.Database
     /// </summary>
     private bool TryOpen()
     {
-      bool error = false;
+      bool opened = false;
 
       try
       {
@@ -431,12 +431,12 @@ namespace CommonLibrary.Database
         // false instead of propagating.
         if (Open())
         {
-          error = true;
+          opened = true;
         }
       }
       catch (Exception ex)
       {
-        error = false;
+        opened = false;
 
         string message = ex.Message;
 
@@ -451,7 +451,7 @@ namespace CommonLibrary.Database
           message = message + "\n\nDetails:" + details;
         }
       }
-      return error;
+      return opened;
     }
 
     /// <summary>
