@@ -230,9 +230,9 @@ public static class WelsavanServiceDefaultsExtensions
     {
         var info = settings.Info;
 
-        // Despite the name, this configuration carries every sink. WriteTo calls return the same
+        // This configuration carries every sink. WriteTo calls return the same
         // object, so file and Loki are added to it.
-        var console = new LoggerConfiguration()
+        var loggerConfiguration = new LoggerConfiguration()
             .MinimumLevel.ControlledBy(levels.Default)
             .Enrich.FromLogContext()
             .Enrich.WithProperty("ServiceName", info.ServiceName)
@@ -242,7 +242,7 @@ public static class WelsavanServiceDefaultsExtensions
             .Enrich.WithProperty("Version", info.Version)
             .WriteTo.Console(outputTemplate: "[{Timestamp:HH:mm:ss} {Level:u3}] {Message:lj}{NewLine}{Exception}");
 
-        var fileConfiguration = console.WriteTo.File(settings.LogFilePath,
+        var fileConfiguration = loggerConfiguration.WriteTo.File(settings.LogFilePath,
             outputTemplate: FileOutputTemplate,
             rollingInterval: RollingInterval.Day,
             retainedFileCountLimit: settings.RetainedFileCountLimit,
