@@ -8,7 +8,7 @@ using static XMLReader.Tests.RefApi;
 
 namespace XMLReader.Tests;
 
-/// <summary>Each job of 006 and 002 through the worker's own services, against the API hosted in the test and
+/// <summary>Each job of XMLReader and FeedFromV1 through the worker's own services, against the API hosted in the test and
 /// the stand-in database: the rows the API writes are read back.</summary>
 public class FeedJobTests(RefApi api) : IClassFixture<RefApi>
 {
@@ -19,12 +19,12 @@ public class FeedJobTests(RefApi api) : IClassFixture<RefApi>
         $"<LadleTrackMessage><Header><Event>heatstart</Event><HeatNo>{heat}</HeatNo><Location>EAF3</Location><ComponentName></ComponentName><EventTime>300115080000</EventTime></Header><Data></Data></LadleTrackMessage>";
 
     [Fact]
-    public async Task Xml_006_events_reach_the_broker_with_their_source_and_every_folder_reports_its_status()
+    public async Task XMLReader_xml_events_reach_the_broker_with_their_source_and_every_folder_reports_its_status()
     {
         var (dir, id) = (TempDir(), "xr-" + S);
         WriteXml(dir, "heat.xml", HeatStart("XRH" + S), DateTime.UtcNow.AddSeconds(30));
         var recorder = new ApiRecorder(api.Server.CreateHandler());
-        using var services = Services006(Config(api.Settings($$"""
+        using var services = XMLReaderServices(Config(api.Settings($$"""
             [ { "id": "{{id}}", "name": "Reader test", "path": "{{dir}}" }, { "id": "{{id}}-gone", "path": "{{dir}}/gone" } ]
             """, false)), recorder);
 
@@ -39,12 +39,12 @@ public class FeedJobTests(RefApi api) : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task V1_006_logs_change_the_ladle_start_the_eaf_and_create_task_group_instances_and_tasks()
+    public async Task XMLReader_v1_logs_change_the_ladle_start_the_eaf_and_create_task_group_instances_and_tasks()
     {
         var ladle = Ladle("XRL" + S);
         var logIds = V1Rows(ladle, "XRE" + S);
         var recorder = new ApiRecorder(api.Server.CreateHandler());
-        using var services = Services006(Config(api.Settings($$"""[ { "id": "xr-v1", "path": "{{TempDir()}}" } ]""", true)), recorder);
+        using var services = XMLReaderServices(Config(api.Settings($$"""[ { "id": "xr-v1", "path": "{{TempDir()}}" } ]""", true)), recorder);
 
         var worker = await StartWorker(services);
         await Until(() => recorder.To("/Task/by-names").Count > 0);
@@ -55,13 +55,13 @@ public class FeedJobTests(RefApi api) : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task Feed_002_posts_xml_events_and_v1_logs()
+    public async Task FeedFromV1_posts_xml_events_and_v1_logs()
     {
         var (dir, ladle) = (TempDir(), Ladle("XRM" + S));
         WriteXml(dir, "heat.xml", HeatStart("XRF" + S), DateTime.UtcNow.AddSeconds(30));
         var logIds = V1Rows(ladle, "XRG" + S);
         var recorder = new ApiRecorder(api.Server.CreateHandler());
-        using var services = Services002(Config(api.Settings($"""[ "{dir}" ]""", true)), recorder);
+        using var services = FeedFromV1Services(Config(api.Settings($"""[ "{dir}" ]""", true)), recorder);
 
         var worker = await StartWorker(services);
         await Until(() => recorder.To("/broker/message").Count > 0 && recorder.To("/Task/by-names").Count > 0);
@@ -73,22 +73,22 @@ public class FeedJobTests(RefApi api) : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task V1_log_rows_a_fraction_of_a_second_after_the_start_are_queued_by_006_and_002()
+    public async Task V1_log_rows_a_fraction_of_a_second_after_the_start_are_queued_by_XMLReader_and_FeedFromV1()
     {
         var t = DateTime.UtcNow.AddMinutes(5);
         t = t.AddTicks(-(t.Ticks % TimeSpan.TicksPerSecond));
         var logId = Sql("INSERT INTO V1RootLog (Timestamp, Root) VALUES (@p0, @p1); SELECT SCOPE_IDENTITY()", t.AddMilliseconds(500), "XRS" + S);
         var config = Config(api.Settings("[]", true));
-        using var services006 = Services006(config, new ApiRecorder());
-        using var services002 = Services002(config, new ApiRecorder());
-        var (queue006, queue002) = (new List<QueueElement>(), new List<v1::FeedFromV1.Models.QueueElement>());
+        using var xmlReaderServices = XMLReaderServices(config, new ApiRecorder());
+        using var feedFromV1Services = FeedFromV1Services(config, new ApiRecorder());
+        var (xmlReaderQueue, feedFromV1Queue) = (new List<QueueElement>(), new List<v1::FeedFromV1.Models.QueueElement>());
 
-        await services006.CreateScope().ServiceProvider.GetRequiredService<FeedFromLogsService>().ReadLogsAndQueue(t.AddMilliseconds(200), queue006);
-        await services002.CreateScope().ServiceProvider.GetRequiredService<v1::FeedFromV1.Services.FeedFromLogsService>().ReadLogsAndQueue(t.AddMilliseconds(200), queue002);
+        await xmlReaderServices.CreateScope().ServiceProvider.GetRequiredService<FeedFromLogsService>().ReadLogsAndQueue(t.AddMilliseconds(200), xmlReaderQueue);
+        await feedFromV1Services.CreateScope().ServiceProvider.GetRequiredService<v1::FeedFromV1.Services.FeedFromLogsService>().ReadLogsAndQueue(t.AddMilliseconds(200), feedFromV1Queue);
         Sql("DELETE FROM V1RootLog WHERE LogId = @p0", logId);
 
-        Assert.Contains(t.AddMilliseconds(500), queue006.Select(q => q.timestamp));
-        Assert.Contains(t.AddMilliseconds(500), queue002.Select(q => q.timestamp));
+        Assert.Contains(t.AddMilliseconds(500), xmlReaderQueue.Select(q => q.timestamp));
+        Assert.Contains(t.AddMilliseconds(500), feedFromV1Queue.Select(q => q.timestamp));
     }
 
     /// <summary>A ladle with its own location, component type, worker and a source event an hour ago.</summary>

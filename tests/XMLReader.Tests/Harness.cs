@@ -60,13 +60,13 @@ public static class Harness
         return path;
     }
 
-    /// <summary>The registrations of 006's Program.cs, with the named client sent to <paramref name="api"/>.</summary>
-    public static ServiceProvider Services006(IConfiguration config, HttpMessageHandler api) =>
+    /// <summary>The registrations of XMLReader's Program.cs, with the named client sent to <paramref name="api"/>.</summary>
+    public static ServiceProvider XMLReaderServices(IConfiguration config, HttpMessageHandler api) =>
         Services(config, api, s => s.AddHostedService<Worker>().AddScoped<XmlService>().AddScoped<FeedFromLogsService>()
             .AddScoped<TaskService>().AddScoped<RootService>());
 
-    /// <summary>The registrations of 002's Program.cs, with the named client sent to <paramref name="api"/>.</summary>
-    public static ServiceProvider Services002(IConfiguration config, HttpMessageHandler api) =>
+    /// <summary>The registrations of FeedFromV1's Program.cs, with the named client sent to <paramref name="api"/>.</summary>
+    public static ServiceProvider FeedFromV1Services(IConfiguration config, HttpMessageHandler api) =>
         Services(config, api, s => s.AddHostedService<v1::FeedFromV1.Worker>().AddScoped<v1::FeedFromV1.Services.XmlService>()
             .AddScoped<v1::FeedFromV1.Services.FeedFromLogsService>().AddScoped<v1::FeedFromV1.Services.TaskService>()
             .AddScoped<v1::FeedFromV1.Services.RootService>());

@@ -5,7 +5,7 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace XMLReader.Tests;
 
-/// <summary>The REF API (005) hosted in the test, on the running database stand-in (port from REF_SQL_PORT,
+/// <summary>The REF API (SYTENEX.REF) hosted in the test, on the running database stand-in (port from REF_SQL_PORT,
 /// default 1433), and a token from the sign-in stand-in with the permission keys the workers' calls need.</summary>
 public class RefApi : WebApplicationFactory<Program>
 {

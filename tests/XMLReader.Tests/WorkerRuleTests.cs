@@ -11,7 +11,7 @@ namespace XMLReader.Tests;
 /// read window.</summary>
 public class WorkerRuleTests
 {
-    private static string Config006(string folders, bool logs = false) => $$"""
+    private static string XMLReaderConfig(string folders, bool logs = false) => $$"""
         { "APIConfig": { "URL": "http://127.0.0.1/", "SecondsBetweenLoops": 1, "ProcessLadleTrackV1Logs": {{(logs ? "true" : "false")}} },
           "XML": { "SourceFolders": {{folders}} } }
         """;
@@ -54,7 +54,7 @@ public class WorkerRuleTests
         var from = DateTime.UtcNow;
         WriteXml(good, "old.xml", "<old/>", from.AddHours(-1));
         WriteXml(good, "new.xml", "<new/>", from.AddSeconds(1));
-        using var services = Services006(Config(Config006($$"""
+        using var services = XMLReaderServices(Config(XMLReaderConfig($$"""
             [ { "id": "good", "path": "{{good}}" }, { "id": "gone", "path": "{{missing}}" } ]
             """)), new ApiRecorder());
         var queue = new List<QueueElement>();
@@ -75,7 +75,7 @@ public class WorkerRuleTests
         WriteXml(b, "b2.xml", "<b2/>", t0.AddSeconds(2));
         WriteXml(a, "old.xml", "<old/>", t0.AddHours(-1));
         var api = new ApiRecorder();
-        using var services = Services006(Config(Config006($$"""[ { "id": "a", "path": "{{a}}" }, { "id": "b", "path": "{{b}}" } ]""")), api);
+        using var services = XMLReaderServices(Config(XMLReaderConfig($$"""[ { "id": "a", "path": "{{a}}" }, { "id": "b", "path": "{{b}}" } ]""")), api);
 
         var worker = await StartWorker(services);
         await Until(() => api.To("/broker/source-status").Count >= 4);
@@ -98,7 +98,7 @@ public class WorkerRuleTests
         WriteXml(a, "a2.xml", "<a2/>", t0.AddSeconds(2));
         WriteXml(a, "a3.xml", "<a3/>", t0.AddSeconds(3));
         var api = new ApiRecorder { FailOnce = "<a2/>" };
-        using var services = Services006(Config(Config006($$"""[ { "id": "a", "path": "{{a}}" } ]""")), api);
+        using var services = XMLReaderServices(Config(XMLReaderConfig($$"""[ { "id": "a", "path": "{{a}}" } ]""")), api);
 
         var worker = await StartWorker(services);
         await Until(() => api.To("/broker/message").Count >= 5);
@@ -109,13 +109,13 @@ public class WorkerRuleTests
     }
 
     [Fact]
-    public async Task Worker_002_posts_in_time_order_across_folders_and_moves_the_window_on()
+    public async Task FeedFromV1_worker_posts_in_time_order_across_folders_and_moves_the_window_on()
     {
         var (a, b, t0) = (TempDir(), TempDir(), DateTime.UtcNow.AddMinutes(1));
         WriteXml(a, "a2.xml", "<a2/>", t0.AddSeconds(2));
         WriteXml(b, "b1.xml", "<b1/>", t0.AddSeconds(1));
         var api = new ApiRecorder();
-        using var services = Services002(Config($$"""
+        using var services = FeedFromV1Services(Config($$"""
             { "APIConfig": { "URL": "http://127.0.0.1/", "SecondsBetweenLoops": 1 }, "XML": { "SourceFolders": [ "{{a}}", "{{b}}" ] } }
             """), api);
 
