@@ -145,8 +145,8 @@ namespace FeedFromV1.Services
                             {
                                 try
                                 {
-                                    var root = new TgiApiResource(record, LogTime, _taskService, _logger);
-                                    var qe = new QueueElement(LogTime, root);
+                                    var tgiResource = new TgiApiResource(record, LogTime, _taskService, _logger);
+                                    var qe = new QueueElement(LogTime, tgiResource);
                                     queue.Add(qe);
                                     _logger.LogDebug($"TGI Sent on {LogTime} UTC - added to queue");
                                 }
@@ -190,8 +190,8 @@ namespace FeedFromV1.Services
                             {
                                 try
                                 {
-                                    var root = new TaskApiResource(record, LogTime, _taskService, _logger);
-                                    var qe = new QueueElement(LogTime, root);
+                                    var taskResource = new TaskApiResource(record, LogTime, _taskService, _logger);
+                                    var qe = new QueueElement(LogTime, taskResource);
                                     queue.Add(qe);
                                     _logger.LogDebug($"TASK Sent on {LogTime} UTC - added to queue");
                                 }

@@ -75,11 +75,11 @@ namespace XMLReader.Services
                             }
 
 
-                            // check for emailDate is a valid and convert to UTC
+                            // check for logTime is a valid and convert to UTC
                             if (record.ContainsKey("Timestamp"))
                             {
                                 bool isValidDateTime = DateTime.TryParse(record["Timestamp"], System.Globalization.DateTimeFormatInfo.CurrentInfo,
-                                                                     System.Globalization.DateTimeStyles.AssumeUniversal, out DateTime emailDate);
+                                                                     System.Globalization.DateTimeStyles.AssumeUniversal, out DateTime logTime);
 
                                 if (!isValidDateTime)
                                 {
@@ -87,12 +87,12 @@ namespace XMLReader.Services
                                     continue;
                                 }
 
-                                DateTime emailDateUTC = emailDate.ToUniversalTime();
+                                DateTime logTimeUtc = logTime.ToUniversalTime();
 
                                 // Strictly greater, so a record stamped exactly at the start time
                                 // is left out. The comparison uses ticks only and ignores Kind, so
                                 // StartTimeUtc must already be UTC.
-                                if (emailDateUTC > StartTimeUtc)
+                                if (logTimeUtc > StartTimeUtc)
                                 {
                                     // This try only covers building and adding the element. A
                                     // failure here skips this record and the loop goes on to the
@@ -100,11 +100,11 @@ namespace XMLReader.Services
                                     try // do just this one in case of errors in parsing the fields 
                                     {
                                         // Build the Resource - converted from Dictionary to the Object where assigns fields by name
-                                        RootApiResource rootApiResource = new RootApiResource(record, emailDateUTC, _rootService, _logger);
+                                        RootApiResource rootApiResource = new RootApiResource(record, logTimeUtc, _rootService, _logger);
                                         // Build the Queue Element for the queue
-                                        QueueElement queueElement = new QueueElement(emailDateUTC, rootApiResource);
+                                        QueueElement queueElement = new QueueElement(logTimeUtc, rootApiResource);
                                         queue.Add(queueElement);
-                                        _logger.LogDebug($"ROOT {record["LogId"]} Sent on {emailDateUTC} UTC - added to queue");
+                                        _logger.LogDebug($"ROOT {record["LogId"]} Sent on {logTimeUtc} UTC - added to queue");
 
                                     }
                                     catch (Exception ex) // log the errors
@@ -130,9 +130,9 @@ namespace XMLReader.Services
                                     var value = reader[index] is DateTime dateValue ? dateValue.ToString("o", System.Globalization.CultureInfo.InvariantCulture) : reader[index].ToString();  // to get it in Sting format - otherwise it is an ojbect
                                     record.Add(ColumnName, value!);
                                 }
-                                // check for emailDate is a valid and convert to UTC
+                                // check for logTime is a valid and convert to UTC
                                 bool isValidDateTime = DateTime.TryParse(record["Timestamp"], System.Globalization.DateTimeFormatInfo.CurrentInfo, System.Globalization.DateTimeStyles.AssumeUniversal,
-                                                        out DateTime emailDate);
+                                                        out DateTime logTime);
 
                                 if (!isValidDateTime)
                                 {
@@ -140,22 +140,22 @@ namespace XMLReader.Services
                                     continue;
                                 }
 
-                                DateTime emailDateUTC = emailDate.ToUniversalTime();
+                                DateTime logTimeUtc = logTime.ToUniversalTime();
 
                                 // The same strict cutoff as for roots applies here. Rows at or
                                 // before StartTimeUtc are only logged at debug level.
-                                if (emailDateUTC > StartTimeUtc)
+                                if (logTimeUtc > StartTimeUtc)
                                 {
                                     try // do just this one in case of errors in parsing the fields 
                                     {
                                         // Build the Resource - converted from Dictionary to the Object where assigns fields by name
-                                        TgiApiResource tgiResource = new TgiApiResource(record, emailDateUTC, _taskService, _logger);
+                                        TgiApiResource tgiResource = new TgiApiResource(record, logTimeUtc, _taskService, _logger);
                                         // Build the Queue Element for the queue
-                                        QueueElement queueElement = new QueueElement(emailDateUTC, tgiResource);
+                                        QueueElement queueElement = new QueueElement(logTimeUtc, tgiResource);
 
                                         queue.Add(queueElement);
 
-                                        _logger.LogDebug($"TGI Sent on {emailDateUTC} UTC - added to queue");
+                                        _logger.LogDebug($"TGI Sent on {logTimeUtc} UTC - added to queue");
 
                                     }
                                     catch (Exception ex) // log the errors
@@ -166,7 +166,7 @@ namespace XMLReader.Services
                                 }
                                 else
                                 {
-                                    _logger.LogDebug($"TGI Sent on {emailDateUTC} UTC - NOT added to queue {StartTimeUtc} ");
+                                    _logger.LogDebug($"TGI Sent on {logTimeUtc} UTC - NOT added to queue {StartTimeUtc} ");
                                 }
 
                             }
@@ -184,9 +184,9 @@ namespace XMLReader.Services
                                     var value = reader[index] is DateTime dateValue ? dateValue.ToString("o", System.Globalization.CultureInfo.InvariantCulture) : reader[index].ToString();  // to get it in Sting format - otherwise it is an ojbect
                                     record.Add(ColumnName, value!);
                                 }
-                                // check for emailDate is a valid and convert to UTC
+                                // check for logTime is a valid and convert to UTC
                                 bool isValidDateTime = DateTime.TryParse(record["Timestamp"], System.Globalization.DateTimeFormatInfo.CurrentInfo, System.Globalization.DateTimeStyles.AssumeUniversal,
-                                                        out DateTime emailDate);
+                                                        out DateTime logTime);
 
                                 if (!isValidDateTime)
                                 {
@@ -194,23 +194,23 @@ namespace XMLReader.Services
                                     continue;
                                 }
 
-                                DateTime emailDateUTC = emailDate.ToUniversalTime();
+                                DateTime logTimeUtc = logTime.ToUniversalTime();
 
                                 // The same strict cutoff applies. TaskApiResource is given the
                                 // same TaskService as the TGI set.
-                                if (emailDateUTC > StartTimeUtc)
+                                if (logTimeUtc > StartTimeUtc)
                                 {
                                     try // do just this one in case of errors in parsing the fields 
                                     {
                                         // Build the Resource - converted from Dictionary to the Object where assigns fields by name
-                                        TaskApiResource taskResource = new TaskApiResource(record, emailDateUTC, _taskService, _logger);
+                                        TaskApiResource taskResource = new TaskApiResource(record, logTimeUtc, _taskService, _logger);
                                         // Build the Queue Element for the queue
-                                        QueueElement queueElement = new QueueElement(emailDateUTC, taskResource);
+                                        QueueElement queueElement = new QueueElement(logTimeUtc, taskResource);
 
                                         //insert into the queue the QueueElement
                                         queue.Add(queueElement);
 
-                                        _logger.LogDebug($"TASK Sent on {emailDateUTC} UTC - added to queue");
+                                        _logger.LogDebug($"TASK Sent on {logTimeUtc} UTC - added to queue");
 
                                     }
                                     catch (Exception ex) // log the errors
@@ -221,7 +221,7 @@ namespace XMLReader.Services
                                 }
                                 else
                                 {
-                                    _logger.LogDebug($"TASK Sent on {emailDateUTC} UTC - NOT added to queue {StartTimeUtc} ");
+                                    _logger.LogDebug($"TASK Sent on {logTimeUtc} UTC - NOT added to queue {StartTimeUtc} ");
                                 }
                             }
 
