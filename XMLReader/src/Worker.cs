@@ -140,7 +140,7 @@ namespace XMLReader
                 // logged once.
                 if (initialBatch)
                 {
-                    var y = queue.GroupBy(l => l.Resource.GetType().Name)
+                    var eventTypes = queue.GroupBy(l => l.Resource.GetType().Name)
                         .Select(cl => new
                         {
                             EventType = cl.First().Resource.GetType().Name,
@@ -148,9 +148,9 @@ namespace XMLReader
                             StartTime = cl.MinBy(z => z.timestamp).timestamp,
                             EndTime = cl.MaxBy(z => z.timestamp).timestamp,
                         }).ToList();
-                    foreach (var x in y)
+                    foreach (var item in eventTypes)
                     {
-                        _logger.LogInformation($"{x.EventType} = {x.Quantity} \t\t\t [{x.StartTime.ToLocalTime()}]-[{x.EndTime.ToLocalTime()}]");
+                        _logger.LogInformation($"{item.EventType} = {item.Quantity} \t\t\t [{item.StartTime.ToLocalTime()}]-[{item.EndTime.ToLocalTime()}]");
                     }
                 }
 

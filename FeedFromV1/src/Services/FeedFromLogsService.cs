@@ -70,12 +70,12 @@ namespace FeedFromV1.Services
                         // TGI and task blocks index the column directly instead.
                         if (record.ContainsKey("Timestamp"))
                         {
-                            var LogTimeStrl = record["Timestamp"];
+                            var LogTimeStr = record["Timestamp"];
                             // Parsing uses the current culture, so the accepted date layout
                             // follows the host's culture settings. AssumeUniversal treats a
                             // timestamp without an offset as UTC; one with an offset is shifted,
                             // so 10:00 at +02:00 becomes 08:00 UTC.
-                            bool parsed = DateTime.TryParse(LogTimeStrl, System.Globalization.DateTimeFormatInfo.CurrentInfo,
+                            bool parsed = DateTime.TryParse(LogTimeStr, System.Globalization.DateTimeFormatInfo.CurrentInfo,
                        System.Globalization.DateTimeStyles.AssumeUniversal, out DateTime result);
                             if (!parsed)
                             {
@@ -126,8 +126,8 @@ namespace FeedFromV1.Services
 
                             // This indexer throws if the result set has no Timestamp column, which
                             // ends the read for this and any later set.
-                            var LogTimeStrl = record["Timestamp"];
-                            bool parsed = DateTime.TryParse(LogTimeStrl, System.Globalization.DateTimeFormatInfo.CurrentInfo,
+                            var LogTimeStr = record["Timestamp"];
+                            bool parsed = DateTime.TryParse(LogTimeStr, System.Globalization.DateTimeFormatInfo.CurrentInfo,
                        System.Globalization.DateTimeStyles.AssumeUniversal, out DateTime result);
                             if (!parsed)
                             {
@@ -176,8 +176,8 @@ namespace FeedFromV1.Services
                                 record.Add(columnName, value);
                             }
 
-                            var LogTimeStrl = record["Timestamp"];
-                            bool parsed = DateTime.TryParse(LogTimeStrl, System.Globalization.DateTimeFormatInfo.CurrentInfo,
+                            var LogTimeStr = record["Timestamp"];
+                            bool parsed = DateTime.TryParse(LogTimeStr, System.Globalization.DateTimeFormatInfo.CurrentInfo,
                        System.Globalization.DateTimeStyles.AssumeUniversal, out DateTime result);
                             if (!parsed)
                             {

@@ -93,8 +93,8 @@ namespace XMLReader.Services
                                                 // Each item is stamped with its UTC time, so whoever
                                                 // consumes the queue can order items by when they
                                                 // were logged.
-                                                QueueElement qqm = new QueueElement(utcDate, rootApiResource);
-                                                queue.Add(qqm);
+                                                QueueElement queueElement = new QueueElement(utcDate, rootApiResource);
+                                                queue.Add(queueElement);
                                                 _logger.LogDebug($"ROOT {row["LogId"]} Sent on {utcDate} UTC - added to queue");
                                             }
                                             catch (Exception e)
@@ -147,9 +147,9 @@ namespace XMLReader.Services
                                                 // root service.
                                                 TgiApiResource tgiApiResource = new TgiApiResource(row, utcDate, _taskService, _logger);
 
-                                                QueueElement qqm = new QueueElement(utcDate, tgiApiResource);
+                                                QueueElement queueElement = new QueueElement(utcDate, tgiApiResource);
 
-                                                queue.Add(qqm);
+                                                queue.Add(queueElement);
                                                 _logger.LogDebug($"TGI Sent on {utcDate} UTC - added to queue");
                                             }
                                             catch (Exception e)
@@ -202,12 +202,12 @@ namespace XMLReader.Services
 
                                                 TaskApiResource taskApiResource = new TaskApiResource(row, utcDate, _taskService, _logger);
 
-                                                QueueElement qqm = new QueueElement(utcDate, taskApiResource);
+                                                QueueElement queueElement = new QueueElement(utcDate, taskApiResource);
 
 
 
 
-                                                queue.Add(qqm);
+                                                queue.Add(queueElement);
                                                 _logger.LogDebug($"TASK Sent on {utcDate} UTC - added to queue");
                                             }
                                             catch (Exception e)

@@ -43,9 +43,9 @@ namespace XMLReader.Services
             // All values travel in the query string and the form body stays empty.
             var httpContent = new FormUrlEncodedContent(new Dictionary<string, string>());
             httpContent.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
-            string xurl = QueryHelpers.AddQueryString("/Ladle/status", queryParams);
+            string requestUrl = QueryHelpers.AddQueryString("/Ladle/status", queryParams);
 
-            var response = await Client.PatchAsync(xurl, httpContent);
+            var response = await Client.PatchAsync(requestUrl, httpContent);
             using var responseStream = await response.Content.ReadAsStreamAsync();
             // The body is parsed as JSON even on error statuses; an empty or non-JSON body leaves
             // the data null and the status is still returned. A parsed value is a JsonElement, and
@@ -84,10 +84,10 @@ namespace XMLReader.Services
 
             var httpContent = new FormUrlEncodedContent(new Dictionary<string, string>());
             httpContent.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
-            string xurl = QueryHelpers.AddQueryString("/Heat/eaf-start", queryParams);
+            string requestUrl = QueryHelpers.AddQueryString("/Heat/eaf-start", queryParams);
 
             // Non-success statuses do not throw. They are reported through Success and StatusCode.
-            var response = await Client.PatchAsync(xurl, httpContent);
+            var response = await Client.PatchAsync(requestUrl, httpContent);
             using var responseStream = await response.Content.ReadAsStreamAsync();
             object data = null;
             try
