@@ -47,14 +47,13 @@ public class RootService
         body.Add("LadleCloseTime", model["LadleCloseTime"]);
         body.Add("FreeOpen", model["FreeOpen"]);
         
-        Dictionary<string, string> body2 = body;
         // The body is an empty form and every field travels in the query string built below.
         HttpContent? content = new FormUrlEncodedContent([]);
         content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/x-www-form-urlencoded");
         
         // Values are URL-encoded into the query, so a timestamp such as "2024-01-01 10:00" is sent
         // as "2024-01-01%2010%3A00".
-        var requestUrl = QueryHelpers.AddQueryString("/Ladle/status", body2);
+        var requestUrl = QueryHelpers.AddQueryString("/Ladle/status", body);
         var response = await Client.PatchAsync(requestUrl, content);
         
         await using var responseStream = await response.Content.ReadAsStreamAsync();
@@ -90,11 +89,10 @@ public class RootService
         body.Add("heatName", model["Heat"]);
         body.Add("timeStamp", model["Timestamp"]);
         
-        Dictionary<string, string> body2 = body;
         HttpContent? content = new FormUrlEncodedContent([]);
         content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/x-www-form-urlencoded");
         
-        var requestUrl = QueryHelpers.AddQueryString("/Heat/eaf-start", body2);
+        var requestUrl = QueryHelpers.AddQueryString("/Heat/eaf-start", body);
         var response = await Client.PatchAsync(requestUrl, content);
         
         await using var responseStream = await response.Content.ReadAsStreamAsync();

@@ -50,14 +50,12 @@ namespace XMLReader.Services
             queryParams.Add("LadleCloseTime", model["LadleCloseTime"]);
             queryParams.Add("FreeOpen", model["FreeOpen"]);
 
-            var queryParamsNew = queryParams;
-
             // All data travels in the query string, so the PATCH body is an empty form.
             var data = new FormUrlEncodedContent(new Dictionary<string, string>());
 
             data.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
 
-            var methodUrl = QueryHelpers.AddQueryString("/Ladle/status", queryParamsNew);
+            var methodUrl = QueryHelpers.AddQueryString("/Ladle/status", queryParams);
             HttpResponseMessage response = await Client.PatchAsync(methodUrl, data);
 
             using var responseStream = await response.Content.ReadAsStreamAsync();
@@ -93,13 +91,11 @@ namespace XMLReader.Services
             queryParams.Add("heatName", model["Heat"]);
             queryParams.Add("timeStamp", model["Timestamp"]);
 
-            var queryParamsNew = queryParams;
-
             var data = new FormUrlEncodedContent(new Dictionary<string, string>());
 
             data.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
 
-            var methodUrl = QueryHelpers.AddQueryString("/Heat/eaf-start", queryParamsNew);
+            var methodUrl = QueryHelpers.AddQueryString("/Heat/eaf-start", queryParams);
             HttpResponseMessage response = await Client.PatchAsync(methodUrl, data);
 
             using var responseStream = await response.Content.ReadAsStreamAsync();

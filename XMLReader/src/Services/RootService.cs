@@ -59,15 +59,14 @@ namespace XMLReader.Services
             catch (JsonException)
             {
             }
-            var responseObj = data;
             var returnObject = new APIResponse
             {
                 Success = response.IsSuccessStatusCode,
                 StatusCode = (int)response.StatusCode,
             };
-            if (responseObj != null)
+            if (data != null)
             {
-                returnObject.Data = responseObj.ToString();
+                returnObject.Data = data.ToString();
             }
             return returnObject;
         }
@@ -98,15 +97,12 @@ namespace XMLReader.Services
             {
                 // An empty or non-JSON body leaves data null; the status is still returned.
             }
-            var responseObj = data;
-            var returnObject = new APIResponse
+            return new APIResponse
             {
                 Success = response.IsSuccessStatusCode,
                 StatusCode = (int)response.StatusCode,
-                Data = responseObj?.ToString() ?? "",
+                Data = data?.ToString() ?? "",
             };
-
-            return returnObject;
         }
 
         public async Task<APIResponse> SendSourceStatus(string sourceId, string sourceName, bool isReadable, string lastError, int loopSeconds)
@@ -126,14 +122,12 @@ namespace XMLReader.Services
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await Client.PostAsync("/broker/source-status", content);
 
-            var returnObject = new APIResponse
+            return new APIResponse
             {
                 Success = response.IsSuccessStatusCode,
                 StatusCode = (int)response.StatusCode,
                 Data = await response.Content.ReadAsStringAsync()
             };
-
-            return returnObject;
         }
 
         public async Task<APIResponse> SendXML(string xmlContent, string sourceId)
@@ -158,16 +152,13 @@ namespace XMLReader.Services
             {
                 // An empty or non-JSON body leaves data null; the status is still returned.
             }
-            var responseObj = data;
 
-            var returnObject = new APIResponse
+            return new APIResponse
             {
                 Success = response.IsSuccessStatusCode,
                 StatusCode = (int)response.StatusCode,
-                Data = responseObj?.ToString() ?? ""
+                Data = data?.ToString() ?? ""
             };
-
-            return returnObject;
         }
     }
 

@@ -33,14 +33,10 @@ namespace XMLReader.Models.Resources
 			// containing EAF takes this path.
 			if (_message.ContainsKey("Root") && _message["Root"].ToString().Contains("EAF"))
 			{
-				var response = await _rootService.CreateHeatEvent(_message);
-
-				return response;
+				return await _rootService.CreateHeatEvent(_message);
 			}
 
-			var response2 = await _rootService.ChangeRootStatus(_message);
-
-			return response2;
+			return await _rootService.ChangeRootStatus(_message);
 		}
 
 

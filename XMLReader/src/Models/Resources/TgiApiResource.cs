@@ -28,9 +28,7 @@ namespace XMLReader.Models.Resources
 		/// </summary>
 		public async Task<APIResponse> SendRequest()
 		{
-			var response = await _taskService.CreateTGIs(_message);
-
-			return response;
+			return await _taskService.CreateTGIs(_message);
 		}
 
 

@@ -26,9 +26,7 @@ namespace XMLReader.Models.Resources
 
 		public async Task<APIResponse> SendRequest()
 		{
-			var response = await _rootService.SendXML(_xmlContent, _sourceId);
-
-			return response;
+			return await _rootService.SendXML(_xmlContent, _sourceId);
 		}
 
 		/// <summary>
