@@ -43,9 +43,9 @@ namespace XMLReader.Services
             // All values travel in the query string and the form body stays empty.
             var httpContent = new FormUrlEncodedContent(new Dictionary<string, string>());
             httpContent.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
-            string xurl = QueryHelpers.AddQueryString("/Ladle/status", queryParams);
+            string requestUrl = QueryHelpers.AddQueryString("/Ladle/status", queryParams);
 
-            var response = await Client.PatchAsync(xurl, httpContent);
+            var response = await Client.PatchAsync(requestUrl, httpContent);
             using var responseStream = await response.Content.ReadAsStreamAsync();
             // The body is parsed as JSON even on error statuses; an empty or non-JSON body leaves
             // the data null and the status is still returned. A parsed value is a JsonElement, and
@@ -59,15 +59,14 @@ namespace XMLReader.Services
             catch (JsonException)
             {
             }
-            var responseObj = data;
             var returnObject = new APIResponse
             {
                 Success = response.IsSuccessStatusCode,
                 StatusCode = (int)response.StatusCode,
             };
-            if (responseObj != null)
+            if (data != null)
             {
-                returnObject.Data = responseObj.ToString();
+                returnObject.Data = data.ToString();
             }
             return returnObject;
         }
@@ -84,10 +83,10 @@ namespace XMLReader.Services
 
             var httpContent = new FormUrlEncodedContent(new Dictionary<string, string>());
             httpContent.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
-            string xurl = QueryHelpers.AddQueryString("/Heat/eaf-start", queryParams);
+            string requestUrl = QueryHelpers.AddQueryString("/Heat/eaf-start", queryParams);
 
             // Non-success statuses do not throw. They are reported through Success and StatusCode.
-            var response = await Client.PatchAsync(xurl, httpContent);
+            var response = await Client.PatchAsync(requestUrl, httpContent);
             using var responseStream = await response.Content.ReadAsStreamAsync();
             object data = null;
             try
@@ -98,15 +97,12 @@ namespace XMLReader.Services
             {
                 // An empty or non-JSON body leaves data null; the status is still returned.
             }
-            var responseObj = data;
-            var returnObject = new APIResponse
+            return new APIResponse
             {
                 Success = response.IsSuccessStatusCode,
                 StatusCode = (int)response.StatusCode,
-                Data = responseObj?.ToString() ?? "",
+                Data = data?.ToString() ?? "",
             };
-
-            return returnObject;
         }
 
         public async Task<APIResponse> SendSourceStatus(string sourceId, string sourceName, bool isReadable, string lastError, int loopSeconds)
@@ -126,14 +122,12 @@ namespace XMLReader.Services
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             var response = await Client.PostAsync("/broker/source-status", content);
 
-            var returnObject = new APIResponse
+            return new APIResponse
             {
                 Success = response.IsSuccessStatusCode,
                 StatusCode = (int)response.StatusCode,
                 Data = await response.Content.ReadAsStringAsync()
             };
-
-            return returnObject;
         }
 
         public async Task<APIResponse> SendXML(string xmlContent, string sourceId)
@@ -158,16 +152,13 @@ namespace XMLReader.Services
             {
                 // An empty or non-JSON body leaves data null; the status is still returned.
             }
-            var responseObj = data;
 
-            var returnObject = new APIResponse
+            return new APIResponse
             {
                 Success = response.IsSuccessStatusCode,
                 StatusCode = (int)response.StatusCode,
-                Data = responseObj?.ToString() ?? ""
+                Data = data?.ToString() ?? ""
             };
-
-            return returnObject;
         }
     }
 
