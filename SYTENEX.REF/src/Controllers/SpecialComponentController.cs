@@ -173,18 +173,18 @@ public class SpecialComponentController : ControllerWithLogs
             if (!result.Value)
             {  return this.Unauthorized(new {result.Message }); }
 
-            var tpWh = this.HasPermission("Tundish.ReturnFromVendor");
+            var returnFromVendorPerm = this.HasPermission("Tundish.ReturnFromVendor");
             var tundish = _tundishDal.GetTundishById(tundishId);
             if (tundish != null)
             {
                 if (tundish.RootStateId == 301)
                 {
-                    if (!tpWh.Value)
-                    {  return this.Unauthorized(new {tpWh.Message }); }
+                    if (!returnFromVendorPerm.Value)
+                    {  return this.Unauthorized(new {returnFromVendorPerm.Message }); }
                 }
             }
 
-            ActionResponse response = _tundishDal.ChangePermanentLining(tundishId, partId, locationId, workerId, GetUserName(), supervisorInstructions, operatorComments, stateComments, arrivalDate, tpWh.Value);
+            ActionResponse response = _tundishDal.ChangePermanentLining(tundishId, partId, locationId, workerId, GetUserName(), supervisorInstructions, operatorComments, stateComments, arrivalDate, returnFromVendorPerm.Value);
             if (response.Success)
                 return this.Ok(response);
             return this.BadRequest(response);

@@ -48,14 +48,14 @@ public class TestController : ControllerWithLogs
 			// Only claim values are listed, each with the same prefix, and claim types are
 			// dropped. If the identity is not a ClaimsIdentity, this throws and the catch returns
 			// 400.
-			List<string> aList = [.. claimsIdentity.Claims
+			List<string> claimValues = [.. claimsIdentity.Claims
 	                                .Select(c => "ObjectID: " + c.Value)];
 
-			aList.ForEach(claim => { this.log.LogInformation(claim); });
+			claimValues.ForEach(claim => { this.log.LogInformation(claim); });
 
 
 			// The method does no awaiting, so the result is wrapped in a finished task.
-			return Task.FromResult<IActionResult>(Ok(aList));
+			return Task.FromResult<IActionResult>(Ok(claimValues));
 		}
 		catch (Exception ex)
 		{
