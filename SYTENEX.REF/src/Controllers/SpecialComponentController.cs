@@ -100,7 +100,7 @@ public class SpecialComponentController : ControllerWithLogs
                 if (tundish != null)
                 {
                     // A tundish at the vendor gets its Arrival Date through the receive action
-                    if (tundish.RootStateId == 301)
+                    if (tundish.RootStateId == (int)RootStateEnum.OOSAtVendor)
                     {   return this.BadRequest(new { Message = "Use the receive action to set Arrival Date for a tundish at the vendor" }); }
                 }
                 if (!returnFromVendorPerm.Value)
@@ -177,7 +177,7 @@ public class SpecialComponentController : ControllerWithLogs
             var tundish = _tundishDal.GetTundishById(tundishId);
             if (tundish != null)
             {
-                if (tundish.RootStateId == 301)
+                if (tundish.RootStateId == (int)RootStateEnum.OOSAtVendor)
                 {
                     if (!returnFromVendorPerm.Value)
                     {  return this.Unauthorized(new {returnFromVendorPerm.Message }); }
