@@ -50,9 +50,7 @@ public class LadleController : ControllerWithLogs
                 });
             }
 
-            var plantOverview = _ladleDal.GetPlantOverview();
-
-            return Ok(plantOverview);
+            return Ok(_ladleDal.GetPlantOverview());
         }
         catch (Exception e)
         {

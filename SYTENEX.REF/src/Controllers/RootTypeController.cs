@@ -48,8 +48,7 @@ public class RootTypeController : ControllerWithLogs
             {
                 return Unauthorized(new { error = permission.Message });
             }
-            var rootType = _data.GetRootTypeById(rootTypeId, with.Split(","));
-            return Ok(rootType);
+            return Ok(_data.GetRootTypeById(rootTypeId, with.Split(",")));
         }
         catch (Exception ex)
         {

@@ -29,8 +29,7 @@ public class SequenceController : ControllerWithLogs
             {
                 return Unauthorized(new { error = permission.Message });
             }
-            var response = _sequenceDal.GetSequences(start, end, tundishesCSV, sequenceName, interval);
-            return Ok(response);
+            return Ok(_sequenceDal.GetSequences(start, end, tundishesCSV, sequenceName, interval));
         }
         catch (Exception ex)
         {

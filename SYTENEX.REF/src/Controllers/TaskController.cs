@@ -40,9 +40,7 @@ public class TaskController : ControllerWithLogs
 
             // Problem(ex) below is the base class overload taking an exception, not the framework
             // one taking a detail string.
-            var tasks = _taskDal.getTasks();
-
-            return Ok(tasks);
+            return Ok(_taskDal.getTasks());
         }
         catch (Exception ex)
         {

@@ -40,9 +40,7 @@ public class TaskGroupInstanceController : ControllerWithLogs
                 return Unauthorized(new { error = response.Message });
             }
 
-            var tgis = _tgiDal.getTasks();
-
-            return Ok(tgis);
+            return Ok(_tgiDal.getTasks());
         }
         catch (Exception ex)
         {
@@ -62,8 +60,7 @@ public class TaskGroupInstanceController : ControllerWithLogs
                 return Unauthorized(new { error = response.Message });
             }
 
-            var tgi = _tgiDal.GetTaskGroupInstanceById(tgiId);
-            return Ok(tgi);
+            return Ok(_tgiDal.GetTaskGroupInstanceById(tgiId));
         }
         catch (Exception ex)
         {
@@ -85,8 +82,7 @@ public class TaskGroupInstanceController : ControllerWithLogs
                 return Unauthorized(new { error = response.Message });
             }
 
-            var tgi = _tgiDal.GetTgiTasks(tgiId);
-            return Ok(tgi);
+            return Ok(_tgiDal.GetTgiTasks(tgiId));
         }
         catch (Exception ex)
         {
@@ -108,8 +104,7 @@ public class TaskGroupInstanceController : ControllerWithLogs
 
             // This is a read-only preview that pairs with the change-all action and has its own
             // permission name.
-            var previewTasks = _tgiDal.GetPreviewOfChangeAllForTgis(tgiId);
-            return Ok(previewTasks);
+            return Ok(_tgiDal.GetPreviewOfChangeAllForTgis(tgiId));
         }
         catch (Exception ex)
         {
@@ -131,8 +126,7 @@ public class TaskGroupInstanceController : ControllerWithLogs
 
             // The result is always returned with 200, without checking a success flag the way the
             // other write actions do.
-            var anActionResponse = _tgiDal.ChangeAll(tgiId, operatorsCSV, GetUserName(), _taskDal);
-            return Ok(anActionResponse);
+            return Ok(_tgiDal.ChangeAll(tgiId, operatorsCSV, GetUserName(), _taskDal));
         }
         catch (Exception ex)
         {
@@ -154,8 +148,7 @@ public class TaskGroupInstanceController : ControllerWithLogs
 
             // A null locationId is passed through as is. The result is returned with 200 whatever
             // it holds.
-            var tgi = _tgiDal.UpdateTaskGroupInstanceLocation(tgiId, locationId);
-            return Ok(tgi);
+            return Ok(_tgiDal.UpdateTaskGroupInstanceLocation(tgiId, locationId));
         }
         catch (Exception ex)
         {
