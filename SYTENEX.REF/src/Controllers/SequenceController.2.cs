@@ -254,7 +254,7 @@ public class SequenceController : ControllerWithLogs
 
     [Authorize]
     [HttpPatch("{sequenceId}/mandrel")]
-    public IActionResult UpdateSlagDepth(int sequenceId, [FromForm] int mandrelUsed)
+    public IActionResult UpdateMandrelUsed(int sequenceId, [FromForm] int mandrelUsed)
     {
         try
         {
