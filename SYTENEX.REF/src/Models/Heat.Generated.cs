@@ -270,25 +270,25 @@ namespace SYTENEX.REF.Models
 		public string CreateInsert()
 		{
 			string Query = "INSERT INTO HeatState";
-			string Values = "(";
+			string Columns = "(";
 			string ValuesFormat = " VALUES (";
 			string Separator = "";
 
 			if (HeatStateIdDirty)
 			{
-				Values += string.Format("{0}HeatStateId", Separator);
+				Columns += string.Format("{0}HeatStateId", Separator);
 				ValuesFormat += string.Format("{0}{1}", Separator, _HeatStateId);
 				Separator = ",";
 			}
 			if (HeatStateNameDirty)
 			{
-				Values += string.Format("{0}HeatStateName", Separator);
+				Columns += string.Format("{0}HeatStateName", Separator);
 				string tempHeatStateName = HeatStateName;
 				tempHeatStateName = tempHeatStateName?.Replace("'", "''");
 				ValuesFormat += tempHeatStateName == null ? string.Format("{0}null", Separator) : string.Format("{0}'{1}'", Separator, tempHeatStateName);
 				Separator = ",";
 			}
-			Query += Values + ")";
+			Query += Columns + ")";
 			Query += ValuesFormat + ")";
 
 			return Separator.Length > 0 ? Query : "";
@@ -820,23 +820,23 @@ namespace SYTENEX.REF.Models
 		public string CreateInsert()
 		{
 			string Query = "INSERT INTO HeatWorker";
-			string Values = "(";
+			string Columns = "(";
 			string ValuesFormat = " VALUES (";
 			string Separator = "";
 
 			if (HeatIdDirty)
 			{
-				Values += string.Format("{0}HeatId", Separator);
+				Columns += string.Format("{0}HeatId", Separator);
 				ValuesFormat += string.Format("{0}{1}", Separator, _HeatId);
 				Separator = ",";
 			}
 			if (WorkerIdDirty)
 			{
-				Values += string.Format("{0}WorkerId", Separator);
+				Columns += string.Format("{0}WorkerId", Separator);
 				ValuesFormat += string.Format("{0}{1}", Separator, _WorkerId);
 				Separator = ",";
 			}
-			Query += Values + ")";
+			Query += Columns + ")";
 			Query += ValuesFormat + ")";
 
 			return Separator.Length > 0 ? Query : "";

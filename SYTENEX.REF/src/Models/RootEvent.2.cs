@@ -381,41 +381,41 @@ namespace SYTENEX.REF.Models
 
                 public string CreateInsert() {
                     string insertString = "INSERT INTO RootEvent";
-                    string valuesString = "(";
+                    string columnsString = "(";
                     string valueString = " VALUES (";
                     string valueTerminator = "";
 
                     if (RootEventIdDirty) 
                     {
-                        valuesString += string.Format("{0}RootEventId", valueTerminator);
+                        columnsString += string.Format("{0}RootEventId", valueTerminator);
                         valueString += string.Format("{0}{1}", valueTerminator, _RootEventId);
                         valueTerminator = ",";
                     }
 
                     if (RootIdDirty) 
                     {
-                        valuesString += string.Format("{0}RootId", valueTerminator);
+                        columnsString += string.Format("{0}RootId", valueTerminator);
                         valueString += string.Format("{0}{1}", valueTerminator, _RootId);
                         valueTerminator = ",";
                     }
 
                     if (RootEventTypeIdDirty) 
                     {
-                        valuesString += string.Format("{0}RootEventTypeId", valueTerminator);
+                        columnsString += string.Format("{0}RootEventTypeId", valueTerminator);
                         valueString += string.Format("{0}{1}", valueTerminator, _RootEventTypeId);
                         valueTerminator = ",";
                     }
 
                     if (LocationIdDirty) 
                     {
-                        valuesString += string.Format("{0}LocationId", valueTerminator);
+                        columnsString += string.Format("{0}LocationId", valueTerminator);
                         valueString += string.Format("{0}{1}", valueTerminator, _LocationId?.ToString() ?? "NULL");
                         valueTerminator = ",";
                     }
             
                     if (TimestampDirty) 
                     {
-                        valuesString += string.Format("{0}Timestamp", valueTerminator);
+                        columnsString += string.Format("{0}Timestamp", valueTerminator);
                         valueString += string.Format("{0}'{1}'", valueTerminator, _Timestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
                         valueTerminator = ",";
                     }
@@ -423,7 +423,7 @@ namespace SYTENEX.REF.Models
                     if (DescriptionDirty) 
                     {
 		                string temp_Description = Description == null ? "NULL" : "'" + Description.Replace("'", "''") + "'"; 
-                        valuesString += string.Format("{0}Description", valueTerminator);
+                        columnsString += string.Format("{0}Description", valueTerminator);
                         valueString += string.Format("{0}{1}", valueTerminator, temp_Description);
                         valueTerminator = ",";
                     }
@@ -431,12 +431,12 @@ namespace SYTENEX.REF.Models
                     if (CommentsDirty) 
                     {
 		                string temp_Comments = Comments == null ? "NULL" : "'" + Comments.Replace("'", "''") + "'"; 
-                        valuesString += string.Format("{0}Comments", valueTerminator);
+                        columnsString += string.Format("{0}Comments", valueTerminator);
                         valueString += string.Format("{0}{1}", valueTerminator, temp_Comments);
                         valueTerminator = ",";
                     }
             
-                    insertString += valuesString + ")";
+                    insertString += columnsString + ")";
                     insertString += valueString + ")";
                     return valueTerminator.Length > 0 ? insertString : "";
                 }

@@ -406,21 +406,21 @@ namespace SYTENEX.REF.Models
 		public string CreateInsert()
 		{
 			string insCmd = "INSERT INTO TaskGroup";
-			string values = "(";
+			string columns = "(";
 			string valueKeys = " VALUES (";
 			string comma = "";
 
 			//test each public field
 			if (this.TaskGroupIdDirty == true)
 			{
-				values += String.Format("{0}TaskGroupId", comma);
+				columns += String.Format("{0}TaskGroupId", comma);
 				valueKeys += String.Format("{0}{1}", comma, this._TaskGroupId);
 				comma = ",";
 			}
 
 			if (this.TaskGroupNameDirty == true)
 			{
-				values += String.Format("{0}TaskGroupName", comma);
+				columns += String.Format("{0}TaskGroupName", comma);
 				string InsertSafeText = this.TaskGroupName;
 				InsertSafeText = System.Text.RegularExpressions.Regex.Replace(InsertSafeText, @"'", @"''");
 				valueKeys += String.Format("{0}'{1}'", comma, InsertSafeText);
@@ -429,7 +429,7 @@ namespace SYTENEX.REF.Models
 
 			if (this.RootTypeIdDirty == true)
 			{
-				values += String.Format("{0}RootTypeId", comma);
+				columns += String.Format("{0}RootTypeId", comma);
 				if (this._RootTypeId == null)
 				{
 					valueKeys += String.Format("{0}null", comma);
@@ -443,12 +443,12 @@ namespace SYTENEX.REF.Models
 
 			if (this.IsActiveDirty == true)
 			{
-				values += String.Format("{0}IsActive", comma);
+				columns += String.Format("{0}IsActive", comma);
 				valueKeys += String.Format("{0}{1}", comma, (this._IsActive == true ? 1 : 0));
 				comma = ",";
 			}
 
-			insCmd = insCmd + values + ")";
+			insCmd = insCmd + columns + ")";
 			insCmd = insCmd + valueKeys + ")";
 			return comma.Length > 0 ? insCmd : "";
 		}

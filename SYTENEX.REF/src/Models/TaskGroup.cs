@@ -505,49 +505,49 @@ namespace SYTENEX.REF.Models;
         {
             string insertString = "INSERT INTO TaskGroup";
 
-            string myValues = "(";
-            string myColumns = " VALUES (";
+            string myColumns = "(";
+            string myValues = " VALUES (";
             string AndString = "";
 
 
 
             if (TaskGroupIdDirty)
             {
-                myValues += string.Format("{0}TaskGroupId",AndString);
-                myColumns += string.Format("{0}{1}",AndString, _TaskGroupId);
+                myColumns += string.Format("{0}TaskGroupId",AndString);
+                myValues += string.Format("{0}{1}",AndString, _TaskGroupId);
                 AndString = ",";
             }
             if (TaskGroupNameDirty)
             {
-                myValues += string.Format("{0}TaskGroupName",AndString);
+                myColumns += string.Format("{0}TaskGroupName",AndString);
                 string SQLValue = TaskGroupName;
                 SQLValue = SQLValue?.Replace("'", "''");
-                myColumns += SQLValue == null ? string.Format("{0}null",AndString) : string.Format("{0}'{1}'",AndString, SQLValue);
+                myValues += SQLValue == null ? string.Format("{0}null",AndString) : string.Format("{0}'{1}'",AndString, SQLValue);
                 AndString = ",";
             }
             if (RootTypeIdDirty)
             {
-                myValues += string.Format("{0}RootTypeId",AndString);
+                myColumns += string.Format("{0}RootTypeId",AndString);
                 if ( _RootTypeId == null)
                 {
-                    myColumns += string.Format("{0}null",AndString);
+                    myValues += string.Format("{0}null",AndString);
                 }
                 else
                 {
-                    myColumns += string.Format("{0}{1}",AndString, _RootTypeId);
+                    myValues += string.Format("{0}{1}",AndString, _RootTypeId);
                 }
                 AndString = ",";
             }
             if (IsActiveDirty)
             {
-                myValues += string.Format("{0}IsActive",AndString);
-                myColumns += string.Format("{0}{1}",AndString, ((_IsActive == true) ? "1" : "0"));
+                myColumns += string.Format("{0}IsActive",AndString);
+                myValues += string.Format("{0}{1}",AndString, ((_IsActive == true) ? "1" : "0"));
                 AndString = ",";
             }
             if (AndString.Length == 0)
                 return "";
-            insertString += myValues + ")";
             insertString += myColumns + ")";
+            insertString += myValues + ")";
 
             return insertString;
         }

@@ -326,13 +326,13 @@ namespace SYTENEX.REF.Models
         public string CreateInsert()
         {
             string sqlStmt = "INSERT INTO vEAFStatus";
-            string values = "(";
+            string columns = "(";
             string value = " VALUES (";
             string _delimiter = "";
 
             if (this.EAFNameDirty)
             {
-                values = String.Format("{0}{1}EAFName", values, _delimiter);
+                columns = String.Format("{0}{1}EAFName", columns, _delimiter);
                 string val = this.EAFName;
                 // Doubling single quotes keeps the value inside its SQL string literal.
                 val = val?.Replace("'", "''");
@@ -341,7 +341,7 @@ namespace SYTENEX.REF.Models
             }
             if (this.EAFStartTimeDirty)
             {
-                values = String.Format("{0}{1}EAFStartTime", values, _delimiter);
+                columns = String.Format("{0}{1}EAFStartTime", columns, _delimiter);
                 if (this._EAFStartTime == null)
                 {
                     value = String.Format("{0}{1}null", value, _delimiter);
@@ -354,7 +354,7 @@ namespace SYTENEX.REF.Models
             }
             if (this.HeatNameDirty)
             {
-                values = String.Format("{0}{1}HeatName", values, _delimiter);
+                columns = String.Format("{0}{1}HeatName", columns, _delimiter);
                 string val = this.HeatName;
                 val = val?.Replace("'", "''");
                 value = val == null ? String.Format("{0}{1}null", value, _delimiter) : String.Format("{0}{1}'{2}'", value, _delimiter, val);
@@ -362,11 +362,11 @@ namespace SYTENEX.REF.Models
             }
             if (this.HeatIdDirty)
             {
-                values = String.Format("{0}{1}HeatId", values, _delimiter);
+                columns = String.Format("{0}{1}HeatId", columns, _delimiter);
                 value = String.Format("{0}{1}{2}", value, _delimiter, this._HeatId);
                 _delimiter = ",";
             }
-            sqlStmt += values + ")";
+            sqlStmt += columns + ")";
             sqlStmt += value + ")";
             return _delimiter.Length > 0 ? sqlStmt : "";
         }

@@ -427,7 +427,7 @@ namespace SYTENEX.REF.Models
 			// RootId = 7 and TaskGroupId = null, the result is
 			// INSERT INTO vShortTaskGroupInstance(RootId,TaskGroupId) VALUES (7,NULL).
 			string insertText = "INSERT INTO vShortTaskGroupInstance";
-			string valuesText = "(";
+			string columnsText = "(";
 			string outputText = " VALUES (";
 			// Stays empty until the first column is written, so neither list starts with a comma.
 			string commaText = "";
@@ -436,35 +436,35 @@ namespace SYTENEX.REF.Models
 			
 			if (this.TaskGroupInstanceIdDirty)
 			{
-				valuesText += $"{commaText}TaskGroupInstanceId";
+				columnsText += $"{commaText}TaskGroupInstanceId";
 				outputText += $"{commaText}{this._TaskGroupInstanceId}";
 				commaText = ",";
 			
 			}
 			if (this.RootIdDirty)
 			{
-				valuesText += $"{commaText}RootId";
+				columnsText += $"{commaText}RootId";
 				outputText += $"{commaText}{(this._RootId.HasValue ? this._RootId.ToString() : "NULL")}";
 				commaText = ",";
 			
 			}
 			if (this.CreationTimestampDirty)
 			{
-				valuesText += $"{commaText}CreationTimestamp";
+				columnsText += $"{commaText}CreationTimestamp";
 				outputText += $"{commaText}'{this._CreationTimestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
 				commaText = ",";
 			
 			}
 			if (this.TaskGroupIdDirty)
 			{
-				valuesText += $"{commaText}TaskGroupId";
+				columnsText += $"{commaText}TaskGroupId";
 				outputText += $"{commaText}{(this._TaskGroupId.HasValue ? this._TaskGroupId.ToString() : "NULL")}";
 				commaText = ",";
 			
 			}
 			
 			
-			insertText += valuesText + ")";
+			insertText += columnsText + ")";
 			insertText += outputText + ")";
 			return commaText.Length > 0 ? insertText : "";
 		}

@@ -1072,14 +1072,14 @@ namespace SYTENEX.REF.Models
         public string CreateInsert()
         {
           string sqlINSERT = "INSERT INTO vTundish";
-          string strValues = "(";
+          string strColumns = "(";
           string strInsert = " VALUES (";
           string strSeparator = "";
 
 
           if(RootIdDirty)
           {
-              strValues += string.Format("{0}RootId", strSeparator);
+              strColumns += string.Format("{0}RootId", strSeparator);
               strInsert += string.Format("{0}{1}", strSeparator, this._RootId);
             strSeparator = ",";
           }
@@ -1087,7 +1087,7 @@ namespace SYTENEX.REF.Models
 
           if(RootNameDirty)
           {
-              strValues += string.Format("{0}RootName", strSeparator);
+              strColumns += string.Format("{0}RootName", strSeparator);
             string rootName = RootName?.Replace("'", "''");
               strInsert += rootName == null ? string.Format("{0}null", strSeparator) : string.Format("{0}'{1}'", strSeparator, rootName);
             strSeparator = ",";
@@ -1096,7 +1096,7 @@ namespace SYTENEX.REF.Models
 
           if(LocationIdDirty)
           {
-              strValues += string.Format("{0}LocationId", strSeparator);
+              strColumns += string.Format("{0}LocationId", strSeparator);
               strInsert += string.Format("{0}{1}", strSeparator, this._LocationId?.ToString() ?? "null");
             strSeparator = ",";
           }
@@ -1104,7 +1104,7 @@ namespace SYTENEX.REF.Models
 
           if(RootStateIdDirty)
           {
-              strValues += string.Format("{0}RootStateId", strSeparator);
+              strColumns += string.Format("{0}RootStateId", strSeparator);
               strInsert += string.Format("{0}{1}", strSeparator, this._RootStateId?.ToString() ?? "null");
             strSeparator = ",";
           }
@@ -1112,7 +1112,7 @@ namespace SYTENEX.REF.Models
 
           if(StateCommentsDirty)
           {
-              strValues += string.Format("{0}StateComments", strSeparator);
+              strColumns += string.Format("{0}StateComments", strSeparator);
             string stateComments = StateComments?.Replace("'", "''");
               strInsert += stateComments == null ? string.Format("{0}null", strSeparator) : string.Format("{0}'{1}'", strSeparator, stateComments);
             strSeparator = ",";
@@ -1121,7 +1121,7 @@ namespace SYTENEX.REF.Models
 
           if(NeedsAttentionDirty)
           {
-              strValues += string.Format("{0}NeedsAttention", strSeparator);
+              strColumns += string.Format("{0}NeedsAttention", strSeparator);
               strInsert += string.Format("{0}{1}", strSeparator, this._NeedsAttention ? 1 : 0);
             strSeparator = ",";
           }
@@ -1129,7 +1129,7 @@ namespace SYTENEX.REF.Models
 
           if(AttentionCommentsDirty)
           {
-              strValues += string.Format("{0}AttentionComments", strSeparator);
+              strColumns += string.Format("{0}AttentionComments", strSeparator);
             string attentionComments = AttentionComments?.Replace("'", "''");
               strInsert += attentionComments == null ? string.Format("{0}null", strSeparator) : string.Format("{0}'{1}'", strSeparator, attentionComments);
             strSeparator = ",";
@@ -1138,7 +1138,7 @@ namespace SYTENEX.REF.Models
 
           if(SupervisorInstructionsDirty)
           {
-              strValues += string.Format("{0}SupervisorInstructions", strSeparator);
+              strColumns += string.Format("{0}SupervisorInstructions", strSeparator);
             string supervisorInstructions = SupervisorInstructions?.Replace("'", "''");
               strInsert += supervisorInstructions == null ? string.Format("{0}null", strSeparator) : string.Format("{0}'{1}'", strSeparator, supervisorInstructions);
             strSeparator = ",";
@@ -1147,7 +1147,7 @@ namespace SYTENEX.REF.Models
 
           if(WorkerCommentsDirty)
           {
-              strValues += string.Format("{0}WorkerComments", strSeparator);
+              strColumns += string.Format("{0}WorkerComments", strSeparator);
             string workerComments = WorkerComments?.Replace("'", "''");
               strInsert += workerComments == null ? string.Format("{0}null", strSeparator) : string.Format("{0}'{1}'", strSeparator, workerComments);
             strSeparator = ",";
@@ -1156,7 +1156,7 @@ namespace SYTENEX.REF.Models
 
           if(SequenceIdDirty)
           {
-              strValues += string.Format("{0}SequenceId", strSeparator);
+              strColumns += string.Format("{0}SequenceId", strSeparator);
               strInsert += string.Format("{0}{1}", strSeparator, this._SequenceId?.ToString() ?? "null");
             strSeparator = ",";
           }
@@ -1164,7 +1164,7 @@ namespace SYTENEX.REF.Models
 
           if(SequenceNameDirty)
           {
-              strValues += string.Format("{0}SequenceName", strSeparator);
+              strColumns += string.Format("{0}SequenceName", strSeparator);
             string sequenceName = SequenceName?.Replace("'", "''");
               strInsert += sequenceName == null ? string.Format("{0}null", strSeparator) : string.Format("{0}'{1}'", strSeparator, sequenceName);
             strSeparator = ",";
@@ -1173,7 +1173,7 @@ namespace SYTENEX.REF.Models
 
           if(StopperRodOpenDirty)
           {
-              strValues += string.Format("{0}StopperRodOpen", strSeparator);
+              strColumns += string.Format("{0}StopperRodOpen", strSeparator);
               strInsert += this._StopperRodOpen.HasValue ? string.Format("{0}'{1}'", strSeparator, this._StopperRodOpen.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", strSeparator);
             strSeparator = ",";
           }
@@ -1181,7 +1181,7 @@ namespace SYTENEX.REF.Models
 
           if(StopperRodCloseDirty)
           {
-              strValues += string.Format("{0}StopperRodClose", strSeparator);
+              strColumns += string.Format("{0}StopperRodClose", strSeparator);
               strInsert += this._StopperRodClose.HasValue ? string.Format("{0}'{1}'", strSeparator, this._StopperRodClose.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", strSeparator);
             strSeparator = ",";
           }
@@ -1189,7 +1189,7 @@ namespace SYTENEX.REF.Models
 
           if(SequenceStateIdDirty)
           {
-              strValues += string.Format("{0}SequenceStateId", strSeparator);
+              strColumns += string.Format("{0}SequenceStateId", strSeparator);
               strInsert += string.Format("{0}{1}", strSeparator, this._SequenceStateId?.ToString() ?? "null");
             strSeparator = ",";
           }
@@ -1197,7 +1197,7 @@ namespace SYTENEX.REF.Models
 
           if(HeatsDirty)
           {
-              strValues += string.Format("{0}Heats", strSeparator);
+              strColumns += string.Format("{0}Heats", strSeparator);
               strInsert += string.Format("{0}{1}", strSeparator, this._Heats?.ToString() ?? "null");
             strSeparator = ",";
           }
@@ -1205,7 +1205,7 @@ namespace SYTENEX.REF.Models
 
           if(DeskullTimeDirty)
           {
-              strValues += string.Format("{0}DeskullTime", strSeparator);
+              strColumns += string.Format("{0}DeskullTime", strSeparator);
               strInsert += this._DeskullTime.HasValue ? string.Format("{0}'{1}'", strSeparator, this._DeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", strSeparator);
             strSeparator = ",";
           }
@@ -1213,7 +1213,7 @@ namespace SYTENEX.REF.Models
 
           if(AimDeskullTimeDirty)
           {
-              strValues += string.Format("{0}AimDeskullTime", strSeparator);
+              strColumns += string.Format("{0}AimDeskullTime", strSeparator);
               strInsert += this._AimDeskullTime.HasValue ? string.Format("{0}'{1}'", strSeparator, this._AimDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", strSeparator);
             strSeparator = ",";
           }
@@ -1221,7 +1221,7 @@ namespace SYTENEX.REF.Models
 
           if(TundishCarDirty)
           {
-              strValues += string.Format("{0}TundishCar", strSeparator);
+              strColumns += string.Format("{0}TundishCar", strSeparator);
               strInsert += string.Format("{0}{1}", strSeparator, this._TundishCar?.ToString() ?? "null");
             strSeparator = ",";
           }
@@ -1229,7 +1229,7 @@ namespace SYTENEX.REF.Models
 
           if(SkullWeightDirty)
           {
-              strValues += string.Format("{0}SkullWeight", strSeparator);
+              strColumns += string.Format("{0}SkullWeight", strSeparator);
               strInsert += string.Format("{0}{1}", strSeparator, this._SkullWeight?.ToString(CultureInfo.InvariantCulture) ?? "null");
             strSeparator = ",";
           }
@@ -1237,7 +1237,7 @@ namespace SYTENEX.REF.Models
 
           if(SlagDepthDirty)
           {
-              strValues += string.Format("{0}SlagDepth", strSeparator);
+              strColumns += string.Format("{0}SlagDepth", strSeparator);
               strInsert += string.Format("{0}{1}", strSeparator, this._SlagDepth?.ToString(CultureInfo.InvariantCulture) ?? "null");
             strSeparator = ",";
           }
@@ -1245,7 +1245,7 @@ namespace SYTENEX.REF.Models
 
           if(HoldMinutesDirty)
           {
-              strValues += string.Format("{0}HoldMinutes", strSeparator);
+              strColumns += string.Format("{0}HoldMinutes", strSeparator);
               strInsert += string.Format("{0}{1}", strSeparator, this._HoldMinutes?.ToString(CultureInfo.InvariantCulture) ?? "null");
             strSeparator = ",";
           }
@@ -1253,7 +1253,7 @@ namespace SYTENEX.REF.Models
 
           if(CasterNameDirty)
           {
-              strValues += string.Format("{0}CasterName", strSeparator);
+              strColumns += string.Format("{0}CasterName", strSeparator);
             string casterName = CasterName?.Replace("'", "''");
               strInsert += casterName == null ? string.Format("{0}null", strSeparator) : string.Format("{0}'{1}'", strSeparator, casterName);
             strSeparator = ",";
@@ -1262,7 +1262,7 @@ namespace SYTENEX.REF.Models
 
           if(MandrelUsedDirty)
           {
-              strValues += string.Format("{0}MandrelUsed", strSeparator);
+              strColumns += string.Format("{0}MandrelUsed", strSeparator);
               strInsert += string.Format("{0}{1}", strSeparator, this._MandrelUsed?.ToString() ?? "null");
             strSeparator = ",";
           }
@@ -1270,7 +1270,7 @@ namespace SYTENEX.REF.Models
 
           if(FirstHeatNameDirty)
           {
-              strValues += string.Format("{0}FirstHeatName", strSeparator);
+              strColumns += string.Format("{0}FirstHeatName", strSeparator);
             string firstHeatName = FirstHeatName?.Replace("'", "''");
               strInsert += firstHeatName == null ? string.Format("{0}null", strSeparator) : string.Format("{0}'{1}'", strSeparator, firstHeatName);
             strSeparator = ",";
@@ -1279,7 +1279,7 @@ namespace SYTENEX.REF.Models
 
           if(LastHeatNameDirty)
           {
-              strValues += string.Format("{0}LastHeatName", strSeparator);
+              strColumns += string.Format("{0}LastHeatName", strSeparator);
             string lastHeatName = LastHeatName?.Replace("'", "''");
               strInsert += lastHeatName == null ? string.Format("{0}null", strSeparator) : string.Format("{0}'{1}'", strSeparator, lastHeatName);
             strSeparator = ",";
@@ -1288,7 +1288,7 @@ namespace SYTENEX.REF.Models
 
           if(TaskGroupInstanceIdDirty)
           {
-              strValues += string.Format("{0}TaskGroupInstanceId", strSeparator);
+              strColumns += string.Format("{0}TaskGroupInstanceId", strSeparator);
               strInsert += string.Format("{0}{1}", strSeparator, this._TaskGroupInstanceId?.ToString() ?? "null");
             strSeparator = ",";
           }
@@ -1296,7 +1296,7 @@ namespace SYTENEX.REF.Models
 
           if(ComponentsDirty)
           {
-              strValues += string.Format("{0}Components", strSeparator);
+              strColumns += string.Format("{0}Components", strSeparator);
             string components = Components?.Replace("'", "''");
               strInsert += components == null ? string.Format("{0}null", strSeparator) : string.Format("{0}'{1}'", strSeparator, components);
             strSeparator = ",";
@@ -1305,7 +1305,7 @@ namespace SYTENEX.REF.Models
 
           if(LocationStateIdDirty)
           {
-              strValues += string.Format("{0}LocationStateId", strSeparator);
+              strColumns += string.Format("{0}LocationStateId", strSeparator);
               strInsert += string.Format("{0}{1}", strSeparator, this._LocationStateId);
             strSeparator = ",";
           }
@@ -1313,7 +1313,7 @@ namespace SYTENEX.REF.Models
 
           if(TundishFinalSinceDirty)
           {
-              strValues += string.Format("{0}TundishFinalSince", strSeparator);
+              strColumns += string.Format("{0}TundishFinalSince", strSeparator);
               strInsert += this._TundishFinalSince.HasValue ? string.Format("{0}'{1}'", strSeparator, this._TundishFinalSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", strSeparator);
             strSeparator = ",";
           }
@@ -1321,7 +1321,7 @@ namespace SYTENEX.REF.Models
 
           if(ReadyForUseSinceDirty)
           {
-              strValues += string.Format("{0}ReadyForUseSince", strSeparator);
+              strColumns += string.Format("{0}ReadyForUseSince", strSeparator);
               strInsert += this._ReadyForUseSince.HasValue ? string.Format("{0}'{1}'", strSeparator, this._ReadyForUseSince.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", strSeparator);
             strSeparator = ",";
           }
@@ -1329,13 +1329,13 @@ namespace SYTENEX.REF.Models
 
           if(PreviousDeskullTimeDirty)
           {
-              strValues += string.Format("{0}PreviousDeskullTime", strSeparator);
+              strColumns += string.Format("{0}PreviousDeskullTime", strSeparator);
               strInsert += this._PreviousDeskullTime.HasValue ? string.Format("{0}'{1}'", strSeparator, this._PreviousDeskullTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)) : string.Format("{0}null", strSeparator);
             strSeparator = ",";
           }
 
 
-            sqlINSERT += strValues + ")";
+            sqlINSERT += strColumns + ")";
             sqlINSERT += strInsert + ")";
 
 					return strSeparator.Length > 0 ? sqlINSERT : "";
