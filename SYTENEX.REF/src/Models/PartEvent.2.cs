@@ -718,10 +718,10 @@ namespace SYTENEX.REF.Models
     public String CreateDelete()
     {
       string deleteStatement = "DELETE FROM PartEvent ";
-      String columnUpdate = "";
+      String whereClause = "";
       deleteStatement += " WHERE ";
-      columnUpdate += string.Format("PartEventId = {0}", _PartEventId_ORIG != Constants.UNDEFINEDINT ? _PartEventId_ORIG : _PartEventId);
-      deleteStatement += columnUpdate;
+      whereClause += string.Format("PartEventId = {0}", _PartEventId_ORIG != Constants.UNDEFINEDINT ? _PartEventId_ORIG : _PartEventId);
+      deleteStatement += whereClause;
 
       return deleteStatement;
     }

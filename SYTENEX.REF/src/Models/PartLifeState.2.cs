@@ -525,10 +525,10 @@ namespace SYTENEX.REF.Models
 		public bool Delete(CommonLibrary.Database.Database database)
 		{
 			bool results = true;
-			string updateStatement = CreateDelete();
-			if (updateStatement.Length > 0)
+			string deleteStatement = CreateDelete();
+			if (deleteStatement.Length > 0)
 			{
-				results = database.ExecuteDelete(updateStatement) > 0;
+				results = database.ExecuteDelete(deleteStatement) > 0;
 			}
 			return results;
 		}
@@ -552,10 +552,10 @@ namespace SYTENEX.REF.Models
 		public static bool Delete(CommonLibrary.Database.Database database, string where)
 		{
 			bool results = true;
-			string updateStatement = @$"DELETE FROM PartLifeState WHERE {where}";
-			if (updateStatement.Length > 0)
+			string deleteStatement = @$"DELETE FROM PartLifeState WHERE {where}";
+			if (deleteStatement.Length > 0)
 			{
-				results = database.ExecuteDelete(updateStatement) > 0;
+				results = database.ExecuteDelete(deleteStatement) > 0;
 			}
 			return results;
 		}

@@ -1156,9 +1156,9 @@ namespace SYTENEX.REF.Models
         public string CreateDelete()
         {
             string deleteCommand = "DELETE FROM vLadleLocation ";
-            string updateWhereClause = "";
+            string whereClause = "";
 
-            if (updateWhereClause.Length == 0)
+            if (whereClause.Length == 0)
             {
                 throw new System.Exception("No unique key exists for this table.  Cannot call CreateDelete");
             }

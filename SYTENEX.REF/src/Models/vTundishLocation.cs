@@ -1244,10 +1244,10 @@ public class vTundishLocation
 	public bool DeleteNoWhereClause(CommonLibrary.Database.Database database)
 		{
 		bool result = true;
-		string sqlUpdate = CreateDelete();
-		if (sqlUpdate.Length > 0)
+		string sqlDelete = CreateDelete();
+		if (sqlDelete.Length > 0)
 			{
-			result = database.ExecuteDelete(sqlUpdate) > 0;
+			result = database.ExecuteDelete(sqlDelete) > 0;
 			}
 		return result;
 		}
@@ -1269,10 +1269,10 @@ public class vTundishLocation
 	public static bool Delete(CommonLibrary.Database.Database database, string where)
 		{
 		bool result = true;
-		string sqlUpdate = string.Format("DELETE FROM vTundishLocation WHERE {0}", where);
-		if (sqlUpdate.Length > 0)
+		string sqlDelete = string.Format("DELETE FROM vTundishLocation WHERE {0}", where);
+		if (sqlDelete.Length > 0)
 			{
-			result = database.ExecuteDelete(sqlUpdate) > 0;
+			result = database.ExecuteDelete(sqlDelete) > 0;
 			}
 		return result;
 		}
