@@ -383,62 +383,62 @@ namespace SYTENEX.REF.Models
                     string insertString = "INSERT INTO RootEvent";
                     string columnsString = "(";
                     string valueString = " VALUES (";
-                    string valueTerminator = "";
+                    string comma = "";
 
                     if (RootEventIdDirty) 
                     {
-                        columnsString += string.Format("{0}RootEventId", valueTerminator);
-                        valueString += string.Format("{0}{1}", valueTerminator, _RootEventId);
-                        valueTerminator = ",";
+                        columnsString += string.Format("{0}RootEventId", comma);
+                        valueString += string.Format("{0}{1}", comma, _RootEventId);
+                        comma = ",";
                     }
 
                     if (RootIdDirty) 
                     {
-                        columnsString += string.Format("{0}RootId", valueTerminator);
-                        valueString += string.Format("{0}{1}", valueTerminator, _RootId);
-                        valueTerminator = ",";
+                        columnsString += string.Format("{0}RootId", comma);
+                        valueString += string.Format("{0}{1}", comma, _RootId);
+                        comma = ",";
                     }
 
                     if (RootEventTypeIdDirty) 
                     {
-                        columnsString += string.Format("{0}RootEventTypeId", valueTerminator);
-                        valueString += string.Format("{0}{1}", valueTerminator, _RootEventTypeId);
-                        valueTerminator = ",";
+                        columnsString += string.Format("{0}RootEventTypeId", comma);
+                        valueString += string.Format("{0}{1}", comma, _RootEventTypeId);
+                        comma = ",";
                     }
 
                     if (LocationIdDirty) 
                     {
-                        columnsString += string.Format("{0}LocationId", valueTerminator);
-                        valueString += string.Format("{0}{1}", valueTerminator, _LocationId?.ToString() ?? "NULL");
-                        valueTerminator = ",";
+                        columnsString += string.Format("{0}LocationId", comma);
+                        valueString += string.Format("{0}{1}", comma, _LocationId?.ToString() ?? "NULL");
+                        comma = ",";
                     }
             
                     if (TimestampDirty) 
                     {
-                        columnsString += string.Format("{0}Timestamp", valueTerminator);
-                        valueString += string.Format("{0}'{1}'", valueTerminator, _Timestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
-                        valueTerminator = ",";
+                        columnsString += string.Format("{0}Timestamp", comma);
+                        valueString += string.Format("{0}'{1}'", comma, _Timestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
+                        comma = ",";
                     }
 
                     if (DescriptionDirty) 
                     {
 		                string temp_Description = Description == null ? "NULL" : "'" + Description.Replace("'", "''") + "'"; 
-                        columnsString += string.Format("{0}Description", valueTerminator);
-                        valueString += string.Format("{0}{1}", valueTerminator, temp_Description);
-                        valueTerminator = ",";
+                        columnsString += string.Format("{0}Description", comma);
+                        valueString += string.Format("{0}{1}", comma, temp_Description);
+                        comma = ",";
                     }
 
                     if (CommentsDirty) 
                     {
 		                string temp_Comments = Comments == null ? "NULL" : "'" + Comments.Replace("'", "''") + "'"; 
-                        columnsString += string.Format("{0}Comments", valueTerminator);
-                        valueString += string.Format("{0}{1}", valueTerminator, temp_Comments);
-                        valueTerminator = ",";
+                        columnsString += string.Format("{0}Comments", comma);
+                        valueString += string.Format("{0}{1}", comma, temp_Comments);
+                        comma = ",";
                     }
             
                     insertString += columnsString + ")";
                     insertString += valueString + ")";
-                    return valueTerminator.Length > 0 ? insertString : "";
+                    return comma.Length > 0 ? insertString : "";
                 }
 
                 public CommonLibrary.Database.InsertResults Insert(CommonLibrary.Database.Database database)

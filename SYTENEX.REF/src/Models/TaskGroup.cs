@@ -507,44 +507,44 @@ namespace SYTENEX.REF.Models;
 
             string myColumns = "(";
             string myValues = " VALUES (";
-            string AndString = "";
+            string comma = "";
 
 
 
             if (TaskGroupIdDirty)
             {
-                myColumns += string.Format("{0}TaskGroupId",AndString);
-                myValues += string.Format("{0}{1}",AndString, _TaskGroupId);
-                AndString = ",";
+                myColumns += string.Format("{0}TaskGroupId",comma);
+                myValues += string.Format("{0}{1}",comma, _TaskGroupId);
+                comma = ",";
             }
             if (TaskGroupNameDirty)
             {
-                myColumns += string.Format("{0}TaskGroupName",AndString);
+                myColumns += string.Format("{0}TaskGroupName",comma);
                 string SQLValue = TaskGroupName;
                 SQLValue = SQLValue?.Replace("'", "''");
-                myValues += SQLValue == null ? string.Format("{0}null",AndString) : string.Format("{0}'{1}'",AndString, SQLValue);
-                AndString = ",";
+                myValues += SQLValue == null ? string.Format("{0}null",comma) : string.Format("{0}'{1}'",comma, SQLValue);
+                comma = ",";
             }
             if (RootTypeIdDirty)
             {
-                myColumns += string.Format("{0}RootTypeId",AndString);
+                myColumns += string.Format("{0}RootTypeId",comma);
                 if ( _RootTypeId == null)
                 {
-                    myValues += string.Format("{0}null",AndString);
+                    myValues += string.Format("{0}null",comma);
                 }
                 else
                 {
-                    myValues += string.Format("{0}{1}",AndString, _RootTypeId);
+                    myValues += string.Format("{0}{1}",comma, _RootTypeId);
                 }
-                AndString = ",";
+                comma = ",";
             }
             if (IsActiveDirty)
             {
-                myColumns += string.Format("{0}IsActive",AndString);
-                myValues += string.Format("{0}{1}",AndString, ((_IsActive == true) ? "1" : "0"));
-                AndString = ",";
+                myColumns += string.Format("{0}IsActive",comma);
+                myValues += string.Format("{0}{1}",comma, ((_IsActive == true) ? "1" : "0"));
+                comma = ",";
             }
-            if (AndString.Length == 0)
+            if (comma.Length == 0)
                 return "";
             insertString += myColumns + ")";
             insertString += myValues + ")";
@@ -609,7 +609,7 @@ namespace SYTENEX.REF.Models;
             {
 
                 dirty = false;
-                string AndString = "";
+                string comma = "";
                 string miniString = "";
 
                 updateString = "UPDATE TaskGroup SET ";
@@ -618,8 +618,8 @@ namespace SYTENEX.REF.Models;
                 if ((TaskGroupIdDirty) == true)
                 {
                     dirty = true;
-                    miniString = string.Format("{0}TaskGroupId = {1}", AndString, _TaskGroupId);
-                    AndString = ",";
+                    miniString = string.Format("{0}TaskGroupId = {1}", comma, _TaskGroupId);
+                    comma = ",";
                     updateString += miniString;
                 }
                 if ((TaskGroupNameDirty) == true)
@@ -627,15 +627,15 @@ namespace SYTENEX.REF.Models;
                     dirty = true;
                     if (_TaskGroupName == Constants.UNDEFINEDSTRING)
                     {
-                        miniString = string.Format("{0}TaskGroupName = NULL", AndString, _TaskGroupName);
+                        miniString = string.Format("{0}TaskGroupName = NULL", comma, _TaskGroupName);
                     }
                     else
                     {
                         string SQLValue = TaskGroupName;
                         SQLValue = SQLValue?.Replace("'", "''");
-                        miniString = SQLValue == null ? string.Format("{0}TaskGroupName = NULL", AndString) : string.Format("{0}TaskGroupName = '{1}'", AndString, SQLValue);
+                        miniString = SQLValue == null ? string.Format("{0}TaskGroupName = NULL", comma) : string.Format("{0}TaskGroupName = '{1}'", comma, SQLValue);
                     }
-                    AndString = ",";
+                    comma = ",";
                     updateString += miniString;
                 }
                 if ((RootTypeIdDirty) == true)
@@ -643,20 +643,20 @@ namespace SYTENEX.REF.Models;
                     dirty = true;
                     if (_RootTypeId == null)
                     {
-                        miniString = string.Format("{0}RootTypeId = NULL", AndString, _RootTypeId);
+                        miniString = string.Format("{0}RootTypeId = NULL", comma, _RootTypeId);
                     }
                     else
                     {
-                        miniString = string.Format("{0}RootTypeId = {1}", AndString, _RootTypeId);
+                        miniString = string.Format("{0}RootTypeId = {1}", comma, _RootTypeId);
                     }
-                    AndString = ",";
+                    comma = ",";
                     updateString += miniString;
                 }
                 if ((IsActiveDirty) == true)
                 {
                     dirty = true;
-                    miniString = string.Format("{0}IsActive = {1}", AndString, ((_IsActive == true) ? "1" : "0"));
-                    AndString = ",";
+                    miniString = string.Format("{0}IsActive = {1}", comma, ((_IsActive == true) ? "1" : "0"));
+                    comma = ",";
                     updateString += miniString;
                 }
 
@@ -730,7 +730,7 @@ namespace SYTENEX.REF.Models;
             string where)
         {
             bool result = true;
-            string AndString = "";
+            string comma = "";
             string miniString = "";
             string updateString = "UPDATE TaskGroup SET ";
             //Columns List
@@ -738,37 +738,37 @@ namespace SYTENEX.REF.Models;
 
             if (_TaskGroupId != _TaskGroupId_ORIG)
             {
-                miniString = string.Format("{0}TaskGroupId = {1}", AndString, _TaskGroupId);
-                AndString = ",";
+                miniString = string.Format("{0}TaskGroupId = {1}", comma, _TaskGroupId);
+                comma = ",";
                 updateString += miniString;
             }
             if (_TaskGroupName != _TaskGroupName_ORIG)
             {
                 string SQLValue = TaskGroupName;
                 SQLValue = SQLValue?.Replace("'", "''");
-                miniString = SQLValue == null ? string.Format("{0}TaskGroupName = NULL", AndString) : string.Format("{0}TaskGroupName = '{1}'", AndString, SQLValue);
-                AndString = ",";
+                miniString = SQLValue == null ? string.Format("{0}TaskGroupName = NULL", comma) : string.Format("{0}TaskGroupName = '{1}'", comma, SQLValue);
+                comma = ",";
                 updateString += miniString;
             }
             if (_RootTypeId != _RootTypeId_ORIG)
             {
                 if (_RootTypeId == null)
-                    miniString = string.Format("{0}RootTypeId = NULL", AndString);
+                    miniString = string.Format("{0}RootTypeId = NULL", comma);
                 else
-                    miniString = string.Format("{0}RootTypeId = {1}", AndString, _RootTypeId);
-                AndString = ",";
+                    miniString = string.Format("{0}RootTypeId = {1}", comma, _RootTypeId);
+                comma = ",";
                 updateString += miniString;
             }
             if (_IsActive != _IsActive_ORIG)
             {
-                miniString = string.Format("{0}IsActive = {1}", AndString, ((_IsActive == true) ? "1" : "0"));
-                AndString = ",";
+                miniString = string.Format("{0}IsActive = {1}", comma, ((_IsActive == true) ? "1" : "0"));
+                comma = ",";
                 updateString += miniString;
             }
 
             //End of List
             updateString += " " + where;
-            if (AndString.Length > 0)
+            if (comma.Length > 0)
             {
                 result = database.ExecuteUpdate(updateString) > 0;
             }

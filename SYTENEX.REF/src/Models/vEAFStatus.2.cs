@@ -319,51 +319,51 @@ namespace SYTENEX.REF.Models
 			String sqlCommand = "INSERT INTO vEAFStatus";
 			String columnSection = "(";
 			String valuesSection = " VALUES (";
-			String andString = "";
+			String comma = "";
 			
 			if (EAFNameDirty) 
 			{
-				columnSection += string.Format("{0}EAFName", andString);
+				columnSection += string.Format("{0}EAFName", comma);
 				string outputString = (string) EAFName?.Clone();
 				outputString = outputString?.Replace("'", "''");
-				valuesSection += outputString == null ? string.Format("{0}null", andString) : string.Format("{0}'{1}'", andString, outputString);
-				andString = ",";
+				valuesSection += outputString == null ? string.Format("{0}null", comma) : string.Format("{0}'{1}'", comma, outputString);
+				comma = ",";
 			}
 
 			if (EAFStartTimeDirty) 
 			{
-				columnSection += string.Format("{0}EAFStartTime", andString);
+				columnSection += string.Format("{0}EAFStartTime", comma);
 				if (_EAFStartTime == null)
 				{
-					valuesSection += string.Format("{0}null", andString);
+					valuesSection += string.Format("{0}null", comma);
 				}
 				else
 				{
-					valuesSection += string.Format("{0}'{1}'", andString, _EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
+					valuesSection += string.Format("{0}'{1}'", comma, _EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 				}
-				andString = ",";
+				comma = ",";
 			}
 
 			if (HeatNameDirty) 
 			{
-				columnSection += string.Format("{0}HeatName", andString);
+				columnSection += string.Format("{0}HeatName", comma);
 				string outputString = (string) HeatName.Clone();
 				outputString = outputString.Replace("'", "''");
-				valuesSection += string.Format("{0}'{1}'", andString, outputString);
-				andString = ",";
+				valuesSection += string.Format("{0}'{1}'", comma, outputString);
+				comma = ",";
 			}
 
 			if (HeatIdDirty) 
 			{
-				columnSection += string.Format("{0}HeatId", andString);
-				valuesSection += string.Format("{0}{1}", andString,_HeatId);
-				andString = ",";
+				columnSection += string.Format("{0}HeatId", comma);
+				valuesSection += string.Format("{0}{1}", comma,_HeatId);
+				comma = ",";
 			}
 
 			sqlCommand += columnSection + ")";
 			sqlCommand += valuesSection + ")";
 			
-			return andString.Length > 0 ? sqlCommand : "";
+			return comma.Length > 0 ? sqlCommand : "";
 		}
 		
 		public CommonLibrary.Database.InsertResults Insert(CommonLibrary.Database.Database database)
@@ -413,7 +413,7 @@ namespace SYTENEX.REF.Models
 			if (dirty)
 			{
 				dirty = false;
-				String andString = "";
+				String comma = "";
 				String columnUpdate = "";
 				
 				sqlCommand = "UPDATE vEAFStatus SET ";
@@ -422,14 +422,14 @@ namespace SYTENEX.REF.Models
 					dirty = true;
                     if (_EAFName == null)
                     {
-                        columnUpdate = string.Format("{0}EAFName = NULL", andString, _EAFName);
+                        columnUpdate = string.Format("{0}EAFName = NULL", comma, _EAFName);
                     }
                     else
                     {
                         var outputValue = EAFName.Replace("'", "''");
-                        columnUpdate = string.Format("{0}EAFName = '{1}'", andString, outputValue);
+                        columnUpdate = string.Format("{0}EAFName = '{1}'", comma, outputValue);
                     }
-					andString = ",";
+					comma = ",";
  					
 					sqlCommand += columnUpdate;
 				}
@@ -439,13 +439,13 @@ namespace SYTENEX.REF.Models
 					dirty = true;
 					if (_EAFStartTime == null)
 					{
-						columnUpdate = String.Format("{0}EAFStartTime = NULL", andString, _EAFStartTime);
+						columnUpdate = String.Format("{0}EAFStartTime = NULL", comma, _EAFStartTime);
 					}
 					else
 					{
-						columnUpdate = String.Format("{0}EAFStartTime = '{1}'", andString, _EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
+						columnUpdate = String.Format("{0}EAFStartTime = '{1}'", comma, _EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
-					andString = ",";
+					comma = ",";
  					
 					sqlCommand += columnUpdate;
 				}
@@ -455,14 +455,14 @@ namespace SYTENEX.REF.Models
 					dirty = true;
 					if (_HeatName == Constants.UNDEFINEDSTRING)
 					{
-						columnUpdate = string.Format("{0}HeatName = NULL", andString, _HeatName);
+						columnUpdate = string.Format("{0}HeatName = NULL", comma, _HeatName);
 					}
 					else
 					{
 						var outputValue = HeatName.Replace("'", "''");
-						columnUpdate = string.Format("{0}HeatName = '{1}'", andString, outputValue);
+						columnUpdate = string.Format("{0}HeatName = '{1}'", comma, outputValue);
 					}
-					andString = ",";
+					comma = ",";
 					
 					sqlCommand += columnUpdate;
 				}
@@ -470,8 +470,8 @@ namespace SYTENEX.REF.Models
 				if (HeatIdDirty) 
 				{
 					dirty = true;
-					columnUpdate = string.Format("{0}HeatId = {1}", andString, _HeatId);
-					andString = ",";
+					columnUpdate = string.Format("{0}HeatId = {1}", comma, _HeatId);
+					comma = ",";
 					
 					sqlCommand += columnUpdate;
 				}
@@ -524,7 +524,7 @@ namespace SYTENEX.REF.Models
 		public bool Update(CommonLibrary.Database.Database database, String where)
 		{
 			bool returnResult = true;
-			String andString = "";
+			String comma = "";
 			String columnUpdate = "";
 			String sqlCommand = "UPDATE vEAFStatus SET ";
 					
@@ -532,8 +532,8 @@ namespace SYTENEX.REF.Models
 			if (_EAFName != _EAFName_ORIG)
 			{
 				var outputValue = EAFName?.Replace("'", "''");
-				columnUpdate = outputValue == null ? string.Format("{0}EAFName = NULL", andString) : string.Format("{0}EAFName = '{1}'", andString, outputValue);
-				andString = ",";
+				columnUpdate = outputValue == null ? string.Format("{0}EAFName = NULL", comma) : string.Format("{0}EAFName = '{1}'", comma, outputValue);
+				comma = ",";
 				
 				sqlCommand += columnUpdate;
 			}
@@ -541,10 +541,10 @@ namespace SYTENEX.REF.Models
 			if (_EAFStartTime != _EAFStartTime_ORIG)
 			{
 				if (_EAFStartTime == null)
-					columnUpdate = String.Format("{0}EAFStartTime = NULL", andString);
+					columnUpdate = String.Format("{0}EAFStartTime = NULL", comma);
 				else
-					columnUpdate = String.Format("{0}EAFStartTime = '{1}'", andString, _EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
-				andString = ",";
+					columnUpdate = String.Format("{0}EAFStartTime = '{1}'", comma, _EAFStartTime.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
+				comma = ",";
 				
 				sqlCommand += columnUpdate;
 			}
@@ -552,23 +552,23 @@ namespace SYTENEX.REF.Models
 			if (_HeatName != _HeatName_ORIG)
 			{
 				var outputValue = HeatName.Replace("'", "''");
-				columnUpdate = string.Format("{0}HeatName = '{1}'", andString, outputValue);
-				andString = ",";
+				columnUpdate = string.Format("{0}HeatName = '{1}'", comma, outputValue);
+				comma = ",";
 				
 				sqlCommand += columnUpdate;
 			}
 			
 			if (_HeatId != _HeatId_ORIG)
 			{
-				columnUpdate = string.Format("{0}HeatId = {1}", andString, _HeatId);
-				andString = ",";
+				columnUpdate = string.Format("{0}HeatId = {1}", comma, _HeatId);
+				comma = ",";
 				
 				sqlCommand += columnUpdate;
 			}
 			
  			sqlCommand += " ";			
             sqlCommand += where;
-			if (andString.Length > 0)
+			if (comma.Length > 0)
 			{
 				returnResult = (database.ExecuteUpdate(sqlCommand) > 0);
 			}
