@@ -381,83 +381,83 @@ namespace SYTENEX.REF.Models
 			string sql = "INSERT INTO HeatEvent";
 			string fieldNames = "(";
 			string fieldValues = " VALUES (";
-			string fieldArgs = "";
+			string comma = "";
 			if (HeatEventIdDirty)
 			{
-				fieldNames += string.Format("{0}HeatEventId",fieldArgs);
-				fieldValues += string.Format("{0}{1}",fieldArgs,_HeatEventId);
-				fieldArgs = ",";
+				fieldNames += string.Format("{0}HeatEventId",comma);
+				fieldValues += string.Format("{0}{1}",comma,_HeatEventId);
+				comma = ",";
 			}
 			if (HeatIdDirty)
 			{
-				fieldNames += string.Format("{0}HeatId",fieldArgs);
-				fieldValues += string.Format("{0}{1}",fieldArgs,_HeatId);
-				fieldArgs = ",";
+				fieldNames += string.Format("{0}HeatId",comma);
+				fieldValues += string.Format("{0}{1}",comma,_HeatId);
+				comma = ",";
 			}
 			if (HeatNameDirty)
 			{
-				fieldNames += string.Format("{0}HeatName",fieldArgs);
+				fieldNames += string.Format("{0}HeatName",comma);
 				 string _val = HeatName;
 				_val=_val?.Replace("'","''");
-				fieldValues += _val == null ? string.Format("{0}null",fieldArgs) : string.Format("{0}'{1}'",fieldArgs,_val);
-				fieldArgs = ",";
+				fieldValues += _val == null ? string.Format("{0}null",comma) : string.Format("{0}'{1}'",comma,_val);
+				comma = ",";
 			}
 			if (HeatEventTypeIdDirty)
 			{
-				fieldNames += string.Format("{0}HeatEventTypeId",fieldArgs);
-				fieldValues += string.Format("{0}{1}",fieldArgs,_HeatEventTypeId);
-				fieldArgs = ",";
+				fieldNames += string.Format("{0}HeatEventTypeId",comma);
+				fieldValues += string.Format("{0}{1}",comma,_HeatEventTypeId);
+				comma = ",";
 			}
 			if (LadleNameDirty)
 			{
-				fieldNames += string.Format("{0}LadleName",fieldArgs);
+				fieldNames += string.Format("{0}LadleName",comma);
 				 string _val = LadleName;
 				_val=_val?.Replace("'","''");
-				fieldValues += _val == null ? string.Format("{0}null",fieldArgs) : string.Format("{0}'{1}'",fieldArgs,_val);
-				fieldArgs = ",";
+				fieldValues += _val == null ? string.Format("{0}null",comma) : string.Format("{0}'{1}'",comma,_val);
+				comma = ",";
 			}
 			if (LocationNameDirty)
 			{
-				fieldNames += string.Format("{0}LocationName",fieldArgs);
+				fieldNames += string.Format("{0}LocationName",comma);
 				 string _val = LocationName;
 				_val=_val?.Replace("'","''");
-				fieldValues += _val == null ? string.Format("{0}null",fieldArgs) : string.Format("{0}'{1}'",fieldArgs,_val);
-				fieldArgs = ",";
+				fieldValues += _val == null ? string.Format("{0}null",comma) : string.Format("{0}'{1}'",comma,_val);
+				comma = ",";
 			}
 			if (TimestampDirty)
 			{
-				fieldNames += string.Format("{0}Timestamp",fieldArgs);
-				fieldValues += string.Format("{0}'{1}'",fieldArgs,_Timestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
-				fieldArgs = ",";
+				fieldNames += string.Format("{0}Timestamp",comma);
+				fieldValues += string.Format("{0}'{1}'",comma,_Timestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
+				comma = ",";
 			}
 			if (DescriptionDirty)
 			{
-				fieldNames += string.Format("{0}Description",fieldArgs);
+				fieldNames += string.Format("{0}Description",comma);
 				 string _val = Description;
 				_val=_val?.Replace("'","''");
-				fieldValues += _val == null ? string.Format("{0}null",fieldArgs) : string.Format("{0}'{1}'",fieldArgs,_val);
-				fieldArgs = ",";
+				fieldValues += _val == null ? string.Format("{0}null",comma) : string.Format("{0}'{1}'",comma,_val);
+				comma = ",";
 			}
 			if (CommentsDirty)
 			{
-				fieldNames += string.Format("{0}Comments",fieldArgs);
+				fieldNames += string.Format("{0}Comments",comma);
 				 string _val = Comments;
 				_val=_val?.Replace("'","''");
-				fieldValues += _val == null ? string.Format("{0}null",fieldArgs) : string.Format("{0}'{1}'",fieldArgs,_val);
-				fieldArgs = ",";
+				fieldValues += _val == null ? string.Format("{0}null",comma) : string.Format("{0}'{1}'",comma,_val);
+				comma = ",";
 			}
 			if (ValueDirty)
 			{
-				fieldNames += string.Format("{0}Value",fieldArgs);
+				fieldNames += string.Format("{0}Value",comma);
 				 string _val = Value;
 				_val=_val?.Replace("'","''");
-				fieldValues += _val == null ? string.Format("{0}null",fieldArgs) : string.Format("{0}'{1}'",fieldArgs,_val);
-				fieldArgs = ",";
+				fieldValues += _val == null ? string.Format("{0}null",comma) : string.Format("{0}'{1}'",comma,_val);
+				comma = ",";
 			}
 			sql += fieldNames + ")";
 			sql += fieldValues + ")";
 
-			return fieldArgs.Length > 0 ? sql : "";
+			return comma.Length > 0 ? sql : "";
 		}
 
 		/// <summary>
@@ -530,23 +530,23 @@ namespace SYTENEX.REF.Models
 			if (dirty)
 			{
 				dirty = false;
-				string fieldArgs = "";
+				string comma = "";
 				string fieldValue = "";
 
 				retVal = "UPDATE HeatEvent SET ";
 				if (HeatEventIdDirty)
 				{
 					dirty = true;
-				fieldValue = string.Format("{0}HeatEventId = {1}",fieldArgs,_HeatEventId);
-				fieldArgs = ",";
+				fieldValue = string.Format("{0}HeatEventId = {1}",comma,_HeatEventId);
+				comma = ",";
 					retVal += fieldValue;
 				}
 
 				if (HeatIdDirty)
 				{
 					dirty = true;
-				fieldValue = string.Format("{0}HeatId = {1}",fieldArgs,_HeatId);
-				fieldArgs = ",";
+				fieldValue = string.Format("{0}HeatId = {1}",comma,_HeatId);
+				comma = ",";
 					retVal += fieldValue;
 				}
 
@@ -555,23 +555,23 @@ namespace SYTENEX.REF.Models
 					dirty = true;
 					if (_HeatName == null)
 					{
-				fieldValue = string.Format("{0}HeatName = NULL",fieldArgs,_HeatName);
+				fieldValue = string.Format("{0}HeatName = NULL",comma,_HeatName);
 					}
 					else
 					{
 						 string _val = HeatName;
 						_val=_val.Replace("'","''");
-				fieldValue = string.Format("{0}HeatName = '{1}'",fieldArgs,_val);
+				fieldValue = string.Format("{0}HeatName = '{1}'",comma,_val);
 					}
-				fieldArgs = ",";
+				comma = ",";
 					retVal += fieldValue;
 				}
 
 				if (HeatEventTypeIdDirty)
 				{
 					dirty = true;
-				fieldValue = string.Format("{0}HeatEventTypeId = {1}",fieldArgs,_HeatEventTypeId);
-				fieldArgs = ",";
+				fieldValue = string.Format("{0}HeatEventTypeId = {1}",comma,_HeatEventTypeId);
+				comma = ",";
 					retVal += fieldValue;
 				}
 
@@ -580,15 +580,15 @@ namespace SYTENEX.REF.Models
 					dirty = true;
 					if (_LadleName == null)
 					{
-				fieldValue = string.Format("{0}LadleName = NULL",fieldArgs,_LadleName);
+				fieldValue = string.Format("{0}LadleName = NULL",comma,_LadleName);
 					}
 					else
 					{
 						 string _val = LadleName;
 						_val=_val.Replace("'","''");
-				fieldValue = string.Format("{0}LadleName = '{1}'",fieldArgs,_val);
+				fieldValue = string.Format("{0}LadleName = '{1}'",comma,_val);
 					}
-				fieldArgs = ",";
+				comma = ",";
 					retVal += fieldValue;
 				}
 
@@ -597,15 +597,15 @@ namespace SYTENEX.REF.Models
 					dirty = true;
 					if (_LocationName == null)
 					{
-				fieldValue = string.Format("{0}LocationName = NULL",fieldArgs,_LocationName);
+				fieldValue = string.Format("{0}LocationName = NULL",comma,_LocationName);
 					}
 					else
 					{
 						 string _val = LocationName;
 						_val=_val.Replace("'","''");
-				fieldValue = string.Format("{0}LocationName = '{1}'",fieldArgs,_val);
+				fieldValue = string.Format("{0}LocationName = '{1}'",comma,_val);
 					}
-				fieldArgs = ",";
+				comma = ",";
 					retVal += fieldValue;
 				}
 
@@ -614,13 +614,13 @@ namespace SYTENEX.REF.Models
 					dirty = true;
 					if (_Timestamp == Constants.UNDEFINEDTIME)
 					{
-				fieldValue = string.Format("{0}Timestamp = NULL",fieldArgs,_Timestamp);
+				fieldValue = string.Format("{0}Timestamp = NULL",comma,_Timestamp);
 					}
 					else
 					{
-				fieldValue = string.Format("{0}Timestamp = '{1}'",fieldArgs,_Timestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
+				fieldValue = string.Format("{0}Timestamp = '{1}'",comma,_Timestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
 					}
-				fieldArgs = ",";
+				comma = ",";
 					retVal += fieldValue;
 				}
 
@@ -629,15 +629,15 @@ namespace SYTENEX.REF.Models
 					dirty = true;
 					if (_Description == null)
 					{
-				fieldValue = string.Format("{0}Description = NULL",fieldArgs,_Description);
+				fieldValue = string.Format("{0}Description = NULL",comma,_Description);
 					}
 					else
 					{
 						 string _val = Description;
 						_val=_val.Replace("'","''");
-				fieldValue = string.Format("{0}Description = '{1}'",fieldArgs,_val);
+				fieldValue = string.Format("{0}Description = '{1}'",comma,_val);
 					}
-				fieldArgs = ",";
+				comma = ",";
 					retVal += fieldValue;
 				}
 
@@ -646,15 +646,15 @@ namespace SYTENEX.REF.Models
 					dirty = true;
 					if (_Comments == null)
 					{
-				fieldValue = string.Format("{0}Comments = NULL",fieldArgs,_Comments);
+				fieldValue = string.Format("{0}Comments = NULL",comma,_Comments);
 					}
 					else
 					{
 						 string _val = Comments;
 						_val=_val.Replace("'","''");
-				fieldValue = string.Format("{0}Comments = '{1}'",fieldArgs,_val);
+				fieldValue = string.Format("{0}Comments = '{1}'",comma,_val);
 					}
-				fieldArgs = ",";
+				comma = ",";
 					retVal += fieldValue;
 				}
 
@@ -663,15 +663,15 @@ namespace SYTENEX.REF.Models
 					dirty = true;
 					if (_Value == null)
 					{
-				fieldValue = string.Format("{0}Value = NULL",fieldArgs,_Value);
+				fieldValue = string.Format("{0}Value = NULL",comma,_Value);
 					}
 					else
 					{
 						 string _val = Value;
 						_val=_val.Replace("'","''");
-				fieldValue = string.Format("{0}Value = '{1}'",fieldArgs,_val);
+				fieldValue = string.Format("{0}Value = '{1}'",comma,_val);
 					}
-				fieldArgs = ",";
+				comma = ",";
 					retVal += fieldValue;
 				}
 
@@ -753,84 +753,84 @@ namespace SYTENEX.REF.Models
 		public bool Update(CommonLibrary.Database.Database database, string where)
 		{
 			bool retVal = true;
-			string fieldArgs = "";
+			string comma = "";
 			string fieldValue = "";
 
 			string sql = "UPDATE HeatEvent SET ";
 			if ( this.HeatEventId != _HeatEventId_ORIG )
 			{
-				fieldValue = string.Format("{0}HeatEventId = {1}",fieldArgs,_HeatEventId);
-				fieldArgs = ",";
+				fieldValue = string.Format("{0}HeatEventId = {1}",comma,_HeatEventId);
+				comma = ",";
 					sql += fieldValue;
 			}
 			if ( this.HeatId != _HeatId_ORIG )
 			{
-				fieldValue = string.Format("{0}HeatId = {1}",fieldArgs,_HeatId);
-				fieldArgs = ",";
+				fieldValue = string.Format("{0}HeatId = {1}",comma,_HeatId);
+				comma = ",";
 					sql += fieldValue;
 			}
 			if ( this.HeatName != _HeatName_ORIG )
 			{
 				 string _val = HeatName;
 				_val=_val?.Replace("'","''");
-				fieldValue = _val == null ? string.Format("{0}HeatName = NULL",fieldArgs) : string.Format("{0}HeatName = '{1}'",fieldArgs,_val);
-				fieldArgs = ",";
+				fieldValue = _val == null ? string.Format("{0}HeatName = NULL",comma) : string.Format("{0}HeatName = '{1}'",comma,_val);
+				comma = ",";
 					sql += fieldValue;
 			}
 			if ( this.HeatEventTypeId != _HeatEventTypeId_ORIG )
 			{
-				fieldValue = string.Format("{0}HeatEventTypeId = {1}",fieldArgs,_HeatEventTypeId);
-				fieldArgs = ",";
+				fieldValue = string.Format("{0}HeatEventTypeId = {1}",comma,_HeatEventTypeId);
+				comma = ",";
 					sql += fieldValue;
 			}
 			if ( this.LadleName != _LadleName_ORIG )
 			{
 				 string _val = LadleName;
 				_val=_val?.Replace("'","''");
-				fieldValue = _val == null ? string.Format("{0}LadleName = NULL",fieldArgs) : string.Format("{0}LadleName = '{1}'",fieldArgs,_val);
-				fieldArgs = ",";
+				fieldValue = _val == null ? string.Format("{0}LadleName = NULL",comma) : string.Format("{0}LadleName = '{1}'",comma,_val);
+				comma = ",";
 					sql += fieldValue;
 			}
 			if ( this.LocationName != _LocationName_ORIG )
 			{
 				 string _val = LocationName;
 				_val=_val?.Replace("'","''");
-				fieldValue = _val == null ? string.Format("{0}LocationName = NULL",fieldArgs) : string.Format("{0}LocationName = '{1}'",fieldArgs,_val);
-				fieldArgs = ",";
+				fieldValue = _val == null ? string.Format("{0}LocationName = NULL",comma) : string.Format("{0}LocationName = '{1}'",comma,_val);
+				comma = ",";
 					sql += fieldValue;
 			}
 			if ( this.Timestamp != _Timestamp_ORIG )
 			{
-				fieldValue = string.Format("{0}Timestamp = '{1}'",fieldArgs,_Timestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
-				fieldArgs = ",";
+				fieldValue = string.Format("{0}Timestamp = '{1}'",comma,_Timestamp.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
+				comma = ",";
 					sql += fieldValue;
 			}
 			if ( this.Description != _Description_ORIG )
 			{
 				 string _val = Description;
 				_val=_val?.Replace("'","''");
-				fieldValue = _val == null ? string.Format("{0}Description = NULL",fieldArgs) : string.Format("{0}Description = '{1}'",fieldArgs,_val);
-				fieldArgs = ",";
+				fieldValue = _val == null ? string.Format("{0}Description = NULL",comma) : string.Format("{0}Description = '{1}'",comma,_val);
+				comma = ",";
 					sql += fieldValue;
 			}
 			if ( this.Comments != _Comments_ORIG )
 			{
 				 string _val = Comments;
 				_val=_val?.Replace("'","''");
-				fieldValue = _val == null ? string.Format("{0}Comments = NULL",fieldArgs) : string.Format("{0}Comments = '{1}'",fieldArgs,_val);
-				fieldArgs = ",";
+				fieldValue = _val == null ? string.Format("{0}Comments = NULL",comma) : string.Format("{0}Comments = '{1}'",comma,_val);
+				comma = ",";
 					sql += fieldValue;
 			}
 			if ( this.Value != _Value_ORIG )
 			{
 				 string _val = Value;
 				_val=_val?.Replace("'","''");
-				fieldValue = _val == null ? string.Format("{0}Value = NULL",fieldArgs) : string.Format("{0}Value = '{1}'",fieldArgs,_val);
-				fieldArgs = ",";
+				fieldValue = _val == null ? string.Format("{0}Value = NULL",comma) : string.Format("{0}Value = '{1}'",comma,_val);
+				comma = ",";
 					sql += fieldValue;
 			}
 			sql += " " + where;
-			if (fieldArgs.Length > 0)
+			if (comma.Length > 0)
 			{
 				retVal = database.ExecuteUpdate(sql) > 0 ? true : false;			
 			}

@@ -254,21 +254,21 @@ public class PartLifeState
         string sql = "INSERT INTO PartLifeState";
         string fieldList = "(";
         string valueList = " VALUES (";
-        string field = "";
+        string comma = "";
 
         if (this.PartLifeStateIdDirty)
         {
-            fieldList += String.Format("{0}PartLifeStateId", field);
-            valueList += String.Format("{0}{1}", field, this._PartLifeStateId);
-            field = ",";
+            fieldList += String.Format("{0}PartLifeStateId", comma);
+            valueList += String.Format("{0}{1}", comma, this._PartLifeStateId);
+            comma = ",";
         }
 
         if (this.PartLifeStateNameDirty)
         {
-            fieldList += String.Format("{0}PartLifeStateName", field);
+            fieldList += String.Format("{0}PartLifeStateName", comma);
             string _valuePartLifeStateName = PartLifeStateName.Replace("'", "''");
-            valueList += String.Format("{0}'{1}'", field, _valuePartLifeStateName);
-            field = ",";
+            valueList += String.Format("{0}'{1}'", comma, _valuePartLifeStateName);
+            comma = ",";
         }
 
         sql += fieldList + ")";
@@ -314,15 +314,15 @@ public class PartLifeState
         if (dirty)
         {
             dirty = false;
-            string field = "";
+            string comma = "";
             string fieldList = "";
             sql = "UPDATE PartLifeState SET ";
 
             if (this.PartLifeStateIdDirty)
             {
                 dirty = true; // Since field is dirty flag record as such.
-                fieldList = String.Format("{0}PartLifeStateId = {1}", field, _PartLifeStateId);
-                field = ",";
+                fieldList = String.Format("{0}PartLifeStateId = {1}", comma, _PartLifeStateId);
+                comma = ",";
                 sql += fieldList;
             }
 
@@ -331,14 +331,14 @@ public class PartLifeState
                 dirty = true; // Since field is dirty flag record as such.
                 if (_PartLifeStateName == Constants.UNDEFINEDSTRING)
                 {
-                    fieldList = String.Format("{0}PartLifeStateName = NULL", field, _PartLifeStateName);
+                    fieldList = String.Format("{0}PartLifeStateName = NULL", comma, _PartLifeStateName);
                 }
                 else
                 {
                     string _valuePartLifeStateName = PartLifeStateName.Replace("'", "''");
-                    fieldList = String.Format("{0}PartLifeStateName = '{1}'", field, _valuePartLifeStateName);
+                    fieldList = String.Format("{0}PartLifeStateName = '{1}'", comma, _valuePartLifeStateName);
                 }
-                field = ",";
+                comma = ",";
                 sql += fieldList;
             }
 
@@ -389,28 +389,28 @@ public class PartLifeState
     public bool Update(CommonLibrary.Database.Database database, string where)
     {
         bool _success = true;
-        string field = "";
+        string comma = "";
         string fieldList = "";
         string sql = "UPDATE PartLifeState SET ";
 
         if (this._PartLifeStateId != _PartLifeStateId_ORIG)
         {
-            fieldList = String.Format("{0}PartLifeStateId = {1}", field, this._PartLifeStateId);
-            field = ",";
+            fieldList = String.Format("{0}PartLifeStateId = {1}", comma, this._PartLifeStateId);
+            comma = ",";
             sql += fieldList;
         }
 
         if (this._PartLifeStateName != _PartLifeStateName_ORIG)
         {
             string _valuePartLifeStateName = PartLifeStateName.Replace("'", "''");
-            fieldList = String.Format("{0}PartLifeStateName = '{1}'", field, _valuePartLifeStateName);
-            field = ",";
+            fieldList = String.Format("{0}PartLifeStateName = '{1}'", comma, _valuePartLifeStateName);
+            comma = ",";
             sql += fieldList;
         }
         sql += " ";
         sql += where;
 
-        if (field.Length > 0)
+        if (comma.Length > 0)
         {
             _success = database.ExecuteUpdate(sql) > 0;
         }

@@ -606,130 +606,130 @@ namespace SYTENEX.REF.Models
       string sqlString = "INSERT INTO vLadle";
       string columns = "(";
       string values = " VALUES (";
-      string tempString = "";
+      string comma = "";
 
       if (RootIdDirty)
       {
-        columns += string.Format("{0}RootId", tempString);
-        values += string.Format("{0}{1}", tempString, _RootId);
-        tempString = ",";
+        columns += string.Format("{0}RootId", comma);
+        values += string.Format("{0}{1}", comma, _RootId);
+        comma = ",";
       }
 
       if (RootNameDirty)
       {
-        columns += string.Format("{0}RootName", tempString);
+        columns += string.Format("{0}RootName", comma);
         string tempRootName = RootName;
         tempRootName = tempRootName.Replace("'", "''");
-        values += string.Format("{0}'{1}'", tempString, tempRootName);
-        tempString = ",";
+        values += string.Format("{0}'{1}'", comma, tempRootName);
+        comma = ",";
       }
 
       if (RootTypeIdDirty)
       {
-        columns += string.Format("{0}RootTypeId", tempString);
-        values += string.Format("{0}{1}", tempString, _RootTypeId);
-        tempString = ",";
+        columns += string.Format("{0}RootTypeId", comma);
+        values += string.Format("{0}{1}", comma, _RootTypeId);
+        comma = ",";
       }
 
       if (IsActiveDirty)
       {
-        columns += string.Format("{0}IsActive", tempString);
-        values += string.Format("{0}{1}", tempString, (_IsActive ? 1 : 0));
-        tempString = ",";
+        columns += string.Format("{0}IsActive", comma);
+        values += string.Format("{0}{1}", comma, (_IsActive ? 1 : 0));
+        comma = ",";
       }
 
       if (LocationIdDirty)
       {
-        columns += string.Format("{0}LocationId", tempString);
+        columns += string.Format("{0}LocationId", comma);
         if (_LocationId == null)
         {
-          values += string.Format("{0}null", tempString);
+          values += string.Format("{0}null", comma);
         }
         else
         { 
-          values += string.Format("{0}{1}", tempString, _LocationId);
+          values += string.Format("{0}{1}", comma, _LocationId);
         }
-        tempString = ",";
+        comma = ",";
       }
 
       if (RootStateIdDirty)
       {
-        columns += string.Format("{0}RootStateId", tempString);
+        columns += string.Format("{0}RootStateId", comma);
         if (_RootStateId == null)
         {
-          values += string.Format("{0}null", tempString);
+          values += string.Format("{0}null", comma);
         }
         else
         { 
-          values += string.Format("{0}{1}", tempString, _RootStateId);
+          values += string.Format("{0}{1}", comma, _RootStateId);
         }
-        tempString = ",";
+        comma = ",";
       }
 
       if (StateCommentsDirty)
       {
-        columns += string.Format("{0}StateComments", tempString);
+        columns += string.Format("{0}StateComments", comma);
         string tempStateComments = StateComments;
         tempStateComments = tempStateComments?.Replace("'", "''");
-        values += tempStateComments == null ? string.Format("{0}null", tempString) : string.Format("{0}'{1}'", tempString, tempStateComments);
-        tempString = ",";
+        values += tempStateComments == null ? string.Format("{0}null", comma) : string.Format("{0}'{1}'", comma, tempStateComments);
+        comma = ",";
       }
 
       if (NeedsAttentionDirty)
       {
-        columns += string.Format("{0}NeedsAttention", tempString);
-        values += string.Format("{0}{1}", tempString, (_NeedsAttention ? 1 : 0));
-        tempString = ",";
+        columns += string.Format("{0}NeedsAttention", comma);
+        values += string.Format("{0}{1}", comma, (_NeedsAttention ? 1 : 0));
+        comma = ",";
       }
 
       if (AttentionCommentsDirty)
       {
-        columns += string.Format("{0}AttentionComments", tempString);
+        columns += string.Format("{0}AttentionComments", comma);
         string tempAttentionComments = AttentionComments;
         tempAttentionComments = tempAttentionComments?.Replace("'", "''");
-        values += tempAttentionComments == null ? string.Format("{0}null", tempString) : string.Format("{0}'{1}'", tempString, tempAttentionComments);
-        tempString = ",";
+        values += tempAttentionComments == null ? string.Format("{0}null", comma) : string.Format("{0}'{1}'", comma, tempAttentionComments);
+        comma = ",";
       }
 
       if (SupervisorInstructionsDirty)
       {
-        columns += string.Format("{0}SupervisorInstructions", tempString);
+        columns += string.Format("{0}SupervisorInstructions", comma);
         string tempSupervisorInstructions = SupervisorInstructions;
         tempSupervisorInstructions = tempSupervisorInstructions?.Replace("'", "''");
-        values += tempSupervisorInstructions == null ? string.Format("{0}null", tempString) : string.Format("{0}'{1}'", tempString, tempSupervisorInstructions);
-        tempString = ",";
+        values += tempSupervisorInstructions == null ? string.Format("{0}null", comma) : string.Format("{0}'{1}'", comma, tempSupervisorInstructions);
+        comma = ",";
       }
 
       if (WorkerCommentsDirty)
       {
-        columns += string.Format("{0}WorkerComments", tempString);
+        columns += string.Format("{0}WorkerComments", comma);
         string tempWorkerComments = WorkerComments;
         tempWorkerComments = tempWorkerComments?.Replace("'", "''");
-        values += tempWorkerComments == null ? string.Format("{0}null", tempString) : string.Format("{0}'{1}'", tempString, tempWorkerComments);
-        tempString = ",";
+        values += tempWorkerComments == null ? string.Format("{0}null", comma) : string.Format("{0}'{1}'", comma, tempWorkerComments);
+        comma = ",";
       }
 
       if (SlideGateLeftOpenForPreheatDirty)
       {
-        columns += string.Format("{0}SlideGateLeftOpenForPreheat", tempString);
+        columns += string.Format("{0}SlideGateLeftOpenForPreheat", comma);
         if (_SlideGateLeftOpenForPreheat == null)
         {
-          values += string.Format("{0}null", tempString);
+          values += string.Format("{0}null", comma);
         }
         else
         { 
-          values += string.Format("{0}{1}", tempString, _SlideGateLeftOpenForPreheat);
+          values += string.Format("{0}{1}", comma, _SlideGateLeftOpenForPreheat);
         }
-        tempString = ",";
+        comma = ",";
       }
 
       if (ComponentsDirty)
       {
-        columns += string.Format("{0}Components", tempString);
+        columns += string.Format("{0}Components", comma);
         string tempComponents = Components;
         tempComponents = tempComponents?.Replace("'", "''");
-        values += tempComponents == null ? string.Format("{0}null", tempString) : string.Format("{0}'{1}'", tempString, tempComponents);
-        tempString = ",";
+        values += tempComponents == null ? string.Format("{0}null", comma) : string.Format("{0}'{1}'", comma, tempComponents);
+        comma = ",";
       }
 
       sqlString += columns;
@@ -738,7 +738,7 @@ namespace SYTENEX.REF.Models
       sqlString += values;
       sqlString += ")";
 
-      return tempString.Length > 0 ? sqlString : "";
+      return comma.Length > 0 ? sqlString : "";
     }
     //--------------------------------------------------------------------------
     public CommonLibrary.Database.InsertResults Insert(CommonLibrary.Database.Database database)
@@ -811,17 +811,17 @@ namespace SYTENEX.REF.Models
       if (dirty)
       {
         dirty = false;
-        string tempString = "";
-        string tempString2 = "";
+        string comma = "";
+        string setClause = "";
 
         sqlString = "UPDATE vLadle SET ";
 
         if (RootIdDirty)
         {
           dirty = true;
-          tempString2 = string.Format("{0}RootId = {1}", tempString, _RootId);
-          tempString = ",";
-          sqlString += tempString2;
+          setClause = string.Format("{0}RootId = {1}", comma, _RootId);
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (RootNameDirty)
@@ -829,32 +829,32 @@ namespace SYTENEX.REF.Models
           dirty = true;
           if (_RootName == Constants.UNDEFINEDSTRING)
           { 
-            tempString2 = string.Format("{0}RootName = NULL", tempString, _RootName);
+            setClause = string.Format("{0}RootName = NULL", comma, _RootName);
           }
           else
           { 
             string tempRootName = RootName;
             tempRootName = tempRootName.Replace("'", "''");
-            tempString2 = string.Format("{0}RootName = '{1}'", tempString, tempRootName);
+            setClause = string.Format("{0}RootName = '{1}'", comma, tempRootName);
           }
-          tempString = ",";
-          sqlString += tempString2;
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (RootTypeIdDirty)
         {
           dirty = true;
-          tempString2 = string.Format("{0}RootTypeId = {1}", tempString, _RootTypeId);
-          tempString = ",";
-          sqlString += tempString2;
+          setClause = string.Format("{0}RootTypeId = {1}", comma, _RootTypeId);
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (IsActiveDirty)
         {
           dirty = true;
-          tempString2 = string.Format("{0}IsActive = {1}", tempString, (_IsActive ? 1 : 0));
-          tempString = ",";
-          sqlString += tempString2;
+          setClause = string.Format("{0}IsActive = {1}", comma, (_IsActive ? 1 : 0));
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (LocationIdDirty)
@@ -862,14 +862,14 @@ namespace SYTENEX.REF.Models
           dirty = true;
           if(_LocationId == null)
           { 
-            tempString2 = string.Format("{0}LocationId = NULL", tempString, _LocationId);
+            setClause = string.Format("{0}LocationId = NULL", comma, _LocationId);
           }
           else
           { 
-            tempString2 = string.Format("{0}LocationId = {1}", tempString, _LocationId);
+            setClause = string.Format("{0}LocationId = {1}", comma, _LocationId);
           }
-          tempString = ",";
-          sqlString += tempString2;
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (RootStateIdDirty)
@@ -877,14 +877,14 @@ namespace SYTENEX.REF.Models
           dirty = true;
           if(_RootStateId == null)
           { 
-            tempString2 = string.Format("{0}RootStateId = NULL", tempString, _RootStateId);
+            setClause = string.Format("{0}RootStateId = NULL", comma, _RootStateId);
           }
           else
           { 
-            tempString2 = string.Format("{0}RootStateId = {1}", tempString, _RootStateId);
+            setClause = string.Format("{0}RootStateId = {1}", comma, _RootStateId);
           }
-          tempString = ",";
-          sqlString += tempString2;
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (StateCommentsDirty)
@@ -892,24 +892,24 @@ namespace SYTENEX.REF.Models
           dirty = true;
           if(_StateComments == null)
           { 
-            tempString2 = string.Format("{0}StateComments = NULL", tempString, _StateComments);
+            setClause = string.Format("{0}StateComments = NULL", comma, _StateComments);
           }
           else
           { 
             string tempStateComments = StateComments;
             tempStateComments = tempStateComments.Replace("'", "''");
-            tempString2 = string.Format("{0}StateComments = '{1}'", tempString, tempStateComments);
+            setClause = string.Format("{0}StateComments = '{1}'", comma, tempStateComments);
           }
-          tempString = ",";
-          sqlString += tempString2;
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (NeedsAttentionDirty)
         {
           dirty = true;
-          tempString2 = string.Format("{0}NeedsAttention = {1}", tempString, (_NeedsAttention ? 1 : 0));
-          tempString = ",";
-          sqlString += tempString2;
+          setClause = string.Format("{0}NeedsAttention = {1}", comma, (_NeedsAttention ? 1 : 0));
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (AttentionCommentsDirty)
@@ -917,16 +917,16 @@ namespace SYTENEX.REF.Models
           dirty = true;
           if(_AttentionComments == null)
           { 
-            tempString2 = string.Format("{0}AttentionComments = NULL", tempString, _AttentionComments);
+            setClause = string.Format("{0}AttentionComments = NULL", comma, _AttentionComments);
           }
           else
           { 
             string tempAttentionComments = AttentionComments;
             tempAttentionComments = tempAttentionComments.Replace("'", "''");
-            tempString2 = string.Format("{0}AttentionComments = '{1}'", tempString, tempAttentionComments);
+            setClause = string.Format("{0}AttentionComments = '{1}'", comma, tempAttentionComments);
           }
-          tempString = ",";
-          sqlString += tempString2;
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (SupervisorInstructionsDirty)
@@ -934,16 +934,16 @@ namespace SYTENEX.REF.Models
           dirty = true;
           if(_SupervisorInstructions == null)
           { 
-            tempString2 = string.Format("{0}SupervisorInstructions = NULL", tempString, _SupervisorInstructions);
+            setClause = string.Format("{0}SupervisorInstructions = NULL", comma, _SupervisorInstructions);
           }
           else
           { 
             string tempSupervisorInstructions = SupervisorInstructions;
             tempSupervisorInstructions = tempSupervisorInstructions.Replace("'", "''");
-            tempString2 = string.Format("{0}SupervisorInstructions = '{1}'", tempString, tempSupervisorInstructions);
+            setClause = string.Format("{0}SupervisorInstructions = '{1}'", comma, tempSupervisorInstructions);
           }
-          tempString = ",";
-          sqlString += tempString2;
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (WorkerCommentsDirty)
@@ -951,16 +951,16 @@ namespace SYTENEX.REF.Models
           dirty = true;
           if(_WorkerComments == null)
           { 
-            tempString2 = string.Format("{0}WorkerComments = NULL", tempString, _WorkerComments);
+            setClause = string.Format("{0}WorkerComments = NULL", comma, _WorkerComments);
           }
           else
           { 
             string tempWorkerComments = WorkerComments;
             tempWorkerComments = tempWorkerComments.Replace("'", "''");
-            tempString2 = string.Format("{0}WorkerComments = '{1}'", tempString, tempWorkerComments);
+            setClause = string.Format("{0}WorkerComments = '{1}'", comma, tempWorkerComments);
           }
-          tempString = ",";
-          sqlString += tempString2;
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (SlideGateLeftOpenForPreheatDirty)
@@ -968,14 +968,14 @@ namespace SYTENEX.REF.Models
           dirty = true;
           if(_SlideGateLeftOpenForPreheat == null)
           { 
-            tempString2 = string.Format("{0}SlideGateLeftOpenForPreheat = NULL", tempString, _SlideGateLeftOpenForPreheat);
+            setClause = string.Format("{0}SlideGateLeftOpenForPreheat = NULL", comma, _SlideGateLeftOpenForPreheat);
           }
           else
           { 
-            tempString2 = string.Format("{0}SlideGateLeftOpenForPreheat = {1}", tempString, _SlideGateLeftOpenForPreheat);
+            setClause = string.Format("{0}SlideGateLeftOpenForPreheat = {1}", comma, _SlideGateLeftOpenForPreheat);
           }
-          tempString = ",";
-          sqlString += tempString2;
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (ComponentsDirty)
@@ -983,16 +983,16 @@ namespace SYTENEX.REF.Models
           dirty = true;
           if(_Components == null)
           { 
-            tempString2 = string.Format("{0}Components = NULL", tempString, _Components);
+            setClause = string.Format("{0}Components = NULL", comma, _Components);
           }
           else
           { 
             string tempComponents = Components;
             tempComponents = tempComponents.Replace("'", "''");
-            tempString2 = string.Format("{0}Components = '{1}'", tempString, tempComponents);
+            setClause = string.Format("{0}Components = '{1}'", comma, tempComponents);
           }
-          tempString = ",";
-          sqlString += tempString2;
+          comma = ",";
+          sqlString += setClause;
         }
 
       }
@@ -1075,117 +1075,117 @@ namespace SYTENEX.REF.Models
 
       {
         string sqlString = "";
-        string tempString = "";
-        string tempString2 = "";
+        string setClause = "";
+        string comma = "";
         sqlString = "UPDATE vLadle SET ";
 
         if (_RootId != _RootId_ORIG)
         {
-          tempString = string.Format("{0}RootId = {1}", tempString2, _RootId);
-          tempString2 = ",";
-          sqlString += tempString;
+          setClause = string.Format("{0}RootId = {1}", comma, _RootId);
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (_RootName != _RootName_ORIG)
         {
           string tempRootName = RootName;
           tempRootName = tempRootName.Replace("'", "''");
-          tempString = string.Format("{0}RootName = '{1}'", tempString2, tempRootName);
-          tempString2 = ",";
-          sqlString += tempString;
+          setClause = string.Format("{0}RootName = '{1}'", comma, tempRootName);
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (_RootTypeId != _RootTypeId_ORIG)
         {
-          tempString = string.Format("{0}RootTypeId = {1}", tempString2, _RootTypeId);
-          tempString2 = ",";
-          sqlString += tempString;
+          setClause = string.Format("{0}RootTypeId = {1}", comma, _RootTypeId);
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (_IsActive != _IsActive_ORIG)
         {
-          tempString = string.Format("{0}IsActive = {1}", tempString2, (_IsActive ? 1 : 0));
-          tempString2 = ",";
-          sqlString += tempString;
+          setClause = string.Format("{0}IsActive = {1}", comma, (_IsActive ? 1 : 0));
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (_LocationId != _LocationId_ORIG)
         {
-          tempString = string.Format("{0}LocationId = {1}", tempString2, _LocationId?.ToString() ?? "NULL");
-          tempString2 = ",";
-          sqlString += tempString;
+          setClause = string.Format("{0}LocationId = {1}", comma, _LocationId?.ToString() ?? "NULL");
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (_RootStateId != _RootStateId_ORIG)
         {
-          tempString = string.Format("{0}RootStateId = {1}", tempString2, _RootStateId?.ToString() ?? "NULL");
-          tempString2 = ",";
-          sqlString += tempString;
+          setClause = string.Format("{0}RootStateId = {1}", comma, _RootStateId?.ToString() ?? "NULL");
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (_StateComments != _StateComments_ORIG)
         {
           string tempStateComments = StateComments;
           tempStateComments = tempStateComments?.Replace("'", "''");
-          tempString = tempStateComments == null ? string.Format("{0}StateComments = NULL", tempString2) : string.Format("{0}StateComments = '{1}'", tempString2, tempStateComments);
-          tempString2 = ",";
-          sqlString += tempString;
+          setClause = tempStateComments == null ? string.Format("{0}StateComments = NULL", comma) : string.Format("{0}StateComments = '{1}'", comma, tempStateComments);
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (_NeedsAttention != _NeedsAttention_ORIG)
         {
-          tempString = string.Format("{0}NeedsAttention = {1}", tempString2, (_NeedsAttention ? 1 : 0));
-          tempString2 = ",";
-          sqlString += tempString;
+          setClause = string.Format("{0}NeedsAttention = {1}", comma, (_NeedsAttention ? 1 : 0));
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (_AttentionComments != _AttentionComments_ORIG)
         {
           string tempAttentionComments = AttentionComments;
           tempAttentionComments = tempAttentionComments?.Replace("'", "''");
-          tempString = tempAttentionComments == null ? string.Format("{0}AttentionComments = NULL", tempString2) : string.Format("{0}AttentionComments = '{1}'", tempString2, tempAttentionComments);
-          tempString2 = ",";
-          sqlString += tempString;
+          setClause = tempAttentionComments == null ? string.Format("{0}AttentionComments = NULL", comma) : string.Format("{0}AttentionComments = '{1}'", comma, tempAttentionComments);
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (_SupervisorInstructions != _SupervisorInstructions_ORIG)
         {
           string tempSupervisorInstructions = SupervisorInstructions;
           tempSupervisorInstructions = tempSupervisorInstructions?.Replace("'", "''");
-          tempString = tempSupervisorInstructions == null ? string.Format("{0}SupervisorInstructions = NULL", tempString2) : string.Format("{0}SupervisorInstructions = '{1}'", tempString2, tempSupervisorInstructions);
-          tempString2 = ",";
-          sqlString += tempString;
+          setClause = tempSupervisorInstructions == null ? string.Format("{0}SupervisorInstructions = NULL", comma) : string.Format("{0}SupervisorInstructions = '{1}'", comma, tempSupervisorInstructions);
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (_WorkerComments != _WorkerComments_ORIG)
         {
           string tempWorkerComments = WorkerComments;
           tempWorkerComments = tempWorkerComments?.Replace("'", "''");
-          tempString = tempWorkerComments == null ? string.Format("{0}WorkerComments = NULL", tempString2) : string.Format("{0}WorkerComments = '{1}'", tempString2, tempWorkerComments);
-          tempString2 = ",";
-          sqlString += tempString;
+          setClause = tempWorkerComments == null ? string.Format("{0}WorkerComments = NULL", comma) : string.Format("{0}WorkerComments = '{1}'", comma, tempWorkerComments);
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (_SlideGateLeftOpenForPreheat != _SlideGateLeftOpenForPreheat_ORIG)
         {
-          tempString = string.Format("{0}SlideGateLeftOpenForPreheat = {1}", tempString2, _SlideGateLeftOpenForPreheat?.ToString() ?? "NULL");
-          tempString2 = ",";
-          sqlString += tempString;
+          setClause = string.Format("{0}SlideGateLeftOpenForPreheat = {1}", comma, _SlideGateLeftOpenForPreheat?.ToString() ?? "NULL");
+          comma = ",";
+          sqlString += setClause;
         }
 
         if (_Components != _Components_ORIG)
         {
           string tempComponents = Components;
           tempComponents = tempComponents?.Replace("'", "''");
-          tempString = tempComponents == null ? string.Format("{0}Components = NULL", tempString2) : string.Format("{0}Components = '{1}'", tempString2, tempComponents);
-          tempString2 = ",";
-          sqlString += tempString;
+          setClause = tempComponents == null ? string.Format("{0}Components = NULL", comma) : string.Format("{0}Components = '{1}'", comma, tempComponents);
+          comma = ",";
+          sqlString += setClause;
         }
 
         sqlString += " ";
         sqlString += where;
 
-        if (tempString2.Length > 0)
+        if (comma.Length > 0)
         {
           retVal = database.ExecuteUpdate(sqlString) > 0;
         }

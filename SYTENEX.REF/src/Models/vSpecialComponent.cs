@@ -430,74 +430,74 @@ namespace SYTENEX.REF.Models
 			string query = "INSERT INTO vSpecialComponent";
 			string fieldList = "(";
 			string valueList = " VALUES (";
-			string tempTest = "";
+			string comma = "";
 
 			if( ComponentTypeIdDirty )
 			{
-				fieldList += String.Format( "{0}ComponentTypeId", tempTest );
-				valueList += String.Format( "{0}{1}", tempTest, ComponentTypeId );
-				tempTest = ",";
+				fieldList += String.Format( "{0}ComponentTypeId", comma );
+				valueList += String.Format( "{0}{1}", comma, ComponentTypeId );
+				comma = ",";
 			}
 
 			if( RootIdDirty )
 			{
-				fieldList += String.Format( "{0}RootId", tempTest );
+				fieldList += String.Format( "{0}RootId", comma );
 				if( _RootId == null )
 				{
-					valueList += String.Format( "{0}null", tempTest );
+					valueList += String.Format( "{0}null", comma );
 				}
 				else
 				{
-					valueList += String.Format( "{0}{1}", tempTest, RootId );
+					valueList += String.Format( "{0}{1}", comma, RootId );
 				}
-				tempTest = ",";
+				comma = ",";
 			}
 
 			if( LocationIdDirty )
 			{
-				fieldList += String.Format( "{0}LocationId", tempTest );
+				fieldList += String.Format( "{0}LocationId", comma );
 				if( _LocationId == null )
 				{
-					valueList += String.Format( "{0}null", tempTest );
+					valueList += String.Format( "{0}null", comma );
 				}
 				else
 				{
-					valueList += String.Format( "{0}{1}", tempTest, LocationId );
+					valueList += String.Format( "{0}{1}", comma, LocationId );
 				}
-				tempTest = ",";
+				comma = ",";
 			}
 
 			if( PartDirty )
 			{
-				fieldList += String.Format( "{0}Part", tempTest );
+				fieldList += String.Format( "{0}Part", comma );
 				string tempPart = Part;
 				tempPart = tempPart?.Replace( "'", "''" );
-				valueList += tempPart == null ? String.Format( "{0}null", tempTest ) : String.Format( "{0}'{1}'", tempTest, tempPart );
-				tempTest = ",";
+				valueList += tempPart == null ? String.Format( "{0}null", comma ) : String.Format( "{0}'{1}'", comma, tempPart );
+				comma = ",";
 			}
 
 			if( PartMetricsDirty )
 			{
-				fieldList += String.Format( "{0}PartMetrics", tempTest );
+				fieldList += String.Format( "{0}PartMetrics", comma );
 				string tempPartMetrics = PartMetrics;
 				tempPartMetrics = tempPartMetrics?.Replace( "'", "''" );
-				valueList += tempPartMetrics == null ? String.Format( "{0}null", tempTest ) : String.Format( "{0}'{1}'", tempTest, tempPartMetrics );
-				tempTest = ",";
+				valueList += tempPartMetrics == null ? String.Format( "{0}null", comma ) : String.Format( "{0}'{1}'", comma, tempPartMetrics );
+				comma = ",";
 			}
 
 			if( LastTaskDirty )
 			{
-				fieldList += String.Format( "{0}LastTask", tempTest );
+				fieldList += String.Format( "{0}LastTask", comma );
 				string tempLastTask = LastTask;
 				tempLastTask = tempLastTask?.Replace( "'", "''" );
-				valueList += tempLastTask == null ? String.Format( "{0}null", tempTest ) : String.Format( "{0}'{1}'", tempTest, tempLastTask );
-				tempTest = ",";
+				valueList += tempLastTask == null ? String.Format( "{0}null", comma ) : String.Format( "{0}'{1}'", comma, tempLastTask );
+				comma = ",";
 			}
 
 			query += fieldList + ")";
 			query += valueList + ")";
 
-			return tempTest.Length > 0 ? query : "";
+			return comma.Length > 0 ? query : "";
 		}
 		/// <summary>
 		/// This Method Attempts To Insert A New Row Using The Current DataRow
@@ -557,7 +557,7 @@ namespace SYTENEX.REF.Models
 			if ( this.dirty )
 			{
 				this.dirty = false;
-				string tempTest = "";
+				string comma = "";
 				string updateClause = "";
 				
 				query = "UPDATE vSpecialComponent SET ";
@@ -565,8 +565,8 @@ namespace SYTENEX.REF.Models
 				if ( ComponentTypeIdDirty )
 				{
 					this.dirty = true;
-					updateClause = String.Format( "{0}ComponentTypeId = {1}", tempTest, ComponentTypeId );
-					tempTest = ",";
+					updateClause = String.Format( "{0}ComponentTypeId = {1}", comma, ComponentTypeId );
+					comma = ",";
 					query += updateClause;
 				}
 
@@ -575,13 +575,13 @@ namespace SYTENEX.REF.Models
 					this.dirty = true;
 					if( _RootId == null )
 					{
-						updateClause = String.Format( "{0}RootId = NULL", tempTest, RootId );
+						updateClause = String.Format( "{0}RootId = NULL", comma, RootId );
 					}
 					else
 					{
-						updateClause = String.Format( "{0}RootId = {1}", tempTest, RootId );
+						updateClause = String.Format( "{0}RootId = {1}", comma, RootId );
 					}
-					tempTest = ",";
+					comma = ",";
 					query += updateClause;
 				}
 
@@ -590,13 +590,13 @@ namespace SYTENEX.REF.Models
 					this.dirty = true;
 					if( _LocationId == null )
 					{
-						updateClause = String.Format( "{0}LocationId = NULL", tempTest, LocationId );
+						updateClause = String.Format( "{0}LocationId = NULL", comma, LocationId );
 					}
 					else
 					{
-						updateClause = String.Format( "{0}LocationId = {1}", tempTest, LocationId );
+						updateClause = String.Format( "{0}LocationId = {1}", comma, LocationId );
 					}
-					tempTest = ",";
+					comma = ",";
 					query += updateClause;
 				}
 
@@ -605,15 +605,15 @@ namespace SYTENEX.REF.Models
 					this.dirty = true;
 					if( _Part == null )
 					{
-						updateClause = String.Format( "{0}Part = NULL", tempTest, _Part );
+						updateClause = String.Format( "{0}Part = NULL", comma, _Part );
 					}
 					else
 					{
 						string tempPart = Part;
 						tempPart = tempPart.Replace("'","''");
-						updateClause = String.Format( "{0}Part = '{1}'", tempTest, tempPart );
+						updateClause = String.Format( "{0}Part = '{1}'", comma, tempPart );
 					}
-					tempTest = ",";
+					comma = ",";
 					query += updateClause;
 				}
 
@@ -622,15 +622,15 @@ namespace SYTENEX.REF.Models
 					this.dirty = true;
 					if( _PartMetrics == null )
 					{
-						updateClause = String.Format( "{0}PartMetrics = NULL", tempTest, _PartMetrics );
+						updateClause = String.Format( "{0}PartMetrics = NULL", comma, _PartMetrics );
 					}
 					else
 					{
 						string tempPartMetrics = PartMetrics;
 						tempPartMetrics = tempPartMetrics.Replace("'","''");
-						updateClause = String.Format( "{0}PartMetrics = '{1}'", tempTest, tempPartMetrics );
+						updateClause = String.Format( "{0}PartMetrics = '{1}'", comma, tempPartMetrics );
 					}
-					tempTest = ",";
+					comma = ",";
 					query += updateClause;
 				}
 
@@ -639,15 +639,15 @@ namespace SYTENEX.REF.Models
 					this.dirty = true;
 					if( _LastTask == null )
 					{
-						updateClause = String.Format( "{0}LastTask = NULL", tempTest, _LastTask );
+						updateClause = String.Format( "{0}LastTask = NULL", comma, _LastTask );
 					}
 					else
 					{
 						string tempLastTask = LastTask;
 						tempLastTask = tempLastTask.Replace("'","''");
-						updateClause = String.Format( "{0}LastTask = '{1}'", tempTest, tempLastTask );
+						updateClause = String.Format( "{0}LastTask = '{1}'", comma, tempLastTask );
 					}
-					tempTest = ",";
+					comma = ",";
 					query += updateClause;
 				}
 			}
@@ -717,56 +717,56 @@ namespace SYTENEX.REF.Models
 		{
 			bool retval = true;
 
-			string tempTest = "";
+			string comma = "";
 			string updateClause = "";
 
 			string query = "UPDATE vSpecialComponent SET ";
 			if ( ComponentTypeId != this._ComponentTypeId_ORIG )
 			{
-				updateClause = String.Format( "{0}ComponentTypeId = {1}", tempTest, ComponentTypeId );
-				tempTest = ",";
+				updateClause = String.Format( "{0}ComponentTypeId = {1}", comma, ComponentTypeId );
+				comma = ",";
 				query += updateClause;
 			}
 			if ( RootId != this._RootId_ORIG )
 			{
-				updateClause = String.Format( "{0}RootId = {1}", tempTest, RootId == null ? "NULL" : RootId.ToString() );
-				tempTest = ",";
+				updateClause = String.Format( "{0}RootId = {1}", comma, RootId == null ? "NULL" : RootId.ToString() );
+				comma = ",";
 				query += updateClause;
 			}
 			if ( LocationId != this._LocationId_ORIG )
 			{
-				updateClause = String.Format( "{0}LocationId = {1}", tempTest, LocationId == null ? "NULL" : LocationId.ToString() );
-				tempTest = ",";
+				updateClause = String.Format( "{0}LocationId = {1}", comma, LocationId == null ? "NULL" : LocationId.ToString() );
+				comma = ",";
 				query += updateClause;
 			}
 			if ( Part != this._Part_ORIG )
 			{
 				string tempPart = Part;
 				tempPart = tempPart?.Replace("'","''");
-				updateClause = tempPart == null ? String.Format( "{0}Part = NULL", tempTest ) : String.Format( "{0}Part = '{1}'", tempTest, tempPart );
-				tempTest = ",";
+				updateClause = tempPart == null ? String.Format( "{0}Part = NULL", comma ) : String.Format( "{0}Part = '{1}'", comma, tempPart );
+				comma = ",";
 				query += updateClause;
 			}
 			if ( PartMetrics != this._PartMetrics_ORIG )
 			{
 				string tempPartMetrics = PartMetrics;
 				tempPartMetrics = tempPartMetrics?.Replace("'","''");
-				updateClause = tempPartMetrics == null ? String.Format( "{0}PartMetrics = NULL", tempTest ) : String.Format( "{0}PartMetrics = '{1}'", tempTest, tempPartMetrics );
-				tempTest = ",";
+				updateClause = tempPartMetrics == null ? String.Format( "{0}PartMetrics = NULL", comma ) : String.Format( "{0}PartMetrics = '{1}'", comma, tempPartMetrics );
+				comma = ",";
 				query += updateClause;
 			}
 			if ( LastTask != this._LastTask_ORIG )
 			{
 				string tempLastTask = LastTask;
 				tempLastTask = tempLastTask?.Replace("'","''");
-				updateClause = tempLastTask == null ? String.Format( "{0}LastTask = NULL", tempTest ) : String.Format( "{0}LastTask = '{1}'", tempTest, tempLastTask );
-				tempTest = ",";
+				updateClause = tempLastTask == null ? String.Format( "{0}LastTask = NULL", comma ) : String.Format( "{0}LastTask = '{1}'", comma, tempLastTask );
+				comma = ",";
 				query += updateClause;
 			}
 			query +=  " ";
 			query += where;
 
-			if ( tempTest.Length > 0 )
+			if ( comma.Length > 0 )
 			{
 				retval = ( database.ExecuteUpdate( query ) > 0 );
 			}
