@@ -826,13 +826,13 @@ public PLRefurbishment()
             if (CommentsDirty)
             {
                 sqlFields += string.Format("{0}Comments", sqlSeperator);
-                string escapedComments = Comments;
+                string comments = Comments;
                 // Single quotes are doubled to stay inside the SQL string literal. Example: with
                 // TundishId 7 and Comments "it's", the statement is "INSERT INTO
                 // PLRefurbishment(TundishId,Comments) VALUES (7,'it''s')".
-                sqlValues += escapedComments == null
+                sqlValues += comments == null
                     ? string.Format("{0}null", sqlSeperator)
-                    : string.Format("{0}'{1}'", sqlSeperator, escapedComments.Replace("'", "''"));
+                    : string.Format("{0}'{1}'", sqlSeperator, comments.Replace("'", "''"));
                 sqlSeperator = ",";
             }
             if (LiningInstalledDateDirty)
@@ -1240,10 +1240,10 @@ public PLRefurbishment()
             // Comments that are null on one side and not on the other also count as a change.
             if (_Comments != _Comments_ORIG)
             {
-                string escapedComments = Comments;
-                sqlUpdateValues = escapedComments == null
+                string comments = Comments;
+                sqlUpdateValues = comments == null
                     ? string.Format("{0}Comments = NULL", sqlSeperator)
-                    : string.Format("{0}Comments = '{1}'", sqlSeperator, escapedComments.Replace("'", "''"));
+                    : string.Format("{0}Comments = '{1}'", sqlSeperator, comments.Replace("'", "''"));
                 sqlSeperator = ",";
                 sqlUpdate += sqlUpdateValues;
             }
