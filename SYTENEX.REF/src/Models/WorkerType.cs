@@ -480,13 +480,13 @@ namespace SYTENEX.REF.Models
         /// <returns>true if the update succeeded or nothing needed updating</returns>
         public bool Update()
         {
-            bool rowCount = false;
+            bool success = false;
             if (mySQLObject != null)
             {
-                rowCount = Update(mySQLObject);
+                success = Update(mySQLObject);
             }
             else { throw new Exception("SQLObject is null"); }
-            return rowCount;
+            return success;
         }
 
         /// <summary>
@@ -619,13 +619,13 @@ namespace SYTENEX.REF.Models
         /// <returns>true if any rows were deleted</returns>
         public bool Delete()
         {
-            bool rowCount = false;
+            bool success = false;
             if (mySQLObject != null)
             {
-                rowCount = Delete(mySQLObject);
+                success = Delete(mySQLObject);
             }
             else { throw new Exception("SQLObject is null"); }
-            return rowCount;
+            return success;
         }
 
         /// <summary>
