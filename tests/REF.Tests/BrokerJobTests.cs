@@ -90,7 +90,7 @@ public class BrokerJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task G1_HeatStartCreatesTheHeatAtItsEafInUtc()
+    public async Task HeatStartCreatesTheHeatAtItsEafInUtc()
     {
         var heat = NewName("J10B");
         Assert.Equal(JsonValueKind.Null, (await Ok("HeatStart", heat, "EAF3", "", "351203080000")).GetProperty("result").ValueKind);
@@ -103,7 +103,7 @@ public class BrokerJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task G1_DataItemsOfAKnownHeatGoToItsFieldsWorkersAndEvents()
+    public async Task DataItemsOfAKnownHeatGoToItsFieldsWorkersAndEvents()
     {
         var heat = NewName("J10B");
         await Ok("HeatStart", heat, "EAF3", "", "351203081000");
@@ -124,7 +124,7 @@ public class BrokerJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task G1_DataSectionStopsAtTheFirstItemItCannotStore()
+    public async Task DataSectionStopsAtTheFirstItemItCannotStore()
     {
         var heat = NewName("J10B");
         await Ok("HeatStart", heat, "EAF3", "", "351203082000");
@@ -135,7 +135,7 @@ public class BrokerJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task G1_HeatTapPutsTheHeatInTheLadleAtTheEafOrLeavesItOrphanAtTheEaf()
+    public async Task HeatTapPutsTheHeatInTheLadleAtTheEafOrLeavesItOrphanAtTheEaf()
     {
         string heat = NewName("J10B"), orphan = NewName("J10B");
         await Ok("HeatStart", heat, "EAF1", "", "351203090000");
@@ -152,7 +152,7 @@ public class BrokerJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task G1_HeatTapIntoTheFreeLadleAtTheEafNeedsNoFreeQueueSlot()
+    public async Task HeatTapIntoTheFreeLadleAtTheEafNeedsNoFreeQueueSlot()
     {
         var heat = NewName("J10B");
         var free = string.Join(",", Sql(@"SELECT LocationId FROM Location l WHERE RootTypeId = 2 AND LocationTypeId = 3 AND IsActive = 1
@@ -170,7 +170,7 @@ public class BrokerJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task G1_LadleOpenAndCloseTimeTheHeatOnItsCasterAndFlagAWronglyReportedLadle()
+    public async Task LadleOpenAndCloseTimeTheHeatOnItsCasterAndFlagAWronglyReportedLadle()
     {
         var heat = NewName("J10B");
         await Ok("HeatStart", heat, "EAF3", "", "351204080000");
@@ -188,7 +188,7 @@ public class BrokerJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task G1_ArriveMovesTheHeatAndItsLadleAndDepartFromTheCasterClosesAndQueuesIt()
+    public async Task ArriveMovesTheHeatAndItsLadleAndDepartFromTheCasterClosesAndQueuesIt()
     {
         var heat = NewName("J10B");
         await Ok("HeatStart", heat, "EAF3", "", "351205080000");
@@ -206,7 +206,7 @@ public class BrokerJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task G1_ReladlePassesTheHeatToTheNewLadle()
+    public async Task ReladlePassesTheHeatToTheNewLadle()
     {
         string old = NewName("J10B"), heat = NewName("J10B");
         await Ok("HeatStart", old, "EAF3", "", "351206080000");
@@ -226,7 +226,7 @@ public class BrokerJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task G1_StopperRodOpenAndCloseRunTheSequenceOnTheTundish()
+    public async Task StopperRodOpenAndCloseRunTheSequenceOnTheTundish()
     {
         string heat = NewName("J10B"), sequence = NewName("J10S");
         await Ok("HeatStart", heat, "EAF3", "", "351210050000");
@@ -244,7 +244,7 @@ public class BrokerJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task G1_ManualAndUpdateAreHandledAsStopperRodOpen()
+    public async Task ManualAndUpdateAreHandledAsStopperRodOpen()
     {
         string heat = NewName("J10B"), sequence = NewName("J10S");
         await Ok("Update", heat, "CAS1", "J10-BT1", "351211060000", ("SequenceName", sequence));
@@ -257,7 +257,7 @@ public class BrokerJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task G1_MessagesTheBrokerRejects()
+    public async Task MessagesTheBrokerRejects()
     {
         async Task<string> Rejected(string message)
         {
@@ -277,7 +277,7 @@ public class BrokerJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task G1_AnUnknownEventIsLoggedOnTheHeat()
+    public async Task AnUnknownEventIsLoggedOnTheHeat()
     {
         var heat = NewName("J10B");
         await Ok("HeatStart", heat, "EAF3", "", "351203083000");
@@ -305,7 +305,7 @@ public class BrokerJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task G2_FeedsReportTheirStatusInEitherCasing()
+    public async Task FeedsReportTheirStatusInEitherCasing()
     {
         string meltshop = NewName("j10-"), caster = NewName("j10-");
         await Json(await _client.PostAsJsonAsync("/Broker/source-status", new { sourceId = meltshop, sourceName = "Meltshop", isReadable = true, loopSeconds = 30 }));
@@ -326,7 +326,7 @@ public class BrokerJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task G3_ArchivedMessagesKeepTheTextAndTheOutcome()
+    public async Task ArchivedMessagesKeepTheTextAndTheOutcome()
     {
         var from = DateTime.UtcNow.AddSeconds(-1).ToString("O");
         var heat = NewName("J10B");
@@ -348,7 +348,7 @@ public class BrokerJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task G4_SettingsAreValidatedAndThePurgeImpactCountsOlderMessages()
+    public async Task SettingsAreValidatedAndThePurgeImpactCountsOlderMessages()
     {
         await Json(await _client.PostAsJsonAsync("/Broker/settings", new { settingName = "xml_files_retention_days", value = " 21 " }));
         var settings = await Json(await _client.GetAsync("/Broker/settings"));
@@ -371,7 +371,7 @@ public class BrokerJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task H1_TestListsTheCustomSchemeCallersClaimValues()
+    public async Task TestListsTheCustomSchemeCallersClaimValues()
     {
         var claims = await Json(await _api.ClientFor("j10-tester").GetAsync("/Test"));
         Assert.Contains("ObjectID: j10-tester", claims.EnumerateArray().Select(c => c.GetString()));

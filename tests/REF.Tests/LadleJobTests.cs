@@ -85,7 +85,7 @@ public class LadleJobTests : IClassFixture<RefApi>
     private Task<HttpResponseMessage> Patch(string url) => _client.PatchAsync(url, null);
 
     [Fact]
-    public async Task C1_ListsOverviewAndDetailsShowTheLadleWhereItStands()
+    public async Task ListsOverviewAndDetailsShowTheLadleWhereItStands()
     {
         foreach (var url in new[] { "/Ladle", "/Ladle/all", "/Ladle?with=components" })
         {
@@ -109,14 +109,14 @@ public class LadleJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task C1_UnknownLadleIsNoContentForDetailsAndAProblemForComponents()
+    public async Task UnknownLadleIsNoContentForDetailsAndAProblemForComponents()
     {
         Assert.Equal(HttpStatusCode.NoContent, (await _client.GetAsync("/Ladle/details?rootId=10019")).StatusCode);
         Assert.Equal(HttpStatusCode.InternalServerError, (await _client.GetAsync("/Ladle/10019/components")).StatusCode);
     }
 
     [Fact]
-    public async Task C2_HistoryListsTheLadlesHeatsTgisAndCampaigns()
+    public async Task HistoryListsTheLadlesHeatsTgisAndCampaigns()
     {
         string early = NewHeatName(), late = NewHeatName();
         Sql("INSERT INTO Heat (HeatName, LadleId, TapStartTime) VALUES (@a, 10007, '2035-01-01 10:00'), (@b, 10007, '2035-01-05 10:00')",
@@ -144,7 +144,7 @@ public class LadleJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task C3_MovingOntoAnOccupiedLocationBumpsTheOccupantToTheQueue()
+    public async Task MovingOntoAnOccupiedLocationBumpsTheOccupantToTheQueue()
     {
         var moved = await Json(await Patch("/Ladle/location?rootId=10001&locationId=10005"));
         Assert.True(moved.GetProperty("success").GetBoolean());
@@ -157,7 +157,7 @@ public class LadleJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task C3_MovingToTheTurnaroundCreatesTheTurnaroundTgiOnce()
+    public async Task MovingToTheTurnaroundCreatesTheTurnaroundTgiOnce()
     {
         var first = await Json(await Patch("/Ladle/location?rootId=10003&locationId=10002"));
         var tgiResult = first.GetProperty("result").GetProperty("tgiResult");
@@ -172,7 +172,7 @@ public class LadleJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task C3_SlideGateOpenForPreheatKeepsTheLadleOutOfTheCasterAreas()
+    public async Task SlideGateOpenForPreheatKeepsTheLadleOutOfTheCasterAreas()
     {
         await Json(await Patch("/Ladle/status?rootId=10005&rootStateId=204&needsAttention=false&slideGateLeftOpenForPreheat=true"));
 
@@ -183,7 +183,7 @@ public class LadleJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task C3_UnknownRootNonLadleAndUnknownLocationAreRefused()
+    public async Task UnknownRootNonLadleAndUnknownLocationAreRefused()
     {
         Assert.Equal("Root not found ", (await Json(await Patch("/Ladle/location?rootId=10019&locationId=10003"), HttpStatusCode.BadRequest)).GetProperty("result").GetString());
         Assert.Equal("Root J10-T0 is not a Ladle", (await Json(await Patch("/Ladle/location?rootId=10008&locationId=10003"), HttpStatusCode.BadRequest)).GetProperty("result").GetString());
@@ -191,7 +191,7 @@ public class LadleJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task C4_StatusByIdsSetsStateSlideGateCommentsAndLocation()
+    public async Task StatusByIdsSetsStateSlideGateCommentsAndLocation()
     {
         var result = await Json(await Patch("/Ladle/status?rootId=10004&locationId=10007&rootStateId=202&stateComments=drained" +
             "&supervisorInstructions=reline&needsAttention=true&attentionComments=check%20gate&slideGateLeftOpenForPreheat=true"));
@@ -212,7 +212,7 @@ public class LadleJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task C4_StatusByNamesAsTheFeedsSendItFillsTheHeatsOpenCloseAndOpenType()
+    public async Task StatusByNamesAsTheFeedsSendItFillsTheHeatsOpenCloseAndOpenType()
     {
         var heat = NewHeatName();
         await Json(await Patch($"/Heat/eaf-start?heatId=0&eafName=EAF3&heatName={heat}&timeStamp=2035-02-01T08:00:00"));
@@ -232,14 +232,14 @@ public class LadleJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task C4_NeitherLadleNorHeatFoundIsRefused()
+    public async Task NeitherLadleNorHeatFoundIsRefused()
     {
         var refused = await Json(await Patch("/Ladle/status?rootName=J10-none&heatName=J10-none&stateName=x&needsAttention=false"), HttpStatusCode.BadRequest);
         Assert.Equal(" Heat and Root were not found. RootName J10-none | heat J10-none", refused.GetProperty("result").GetString());
     }
 
     [Fact]
-    public async Task C5_ColdTapRaisesAnAlertThatAnOperatorAcknowledges()
+    public async Task ColdTapRaisesAnAlertThatAnOperatorAcknowledges()
     {
         var config = await Json(await _client.PatchAsJsonAsync("/Ladle/tap-temp-alert-configuration",
             new { Threshold = 1600, IsActive = true, SendEmailNotifications = false, OperatorRequired = true, CommentsEnabled = true }));

@@ -95,7 +95,7 @@ public class ReferenceDataJobTests : IClassFixture<RefApi>
     // ---- A. reference data and lookups ----
 
     [Fact]
-    public async Task A1_LookupTablesAndPickListsShowTheRowsMade()
+    public async Task LookupTablesAndPickListsShowTheRowsMade()
     {
         var t = Tag();
         var type = (int)(await Ok(HttpMethod.Post, "/WorkerType", new { workerTypeName = $"WT {t}" }))["result"]!;
@@ -126,7 +126,7 @@ public class ReferenceDataJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task A2_PlantOperatorsAreCreatedUpdatedAndDeleted()
+    public async Task PlantOperatorsAreCreatedUpdatedAndDeleted()
     {
         var t = Tag();
         var typeA = (int)(await Ok(HttpMethod.Post, "/WorkerType", new { workerTypeName = $"WTa {t}" }))["result"]!;
@@ -151,7 +151,7 @@ public class ReferenceDataJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task A3_WorkersAreCreatedShownUpdatedAndDeleted()
+    public async Task WorkersAreCreatedShownUpdatedAndDeleted()
     {
         var t = Tag();
         var type = (int)(await Ok(HttpMethod.Post, "/WorkerType", new { workerTypeName = $"WT {t}" }))["result"]!;
@@ -176,7 +176,7 @@ public class ReferenceDataJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task A4_WorkerTypesAreCreatedShownUpdatedAndDeleted()
+    public async Task WorkerTypesAreCreatedShownUpdatedAndDeleted()
     {
         var t = Tag();
         var mason = (int)(await Ok(HttpMethod.Post, "/WorkerType", new { workerTypeName = $"Mason {t}" }))["result"]!;
@@ -197,7 +197,7 @@ public class ReferenceDataJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task A5_VendorsAreCreatedShownUpdatedAndDeleted()
+    public async Task VendorsAreCreatedShownUpdatedAndDeleted()
     {
         var t = Tag();
         var acme = (int)(await Ok(HttpMethod.Post, "/Vendor", new { vendorName = $"Acme {t}", nsblVendorId = 77, isActive = true }))["result"]!;
@@ -218,7 +218,7 @@ public class ReferenceDataJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task A6_LocationsAreMaintainedAndFreeBuildStandsListed()
+    public async Task LocationsAreMaintainedAndFreeBuildStandsListed()
     {
         var t = Tag();
         var build = await NewLocation($"Build Stand {t}", 3, 2);
@@ -253,7 +253,7 @@ public class ReferenceDataJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task A7_A8_LocationTypeRootStateAndPartStateLookups()
+    public async Task LocationTypeRootStateAndPartStateLookups()
     {
         Assert.Equal("BuildStand", (string)Find(await Ok(HttpMethod.Get, "/LocationType"), "locationTypeId", 2)!["locationTypeName"]!);
         Assert.Equal("Queue", (string)(await Ok(HttpMethod.Get, "/LocationType/3"))["result"]!["locationTypeName"]!);
@@ -268,7 +268,7 @@ public class ReferenceDataJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task A9_RootTypesAreCreatedShownUpdatedAndDeleted()
+    public async Task RootTypesAreCreatedShownUpdatedAndDeleted()
     {
         var t = Tag();
         var roll = (int)(await Ok(HttpMethod.Post, "/RootType", new { rootTypeName = $"Roll {t}" }))["result"]!;
@@ -289,7 +289,7 @@ public class ReferenceDataJobTests : IClassFixture<RefApi>
     // ---- B. roots, component types and parts ----
 
     [Fact]
-    public async Task B1_RootsAreQueuedRequeuedAndSoftDeleted()
+    public async Task RootsAreQueuedRequeuedAndSoftDeleted()
     {
         var t = Tag();
         await NewLocation($"Ladle Queue {t}", 2, 3);
@@ -332,7 +332,7 @@ public class ReferenceDataJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task B1_CreatingARootInitializesTundishMetricsForEveryTundishComponentType()
+    public async Task CreatingARootInitializesTundishMetricsForEveryTundishComponentType()
     {
         var t = Tag();
         var ct = await NewComponentType($"Nozzle {t}");
@@ -345,7 +345,7 @@ public class ReferenceDataJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task B2_RootEventsAreListedNewestFirstWithinTheWindow()
+    public async Task RootEventsAreListedNewestFirstWithinTheWindow()
     {
         var t = Tag();
         var root = (int)(await NewRoot($"Ladle {t}", 2, isActive: false))["rootId"]!;
@@ -364,7 +364,7 @@ public class ReferenceDataJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task B3_ComponentTypesAreMaintainedWithTheirPartLinks()
+    public async Task ComponentTypesAreMaintainedWithTheirPartLinks()
     {
         var t = Tag();
         var nozzle = await NewComponentType($"Nozzle {t}");
@@ -401,7 +401,7 @@ public class ReferenceDataJobTests : IClassFixture<RefApi>
         response["result"]!.AsObject().Select(x => x.Key).Order().ToArray();
 
     [Fact]
-    public async Task B4_PartsAreCreatedUpdatedRelinkedAndDeleted()
+    public async Task PartsAreCreatedUpdatedRelinkedAndDeleted()
     {
         var t = Tag();
         var ct1 = await NewComponentType($"CT1 {t}");
@@ -445,7 +445,7 @@ public class ReferenceDataJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task B5_PartLinksAreReadByComponentTypeAndByPart()
+    public async Task PartLinksAreReadByComponentTypeAndByPart()
     {
         var t = Tag();
         var ct1 = await NewComponentType($"CT1 {t}");

@@ -97,7 +97,7 @@ public class SequenceJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task E1_ListsTheTundishsBuildsByTimeAndFindsANameWithWildcard()
+    public async Task ListsTheTundishsBuildsByTimeAndFindsANameWithWildcard()
     {
         var tundish = NewTundish();
         var waiting = await NewSequence(tundish.Id);
@@ -117,7 +117,7 @@ public class SequenceJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task E1_HeatsCastInASequenceAreTheCastersHeatsFromFirstToLast()
+    public async Task HeatsCastInASequenceAreTheCastersHeatsFromFirstToLast()
     {
         var tundish = NewTundish();
         var caster = UniqueCaster();
@@ -139,7 +139,7 @@ public class SequenceJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task E2_CreateRenameAndDeleteASequence()
+    public async Task CreateRenameAndDeleteASequence()
     {
         var tundish = NewTundish();
         var (first, waiting) = await BuildWaitingAfterDeskull(tundish.Id, "2020-03-03T10:00:00");
@@ -160,7 +160,7 @@ public class SequenceJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task E2_RenameAndDeleteRefuseDuplicatesRecordedTasksAndUnknownIds()
+    public async Task RenameAndDeleteRefuseDuplicatesRecordedTasksAndUnknownIds()
     {
         var tundish = NewTundish();
         var other = NewTundish();
@@ -185,7 +185,7 @@ public class SequenceJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task E3_CastingTimelineAssignsHeatsSetsTheCarAndDeskullStartsTheNextBuild()
+    public async Task CastingTimelineAssignsHeatsSetsTheCarAndDeskullStartsTheNextBuild()
     {
         var tundish = NewTundish();
         var caster = UniqueCaster();
@@ -227,7 +227,7 @@ public class SequenceJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task E3_TimelineRefusesUnknownHeatsSequencesAndLocationsAndHeatsNotOpened()
+    public async Task TimelineRefusesUnknownHeatsSequencesAndLocationsAndHeatsNotOpened()
     {
         var tundish = NewTundish();
         var seq = await NewSequence(tundish.Id);
@@ -249,7 +249,7 @@ public class SequenceJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task E4_MeasurementsAreStoredOnTheSequence()
+    public async Task MeasurementsAreStoredOnTheSequence()
     {
         var tundish = NewTundish();
         var seq = await NewSequence(tundish.Id);
@@ -268,7 +268,7 @@ public class SequenceJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task E5_MovingASequenceTakesItsNameTimesAndHeatsToTheTargetsWaitingBuild()
+    public async Task MovingASequenceTakesItsNameTimesAndHeatsToTheTargetsWaitingBuild()
     {
         var wrong = NewTundish();
         var right = NewTundish();
@@ -296,7 +296,7 @@ public class SequenceJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task E5_MoveRefusesAnUnknownTundishAndATargetThatIsCasting()
+    public async Task MoveRefusesAnUnknownTundishAndATargetThatIsCasting()
     {
         var source = NewTundish();
         var casting = NewTundish();
@@ -318,7 +318,7 @@ public class SequenceJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task E6_MarkABuildUnusedAndUndoIt()
+    public async Task MarkABuildUnusedAndUndoIt()
     {
         var tundish = NewTundish();
         var (first, scrapped) = await BuildWaitingAfterDeskull(tundish.Id, "2020-03-09T06:00:00");
@@ -348,7 +348,7 @@ public class SequenceJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task E6_MarkRefusesBadInputAndCastBuildsAndAnUnusedBuildIsLockedUntilUndone()
+    public async Task MarkRefusesBadInputAndCastBuildsAndAnUnusedBuildIsLockedUntilUndone()
     {
         var tundish = NewTundish();
         var (first, scrapped) = await BuildWaitingAfterDeskull(tundish.Id, "2020-03-10T06:00:00");

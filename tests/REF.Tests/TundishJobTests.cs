@@ -85,7 +85,7 @@ public class TundishJobTests : IClassFixture<RefApi>
     // ---- D1 ----
 
     [Fact]
-    public async Task D1_overview_lists_details_and_plant_overview_show_each_tundish()
+    public async Task Overview_lists_details_and_plant_overview_show_each_tundish()
     {
         int stand = Location("Build Stand D1", BuildStand), queue = Location("Queue D1", Queue);
         int a = NewTundish("D1a", stand), b = NewTundish("D1b", queue);
@@ -112,7 +112,7 @@ public class TundishJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task D1_unknown_tundish_is_no_content_and_a_non_numeric_id_is_not_found()
+    public async Task Unknown_tundish_is_no_content_and_a_non_numeric_id_is_not_found()
     {
         var client = Client("Tundish.GetById", "Tundish.GetDetailsById");
 
@@ -124,7 +124,7 @@ public class TundishJobTests : IClassFixture<RefApi>
     // ---- D3 ----
 
     [Fact]
-    public async Task D3_moving_onto_an_occupied_stand_bumps_the_occupant_to_a_free_place()
+    public async Task Moving_onto_an_occupied_stand_bumps_the_occupant_to_a_free_place()
     {
         int from = Location("Build Stand D3a", BuildStand), to = Location("Build Stand D3b", BuildStand);
         Location("Queue D3", Queue);
@@ -145,7 +145,7 @@ public class TundishJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task D3_a_ladle_or_an_unknown_location_is_refused()
+    public async Task A_ladle_or_an_unknown_location_is_refused()
     {
         int stand = Location("Build Stand D3x", BuildStand);
         int ladle = Insert("INSERT INTO Root (RootName, RootTypeId, IsActive) VALUES (@p0, 2, 1)", $"L-D3 {_u}");
@@ -160,7 +160,7 @@ public class TundishJobTests : IClassFixture<RefApi>
     // ---- D4 ----
 
     [Fact]
-    public async Task D4_status_change_sets_the_state_moves_to_out_of_service_and_keeps_the_comments()
+    public async Task Status_change_sets_the_state_moves_to_out_of_service_and_keeps_the_comments()
     {
         int stand = Location("Build Stand D4", BuildStand);
         Location("OOS D4", OutOfService);
@@ -178,7 +178,7 @@ public class TundishJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task D4_workflow_transitions_need_a_worker_and_a_free_stand_and_refuse_shortcuts()
+    public async Task Workflow_transitions_need_a_worker_and_a_free_stand_and_refuse_shortcuts()
     {
         int stand = Location("Build Stand D4w", BuildStand), taken = Location("Build Stand D4w2", BuildStand);
         Location("Returned D4w", ReturnedQueue);
@@ -210,7 +210,7 @@ public class TundishJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task D4_two_concurrent_undos_of_one_request_are_serialised_by_the_workflow_lock()
+    public async Task Two_concurrent_undos_of_one_request_are_serialised_by_the_workflow_lock()
     {
         int oos = Location("OOS D4l", OutOfService), stand = Location("Build Stand D4l", BuildStand), stand2 = Location("Build Stand D4l2", BuildStand);
         int worker = Worker("D4l"), tundish = NewTundish("D4l", oos, 301);
@@ -229,7 +229,7 @@ public class TundishJobTests : IClassFixture<RefApi>
     // ---- D5 ----
 
     [Fact]
-    public async Task D5_ready_for_use_alarms_are_configured_listed_and_acknowledged()
+    public async Task Ready_for_use_alarms_are_configured_listed_and_acknowledged()
     {
         var client = Client("Tundish.UpdateAlarmConfiguration", "Tundish.GetAlarmConfiguration", "Tundish.GetPlantOverview", "Tundish.AcknowledgeReadyForUseAlarm");
         // The values the procedure tests also set, so that the two may run at once.
@@ -262,7 +262,7 @@ public class TundishJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task D5_acknowledging_no_alarms_is_refused()
+    public async Task Acknowledging_no_alarms_is_refused()
     {
         var response = await Patch(Client("Tundish.AcknowledgeReadyForUseAlarm"), "/Tundish/ready-for-use-alarm/acknowledge",
             new StringContent("{\"Alarms\":[],\"OperatorWorkerId\":1}", Encoding.UTF8, "application/json"));
@@ -273,7 +273,7 @@ public class TundishJobTests : IClassFixture<RefApi>
     // ---- D6 ----
 
     [Fact]
-    public async Task D6_refurbishment_cycle_sends_edits_receives_and_installs_a_new_lining()
+    public async Task Refurbishment_cycle_sends_edits_receives_and_installs_a_new_lining()
     {
         int stand = Location("Build Stand D6", BuildStand), newStand = Location("Build Stand D6n", BuildStand);
         Location("OOS D6", OutOfService);
@@ -309,7 +309,7 @@ public class TundishJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task D6_two_concurrent_requests_to_send_one_tundish_make_one_refurbishment()
+    public async Task Two_concurrent_requests_to_send_one_tundish_make_one_refurbishment()
     {
         int worker = Worker("D6c"), tundish = NewTundish("D6c", Location("Build Stand D6c", BuildStand));
         var client = Client("SpecialComponent.ChangePartState");
@@ -322,7 +322,7 @@ public class TundishJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task D6_each_step_checks_its_state_date_worker_and_permission()
+    public async Task Each_step_checks_its_state_date_worker_and_permission()
     {
         int stand = Location("Build Stand D6r", BuildStand);
         Location("OOS D6r", OutOfService);
@@ -356,7 +356,7 @@ public class TundishJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task D6_historic_relining_joins_the_next_campaign_or_closes_a_cycle_without_a_lining()
+    public async Task Historic_relining_joins_the_next_campaign_or_closes_a_cycle_without_a_lining()
     {
         int worker = Worker("D6h"), lining = Part("PL-D6h", 301), tundish = NewTundish("D6h", null, 302, new DateTime(2025, 1, 10, 6, 0, 0));
         Sql("UPDATE Sequence SET Heats = 12 WHERE TundishId = @p0", tundish);
@@ -383,7 +383,7 @@ public class TundishJobTests : IClassFixture<RefApi>
     // ---- D7 ----
 
     [Fact]
-    public async Task D7_special_components_go_out_of_service_get_edited_and_return_to_service()
+    public async Task Special_components_go_out_of_service_get_edited_and_return_to_service()
     {
         int first = Worker("D7a"), second = Worker("D7b"), lid = Part("Lid-D7", 301), sert = Part("Sert-D7", 301);
         int vendor = Insert("INSERT INTO Vendor (VendorName, IsActive) VALUES (@p0, 1)", $"Vendor D7 {_u}");
@@ -410,7 +410,7 @@ public class TundishJobTests : IClassFixture<RefApi>
     }
 
     [Fact]
-    public async Task D7_no_parts_or_no_refurbishment_is_refused()
+    public async Task No_parts_or_no_refurbishment_is_refused()
     {
         int spare = Part("Spare-D7", 301);
         var client = Client("SpecialComponent.ChangePartState", "Part.Update");
@@ -424,7 +424,7 @@ public class TundishJobTests : IClassFixture<RefApi>
     // ---- D2 ----
 
     [Fact]
-    public async Task D2_tasks_and_campaigns_follow_each_lining()
+    public async Task Tasks_and_campaigns_follow_each_lining()
     {
         int stand = Location("Build Stand D2", BuildStand);
         Location("OOS D2", OutOfService);
