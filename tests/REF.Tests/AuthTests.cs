@@ -3,7 +3,7 @@ using System.Net;
 namespace REF.Tests;
 
 /// <summary>
-/// Issue 7: [Authorize] needs a signed-in caller (401), the action's permission key is checked
+/// [Authorize] needs a signed-in caller (401), the action's permission key is checked
 /// against the token's keys (498), and a caller holding the key reaches the controller.
 /// </summary>
 public class AuthTests : IClassFixture<RefApi>

@@ -7,8 +7,8 @@ using System.Text.Json;
 namespace REF.Tests;
 
 /// <summary>
-/// Issue 10, heats through the XML broker (G1), the heat's EAF start, feed status (G2), archived messages (G3),
-/// broker settings (G4) and GET /Test (H1), on rows of ids 10050..10069 that the class inserts first: queue
+/// Heats through the XML broker, the heat's EAF start, feed status, archived messages,
+/// broker settings and GET /Test, on rows of ids 10050..10069 that the class inserts first: queue
 /// J10-BQ1/BQ2, LMF-J10, caster bay J10-BCAS, "Tundish Car J10", J10-Strip, tundish queue J10-TQ; ladles J10-BL0 (standing at EAF1)
 /// ..BL4; tundishes J10-BT0/BT1; worker J10-BW; stir performance J10-Good. Heats are named J10B... and made by
 /// the messages. EventTime is plant time (Eastern): 08:00 on a December day is 13:00 UTC.
@@ -67,7 +67,7 @@ public class BrokerJobTests : IClassFixture<RefApi>
         string.Concat(data.Select(d => $"<Item><Name>{d.Name}</Name><Value>{SecurityElement.Escape(d.Value)}</Value><Comment /></Item>")) +
         "</Data></LadleTrackMessage>";
 
-    /// <summary>Posts the message as 006 does; the broker always answers 200 and tells the outcome in the body.</summary>
+    /// <summary>Posts the message as XMLReader does; the broker always answers 200 and tells the outcome in the body.</summary>
     private async Task<JsonElement> Post(string message)
     {
         var response = await _client.PostAsJsonAsync("/Broker/message", new { message, sourceId = "j10-feed" });

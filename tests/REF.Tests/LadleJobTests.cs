@@ -7,7 +7,7 @@ using Microsoft.Data.SqlClient;
 namespace REF.Tests;
 
 /// <summary>
-/// Issue 10, ladles (C1-C5) through the API, on rows of ids 10000..10019 that the class inserts first:
+/// Ladles through the API, on rows of ids 10000..10019 that the class inserts first:
 /// locations J10-Q1/Q2 (queue), J10-TD (turnaround), J10-A..H; ladles J10-L0..L7; tundish J10-T0;
 /// worker J10-W; ladle component type 10000. Each test works on ladles of its own.
 /// </summary>

@@ -6,7 +6,7 @@ using Microsoft.Data.SqlClient;
 namespace REF.Tests;
 
 /// <summary>
-/// Issue 9: reference data and lookups (A1-A9), roots, component types and parts (B1-B5), through
+/// Reference data and lookups, roots, component types and parts, through
 /// the API against the stand-in. Every test makes its own rows with unique names.
 /// </summary>
 public class ReferenceDataJobTests : IClassFixture<RefApi>
@@ -92,7 +92,7 @@ public class ReferenceDataJobTests : IClassFixture<RefApi>
         attentionComments = "", supervisorInstructions = "", workerComments = "",
     };
 
-    // ---- A. reference data and lookups ----
+    // ---- reference data and lookups ----
 
     [Fact]
     public async Task LookupTablesAndPickListsShowTheRowsMade()
@@ -286,7 +286,7 @@ public class ReferenceDataJobTests : IClassFixture<RefApi>
         Assert.False((bool)(await Ok(HttpMethod.Get, $"/RootType/{cup}"))["success"]!);
     }
 
-    // ---- B. roots, component types and parts ----
+    // ---- roots, component types and parts ----
 
     [Fact]
     public async Task RootsAreQueuedRequeuedAndSoftDeleted()

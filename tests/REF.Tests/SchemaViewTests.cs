@@ -5,7 +5,7 @@ using SYTENEX.REF.Models;
 namespace REF.Tests;
 
 /// <summary>
-/// Every view of Database/03_views.sql read once through 003's Database and the view's own generated model
+/// Every view of Database/03_views.sql read once through CommonLibrary's Database and the view's own generated model
 /// (SelectMany), on a ladle and a tundish with a few tasks, heats and a sequence written in a transaction that is
 /// rolled back. The models read each column with Field&lt;T&gt;, so a view that lacks a column or hands it over in
 /// another type than the model's fails here. The two views with AsBit flags are sorted on columns of two tables,

@@ -5,7 +5,7 @@ using Microsoft.Data.SqlClient;
 namespace REF.Tests;
 
 /// <summary>
-/// Issue 12: the sequence (caster build) jobs of SequenceController through the API. Each test makes its own
+/// The sequence (caster build) jobs of SequenceController through the API. Each test makes its own
 /// tundishes (queue location + root) and heats on a caster code of its own, so the heat windows of other
 /// tests never reach them.
 /// </summary>

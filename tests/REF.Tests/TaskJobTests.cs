@@ -6,7 +6,7 @@ using System.Text.Json;
 namespace REF.Tests;
 
 /// <summary>
-/// Issue 13: tasks and task group instances (TGIs) through the API, on rows of ids 13300..13399 that the
+/// Tasks and task group instances (TGIs) through the API, on rows of ids 13300..13399 that the
 /// class inserts first (ladles L13300..L13306 with two tapped heats each, tundish T13307 with sequence 13300,
 /// component types, task groups and their templates, workers, parts, metric types).
 /// </summary>
@@ -114,7 +114,7 @@ public class TaskJobTests : IClassFixture<RefApi>
     private static int TaskIdOf(int tgiId, int componentTypeId) =>
         int.Parse(Rows($"SELECT TaskId FROM Task WHERE TaskGroupInstanceId = {tgiId} AND ComponentTypeId = {componentTypeId}").Single());
 
-    // F5: create a TGI by names, as 002's TaskService.CreateTGIs posts it (no locationName, extra fields).
+    // Create a TGI by names, as FeedFromV1's TaskService.CreateTGIs posts it (no locationName, extra fields).
     [Fact]
     public async Task CreateByNames_puts_the_tgi_on_the_latest_heat_before_it_finishes_that_heat_and_reuses_it()
     {
@@ -152,7 +152,7 @@ public class TaskJobTests : IClassFixture<RefApi>
         Assert.Equal("root No such root not found", root.GetProperty("result").GetString());
     }
 
-    // F3 by names: the form 002's TaskService.PerformTask sends for each V1 task row.
+    // Update by names: the form FeedFromV1's TaskService.PerformTask sends for each V1 task row.
     [Fact]
     public async Task UpdateByNames_records_each_build_log_task_with_its_part_and_worker()
     {
@@ -174,7 +174,7 @@ public class TaskJobTests : IClassFixture<RefApi>
         Assert.Equal(2, Rows($"SELECT TaskId FROM Task WHERE TaskGroupInstanceId = {tgiId}").Count);
     }
 
-    // F5: create by ids, set location, show, tasks, list.
+    // Create by ids, set location, show, tasks, list.
     [Fact]
     public async Task Tgi_created_by_ids_is_listed_shown_with_its_tasks_and_moved_to_another_location()
     {
@@ -218,7 +218,7 @@ public class TaskJobTests : IClassFixture<RefApi>
         Assert.Equal(0, body.GetProperty("result").GetProperty("result").GetInt32());
     }
 
-    // F1: task maintenance.
+    // Task maintenance.
     [Fact]
     public async Task Task_is_created_updated_shown_listed_and_deleted()
     {
@@ -275,7 +275,7 @@ public class TaskJobTests : IClassFixture<RefApi>
         Assert.Equal("TaskId 2147483647 not found", unknownBody.GetProperty("result").GetString());
     }
 
-    // F4: task-group catalogue.
+    // Task-group catalogue.
     [Fact]
     public async Task Task_groups_are_listed_by_root_type_and_shown_with_their_templates()
     {
@@ -295,7 +295,7 @@ public class TaskJobTests : IClassFixture<RefApi>
         Assert.Equal("TaskGroupId = 13301 not found", otherType.GetProperty("result").GetString());
     }
 
-    // F2: a task metric is inserted, changed, deleted; only a 'T' metric of the task's root type is allowed.
+    // A task metric is inserted, changed, deleted; only a 'T' metric of the task's root type is allowed.
     [Fact]
     public async Task Task_metric_is_upserted_and_deleted_and_only_an_entered_metric_of_the_roots_type_is_allowed()
     {
@@ -322,7 +322,7 @@ public class TaskJobTests : IClassFixture<RefApi>
         Assert.Equal("TaskId 2147483647 Not found", unknownBody.GetProperty("result").GetString());
     }
 
-    // F3 by ids: finds or creates the task, applies only the fields given, upserts its metrics.
+    // Update by ids: finds or creates the task, applies only the fields given, upserts its metrics.
     [Fact]
     public async Task UpdateByParams_creates_the_task_then_changes_only_the_fields_sent()
     {
@@ -342,7 +342,7 @@ public class TaskJobTests : IClassFixture<RefApi>
         Assert.Equal(["13300|4"], Rows($"SELECT MetricTypeId, Value FROM TaskMetric WHERE TaskId = {taskId}"));
     }
 
-    // F3 by sequence: the sequence's Tundish Turnaround TGI is made on a source event of the sequence.
+    // Update by sequence: the sequence's Tundish Turnaround TGI is made on a source event of the sequence.
     [Fact]
     public async Task UpdateTask_of_a_sequence_makes_its_turnaround_tgi_and_records_the_task()
     {
@@ -361,7 +361,7 @@ public class TaskJobTests : IClassFixture<RefApi>
         Assert.Equal("Sequence 2147483647 does not exist", body.GetProperty("result").GetString());
     }
 
-    // F6: "change all" previews each template with the part now on the root, then records them all.
+    // "Change all" previews each template with the part now on the root, then records them all.
     [Fact]
     public async Task Change_all_installs_the_previewed_parts_with_the_operators()
     {
@@ -381,7 +381,7 @@ public class TaskJobTests : IClassFixture<RefApi>
             $"SELECT ComponentTypeId, PartId, PerformTime, TaskWorkerIds(TaskId) FROM Task WHERE TaskGroupInstanceId = {tgiId} ORDER BY ComponentTypeId"));
     }
 
-    // F7: a TGI changes task group: tasks of the new templates stay, the rest orphan or go, missing ones are made.
+    // A TGI changes task group: tasks of the new templates stay, the rest orphan or go, missing ones are made.
     [Fact]
     public async Task Task_group_change_is_previewed_then_keeps_deletes_and_creates_tasks()
     {

@@ -6,7 +6,7 @@ using Microsoft.Data.SqlClient;
 namespace REF.Tests;
 
 /// <summary>
-/// Issue 11: tundishes (overview, history, moves, status workflow, ready-for-use alarms), the
+/// Tundishes (overview, history, moves, status workflow, ready-for-use alarms), the
 /// permanent-lining refurbishment cycle and special components, through the API. Each test makes
 /// its own locations, tundishes, workers and parts (names carry a per-run suffix) and reads back
 /// only those.
@@ -82,7 +82,7 @@ public class TundishJobTests : IClassFixture<RefApi>
 
     private static JsonElement Find(JsonElement list, int rootId) => list.EnumerateArray().Single(x => x.GetProperty("rootId").GetInt32() == rootId);
 
-    // ---- D1 ----
+    // ---- overview and details ----
 
     [Fact]
     public async Task Overview_lists_details_and_plant_overview_show_each_tundish()
@@ -121,7 +121,7 @@ public class TundishJobTests : IClassFixture<RefApi>
         Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync("/Tundish/abc")).StatusCode);
     }
 
-    // ---- D3 ----
+    // ---- moves ----
 
     [Fact]
     public async Task Moving_onto_an_occupied_stand_bumps_the_occupant_to_a_free_place()
@@ -157,7 +157,7 @@ public class TundishJobTests : IClassFixture<RefApi>
         Assert.Equal("Location not found ", noLocation.GetProperty("result").GetString());
     }
 
-    // ---- D4 ----
+    // ---- status workflow ----
 
     [Fact]
     public async Task Status_change_sets_the_state_moves_to_out_of_service_and_keeps_the_comments()
@@ -226,7 +226,7 @@ public class TundishJobTests : IClassFixture<RefApi>
         Assert.Equal(1, Convert.ToInt32(Sql("SELECT COUNT(*) FROM RootEvent WHERE RootId = @p0 AND RootEventTypeId = 14", tundish)));
     }
 
-    // ---- D5 ----
+    // ---- ready-for-use alarms ----
 
     [Fact]
     public async Task Ready_for_use_alarms_are_configured_listed_and_acknowledged()
@@ -270,7 +270,7 @@ public class TundishJobTests : IClassFixture<RefApi>
         Assert.Equal("No alarms were provided.", (await Json(response, HttpStatusCode.BadRequest)).GetProperty("result").GetString());
     }
 
-    // ---- D6 ----
+    // ---- refurbishment cycle ----
 
     [Fact]
     public async Task Refurbishment_cycle_sends_edits_receives_and_installs_a_new_lining()
@@ -380,7 +380,7 @@ public class TundishJobTests : IClassFixture<RefApi>
         Assert.StartsWith("An Arrival Date is required", noDate.GetProperty("result").GetString());
     }
 
-    // ---- D7 ----
+    // ---- special components ----
 
     [Fact]
     public async Task Special_components_go_out_of_service_get_edited_and_return_to_service()
@@ -421,7 +421,7 @@ public class TundishJobTests : IClassFixture<RefApi>
         Assert.Equal($"Part Refurbishment with PartId {spare} does not exist", notOut.GetProperty("result").GetString());
     }
 
-    // ---- D2 ----
+    // ---- tasks and campaigns ----
 
     [Fact]
     public async Task Tasks_and_campaigns_follow_each_lining()
