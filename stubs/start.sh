@@ -84,8 +84,8 @@ done
 (exec 3<>"/dev/tcp/127.0.0.1/$SQL_PORT") 2>/dev/null || { echo "SQL Server stand-in did not start" >&2; exit 1; }
 echo "SQL Server stand-in ready on 127.0.0.1:$SQL_PORT (Server=127.0.0.1,$SQL_PORT;Database=REF;User Id=sa;Password=Ref-StandIn-1;Encrypt=False)"
 
-# Grafana Loki stand-in (stubs/Loki): receives 004's log pushes on 127.0.0.1:$REF_LOKI_PORT (default 3100) and
-# appends them to $RUN/loki-push.log.
+# Grafana Loki stand-in (stubs/Loki): receives the log pushes of WELSAVAN.Core.ServiceDefaults on
+# 127.0.0.1:$REF_LOKI_PORT (default 3100) and appends them to $RUN/loki-push.log.
 LOKI_PORT="${REF_LOKI_PORT:-3100}"
 if ! { [ -f "$RUN/loki.pid" ] && kill -0 "$(cat "$RUN/loki.pid")" 2>/dev/null; }; then
   dotnet build "$ROOT/stubs/Loki/Loki.csproj" -o "$RUN/loki" -v q -nologo >/dev/null

@@ -1,7 +1,8 @@
 // Stand-in for Grafana Loki, which can't be had on this machine: a tiny HTTP listener on 127.0.0.1 that
 // accepts POST /loki/api/v1/push and appends each body it receives (one line per push, after the time and the
-// Authorization header if any) to a file, so 004's Loki sink can be seen working. It stores and queries
-// nothing else. Settings (environment): LOKI_PORT (default 3100), LOKI_FILE (default loki-push.log).
+// Authorization header if any) to a file, so the Loki sink of WELSAVAN.Core.ServiceDefaults can be seen
+// working. It stores and queries nothing else. Settings (environment): LOKI_PORT (default 3100), LOKI_FILE
+// (default loki-push.log).
 using System.Net;
 using System.Text;
 
