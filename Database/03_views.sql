@@ -1,4 +1,4 @@
--- Views, one per v* model of 005 (plus SYTENEX.vLadleCampaigns), computed from the tables. Their column
+-- Views, one per v* model of the REF API (plus SYTENEX.vLadleCampaigns), computed from the tables. Their column
 -- types are those the models read: a model reads int with Field<int>, so counts and ids that MariaDB would
 -- type BIGINT go through AsInt, flags through AsBit (BIT(1): a TINYINT(1) result comes back as TINYINT(4)
 -- when a plan runs the view through a temporary table, and would reach the programs as tinyint, not bit).

@@ -1,4 +1,4 @@
--- The stored procedures of the REF schema that the programs call (005's DALs, 002/006's feed).
+-- The stored procedures of the REF schema that the programs call (the REF API's DALs, the feed of FeedFromV1 and XMLReader).
 -- MariaDB dialect. The SQL Server stand-in calls them by name with named parameters: it maps each
 -- name to its position from information_schema.PARAMETERS and passes NULL for a parameter the
 -- caller left out, so every optional parameter gets its default from IFNULL/COALESCE below.
@@ -607,7 +607,7 @@ BEGIN
   CALL UpdateMetricCache(3, vSourceTundish, NULL);
 END //
 
--- The V1 logs newer than Start, as three result sets in the order 002/006 read them: root status
+-- The V1 logs newer than Start, as three result sets in the order FeedFromV1 and XMLReader read them: root status
 -- entries, task group instances, tasks. Oldest first.
 DROP PROCEDURE IF EXISTS GetTransactionsFromV1 //
 CREATE PROCEDURE GetTransactionsFromV1(IN Start DATETIME(3))

@@ -1,4 +1,4 @@
--- The procedures of the XML message broker (005 XmlArchiveDAL, XmlSettingsDAL) over the tables XmlFiles,
+-- The procedures of the XML message broker (the REF API's XmlArchiveDAL, XmlSettingsDAL) over the tables XmlFiles,
 -- XmlSourceStatus and XmlSettings (02_tables_other.sql), and the settings' starting values. Times are UTC.
 -- The procedures are called by name with named parameters (Database.ExecuteStoredProcedure).
 
