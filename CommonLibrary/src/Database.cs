@@ -824,8 +824,6 @@ namespace CommonLibrary.Database
     /// </summary>
     public void GetSchema()
     {
-      SqlCommand cmd = new SqlCommand();
-
       if (connectionType == ConnectionType.Sybase)
       {
         OdbcConnection odbcConn = (OdbcConnection)dbConn;
@@ -846,7 +844,6 @@ namespace CommonLibrary.Database
     public int ExecuteUpdate(string command)
     {
       int result = 0;
-      SqlCommand cmd = new SqlCommand();
 
       System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
       string errorMessage = null;
@@ -921,7 +918,6 @@ namespace CommonLibrary.Database
     public int ExecuteDelete(string command)
     {
       int result = 0;
-      SqlCommand cmd = new SqlCommand();
 
       System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
       string errorMessage = null;
@@ -995,7 +991,6 @@ namespace CommonLibrary.Database
       int rows = 0;
       object result = null;
       bool hasResults = false;
-      SqlCommand cmd = new SqlCommand();
       System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
       string errorMessage = null;
       if (EnableGlobalConsoleLogging)
