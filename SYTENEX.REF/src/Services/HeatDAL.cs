@@ -686,7 +686,7 @@ namespace SYTENEX.REF.Services
 
             // Heats whose state id is 4, 5 or 6 are refused, and the message shows that state's
             // HeatStateEnum name.
-            if (heat.HeatStateId == 4 || heat.HeatStateId ==5 || heat.HeatStateId ==6 )
+            if (heat.HeatStateId == (int)HeatStateEnum.Casting || heat.HeatStateId == (int)HeatStateEnum.Closed || heat.HeatStateId == (int)HeatStateEnum.Cycling)
             {
                 return new ActionResponse { Success = false, Result = $"Heat {heat.HeatName} can not be Updated because is in status {(HeatStateEnum)heat.HeatStateId}" };
             }
@@ -1114,7 +1114,7 @@ namespace SYTENEX.REF.Services
             }            
             var heat = heats[0];
             var ladleId = heat.LadleId;
-            var tundish = roots.Where(z => (z.RootId == tundishId && z.IsActive && z.RootTypeId == 3)).FirstOrDefault();
+            var tundish = roots.Where(z => (z.RootId == tundishId && z.IsActive && z.RootTypeId == (int)RootTypeEnum.Tundish)).FirstOrDefault();
             if (tundish == null)
             {
                 return new ActionResponse { Success = false, Result = $"Root {tundishId} Not found" };

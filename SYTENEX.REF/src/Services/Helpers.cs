@@ -263,7 +263,7 @@ namespace SYTENEX.REF.Services
 
             Parameter RootIdPram = new Parameter { InputDirection = true, Name = "RootId", value = rootId };
             Parameter TimestampPram = new Parameter { InputDirection = true, Name = "Timestamp", value = timeStamp };
-            Parameter RootTypePram = new Parameter { InputDirection = true, Name = "RootTypeId", value = (int)2 }; // Ladle
+            Parameter RootTypePram = new Parameter { InputDirection = true, Name = "RootTypeId", value = (int)RootTypeEnum.Ladle };
             var parameters = new List<CommonLibrary.Database.Parameter> { RootIdPram, TimestampPram, RootTypePram };
             _db.ExecuteStoredProcedure("REF.UpdateMetricCache", parameters);
 
@@ -280,7 +280,7 @@ namespace SYTENEX.REF.Services
 
             timeStamp = timeStamp?.AddSeconds(1); // VERY IMP else next heat/root might not show in the results
 
-            Parameter RootTypePram = new Parameter { InputDirection = true, Name = "RootTypeId", value = (int)3 }; // Tundish
+            Parameter RootTypePram = new Parameter { InputDirection = true, Name = "RootTypeId", value = (int)RootTypeEnum.Tundish };
             var parameters = new List<CommonLibrary.Database.Parameter> { RootTypePram };
             _db.ExecuteStoredProcedure("REF.UpdateMetricCache", parameters);
 

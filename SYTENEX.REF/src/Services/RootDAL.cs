@@ -45,7 +45,7 @@ namespace SYTENEX.REF.Services
                 return new ActionResponse { Success = false, Result = $"Root {model.rootName} already exists" };
             }
             // rootTypeId 3 starts in state 302, and every other type starts in 204.
-            int rootStateId = model.rootTypeId == 3 ? 302 : 204;
+            int rootStateId = model.rootTypeId == (int)RootTypeEnum.Tundish ? (int)RootStateEnum.InService : (int)RootStateEnum.ReturnToServiceNow;
 
             // Create the new root
             var newRoot = new Root(_db)
@@ -54,7 +54,7 @@ namespace SYTENEX.REF.Services
                 RootName = model.rootName,
                 RootTypeId = model.rootTypeId,
                 IsActive = model.isActive,
-                LocationId = Helpers.GetAvailableLocationInQueue(_db, (RootTypeEnum)(model.rootTypeId==2 ? 2 :3))?.LocationId,
+                LocationId = Helpers.GetAvailableLocationInQueue(_db, model.rootTypeId == (int)RootTypeEnum.Ladle ? RootTypeEnum.Ladle : RootTypeEnum.Tundish)?.LocationId,
                 RootStateId = rootStateId,
                 StateComments = model.stateComments,
                 NeedsAttention = model.needsAttention,
@@ -91,15 +91,15 @@ namespace SYTENEX.REF.Services
             }
             // A model of type 3 keeps the stored location and state. Any other type gets a fresh
             // queue location and state 204 on every update.
-            bool wasBroken = model.rootTypeId == 3;
+            bool wasBroken = model.rootTypeId == (int)RootTypeEnum.Tundish;
             root.RootId= rootId;
             root.RootName = model.rootName;
             root.RootTypeId = model.rootTypeId;
             root.IsActive = model.isActive;
             if (!wasBroken)
             {
-                root.LocationId = Helpers.GetAvailableLocationInQueue(_db, (RootTypeEnum)(model.rootTypeId==2 ? 2 :3))?.LocationId;
-                root.RootStateId = 204;
+                root.LocationId = Helpers.GetAvailableLocationInQueue(_db, model.rootTypeId == (int)RootTypeEnum.Ladle ? RootTypeEnum.Ladle : RootTypeEnum.Tundish)?.LocationId;
+                root.RootStateId = (int)RootStateEnum.ReturnToServiceNow;
             }
             
             root.StateComments = model.stateComments;

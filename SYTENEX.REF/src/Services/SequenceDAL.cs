@@ -1216,7 +1216,7 @@ WHERE s.UnusedTime IS NOT NULL AND ({0})";
             if (tundishCarName != null)
             {
                 tundishCar = Location.SelectMany(_db, "LocationName = 'Tundish Car " + SqlText(tundishCarName) + "' ").FirstOrDefault();
-                if (tundishCar == null || tundishCar.LocationTypeId != 6)
+                if (tundishCar == null || tundishCar.LocationTypeId != (int)LocationTypeEnum.TundishCar)
                 {
                     return new ActionResponse { Success = false, Result = "Location " + tundishCarName + " is not a tundish car" };
                 }

@@ -122,7 +122,7 @@ namespace SYTENEX.REF.Services
 
                 // Only tundishes in 301 ('OOS - At Vendor') can be undone. 302 is the In Service
                 // state set further down.
-                if (root.RootStateId != 301)
+                if (root.RootStateId != (int)RootStateEnum.OOSAtVendor)
                 {
                     return RollbackTundishFailure($"Tundish {rootId} is not in 'OOS - At Vendor' (301); current state {root.RootStateId}");
                 }
@@ -174,7 +174,7 @@ namespace SYTENEX.REF.Services
                         "No open refurbishment request was found to cancel", "");
                 }
 
-                root.RootStateId = 302;
+                root.RootStateId = (int)RootStateEnum.InService;
                 if (!root.Update(_db))
                 {
                     throw new InvalidOperationException("Failed to update the tundish state");
@@ -224,7 +224,7 @@ namespace SYTENEX.REF.Services
                     return new ActionResponse { Success = false, Result = $"Tundish {rootId} not found" };
                 }
 
-                if (root.RootStateId != 302)
+                if (root.RootStateId != (int)RootStateEnum.InService)
                 {
                     return new ActionResponse { Success = false, Result = $"Tundish {rootId} is not 'In Service' (302); current state {root.RootStateId}" };
                 }
@@ -238,7 +238,7 @@ namespace SYTENEX.REF.Services
 
                 // The state is changed before the relocation. If no queue slot is free, the
                 // tundish stays in 303 at its old location, and the else branch records that.
-                root.RootStateId = 303; // OOS - Returned - Maintenance
+                root.RootStateId = (int)RootStateEnum.OOSReturnedMaintenance;
                 root.Update();
 
                 Helpers.LogRootEvent(_db, root, RootEventTypeEnum.TundishToMaintenance,
@@ -280,7 +280,7 @@ namespace SYTENEX.REF.Services
                     return new ActionResponse { Success = false, Result = $"Tundish {rootId} not found" };
                 }
 
-                if (root.RootStateId != 303)
+                if (root.RootStateId != (int)RootStateEnum.OOSReturnedMaintenance)
                 {
                     return new ActionResponse { Success = false, Result = $"Tundish {rootId} is not in 'OOS - Returned - Maintenance' (303); current state {root.RootStateId}" };
                 }
@@ -308,7 +308,7 @@ namespace SYTENEX.REF.Services
 
                 // This runs outside a transaction. The state is written before the move, so a
                 // failed move leaves the tundish In Service at its old location.
-                root.RootStateId = 302;
+                root.RootStateId = (int)RootStateEnum.InService;
                 root.Update();
 
                 Helpers.LogRootEvent(_db, root, RootEventTypeEnum.TundishBackToService,
@@ -357,11 +357,11 @@ namespace SYTENEX.REF.Services
                 }
                 // State 301 is checked on its own first, so that case gets a clearer message than
                 // the generic state check.
-                if (root.RootStateId == 301)
+                if (root.RootStateId == (int)RootStateEnum.OOSAtVendor)
                 {
                     return RollbackTundishFailure($"Tundish is already out of service");
                 }
-                if (root.RootStateId != 302)
+                if (root.RootStateId != (int)RootStateEnum.InService)
                 {
                     return RollbackTundishFailure($"Only a tundish 'In Service' (302) can be sent to the vendor; " +
                             $"Tundish {rootId} is in state {root.RootStateId}");
@@ -385,7 +385,7 @@ namespace SYTENEX.REF.Services
 
                 // Only the in-memory state changes here. The database is written by root.Update
                 // below, after the comment fields are set.
-                root.RootStateId = 301;
+                root.RootStateId = (int)RootStateEnum.OOSAtVendor;
 
                 var workerName = Worker.SelectOne(_db, workerId)?.WorkerName;
                 Helpers.LogRootEvent(_db, root, RootEventTypeEnum.TundishToRefurbish,
@@ -496,7 +496,7 @@ namespace SYTENEX.REF.Services
                     return RollbackTundishFailure($"Tundish {tundishId} not found");
                 }
 
-                if (root.RootStateId != 301)
+                if (root.RootStateId != (int)RootStateEnum.OOSAtVendor)
                 {
                     return RollbackTundishFailure($"Tundish {tundishId} is not in 'OOS - At Vendor' (301); current state {root.RootStateId}");
                 }
@@ -523,7 +523,7 @@ namespace SYTENEX.REF.Services
 
                 // State 303 is what ChangePermanentLining and ReturnTundishToService look for
                 // later. The open record is what sends the tundish down the lining path.
-                root.RootStateId = 303;
+                root.RootStateId = (int)RootStateEnum.OOSReturnedMaintenance;
                 if (!root.Update(_db))
                 {
                     throw new InvalidOperationException("Failed to update the tundish state");
@@ -632,7 +632,7 @@ namespace SYTENEX.REF.Services
                     Root root_ = Root.SelectOne(_db, tundishId ?? refurbishment.TundishId);
                     if (root_ != null)
                     {
-                        if (root_.RootStateId == 301)
+                        if (root_.RootStateId == (int)RootStateEnum.OOSAtVendor)
                         {
                             return RollbackTundishFailure("Use the receive action to set Arrival Date for a tundish at the vendor");
                         }
@@ -806,7 +806,7 @@ namespace SYTENEX.REF.Services
                 return new ActionResponse { Success = false, Result = $"Tundish {tundishId} not found" };
             }
 
-            root.RootStateId = 302; // In Service
+            root.RootStateId = (int)RootStateEnum.InService;
             if (!string.IsNullOrWhiteSpace(supervisorInstructions) && root.SupervisorInstructions != supervisorInstructions)
             {
                 root.SupervisorInstructions = supervisorInstructions;
@@ -845,7 +845,7 @@ namespace SYTENEX.REF.Services
                 $"by {workerName ?? source}. New sequence {newSequenceId}; the lining heats start counting from here",
                 "");
 
-            var stateName = RootState.SelectOne(database_, 302)?.RootStateName;
+            var stateName = RootState.SelectOne(database_, (int)RootStateEnum.InService)?.RootStateName;
             Helpers.LogRootEvent(database_, root, RootEventTypeEnum.ChangeStatus, $"Root {root.RootName} Changed Status to {stateName} by {source}", "");
 
             Console.WriteLine($"Task Insert Result: {taskInsert.Identity32}");
@@ -1039,7 +1039,7 @@ namespace SYTENEX.REF.Services
                 }
 
                 var currentState = tundish.RootStateId;
-                if (currentState != 301 && currentState != 303)
+                if (currentState != (int)RootStateEnum.OOSAtVendor && currentState != (int)RootStateEnum.OOSReturnedMaintenance)
                 {
                     return RollbackTundishFailure($"Tundish {tundishId} is not in an installable state (301 or 303); current state {currentState}");
                 }
@@ -1066,7 +1066,7 @@ namespace SYTENEX.REF.Services
                 }
 
                 DateTime? arrivalUtc = null;
-                if (currentState == 301)
+                if (currentState == (int)RootStateEnum.OOSAtVendor)
                 {
                     // Installing straight from the vendor also sets the Arrival Date, so it needs
                     // the same permission as setting that date.
@@ -1083,7 +1083,7 @@ namespace SYTENEX.REF.Services
                 }
 
                 // A tundish still at the vendor is received first, in the same transaction as the installation
-                if (currentState == 301)
+                if (currentState == (int)RootStateEnum.OOSAtVendor)
                 {
                     refurbishment.ArrivalDate = arrivalUtc;
                     if (!refurbishment.Update(_db))
