@@ -107,11 +107,11 @@ namespace SYTENEX.REF.Services
             {
                 return new ActionResponse { Success = false, Result = "Heat " + heatName + " already exists" };
             }
-            var address = new Heat(_db);
-            address.HeatName = heatName;
-            address.SortOrder = GetNextSortOrder();
+            var heat = new Heat(_db);
+            heat.HeatName = heatName;
+            heat.SortOrder = GetNextSortOrder();
 
-            InsertResults insertResults = address.Insert();
+            InsertResults insertResults = heat.Insert();
             // If the insert did not return a usable identity, the call fails before any event is
             // logged, so the event log never references a heat without an id.
             if (!insertResults.IdentityValid())
@@ -120,8 +120,8 @@ namespace SYTENEX.REF.Services
             }
             int heatID = insertResults.Identity32!.Value;
             // The event is logged against the in-memory object, given the id the insert returned.
-            address.HeatId = heatID;
-            Helpers.LogHeatEvent(_db, address, HeatEventTypeEnum.Schedule, " Heat " + address.HeatName + " created by " + source, "", "", "", "");
+            heat.HeatId = heatID;
+            Helpers.LogHeatEvent(_db, heat, HeatEventTypeEnum.Schedule, " Heat " + heat.HeatName + " created by " + source, "", "", "", "");
             return new ActionResponse { Success = true, Result = heatID };
         }
         /// <summary>

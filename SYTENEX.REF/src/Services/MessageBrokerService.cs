@@ -641,13 +641,13 @@ public class MessageBrokerService
                 case "FirstHeatSequence":
                     // Values other than "true"/"false" (any case) are ignored without logging or
                     // storing them.
-                    var parseResult = bool.TryParse(dataValueString, out var dvs);
+                    var parseResult = bool.TryParse(dataValueString, out var firstInSequence);
                     if (parseResult)
                     {
                         // Only "CAS1" and "CAS2" are kept as the caster name from the comment; any
                         // other comment gives an empty caster.
                         var caster = new[] { "CAS1", "CAS2" }.Contains(comment) ? comment : "";
-                        updateResult = heatDAL.XMLUpdatePositionInSequence(heatNo, dvs,caster);
+                        updateResult = heatDAL.XMLUpdatePositionInSequence(heatNo, firstInSequence,caster);
                         if (!updateResult.Success)
                         {
                             LogInfo($"FirstHeatSequence not received {updateResult.Result}");

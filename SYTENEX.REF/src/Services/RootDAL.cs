@@ -91,12 +91,12 @@ namespace SYTENEX.REF.Services
             }
             // A model of type 3 keeps the stored location and state. Any other type gets a fresh
             // queue location and state 204 on every update.
-            bool wasBroken = model.rootTypeId == (int)RootTypeEnum.Tundish;
+            bool isTundish = model.rootTypeId == (int)RootTypeEnum.Tundish;
             root.RootId= rootId;
             root.RootName = model.rootName;
             root.RootTypeId = model.rootTypeId;
             root.IsActive = model.isActive;
-            if (!wasBroken)
+            if (!isTundish)
             {
                 root.LocationId = Helpers.GetAvailableLocationInQueue(_db, model.rootTypeId == (int)RootTypeEnum.Ladle ? RootTypeEnum.Ladle : RootTypeEnum.Tundish)?.LocationId;
                 root.RootStateId = (int)RootStateEnum.ReturnToServiceNow;

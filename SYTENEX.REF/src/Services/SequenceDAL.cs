@@ -248,15 +248,15 @@ namespace SYTENEX.REF.Services
             {
                 return new ActionResponse { Success = true, Result = "Tundish Turnaround TaskGroup does not exist" };
             }
-            var tundishs = Root.SelectMany(_db, $"RootId={seq.TundishId}").FirstOrDefault();
+            var tundish = Root.SelectMany(_db, $"RootId={seq.TundishId}").FirstOrDefault();
 
-            if (tundishs == null || !tundishs.LocationId.HasValue)
+            if (tundish == null || !tundish.LocationId.HasValue)
             {
                 _log.LogInformation("RootId {RootId} does not exist. Sequence {SequenceName} can not create TGI  ", seq.TundishId, seq.SequenceName);
                 return new ActionResponse { Success = false, Result = $"Root {seq.TundishId} does not exist" };
             }
 
-            var tgiCreation = _tgiDAL.CreateTgiOrFirstForSequence(seq, tundishs, tundishTurnaround, timestamp.Value, null);
+            var tgiCreation = _tgiDAL.CreateTgiOrFirstForSequence(seq, tundish, tundishTurnaround, timestamp.Value, null);
             if (tgiCreation.result == 0)
             {
                 return new ActionResponse { Success = false, Result = "Failed to create TGI" };
@@ -264,10 +264,10 @@ namespace SYTENEX.REF.Services
             var tgiId = (int)tgiCreation.result;
 
             int deskullTaskId = 0;
-            var deskullTask = Task.SelectMany(_db, $"TaskGroupInstanceId = {tgiId} AND ComponentTypeId = {deskullComponent.ComponentTypeId} AND RootId = {tundishs.RootId}").FirstOrDefault();
+            var deskullTask = Task.SelectMany(_db, $"TaskGroupInstanceId = {tgiId} AND ComponentTypeId = {deskullComponent.ComponentTypeId} AND RootId = {tundish.RootId}").FirstOrDefault();
             if (deskullTask == null)
             {
-                var taskResponse = _taskDAL.CreateTask(new CreateTaskModel { tgiId = tgiId, componentTypeId = deskullComponent.ComponentTypeId, rootId = tundishs.RootId }, "Sequence Deskull");
+                var taskResponse = _taskDAL.CreateTask(new CreateTaskModel { tgiId = tgiId, componentTypeId = deskullComponent.ComponentTypeId, rootId = tundish.RootId }, "Sequence Deskull");
                 if (!taskResponse.Success)
                 {
                     return new ActionResponse { Success = false, Result = $"Could not create Deskull Task" };
@@ -294,7 +294,7 @@ namespace SYTENEX.REF.Services
 
                 return response;
             }
-            var tgiOtherCreation = _tgiDAL.CreateTgiOrFirstForSequence(nextSeq, tundishs, tundishTurnaround, timestamp.Value, null);
+            var tgiOtherCreation = _tgiDAL.CreateTgiOrFirstForSequence(nextSeq, tundish, tundishTurnaround, timestamp.Value, null);
 
             _db.Execute($"EXEC REF.UpdateMetricCache @RootTypeId = {(int)RootTypeEnum.Tundish}");
 
@@ -612,10 +612,10 @@ namespace SYTENEX.REF.Services
                     $" AND SequenceId <> {sequenceId} AND UnusedTime IS NULL", "SequenceId DESC", 1).FirstOrDefault();
                 if (seqExists != null)
                 {
-                    var tunName = Root.SelectOne(_db, seqExists.TundishId);
+                    var tundish = Root.SelectOne(_db, seqExists.TundishId);
                     // An inactive owner is flagged, because the user cannot reach that row to
                     // rename it.
-                    return new ActionResponse { Success = false, Result = $"Sequence {sequenceName} already exists for Tundish " + tunName.RootName + (tunName.IsActive ? "" : " (inactive). Ask an admin to fix it") };
+                    return new ActionResponse { Success = false, Result = $"Sequence {sequenceName} already exists for Tundish " + tundish.RootName + (tundish.IsActive ? "" : " (inactive). Ask an admin to fix it") };
                 }
             }
             seq.SequenceName = sequenceName;
@@ -1302,9 +1302,9 @@ WHERE s.UnusedTime IS NOT NULL AND ({0})";
                         _log.LogInformation("Tundish {TundishRootName} Moved by Sequence {SequenceName} open", tundish.RootName, sequenceName);
                     }
                 }
-                catch (Exception move)
+                catch (Exception ex)
                 {
-                    _log.LogError(move, "Tundish {TundishRootName} not moved by Sequence {SequenceName} open", tundish.RootName, sequenceName);
+                    _log.LogError(ex, "Tundish {TundishRootName} not moved by Sequence {SequenceName} open", tundish.RootName, sequenceName);
                 }
             }
             return result;
