@@ -24,8 +24,7 @@ namespace SYTENEX.REF.Services
         }
         public object getComponentTypes()
         {
-            var componentTypes = ComponentType.SelectMany(_db, "", "ComponentTypeId DESC", 200);
-            return componentTypes;
+            return ComponentType.SelectMany(_db, "", "ComponentTypeId DESC", 200);
         }
         public object GetComponentTypeById(int componentTypeId, string[] relationships)
         {

@@ -45,9 +45,7 @@ namespace SYTENEX.REF.Services
                                      $" and LocationId not in ({OccupiedLocations}) " +
                                      $" and RootTypeId={(int)rootType}";
 
-            Location location = Location.SelectMany(db, whereParameters).FirstOrDefault();
-
-            return location;
+            return Location.SelectMany(db, whereParameters).FirstOrDefault();
         }
 
         /// <summary>
@@ -62,9 +60,7 @@ namespace SYTENEX.REF.Services
                                      $" and LocationId not in ({OccupiedLocations}) " +
                                      $" and RootTypeId={(int)RootTypeEnum.Tundish}";
 
-            Location location = Location.SelectMany(db, whereParameters, "LocationTypeId DESC, LocationId ASC").FirstOrDefault();
-
-            return location;
+            return Location.SelectMany(db, whereParameters, "LocationTypeId DESC, LocationId ASC").FirstOrDefault();
         }
 
         /// <summary>
@@ -77,9 +73,7 @@ namespace SYTENEX.REF.Services
                                      $" and LocationId not in ({OccupiedLocations}) " +
                                      $" and RootTypeId={(int)RootTypeEnum.Tundish}";
 
-            Location location = Location.SelectMany(db, whereParameters, "LocationId").FirstOrDefault();
-
-            return location;
+            return Location.SelectMany(db, whereParameters, "LocationId").FirstOrDefault();
         }
 
         /// <summary>
@@ -92,9 +86,7 @@ namespace SYTENEX.REF.Services
                                      $" and LocationId not in ({OccupiedLocations}) " +
                                      $" and RootTypeId={(int)RootTypeEnum.Tundish}";
 
-            Location location = Location.SelectMany(db, whereParameters, "LocationId").FirstOrDefault();
-
-            return location;
+            return Location.SelectMany(db, whereParameters, "LocationId").FirstOrDefault();
         }
 
         /// <summary>

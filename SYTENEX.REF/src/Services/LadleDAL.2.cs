@@ -352,13 +352,11 @@ namespace SYTENEX.REF.Services
                 // name-keyed requests that carry a location.
                 if (heat == null)
                 {
-                    var response = new ActionResponse()
+                    return new ActionResponse()
                     {
                         Success = false,
                         Result = " Heat and Root were not found. RootName " + model.rootName + " | heat " + model.heatName
                     };
-
-                    return response;
                 }
                 else
                 {

@@ -32,8 +32,7 @@ namespace SYTENEX.REF.Services
 
         public object GetLocations()
         {
-            List<Location> foundLocations = Location.SelectMany(_db, "", "LocationId DESC", 200);
-            return foundLocations;
+            return Location.SelectMany(_db, "", "LocationId DESC", 200);
         }
 
         public object GetAvailableBuildStands()
@@ -57,8 +56,7 @@ namespace SYTENEX.REF.Services
 
         public object GetLocationTypes()
         {
-            List<LocationType> foundLocationTypes = LocationType.SelectMany(_db, "", "LocationTypeId DESC", 200);
-            return foundLocationTypes;
+            return LocationType.SelectMany(_db, "", "LocationTypeId DESC", 200);
         }
 
         public object GetLocationTypeById(int locationTypeId, string[] relationships)

@@ -30,9 +30,8 @@ namespace SYTENEX.REF.Services
         public object getPartComponentType()
         {
             // Rows come back with the highest PartId first.
-            var componentType = PartComponentType.SelectMany(
+            return PartComponentType.SelectMany(
                 _db, "", "PartId DESC", 200);
-            return componentType;
 
         }
 

@@ -29,9 +29,8 @@ namespace SYTENEX.REF.Services
         }
         public object getParts()
         {
-            var part = Part.SelectMany(
+            return Part.SelectMany(
                 _db, "", "PartId DESC", 0);
-            return part;
 
         }
 

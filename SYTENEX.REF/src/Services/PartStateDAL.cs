@@ -26,9 +26,8 @@ namespace SYTENEX.REF.Services
         public object getPartStates()
         {
             // States are listed with the highest PartStateId first.
-            var partState = PartState.SelectMany(
+            return PartState.SelectMany(
                 _db, "", "PartStateId DESC", 200);
-            return partState;
 
         }
 

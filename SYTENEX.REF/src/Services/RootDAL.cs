@@ -29,9 +29,8 @@ namespace SYTENEX.REF.Services
         }
         public object getRoots()
         {
-            var root = Root.SelectMany(
+            return Root.SelectMany(
                 _db, "", "RootId DESC", 200);
-            return root;
 
         }
 
@@ -148,8 +147,7 @@ namespace SYTENEX.REF.Services
             List<vPartComponentType> parts = vPartComponentType.SelectMany(_db, $"ComponentTypeId={componentTypeId}", "ComponentTypeId" );
             // A part that appears in several rows of the view is returned once. The first row, in
             // ComponentTypeId order, wins.
-            var results = parts.Select(z => new PartDTO(z)).GroupBy(x => x.PartId).Select(g => g.First()).ToList();
-           return results;
+            return parts.Select(z => new PartDTO(z)).GroupBy(x => x.PartId).Select(g => g.First()).ToList();
            
         }
 
@@ -160,8 +158,7 @@ namespace SYTENEX.REF.Services
             var endDate = end ?? DateTime.UtcNow;
             var startDate = start ?? endDate.Subtract(TimeSpan.FromDays(7));
             List<vTask> Tasks = vTask.SelectMany(_db, $"PerformTime between '{startDate.ToString("s")}' and '{endDate.ToString("s")}' and IsRepair=0 ");
-            var results=Tasks.Select(z=> new TaskDTO(z)).ToList();
-            return results;
+            return Tasks.Select(z=> new TaskDTO(z)).ToList();
 
         }
 

@@ -26,9 +26,8 @@ namespace SYTENEX.REF.Services
         public object getRootStates()
         {
             // States are listed with the highest RootStateId first.
-            var rootState = RootState.SelectMany(
+            return RootState.SelectMany(
                 _db, "", "RootStateId DESC", 200);
-            return rootState;
 
         }
 

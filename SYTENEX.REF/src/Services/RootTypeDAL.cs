@@ -25,9 +25,8 @@ namespace SYTENEX.REF.Services
         }
         public object getRootTypes()
         {
-            var rootType = RootType.SelectMany(
+            return RootType.SelectMany(
                 _db, "", "RootTypeId DESC", 200);
-            return rootType;
 
         }
 

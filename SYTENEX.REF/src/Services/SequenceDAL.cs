@@ -1087,7 +1087,6 @@ WHERE s.UnusedTime IS NOT NULL AND ({0})";
                     return RollbackSequenceFailure("Can not undo: the next build of this tundish already has tasks, casting data or newer rows");
                 }
                 var tundish = Root.SelectOne(_db, seq.TundishId);
-                var removed = "";
                 if (info.LaterSourceEventId != null)
                 {
                     // Destroy the later event of the tundish whole: its TGIs, caches and next sequence.

@@ -64,8 +64,7 @@ namespace SYTENEX.REF.Services
         {
             // No filter and TaskId DESC ordering, so the newest ids come first; 200 is passed as
             // the last argument of the query.
-            List<Models.Task> response = Models.Task.SelectMany(_db, "", "TaskId DESC", 200);
-            return response;
+            return Models.Task.SelectMany(_db, "", "TaskId DESC", 200);
         }
 
         /// <summary>

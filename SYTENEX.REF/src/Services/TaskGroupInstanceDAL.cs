@@ -32,8 +32,7 @@ namespace SYTENEX.REF.Services
         }
         public object getTasks()
         {
-            var json = vTaskGroupInstance.SelectMany(_db, "", "TaskId DESC",200);
-            return json;
+            return vTaskGroupInstance.SelectMany(_db, "", "TaskId DESC",200);
         }
         public ActionResponse GetTaskGroupInstanceById(int tgiId)
         {
@@ -195,14 +194,12 @@ namespace SYTENEX.REF.Services
 
         public vTaskGroupInstance GetTgiTasks(int tgiId)
         {
-            var rtn = vTaskGroupInstance.SelectMany(_db, $"TaskGroupInstanceId = {tgiId}").First();
-            return rtn;
+            return vTaskGroupInstance.SelectMany(_db, $"TaskGroupInstanceId = {tgiId}").First();
         }
 
         public List<vPreviewOfChangeAllForTGI> GetPreviewOfChangeAllForTgis(int tgiId)
         {
-            var rtn = vPreviewOfChangeAllForTGI.SelectMany(_db, $"TaskGroupInstanceId = {tgiId}", "").ToList();
-            return rtn;
+            return vPreviewOfChangeAllForTGI.SelectMany(_db, $"TaskGroupInstanceId = {tgiId}", "").ToList();
         }  
 
         public ActionResponse ChangeAll(int tgiId,string operatorsCSV,string source, TaskDAL taskDal)

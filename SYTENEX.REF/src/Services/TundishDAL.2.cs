@@ -1405,8 +1405,7 @@ RootStateId = {(short)RootStateEnum.OOSAtVendor} AND LastRefurbishment IS NOT NU
 
         public List<TundishDTO> GetTundishOverview()
         {
-            var result = vTundish.SelectMany(_db).Select(z => new TundishDTO(z)).ToList();
-            return result;
+            return vTundish.SelectMany(_db).Select(z => new TundishDTO(z)).ToList();
         }
 
         public List<TundishDTO> GetTundishesFast()
@@ -1467,8 +1466,7 @@ RootStateId = {(short)RootStateEnum.OOSAtVendor} AND LastRefurbishment IS NOT NU
             }
 
             // Capped at the newest 100 instances.
-            var result = vTaskGroupInstance.SelectMany(_db, $"RootId={rootId} {whereClause}", "CreationTimestamp desc", 100);
-            return result;
+            return vTaskGroupInstance.SelectMany(_db, $"RootId={rootId} {whereClause}", "CreationTimestamp desc", 100);
         }
 
         public TundishDTO GetTundishById(int rootId)
@@ -1495,15 +1493,12 @@ RootStateId = {(short)RootStateEnum.OOSAtVendor} AND LastRefurbishment IS NOT NU
             var tundish_ids = roots.ConvertAll(root => root.RootId);
 
             // An empty tundish list gives "RootId in ()", which is not valid SQL.
-            var result = vTundishCampaign.SelectMany(_db, "RootId in (" + string.Join(" , ", tundish_ids.ToArray()) + ")", "InstallTime desc", 100);
-
-            return result;
+            return vTundishCampaign.SelectMany(_db, "RootId in (" + string.Join(" , ", tundish_ids.ToArray()) + ")", "InstallTime desc", 100);
         }
 
         public List<vTundishCampaign> GetComponentCampaigns(int rootId, int componentTypeId)
         {
-            var result = vTundishCampaign.SelectMany(_db, $"RootId = {rootId} and ComponentTypeId = {componentTypeId}", "InstallTime desc", 100);
-            return result;
+            return vTundishCampaign.SelectMany(_db, $"RootId = {rootId} and ComponentTypeId = {componentTypeId}", "InstallTime desc", 100);
         }
 
 
