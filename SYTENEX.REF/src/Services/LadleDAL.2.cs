@@ -551,7 +551,6 @@ namespace SYTENEX.REF.Services
                 return new ActionResponse() { Success = false, Result = "LocationName " + locationName + " does not exist" };
             }
 
-            // Bug Fix #2198
             // The ladle is marked as closed when the casting machine is manipulating the ladle. We believe that in the depart 
             // event the ladle was removed from the arm, so he most confident moment is depart to "complete" the process
             // for the heat.See CAS2 TGI (FPY Sys Dev TG#243581, TI#823110).See more detailed requirements in CAS2 Validations(TI#863241) application.
