@@ -107,11 +107,11 @@ namespace SYTENEX.REF.Services
             {
                 return new ActionResponse { Success = false, Result = "Heat " + heatName + " already exists" };
             }
-            var address = new Heat(_db);
-            address.HeatName = heatName;
-            address.SortOrder = GetNextSortOrder();
+            var heat = new Heat(_db);
+            heat.HeatName = heatName;
+            heat.SortOrder = GetNextSortOrder();
 
-            InsertResults insertResults = address.Insert();
+            InsertResults insertResults = heat.Insert();
             // If the insert did not return a usable identity, the call fails before any event is
             // logged, so the event log never references a heat without an id.
             if (!insertResults.IdentityValid())
@@ -120,8 +120,8 @@ namespace SYTENEX.REF.Services
             }
             int heatID = insertResults.Identity32!.Value;
             // The event is logged against the in-memory object, given the id the insert returned.
-            address.HeatId = heatID;
-            Helpers.LogHeatEvent(_db, address, HeatEventTypeEnum.Schedule, " Heat " + address.HeatName + " created by " + source, "", "", "", "");
+            heat.HeatId = heatID;
+            Helpers.LogHeatEvent(_db, heat, HeatEventTypeEnum.Schedule, " Heat " + heat.HeatName + " created by " + source, "", "", "", "");
             return new ActionResponse { Success = true, Result = heatID };
         }
         /// <summary>
@@ -686,7 +686,7 @@ namespace SYTENEX.REF.Services
 
             // Heats whose state id is 4, 5 or 6 are refused, and the message shows that state's
             // HeatStateEnum name.
-            if (heat.HeatStateId == 4 || heat.HeatStateId ==5 || heat.HeatStateId ==6 )
+            if (heat.HeatStateId == (int)HeatStateEnum.Casting || heat.HeatStateId == (int)HeatStateEnum.Closed || heat.HeatStateId == (int)HeatStateEnum.Cycling)
             {
                 return new ActionResponse { Success = false, Result = $"Heat {heat.HeatName} can not be Updated because is in status {(HeatStateEnum)heat.HeatStateId}" };
             }
@@ -1114,7 +1114,7 @@ namespace SYTENEX.REF.Services
             }            
             var heat = heats[0];
             var ladleId = heat.LadleId;
-            var tundish = roots.Where(z => (z.RootId == tundishId && z.IsActive && z.RootTypeId == 3)).FirstOrDefault();
+            var tundish = roots.Where(z => (z.RootId == tundishId && z.IsActive && z.RootTypeId == (int)RootTypeEnum.Tundish)).FirstOrDefault();
             if (tundish == null)
             {
                 return new ActionResponse { Success = false, Result = $"Root {tundishId} Not found" };

@@ -45,9 +45,7 @@ namespace SYTENEX.REF.Services
                                      $" and LocationId not in ({OccupiedLocations}) " +
                                      $" and RootTypeId={(int)rootType}";
 
-            Location location = Location.SelectMany(db, whereParameters).FirstOrDefault();
-
-            return location;
+            return Location.SelectMany(db, whereParameters).FirstOrDefault();
         }
 
         /// <summary>
@@ -62,9 +60,7 @@ namespace SYTENEX.REF.Services
                                      $" and LocationId not in ({OccupiedLocations}) " +
                                      $" and RootTypeId={(int)RootTypeEnum.Tundish}";
 
-            Location location = Location.SelectMany(db, whereParameters, "LocationTypeId DESC, LocationId ASC").FirstOrDefault();
-
-            return location;
+            return Location.SelectMany(db, whereParameters, "LocationTypeId DESC, LocationId ASC").FirstOrDefault();
         }
 
         /// <summary>
@@ -77,9 +73,7 @@ namespace SYTENEX.REF.Services
                                      $" and LocationId not in ({OccupiedLocations}) " +
                                      $" and RootTypeId={(int)RootTypeEnum.Tundish}";
 
-            Location location = Location.SelectMany(db, whereParameters, "LocationId").FirstOrDefault();
-
-            return location;
+            return Location.SelectMany(db, whereParameters, "LocationId").FirstOrDefault();
         }
 
         /// <summary>
@@ -92,9 +86,7 @@ namespace SYTENEX.REF.Services
                                      $" and LocationId not in ({OccupiedLocations}) " +
                                      $" and RootTypeId={(int)RootTypeEnum.Tundish}";
 
-            Location location = Location.SelectMany(db, whereParameters, "LocationId").FirstOrDefault();
-
-            return location;
+            return Location.SelectMany(db, whereParameters, "LocationId").FirstOrDefault();
         }
 
         /// <summary>
@@ -263,7 +255,7 @@ namespace SYTENEX.REF.Services
 
             Parameter RootIdPram = new Parameter { InputDirection = true, Name = "RootId", value = rootId };
             Parameter TimestampPram = new Parameter { InputDirection = true, Name = "Timestamp", value = timeStamp };
-            Parameter RootTypePram = new Parameter { InputDirection = true, Name = "RootTypeId", value = (int)2 }; // Ladle
+            Parameter RootTypePram = new Parameter { InputDirection = true, Name = "RootTypeId", value = (int)RootTypeEnum.Ladle };
             var parameters = new List<CommonLibrary.Database.Parameter> { RootIdPram, TimestampPram, RootTypePram };
             _db.ExecuteStoredProcedure("REF.UpdateMetricCache", parameters);
 
@@ -280,7 +272,7 @@ namespace SYTENEX.REF.Services
 
             timeStamp = timeStamp?.AddSeconds(1); // VERY IMP else next heat/root might not show in the results
 
-            Parameter RootTypePram = new Parameter { InputDirection = true, Name = "RootTypeId", value = (int)3 }; // Tundish
+            Parameter RootTypePram = new Parameter { InputDirection = true, Name = "RootTypeId", value = (int)RootTypeEnum.Tundish };
             var parameters = new List<CommonLibrary.Database.Parameter> { RootTypePram };
             _db.ExecuteStoredProcedure("REF.UpdateMetricCache", parameters);
 

@@ -29,9 +29,8 @@ namespace SYTENEX.REF.Services
         }
         public object getRoots()
         {
-            var root = Root.SelectMany(
+            return Root.SelectMany(
                 _db, "", "RootId DESC", 200);
-            return root;
 
         }
 
@@ -45,7 +44,7 @@ namespace SYTENEX.REF.Services
                 return new ActionResponse { Success = false, Result = $"Root {model.rootName} already exists" };
             }
             // rootTypeId 3 starts in state 302, and every other type starts in 204.
-            int rootStateId = model.rootTypeId == 3 ? 302 : 204;
+            int rootStateId = model.rootTypeId == (int)RootTypeEnum.Tundish ? (int)RootStateEnum.InService : (int)RootStateEnum.ReturnToServiceNow;
 
             // Create the new root
             var newRoot = new Root(_db)
@@ -54,7 +53,7 @@ namespace SYTENEX.REF.Services
                 RootName = model.rootName,
                 RootTypeId = model.rootTypeId,
                 IsActive = model.isActive,
-                LocationId = Helpers.GetAvailableLocationInQueue(_db, (RootTypeEnum)(model.rootTypeId==2 ? 2 :3))?.LocationId,
+                LocationId = Helpers.GetAvailableLocationInQueue(_db, model.rootTypeId == (int)RootTypeEnum.Ladle ? RootTypeEnum.Ladle : RootTypeEnum.Tundish)?.LocationId,
                 RootStateId = rootStateId,
                 StateComments = model.stateComments,
                 NeedsAttention = model.needsAttention,
@@ -91,15 +90,15 @@ namespace SYTENEX.REF.Services
             }
             // A model of type 3 keeps the stored location and state. Any other type gets a fresh
             // queue location and state 204 on every update.
-            bool wasBroken = model.rootTypeId == 3;
+            bool isTundish = model.rootTypeId == (int)RootTypeEnum.Tundish;
             root.RootId= rootId;
             root.RootName = model.rootName;
             root.RootTypeId = model.rootTypeId;
             root.IsActive = model.isActive;
-            if (!wasBroken)
+            if (!isTundish)
             {
-                root.LocationId = Helpers.GetAvailableLocationInQueue(_db, (RootTypeEnum)(model.rootTypeId==2 ? 2 :3))?.LocationId;
-                root.RootStateId = 204;
+                root.LocationId = Helpers.GetAvailableLocationInQueue(_db, model.rootTypeId == (int)RootTypeEnum.Ladle ? RootTypeEnum.Ladle : RootTypeEnum.Tundish)?.LocationId;
+                root.RootStateId = (int)RootStateEnum.ReturnToServiceNow;
             }
             
             root.StateComments = model.stateComments;
@@ -148,8 +147,7 @@ namespace SYTENEX.REF.Services
             List<vPartComponentType> parts = vPartComponentType.SelectMany(_db, $"ComponentTypeId={componentTypeId}", "ComponentTypeId" );
             // A part that appears in several rows of the view is returned once. The first row, in
             // ComponentTypeId order, wins.
-            var results = parts.Select(z => new PartDTO(z)).GroupBy(x => x.PartId).Select(g => g.First()).ToList();
-           return results;
+            return parts.Select(z => new PartDTO(z)).GroupBy(x => x.PartId).Select(g => g.First()).ToList();
            
         }
 
@@ -160,8 +158,7 @@ namespace SYTENEX.REF.Services
             var endDate = end ?? DateTime.UtcNow;
             var startDate = start ?? endDate.Subtract(TimeSpan.FromDays(7));
             List<vTask> Tasks = vTask.SelectMany(_db, $"PerformTime between '{startDate.ToString("s")}' and '{endDate.ToString("s")}' and IsRepair=0 ");
-            var results=Tasks.Select(z=> new TaskDTO(z)).ToList();
-            return results;
+            return Tasks.Select(z=> new TaskDTO(z)).ToList();
 
         }
 
