@@ -26,7 +26,7 @@ namespace SYTENEX.REF.Models
         OOSReturnedMaintenance = 303,
     }
 
-    // 4, 5, 6 = Casting, Closed, Cycling (HeatDAL.cs compares the numbers where HeatDAL.2.cs names them).
+    // 4, 5, 6 = Casting, Closed, Cycling (HeatDAL.cs, HeatDAL.2.cs).
     public enum HeatStateEnum
     {
         Scheduled = 1,

@@ -553,7 +553,7 @@ namespace SYTENEX.REF.Services
 
             // The ladle is marked as closed when the casting machine is manipulating the ladle. We believe that in the depart 
             // event the ladle was removed from the arm, so he most confident moment is depart to "complete" the process
-            // for the heat.See CAS2 TGI (FPY Sys Dev TG#243581, TI#823110).See more detailed requirements in CAS2 Validations(TI#863241) application.
+            // for the heat.
             if (heatInDb.LadleOpenTime != null && locationName.ToUpper().Contains("CAS"))
             {
                 var freeLocationInQueue = Helpers.GetAvailableLocationInQueue(_db, RootTypeEnum.Ladle);
