@@ -40,7 +40,7 @@ public class TaskGroupInstanceController : ControllerWithLogs
                 return Unauthorized(new { error = response.Message });
             }
 
-            return Ok(_tgiDal.getTasks());
+            return Ok(_tgiDal.getTaskGroupInstances());
         }
         catch (Exception ex)
         {

@@ -39,7 +39,7 @@ namespace SYTENEX.REF.Services
         /// <summary>
         /// Returns at most 200 rows, newest TaskId first.
         /// </summary>
-        public object getTasks()
+        public object getTaskGroupInstances()
         {
             List<vTaskGroupInstance> vtasks = vTaskGroupInstance.SelectMany(_db, "",  "TaskId DESC", 200);
             return vtasks;

@@ -30,7 +30,7 @@ namespace SYTENEX.REF.Services
             _log = logger;
             _db.OpenWithLogging(_cfg.GetConnectionString("REF"));
         }
-        public object getTasks()
+        public object getTaskGroupInstances()
         {
             return vTaskGroupInstance.SelectMany(_db, "", "TaskId DESC",200);
         }
