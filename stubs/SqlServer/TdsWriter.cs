@@ -65,6 +65,8 @@ public sealed class TdsWriter
   // SQL_Latin1_General_CP1_CI_AS: LCID 0x0409, ignore case/kana/width, sort id 52 (code page 1252).
   public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
   readonly MemoryStream _buf = new();
+  // Positions where a packet ends before it is full (see Blob).
+  readonly List<long> _breaks = new();
   public int PacketSize = 4096;
   public ushort Spid;
 
@@ -86,12 +88,15 @@ public sealed class TdsWriter
     do
     {
       int n = Math.Min(chunk, data.Length - offset);
+      foreach (long b in _breaks)
+        if (b > offset && b < offset + n) n = (int)(b - offset);
       bool last = offset + n >= data.Length;
       var header = new byte[] { type, (byte)(last ? 1 : 0), (byte)((n + 8) >> 8), (byte)(n + 8), (byte)(Spid >> 8), (byte)Spid, (byte)id++, 0 };
       await stream.WriteAsync(header);
       await stream.WriteAsync(data.AsMemory(offset, n));
       offset += n;
     } while (offset < data.Length);
+    _breaks.Clear();
     await stream.FlushAsync();
   }
 
@@ -234,12 +239,15 @@ public sealed class TdsWriter
   {
     if (!c.Plp) { UShort(b.Length); Bytes(b); return; }
     Long(b.Length);
-    // Each chunk ends where a packet ends: SqlClient 6.1 fails on a chunk that crosses packets.
+    // Each chunk ends where a packet ends: SqlClient 6.1 fails on a chunk that crosses packets, and on one
+    // whose length ends a packet. Where the data would start in the last byte of a packet or just after
+    // it, that packet ends early, before the chunk's length.
     int payload = PacketSize - 8;
     for (int at = 0; at < b.Length;)
     {
-      int room = payload - (int)((_buf.Position + 4) % payload);
-      if (room < 2) room += payload;
+      long packetStart = _breaks.Count > 0 ? _breaks[^1] : 0;
+      int room = payload - (int)((_buf.Position + 4 - packetStart) % payload);
+      if (room < 2 || room == payload) { _breaks.Add(_buf.Position); room = payload - 4; }
       int n = Math.Min(room & ~1, b.Length - at);
       Int(n); _buf.Write(b, at, n);
       at += n;

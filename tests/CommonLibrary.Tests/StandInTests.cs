@@ -64,6 +64,19 @@ public sealed class StandInTests : IDisposable
   }
 
   [Fact]
+  public void LongTextReadsWhereverItsChunksMeetAPacketEnd()
+  {
+    // Prefixes of every length near a packet's end (with and without an odd-sized int in front) put the
+    // value's first chunk length and data at each place around the packet boundary.
+    for (int odd = 0; odd < 2; odd++)
+      for (int pre = 3900; pre < 4000; pre++)
+      {
+        var row = _db.ExecuteSelect($"SELECT {(odd == 1 ? "1 AS z, " : "")}REPEAT('a', {pre}) AS p, REPEAT('x', 6000) AS v").Rows[0];
+        Assert.Equal(6000, row.Field<string>("v").Length);
+      }
+  }
+
+  [Fact]
   public void UpdateAndDeleteCountMatchedRows()
   {
     _db.ExecuteInsert($"INSERT INTO {_n} (Name, IsActive) VALUES ('a', 1), ('b', 1)");
