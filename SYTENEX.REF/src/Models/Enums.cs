@@ -96,7 +96,7 @@ namespace SYTENEX.REF.Models
         SequenceUnusedUndone = 25,
     }
 
-    // 2 = service location (HeatDAL.cs), 6 = tundish car (SequenceDAL.cs); Helpers.2.cs names 2, 3, 4, 7 in its L-names.
+    // 2 = service location (HeatDAL.cs), 6 = tundish car; Helpers.2.cs names 2, 3, 4, 7 in its L-names.
     public enum LocationTypeEnum
     {
         LadleTD = 1,
