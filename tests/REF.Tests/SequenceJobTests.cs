@@ -146,7 +146,9 @@ public class SequenceJobTests : IClassFixture<RefApi>
         var name = Unique("S");
 
         var renamed = await Call(HttpMethod.Patch, $"/Sequence/{first}/name", new() { ["sequenceName"] = $"  {name} " });
-        // Reading sequences does not let a user delete one.
+        // Reading sequences does not let a user rename or delete one.
+        var byReader = new FormUrlEncodedContent(new Dictionary<string, string> { ["sequenceName"] = Unique("S") });
+        Assert.Equal(498, (int)(await _reader.PatchAsync($"/Sequence/{first}/name", byReader)).StatusCode);
         Assert.Equal(498, (int)(await _reader.DeleteAsync($"/Sequence/{waiting}")).StatusCode);
         var deleted = await Call(HttpMethod.Delete, $"/Sequence/{waiting}");
 

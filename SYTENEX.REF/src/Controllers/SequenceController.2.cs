@@ -342,7 +342,7 @@ public class SequenceController : ControllerWithLogs
     {
         try
         {
-            var result = this.HasPermission("Sequence.Index");
+            var result = this.HasPermission("Sequence.Create");
             if (!result.Value)
             {  return this.Unauthorized(new {result.Message }); }
             

@@ -416,7 +416,7 @@ public class SequenceController : ControllerWithLogs
     {
         try
         {
-            var permission = HasPermission("Sequence.Index");
+            var permission = HasPermission("Sequence.Create");
             if (!permission.Value)
             {
                 return Unauthorized(new { error = permission.Message });
