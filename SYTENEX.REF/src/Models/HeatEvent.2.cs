@@ -915,7 +915,7 @@ namespace SYTENEX.REF.Models
 					sqlCmd += tmpCmd;
 				}
 
-				sqlCmd = separator.Length > 0 ? sqlCmd + " " + where : "";
+				sqlCmd = separator.Length > 0 ? sqlCmd + ((string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ") + where : "";
 
 				if (sqlCmd.Length > 0)
 				{

@@ -829,7 +829,7 @@ namespace SYTENEX.REF.Models
 				comma = ",";
 					sql += fieldValue;
 			}
-			sql += " " + where;
+			sql += ((string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ") + where;
 			if (comma.Length > 0)
 			{
 				retVal = database.ExecuteUpdate(sql) > 0 ? true : false;			

@@ -1498,7 +1498,7 @@ namespace SYTENEX.REF.Models
                 strSQL += strColumnValue;
             }
 
-            strSQL += " ";
+            strSQL += (string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", System.StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ";
             strSQL += where;
             if (strDelimiter.Length > 0)
             {

@@ -1526,7 +1526,7 @@ namespace SYTENEX.REF.Models
         s += sName;
       }
 
-      s += " ";
+      s += (string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ";
       s +=  where;
 
       if (sComma.Length > 0)
