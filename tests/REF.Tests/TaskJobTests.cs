@@ -8,6 +8,7 @@ namespace REF.Tests;
 /// <summary>
 /// Tasks and task group instances (TGIs) through the API, on rows of ids 13300..13399 that the
 /// class inserts first (ladles L13300..L13306 with two tapped heats each, tundish T13307 with sequence 13300,
+/// tundish T13308 whose latest source event is its sequence 13302, the id of heat H13302 too,
 /// component types, task groups and their templates, workers, parts, metric types).
 /// </summary>
 public class TaskJobTests : IClassFixture<RefApi>
@@ -54,10 +55,10 @@ public class TaskJobTests : IClassFixture<RefApi>
             DELETE FROM Part WHERE PartId BETWEEN 13300 AND 13399;
             DELETE FROM Location WHERE LocationId BETWEEN 13300 AND 13399;
             INSERT INTO Location (LocationId, RootTypeId, LocationName) VALUES (13300, 2, 'LOC13300'), (13301, 2, 'LOC13301');
-            INSERT INTO Root (RootId, RootName, RootTypeId) VALUES " + ladles + @", (13307, 'T13307', 3);
+            INSERT INTO Root (RootId, RootName, RootTypeId) VALUES " + ladles + @", (13307, 'T13307', 3), (13308, 'T13308', 3);
             INSERT INTO Heat (HeatId, HeatName, LadleId, TapStartTime) VALUES " + heats + @";
-            INSERT INTO SourceEvent (SourceEventId, RootId, Timestamp, Identifier) VALUES " + events + @";
-            INSERT INTO Sequence (SequenceId, SequenceName, TundishId, StopperRodOpen) VALUES (13300, 'S13300', 13307, '2031-01-03 08:00');
+            INSERT INTO SourceEvent (SourceEventId, RootId, Timestamp, Identifier) VALUES " + events + @", (13314, 13308, '2031-01-03 08:00', 13302);
+            INSERT INTO Sequence (SequenceId, SequenceName, TundishId, StopperRodOpen) VALUES (13300, 'S13300', 13307, '2031-01-03 08:00'), (13302, 'S13302', 13308, NULL);
             INSERT INTO ComponentType (ComponentTypeId, RootTypeId, ComponentTypeName, IsTracked, SortOrder) VALUES
               (13300, 2, 'CT13300 Gate', 1, 1), (13301, 2, 'CT13301 Well', 1, 2), (13302, 2, 'CT13302 Plug', 1, 3), (13303, 3, 'CT13303 Cover', 1, 1);
             INSERT INTO TaskGroup (TaskGroupId, TaskGroupName, RootTypeId) VALUES (13300, 'TG13300', 2), (13301, 'TG13301', 2), (13302, 'TG13302', 3);
@@ -205,6 +206,11 @@ public class TaskJobTests : IClassFixture<RefApi>
         Assert.Equal(200, (await Send(HttpMethod.Patch, "/task-group-instance/0", Form(("locationId", "13301")))).Status);
         var (noRoot, _) = await Send(HttpMethod.Post, "/task-group-instance", Json("""{"taskGroupId":13300,"rootId":13399,"locationId":13300,"timestamp":"2031-01-01T12:00:00"}"""));
         Assert.Equal(400, noRoot);
+
+        // A tundish's latest source event names a sequence, so the heat that shares its id is left alone.
+        var (tundishStatus, _) = await Send(HttpMethod.Post, "/task-group-instance", Json("""{"taskGroupId":13302,"rootId":13308,"locationId":13300,"timestamp":"2031-01-03T12:00:00"}"""));
+        Assert.Equal(200, tundishStatus);
+        Assert.Equal(["-|-"], Rows("SELECT FinishedTime, ServiceLocationId FROM Heat WHERE HeatId = 13302"));
     }
 
     [Fact]

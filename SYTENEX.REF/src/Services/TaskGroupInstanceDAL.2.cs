@@ -206,7 +206,7 @@ namespace SYTENEX.REF.Services
             bool created;
 
             // Also retrieve the Heat in which the source event exists to execute finish business logic
-            Heat heat = Heat.SelectMany(_db, $"HeatId={sourceEvent.Identifier}").FirstOrDefault();
+            Heat heat = Heat.SelectMany(_db, $"HeatId={sourceEvent.Identifier} and LadleId={root.RootId}").FirstOrDefault();
 
             // If no location was passed in (it's optional), use the service location from the heat as a last resort
             if (location == null && heat != null && heat.ServiceLocationId != null)

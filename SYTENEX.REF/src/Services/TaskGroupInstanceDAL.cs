@@ -129,7 +129,7 @@ namespace SYTENEX.REF.Services
             //Check if last heat was finished and to finish it
             string message;
             bool created;
-            var heat = Heat.SelectMany(_db, $"HeatId={sourceEvent.Identifier}").FirstOrDefault();
+            var heat = Heat.SelectMany(_db, $"HeatId={sourceEvent.Identifier} and LadleId={root.RootId}").FirstOrDefault();
             if (location == null && heat != null && heat.ServiceLocationId.HasValue)
             {
                 location = Location.SelectOne(_db, heat.ServiceLocationId.Value);
