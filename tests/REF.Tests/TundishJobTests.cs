@@ -160,7 +160,7 @@ public class TundishJobTests : IClassFixture<RefApi>
     // ---- status workflow ----
 
     [Fact]
-    public async Task Status_change_sets_the_state_moves_to_out_of_service_and_keeps_the_comments()
+    public async Task Status_change_to_the_vendor_requests_the_refurbishment_moves_to_out_of_service_and_keeps_the_comments()
     {
         int stand = Location("Build Stand D4", BuildStand);
         Location("OOS D4", OutOfService);
@@ -169,7 +169,8 @@ public class TundishJobTests : IClassFixture<RefApi>
         var changed = await Json(await Patch(Client("Tundish.ChangeCurrentStatus"),
             $"/Tundish/status?rootId={tundish}&rootStateId=301&supervisorInstructions=reline%20it&sequenceName=Seq-D4-{_u}"));
 
-        Assert.Equal("State updated", changed.GetProperty("result").GetString());
+        Assert.Equal($"Tundish {tundish} was put Out Of Service", changed.GetProperty("result").GetString());
+        Assert.Equal(1, Convert.ToInt32(Sql("SELECT COUNT(*) FROM PLRefurbishment WHERE TundishId = @p0 AND ArrivalDate IS NULL", tundish)));
         var (locationId, stateId) = RootRow(tundish);
         Assert.Equal(301, stateId);
         Assert.Equal(OutOfService, LocationType(locationId));
@@ -199,7 +200,7 @@ public class TundishJobTests : IClassFixture<RefApi>
         Assert.Equal($"Tundish {tundish} is back In Service", await Status($"rootStateId=302&workerId={worker}&locationId={stand}", HttpStatusCode.OK));
         Assert.Equal(((int?)stand, (int?)302), RootRow(tundish));
 
-        Assert.Equal("State updated", await Status("rootStateId=301", HttpStatusCode.OK));
+        Assert.Equal($"Tundish {tundish} was put Out Of Service", await Status("rootStateId=301", HttpStatusCode.OK));
         Assert.StartsWith("A tundish in 'OOS - At Vendor' cannot be moved to 'OOS - Returned - Maintenance'", await Status("rootStateId=303", HttpStatusCode.BadRequest));
         Assert.Equal($"Refurbishment request canceled. Tundish {tundish} is back In Service",
             await Status($"rootStateId=302&workerId={worker}&locationId={stand}", HttpStatusCode.OK));

@@ -1639,6 +1639,13 @@ RootStateId = {(short)RootStateEnum.OOSAtVendor} AND LastRefurbishment IS NOT NU
                 return UndoRefurbishmentRequest(rootId, model.locationId, model.workerId, source);
             }
 
+            // From In Service to the vendor, with its open refurbishment request
+            if (previousRootStateId == (int)RootStateEnum.InService
+                && targetRootStateId == (int)RootStateEnum.OOSAtVendor)
+            {
+                return PutTundishOutOfService(rootId, model.workerId ?? 0, model.stateComments, source);
+            }
+
             // From In Service to maintenance, without a vendor refurbishment
             if (previousRootStateId == (int)RootStateEnum.InService
                 && targetRootStateId == (int)RootStateEnum.OOSReturnedMaintenance)

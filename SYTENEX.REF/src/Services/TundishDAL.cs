@@ -590,6 +590,16 @@ namespace SYTENEX.REF.Services
             }
 
             if (previousRootStateId == (int)TundishRootStateEnum.InService &&
+                targetRootStateId == (int)TundishRootStateEnum.OOSAtVendor)
+            {
+                return PutTundishOutOfService(
+                    rootId,
+                    model.workerId ?? 0,
+                    model.stateComments,
+                    source);
+            }
+
+            if (previousRootStateId == (int)TundishRootStateEnum.InService &&
                 targetRootStateId == (int)TundishRootStateEnum.Maintenance)
             {
                 return PutTundishInMaintenance(
