@@ -67,6 +67,24 @@ public class WorkerRuleTests
     }
 
     [Fact]
+    public async Task File_locked_past_its_checks_is_read_in_a_later_pass_though_the_window_moved_past_it()
+    {
+        var (a, from) = (TempDir(), DateTime.UtcNow);
+        var locked = WriteXml(a, "locked.xml", "<locked/>", from.AddSeconds(1));
+        WriteXml(a, "newer.xml", "<newer/>", from.AddSeconds(2));
+        using var services = XMLReaderServices(Config(XMLReaderConfig($$"""[ { "id": "a", "path": "{{a}}" } ]""")), new ApiRecorder());
+        var reader = services.CreateScope().ServiceProvider.GetRequiredService<XmlService>();
+        var (first, second) = (new List<QueueElement>(), new List<QueueElement>());
+
+        using (new FileStream(locked, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            await reader.ReadFilesAndQueue(from, first);
+        await reader.ReadFilesAndQueue(from.AddSeconds(2), second);
+
+        Assert.Equal(new[] { from.AddSeconds(2) }, first.Select(q => q.timestamp));
+        Assert.Equal(new[] { from.AddSeconds(1) }, second.Select(q => q.timestamp));
+    }
+
+    [Fact]
     public async Task Worker_posts_in_time_order_across_folders_and_moves_the_window_on()
     {
         var (a, b, t0) = (TempDir(), TempDir(), DateTime.UtcNow.AddMinutes(1));

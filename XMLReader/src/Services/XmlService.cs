@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using System.Data;
 using XMLReader.Models;
 
@@ -14,6 +15,12 @@ namespace XMLReader.Services
 		/// before it is skipped.
 		/// </summary>
 		private const int MaxLockedFileChecks = 10;
+
+		/// <summary>
+		/// Files skipped because they stayed locked; the next read takes them again even when the
+		/// window has moved past their write time.
+		/// </summary>
+		private readonly ConcurrentDictionary<string, bool> _lockedFiles = new();
 
 		private readonly ILogger<XmlService> _logger;
 		private readonly IConfiguration _configuration;
@@ -44,8 +51,8 @@ namespace XMLReader.Services
 			{
 				var directory = new DirectoryInfo(source.Path);
 				// Only files written strictly after fromUtc are taken, so a file stamped exactly
-				// at fromUtc is not picked up again.
-				var files = directory.GetFiles("*.xml").Where(x => x.LastWriteTimeUtc > fromUtc).ToArray();
+				// at fromUtc is not picked up again. A file left locked in an earlier read is taken too.
+				var files = directory.GetFiles("*.xml").Where(x => x.LastWriteTimeUtc > fromUtc || _lockedFiles.ContainsKey(x.FullName)).ToArray();
 
 				foreach (var fileInfo in files)
 				{
@@ -62,8 +69,13 @@ namespace XMLReader.Services
 						var queueElement = new QueueElement(timestampUtc, xmlRes);
 
 						result.Elements.Add(queueElement);
+						_lockedFiles.TryRemove(fileInfo.FullName, out _);
 
 						_logger.LogDebug($"XML Sent on {timestampUtc} UTC - {fileInfo.Name} added to queue");
+					}
+					else
+					{
+						_lockedFiles[fileInfo.FullName] = true;
 					}
 				}
 			}
