@@ -14,7 +14,7 @@ namespace SYTENEX.REF.Services
     /// Data access for links between parts and component types; each instance opens its own
     /// connection to the "REF" connection string when constructed.
     /// </summary>
-    public class PartComponentTypeDAL
+    public class PartComponentTypeDAL : System.IDisposable
     {
         private readonly Database _db;
         private readonly IConfiguration _cfg;
@@ -27,6 +27,7 @@ namespace SYTENEX.REF.Services
             _log = logger;
             _db.OpenWithLogging(_cfg.GetConnectionString("REF"));
         }
+        public void Dispose() { _db.Dispose(); }
         public object getPartComponentType()
         {
             // Empty filter means no condition; only the 200 rows with the highest PartId are
