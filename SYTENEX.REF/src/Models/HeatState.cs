@@ -453,7 +453,7 @@ namespace SYTENEX.REF.Models
 				delimiter = ",";
 				updateSql += itemSql; 
 			}
-			updateSql += " ";
+			updateSql += (string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ";
 			updateSql += where;
 			if(delimiter.Length > 0)
 			{

@@ -543,7 +543,7 @@ namespace SYTENEX.REF.Models
 				delimiter = ",";
 				strSQL += setClause;
 			}
-			strSQL += " ";
+			strSQL += (string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ";
 			strSQL += where;
 			if (delimiter.Length > 0)
 			{

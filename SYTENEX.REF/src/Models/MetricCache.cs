@@ -420,7 +420,7 @@ _MetricTypeId_ORIG = _MetricTypeId;
         delim = ",";
         CommandText += updateSet;
       }
-      CommandText += " ";
+      CommandText += (string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", System.StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ";
       CommandText += where;
       if (delim.Length > 0)
       {

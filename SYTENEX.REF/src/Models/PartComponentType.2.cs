@@ -417,7 +417,7 @@ namespace SYTENEX.REF.Models
 					delim = ",";
 					Sql += columns;
 				}
-            Sql += " ";
+            Sql += (string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ";
          	Sql += where;
             if (delim.Length > 0)
             {

@@ -448,7 +448,7 @@ namespace SYTENEX.REF.Models
             }
 
 
-            cmdText += " ";
+            cmdText += (string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ";
             cmdText += where;
 
             // Execute Update command.

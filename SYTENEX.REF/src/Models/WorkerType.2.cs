@@ -310,7 +310,7 @@ namespace SYTENEX.REF.Models
 			if (_WorkerTypeId != _WorkerTypeId_ORIG) { set = $"{separator}WorkerTypeId = {_WorkerTypeId}"; separator = ","; update += set; } 
 			
 			if (_WorkerTypeName != _WorkerTypeName_ORIG) { string sqlUpdate = WorkerTypeName; sqlUpdate = sqlUpdate.Replace("'", "''"); set = $"{separator}WorkerTypeName = '{sqlUpdate}'"; separator = ","; update += set; } 
-			update += " ";
+			update += (string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", System.StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ";
 			update += where;
 
 			if (separator.Length > 0)

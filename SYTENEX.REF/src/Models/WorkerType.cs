@@ -513,7 +513,7 @@ namespace SYTENEX.REF.Models
                 seperator = ",";
                 update += updates;
             }
-            update += " ";
+            update += (string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ";
             update += where;
 
             if (seperator.Length > 0)

@@ -1367,7 +1367,7 @@ namespace SYTENEX.REF.Models
 				stringDelimiter = ",";
 				sqlUpdate += update;
 			}
-			sqlUpdate += " ";
+			sqlUpdate += (string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ";
 			sqlUpdate += where;
 			if (stringDelimiter.Length > 0)
 			{

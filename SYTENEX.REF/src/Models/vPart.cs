@@ -1594,7 +1594,7 @@ namespace SYTENEX.REF.Models
 				sql += results;
 			}
 
-			sql += " ";
+			sql += (string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ";
 			sql += where;
 
 			if (separator.Length > 0)
