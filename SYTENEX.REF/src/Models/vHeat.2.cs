@@ -1958,7 +1958,7 @@ namespace SYTENEX.REF.Models
                 sql += fieldAssign;
             }
             
-            sql += " ";
+            sql += (string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ";
             sql += where;
 
             if (delimiter.Length > 0)

@@ -2773,7 +2773,7 @@ namespace SYTENEX.REF.Models
 				sqlText += sqlWhat;
 			}
 
-			sqlText += " ";
+			sqlText += (string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ";
 			sqlText += where;
 			if (delimitter.Length > 0)
 			{

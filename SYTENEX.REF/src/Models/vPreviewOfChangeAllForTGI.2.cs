@@ -921,7 +921,7 @@ namespace SYTENEX.REF.Models
 				separator = ",";
 				sqlUpdate += sqlClause;
 			}
-			sqlUpdate += " " + where;
+			sqlUpdate += ((string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ") + where;
 
 			if (separator.Length > 0)
 			{

@@ -1024,7 +1024,7 @@ namespace SYTENEX.REF.Models
 			    updateQuery += values;
 			}
 
-			updateQuery = $"{updateQuery} {where}";
+			updateQuery += ((string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ") + where;
 			if (delimiter.Length > 0)
 			{
 				result = (database.ExecuteUpdate(updateQuery) > 0);

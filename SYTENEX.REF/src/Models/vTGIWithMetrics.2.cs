@@ -776,7 +776,7 @@ namespace SYTENEX.REF.Models;
             if (_Metrics != _Metrics_ORIG) { var stringTemp = Metrics; stringTemp = stringTemp?.Replace("'","''"); temp = stringTemp == null ? string.Format("{0}Metrics = NULL",comma) : string.Format("{0}Metrics = '{1}'",comma,stringTemp); comma = ","; update += temp; }
             if (_Workers != _Workers_ORIG) { var stringTemp = Workers; stringTemp = stringTemp?.Replace("'","''"); temp = stringTemp == null ? string.Format("{0}Workers = NULL",comma) : string.Format("{0}Workers = '{1}'",comma,stringTemp); comma = ","; update += temp; }
             if (_Part != _Part_ORIG) { var stringTemp = Part; stringTemp = stringTemp?.Replace("'","''"); temp = stringTemp == null ? string.Format("{0}Part = NULL",comma) : string.Format("{0}Part = '{1}'",comma,stringTemp); comma = ","; update += temp; }
-            update += " ";
+            update += (string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ";
             update += where;
             if (comma.Length > 0)
             {

@@ -1283,7 +1283,7 @@ namespace SYTENEX.REF.Models
 				commandText += tempUpdateClause;
 			}
 
-			commandText += $" {where}";
+			commandText += ((string.IsNullOrWhiteSpace(where) || where.TrimStart().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase)) ? " " : " WHERE ") + where;
 
 
 			if (seperator.Length > 0)
