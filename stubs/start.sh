@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # Starts the stand-ins this project runs against on this machine:
 #  - MariaDB (Debian's mariadb-server) as the backend of the SQL Server stand-in, with a data folder of its
-#    own, the databases REF, SYTENEX and MPS, and the schema from Database/*.sql loaded in order;
+#    own, the databases REF, SYTENEX and MPS, and the schema from Database/*.sql loaded in order; its ODBC
+#    driver (odbc-mariadb) serves CommonLibrary's ODBC connections;
 #  - the SQL Server stand-in (stubs/SqlServer), a TDS front that hands SQL to MariaDB.
 # Settings (environment): REF_RUN_DIR (data, logs, pids; default stubs/.run), REF_DB_PORT (MariaDB, 3306),
 # REF_SQL_PORT (SQL Server stand-in, 1433). stubs/stop.sh stops them.
@@ -12,9 +13,9 @@ DB_PORT="${REF_DB_PORT:-3306}"
 SQL_PORT="${REF_SQL_PORT:-1433}"
 mkdir -p "$RUN"
 
-if ! command -v mariadbd >/dev/null 2>&1; then
+if ! command -v mariadbd >/dev/null 2>&1 || ! odbcinst -q -d -n "MariaDB Unicode" >/dev/null 2>&1; then
   apt-get update -qq
-  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mariadb-server mariadb-client >/dev/null
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mariadb-server mariadb-client unixodbc odbc-mariadb >/dev/null
 fi
 
 SOCK="$RUN/mariadb.sock"

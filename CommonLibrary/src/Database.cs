@@ -1183,14 +1183,24 @@ namespace CommonLibrary.Database
             odbcDataAdapter.SelectCommand = ((OdbcConnection)dbConn).CreateCommand();
             if (odbcDataAdapter.SelectCommand != null)
             {
-              // Neither CommandType nor parameters are applied on the ODBC path. The command text
-              // is sent as written and the parameters list is not read.
-              odbcDataAdapter.SelectCommand.CommandText = command;
+              // ODBC runs a procedure through its call escape, with one marker per parameter in list
+              // order; the names are not matched.
+              string markers = "";
+              foreach (Parameter p in parameters)
+              {
+                markers += markers.Length > 0 ? ",?" : "?";
+                odbcDataAdapter.SelectCommand.Parameters.Add(new OdbcParameter(string.Format("@{0}", p.Name), p.value ?? DBNull.Value) { Direction = p.InputDirection ? ParameterDirection.Input : ParameterDirection.Output });
+              }
+              odbcDataAdapter.SelectCommand.CommandText = string.Format("{{call {0}({1})}}", command, markers);
+              odbcDataAdapter.SelectCommand.CommandType = CommandType.StoredProcedure;
               if (transaction != null)
               {
                 odbcDataAdapter.SelectCommand.Transaction = (OdbcTransaction)transaction;
               }
               odbcDataAdapter.Fill(dt);
+              // Output values are there once the results are read; they go back to the caller's list.
+              for (int i = 0; i < parameters.Count; i++)
+                if (!parameters[i].InputDirection) parameters[i].value = odbcDataAdapter.SelectCommand.Parameters[i].Value;
 
             }
             break;
@@ -1200,7 +1210,6 @@ namespace CommonLibrary.Database
             if (sqlDataAdapter.SelectCommand != null)
             {
               sqlDataAdapter.SelectCommand.CommandText = command;
-              // Only on this path does command hold just the procedure name.
               sqlDataAdapter.SelectCommand.CommandType = CommandType.StoredProcedure;
               SqlParameter parameter;
               // parameters must not be null. A null list throws here, and the catch below closes
@@ -1270,6 +1279,8 @@ namespace CommonLibrary.Database
                 sqlDataAdapter.SelectCommand.Transaction = (SqlTransaction)transaction;
               }
               sqlDataAdapter.Fill(dt);
+              for (int i = 0; i < parameters.Count; i++)
+                if (!parameters[i].InputDirection) parameters[i].value = sqlDataAdapter.SelectCommand.Parameters[i].Value;
 
             }
             break;

@@ -197,6 +197,20 @@ public class ProcedureTests
     }
 
     [Fact]
+    public void An_ODBC_connection_calls_the_procedure_with_its_parameters()
+    {
+        using var db = Open(9600);
+        db.Execute("INSERT INTO Root (RootId, RootName, RootTypeId) VALUES (9601, 'L9601', 2);");
+        // Straight to the MariaDB behind the stand-in, through its ODBC driver.
+        using var odbc = new Database.Database { connectionType = ConnectionType.Odbc };
+        odbc.Open($"Driver={{MariaDB Unicode}};Server=127.0.0.1;Port={Environment.GetEnvironmentVariable("REF_DB_PORT") ?? "3306"};Uid=sa;Pwd=Ref-StandIn-1;Database=REF");
+
+        odbc.ExecuteStoredProcedure("REF.InsertLadleAmepaPendingTest", [P("RootId", 9601), P("CreatedBy", "bob")]);
+
+        Assert.Equal("bob", Scalar(db, "SELECT CreatedBy FROM REF.LadleAmepaPendingTest WHERE RootId = 9601 AND LadleAmepaTestId IS NULL"));
+    }
+
+    [Fact]
     public void Tap_temperature_alerts_are_configured_raised_below_the_threshold_and_acknowledged()
     {
         using var db = Open(9700);
